@@ -1,0 +1,2368 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+namespace Game13
+{
+    public class UIGame13Root : MonoBehaviour
+    {
+
+        [SerializeField]
+        private UIGame13TextInfo mTextInfoScp;
+
+        [SerializeField]
+        private UIGame13DataHistory m_DataHishtoryScp;
+
+        [SerializeField]
+        private UIGame13DataRecord m_DataRecordScp;
+
+        [SerializeField]
+        private UIGame13DataRule m_DataRuleScp;
+
+        [SerializeField]
+        private UIGame13WhirlManager mWhirlMgScp;
+
+        [SerializeField]
+        private UIGame13TableChips mTableChipsScp;
+
+        [SerializeField]
+        private UIGame13TableButtons mTableButtonsScp;
+
+        [SerializeField]
+        private UIGame13Prompt mTableTipsScp;
+
+        [SerializeField]
+        private UIGame13Box mBoxInfoScp;
+
+        [SerializeField]
+        private UIGame13Resulet mResultScp;
+
+        [SerializeField]
+        private Game7.UIGame7FloatingBox m_FloatingBox;
+
+        [SerializeField]
+        private UIGame13PayHistroyItem mHistoryDetail;
+
+        [SerializeField]
+        private UIGame13Payment m_DataHishtorysScp;
+
+        [SerializeField]
+        private UIGame7LiveStream m_LiveStreamScp;
+
+        [SerializeField]
+        private Sprite mArtFontBetConfirmSpt;
+
+        [SerializeField]
+        private Sprite mArtFontChipsBugouSpt;
+
+        [SerializeField]
+        private Sprite mArtFontPlaceBetsSpt;
+
+        [SerializeField]
+        private Sprite mArtFontStartdealingSpt;
+
+        #region 富贵赌博代码
+        private int[] _localOdds = new int[] { 1, 30, 180, 5, 1, 1, 10, 50, 30, 18, 12, 8, 6, 6, 6, 6, 8, 12, 18, 30, 50 };
+        #endregion
+
+        #region 富贵赌博用到的字段
+        private float[] _singleODDS = new float[] { 50, 30, 18, 12, 8, 6, 6, 6, 6, 8, 12, 18, 30, 50 };
+        #endregion
+
+        #region 历史界面用到的物体
+        [SerializeField]
+        private Sprite[] m_CardTypeSpt;
+        #endregion
+
+
+        private long BaseOneChip = 1000;
+        private bool IsFirst = true;
+        private List<lm> CurTenWinType = new List<lm>();
+        #region 内部内容
+        private static UIGame13Root _instances = null;
+        private long mJetton;
+        private long mCurBet;
+        private long mOneChipValue;
+        #endregion
+        private long mConfirmBet;
+        #region 内部内容
+        private long mUnConfirmBet;
+        private int mBlindMin;
+        private long mMarkValue;
+        private int[] mBlindShow;
+        private int[] mBlindMaxList;
+        private int[] mBlindMinList;
+        private int[] mLocalOddsList;
+        private int mErrorBetType;
+        private int mBlindMax;
+        private long mWinLose;
+        private string mGameId;
+        private string mRoomId;
+        private int mLogicSeq;
+        private string mGameUniqueId;
+        #endregion
+        private SICBOProto.ChairStatus CurPlayerInfo = null;
+        private Dictionary<int, long> mUnConfirmNumberDic = new Dictionary<int, long>();
+        private Dictionary<int, long> mConfirmBeNumberDic = new Dictionary<int, long>();
+        private Dictionary<int, long> mTotalCofmNumberDIc = new Dictionary<int, long>();
+        private SICBOProto.historyBallLists mHistoryBallLists;
+        private List<int> mWinGameBetLst = new List<int>();
+
+        #region 下注次数限制
+        private int TotalCount = 80000;
+        private int CurCount = 80000;
+        #endregion
+
+        #region leoprard  单跟双的独有属性
+        public ln leoprardType;
+        #endregion
+
+        #region LightEcting
+        private Coroutine ShanshuoCor = null;
+        #endregion
+
+        #region 内部字段管理
+        internal nw baze()
+        {
+            return mWhirlMgScp.foa();
+        }
+        internal int[] fgs()
+        {
+            return mBlindMinList;
+        }
+        internal long fgm()
+        {
+            return mMarkValue;
+        }
+        internal float[] fgv()
+        {
+            return _singleODDS;
+        }
+        internal int[] fgq()
+        {
+            return mBlindMaxList;
+        }
+        internal long fge()
+        {
+            return mOneChipValue;
+        }
+        internal long fga()
+        {
+            return mJetton;
+        }
+        internal long fgi()
+        {
+            return mUnConfirmBet;
+        }
+        internal long fgc()
+        {
+            return mCurBet;
+        }
+        internal string fhf()
+        {
+            return mRoomId;
+        }
+        internal long baxv()
+        {
+            return mWinLose;
+        }
+        internal int[] baxi()
+        {
+            return mBlindShow;
+        }
+        internal long baxg()
+        {
+            return mMarkValue;
+        }
+        internal long bawy()
+        {
+            return mOneChipValue;
+        }
+        internal int baxr()
+        {
+            return mErrorBetType;
+        }
+        #endregion
+        internal void fir()
+        {
+            mBoxInfoScp.fco(LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_BOX_CONTENT_LEAVE), new UIGame13Box.b(BackToLobby), UIGame13Box.a.Button_Ok_Close);
+        }
+        private void SetMarkValue(long value)
+        {
+            mMarkValue = value;
+        }
+        internal string bayd()
+        {
+            return mGameUniqueId;
+        }
+        /// <summary>
+        /// 退回大厅.
+        /// </summary>
+        private void OnBackLobby(SICBOProto.SC_SUBS_ROOM_BACKLOBBY message)
+        {
+
+            if (message.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                return;
+            }
+            if (message.result)
+            {
+                if (message.jetton > -999999999)
+                {
+                    LMMonoSingleton<LoginManager>.GetInstance().bxk(message.jetton);
+                }
+                if (mm.yw() == "CStateGame")
+                {
+                    mm.yn("CStateHome", false);
+                    LMMonoSingleton<LobbyManager>.GetInstance().bkb(string.Empty);
+                    if (!string.IsNullOrEmpty(message.reason) && message.reason != "0")
+                    {
+                        int tempResult = 0;
+                        if (int.TryParse(message.reason, out tempResult))
+                        {
+                            LMMonoSingleton<LobbyManager>.GetInstance().bkb(LMMonoSingleton<LocManager>.GetInstance().btu((global::a)tempResult));
+                        }
+                        else
+                        {
+                            LMMonoSingleton<LobbyManager>.GetInstance().bkb(message.reason);
+                        }
+                    }
+                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().bka() + ":");
+                }
+            }
+            else
+            {
+                fjo(message.reason, 2.0F);
+            }
+        }
+        private void SetConfirmBet(long value)
+        {
+            mConfirmBet = value;
+        }
+        internal string baxx()
+        {
+            return mGameId;
+        }
+        private void SetUnConfirmBet(long value)
+        {
+            mUnConfirmBet = value;
+        }
+        /// <summary>
+        /// 本轮取消下注.
+        /// </summary>
+        private void OnBetClear(SICBOProto.SC_SUBS_SEND_BET_CLEAR message)
+        {
+            if (message.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                return;
+            }
+            if (mUnConfirmNumberDic.Count == 0)
+            {
+                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_BET_CLEAR), 2.0F);
+                return;
+            }
+            ClearUnConfirmBets();
+            RefreshInfo(true, 0F);
+            if (mUnConfirmNumberDic.Count == 0 && mConfirmBeNumberDic.Count == 0)
+            {
+                mTableButtonsScp.fky();
+            }
+            else
+            {
+                mTableButtonsScp.fla();
+            }
+        }
+        internal void fim()
+        {
+            SICBOProto.SC_SUBS_SEND_BET_CLEAR request = new SICBOProto.SC_SUBS_SEND_BET_CLEAR();
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 4, json);
+        }
+        private void AddTotalConfirmBet(SICBOProto.oneBet bet)
+        {
+            int convert = ConvertToTableIndex(bet.betType, bet.betStart);
+
+            if (mTotalCofmNumberDIc.ContainsKey(convert))
+            {
+                mTotalCofmNumberDIc[convert] += bet.betCount;
+            }
+            else
+            {
+                mTotalCofmNumberDIc.Add(convert, bet.betCount);
+            }
+
+            mTableChipsScp.flj(convert, mTotalCofmNumberDIc[convert], -1, -1, false);
+        }
+        private void SetBlindShow(int[] value)
+        {
+            mBlindShow = value;
+        }
+        private void SetOneChipValue(long value)
+        {
+            mOneChipValue = value;
+        }
+        private void SetJetton(long value)
+        {
+            mJetton = value;
+        }
+
+        private void OnQueryBallHistory(SICBOProto.SC_SUBS_QUERY_BALL_HISTORY message)
+        {
+            if (message == null || message.his == null)
+            {
+                return;
+            }
+            ns b = new ns()
+            {
+                bnz = new int[message.his.Length, 3],
+                bop = new int[message.his.Length],//哪一期
+                count = message.his.Length,
+            };
+            for (int vi = 0; vi < message.his.Length; vi++)
+            {
+                if (message.his[vi].ball != null)
+                {
+                    b.bnz[vi, 0] = message.his[vi].ball[0];
+                    b.bnz[vi, 1] = message.his[vi].ball[1];
+                    b.bnz[vi, 2] = message.his[vi].ball[2];
+                    b.bop[vi] = message.his[vi].periode;
+                }
+            }
+            m_DataHishtoryScp.fdf(b);
+        }
+        private void AddBet(bool isUnConfirm, SICBOProto.oneBet bet)
+        {
+            System.Collections.Generic.Dictionary<int, long> dic = isUnConfirm ? mUnConfirmNumberDic : mConfirmBeNumberDic;
+            int convert = ConvertToTableIndex(bet.betType, bet.betStart);
+            if (convert != -1)
+            {
+                if (dic.ContainsKey(convert))
+                {
+                    dic[convert] += bet.betCount;
+                }
+                else
+                {
+                    dic.Add(convert, bet.betCount);
+                }
+            }
+            if (!isUnConfirm)
+            {
+                AddTotalConfirmBet(bet);
+            }
+            bool isRed = true;
+            SetErrorBetType((int)bet.betType);
+            long hadeBetMonet = 0L;
+            if (mUnConfirmNumberDic.ContainsKey(convert))
+            {
+                hadeBetMonet += mUnConfirmNumberDic[convert];
+            }
+            if (mConfirmBeNumberDic.ContainsKey(convert))
+            {
+                hadeBetMonet += mConfirmBeNumberDic[convert];
+            }
+            if (fgs()[(int)bet.betType] <= hadeBetMonet && hadeBetMonet <= fgq()[(int)bet.betType])
+            {
+                isRed = false;
+                SetErrorBetType(-1);
+            }
+            if (isUnConfirm)
+            {
+                mTableChipsScp.flj(convert, -1, mUnConfirmNumberDic[convert], -1, isRed);
+            }
+            else
+            {
+                mTableChipsScp.flj(convert, mTotalCofmNumberDIc[convert], -1, mConfirmBeNumberDic[convert], false);
+            }
+        }
+        private void OnQueryRowHistory(RouletteProto.SC_SUBS_QUERY_ROW_HISTORY message)
+        {
+            if (message.his == null)
+                return;
+            m_DataHishtorysScp.ffe(message.his);
+        }
+        /// <summary>
+        /// 进入发牌
+        /// </summary>
+        private void OnGameDealing(SICBOProto.SC_SUBS_GAME_DEALING message)
+        {
+            ClearBeforeDealing();
+            RefreshInfo(false, 0F);
+            SetGameState(message.gameStatus, 0, 0, false);
+            SetGameUniqueId(message.gameUniqueId);
+            mTextInfoScp.fnn(fhj());
+        }
+        internal int fgx()
+        {
+            return mErrorBetType;
+        }
+        public SICBOProto.historyBallLists fhl()
+        {
+            return mHistoryBallLists;
+        }
+        /// <summary>
+        /// 添加筹码.
+        /// </summary>
+        internal void fik(int index)
+        {
+            if (fga() - fgi() - fge() < 0)
+            {
+                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CHIPS_NOTENOUGT), 2.0F);
+                return;
+            }
+            lm mType = lm.enOdds_1In6;
+            int mStart = ConvertToBetType(out mType, index);
+            Debug.LogFormat("bet type is : {0}, bet start is {1}.", mType.ToString(), mStart);
+            long mHadeBetMonet = 0;
+            if (mUnConfirmNumberDic.ContainsKey(index))
+            {
+                mHadeBetMonet += mUnConfirmNumberDic[index];
+            }
+            if (mConfirmBeNumberDic.ContainsKey(index))
+            {
+                mHadeBetMonet += mConfirmBeNumberDic[index];
+            }
+            mHadeBetMonet = fge() + mHadeBetMonet;
+            if (fgs()[(int)mType] > mHadeBetMonet || mHadeBetMonet > fgq()[(int)mType])
+            {
+                ShowBetLimitPrompt(index);
+                return;
+            }
+            SICBOProto.CS_SUBS_SEND_BET mSendData = new SICBOProto.CS_SUBS_SEND_BET()
+            {
+                betType = mType,
+                betStart = mStart,
+                betCount = fge(),
+            };
+            string mSendJson = JsonUtility.ToJson(mSendData);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 1, mSendJson);
+        }
+        /// <summary>
+        /// 显示信息提示框
+        /// </summary>
+        internal void bban(Sprite sprite, float duration = 2.0F)
+        {
+            mTableTipsScp.fcy(sprite, duration);
+        }
+        internal int fgk()
+        {
+            return mBlindMin;
+        }
+        private void SetLogicSeq(int value)
+        {
+            mLogicSeq = value;
+        }
+        /// <summary>
+        /// 切换UI.
+        /// </summary>
+        internal void bazo(nq panel, bool toggle = true)
+        {
+            if (toggle && !fie(panel))
+            {
+                return;
+            }
+            if (panel == nq.History)
+            {
+                SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
+                string json = JsonUtility.ToJson(request);
+                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 16, json);
+            }
+            else if (panel == nq.Record)
+            {
+                SICBOProto.SC_SUBS_QUERY_HISTORY newInfo = new SICBOProto.SC_SUBS_QUERY_HISTORY();
+                string sendJson = JsonUtility.ToJson(newInfo);
+                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 13, sendJson);
+            }
+            if (panel == nq.Payment)
+            {
+                //查询个人投注的每一把的数据
+                SICBOProto.SC_SUBS_QUERY_ROW_HISTORY rowRequest = new SICBOProto.SC_SUBS_QUERY_ROW_HISTORY();
+                string rowJson = JsonUtility.ToJson(rowRequest);
+                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 14, rowJson);
+            }
+        }
+        private void SetRoomId(string value)
+        {
+            mRoomId = value;
+        }
+        internal void fjs(Text text)
+        {
+            try
+            {
+                float left = text.preferredWidth;
+                RectTransform temp = text.transform.Find("image_underline") as RectTransform;
+                temp.sizeDelta = new Vector2(left, 1.0F);
+            }
+            catch (System.Exception ex)
+            {
+                Debug.LogError("add underline error." + "\n" + ex.Message);
+            }
+        }
+        internal int fgz()
+        {
+            return mBlindMax;
+        }
+        private void OnGameResult(SICBOProto.SC_SUBS_GAME_RESULET result)
+        {
+            if (result.nowPlayer.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                return;
+            }
+            if (result.ball[0] == 0)
+            {
+                fjo(LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_RESULT_LATER), 2.0F);
+                return;
+            }
+            CurPlayerInfo.playerNickName = result.nowPlayer.nickName;
+            CurPlayerInfo.playerid = result.nowPlayer.playerid;
+            SetConfirmBet(result.nowPlayer.confirmBet);
+            SetCurBet(result.nowPlayer.bet);
+            SetJetton(result.nowPlayer.totalJetton);
+            SetWinLose(result.nowPlayer.winLose);
+            SetGameState(lk.enGameState_result, 0, 0, false);
+
+            mResultScp.ffu(result.nowPlayer.winLose >= 0.0, result.ball, result.nowPlayer.winLose, result.nowPlayer.confirmBet != 0L);
+            mResultScp.ffs((result.nowPlayer.confirmBet != 0L) && (result.winBet != null && result.winBet.Length > 0));
+            if (result.nowPlayer.confirmBet != 0L /*自己下注，并且有筹码返回的时候*/)
+            {
+                if (result.winBet != null)
+                {
+                    for (int vi = 0; vi < result.winBet.Length; vi++)
+                    {
+                        SetJetton(fga() + result.winBet[vi].winJetton);
+                    }
+                }
+                CurPlayerInfo.jetton = fga();
+                mTextInfoScp.fnl(CurPlayerInfo.playerNickName, fga(), true, 1F);
+                mTextInfoScp.fnq(fhb());
+
+                if (result.winBet.Length != 0)
+                {
+                    bool isWinLuck = false;
+                    for (int vi = 0; vi < result.winBet.Length; vi++)
+                    {
+                        if (CurTenWinType.Contains(result.winBet[vi].betType))
+                        {
+                            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_WIN_LUCK));
+                            isWinLuck = true;
+                            break;
+                        }
+                    }
+                    if (!isWinLuck)
+                    {
+                        LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_WIN));
+                    }
+                }
+            }
+            else /*自己不下注，其他人下注*/
+            {
+                mTextInfoScp.fnl(CurPlayerInfo.playerNickName, fga(), false, 0F);
+            }
+
+            if (null != ShanshuoCor)
+            {
+                StopCoroutine(ShanshuoCor);
+                ShanshuoCor = null;
+            }
+            ShanshuoCor = StartCoroutine(PlayWinEffect(result.ball));
+            fiq(nq.History, false);
+            fiq(nq.Payment, false);
+        }
+        #region 清理操作
+        void OnDestroy()
+        {
+            if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
+            {
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(9, OnGameMessage);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(14, OnReconnect);
+            }
+            _instances = null;
+            mTextInfoScp = null;
+            m_DataHishtoryScp = null;
+            m_DataRuleScp = null;
+            mWhirlMgScp = null;
+            mTableChipsScp = null;
+            mTableButtonsScp = null;
+            mTableTipsScp = null;
+            mBoxInfoScp = null;
+            mResultScp = null;
+            CurPlayerInfo = null;
+            mUnConfirmNumberDic = null;
+            mConfirmBeNumberDic = null;
+            mTotalCofmNumberDIc = null;
+            CurTenWinType = null;
+            mWinGameBetLst = null;
+            ShanshuoCor = null;
+            mArtFontBetConfirmSpt = null;
+            mArtFontChipsBugouSpt = null;
+            m_DataHishtorysScp = null;
+            m_LiveStreamScp = null;
+        }
+        #endregion
+        //进入房间
+        private void EnterRoom()
+        {
+            ClientProto.SC_CMD_ROOM_ENTER_body enterBdbody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            if (enterBdbody == null)
+            {
+                return;
+            }
+            ClientProto.FixRoomInfo mFixroom = enterBdbody.roomInfo;
+            if (mFixroom == null)
+            {
+                Debug.LogError("RoomInfo is null !!");
+            }
+            string mPrive = mFixroom.fixRoomPrivate;
+            if (mPrive == null)
+            {
+                Debug.LogError("fixRoomPrivate is null!!");
+            }
+            SICBOProto.PveRoomSICBOInfo mRoominfo = JsonUtility.FromJson<SICBOProto.PveRoomSICBOInfo>(mPrive);
+            leoprardType = mRoominfo.gameStatus.leopardType;
+            if (IsFirst)
+            {
+                IsFirst = false;
+                mTextInfoScp.fnr(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_TITLE));
+                mWhirlMgScp.fnz(nw.HorizontalScreen);
+                mTableChipsScp.Init();
+            }
+            if (mRoominfo.gameStatus.gameStatus == lk.enGameState_noStart)
+            {
+                Debug.Log("<color=#00FF41FF>---------------------------- waite game -----------------</color>");
+            }
+            SetBlindMin(mRoominfo.blindMin);
+            SetBlindMax(mRoominfo.blindMax);
+            BaseOneChip = mRoominfo.blindMin;
+            SetBlindShow(mRoominfo.blindShow);
+            SetLogicSeq(mRoominfo.gameStatus.logicSeq);
+            CurPlayerInfo = mRoominfo.gameStatus.nowPlayer;
+            SetJetton(mRoominfo.gameStatus.nowPlayer.jetton);
+            SetGameId(enterBdbody.gameid);
+            SetRoomId(enterBdbody.roomid);
+            SetConfirmBet(0);
+            SetUnConfirmBet(0);
+            SetWinLose(0);
+            if (CurPlayerInfo.notSureBetList == null)
+            {
+                CurPlayerInfo.notSureBetList = new SICBOProto.oneBet[0];
+            }
+            SetMarkValue(-1);
+            ResetAllBets();
+            mTableChipsScp.flq();
+            mTableButtonsScp.Init(mRoominfo.blindShow);
+            mTextInfoScp.fnn(mRoominfo.gameStatus.gameUniqueId);
+            #region 富贵赌博代码
+            for (int vi = 0; vi < mRoominfo.odds.Length; vi++)
+            {
+                if (mRoominfo.odds[vi] >= 10.0F)
+                {
+                    CurTenWinType.Add((lm)vi);
+                }
+            }
+            #endregion
+
+            SetBlindMaxList(mRoominfo.blindMaxLists);
+            SetBlindMinList(mRoominfo.blindMinLists);
+
+            if (fgq()[0] == 0)
+            {
+                for (int vi = 0; vi < fgq().Length; vi++)
+                {
+                    fgq()[vi] = fgz();
+                    fgs()[vi] = fgk();
+                }
+            }
+            m_DataHishtoryScp.fdj(fgk(), fgz(), fgk(), fgz());
+            foreach (SICBOProto.oneBet ob in CurPlayerInfo.confirmBetLists)
+            {
+                SetConfirmBet(fgg() + ob.betCount);
+                AddBet(false, ob);
+            }
+            mTotalCofmNumberDIc.Clear();
+            foreach (SICBOProto.oneBet ob in mRoominfo.gameStatus.allConfirmBetLists)
+            {
+                AddTotalConfirmBet(ob);
+            }
+            if (mRoominfo.gameStatus.gameStatus == lk.enGameState_bet)
+            {
+
+                foreach (SICBOProto.oneBet ob in CurPlayerInfo.notSureBetList)
+                {
+                    SetUnConfirmBet(fgi() + ob.betCount);
+                    AddBet(true, ob);
+                }
+            }
+            SetCurBet(fgi());
+            SetJetton(fga() - fgi());
+            RefreshInfo(false, 0F);
+            lk mGamestate = mRoominfo.gameStatus.gameStatus;
+            bool mResultShown = false;
+            if (mRoominfo.gameStatus.gameStatus == lk.enGameState_result)
+            {
+                if (mRoominfo.gameStatus.lastResult == null || mRoominfo.gameStatus.lastResult.nowPlayer == null/*可能结果已结束，但是还没有显示出来*/)
+                {
+                    mGamestate = lk.enGameState_dealing;
+                }
+                else
+                {
+                    OnGameResult(mRoominfo.gameStatus.lastResult);
+                    mResultShown = true;
+                }
+            }
+            if (!mResultShown)
+            {
+                SetGameState(mGamestate, mRoominfo.gameStatus.curOpAllSce, mRoominfo.gameStatus.curOpRemainSec, false);
+            }
+            fiq(nq.History, false);
+            fiq(nq.Payment, false);
+            #region 富贵赌博代码
+            SetLocalOddsList(_localOdds);
+            #endregion
+
+            if (!LMMonoSingleton<GameManager>.GetInstance().bfv())
+            {
+                m_DataHishtoryScp.fdh();
+                mTableButtonsScp.fkx(nq.CloseAll);
+            }
+
+            if (!string.IsNullOrEmpty(mRoominfo.gameStatus.vedioAddress))
+            {
+                m_LiveStreamScp.fot(mRoominfo.gameStatus.vedioAddress, true);
+            }
+        }
+        public static UIGame13Root ffy()
+        {
+            return _instances;
+        }
+        /// <summary>
+        /// 刷新界面.
+        /// </summary>
+        private void RefreshInfo(bool animate = true, float delay = 0)
+        {
+            print("<color=#FF0D0DFF>开始动画</color>");
+            mTextInfoScp.fnp();
+            mTextInfoScp.fnl(CurPlayerInfo.playerNickName, fga(), animate, delay);
+            mTextInfoScp.fnk(fgg(), animate, delay);
+            mTextInfoScp.fnm(fgk(), fgz());
+            mTextInfoScp.fnq(fhb());
+        }
+        private void SetBlindMaxList(int[] value)
+        {
+            mBlindMaxList = value;
+        }
+        private void SetBlindMinList(int[] value)
+        {
+            mBlindMinList = value;
+        }
+        private void Awake()
+        {
+            _instances = this;
+        }
+
+        internal void MyStart()
+        {
+            mTableButtonsScp.MyStart();
+            m_LiveStreamScp.MyStart();
+            LMMonoSingleton<SoundManager>.GetInstance().cau(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_BG), true);
+            ShowDefaultHistory();
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(9, OnGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(14, OnReconnect);
+            SetErrorBetType(-1);
+            IsFirst = true;
+            EnterRoom();
+            SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 16, json);
+            LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
+            m_DataRecordScp.Init();
+        }
+        internal long fhb()
+        {
+            return mWinLose;
+        }
+        internal void fiq(nq panel, bool toggle = true)
+        {
+            if (toggle && !fie(panel))
+            {
+                return;
+            }
+            if (panel == nq.History)
+            {
+                SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
+                string json = JsonUtility.ToJson(request);
+                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 16, json);
+            }
+            else if (panel == nq.Record)
+            {
+                SICBOProto.SC_SUBS_QUERY_HISTORY newInfo = new SICBOProto.SC_SUBS_QUERY_HISTORY();
+                string sendJson = JsonUtility.ToJson(newInfo);
+                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 13, sendJson);
+            }
+            if (panel == nq.Payment)
+            {
+                //查询个人投注的每一把的数据
+                SICBOProto.SC_SUBS_QUERY_ROW_HISTORY rowRequest = new SICBOProto.SC_SUBS_QUERY_ROW_HISTORY();
+                string rowJson = JsonUtility.ToJson(rowRequest);
+                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 14, rowJson);
+            }
+        }
+        internal string fhd()
+        {
+            return mGameId;
+        }
+
+        private int GetPairValue(int[] dice)
+        {
+            if (dice[0] == dice[1])
+            {
+                return dice[0];
+            }
+            else if (dice[0] == dice[2])
+            {
+                return dice[0];
+            }
+            else if (dice[1] == dice[2])
+            {
+                return dice[1];
+            }
+            else
+            {
+                return -1;
+            }
+        }
+        internal long fgg()
+        {
+            return mConfirmBet;
+        }
+        /// <summary>
+        /// 下注相同.
+        /// </summary>
+        internal void fio()
+        {
+            SICBOProto.SC_SUBS_SEND_SAME_GAME request = new SICBOProto.SC_SUBS_SEND_SAME_GAME();
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 5, json);
+        }
+        private int ConvertToTableIndex(lm type, int start)
+        {
+            int doReturn = -1;
+            if (7 <= (int)type && (int)type <= 20)
+            {
+                doReturn = start + 17 - 4;
+            }
+            switch (type)
+            {
+                case lm.enOdds_BigSmall:
+                    {
+                        if (start == 4)
+                        {
+                            doReturn = 0;
+                        }
+                        else if (start == 17)
+                        {
+                            doReturn = 1;
+                        }
+                    }
+                    break;
+                case lm.enOdds_OddEven:
+                    {
+                        doReturn = start - 3;
+                    }
+                    break;
+                case lm.enOdds_2sameIn6:
+                    {
+                        doReturn = start + 4 - 1;
+                    }
+                    break;
+                case lm.enOdds_3sameIn6:
+                    {
+                        doReturn = start + 10 - 1;
+                    }
+                    break;
+                case lm.enOdds_3sameIn1:
+                    {
+                        doReturn = 16;
+                    }
+                    break;
+                case lm.enOdds_2In15:
+                    {
+                        if (start == 12)
+                        {
+                            doReturn = 31;
+                        }
+                        else if (start == 13)
+                        {
+                            doReturn = 32;
+                        }
+                        else if (start == 14)
+                        {
+                            doReturn = 33;
+                        }
+                        else if (start == 15)
+                        {
+                            doReturn = 34;
+                        }
+                        else if (start == 16)
+                        {
+                            doReturn = 35;
+                        }
+                        else if (start == 23)
+                        {
+                            doReturn = 36;
+                        }
+                        else if (start == 24)
+                        {
+                            doReturn = 37;
+                        }
+                        else if (start == 25)
+                        {
+                            doReturn = 38;
+                        }
+                        else if (start == 26)
+                        {
+                            doReturn = 39;
+                        }
+                        else if (start == 34)
+                        {
+                            doReturn = 40;
+                        }
+                        else if (start == 35)
+                        {
+                            doReturn = 41;
+                        }
+                        else if (start == 36)
+                        {
+                            doReturn = 42;
+                        }
+                        else if (start == 45)
+                        {
+                            doReturn = 43;
+                        }
+                        else if (start == 46)
+                        {
+                            doReturn = 44;
+                        }
+                        else if (start == 56)
+                        {
+                            doReturn = 45;
+                        }
+                    }
+                    break;
+                case lm.enOdds_1In6:
+                    {
+                        doReturn = start + 46 - 1;
+                    }
+                    break;
+            }
+            return doReturn;
+        }
+        /// <summary>
+        /// 设置游戏状态.
+        /// </summary>
+        private void SetGameState(lk state, int allTime = 0, int remainTime = 0, bool animate = true)
+        {
+            switch (state)
+            {
+                case lk.enGameState_noStart:
+                    {
+                        mTableChipsScp.fll(false, animate);
+                        mTableButtonsScp.flc(false);
+                        mTextInfoScp.fne(allTime / 1000, remainTime / 1000);
+                        SetBetButtonsEnabled(false);
+                        mResultScp.fft();
+                    }
+                    break;
+                case lk.enGameState_bet:
+                    {
+                        mTableChipsScp.fll(false, animate);
+                        mTableButtonsScp.flc(animate);
+                        mTextInfoScp.fnd(allTime / 1000, remainTime / 1000);
+                        SetBetButtonsEnabled(true);
+                        mResultScp.fft();
+                    }
+                    break;
+                case lk.enGameState_waitDealing:
+                    {
+                        mTableChipsScp.fll(true, animate);
+                        mTableButtonsScp.flb(animate);
+                        mTextInfoScp.fng();
+                        SetBetButtonsEnabled(false);
+                        mResultScp.fft();
+                    }
+                    break;
+                case lk.enGameState_dealing:
+                    {
+                        mTableChipsScp.fll(true, false);
+                        mTableButtonsScp.flb(false);
+                        mTextInfoScp.fnh();
+                        SetBetButtonsEnabled(false);
+                        mResultScp.fft();
+
+                        fjp(mArtFontStartdealingSpt, 2.0F);
+                        LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_STARTDEALING));
+                    }
+                    break;
+                case lk.enGameState_result:
+                    {
+                        mTableChipsScp.fll(true, animate);
+                        mTableButtonsScp.flb(animate);
+                        mTextInfoScp.fno();
+                        SetBetButtonsEnabled(false);
+                    }
+                    break;
+                default:
+                    Debug.LogError("Error game status.");
+                    break;
+            }
+        }
+        internal void fjq()
+        {
+            mTableTipsScp.fcy(mArtFontChipsBugouSpt, 2.0F);
+            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_NOMOREBET));
+        }
+        internal void bbao()
+        {
+            mTableTipsScp.fcy(mArtFontChipsBugouSpt, 2.0F);
+            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_NOMOREBET));
+        }
+        private void OnQueryHistory(SICBOProto.SC_SUBS_QUERY_HISTORY message)
+        {
+            if (fhf() != fhf())
+            {
+                return;
+            }
+            nt b;
+            b = new nt();
+            if (message.bigBallList.evenLists != null)
+            {
+                b.bow = message.bigBallList.evenLists;
+            }
+            if (message.bigBallList.bigLists != null)
+            {
+                b.box = message.bigBallList.bigLists;
+            }
+            b.bou = message.bigBallList.balls;
+            m_DataRecordScp.fee(b);
+
+
+        }
+        private void ClearUnConfirmBets()
+        {
+            foreach (KeyValuePair<int, long> key in mUnConfirmNumberDic)
+            {
+                if (mConfirmBeNumberDic.ContainsKey(key.Key))
+                {
+                    mTableChipsScp.flj(key.Key, -1, 0, mConfirmBeNumberDic[key.Key], false);
+                }
+                else
+                {
+                    mTableChipsScp.flj(key.Key, 0, 0, 0, false);
+                }
+            }
+
+            SetCurBet(fgc() - fgi());
+            SetCurBet(fgc() < 0 ? 0 : fgc());
+            mUnConfirmNumberDic.Clear();
+            SetUnConfirmBet(0);
+            SetJetton(CurPlayerInfo.jetton);
+            SetErrorBetType(-1);
+        }
+        private void ClearBeforeDealing()
+        {
+            ClearUnConfirmBets();
+        }
+
+        public bool bayp(int[] dice)
+        {
+            if (dice == null || dice.Length != 3)
+            {
+                return false;
+            }
+            if (dice[0] == dice[1] && dice[0] == dice[2])
+            {
+                return true;
+            }
+            return false;
+        }
+        internal nw fig()
+        {
+            return mWhirlMgScp.foa();
+        }
+        internal void fih(long value)
+        {
+            if (value > 0)
+            {
+                Debug.LogError("setOneChipS:" + value);
+                SetOneChipValue(value);
+            }
+        }
+        internal int bayb()
+        {
+            return mLogicSeq;
+        }
+        private void OnGameMessage(int id, object data)
+        {
+            ff message = (ff)data;
+            bool processResult = false;
+            switch (message.nc)
+            {
+                case 1:
+                    processResult = CheckLogicSeq(message.nu.logicSeq);
+                    break;
+                case 6:
+                    processResult = CheckLogicSeq(message.nw.logicSeq);
+                    break;
+                case 8:
+                    processResult = CheckLogicSeq(message.nv.logicSeq);
+                    break;
+                case 5:
+                    processResult = CheckLogicSeq(message.oe.logicSeq);
+                    break;
+                case 3:
+                    processResult = CheckLogicSeq(message.oc.logicSeq);
+                    break;
+                case 7:
+                    processResult = CheckLogicSeq(message.ny.logicSeq);
+                    break;
+                case 4:
+                    processResult = CheckLogicSeq(message.od.logicSeq);
+                    break;
+                case 9:
+                    processResult = CheckLogicSeq(message.oa.logicSeq);
+                    break;
+                case 10:
+                    processResult = CheckLogicSeq(message.nz.logicSeq);
+                    break;
+                case 2:
+                    processResult = CheckPlayerLogicSeq(message.og.logicSeq, message.og.playerid);
+                    break;
+                case 17://GAMING.
+                    processResult = CheckLogicSeq(message.oj.logicSeq);
+                    break;
+            }
+            if (processResult)
+            {
+                return;
+            }
+            switch (message.nc)
+            {
+                case 1:
+                    OnSendBet(message.nu);
+                    break;
+                case 6:
+                    OnBet2X(message.nw);
+                    break;
+                case 3:
+                    OnBetUndo(message.oc);
+                    break;
+                case 4:
+                    OnBetClear(message.od);
+                    break;
+                case 5:
+                    OnBetSame(message.oe);
+                    break;
+                case 8:
+                    OnGameStart(message.nv);
+                    break;
+                case 9:
+                    OnStopBet(message.oa);
+                    break;
+                case 10:
+                    OnGameDealing(message.nz);
+                    break;
+                case 2:
+                    OnBetConfirm(message.og);
+                    break;
+                case 7:
+                    OnGameResult(message.ny);
+                    break;
+                case 16:
+                    OnQueryBallHistory(message.oh);
+                    break;
+                case 15:
+                    OnQueryHistoryDetail(message.oi);
+                    break;
+                case 12:
+                    OnBackLobby(message.of);
+                    break;
+                case 14:
+                    OnQueryRowHistory(message.on);
+                    break;
+                case 13:
+                    OnQueryHistory(message.ob);
+                    break;
+                case 17://GAMING.
+                    OnBetError(message.oj);
+                    break;
+            }
+        }
+        private void SetErrorBetType(int value)
+        {
+            mErrorBetType = value;
+        }
+
+        private void ShowDefaultHistory()
+        {
+            m_DataHishtorysScp.ffg();
+            m_DataHishtoryScp.fdi(false);
+            mTableButtonsScp.fkx(nq.History);
+        }
+        private void OnSendBet(SICBOProto.SC_SUBS_SEND_BET message)
+        {
+            if (message.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                return;
+            }
+            AddBet(true, message.bet);
+            CurPlayerInfo.jetton = message.totalJetton;
+            SetCurBet(fgc() + message.bet.betCount);
+            SetUnConfirmBet(fgi() + message.bet.betCount);
+            SetJetton(message.totalJetton);
+            mTextInfoScp.fnl(CurPlayerInfo.playerNickName, fga(), true, 0F);
+            mTableButtonsScp.fkz();
+            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CHIPS_ADD));
+            if (fgx() != -1)
+            {
+                string mTipString = LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CONFIRM_ERROR);
+                mTipString = string.Format(mTipString, nr.fcr(fgs()[fgx()]), nr.fcr(fgq()[fgx()]));
+                fjo(mTipString, 2.0F);
+            }
+        }
+        private void OnGameStart(SICBOProto.SC_SUBS_GAME_START message)
+        {
+            SetWinLose(0);
+            ResetAllBets();
+            RefreshInfo(false, 0F);
+            mResultScp.fft();
+            SetGameUniqueId(message.gameUniqueId);
+            mTextInfoScp.fnn(fhj());
+            print("cur waite time is " + message.waitTime);
+            SetGameState(lk.enGameState_bet, message.waitTime, message.waitTime, true);
+            fjp(mArtFontPlaceBetsSpt, 2.0F);
+            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_PLACEYOURBETS));
+            if (!string.IsNullOrEmpty(message.vedioAddress))
+            {
+                m_LiveStreamScp.fot(message.vedioAddress, true);
+            }
+        }
+        internal void fit(int index, string text, int historyId)
+        {
+            mHistoryDetail.fen(index, text);
+            //查询个人投注的每一把的数据
+            //详情投注历史
+            PRISALIXProto.CS_SUBS_QUERY_HISTORY_Detail request = new PRISALIXProto.CS_SUBS_QUERY_HISTORY_Detail()
+            {
+                historyUniqueId = historyId
+            };
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 15, json);
+        }
+
+        internal long baww()
+        {
+            return mCurBet;
+        }
+        internal Sprite fjt(int index)
+        {
+            --index;
+            return m_CardTypeSpt[index];
+        }
+        private void OnReconnect(int id, object data)
+        {
+            ClientProto.SC_CMD_ROOM_ENTER_body enterBdbody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            if (enterBdbody == null)
+            {
+                return;
+            }
+            if (enterBdbody.isReconnect)
+            {
+                ClientProto.FixRoomInfo mFixroom = enterBdbody.roomInfo;
+                Poker7Proto.PveRoomPoker7Info mRoominfo = JsonUtility.FromJson<Poker7Proto.PveRoomPoker7Info>(mFixroom.fixRoomPrivate);
+                if (mRoominfo.gameStatus.logicSeq != 0 && mRoominfo.gameStatus.logicSeq == fhh())
+                {
+                    return;
+                }
+            }
+            EnterRoom();
+        }
+
+        internal long baxa()
+        {
+            return mConfirmBet;
+        }
+        internal long baxc()
+        {
+            return mUnConfirmBet;
+        }
+        private void SetGameUniqueId(string value)
+        {
+            mGameUniqueId = value;
+        }
+        public bool fhr(int[] dice)
+        {
+            if (dice == null || dice.Length != 3)
+            {
+                return false;
+            }
+            if (dice[0] == dice[1] && dice[0] == dice[2])
+            {
+                return true;
+            }
+            return false;
+        }
+        internal void fjp(Sprite sprite, float duration = 2.0f)
+        {
+            mTableTipsScp.fcy(sprite, duration);
+        }
+        private void OnStopBet(SICBOProto.SC_SUBS_GAME_STOP_BET message)
+        {
+            ClearBeforeDealing();
+            RefreshInfo(false, 0);
+            SetGameState(message.gameStatus);
+            SetGameUniqueId(message.gameUniqueId);
+            mTextInfoScp.fnn(fhj());
+        }
+        private bool CheckLogicSeq(int logicSeq)
+        {
+            Debug.LogError("ISEQ:" + logicSeq + ":" + fhh());
+            if (fhh() != logicSeq && (fhh() != (logicSeq - 1)) && (fhh() != (logicSeq - 2)))
+            {
+                //发送重新进入
+                Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + fhh());
+                SetLogicSeq(-1);
+                mz.byr(Time.realtimeSinceStartup + 2.0F);
+                mz.bzi();
+                return true;
+            }
+            else
+            {
+                SetLogicSeq(logicSeq);
+            }
+            return false;
+        }
+        internal int fhh()
+        {
+            return mLogicSeq;
+        }
+        /// <summary>
+        /// 切换UI.
+        /// </summary>
+        internal bool bazc(nq panel)
+        {
+            bool resutl = false;
+            bool mVertical = mWhirlMgScp.foa() == nw.VerticalScreen;
+            if (panel == nq.Rule)
+            {
+                resutl = m_DataRuleScp.fej(mVertical);
+            }
+            else
+            {
+
+                switch (panel)
+                {
+                    case nq.History:
+                        resutl = m_DataHishtoryScp.fdi(mVertical);
+                        m_DataRecordScp.feg();
+                        m_DataHishtorysScp.ffg();
+                        break;
+                    case nq.Record:
+                        {
+                            resutl = m_DataRecordScp.fef(mVertical);
+                            m_DataHishtoryScp.fdh();
+                            m_DataHishtorysScp.ffg();
+                        }
+                        break;
+                    case nq.Payment:
+                        {
+                            resutl = m_DataHishtorysScp.ffh(mVertical);
+                            m_DataHishtoryScp.fdh();
+                            m_DataRecordScp.feg();
+                        }
+                        break;
+                    default:
+                        {
+                            if (mVertical)
+                            {
+                                m_DataHishtoryScp.fdh();
+                                m_DataRecordScp.feg();
+                                m_DataHishtorysScp.ffg();
+                            }
+                            m_DataRuleScp.fei();
+                        }
+                        break;
+                }
+                mTableButtonsScp.fkx(panel);
+            }
+            return resutl;
+        }
+        /// <summary>
+        /// 切换UI.
+        /// </summary>
+        internal bool fie(nq panel)
+        {
+            bool resutl = false;
+            bool mVertical = mWhirlMgScp.foa() == nw.VerticalScreen;
+            if (panel == nq.Rule)
+            {
+                resutl = m_DataRuleScp.fej(mVertical);
+            }
+            else
+            {
+
+                switch (panel)
+                {
+                    case nq.History:
+                        resutl = m_DataHishtoryScp.fdi(mVertical);
+                        m_DataRecordScp.feg();
+                        m_DataHishtorysScp.ffg();
+                        break;
+                    case nq.Record:
+                        {
+                            resutl = m_DataRecordScp.fef(mVertical);
+                            m_DataHishtoryScp.fdh();
+                            m_DataHishtorysScp.ffg();
+                        }
+                        break;
+                    case nq.Payment:
+                        {
+                            resutl = m_DataHishtorysScp.ffh(mVertical);
+                            m_DataHishtoryScp.fdh();
+                            m_DataRecordScp.feg();
+                        }
+                        break;
+                    default:
+                        {
+                            if (mVertical)
+                            {
+                                m_DataHishtoryScp.fdh();
+                                m_DataRecordScp.feg();
+                                m_DataHishtorysScp.ffg();
+                            }
+                            m_DataRuleScp.fei();
+                        }
+                        break;
+                }
+                mTableButtonsScp.fkx(panel);
+            }
+            return resutl;
+        }
+        private int ConvertToBetType(out lm type, int index)
+        {
+            int doReturn;
+            if (0 <= index && index < 2)
+            {
+                type = lm.enOdds_BigSmall;
+                doReturn = index == 0 ? 4 : 17;
+            }
+            else if (2 <= index && index < 4)
+            {
+                type = lm.enOdds_OddEven;
+                doReturn = index == 3 ? 6 : 5;
+            }
+            else if (4 <= index && index < 10)
+            {
+                type = lm.enOdds_2sameIn6;
+                doReturn = index - 4 + 1;
+            }
+            else if (10 <= index && index < 16)
+            {
+                type = lm.enOdds_3sameIn6;
+                doReturn = index - 10 + 1;
+            }
+            else if (16 <= index && index < 17)
+            {
+                type = lm.enOdds_3sameIn1;
+                doReturn = 0;
+            }
+            else if (17 <= index && index < 31)
+            {
+                type = (lm)(7 + index - 17);
+                doReturn = index - 16 + 3;
+            }
+            else if (index == 31)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 12;
+            }
+            else if (index == 32)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 13;
+            }
+            else if (index == 33)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 14;
+            }
+            else if (index == 34)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 15;
+            }
+            else if (index == 35)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 16;
+            }
+            else if (index == 36)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 23;
+            }
+            else if (index == 37)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 24;
+            }
+            else if (index == 38)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 25;
+            }
+            else if (index == 39)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 26;
+            }
+            else if (index == 40)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 34;
+            }
+            else if (index == 41)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 35;
+            }
+            else if (index == 42)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 36;
+            }
+            else if (index == 43)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 45;
+            }
+            else if (index == 44)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 46;
+            }
+            else if (index == 45)
+            {
+                type = lm.enOdds_2In15;
+                doReturn = 56;
+            }
+            else if (46 <= index && index < 52)
+            {
+                type = lm.enOdds_1In6;
+                doReturn = index - 46 + 1;
+            }
+            else
+            {
+                Debug.LogError("Error table index " + index);
+                doReturn = 0;
+                type = lm.enOdds_1In6;
+            }
+            return doReturn;
+        }
+        private void SetLocalOddsList(int[] value)
+        {
+            mLocalOddsList = value;
+        }
+        private void ShowBetLimitPrompt(int index)
+        {
+            lm mType = lm.enOdds_1In6;
+            int mStart = ConvertToBetType(out mType, index);
+            string mTipString = LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CONFIRM_ERROR);
+            mTipString = string.Format(mTipString, nr.fcr(fgs()[(int)mType]), nr.fcr(fgq()[(int)mType]));
+            fjo(mTipString, 2.0F);
+        }
+        internal void bbaq(Text text)
+        {
+            try
+            {
+                float left = text.preferredWidth;
+                RectTransform temp = text.transform.Find("image_underline") as RectTransform;
+                temp.sizeDelta = new Vector2(left, 1.0F);
+            }
+            catch (System.Exception ex)
+            {
+                Debug.LogError("add underline error." + "\n" + ex.Message);
+            }
+        }
+        internal int baxt()
+        {
+            return mBlindMax;
+        }
+        private void ResetAllBets()
+        {
+            if (null != ShanshuoCor)
+            {
+                StopCoroutine(ShanshuoCor);
+                ShanshuoCor = null;
+            }
+            mTableChipsScp.flp();
+            foreach (KeyValuePair<int, long> key in mUnConfirmNumberDic)
+            {
+                mTableChipsScp.flj(key.Key, 0, 0, 0, false);
+                mConfirmBeNumberDic.Remove(key.Key);
+            }
+
+            foreach (KeyValuePair<int, long> key in mConfirmBeNumberDic)
+            {
+                mTableChipsScp.flj(key.Key, 0, 0, 0, false);
+            }
+
+            foreach (KeyValuePair<int, long> key in mTotalCofmNumberDIc)
+            {
+                mTableChipsScp.flj(key.Key, 0, 0, 0, false);
+            }
+
+            mUnConfirmNumberDic.Clear();
+            mConfirmBeNumberDic.Clear();
+            mTotalCofmNumberDIc.Clear();
+            mWinGameBetLst.Clear();
+            SetUnConfirmBet(0);
+            SetConfirmBet(0);
+            SetCurBet(0);
+            SetErrorBetType(-1);
+        }
+        private bool CheckPlayerLogicSeq(int logicSeq, string playerId)
+        {
+            Debug.LogError("ISEQ:" + logicSeq + ":" + fhh());
+            if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id.CompareTo(playerId) == 0 && (fhh() != logicSeq && (fhh() != (logicSeq - 1)) && (fhh() != (logicSeq - 2))))
+            {
+                Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + fhh());
+                SetLogicSeq(-1);
+                mz.byr(Time.realtimeSinceStartup + 2.0F);
+                mz.bzi();
+                return true;
+            }
+            else
+            {
+                SetLogicSeq(logicSeq);
+            }
+            return false;
+        }
+        /// <summary>
+        /// 撤回一轮.
+        /// </summary>
+        private void OnBetUndo(SICBOProto.SC_SUBS_SEND_BET_UNDO message)
+        {
+            if (message.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                return;
+            }
+            if (mUnConfirmNumberDic.Count == 0)
+            {
+                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_BET_UNDO), 2.0F);
+                return;
+            }
+            ClearUnConfirmBets();
+            foreach (SICBOProto.oneBet ob in message.newBetLists)
+            {
+                SetCurBet(fgc() + ob.betCount);
+                SetUnConfirmBet(fgi() + ob.betCount);
+                AddBet(true, ob);
+            }
+            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CHIPS_ADD));
+            if (mUnConfirmNumberDic.Count == 0 && mConfirmBeNumberDic.Count == 0)
+            {
+                mTableButtonsScp.fky();
+            }
+            else if (mUnConfirmNumberDic.Count == 0)
+            {
+                mTableButtonsScp.fla();
+            }
+            foreach (KeyValuePair<int, long> ob in mUnConfirmNumberDic)
+            {
+                lm mType = lm.enOdds_1In6;
+                int mStart = ConvertToBetType(out mType, ob.Key);
+                if (fgs()[(int)mType] > ob.Value || ob.Value > fgq()[(int)mType])
+                {
+                    ShowBetLimitPrompt(ob.Key);
+                    return;
+                }
+            }
+        }
+        private void SetBetButtonsEnabled(bool enable)
+        {
+            if (enable)
+            {
+                if (fgi() != 0)
+                {
+                    mTableButtonsScp.fkz();
+                }
+                else if (fgg() != 0)
+                {
+                    mTableButtonsScp.fla();
+                }
+                else
+                {
+                    mTableButtonsScp.fky();
+                }
+                mTableChipsScp.flm();
+            }
+            else
+            {
+                mTableButtonsScp.fla();
+                mTableChipsScp.fln();
+            }
+        }
+        internal void bazf(long value)
+        {
+            if (value > 0)
+            {
+                Debug.LogError("setOneChipS:" + value);
+                SetOneChipValue(value);
+            }
+        }
+        internal void bazh()
+        {
+            if (m_FloatingBox)
+            {
+                m_FloatingBox.Close();
+            }
+        }
+        internal void bazj()
+        {
+            if (fgx() == -1)
+            {
+                SICBOProto.SC_SUBS_SEND_BET_CONFIRM request = new SICBOProto.SC_SUBS_SEND_BET_CONFIRM();
+                string json = JsonUtility.ToJson(request);
+                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 2, json);
+            }
+            else
+            {
+                string mTipString = LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CONFIRM_ERROR);
+                mTipString = string.Format(mTipString, nr.fcr(fgs()[fgx()]), nr.fcr(fgq()[fgx()]));
+                fjo(mTipString, 2.0F);
+            }
+        }
+        internal void fil()
+        {
+            if (fgx() == -1)
+            {
+                SICBOProto.SC_SUBS_SEND_BET_CONFIRM request = new SICBOProto.SC_SUBS_SEND_BET_CONFIRM();
+                string json = JsonUtility.ToJson(request);
+                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 2, json);
+            }
+            else
+            {
+                string mTipString = LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CONFIRM_ERROR);
+                mTipString = string.Format(mTipString, nr.fcr(fgs()[fgx()]), nr.fcr(fgq()[fgx()]));
+                fjo(mTipString, 2.0F);
+            }
+        }
+        internal void fip()
+        {
+            foreach (KeyValuePair<int, long> ob in mUnConfirmNumberDic)
+            {
+                lm mType;
+                ConvertToBetType(out mType, ob.Key);
+                if (fgs()[(int)mType] > ob.Value * 2 || ob.Value * 2 > fgq()[(int)mType])
+                {
+                    ShowBetLimitPrompt(ob.Key);
+                    return;
+                }
+            }
+            SICBOProto.SC_SUBS_SEND_BET_2X request = new SICBOProto.SC_SUBS_SEND_BET_2X();
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 6, json);
+        }
+        internal void bazn()
+        {
+            foreach (KeyValuePair<int, long> ob in mUnConfirmNumberDic)
+            {
+                lm mType;
+                ConvertToBetType(out mType, ob.Key);
+                if (fgs()[(int)mType] > ob.Value * 2 || ob.Value * 2 > fgq()[(int)mType])
+                {
+                    ShowBetLimitPrompt(ob.Key);
+                    return;
+                }
+            }
+            SICBOProto.SC_SUBS_SEND_BET_2X request = new SICBOProto.SC_SUBS_SEND_BET_2X();
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 6, json);
+        }
+        internal bool bayq(ln type)
+        {
+            bool result = false;
+            if (leoprardType != ln.EAT_EXCEPT_DICE && leoprardType != ln.EAT_EXCEPT_NUMBER_DICE)
+            {
+                result = true;
+            }
+            return result;
+        }
+        internal bool fhs(ln type)
+        {
+            bool result = false;
+            if (leoprardType != ln.EAT_EXCEPT_DICE && leoprardType != ln.EAT_EXCEPT_NUMBER_DICE)
+            {
+                result = true;
+            }
+            return result;
+        }
+        internal int[] baxm()
+        {
+            return mBlindMinList;
+        }
+        internal int baxe()
+        {
+            return mBlindMin;
+        }
+        internal void bayh()
+        {
+            mTableButtonsScp.MyStart();
+            m_LiveStreamScp.MyStart();
+            LMMonoSingleton<SoundManager>.GetInstance().cau(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_BG), true);
+            ShowDefaultHistory();
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(9, OnGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(14, OnReconnect);
+            SetErrorBetType(-1);
+            IsFirst = true;
+            EnterRoom();
+            SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 16, json);
+            LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
+            m_DataRecordScp.Init();
+        }
+        internal void bazk()
+        {
+            SICBOProto.SC_SUBS_SEND_BET_CLEAR request = new SICBOProto.SC_SUBS_SEND_BET_CLEAR();
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 4, json);
+        }
+        internal void bazp()
+        {
+            mBoxInfoScp.fco(LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_BOX_CONTENT_LEAVE), new UIGame13Box.b(BackToLobby), UIGame13Box.a.Button_Ok_Close);
+        }
+        private void OnBetSame(SICBOProto.SC_SUBS_SEND_SAME_GAME message)
+        {
+            if (message.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                return;
+            }
+            if (!string.IsNullOrEmpty(message.errorMsg))
+            {
+                mTableTipsScp.fcx(message.errorMsg, 2.0F);
+            }
+            else if (message.newBetLists == null || message.newBetLists.Length == 0)
+            {
+                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_BET_SAME), 2.0F);
+            }
+            else
+            {
+                ClearUnConfirmBets();
+                for (int vi = 0; vi < message.newBetLists.Length; vi++)
+                {
+                    SetCurBet(fgc() + message.newBetLists[vi].betCount);
+                    SetUnConfirmBet(fgi() + message.newBetLists[vi].betCount);
+                    AddBet(true, message.newBetLists[vi]);
+                }
+                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CHIPS_ADD));
+                mTableButtonsScp.fkz();
+            }
+        }
+        public static UIGame13Root baws()
+        {
+            return _instances;
+        }
+        internal void fin()
+        {
+            SICBOProto.SC_SUBS_SEND_BET_UNDO request = new SICBOProto.SC_SUBS_SEND_BET_UNDO();
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 3, json);
+        }
+
+        /// <summary>
+        /// 返回中奖项.
+        /// </summary>
+        internal int[] bayr(int[] dice)
+        {
+            List<int> results = new List<int>();
+            int mSum = 0;
+            if (dice != null && dice.Length == 3)
+            {
+                if (dice[0] > nr.fcq() || dice[1] > nr.fcq() || dice[2] > nr.fcq())
+                {
+                    return null;
+                }
+                System.Array.Sort(dice);
+                for (int i = 0; i < dice.Length; i++)
+                {
+                    mSum += dice[i];
+                }
+                bool mIsOneInSix = true;
+                if (mIsOneInSix)
+                {
+                    for (int i = 0; i < dice.Length; i++)
+                    {
+                        results.Add(dice[i] + 46 - 1);
+                    }
+                }
+                bool mIsOdd = true;
+                bool mIsEvent = true;
+                if (fhr(dice))
+                {
+                    mIsOdd = false;
+                    mIsEvent = false;
+                }
+
+                bool mIsBundleNumber = true;
+                if (leoprardType != ln.EAT_EXCEPT_NUMBER_DICE && fhr(dice))
+                {
+                    mIsBundleNumber = false;
+                }
+                if (mSum <= 10 && mSum >= 4 && mIsOdd)
+                {
+                    results.Add(0);
+                }
+                else if (mSum > 10 && mSum < 18 && mIsOdd)
+                {
+                    results.Add(1);
+                }
+                if (mSum % 2 == 0 && mIsEvent)
+                {
+                    results.Add(3);
+                }
+                else if (mSum % 2 != 0 && mIsEvent)
+                {
+                    results.Add(2);
+                }
+                if (dice[0] == dice[1] && dice[1] == dice[2])
+                {
+                    results.Add(16);
+                    results.Add(10 + dice[0] - 1);
+                }
+                int mTwo = GetPairValue(dice);
+                if (mTwo != -1)
+                {
+                    results.Add(4 + mTwo - 1);
+                }
+                Debug.LogError(" winIndex:" + mSum + ":" + mIsBundleNumber);
+                if (mSum >= 4 && mSum <= 17 && mIsBundleNumber)
+                {
+                    results.Add(17 + (dice[0] + dice[1] + dice[2]) - 4);
+                }
+                int[] resultArry = new int[] { 12, 13, 14, 15, 16, 23, 24, 25, 26, 34, 35, 36, 45, 46, 56 };
+                int m1 = dice[0] * 10 + dice[1];
+                int m2 = dice[0] * 10 + dice[2];
+                int m3 = dice[1] * 10 + dice[0];
+                int m4 = dice[1] * 10 + dice[2];
+                int m5 = dice[2] * 10 + dice[0];
+                int m6 = dice[2] * 10 + dice[1];
+                for (int i = 0; i < resultArry.Length; i++)
+                {
+                    if (resultArry[i] == m1 || resultArry[i] == m2 || resultArry[i] == m3 || resultArry[i] == m4 || resultArry[i] == m5 || resultArry[i] == m6)
+                    {
+                        results.Add(31 + i);
+                    }
+                }
+            }
+            return results.ToArray();
+        }
+        internal void bazl()
+        {
+            SICBOProto.SC_SUBS_SEND_BET_UNDO request = new SICBOProto.SC_SUBS_SEND_BET_UNDO();
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 3, json);
+        }
+        internal int[] fgu()
+        {
+            return mLocalOddsList;
+        }
+        internal float[] baxp()
+        {
+            return _singleODDS;
+        }
+        internal string fhj()
+        {
+            return mGameUniqueId;
+        }
+        private void OnQueryHistoryDetail(RouletteProto.SC_SUBS_QUERY_HISTORY_Detail detail)
+        {
+            if (detail.betLists == null)
+                return;
+            mHistoryDetail.feo(detail.betLists, detail.ball, detail.gameId);
+        }
+        internal int[] fgo()
+        {
+            return mBlindShow;
+        }
+        internal int[] baxo()
+        {
+            return mLocalOddsList;
+        }
+        internal void bbam(string text, float duration = 2.0F)
+        {
+            mTableTipsScp.fcx(text, duration);
+        }
+        internal void bazi(int index)
+        {
+            if (fga() - fgi() - fge() < 0)
+            {
+                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CHIPS_NOTENOUGT), 2.0F);
+                return;
+            }
+            lm mType = lm.enOdds_1In6;
+            int mStart = ConvertToBetType(out mType, index);
+            Debug.LogFormat("bet type is : {0}, bet start is {1}.", mType.ToString(), mStart);
+            long mHadeBetMonet = 0;
+            if (mUnConfirmNumberDic.ContainsKey(index))
+            {
+                mHadeBetMonet += mUnConfirmNumberDic[index];
+            }
+            if (mConfirmBeNumberDic.ContainsKey(index))
+            {
+                mHadeBetMonet += mConfirmBeNumberDic[index];
+            }
+            mHadeBetMonet = fge() + mHadeBetMonet;
+            if (fgs()[(int)mType] > mHadeBetMonet || mHadeBetMonet > fgq()[(int)mType])
+            {
+                ShowBetLimitPrompt(index);
+                return;
+            }
+            SICBOProto.CS_SUBS_SEND_BET mSendData = new SICBOProto.CS_SUBS_SEND_BET()
+            {
+                betType = mType,
+                betStart = mStart,
+                betCount = fge(),
+            };
+            string mSendJson = JsonUtility.ToJson(mSendData);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 1, mSendJson);
+        }
+        internal void bazm()
+        {
+            SICBOProto.SC_SUBS_SEND_SAME_GAME request = new SICBOProto.SC_SUBS_SEND_SAME_GAME();
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 5, json);
+        }
+        private void Update()
+        {
+            if (Input.GetKeyDown(KeyCode.Escape))
+            {
+                if (mBoxInfoScp.fcn())
+                {
+                    mBoxInfoScp.fcp();
+                }
+                else
+                {
+                    mBoxInfoScp.fco(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_BOX_CONTENT_LEAVE), new UIGame13Box.b(BackToLobby), UIGame13Box.a.Button_Ok_Close);
+                }
+            }
+            if (Application.platform != RuntimePlatform.WindowsPlayer && Application.platform != RuntimePlatform.WindowsEditor)
+            {
+                if (Input.acceleration.x >= 0.8F || Input.acceleration.x <= -0.8F)
+                {
+                    if (mWhirlMgScp.fny(nw.VerticalScreen))
+                    {
+                        if (m_FloatingBox)
+                        {
+                            m_FloatingBox.Close();
+                        }
+                        LMMonoSingleton<GameManager>.GetInstance().bfw(false);
+                        m_DataHishtoryScp.fdh();
+                        m_DataHishtorysScp.ffg();
+                        mTableButtonsScp.fkx(nq.CloseAll);
+                    }
+                }
+                if (Input.acceleration.y >= 0.8F || Input.acceleration.y <= -0.8F)
+                {
+                    if (mWhirlMgScp.fny(nw.HorizontalScreen))
+                    {
+                        if (m_FloatingBox)
+                        {
+                            m_FloatingBox.Close();
+                        }
+                        LMMonoSingleton<GameManager>.GetInstance().bfw(true);
+                        ShowDefaultHistory();
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// 显示log提示框
+        /// </summary>
+        internal void fjo(string text, float duration = 2.0F)
+        {
+            mTableTipsScp.fcx(text, duration);
+        }
+        public SICBOProto.historyBallLists bayf()
+        {
+            return mHistoryBallLists;
+        }
+        internal void bazr(int index, string text, int historyId)
+        {
+            mHistoryDetail.fen(index, text);
+            //查询个人投注的每一把的数据
+            //详情投注历史
+            PRISALIXProto.CS_SUBS_QUERY_HISTORY_Detail request = new PRISALIXProto.CS_SUBS_QUERY_HISTORY_Detail()
+            {
+                historyUniqueId = historyId
+            };
+            string json = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 15, json);
+        }
+        internal int[] baxk()
+        {
+            return mBlindMaxList;
+        }
+        private void BackToLobby()
+        {
+            LMMonoSingleton<GameManager>.GetInstance().bfo(mw.enFunc_NumbergamePage);
+            LMMonoSingleton<GameManager>.GetInstance().bfm(fhd());
+            mn.bax(mn.sm, false);
+            ClientProto.CS_CMD_ROOM_BACKLOBBY request = new ClientProto.CS_CMD_ROOM_BACKLOBBY();
+            request.cmd = 32;
+            string json = JsonUtility.ToJson(request);
+            mz.byu(json, false);
+        }
+        internal int[] fht(int[] dice)
+        {
+            List<int> results = new List<int>();
+            int mSum = 0;
+            if (dice != null && dice.Length == 3)
+            {
+                if (dice[0] > nr.fcq() || dice[1] > nr.fcq() || dice[2] > nr.fcq())
+                {
+                    return null;
+                }
+                System.Array.Sort(dice);
+                for (int i = 0; i < dice.Length; i++)
+                {
+                    mSum += dice[i];
+                }
+                bool mIsOneInSix = true;
+                if (mIsOneInSix)
+                {
+                    for (int i = 0; i < dice.Length; i++)
+                    {
+                        results.Add(dice[i] + 46 - 1);
+                    }
+                }
+                bool mIsOdd = true;
+                bool mIsEvent = true;
+                if (fhr(dice))
+                {
+                    mIsOdd = false;
+                    mIsEvent = false;
+                }
+
+                bool mIsBundleNumber = true;
+                if (leoprardType != ln.EAT_EXCEPT_NUMBER_DICE && fhr(dice))
+                {
+                    mIsBundleNumber = false;
+                }
+                if (mSum <= 10 && mSum >= 4 && mIsOdd)
+                {
+                    results.Add(0);
+                }
+                else if (mSum > 10 && mSum < 18 && mIsOdd)
+                {
+                    results.Add(1);
+                }
+                if (mSum % 2 == 0 && mIsEvent)
+                {
+                    results.Add(3);
+                }
+                else if (mSum % 2 != 0 && mIsEvent)
+                {
+                    results.Add(2);
+                }
+                if (dice[0] == dice[1] && dice[1] == dice[2])
+                {
+                    results.Add(16);
+                    results.Add(10 + dice[0] - 1);
+                }
+                int mTwo = GetPairValue(dice);
+                if (mTwo != -1)
+                {
+                    results.Add(4 + mTwo - 1);
+                }
+                Debug.LogError(" winIndex:" + mSum + ":" + mIsBundleNumber);
+                if (mSum >= 4 && mSum <= 17 && mIsBundleNumber)
+                {
+                    results.Add(17 + (dice[0] + dice[1] + dice[2]) - 4);
+                }
+                int[] resultArry = new int[] { 12, 13, 14, 15, 16, 23, 24, 25, 26, 34, 35, 36, 45, 46, 56 };
+                int m1 = dice[0] * 10 + dice[1];
+                int m2 = dice[0] * 10 + dice[2];
+                int m3 = dice[1] * 10 + dice[0];
+                int m4 = dice[1] * 10 + dice[2];
+                int m5 = dice[2] * 10 + dice[0];
+                int m6 = dice[2] * 10 + dice[1];
+                for (int i = 0; i < resultArry.Length; i++)
+                {
+                    if (resultArry[i] == m1 || resultArry[i] == m2 || resultArry[i] == m3 || resultArry[i] == m4 || resultArry[i] == m5 || resultArry[i] == m6)
+                    {
+                        results.Add(31 + i);
+                    }
+                }
+            }
+            return results.ToArray();
+        }
+        private void OnBetConfirm(SICBOProto.SC_SUBS_SEND_BET_CONFIRM message)
+        {
+            if (message.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                foreach (SICBOProto.oneBet ob in message.betConfirm)
+                {
+                    int convert = ConvertToTableIndex(ob.betType, ob.betStart);
+                    AddTotalConfirmBet(ob);
+                }
+                return;
+            }
+            else
+            {
+                fiq(nq.Payment, false);
+                ClearUnConfirmBets();
+                foreach (SICBOProto.oneBet ob in message.betConfirm)
+                {
+                    SetConfirmBet(fgg() + ob.betCount);
+                    SetJetton(fga() - ob.betCount);
+                    AddBet(false, ob);
+                }
+                mTableButtonsScp.fla();
+                SetCurBet(0);
+                CurPlayerInfo.jetton = fga();
+                RefreshInfo(true, 0F);
+                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_BETCONFIRM));
+            }
+
+        }
+        private void OnBet2X(SICBOProto.SC_SUBS_SEND_BET_2X message)
+        {
+            if (message.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                return;
+            }
+            if (!string.IsNullOrEmpty(message.errorMsg))
+            {
+                fjo(message.errorMsg, 2.0F);
+            }
+            else if (message.newBetLists == null || message.newBetLists.Length == 0)
+            {
+                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_BET_2XBET), 2.0F);
+            }
+            else
+            {
+                ClearUnConfirmBets();
+                foreach (SICBOProto.oneBet ob in message.newBetLists)
+                {
+                    AddBet(true, ob);
+                    SetCurBet(fgc() + ob.betCount);
+                    SetUnConfirmBet(fgi() + ob.betCount);
+                }
+            }
+            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CHIPS_ADD));
+        }
+        internal Sprite bbar(int index)
+        {
+            --index;
+            return m_CardTypeSpt[index];
+        }
+        internal long bawu()
+        {
+            return mJetton;
+        }
+        internal string baxz()
+        {
+            return mRoomId;
+        }
+        private void SetGameId(string value)
+        {
+            mGameId = value;
+        }
+        private void SetCurBet(long value)
+        {
+            mCurBet = value;
+        }
+        private void SetBlindMin(int value)
+        {
+            mBlindMin = value;
+        }
+        private void SetBlindMax(int value)
+        {
+            mBlindMax = value;
+        }
+        private void SetWinLose(long value)
+        {
+            mWinLose = value;
+        }
+        private void OnBetError(SICBOProto.SC_SUBS_BET_ERROR message)
+        {
+            if (string.IsNullOrEmpty(message.errorMsg))
+                return;
+
+            fjo(message.errorMsg, 2.0F);
+        }
+        internal void fij()
+        {
+            if (m_FloatingBox)
+            {
+                m_FloatingBox.Close();
+            }
+        }
+        internal void fii(int index, bool flag, bool option, Vector3 position)
+        {
+            if (m_FloatingBox)
+            {
+                long minBet = 0;
+                long maxBet = 0;
+                float left = -1;
+                lm mType = lm.enOdds_1In6;
+                int mStart = ConvertToBetType(out mType, index);
+                minBet = fgs()[(int)mType];
+                maxBet = fgq()[(int)mType];
+                if (fgu() != null)
+                {
+                    left = fgu()[(int)mType];
+                }
+                m_FloatingBox.Show(position, minBet, maxBet, left, option);
+            }
+        }
+        internal void bazg(int index, bool flag, bool option, Vector3 position)
+        {
+            if (m_FloatingBox)
+            {
+                long minBet = 0;
+                long maxBet = 0;
+                float left = -1;
+                lm mType = lm.enOdds_1In6;
+                int mStart = ConvertToBetType(out mType, index);
+                minBet = fgs()[(int)mType];
+                maxBet = fgq()[(int)mType];
+                if (fgu() != null)
+                {
+                    left = fgu()[(int)mType];
+                }
+                m_FloatingBox.Show(position, minBet, maxBet, left, option);
+            }
+        }
+        private IEnumerator PlayWinEffect(int[] dice)
+        {
+            int[] winIndexs = fht(dice);
+            if (winIndexs == null)
+            {
+                yield return null;
+            }
+            else
+            {
+                float interval = 0F;
+                for (int i = 0; i < winIndexs.Length; i++)
+                {
+                    mTableChipsScp.flo(winIndexs[i]);
+                    mWinGameBetLst.Add(winIndexs[i]);
+                    yield return new WaitForSeconds(interval);
+                }
+            }
+            ShanshuoCor = null;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class JsonWrapper
+{
+    public EMsgDestination destination;
+    public string jsonData;
+
+    public T Parse<T>()
+    {
+        return JsonUtility.FromJson<T>(jsonData);
+    }
+}
