@@ -72,13 +72,13 @@ public class CardTypeJudgeLogic
             return string.Empty;
         }
 
-        l _type = GetCardType(cards);
+        LocKey _type = GetCardType(cards);
 
         if (_type == 0) return string.Empty;
 
-        return LMMonoSingleton<LocManager>.GetInstance().btv(_type);
+        return LMMonoSingleton<LocManager>.GetInstance().GetText(_type);
     }
-    public static l GetCardType(int[] cards)
+    public static LocKey GetCardType(int[] cards)
     {
         for (int i = 0; i < 4; i++)
         {
@@ -104,15 +104,15 @@ public class CardTypeJudgeLogic
             ziList[i, 0] = cards[i] / 10 % 10;
         }
 
-        if (isSixGod()) return l.KEY_GAME5_WIN_TYPE_SIX_GOD;
+        if (isSixGod()) return LocKey.KEY_GAME5_WIN_TYPE_SIX_GOD;
 
-        if (isTwinSeries()) return l.KEY_GAME5_WIN_TYPE_TWIN_SERIES;
+        if (isTwinSeries()) return LocKey.KEY_GAME5_WIN_TYPE_TWIN_SERIES;
 
-        if (isBigSeries()) return l.KEY_GAME5_WIN_TYPE_BIG_SERIES;
+        if (isBigSeries()) return LocKey.KEY_GAME5_WIN_TYPE_BIG_SERIES;
 
-        if (isSmallSeries()) return l.KEY_GAME5_WIN_TYPE_SMALL_SERIES;
+        if (isSmallSeries()) return LocKey.KEY_GAME5_WIN_TYPE_SMALL_SERIES;
 
-        return l.KEY_NONE;
+        return LocKey.KEY_NONE;
     }
 
     #endregion

@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine's assets and Resources: no files are read; Resources.Load of a prefab path gives
+// a placeholder GameObject named after the path's last part (the same one for the same path), and of a
+// Sprite/Texture/AudioClip/Material... a blank asset with that name.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public int width { get; set; } = 64;
+        public int height { get; set; } = 64;
+    }
+    public class Texture2D : Texture
+    {
+        public Texture2D() { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
+        public void Apply() { }
+    }
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; internal set; }
+        public Rect rect => new Rect(0, 0, texture?.width ?? 64, texture?.height ?? 64);
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture?.name ?? "" };
+    }
+    public class AudioClip : Object
+    {
+        public float length { get; set; } = 1f;
+    }
+    public class Material : Object
+    {
+        public Color color { get; set; } = Color.white;
+        public Material() { }
+        public Material(Material source) { color = source.color; name = source.name; }
+    }
+    public class Font : Object { }
+    public class TextAsset : Object
+    {
+        public string text { get; set; } = "";
+        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public static class Resources
+    {
+        internal static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
+
+        internal static Object Blank(Type type, string name)
+        {
+            var o = (Object)Activator.CreateInstance(type, true);
+            o.name = name;
+            if (o is Sprite s) s.texture = new Texture2D { name = name };
+            return o;
+        }
+
+        public static Object Load(string path) => Load(path, typeof(GameObject));
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path, Type type)
+        {
+            if (string.IsNullOrEmpty(path)) return null;
+            if (type == typeof(Object)) type = typeof(GameObject);
+            if (cache.TryGetValue((path, type), out var found) && found != null) return found;
+            var name = path.Substring(path.LastIndexOf('/') + 1);
+            if (name.Length == 0) return null;
+            Object asset;
+            if (type == typeof(GameObject)) asset = Engine.NewPlaceholder(name, null);
+            else if (typeof(Component).IsAssignableFrom(type)) asset = Engine.NewPlaceholder(name, null).GetComponent(type);
+            else asset = Blank(type, name);
+            return cache[(path, type)] = asset;
+        }
+        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object => new ResourceRequest { asset = Load<T>(path) };
+        public static void UnloadAsset(Object asset) { }
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+    }
+}

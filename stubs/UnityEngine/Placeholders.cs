@@ -1,0 +1,100 @@
+// Stand-in for what Unity reads from scenes and prefabs, which are not written here: blank placeholders.
+// A component added to a placeholder object gets each null serialized field filled with a placeholder child
+// named after the field (with that component), a blank asset, a new UnityEvent or a new [Serializable] object.
+// Arrays and lists get DefaultCount items, or the count in placeholder-counts.txt ("Type.field count" a line).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        internal const int DefaultCount = 4;
+        static Dictionary<string, int> counts;
+
+        static int CountFor(Type owner, string field)
+        {
+            if (counts == null)
+            {
+                counts = new Dictionary<string, int>();
+                var file = Path.Combine(AppContext.BaseDirectory, "Resources", "placeholder-counts.txt");
+                if (File.Exists(file))
+                    foreach (var line in File.ReadAllLines(file))
+                    {
+                        var parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                        if (parts.Length == 2 && !line.StartsWith("#") && int.TryParse(parts[1], out var n)) counts[parts[0]] = n;
+                    }
+            }
+            for (var t = owner; t != null; t = t.BaseType)
+                if (counts.TryGetValue(t.Name + "." + field, out var n)) return n;
+            return DefaultCount;
+        }
+
+        internal static bool IsSerialized(FieldInfo f) =>
+            !f.IsStatic && !f.IsLiteral && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+
+        internal static void Fill(object target, HashSet<Type> chain, GameObject owner = null)
+        {
+            var type = target.GetType();
+            if (type.Assembly == typeof(Placeholders).Assembly || !chain.Add(type)) return;
+            var host = (target as Component)?.gameObject ?? owner;
+            try
+            {
+                for (var t = type; t != null && t.Assembly != typeof(Placeholders).Assembly; t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (!IsSerialized(f) || f.IsInitOnly || f.GetValue(target) != null) continue;
+                        var ft = f.FieldType;
+                        if (ft.IsArray && ft.GetArrayRank() == 1 && Fillable(ft.GetElementType()))
+                        {
+                            int n = CountFor(type, f.Name);
+                            var arr = Array.CreateInstance(ft.GetElementType(), n);
+                            for (int i = 0; i < n; i++) arr.SetValue(Make(ft.GetElementType(), f.Name + "[" + i + "]", host, chain), i);
+                            f.SetValue(target, arr);
+                        }
+                        else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]))
+                        {
+                            int n = CountFor(type, f.Name);
+                            var list = (IList)Activator.CreateInstance(ft);
+                            for (int i = 0; i < n; i++) list.Add(Make(ft.GetGenericArguments()[0], f.Name + "[" + i + "]", host, chain));
+                            f.SetValue(target, list);
+                        }
+                        else if (Fillable(ft)) f.SetValue(target, Make(ft, f.Name, host, chain));
+                    }
+            }
+            finally { chain.Remove(type); }
+        }
+
+        static bool Fillable(Type t)
+        {
+            if (t.IsAbstract && !typeof(Component).IsAssignableFrom(t) || t.IsInterface || t.IsGenericTypeDefinition) return false;
+            if (typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)) return !t.IsAbstract || typeof(Component).IsAssignableFrom(t);
+            return t.IsClass && t != typeof(string) && !typeof(IEnumerable).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
+                && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null;
+        }
+
+        static object Make(Type t, string name, GameObject host, HashSet<Type> chain)
+        {
+            if (typeof(Events.UnityEventBase).IsAssignableFrom(t)) return Activator.CreateInstance(t);
+            if (t == typeof(GameObject)) return Child(host, name);
+            if (typeof(Component).IsAssignableFrom(t))
+            {
+                if (t.IsAbstract) return null;
+                var go = Child(host, name);
+                if (go == null) return null;
+                return go.GetComponents(t).FirstOrDefault() ?? Engine.Add(go, t, !chain.Contains(t), chain);
+            }
+            if (typeof(Object).IsAssignableFrom(t)) return Resources.Blank(t, name);
+            var obj = Activator.CreateInstance(t);
+            Fill(obj, chain, Child(host, name));
+            return obj;
+        }
+
+        static GameObject Child(GameObject host, string name) =>
+            host == null ? null : host.transform.FindExisting(name)?.gameObject ?? Engine.NewPlaceholder(name, host.transform);
+    }
+}
