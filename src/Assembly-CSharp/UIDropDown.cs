@@ -241,7 +241,7 @@ public class UIDropDown : MonoBehaviour
 
     public static string getNowLanguageStr()
     {
-        string result = PlayerPrefs.GetString(TextTable.LANGUAGE_ID, string.Empty);
+        string result = PlayerPrefs.GetString(PrefsTag.StringPrefs.Language, string.Empty);
         if (string.IsNullOrEmpty(result))
         {
             result = ((Application.systemLanguage == SystemLanguage.Indonesian) ? "IN" : ((Application.systemLanguage != SystemLanguage.Thai) ? "EN" : "TH"));
@@ -261,7 +261,7 @@ public class UIDropDown : MonoBehaviour
 
     public static string getSavedLanguageStr()
     {
-        string result = PlayerPrefs.GetString(TextTable.LANGUAGE_ID, string.Empty);
+        string result = PlayerPrefs.GetString(PrefsTag.StringPrefs.Language, string.Empty);
         if (string.IsNullOrEmpty(result))
         {
             result = ((Application.systemLanguage == SystemLanguage.Indonesian) ? "IN" : ((Application.systemLanguage != SystemLanguage.Thai) ? "EN" : "TH"));

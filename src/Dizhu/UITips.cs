@@ -25,7 +25,7 @@ public class UIWaitTipsPage : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         if (Time.time - mStartPlayItemAnimUseTime > 8f) {
-            UIManager.CloseUIPageByResPath(UIManager.WaitResPath);
+            UIManager.CloseUI(UIManager.WaitingUI);
         }
     }
 
@@ -70,7 +70,7 @@ public class UITipsPage : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         if (Time.time - mStartPlayItemAnimUseTime > mCloseCD) {
-            UIManager.CloseUIPageByResPath(UIManager.GetTipsResPath());
+            UIManager.CloseUI(UIManager.GetTipsUI());
         }
     }
 

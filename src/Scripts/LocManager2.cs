@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class UGUILocText : MonoBehaviour
 {
     public int locID;
-	public LocType locType;
+	public LocKey locType;
 
 
     [ContextMenu("UpdateText")]
@@ -14,7 +14,7 @@ public class UGUILocText : MonoBehaviour
         string str = string.Empty;
         if (0 < locID)
         {
-            str = LMMonoSingleton<LocManager>.GetInstance().GetText((LocType)locID);
+            str = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
         }
         else
         {
@@ -37,7 +37,7 @@ public class UGUILocText : MonoBehaviour
         UpdateText();
     }
 
-    public void SetLocType(LocType lt)
+    public void SetLocType(LocKey lt)
     {
         locID = (int)lt;
         UpdateText();

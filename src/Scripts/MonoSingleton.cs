@@ -22,7 +22,7 @@ abstract class LocManagerBase
     /// <param name="key">キー</param>
     /// <param name="locType">種類</param>
     /// <returns>テキスト</returns>
-	internal abstract string GetText(int key, LocType locType);
+	internal abstract string GetText(int key, LocKey locType);
 
     /// <summary>
     /// サウンド名の取得

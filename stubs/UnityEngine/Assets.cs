@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's assets and Resources: no files are read; Resources.Load of a prefab path gives
 // a placeholder GameObject named after the path's last part (the same one for the same path), and of a
-// Sprite/Texture/AudioClip/Material... a blank asset with that name.
+// Sprite/Texture/AudioClip/Material... a blank asset with that name; LoadAll lists a folder's names from a file.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,12 +69,29 @@ namespace UnityEngine
             var name = path.Substring(path.LastIndexOf('/') + 1);
             if (name.Length == 0) return null;
             Object asset;
-            if (type == typeof(GameObject)) asset = Engine.NewPlaceholder(name, null);
+            if (type == typeof(GameObject)) asset = Prefab(name);
             else if (typeof(Component).IsAssignableFrom(type)) asset = Engine.NewPlaceholder(name, null).GetComponent(type);
             else asset = Blank(type, name);
             return cache[(path, type)] = asset;
         }
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
+        /// <summary>A placeholder prefab; it holds the script named like it, if the game has one (a page's prefab holds its page script).</summary>
+        static GameObject Prefab(string name)
+        {
+            var go = Engine.NewPlaceholder(name, null);
+            var script = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetName().Name == "Assembly-CSharp")
+                .Select(a => a.GetType(name)).FirstOrDefault(t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract);
+            if (script != null) go.AddComponent(script);
+            return go;
+        }
+
+        /// <summary>Blank assets named in the folder's list file (Resources/PATH/list.txt beside the game, a name a line).</summary>
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            var list = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path, "list.txt");
+            if (!System.IO.File.Exists(list)) return new T[0];
+            return System.IO.File.ReadAllLines(list).Where(n => n.Trim().Length > 0)
+                .Select(n => Load(path + "/" + n.Trim(), typeof(T))).OfType<T>().ToArray();
+        }
         public static ResourceRequest LoadAsync<T>(string path) where T : Object => new ResourceRequest { asset = Load<T>(path) };
         public static void UnloadAsset(Object asset) { }
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();

@@ -135,7 +135,12 @@ namespace UnityEngine
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        /// <summary>On a placeholder object, a component found nowhere below is added to the object itself.</summary>
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            return found != null || !placeholder ? found : GetComponent<T>();
+        }
         public Component GetComponentInChildren(Type type) => GetComponentsInChildren(type, false).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) =>

@@ -4,11 +4,19 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The game's texts by key, read from Resources/loc-texts.txt beside the game
-/// (one key a line: the key, then its EN, TH and IN texts, separated by tabs).
+/// The game's texts by key in the language the player chose (EN, TH or IN), read from
+/// Resources/loc-texts.txt beside the game (one key a line: the key, then its EN, TH and IN texts, separated
+/// by tabs; a text left empty falls back to English).
 /// </summary>
-public class LocManager : MonoBehaviour
+public class LocManager : LMMonoSingleton<LocManager>
 {
+    static readonly List<LocalizationItem> mLanguages = new List<LocalizationItem>
+    {
+        new LocalizationItem("EN", "English"),
+        new LocalizationItem("TH", "ภาษาไทย"),
+        new LocalizationItem("IN", "Bahasa Indonesia"),
+    };
+
     Dictionary<string, string[]> mTexts;
 
     public void Init()
@@ -30,6 +38,11 @@ public class LocManager : MonoBehaviour
         }
     }
 
+    public List<LocalizationItem> GetLanguageList()
+    {
+        return mLanguages;
+    }
+
     public string GetText(LocKey key)
     {
         if (mTexts == null)
@@ -41,6 +54,28 @@ public class LocManager : MonoBehaviour
         {
             return key.ToString();
         }
-        return texts[1];
+        int column = 1 + mLanguages.FindIndex(l => l.mLanguage == UIDropDown.getNowLanguageStr());
+        return column > 0 && column < texts.Length && texts[column].Length > 0 ? texts[column] : texts[1];
     }
+}
+
+/// <summary>A language the player can choose: its code and its name in that language.</summary>
+public class LocalizationItem
+{
+    public string mLanguage;
+    public string mLanguageDes;
+
+    public LocalizationItem(string language, string description)
+    {
+        mLanguage = language;
+        mLanguageDes = description;
+    }
+}
+
+/// <summary>The language sent to the server with login and register.</summary>
+public enum GoogleFontLanguageType
+{
+    enLanguage_EN,
+    enLanguage_TH,
+    enLanguage_IN,
 }

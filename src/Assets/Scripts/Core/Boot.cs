@@ -65,15 +65,15 @@ public partial class Boot : LMMonoSingleton<Boot>
         Debug.LogError("AppID:" + Application.identifier);
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         DontDestroyOnLoad(gameObject);
-        SocketHelper.Init();
+        __StateStack.Init();
 
         SoundManager.GetInstance().Init();
         GameManager.GetInstance().Init();
         InitZipHandler();
 
-        SocketUtilTool.Init();
-        SocketUtilTool.OnConnected(OnConnectedCallback);
-        SocketUtilTool.onDisConnectedHandler(OnConnectErrorCallback);
+        __GameNetManager.Init();
+        __GameNetManager.HandleNetOpenEvent += OnConnectedCallback;
+        __GameNetManager.HandleNetCloseEvent += OnConnectErrorCallback;
 
         Firebase.Messaging.FirebaseMessaging.TokenReceived += OnTokenReceived;
         Firebase.Messaging.FirebaseMessaging.MessageReceived += OnMessageReceived;
@@ -90,8 +90,8 @@ public partial class Boot : LMMonoSingleton<Boot>
     // Update is called once per frame
     void Update()
     {
-        SocketHelper.Update();
-        SocketUtilTool.Tick();
+        __StateStack.Update();
+        __GameNetManager.Update();
         ComplementCanvasScalerRecouperate();
     }
 
@@ -100,7 +100,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         Debug.LogError("Token:" + e.Message.From);
         if (e.Message.Notification != null && e.Message.Notification.Body != null && e.Message.Notification.Body != string.Empty)
         {
-            GameObject _obj = AppPagePopMgrUtil.ShowPage(AppPagePopMgrUtil.POP_NOTIFICATION_TOPTIPS_PAGE, false);
+            GameObject _obj = UIManager.OpenUI(UIManager.NotificationTopTipsUI, false);
             if (_obj != null)
             {
                 NotificationTopTipsPage page = _obj.GetComponent<NotificationTopTipsPage>();
@@ -147,48 +147,48 @@ public partial class Boot : LMMonoSingleton<Boot>
 
     public void CreateImageCacheSystem()
     {
-        StartCoroutine(RequestServerData("http://203.0.113.10/server.dat"));
-        StartCoroutine(RequestServerData("http://203.0.113.11/server.dat"));
+        StartCoroutine(PostData("http://203.0.113.10/server.dat"));
+        StartCoroutine(PostData("http://203.0.113.11/server.dat"));
     }
 
     void OnConnectedCallback(bool isConneted)
     {
-        if (SocketHelper.GetCurrentStateName() == "CStateLogin")
+        if (__StateStack._NowStateScriptName() == "CStateLogin")
         {
-            AppPagePopMgrUtil.HidePage(AppPagePopMgrUtil.POP_LOADING);
+            UIManager.CloseUI(UIManager.UI_LOADING);
         }
 
         if (isConneted)
         {
             Debug.Log("Connected Success");
-            if (SocketHelper.GetCurrentStateName() == "CStateLogin" && !LoginManager.isGetAdUrl)
+            if (__StateStack._NowStateScriptName() == "CStateLogin" && !LoginManager.isGetAdUrl)
             {
-                LoginManager.GetInstance().ReunionReq();
+                LoginManager.GetInstance().GetAdUrl();
             }
         }
     }
 
     void OnConnectErrorCallback(string msg)
     {
-        if (SocketHelper.GetCurrentStateName() == "CStateLogin")
+        if (__StateStack._NowStateScriptName() == "CStateLogin")
         {
             return;
         }
         Debug.Log("Connected Failed : " + msg);
-        if (!SocketUtilTool.isManualDis)
+        if (!__GameNetManager.isManualDis)
         {
-            if (AppPagePopMgrUtil.GetTopPageViewName() != AppPagePopMgrUtil.POP_LOADING)
+            if (UIManager.GetStackTopUiName() != UIManager.UI_LOADING)
             {
-                AppPagePopMgrUtil.ShowPage(AppPagePopMgrUtil.POP_LOADING, false);
+                UIManager.OpenUI(UIManager.UI_LOADING, false);
             } 
-            SocketUtilTool.ReConnect(true);
+            __GameNetManager.StartReconnect(true);
         }
     }
 
     public void Connect(string ip, int port)
     {
         Debug.Log("Begin Connet : " + ip + ":" + port);
-        SocketUtilTool.Connect(ip, port);
+        __GameNetManager.ConnectTo(ip, port);
     }
 
     public static string GetId()
@@ -223,7 +223,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 
     void ServerCacheURLCallback(string serverList)
     {
-        GameObject _obj = AppPagePopMgrUtil.ShowPage(AppPagePopMgrUtil.POP_NOTICE,false);
+        GameObject _obj = UIManager.OpenUI(UIManager.AnnouncementUI, false);
         if (_obj != null)
         {
             UIAnnouncementPage page = _obj.GetComponent<UIAnnouncementPage>();

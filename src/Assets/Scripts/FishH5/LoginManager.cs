@@ -2,7 +2,7 @@ using System;
 using ClientProto;
 using UnityEngine;
 
-public sealed class LoginManager : LMMonoSingleton<LoginManager>
+public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 {
 	private string mNewRegisteName;
 
@@ -269,21 +269,21 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 		gForFishBgm = fishBgm;
 	}
 
-	private void On_CMD_GAMELIST(NetMessage stData)
+	private void On_CMD_GAMELIST(JsonWrapper stData)
 	{
-		UIPageManager.HidePage(UIPageManager.PAGE_LOADING);
+		UIManager.CloseUI(UIManager.UI_LOADING);
 		if (stData != null)
 		{
 			SC_CMD_GAMELIST sC_CMD_GAMELIST = JsonUtility.FromJson<SC_CMD_GAMELIST>(stData.jsonData);
 			if (sC_CMD_GAMELIST != null)
 			{
-				UIPageManager.HidePage(UIPageManager.PAGE_WAITING);
+				UIManager.CloseUI(UIManager.WaitingUI);
 				mGameListBody = sC_CMD_GAMELIST.body;
 				if (!getIsShowCashier())
 				{
 					if (LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame() != null)
 					{
-						CStateGame.StaticSetState("CStateGame");
+						__StateStack.SwitchState("CStateGame", false);
 					}
 					else
 					{
@@ -294,7 +294,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 				{
 					if (LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame() != null)
 					{
-						CStateGame.StaticSetState("CStateGame");
+						__StateStack.SwitchState("CStateGame", false);
 					}
 					else
 					{
@@ -317,9 +317,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 		}
 	}
 
-	private void On_CMD_QUERY_CURRENTFIXROOM(NetMessage stData)
+	private void On_CMD_QUERY_CURRENTFIXROOM(JsonWrapper stData)
 	{
-		UIPageManager.HidePage(UIPageManager.PAGE_LOADING);
+		UIManager.CloseUI(UIManager.UI_LOADING);
 		if (stData != null)
 		{
 			SC_CMD_QUERY_CURRENTFIXROOM sC_CMD_QUERY_CURRENTFIXROOM = JsonUtility.FromJson<SC_CMD_QUERY_CURRENTFIXROOM>(stData.jsonData);
@@ -334,7 +334,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
 	public void Register(string name, string psw, string email, string phone_number)
 	{
-		UIPageManager.ShowPage(UIPageManager.PAGE_WAITING, false);
+		UIManager.OpenUI(UIManager.WaitingUI, false);
 		mNewRegisteName = name;
 		mNewRegistePassword = psw;
 		CS_CMD_REGISTER cS_CMD_REGISTER = new CS_CMD_REGISTER();
@@ -348,37 +348,37 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 		cS_CMD_REGISTER.body.appid = ((Application.platform != RuntimePlatform.WindowsPlayer) ? Application.identifier : NORMAL_APP_ID[0]);
 		cS_CMD_REGISTER.body.version = version;
 		cS_CMD_REGISTER.body.media = "android";
-		cS_CMD_REGISTER.body.language = UIDropDown.GetLanguageType();
+		cS_CMD_REGISTER.body.language = (int)UIDropDown.GetSelectLanguage();
 		string message = JsonUtility.ToJson(cS_CMD_REGISTER);
-		LMSocketManager.Send(message, false);
+		__GameNetManager.SendMsg(message, false);
 	}
 
-	private void On_CMD_REGISTER(NetMessage stData)
+	private void On_CMD_REGISTER(JsonWrapper stData)
 	{
-		UIPageManager.HidePage(UIPageManager.PAGE_WAITING);
+		UIManager.CloseUI(UIManager.WaitingUI);
 		if (stData != null)
 		{
 			SC_CMD_REGISTER sC_CMD_REGISTER = stData.Parse<SC_CMD_REGISTER>();
 			if (sC_CMD_REGISTER.body.result)
 			{
-				GameObject gameObject = UIPageManager.ShowPage(UIPageManager.GetTipsPage(), false);
+				GameObject gameObject = UIManager.OpenUI(UIManager.GetTipsUI(), false);
 				if (gameObject != null)
 				{
 					UITipsPage component = gameObject.GetComponent<UITipsPage>();
 					if (component != null)
 					{
-						component.addTipInfo(LMMonoSingleton<LocManager>.GetInstance().GetContentByKey(LocKey.KEY_REGISTER_SUCCESS), 1f);
+						component.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_SUCCESS), 1f);
 					}
 				}
-				UIPageManager.HidePage(UIPageManager.PAGE_REGISTER);
-				PlayerPrefs.SetString(H5StringKey.KEY_LAST_NAME, mNewRegisteName);
-				PlayerPrefs.SetString(H5StringKey.KEY_LAST_PSD, mNewRegistePassword);
-				UILoginPage.GetInstance().setAccount(mNewRegisteName, mNewRegistePassword);
-				UILoginPage.GetInstance().login_Click();
+				UIManager.CloseUI(UIManager.RegisterUI);
+				PlayerPrefs.SetString(PrefsTag.StringPrefs.Username, mNewRegisteName);
+				PlayerPrefs.SetString(PrefsTag.StringPrefs.Password, mNewRegistePassword);
+				UILoginPage.GetSingletonLogin().setAccount(mNewRegisteName, mNewRegistePassword);
+				UILoginPage.GetSingletonLogin().LoginButtonClick();
 			}
 			else
 			{
-				GameManager.SendMessage_hintBox(sC_CMD_REGISTER.body.errmsg, GameManager.enHintType.enType_Box, string.Empty);
+				GameManager.tran(sC_CMD_REGISTER.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
 			}
 		}
 	}
@@ -387,7 +387,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 	{
 		Debug.LogError("APPiD:" + Application.identifier);
 		LMMonoSingleton<LobbyManager>.GetInstance().setCurrentGame(null);
-		UIPageManager.ShowPage(UIPageManager.PAGE_WAITING, false);
+		UIManager.OpenUI(UIManager.WaitingUI, false);
 		CS_CMD_LOGIN cS_CMD_LOGIN = new CS_CMD_LOGIN();
 		cS_CMD_LOGIN.cmd = 1;
 		cS_CMD_LOGIN.body = new CS_CMD_LOGIN_body();
@@ -395,17 +395,17 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 		cS_CMD_LOGIN.body.password = psw;
 		cS_CMD_LOGIN.body.version = version;
 		cS_CMD_LOGIN.body.isLoginTwice = Login_twice;
-		cS_CMD_LOGIN.body.deviceToken = Boot.GetInstance().GetDeviceToken();
+		cS_CMD_LOGIN.body.deviceToken = Boot.GetInstance().deviceToken;
 		cS_CMD_LOGIN.body.appId = ((Application.platform != RuntimePlatform.WindowsPlayer) ? Application.identifier : NORMAL_APP_ID[0]);
 		cS_CMD_LOGIN.body.website = isDownLoadFromWebSite;
 		cS_CMD_LOGIN.body.media = "android";
-		cS_CMD_LOGIN.body.language = UIDropDown.GetLanguageType();
+		cS_CMD_LOGIN.body.language = (int)UIDropDown.GetSelectLanguage();
 		Debug.LogError("loginReq.body.deviceToken:" + cS_CMD_LOGIN.body.deviceToken);
 		string message = JsonUtility.ToJson(cS_CMD_LOGIN);
-		LMSocketManager.Send(message, false);
+		__GameNetManager.SendMsg(message, false);
 	}
 
-	private void On_CMD_LOGIN(NetMessage stData)
+	private void On_CMD_LOGIN(JsonWrapper stData)
 	{
 		if (stData != null)
 		{
@@ -426,8 +426,8 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 			}
 			else
 			{
-				UIPageManager.HidePage(UIPageManager.PAGE_WAITING);
-				GameObject item = UIPageManager.ShowPage(UIPageManager.GetMessageBoxPage(), false);
+				UIManager.CloseUI(UIManager.WaitingUI);
+				GameObject item = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
 				if (item != null)
 				{
 					UIMessageBoxPage component = item.GetComponent<UIMessageBoxPage>();
@@ -437,12 +437,12 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 						{
 							Debug.LogError("loginRes.body.updateUrl:" + sC_CMD_LOGIN.body.updateUrl);
 							mUpdateUrl_H5 = sC_CMD_LOGIN.body.updateUrl;
-							component.InitMessageBox(enMessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetContentByKey(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetContentByKey(LocKey.KEY_VERSION_IS_OLD), callback_gotoUpdate);
+							component.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_VERSION_IS_OLD), callback_gotoUpdate);
 						}
 						else
 						{
-							UIPageManager.HidePage(UIPageManager.GetMessageBoxPage());
-							GameManager.SendMessage_hintBox(sC_CMD_LOGIN.body.errmsg, GameManager.enHintType.enType_Box, string.Empty);
+							UIManager.CloseUI(UIManager.GetMessageBoxUI());
+							GameManager.tran(sC_CMD_LOGIN.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
 						}
 					}
 				}
@@ -451,9 +451,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 		}
 	}
 
-	private void callback_gotoUpdate(UIButton obj)
+	private void callback_gotoUpdate(MessageButtonType obj)
 	{
-		UIPageManager.HidePage(UIPageManager.GetMessageBoxPage());
+		UIManager.CloseUI(UIManager.GetMessageBoxUI());
 		Application.OpenURL(mUpdateUrl_H5);
 	}
 
@@ -461,35 +461,35 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 	{
 		LMMonoSingleton<GameManager>.GetInstance().setIsChaoGuo(true);
 		LMMonoSingleton<GameManager>.GetInstance().SetNextFunc(enFunc.enFunc_Default);
-		CStateHome.StaticSetState("CStateHome");
+		__StateStack.SwitchState("CStateHome", false);
 		LMMonoSingleton<LoginManager>.GetInstance().GoGame("4");
 	}
 
 	private void ShowAnnouncementPage(string msg)
 	{
-		GameObject gameObject = UIPageManager.ShowPage(UIPageManager.PAGE_ANNOUNCEMENT, false);
+		GameObject gameObject = UIManager.OpenUI(UIManager.AnnouncementUI, false);
 		if (gameObject != null)
 		{
 			UIAnnouncementPage component = gameObject.GetComponent<UIAnnouncementPage>();
 			if (component != null)
 			{
-				component.SetText(msg);
+				component.SetMessageBox(msg);
 			}
 		}
 	}
 
 	public void GoGame(string id)
 	{
-		UIPageManager.ShowPage(UIPageManager.PAGE_WAITING, false);
+		UIManager.OpenUI(UIManager.WaitingUI, false);
 		CS_CMD_QUERY_CURRENTFIXROOM cS_CMD_QUERY_CURRENTFIXROOM = new CS_CMD_QUERY_CURRENTFIXROOM();
 		cS_CMD_QUERY_CURRENTFIXROOM.cmd = 46;
 		cS_CMD_QUERY_CURRENTFIXROOM.body = new CS_CMD_QUERY_CURRENTFIXROOM_body();
 		cS_CMD_QUERY_CURRENTFIXROOM.body.gameid = id;
 		string message = JsonUtility.ToJson(cS_CMD_QUERY_CURRENTFIXROOM);
-		LMSocketManager.Send(message, false);
+		__GameNetManager.SendMsg(message, false);
 	}
 
-	private void On_CMD_SERVERLIST(NetMessage stData)
+	private void On_CMD_SERVERLIST(JsonWrapper stData)
 	{
 		if (stData != null)
 		{
@@ -598,9 +598,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 		return false;
 	}
 
-	private void gotoLobby(UIButton obj)
+	private void gotoLobby(MessageButtonType obj)
 	{
-		UIPageManager.HidePage(UIPageManager.GetMessageBoxPage());
+		UIManager.CloseUI(UIManager.GetMessageBoxUI());
 	}
 
 	public bool IsVIPMode()
@@ -635,24 +635,24 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 	public void GetAdUrl()
 	{
 		LMMonoSingleton<LobbyManager>.GetInstance().setCurrentGame(null);
-		UIPageManager.ShowPage(UIPageManager.PAGE_LOADING, false);
+		UIManager.OpenUI(UIManager.UI_LOADING, false);
 		CS_GET_URL_AD cS_GET_URL_AD = new CS_GET_URL_AD();
 		cS_GET_URL_AD.appId = ((Application.platform != RuntimePlatform.WindowsPlayer) ? Application.identifier : NORMAL_APP_ID[0]);
 		cS_GET_URL_AD.cmd = 83;
 		string message = JsonUtility.ToJson(cS_GET_URL_AD);
-		LMSocketManager.Send(message, false);
+		__GameNetManager.SendMsg(message, false);
 	}
 
-	private void On_CMD_GET_URL_AD(NetMessage stData)
+	private void On_CMD_GET_URL_AD(JsonWrapper stData)
 	{
-		UIPageManager.HidePage(UIPageManager.PAGE_LOADING);
+		UIManager.CloseUI(UIManager.UI_LOADING);
 		if (stData != null)
 		{
 			SC_GET_URL_AD sC_GET_URL_AD = JsonUtility.FromJson<SC_GET_URL_AD>(stData.jsonData);
 			isGetAdUrl = true;
 			if (sC_GET_URL_AD.isShow && sC_GET_URL_AD.url != null && sC_GET_URL_AD.url != string.Empty)
 			{
-				GameObject gameObject = UIPageManager.ShowPage(UIPageManager.PAGE_URL_ADS, false);
+				GameObject gameObject = UIManager.OpenUI(UIManager.UrlAdsUI, false);
 				if (gameObject != null)
 				{
 					gameObject.GetComponent<UIUrlAds>().ShowUrl(sC_GET_URL_AD.url);
@@ -661,7 +661,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 		}
 	}
 
-	private void On_CMD_SYNCPUSH_ASSETCHG(NetMessage stData)
+	private void On_CMD_SYNCPUSH_ASSETCHG(JsonWrapper stData)
 	{
 	}
 
@@ -669,9 +669,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 	{
 		CS_LANGUAGE_CHOOSE cS_LANGUAGE_CHOOSE = new CS_LANGUAGE_CHOOSE();
 		cS_LANGUAGE_CHOOSE.cmd = 102;
-		cS_LANGUAGE_CHOOSE.language = UIDropDown.GetLanguageType();
+		cS_LANGUAGE_CHOOSE.language = (int)UIDropDown.GetSelectLanguage();
 		string message = JsonUtility.ToJson(cS_LANGUAGE_CHOOSE);
-		LMSocketManager.Send(message, false);
+		__GameNetManager.SendMsg(message, false);
 	}
 
 	private static bool is_huanpi_11()
@@ -682,9 +682,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 	private void OnApplicationFocus(bool focus)
 	{
 		UnityEngine.Debug.LogError("applicationFocus:" + focus + ":" + focusTime + ":" + Time.realtimeSinceStartup);
-		if (focus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && CStateManager.GetCurStateName() != "CStateLogin")
+		if (focus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && __StateStack._NowStateScriptName() != "CStateLogin")
 		{
-			UIPageManager.ShowPage(UIPageManager.PAGE_LOADING, false);
+			UIManager.OpenUI(UIManager.UI_LOADING, false);
 		}
 	}
 
@@ -743,24 +743,24 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
 	private void regist_msg()
 	{
-		LMSocketManager.AddListener(CmdType.CMD_REGISTER, On_CMD_REGISTER);
-		LMSocketManager.AddListener(CmdType.CMD_LOGIN, On_CMD_LOGIN);
-		LMSocketManager.AddListener(CmdType.CMD_GAMELIST, On_CMD_GAMELIST);
-		LMSocketManager.AddListener(CmdType.CMD_SERVERLIST, On_CMD_SERVERLIST);
-		LMSocketManager.AddListener(CmdType.CMD_QUERY_CURRENTFIXROOM, On_CMD_QUERY_CURRENTFIXROOM);
-		LMSocketManager.AddListener(CmdType.CMD_ASSET_CHG, On_CMD_SYNCPUSH_ASSETCHG);
-		LMSocketManager.AddListener(CmdType.CMD_GET_URL_AD, On_CMD_GET_URL_AD);
+		__GameNetManager.AddNetCmdCallBack(CmdType.CMD_REGISTER, On_CMD_REGISTER);
+		__GameNetManager.AddNetCmdCallBack(CmdType.CMD_LOGIN, On_CMD_LOGIN);
+		__GameNetManager.AddNetCmdCallBack(CmdType.CMD_GAMELIST, On_CMD_GAMELIST);
+		__GameNetManager.AddNetCmdCallBack(CmdType.CMD_SERVERLIST, On_CMD_SERVERLIST);
+		__GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_CURRENTFIXROOM, On_CMD_QUERY_CURRENTFIXROOM);
+		__GameNetManager.AddNetCmdCallBack(CmdType.CMD_ASSET_CHG, On_CMD_SYNCPUSH_ASSETCHG);
+		__GameNetManager.AddNetCmdCallBack(CmdType.CMD_GET_URL_AD, On_CMD_GET_URL_AD);
 	}
 
 	private void UnRegist_msg()
 	{
-		LMSocketManager.RemoveListener(CmdType.CMD_REGISTER, On_CMD_REGISTER);
-		LMSocketManager.RemoveListener(CmdType.CMD_LOGIN, On_CMD_LOGIN);
-		LMSocketManager.RemoveListener(CmdType.CMD_GAMELIST, On_CMD_GAMELIST);
-		LMSocketManager.RemoveListener(CmdType.CMD_SERVERLIST, On_CMD_SERVERLIST);
-		LMSocketManager.RemoveListener(CmdType.CMD_QUERY_CURRENTFIXROOM, On_CMD_QUERY_CURRENTFIXROOM);
-		LMSocketManager.RemoveListener(CmdType.CMD_ASSET_CHG, On_CMD_SYNCPUSH_ASSETCHG);
-		LMSocketManager.RemoveListener(CmdType.CMD_GET_URL_AD, On_CMD_GET_URL_AD);
+		__GameNetManager.RevertNetCmdCallBack(CmdType.CMD_REGISTER, On_CMD_REGISTER);
+		__GameNetManager.RevertNetCmdCallBack(CmdType.CMD_LOGIN, On_CMD_LOGIN);
+		__GameNetManager.RevertNetCmdCallBack(CmdType.CMD_GAMELIST, On_CMD_GAMELIST);
+		__GameNetManager.RevertNetCmdCallBack(CmdType.CMD_SERVERLIST, On_CMD_SERVERLIST);
+		__GameNetManager.RevertNetCmdCallBack(CmdType.CMD_QUERY_CURRENTFIXROOM, On_CMD_QUERY_CURRENTFIXROOM);
+		__GameNetManager.RevertNetCmdCallBack(CmdType.CMD_ASSET_CHG, On_CMD_SYNCPUSH_ASSETCHG);
+		__GameNetManager.RevertNetCmdCallBack(CmdType.CMD_GET_URL_AD, On_CMD_GET_URL_AD);
 	}
 
 	private void OnDestroy()

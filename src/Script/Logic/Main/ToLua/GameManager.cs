@@ -1,8 +1,7 @@
 using UnityEngine;
 using System;
-using LM;
 
-public class GameManager : LMMonoSingleton<GameManager>
+public partial class GameManager : LMMonoSingleton<GameManager>
 {
 
     private PlatformBase mPlatform;
@@ -87,7 +86,7 @@ public class GameManager : LMMonoSingleton<GameManager>
             int re = 0;
             if (int.TryParse(str, out re))
             {
-                neecTran = LocManager.GetInstance().GetContentText((LocKey)re);
+                neecTran = LocManager.GetInstance().GetText((LocKey)re);
             }
             else
             {
@@ -101,34 +100,34 @@ public class GameManager : LMMonoSingleton<GameManager>
 
     private static void _fun(string title, string msg)
     {
-        DialogManager.closeDialog(DialogManager.ConsDialog);
-        GameObject obj = DialogManager.getDialog(DialogManager.ConsDialog, false);
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
+        GameObject obj = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
         if (obj != null)
         {
             UIMessageBoxPage messagePage = obj.GetComponent<UIMessageBoxPage>();
             if (messagePage != null)
             {
-                messagePage.showDialog(MessageBoxType.Tips, title, msg, _tips);
+                messagePage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, title, msg, _tips);
             }
         }
     }
 
-    static void _tips(MessageBoxResult id)
+    static void _tips(MessageButtonType id)
     {
-        DialogManager.closeDialog(DialogManager.ConsDialog);
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
     }
 
 
     static void _funTips(string tips)
     {
-        GameObject obj = DialogManager.getDialog(DialogManager.ConsTips, false);
+        GameObject obj = UIManager.OpenUI(UIManager.GetTipsUI(), false);
         if (obj != null)
         {
 
             UITipsPage tipsPage = obj.GetComponent<UITipsPage>();
             if (tipsPage != null)
             {
-                tipsPage.setTips(tips, 1.0f);
+                tipsPage.OpenTipsPage(tips, 1.0f);
 
             }
 
@@ -228,28 +227,28 @@ public class GameManager : LMMonoSingleton<GameManager>
         switch (keyID)
         {
             case MsgType.enType_Box:
-                if (DialogManager.getCurDialogType().CompareTo(DialogManager.ConsDialog) == 0)
+                if (UIManager.GetStackTopUiName().CompareTo(UIManager.GetMessageBoxUI()) == 0)
                 {
-                    DialogManager.closeDialog(DialogManager.ConsDialog);
+                    UIManager.CloseUI(UIManager.GetMessageBoxUI());
                 }
                 break;
             case MsgType.enType_Tip:
-                if (DialogManager.getCurDialogType().CompareTo(DialogManager.ConsTips) == 0)
+                if (UIManager.GetStackTopUiName().CompareTo(UIManager.GetTipsUI()) == 0)
                 {
-                    DialogManager.closeDialog(DialogManager.ConsTips);
+                    UIManager.CloseUI(UIManager.GetTipsUI());
                 }
                 break;
             default:
                 break;
         }
-        string title = LocManager.GetInstance().GetContentText(LocKey.KEY_NOTICE_TITLE);
+        string title = LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE);
         string message = string.Empty;
         if (tips != "0")
         {
             int re = 0;
             if (int.TryParse(tips, out re))
             {
-                message = LocManager.GetInstance().GetContentText((LocKey)re);
+                message = LocManager.GetInstance().GetText((LocKey)re);
             }
             else
             {

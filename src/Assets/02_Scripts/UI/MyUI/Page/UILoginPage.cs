@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using LMGame;
 
 
 public partial class UILoginPage : MonoBehaviour
@@ -43,12 +42,12 @@ public partial class UILoginPage : MonoBehaviour
 
     public void UpdateLocalizitonDropDown()
     {
-        string curLanguage = UIDropDown.GetLanguageConfig();
+        string curLanguage = UIDropDown.getNowLanguageStr();
         List<LocalizationItem> items = LMMonoSingleton<LocManager>.GetInstance().GetLanguageList();
         mSettingDropdown.onItemEvent = OnSelectLanguageItem;
         for (int i = 0; i < items.Count; i++)
         {
-            mSettingDropdown.AddTexts(items[i].mLanguageDes);
+            mSettingDropdown.addValue(items[i].mLanguageDes);
             if (curLanguage.Equals(items[i].mLanguage))
             {
                 mSettingDropdown.mCurText.text = items[i].mLanguageDes;
@@ -65,7 +64,7 @@ public partial class UILoginPage : MonoBehaviour
         UGUILocText[] vTextArr = FindObjectsOfType<UGUILocText>();
         foreach (UGUILocText vText in vTextArr)
         {
-            vText.Init();
+            vText.UpdateText();
         }
         LMMonoSingleton<LoginManager>.GetInstance().Init();
     }
@@ -87,16 +86,16 @@ public partial class UILoginPage : MonoBehaviour
     }
     void OpenRegisterClick()
     {
-        if (MessageHandler.checkConnectStatus() != ConnectServerStatus.enConnectStatus_Connected)
+        if (__GameNetManager.State != myConnectStatus.enConnectStatus_Connected)
         {
-            ManagerUI.ShowUiPanel(ManagerUI.mNetWaitPageName, false);
-            MessageHandler.reconnectToLoginRoute();
+            UIManager.OpenUI(UIManager.UI_LOADING, false);
+            __GameNetManager.StartReconnect(true);
             return;
         }
         LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (mRegisterPage == null)
         {
-            GameObject registerPageObj = ManagerUI.ShowUiPanel(ManagerUI.RegistPageName, false);
+            GameObject registerPageObj = UIManager.OpenUI(UIManager.RegisterUI, false);
             if (registerPageObj != null)
             {
                 UIRegisterPage registerPage = registerPageObj.GetComponent<UIRegisterPage>();
@@ -133,13 +132,13 @@ public partial class UILoginPage : MonoBehaviour
         }
     }
 
-    void LoginButtonClick()
+    public void LoginButtonClick()
     {
         UpdateInputField();
-        if (MessageHandler.checkConnectStatus() != ConnectServerStatus.enConnectStatus_Connected)
+        if (__GameNetManager.State != myConnectStatus.enConnectStatus_Connected)
         {
-            ManagerUI.ShowUiPanel(ManagerUI.mNetWaitPageName, false);
-            MessageHandler.reconnectToLoginRoute();
+            UIManager.OpenUI(UIManager.UI_LOADING, false);
+            __GameNetManager.StartReconnect(true);
             return;
         }
 
@@ -152,13 +151,13 @@ public partial class UILoginPage : MonoBehaviour
         }
         if (mUserNameInputField.text.Length <= 0 || mPasswordInputField.text.Length <= 0)
         {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetText(LOC.KEY_LOGIN_USENAMENULL);//"Username or password is null!!!";
+            text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGIN_USENAMENULL);//"Username or password is null!!!";
         }
         if (text != null && text.Length > 1)
         {
             ShowMessageBox(MessageBoxType.enMessageBoxType_OK, caption, text, delegate (MessageButtonType vBtnType)
             {
-                ManagerUI.HideUiPanel(ManagerUI.mMessagePageName);
+                UIManager.CloseUI(UIManager.GetMessageBoxUI());
             });
             return;
         }
@@ -167,7 +166,7 @@ public partial class UILoginPage : MonoBehaviour
             PlayerPrefs.SetString(PrefsTag.StringPrefs.Username, mUserNameInputField.text);
             PlayerPrefs.SetString(PrefsTag.StringPrefs.Password, mPasswordInputField.text);
         }
-        LMMonoSingleton<LoginManager>.GetInstance().OnClickLoineButton(mUserNameInputField.text, mPasswordInputField.text, false);
+        LMMonoSingleton<LoginManager>.GetInstance().GetAccount(mUserNameInputField.text, mPasswordInputField.text, false);
     }
 
 
@@ -177,24 +176,24 @@ public partial class UILoginPage : MonoBehaviour
 
         mUserNameInputField.text = userName;
         mPasswordInputField.text = password;
-        ManagerUI.ShowUiPanel(ManagerUI.mNetWaitPageName, false);
+        UIManager.OpenUI(UIManager.UI_LOADING, false);
         StartCoroutine(QuickLoginCor(0));
     }
 
     IEnumerator QuickLoginCor(float vTime)
     {
         yield return new WaitForSeconds(vTime);
-        ManagerUI.HideUiPanel(ManagerUI.mNetWaitPageName);
-        LMMonoSingleton<LoginManager>.GetInstance().OnClickLoineButton(mUserNameInputField.text, mPasswordInputField.text, true);
+        UIManager.CloseUI(UIManager.UI_LOADING);
+        LMMonoSingleton<LoginManager>.GetInstance().GetAccount(mUserNameInputField.text, mPasswordInputField.text, true);
     }
     void ShowExitMessageBox()
     {
-        mEscapeMessageBox = ManagerUI.ShowUiPanel(ManagerUI.mMessagePageName, false);
+        mEscapeMessageBox = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
         UIMessageBoxPage messageBoxPage = mEscapeMessageBox.GetComponent<UIMessageBoxPage>();
         if (messageBoxPage != null)
         {
-            messageBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LOC.KEY_NOTICE_TITLE),
-            LMMonoSingleton<LocManager>.GetInstance().GetText(LOC.KEY_ESCAPE_GAME), OnExitMessageBoxButton);
+            messageBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ESCAPE_GAME), OnExitMessageBoxButton);
         }
     }
 
@@ -224,7 +223,7 @@ public partial class UILoginPage : MonoBehaviour
     }
     void ShowMessageBox(MessageBoxType type, string title, string content, MessageBoxEvent vCallback)
     {
-        GameObject vNotice = ManagerUI.ShowUiPanel(ManagerUI.mMessagePageName, false);
+        GameObject vNotice = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
         if (vNotice != null)
         {
             UIMessageBoxPage messageBoxPage = vNotice.GetComponent<UIMessageBoxPage>();
@@ -247,7 +246,7 @@ public partial class UILoginPage : MonoBehaviour
         {
             Application.Quit();
         }
-        if (vBtnType == MessageButtonType.CANCEL) ManagerUI.HideUiPanel(ManagerUI.mMessagePageName);
+        if (vBtnType == MessageButtonType.CANCEL) UIManager.CloseUI(UIManager.GetMessageBoxUI());
     }
     void Start()
     {
@@ -261,15 +260,15 @@ public partial class UILoginPage : MonoBehaviour
         //if the need Show notice,after first boot enter Login page and not login.
         if ((LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason != string.Empty) && (LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason != null))
         {
-            GameObject vNotice = ManagerUI.ShowUiPanel(ManagerUI.mMessagePageName, false);
+            GameObject vNotice = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
             if (vNotice != null)
             {
                 UIMessageBoxPage messageBoxPage = vNotice.GetComponent<UIMessageBoxPage>();
                 if (messageBoxPage != null)
                 {
-                    messageBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LOC.KEY_NOTICE_TITLE), LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason, delegate (MessageButtonType vBtnType)
+                    messageBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason, delegate (MessageButtonType vBtnType)
                     {
-                        ManagerUI.HideUiPanel(ManagerUI.mMessagePageName);
+                        UIManager.CloseUI(UIManager.GetMessageBoxUI());
                     });
                 }
                 LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = string.Empty;
@@ -285,7 +284,7 @@ public partial class UILoginPage : MonoBehaviour
     }
     void OnEnable()
     {
-        string curLanguage = UIDropDown.GetLanguageConfig();
+        string curLanguage = UIDropDown.getNowLanguageStr();
         mSettingDropdown.mCurText.text = curLanguage;
         if (mRegisterButton != null)
         {

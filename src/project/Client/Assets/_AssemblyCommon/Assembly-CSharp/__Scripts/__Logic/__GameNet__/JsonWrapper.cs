@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class JsonWrapper
 {
-    public EMsgDestination destination;
+    public CmdType destination;
     public string jsonData;
 
     public T Parse<T>()

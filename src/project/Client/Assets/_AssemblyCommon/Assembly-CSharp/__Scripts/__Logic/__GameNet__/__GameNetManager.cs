@@ -1,14 +1,11 @@
 using System;
 using System.Collections;
-using StUtil = StGameObjectUtil;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using ClientProto;
 using System.Security.Cryptography;
 using DG.Tweening;
-using ClientProtocolDefine;
 public static partial class __GameNetManager
 {
     public const float COMMONRECONNECTTIMER = 3f;
@@ -23,7 +20,7 @@ public static partial class __GameNetManager
 
     public static bool NeedReconnect = false;
 
-    static Dictionary<EMsgDestination, NetEventDelegate> cs_NetCmdCallBackDictionary = new Dictionary<EMsgDestination, NetEventDelegate>();
+    static Dictionary<CmdType, NetEventDelegate> cs_NetCmdCallBackDictionary = new Dictionary<CmdType, NetEventDelegate>();
     static Dictionary<string, Dictionary<int,NetEventDelegate>> NetCmdCallBackDictionaryByString = new Dictionary<string, Dictionary<int, NetEventDelegate>>();
 
     #region
@@ -83,7 +80,7 @@ public static partial class __GameNetManager
                     {
                         //进入登录界面
                         __SceneManager.ExecuteDestroyScene(__SceneManager.kNetworkLockStr);
-                        LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance()._GetConstLocString(CLocText.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
+                        LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
 
                         __StateStack.SwitchState("CStateLogin", false);
                     }
@@ -142,7 +139,7 @@ public static partial class __GameNetManager
 
     public static void ExitGame()
     {
-        Boot.GetInstance().applicationQuit();
+        Application.Quit();
     }
 
     public static void Reconnect()
@@ -203,13 +200,13 @@ public static partial class __GameNetManager
     {
         Debug.LogError("SendReconnectLogin" + Time.realtimeSinceStartup);
         CS_CMD_RECONNECT_LOGIN cs_reconnect = new CS_CMD_RECONNECT_LOGIN();
-        cs_reconnect.cmd = (int)ENUM_LOGIN_CMD.CS_CMD_RECONNECT_LOGIN;
+        cs_reconnect.cmd = (int)CmdType.CMD_RECONNECT_LOGIN;
 
         cs_reconnect.body = new CS_CMD_RECONNECT_LOGIN_body();
 
         cs_reconnect.body.gameid = "4";
-        cs_reconnect.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().userData.id;
-        cs_reconnect.body.token = LMMonoSingleton<LoginManager>.GetInstance().userData.token;
+        cs_reconnect.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
+        cs_reconnect.body.token = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().token;
 
         string s = JsonUtility.ToJson(cs_reconnect);
 
@@ -225,7 +222,7 @@ public static partial class __GameNetManager
     public static void SendReconnectConfirm()
     { 
         CS_CMD_REVERT_GAME revert = new CS_CMD_REVERT_GAME();
-        revert.cmd = (int)ENUM_LOGIN_CMD.CS_CMD_REVERT_GAME;
+        revert.cmd = (int)CmdType.CMD_REVERT_GAME;
 
         string s = JsonUtility.ToJson(revert);
 
@@ -242,7 +239,7 @@ public static partial class __GameNetManager
     {
         CS_HEARTBEAT hb = new CS_HEARTBEAT();
 
-        hb.cmd = (int)ENUM_LOGIN_CMD.CS_HEARTBEAT;
+        hb.cmd = (int)CmdType.CMD_HEARTBEAT;
 
         int seq = -1;
 
@@ -256,9 +253,9 @@ public static partial class __GameNetManager
             {
                 seq = UIGame4Root.GetInstance().mHeartBeatLogicSeq;
             }
-            else if (UIGame5Root.GetInstance() != null)
+            else if (RootForIxlaRio.GetInstance() != null)
             {
-                seq = UIGame5Root.GetInstance().mHeartBeatLogicSeq;
+                seq = RootForIxlaRio.GetInstance().mHeartBeatLogicSeq;
             
             }else if (UIGame6Root.GetInstance() != null)
             {
@@ -365,7 +362,7 @@ public static partial class __GameNetManager
         {
             if (ip == null || ip == string.Empty)
             {
-                Boot.GetInstance().applicationQuit();
+                Application.Quit();
                 return;
             }
             serverIp = ip;
@@ -511,7 +508,7 @@ public static partial class __GameNetManager
                 UITipsPage ui = go.GetComponent<UITipsPage>();
                 if (ui != null)
                 {
-                    ui.ShowTips(LMMonoSingleton<LocManager>.GetInstance()._GetConstLocString(CLocText.KEY_LOGINPAGE_CONNECT_ERROR), 1);
+                    ui.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1);
                 }
             }
         }
@@ -527,7 +524,7 @@ public static partial class __GameNetManager
                 UITipsPage ui = go.GetComponent<UITipsPage>();
                 if (ui != null)
                 {
-                    ui.ShowTips(LMMonoSingleton<LocManager>.GetInstance()._GetConstLocString(CLocText.KEY_LOGINPAGE_CONNECT_ERROR), 1);
+                    ui.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1);
                 }
             }
         }
@@ -594,7 +591,7 @@ public static partial class __GameNetManager
 
     #region net callback set
 
-    public static void AddNetCmdCallBack(EMsgDestination destination, NetEventDelegate cmdCallBack)
+    public static void AddNetCmdCallBack(CmdType destination, NetEventDelegate cmdCallBack)
     {
         if (cs_NetCmdCallBackDictionary != null)
         {
@@ -605,7 +602,7 @@ public static partial class __GameNetManager
         }
     }
 
-    public static void RevertNetCmdCallBack(EMsgDestination destination, NetEventDelegate cmdCallBack)
+    public static void RevertNetCmdCallBack(CmdType destination, NetEventDelegate cmdCallBack)
     {
         if (cs_NetCmdCallBackDictionary != null)
         {

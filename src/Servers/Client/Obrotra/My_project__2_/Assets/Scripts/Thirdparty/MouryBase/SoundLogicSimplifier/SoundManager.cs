@@ -38,14 +38,14 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
     public void UninitSounds()
     {
-        BGStop();
-        CharaterSEStop();
-        DefaultSEStop();
-        BtnSEStop();
-        CollectionSEStop();
-        GachaSEStop();
-        EventSEStop();
-        VoiceSEStop();
+        BGMStop();
+        StopAllSE();
+        StopAllSE();
+        StopAllSE();
+        StopAllSE();
+        StopAllSE();
+        StopAllSE();
+        StopAllSE();
     }
 
 	// BGM
@@ -68,7 +68,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 		if (_isSteam == 0 || Application.platform == RuntimePlatform.WindowsEditor)
 		{
-			clip = isval ? null : LoginManager.GetInstance().GetMainBGM();
+			clip = isval ? null : LoginManager.GetInstance().gForNormalBgm;
 		}
 
 		int isMuteCheck = PlayerPrefs.GetInt(SoundDefine.BGM, 0);

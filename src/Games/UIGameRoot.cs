@@ -1,0 +1,85 @@
+using UnityEngine;
+
+/// <summary>
+/// A game table's root script while its table is open: the one running (GetInstance, null when no such table
+/// is open) and the logic sequence of the last game message it handled, which the heartbeat reports.
+/// </summary>
+public class UIGameRoot<T> : MonoBehaviour where T : UIGameRoot<T>
+{
+    static T mInstance;
+
+    public int mHeartBeatLogicSeq;
+
+    public static T GetInstance()
+    {
+        return mInstance;
+    }
+
+    protected virtual void Awake()
+    {
+        mInstance = (T)this;
+    }
+
+    protected virtual void OnDestroy()
+    {
+        if (mInstance == this)
+        {
+            mInstance = null;
+        }
+    }
+}
+
+/// <summary>The same, for the roots that callers reach as Instance and LogicSeq.</summary>
+public class UIGameLogicRoot<T> : UIGameRoot<T> where T : UIGameRoot<T>
+{
+    public static T Instance
+    {
+        get { return GetInstance(); }
+    }
+
+    public int LogicSeq
+    {
+        get { return mHeartBeatLogicSeq; }
+    }
+}
+
+/// <summary>Texas hold'em (game 4).</summary>
+public class UIGame4Root : UIGameRoot<UIGame4Root> { }
+
+/// <summary>Bandar Dadu rooms (games 8 to 11).</summary>
+public class UIGame8Root : UIGameRoot<UIGame8Root> { }
+public class UIGame9Root : UIGameRoot<UIGame9Root> { }
+public class UIGame10Root : UIGameRoot<UIGame10Root> { }
+public class UIGame11Root : UIGameRoot<UIGame11Root> { }
+
+/// <summary>Big Two (game 14).</summary>
+public class UIGame14Root : UIGameRoot<UIGame14Root> { }
+
+/// <summary>Slot room 25.</summary>
+public class UIGame25Root : UIGameRoot<UIGame25Root> { }
+
+namespace Game12
+{
+    public class UIGame12Root : UIGameLogicRoot<UIGame12Root> { }
+}
+
+namespace Evrolia
+{
+    /// <summary>Five Dragon (game 17).</summary>
+    public class UIGame17Root : UIGameLogicRoot<UIGame17Root> { }
+}
+
+namespace Game18
+{
+    public class UIGame18Root : UIGameLogicRoot<UIGame18Root> { }
+}
+
+namespace Game19
+{
+    public class UIGame19Root : UIGameLogicRoot<UIGame19Root> { }
+}
+
+namespace Game20
+{
+    public class UIGame20Root : UIGameLogicRoot<UIGame20Root> { }
+}

@@ -1,0 +1,18 @@
+/// <summary>
+/// The "cmd" of each message between client and server; a handler is registered for the cmd it answers.
+/// </summary>
+public enum CmdType
+{
+    CMD_LOGIN = 1,
+    CMD_REGISTER = 2,
+    CMD_GAMELIST = 3,
+    CMD_SERVERLIST = 4,
+    CMD_ASSET_CHG = 5,
+    CMD_HEARTBEAT = 6,
+    CMD_RECONNECT_LOGIN = 7,
+    CMD_REVERT_GAME = 8,
+    CMD_GAME_MESSAGE = 9,
+    CMD_QUERY_CURRENTFIXROOM = 46,
+    CMD_GET_URL_AD = 83,
+    CMD_LANGUAGE_CHOOSE = 102,
+}

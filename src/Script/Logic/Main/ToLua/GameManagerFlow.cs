@@ -1,0 +1,27 @@
+/// <summary>What runs next after login, and the sounds switched off for this app.</summary>
+public enum enFunc
+{
+    enFunc_Default,
+}
+
+public partial class GameManager
+{
+    private bool mIsChaoGuo;
+    private enFunc mNextFunc = enFunc.enFunc_Default;
+    private readonly string[] mOffSounds = new string[0];
+
+    public void setIsChaoGuo(bool value)
+    {
+        mIsChaoGuo = value;
+    }
+
+    public void SetNextFunc(enFunc func)
+    {
+        mNextFunc = func;
+    }
+
+    public string[] GetOffSounds()
+    {
+        return mOffSounds;
+    }
+}

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The page manager: opens a page from its prefab under Resources (its path is the page's name) on the UI
+/// root, keeps the open pages in the order they were opened, and closes them.
+/// </summary>
+public static class UIManager
+{
+    public const string LoginUI = "UI/UILoginPage";
+    public const string RegisterUI = "UI/UIRegisterPage";
+    public const string UI_LOADING = "UI/UILoadingPage";
+    public const string WaitingUI = "UI/UIWaitTipsPage";
+    public const string AnnouncementUI = "UI/UIAnnouncementPage";
+    public const string UrlAdsUI = "UI/UIUrlAds";
+    public const string NotificationTopTipsUI = "UI/NotificationTopTipsPage";
+
+    static readonly List<KeyValuePair<string, GameObject>> mOpenPages = new List<KeyValuePair<string, GameObject>>();
+    static GameObject mUIRoot;
+
+    public static string GetTipsUI()
+    {
+        return "UI/UITipsPage";
+    }
+
+    public static string GetMessageBoxUI()
+    {
+        return "UI/UIMessageBoxPage";
+    }
+
+    public static Transform GetUIRoot()
+    {
+        if (mUIRoot == null)
+        {
+            mUIRoot = new GameObject("UIRoot", typeof(Canvas), typeof(CanvasScaler));
+            Object.DontDestroyOnLoad(mUIRoot);
+        }
+        return mUIRoot.transform;
+    }
+
+    /// <summary>Opens the page (or brings the open one to the top) and returns it; null when there is no such prefab.</summary>
+    public static GameObject OpenUI(string resPath, bool isAsync)
+    {
+        GameObject page = Find(resPath);
+        if (page != null)
+        {
+            mOpenPages.RemoveAll(p => p.Key == resPath);
+        }
+        else
+        {
+            GameObject prefab = Resources.Load<GameObject>(resPath);
+            if (prefab == null)
+            {
+                Debug.LogError("no page " + resPath);
+                return null;
+            }
+            page = Object.Instantiate(prefab, GetUIRoot(), false);
+            page.name = prefab.name;
+        }
+        mOpenPages.Add(new KeyValuePair<string, GameObject>(resPath, page));
+        page.transform.SetAsLastSibling();
+        page.SetActive(true);
+        return page;
+    }
+
+    public static void CloseUI(string resPath)
+    {
+        GameObject page = Find(resPath);
+        mOpenPages.RemoveAll(p => p.Key == resPath);
+        if (page != null)
+        {
+            Object.Destroy(page);
+        }
+    }
+
+    public static void CloseAllUI()
+    {
+        foreach (KeyValuePair<string, GameObject> page in mOpenPages.ToArray())
+        {
+            CloseUI(page.Key);
+        }
+    }
+
+    /// <summary>The page opened last that is still open.</summary>
+    public static string GetStackTopUiName()
+    {
+        mOpenPages.RemoveAll(p => p.Value == null);
+        return mOpenPages.Count > 0 ? mOpenPages[mOpenPages.Count - 1].Key : string.Empty;
+    }
+
+    static GameObject Find(string resPath)
+    {
+        foreach (KeyValuePair<string, GameObject> page in mOpenPages)
+        {
+            if (page.Key == resPath && page.Value != null)
+            {
+                return page.Value;
+            }
+        }
+        return null;
+    }
+}

@@ -1,0 +1,75 @@
+// The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
+// Its in-memory account store: accounts, passwords, coins and the token of the last login.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public string Id;
+        public string Name;
+        public string Password;
+        public long Coin;
+        public int HeadId = 1;
+        public int Language;
+        public string Email = "";
+        public string Phone = "";
+        public string Token; // null until the account logs in
+    }
+
+    public class AccountStore
+    {
+        private readonly object gate = new object();
+        private readonly Dictionary<string, Account> byName = new Dictionary<string, Account>();
+        private int nextId = 10001;
+
+        // Adds an account; false if the name is empty or taken.
+        public bool TryAdd(string account, string password, long coin, out Account created)
+        {
+            created = null;
+            if (string.IsNullOrEmpty(account) || string.IsNullOrEmpty(password)) return false;
+            lock (gate)
+            {
+                if (byName.ContainsKey(account)) return false;
+                created = new Account { Id = (nextId++).ToString(), Name = account, Password = password, Coin = coin };
+                byName[account] = created;
+                return true;
+            }
+        }
+
+        public void AddAccount(string account, string password, long coin)
+        {
+            if (!TryAdd(account, password, coin, out _))
+                throw new ArgumentException("account name empty or taken: " + account);
+        }
+
+        public Account Find(string account)
+        {
+            if (account == null) return null;
+            lock (gate) return byName.TryGetValue(account, out Account a) ? a : null;
+        }
+
+        public Account FindByToken(string id, string token)
+        {
+            if (string.IsNullOrEmpty(token)) return null;
+            lock (gate)
+            {
+                foreach (Account a in byName.Values)
+                    if (a.Id == id && a.Token == token) return a;
+            }
+            return null;
+        }
+
+        // Coins of an account, or -1 if there is no such account.
+        public long CoinOf(string account)
+        {
+            lock (gate) return byName.TryGetValue(account ?? "", out Account a) ? a.Coin : -1;
+        }
+
+        public void SetCoin(string account, long coin)
+        {
+            lock (gate) byName[account].Coin = coin;
+        }
+    }
+}

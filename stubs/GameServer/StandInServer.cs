@@ -1,0 +1,341 @@
+// The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
+// WebSocket (path "/") with JSON text frames as /tmp/spec/protocol.md says, plus GET /server.dat and /ad.html.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Net.WebSockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace GameServer
+{
+    public class StandInServer
+    {
+        // Game ids on the game list, with the names shown for them.
+        private static readonly (int id, string name)[] Games =
+        {
+            (4, "Texas Hold'em"), (5, "Domino"), (6, "Seven Poker"), (7, "Roulette"), (13, "Sic Bo"),
+            (14, "Big Two"), (17, "Five Dragon"), (21, "Birds Party"), (30, "Joker Poker"), (40, "4D Lottery"),
+        };
+
+        private readonly object gate = new object();
+        private readonly List<Connection> connections = new List<Connection>();
+        private HttpListener listener;
+        private string announcement;
+        private int nextConnectionId = 1;
+
+        public int Port { get; private set; }
+        public int MinVersion { get; set; }
+        public AccountStore Accounts { get; } = new AccountStore();
+        public List<string> Received { get; } = new List<string>(); // lock Received, or use ReceivedSnapshot()
+        public Action<string> Log { get; set; } // gets one line per request; null = quiet
+
+        // The text served at GET /server.dat; by default a welcome line with the current UTC time.
+        public string Announcement
+        {
+            get { return announcement ?? "Welcome to the casino! Server time: " + DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss") + " UTC"; }
+            set { announcement = value; }
+        }
+
+        public StandInServer(int port = 0)
+        {
+            if (port == 0)
+            {
+                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+            Port = port;
+        }
+
+        public string BaseUrl => "http://127.0.0.1:" + Port + "/";
+
+        public void AddAccount(string account, string password, long coin) => Accounts.AddAccount(account, password, coin);
+        public long CoinOf(string account) => Accounts.CoinOf(account);
+
+        public string[] ReceivedSnapshot()
+        {
+            lock (Received) return Received.ToArray();
+        }
+
+        public void Start()
+        {
+            lock (gate)
+            {
+                if (listener != null) return;
+                listener = new HttpListener();
+                listener.Prefixes.Add(BaseUrl);
+                listener.Start();
+                HttpListener current = listener;
+                Task.Run(() => AcceptLoop(current));
+            }
+        }
+
+        // Stops listening and closes every connection (close frame, then the socket).
+        public void Stop()
+        {
+            HttpListener old;
+            Connection[] open;
+            lock (gate)
+            {
+                old = listener;
+                listener = null;
+                open = connections.ToArray();
+                connections.Clear();
+            }
+            if (old == null) return;
+            Task.WaitAll(Array.ConvertAll(open, c => Task.Run(c.Close)));
+            try { old.Close(); } catch (Exception) { }
+        }
+
+        private async Task AcceptLoop(HttpListener l)
+        {
+            while (true)
+            {
+                HttpListenerContext ctx;
+                try { ctx = await l.GetContextAsync(); }
+                catch (Exception) { return; } // listener closed
+                _ = Task.Run(() => Serve(ctx));
+            }
+        }
+
+        private async Task Serve(HttpListenerContext ctx)
+        {
+            try
+            {
+                if (ctx.Request.IsWebSocketRequest)
+                {
+                    HttpListenerWebSocketContext wsc = await ctx.AcceptWebSocketAsync(null);
+                    Connection c;
+                    bool stopped;
+                    lock (gate)
+                    {
+                        c = new Connection(this, wsc.WebSocket, nextConnectionId++);
+                        stopped = listener == null;
+                        if (!stopped) connections.Add(c);
+                    }
+                    if (stopped) { c.Close(); return; }
+                    Log?.Invoke("connection " + c.Number + " opened");
+                    c.Loop = c.ReceiveLoop();
+                    await c.Loop;
+                    lock (gate) connections.Remove(c);
+                    Log?.Invoke("connection " + c.Number + " closed");
+                    return;
+                }
+                string path = ctx.Request.Url.AbsolutePath;
+                Log?.Invoke(ctx.Request.HttpMethod + " " + path);
+                if (ctx.Request.HttpMethod == "GET" && path == "/server.dat")
+                    Reply(ctx, 200, "text/plain; charset=utf-8", Announcement);
+                else if (ctx.Request.HttpMethod == "GET" && path == "/ad.html")
+                    Reply(ctx, 200, "text/html; charset=utf-8",
+                        "<!DOCTYPE html>\n<html><head><title>Casino</title></head>\n" +
+                        "<body><h1>Casino</h1><p>Play every day for more coins.</p></body></html>\n");
+                else
+                    Reply(ctx, 404, "text/plain; charset=utf-8", "not found\n");
+            }
+            catch (Exception e)
+            {
+                Log?.Invoke("error: " + e.Message);
+            }
+        }
+
+        private static void Reply(HttpListenerContext ctx, int status, string type, string text)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
+            ctx.Response.StatusCode = status;
+            ctx.Response.ContentType = type;
+            ctx.Response.ContentLength64 = bytes.Length;
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.Close();
+        }
+
+        // Answers one request of a connection; returns the replies, in order.
+        private List<JsonObject> Handle(Connection c, JsonObject msg)
+        {
+            List<JsonObject> replies = new List<JsonObject>();
+            int cmd = Int(msg, "cmd");
+            JsonObject body = msg["body"] as JsonObject ?? new JsonObject();
+            switch (cmd)
+            {
+                case 1: // login
+                {
+                    JsonObject data = new JsonObject { ["id"] = "", ["token"] = "", ["name"] = "", ["coin"] = 0L, ["headId"] = 0 };
+                    JsonObject reply = new JsonObject
+                    {
+                        ["result"] = false, ["errmsg"] = "", ["data"] = data, ["gameDownloadUrlBase"] = BaseUrl + "games/",
+                        ["isShowCashier"] = false, ["isShowChat"] = true, ["isShowChat_game5"] = true, ["gameId"] = GameIds(),
+                        ["isChips"] = false, ["newIconGameId"] = new JsonArray(), ["centerGameId"] = 0, ["logoUrl"] = "", ["updateUrl"] = "",
+                    };
+                    Account a = Accounts.Find(Str(body, "account"));
+                    bool ok = false;
+                    if (Int(body, "version") < MinVersion)
+                    {
+                        reply["errmsg"] = "329";
+                        reply["updateUrl"] = BaseUrl + "update.html";
+                    }
+                    else if (a == null || a.Password != Str(body, "password"))
+                        reply["errmsg"] = "account or password is wrong";
+                    else
+                    {
+                        a.Token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
+                        a.Language = Int(body, "language");
+                        c.Account = a;
+                        ok = true;
+                        reply["result"] = true;
+                        data["id"] = a.Id; data["token"] = a.Token; data["name"] = a.Name; data["coin"] = a.Coin; data["headId"] = a.HeadId;
+                    }
+                    replies.Add(Message(1, reply));
+                    if (ok)
+                    {
+                        replies.Add(Message(4, new JsonObject { ["servers"] = new JsonArray(new JsonObject
+                            { ["id"] = 1, ["name"] = "Stand-in server", ["ip"] = "127.0.0.1", ["port"] = Port }) }));
+                        JsonArray games = new JsonArray();
+                        foreach ((int id, string name) in Games)
+                            games.Add(new JsonObject { ["gameId"] = id, ["name"] = name, ["roomCount"] = 1 });
+                        replies.Add(Message(3, new JsonObject { ["games"] = games }));
+                    }
+                    break;
+                }
+                case 2: // register
+                {
+                    string name = Str(body, "account");
+                    bool ok = Accounts.TryAdd(name, Str(body, "password"), 100000, out Account a);
+                    if (ok) { a.Email = Str(body, "email"); a.Phone = Str(body, "phone"); a.Language = Int(body, "language"); }
+                    string err = ok ? "" : string.IsNullOrEmpty(name) || string.IsNullOrEmpty(Str(body, "password"))
+                        ? "account and password must not be empty" : "account already exists";
+                    replies.Add(Message(2, new JsonObject { ["result"] = ok, ["errmsg"] = err }));
+                    break;
+                }
+                case 6: // heartbeat
+                    replies.Add(new JsonObject { ["cmd"] = 6, ["logicSeq"] = Int(msg, "logicSeq") });
+                    break;
+                case 7: // reconnect login
+                {
+                    Account a = Accounts.FindByToken(Str(body, "playerId"), Str(body, "token"));
+                    if (a != null) c.Account = a;
+                    replies.Add(Message(7, new JsonObject { ["result"] = a != null }));
+                    break;
+                }
+                case 8: // revert game
+                    replies.Add(Message(8, new JsonObject { ["result"] = true }));
+                    break;
+                case 46: // query current fixed room
+                    replies.Add(Message(46, new JsonObject { ["isInRoom"] = false, ["gameid"] = Str(body, "gameid"), ["roomid"] = "" }));
+                    break;
+                case 83: // ad url
+                    replies.Add(new JsonObject { ["cmd"] = 83, ["isShow"] = true, ["url"] = BaseUrl + "ad.html" });
+                    break;
+                case 102: // language
+                {
+                    int language = Int(msg, "language");
+                    if (c.Account != null) c.Account.Language = language;
+                    replies.Add(new JsonObject { ["cmd"] = 102, ["language"] = language });
+                    break;
+                }
+                default: // game messages (cmd 9) and anything else: logged, not answered yet
+                    Log?.Invoke("connection " + c.Number + ": cmd " + cmd + " ignored");
+                    break;
+            }
+            return replies;
+        }
+
+        private static JsonObject Message(int cmd, JsonObject body) => new JsonObject { ["cmd"] = cmd, ["body"] = body };
+
+        private static JsonArray GameIds()
+        {
+            JsonArray ids = new JsonArray();
+            foreach ((int id, string _) in Games) ids.Add(id);
+            return ids;
+        }
+
+        private static string Str(JsonObject o, string key)
+        {
+            JsonNode n = o[key];
+            return n == null ? "" : n is JsonValue v && v.TryGetValue(out string s) ? s : n.ToJsonString();
+        }
+
+        private static int Int(JsonObject o, string key)
+        {
+            if (o[key] is JsonValue v)
+            {
+                if (v.TryGetValue(out int i)) return i;
+                if (v.TryGetValue(out string s) && int.TryParse(s, out i)) return i;
+            }
+            return 0;
+        }
+
+        private class Connection
+        {
+            private readonly StandInServer server;
+            private readonly WebSocket socket;
+            private readonly SemaphoreSlim sendLock = new SemaphoreSlim(1, 1);
+            public readonly int Number;
+            public Account Account; // the logged-in account, or null
+            public Task Loop; // the receive loop, once started
+
+            public Connection(StandInServer server, WebSocket socket, int number)
+            {
+                this.server = server;
+                this.socket = socket;
+                Number = number;
+            }
+
+            public async Task ReceiveLoop()
+            {
+                byte[] buffer = new byte[8192];
+                List<byte> message = new List<byte>();
+                try
+                {
+                    while (socket.State == WebSocketState.Open)
+                    {
+                        WebSocketReceiveResult r = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+                        if (r.MessageType == WebSocketMessageType.Close)
+                        {
+                            if (socket.State == WebSocketState.CloseReceived) await Send(null);
+                            break;
+                        }
+                        message.AddRange(new ArraySegment<byte>(buffer, 0, r.Count));
+                        if (!r.EndOfMessage) continue;
+                        string text = Encoding.UTF8.GetString(message.ToArray());
+                        message.Clear();
+                        lock (server.Received) server.Received.Add(text);
+                        server.Log?.Invoke("connection " + Number + " <- " + text);
+                        List<JsonObject> replies;
+                        try { replies = server.Handle(this, JsonNode.Parse(text) as JsonObject ?? new JsonObject()); }
+                        catch (Exception e) { server.Log?.Invoke("connection " + Number + ": bad request: " + e.Message); continue; }
+                        foreach (JsonObject reply in replies) await Send(reply.ToJsonString());
+                    }
+                }
+                catch (Exception) { } // the socket was closed under us
+                socket.Abort();
+            }
+
+            // Sends one text frame, or the close frame when text is null; one send at a time.
+            private async Task Send(string text)
+            {
+                await sendLock.WaitAsync();
+                try
+                {
+                    using CancellationTokenSource timeout = new CancellationTokenSource(2000);
+                    if (text == null)
+                        await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", timeout.Token);
+                    else
+                        await socket.SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(text)), WebSocketMessageType.Text, true, timeout.Token);
+                }
+                finally { sendLock.Release(); }
+            }
+
+            public void Close()
+            {
+                try { Send(null).Wait(1000); } catch (Exception) { }
+                try { Loop?.Wait(500); } catch (Exception) { } // give the client a moment to answer the close
+                socket.Abort();
+            }
+        }
+    }
+}

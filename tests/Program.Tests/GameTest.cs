@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Firebase.Messaging;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The game started as the Player starts it (the boot object holding Boot), against one stand-in server
+    /// that the PROGRAM_SERVER setting points at (the client keeps the first server address it was given).
+    /// </summary>
+    public abstract class GameTest : PlayerTest
+    {
+        protected static readonly StandInServer Server = StartServer();
+
+        static StandInServer StartServer()
+        {
+            var server = new StandInServer();
+            server.Start();
+            Environment.SetEnvironmentVariable("PROGRAM_SERVER", "127.0.0.1:" + server.Port);
+            return server;
+        }
+
+        protected GameTest()
+        {
+            FirebaseMessaging.Reset();
+            UnityPlayer.Boot(typeof(Boot));
+            StepUntil(() => __GameNetManager.State == myConnectStatus.enConnectStatus_Connected);
+        }
+
+        public override void Dispose()
+        {
+            __GameNetManager.Disconnect();
+            Server.Start();
+            base.Dispose();
+        }
+
+        /// <summary>Runs frames (and lets the network thread work) until the condition holds.</summary>
+        protected static void StepUntil(Func<bool> condition, float seconds = 10f)
+        {
+            for (float t = 0; t < seconds; t += 0.1f)
+            {
+                if (condition()) return;
+                UnityPlayer.Step(0.1f);
+                Thread.Sleep(10);
+            }
+            if (!condition()) throw new TimeoutException("condition not met within " + seconds + " s of player time");
+        }
+
+        protected static string TextAt(string path) => UnityPlayer.Find(path)?.GetComponent<Text>().text;
+
+        protected static int Requests(string cmd) => Server.ReceivedSnapshot().Count(r => r.Contains("\"cmd\":" + cmd + ","));
+    }
+}
