@@ -100,6 +100,7 @@ namespace DG.Tweening
             {
                 if (!object.ReferenceEquals(updater, null)) tweens.Clear(); // the player was reset: old tweens are gone
                 GameObject go = new GameObject("[DOTween]");
+                go.hideFlags = HideFlags.HideInHierarchy;
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 updater = go.AddComponent<DOTweenComponent>();
             }

@@ -9,9 +9,10 @@ namespace GameServer
     {
         public string Id;
         public string Name;
+        public string Nick = ""; // the display name; empty until the player sets one
         public string Password;
         public long Coin;
-        public int HeadId = 1;
+        public string Icon = "0";
         public int Language;
         public string Email = "";
         public string Phone = "";
@@ -40,8 +41,9 @@ namespace GameServer
 
         public void AddAccount(string account, string password, long coin)
         {
-            if (!TryAdd(account, password, coin, out _))
+            if (!TryAdd(account, password, coin, out Account created))
                 throw new ArgumentException("account name empty or taken: " + account);
+            created.Nick = account;
         }
 
         public Account Find(string account)

@@ -164,7 +164,7 @@ namespace GameServer
             {
                 case 1: // login
                 {
-                    JsonObject data = new JsonObject { ["id"] = "", ["token"] = "", ["name"] = "", ["coin"] = 0L, ["headId"] = 0 };
+                    JsonObject data = new JsonObject { ["id"] = "", ["token"] = "", ["name"] = "", ["coin"] = 0L, ["icon"] = "0" };
                     JsonObject reply = new JsonObject
                     {
                         ["result"] = false, ["errmsg"] = "", ["data"] = data, ["gameDownloadUrlBase"] = BaseUrl + "games/",
@@ -187,7 +187,7 @@ namespace GameServer
                         c.Account = a;
                         ok = true;
                         reply["result"] = true;
-                        data["id"] = a.Id; data["token"] = a.Token; data["name"] = a.Name; data["coin"] = a.Coin; data["headId"] = a.HeadId;
+                        data["id"] = a.Id; data["token"] = a.Token; data["name"] = a.Nick; data["coin"] = a.Coin; data["icon"] = a.Icon;
                     }
                     replies.Add(Message(1, reply));
                     if (ok)
@@ -223,6 +223,24 @@ namespace GameServer
                 }
                 case 8: // revert game
                     replies.Add(Message(8, new JsonObject { ["result"] = true }));
+                    break;
+                case 10: // change display name: 3 to 12 characters
+                case 11: // change avatar
+                {
+                    Account a = c.Account;
+                    string name = Str(body, "name");
+                    string err = a == null ? "not logged in" : cmd == 10 && (name.Length < 3 || name.Length > 12) ? "the name must have 3 to 12 characters" : "";
+                    if (err.Length == 0 && cmd == 10) a.Nick = name;
+                    if (err.Length == 0 && cmd == 11) a.Icon = Str(body, "icon");
+                    replies.Add(Message(cmd, new JsonObject
+                    {
+                        ["result"] = err.Length == 0, ["errmsg"] = err,
+                        ["data"] = a == null ? null : new JsonObject { ["id"] = a.Id, ["token"] = a.Token, ["name"] = a.Nick, ["coin"] = a.Coin, ["icon"] = a.Icon },
+                    }));
+                    break;
+                }
+                case 12: // has the player read the mail: no mail is kept yet
+                    replies.Add(Message(12, new JsonObject { ["isRead"] = true }));
                     break;
                 case 46: // query current fixed room
                     replies.Add(Message(46, new JsonObject { ["isInRoom"] = false, ["gameid"] = Str(body, "gameid"), ["roomid"] = "" }));

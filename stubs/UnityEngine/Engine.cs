@@ -42,7 +42,6 @@ namespace UnityEngine
             catch (TargetInvocationException e) { throw e.InnerException ?? e; }
             finally { Component.constructingFor = null; }
             c.gameObject = go;
-            c.name = go.name;
             go.components.Add(c);
             if (fill) Placeholders.Fill(c, chain ?? new HashSet<Type>());
             if (c is MonoBehaviour mb)
@@ -227,7 +226,7 @@ namespace UnityEngine
                 try
                 {
                     var n = (Component)Activator.CreateInstance(c.GetType(), true);
-                    n.gameObject = go; n.name = go.name;
+                    n.gameObject = go;
                     go.components.Add(n);
                     map[c] = n;
                 }

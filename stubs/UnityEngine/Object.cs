@@ -14,7 +14,13 @@ namespace UnityEngine
         static int nextId;
         readonly int id = ++nextId;
         internal bool destroyed;
-        public string name { get; set; } = "";
+        string objectName = "";
+        /// <summary>A component's name is its GameObject's name, as in Unity.</summary>
+        public string name
+        {
+            get => this is Component c && c.gameObject != null ? c.gameObject.name : objectName;
+            set { if (this is Component c && c.gameObject != null) c.gameObject.name = value; else objectName = value; }
+        }
         public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() => id;
@@ -144,9 +150,13 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type) => GetComponentsInChildren(type, false).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) =>
-            Engine.Hierarchy(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+            Searched(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray();
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
-            Engine.Hierarchy(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.Where(type.IsInstanceOfType)).ToArray();
+            Searched(includeInactive).SelectMany(g => g.components.Where(type.IsInstanceOfType)).ToArray();
+        /// <summary>This object and those below it, leaving out inactive ones (activeSelf, from here down) unless asked.</summary>
+        IEnumerable<GameObject> Searched(bool includeInactive) =>
+            includeInactive ? Engine.Hierarchy(this) : !active ? Enumerable.Empty<GameObject>()
+            : new[] { this }.Concat(transform.children.ToArray().SelectMany(c => c.gameObject.Searched(false)));
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parent)
@@ -205,7 +215,6 @@ namespace UnityEngine
         public Component()
         {
             gameObject = constructingFor;
-            if (gameObject != null) name = gameObject.name;
         }
 
         public GameObject gameObject { get; internal set; }

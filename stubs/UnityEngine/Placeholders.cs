@@ -2,6 +2,8 @@
 // A component added to a placeholder object gets each null serialized field filled with a placeholder child
 // named after the field (with that component), a blank asset, a new UnityEvent or a new [Serializable] object.
 // Arrays and lists get DefaultCount items, or the count in placeholder-counts.txt ("Type.field count" a line).
+// placeholder-state.txt gives a filled field the state its prefab had: "Type.field inactive", "Type.field on" (a
+// Toggle), "Type.field child:NAME:Full.Type.Name" (a child holding that component); a field may have several lines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,24 +16,46 @@ namespace UnityEngine
     internal static class Placeholders
     {
         internal const int DefaultCount = 4;
-        static Dictionary<string, int> counts;
+        static Dictionary<string, string> counts, states;
 
-        static int CountFor(Type owner, string field)
+        static Dictionary<string, string> Read(string name)
         {
-            if (counts == null)
-            {
-                counts = new Dictionary<string, int>();
-                var file = Path.Combine(AppContext.BaseDirectory, "Resources", "placeholder-counts.txt");
-                if (File.Exists(file))
-                    foreach (var line in File.ReadAllLines(file))
-                    {
-                        var parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                        if (parts.Length == 2 && !line.StartsWith("#") && int.TryParse(parts[1], out var n)) counts[parts[0]] = n;
-                    }
-            }
+            var map = new Dictionary<string, string>();
+            var file = Path.Combine(AppContext.BaseDirectory, "Resources", name);
+            if (File.Exists(file))
+                foreach (var line in File.ReadAllLines(file))
+                {
+                    var parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                    if (parts.Length == 2 && !line.StartsWith("#"))
+                        map[parts[0]] = map.TryGetValue(parts[0], out var before) ? before + " " + parts[1] : parts[1];
+                }
+            return map;
+        }
+
+        static string Lookup(Dictionary<string, string> map, Type owner, string field)
+        {
             for (var t = owner; t != null; t = t.BaseType)
-                if (counts.TryGetValue(t.Name + "." + field, out var n)) return n;
-            return DefaultCount;
+                if (map.TryGetValue(t.Name + "." + field, out var value)) return value;
+            return null;
+        }
+
+        static int CountFor(Type owner, string field) =>
+            int.TryParse(Lookup(counts ??= Read("placeholder-counts.txt"), owner, field), out var n) ? n : DefaultCount;
+
+        static void SetState(object value, Type owner, string field)
+        {
+            var go = value as GameObject ?? (value as Component)?.gameObject;
+            foreach (var state in (Lookup(states ??= Read("placeholder-state.txt"), owner, field) ?? "").Split(' '))
+            {
+                if (state == "on" && value is UI.Toggle toggle) toggle.SetIsOnWithoutNotify(true);
+                if (state.StartsWith("child:") && go != null)
+                {
+                    var parts = state.Split(':');
+                    var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(parts[2])).First(t => t != null);
+                    go.transform.Find(parts[1]).gameObject.GetComponent(type);
+                }
+                if (state == "inactive" && go != null) go.SetActive(false);
+            }
         }
 
         internal static bool IsSerialized(FieldInfo f) =>
@@ -63,7 +87,12 @@ namespace UnityEngine
                             for (int i = 0; i < n; i++) list.Add(Make(ft.GetGenericArguments()[0], f.Name + "[" + i + "]", host, chain));
                             f.SetValue(target, list);
                         }
-                        else if (Fillable(ft)) f.SetValue(target, Make(ft, f.Name, host, chain));
+                        else if (Fillable(ft))
+                        {
+                            var value = Make(ft, f.Name, host, chain);
+                            f.SetValue(target, value);
+                            SetState(value, type, f.Name);
+                        }
                     }
             }
             finally { chain.Remove(type); }

@@ -80,7 +80,8 @@ namespace UnityEngine
             foreach (var c in children.ToArray()) c.SetParent(null);
         }
 
-        /// <summary>The child at that path ("a/b/c"). On a placeholder object a missing child is made as a placeholder.</summary>
+        /// <summary>The child at that path ("a/b/c"; "name#2" is the third child of that name). On a placeholder object a
+        /// missing child is made as a placeholder.</summary>
         public Transform Find(string path)
         {
             var found = FindExisting(path);
@@ -101,8 +102,14 @@ namespace UnityEngine
             {
                 if (part.Length == 0) continue;
                 if (part == "..") { t = t.parent; if (t == null) return null; continue; }
+                var name = part;
+                var index = 0;
+                var hash = part.LastIndexOf('#');
+                if (hash > 0 && int.TryParse(part.Substring(hash + 1), out index)) name = part.Substring(0, hash);
+                else index = 0;
                 Transform next = null;
-                foreach (var c in t.children) if (c.gameObject.name == part && !c.destroyed) { next = c; break; }
+                foreach (var c in t.children)
+                    if (c.gameObject.name == name && !c.destroyed && index-- == 0) { next = c; break; }
                 if (next == null) return null;
                 t = next;
             }

@@ -9,7 +9,7 @@ namespace ClientProto
         public string token;
         public string name;
         public long coin;
-        public int headId;
+        public string icon;
     }
 
     [Serializable]
@@ -213,5 +213,40 @@ namespace ClientProto
     public class CS_CMD_REVERT_GAME
     {
         public int cmd;
+    }
+
+    [Serializable]
+    public class CS_SUBS_QUERY_MAIL_ISREAD
+    {
+        public int cmd;
+    }
+
+    [Serializable]
+    public class CS_CMD_CHANGE_ACCOUNT_body
+    {
+        public string name;
+        public string icon;
+    }
+
+    [Serializable]
+    public class CS_CMD_CHANGE_ACCOUNT
+    {
+        public int cmd;
+        public CS_CMD_CHANGE_ACCOUNT_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_CHANGE_ACCOUNT_body
+    {
+        public bool result;
+        public string errmsg;
+        public AccountBaseInfo data;
+    }
+
+    [Serializable]
+    public class SC_CMD_CHANGE_ACCOUNT
+    {
+        public int cmd;
+        public SC_CMD_CHANGE_ACCOUNT_body body;
     }
 }

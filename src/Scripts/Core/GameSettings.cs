@@ -37,29 +37,39 @@ public static class ConStant2
 }
 
 /// <summary>Events sent across pages.</summary>
-public enum EventID
+public enum EventType
 {
     ResetUGUILoc,
+    ON_LOGIN_BACK,
 }
 
-/// <summary>Sends an event to the pages that listen for it.</summary>
+/// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>
 public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
 {
-    readonly Dictionary<EventID, Action<object>> mListeners = new Dictionary<EventID, Action<object>>();
+    readonly Dictionary<EventType, Action<int, object>> mListeners = new Dictionary<EventType, Action<int, object>>();
 
-    public void AddEvent(EventID id, Action<object> listener)
+    public void AddEvent(EventType id, Action<int, object> listener)
     {
-        Action<object> current;
+        Action<int, object> current;
         mListeners.TryGetValue(id, out current);
         mListeners[id] = current + listener;
     }
 
-    public void NotifyEvent(EventID id, object data)
+    public void RemoveEvent(EventType id, Action<int, object> listener)
     {
-        Action<object> listeners;
+        Action<int, object> current;
+        if (mListeners.TryGetValue(id, out current))
+        {
+            mListeners[id] = current - listener;
+        }
+    }
+
+    public void NotifyEvent(EventType id, object data)
+    {
+        Action<int, object> listeners;
         if (mListeners.TryGetValue(id, out listeners) && listeners != null)
         {
-            listeners(data);
+            listeners((int)id, data);
         }
     }
 }

@@ -61,7 +61,7 @@ public class UIProfilePageItem : MonoBehaviour
 
 	private void OnHeadItemButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 		if (onHeadItemEvent != null)
 		{
 			onHeadItemEvent.Invoke(this);

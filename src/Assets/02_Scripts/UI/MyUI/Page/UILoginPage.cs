@@ -59,7 +59,7 @@ public partial class UILoginPage : MonoBehaviour
     {
         string language = LMMonoSingleton<LocManager>.GetInstance().GetLanguageList()[vIndex].mLanguage;
         PlayerPrefs.SetString(PrefsTag.StringPrefs.Language, language);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventID.ResetUGUILoc, null);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.ResetUGUILoc, null);
         // 刷新当前界面的语言
         UGUILocText[] vTextArr = FindObjectsOfType<UGUILocText>();
         foreach (UGUILocText vText in vTextArr)
@@ -67,6 +67,7 @@ public partial class UILoginPage : MonoBehaviour
             vText.UpdateText();
         }
         LMMonoSingleton<LoginManager>.GetInstance().Init();
+        LMMonoSingleton<LoginManager>.GetInstance().LanguageChoose();
     }
     void OnUserNameValueChanged(string s)
     {

@@ -75,7 +75,7 @@ public class UIInputNamePage : MonoBehaviour
     void submit()
     {
         SimpleChangeString();
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(HallGameSoundKey.BUTTON_CLICK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
         Debug.Log("提交");
 
@@ -93,29 +93,29 @@ public class UIInputNamePage : MonoBehaviour
                 if (mNameInputField.text.Length >= 13)
                 {
                     //名字长度要小于13位
-                    errorText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_GAME4_INPUTNAME_CHECK_NAME_LENGTH);
+                    errorText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_INPUTNAME_CHECK_NAME_LENGTH);
                 }
                 else
                 {
                     //名字长度要大于3位
-                    errorText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_GAME4_INPUTNAME_CHECK_NAME_LENGTH_MIN);
+                    errorText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_INPUTNAME_CHECK_NAME_LENGTH_MIN);
                 }
             }
         }
         else
         {
             //名字不能为空
-            errorText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_GAME4_INPUTNAME_CHECK_NAME_NOT_NULL);
+            errorText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_INPUTNAME_CHECK_NAME_NOT_NULL);
         }
 
-        GameObject tipPage = UIUtility.GetUIRootChildLayer(UIRootLayerType.popUpPage, false);
+        GameObject tipPage = UIManager.OpenUI(UIManager.GetTipsUI(), false);
 
         if (null != tipPage)
         {
             UITipsPage tip = tipPage.GetComponent<UITipsPage>();
             if (null != tip)
             {
-                tip.ShowTips(errorText, 1f);
+                tip.OpenTipsPage(errorText, 1f);
             }
         }
     }
@@ -162,11 +162,11 @@ public class UIInputNamePage : MonoBehaviour
                     item.SetData(headSprites[i], i, OnItemMaskClick);
                     if (curIndex == i)
                     {
-                        item.SetItemMaskActive();
+                        item.SetSelected();
                     }
                     else
                     {
-                        item.ClearMask();
+                        item.SetUnselected();
                     }
                 }
             }
@@ -179,11 +179,11 @@ public class UIInputNamePage : MonoBehaviour
         for (int j = 0; j < mRootObject.transform.childCount; j++)
         {
             UIProfilePageItem element = mRootObject.transform.GetChild(j).GetComponent<UIProfilePageItem>();
-            element.ClearMask();
+            element.SetUnselected();
         }
-        item.SetItemMaskActive();
+        item.SetSelected();
 
-        LMMonoSingleton<LobbyManager>.GetInstance().RequestChangeHeadIcon(item.GetIndexNum().ToString());
+        LMMonoSingleton<LobbyManager>.GetInstance().RequestChangeHeadIcon(item.GetID().ToString());
     }
 
     void OnLoginBack(int eventId, System.Object data)
@@ -231,7 +231,7 @@ public class UIInputNamePage : MonoBehaviour
     /// </summary>
     void showChangeNamePage()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(HallGameSoundKey.ENTER_GAME);
+        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SoundDefine.SE_ENTER_GAME);
         // 如果有邮件未领取，进入邮件, 反之直接进入下一页
         if (null != LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
         {
@@ -242,10 +242,10 @@ public class UIInputNamePage : MonoBehaviour
             //第一次进入游戏 请求邮件信息 如果有邮件会弹出（带领取选项，如果没有则直接进入)
             ClientProto.CS_SUBS_QUERY_MAIL_ISREAD querymail = new ClientProto.CS_SUBS_QUERY_MAIL_ISREAD()
             {
-                cmd = (int)ClientProto.ClientProtoCmd.PROTO_QUERY_MAIL_ISREAD
+                cmd = (int)CmdType.CMD_QUERY_MAIL_ISREAD
             };
             string sendStr = JsonUtility.ToJson(querymail);
-            GALRERIO.GALRERIOManager.SendMsg(sendStr, false);
+            __GameNetManager.SendMsg(sendStr, false);
         }
         UIExternalEntity.GoToNextPage(ClientModeType.CLIENT_MODE_NONE);
     }

@@ -91,12 +91,21 @@ public class CStateLogin : CState
     }
 }
 
-/// <summary>The lobby.</summary>
+/// <summary>The lobby; at the first login, the page that asks for a display name and an avatar comes first.</summary>
 public class CStateHome : CState
 {
     public override void Enter()
     {
         UIManager.CloseUI(UIManager.LoginUI);
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
+        if (account != null && string.IsNullOrEmpty(account.name))
+        {
+            UIManager.OpenUI(UIManager.InputNameUI, false).GetComponent<UIInputNamePage>().InitUI();
+        }
+        else
+        {
+            UIManager.OpenUI(UIManager.LobbyUI, false);
+        }
     }
 }
 

@@ -36,6 +36,7 @@ public class SoundDefine
 	// Clip names under Resources/AudioClip
 	public const string BGM_LOGIN = "bgm_login";
 	public const string SE_BTN_CLICK = "btn_click";
+	public const string SE_ENTER_GAME = "enter_game";
 
 	public enum SoundType
 	{
