@@ -13,25 +13,29 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         mCurrentRoom = null;
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_CHANGE_NAME, OnChangeAccount);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_CHANGE_HEAD_ICON, OnChangeAccount);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_CHANGE_PASSWORD, OnChangePassword);
     }
 
     public void RequestChangeName(string name)
     {
-        SendChangeAccount(CmdType.CMD_CHANGE_NAME, name, null);
+        SendChangeAccount(CmdType.CMD_CHANGE_NAME, new CS_CMD_CHANGE_ACCOUNT_body { name = name });
     }
 
     public void RequestChangeHeadIcon(string icon)
     {
-        SendChangeAccount(CmdType.CMD_CHANGE_HEAD_ICON, null, icon);
+        SendChangeAccount(CmdType.CMD_CHANGE_HEAD_ICON, new CS_CMD_CHANGE_ACCOUNT_body { icon = icon });
     }
 
-    void SendChangeAccount(CmdType cmd, string name, string icon)
+    public void RequestChangePassword(string oldPassword, string newPassword)
+    {
+        SendChangeAccount(CmdType.CMD_CHANGE_PASSWORD, new CS_CMD_CHANGE_ACCOUNT_body { oldPassword = oldPassword, newPassword = newPassword });
+    }
+
+    void SendChangeAccount(CmdType cmd, CS_CMD_CHANGE_ACCOUNT_body body)
     {
         CS_CMD_CHANGE_ACCOUNT request = new CS_CMD_CHANGE_ACCOUNT();
         request.cmd = (int)cmd;
-        request.body = new CS_CMD_CHANGE_ACCOUNT_body();
-        request.body.name = name;
-        request.body.icon = icon;
+        request.body = body;
         __GameNetManager.SendMsg(JsonUtility.ToJson(request));
     }
 
@@ -48,6 +52,14 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         account.name = reply.body.data.name;
         account.icon = reply.body.data.icon;
         LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.ON_LOGIN_BACK, null);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.UpdateAccountInfo, null);
+    }
+
+    void OnChangePassword(JsonWrapper msg)
+    {
+        SC_CMD_CHANGE_ACCOUNT reply = msg.Parse<SC_CMD_CHANGE_ACCOUNT>();
+        string text = reply.body.result ? LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_PROFILE_PASSWORD_CHANGED) : reply.body.errmsg;
+        GameManager.tran(text, GameManager.MsgType.enType_Tip);
     }
 
     public string getCurrentGame()

@@ -1,21 +1,39 @@
+using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
-/// <summary>The lobby page: the player's name and coins.</summary>
+/// <summary>The lobby page: the player bar, and the room page of the game the player picks.</summary>
 public class UILobby : MonoBehaviour
 {
-    [SerializeField]
-    private Text mNameText;
-    [SerializeField]
-    private Text mCoinText;
+    /// <summary>The room page of each game id; a game's page comes with its game.</summary>
+    static readonly Dictionary<string, string> RoomPages = new Dictionary<string, string>();
 
-    void OnEnable()
+    [SerializeField]
+    private UIPlayerInfo mPlayerInfo;
+
+    public static UILobby Instance { get; private set; }
+
+    void Awake()
     {
-        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
-        if (account != null)
+        Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
         {
-            mNameText.text = account.name;
-            mCoinText.text = account.coin.ToString();
+            Instance = null;
         }
+    }
+
+    public void PlayGame(string gameId)
+    {
+        string page;
+        if (RoomPages.TryGetValue(gameId, out page))
+        {
+            UIManager.OpenUI(page, false);
+            return;
+        }
+        string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME_NOT_OPEN).Replace("{GAMENAME}", Tools.GetLobbyNameByID(gameId));
+        UIManager.OpenUI(UIManager.GetTipsUI(), false).GetComponent<UITipsPage>().OpenTipsPage(text, 2f);
     }
 }

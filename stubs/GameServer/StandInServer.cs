@@ -168,7 +168,7 @@ namespace GameServer
                     JsonObject reply = new JsonObject
                     {
                         ["result"] = false, ["errmsg"] = "", ["data"] = data, ["gameDownloadUrlBase"] = BaseUrl + "games/",
-                        ["isShowCashier"] = false, ["isShowChat"] = true, ["isShowChat_game5"] = true, ["gameId"] = GameIds(),
+                        ["isShowCashier"] = false, ["isShowChat"] = true, ["isShowChat_game5"] = true, ["gameId"] = new JsonArray(),
                         ["isChips"] = false, ["newIconGameId"] = new JsonArray(), ["centerGameId"] = 0, ["logoUrl"] = "", ["updateUrl"] = "",
                     };
                     Account a = Accounts.Find(Str(body, "account"));
@@ -239,6 +239,15 @@ namespace GameServer
                     }));
                     break;
                 }
+                case 13: // change password: the old one must match
+                {
+                    Account a = c.Account;
+                    string err = a == null ? "not logged in" : a.Password != Str(body, "oldPassword") ? "the old password is wrong"
+                        : Str(body, "newPassword").Length == 0 ? "the new password is empty" : "";
+                    if (err.Length == 0) a.Password = Str(body, "newPassword");
+                    replies.Add(Message(13, new JsonObject { ["result"] = err.Length == 0, ["errmsg"] = err }));
+                    break;
+                }
                 case 12: // has the player read the mail: no mail is kept yet
                     replies.Add(Message(12, new JsonObject { ["isRead"] = true }));
                     break;
@@ -263,13 +272,6 @@ namespace GameServer
         }
 
         private static JsonObject Message(int cmd, JsonObject body) => new JsonObject { ["cmd"] = cmd, ["body"] = body };
-
-        private static JsonArray GameIds()
-        {
-            JsonArray ids = new JsonArray();
-            foreach ((int id, string _) in Games) ids.Add(id);
-            return ids;
-        }
 
         private static string Str(JsonObject o, string key)
         {

@@ -30,8 +30,8 @@ namespace Program.Tests
             LogIn("Walker", "pw1");
             Assert.Equal("walker", UnityPlayer.Find(Page + "mUserNameInputField").GetComponent<InputField>().text);
             StepUntilOpen("UIRoot/UILobby");
-            Assert.Equal("walker", TextAt("UIRoot/UILobby/mNameText"));
-            Assert.Equal("4321", TextAt("UIRoot/UILobby/mCoinText"));
+            Assert.Equal("walker", TextAt("UIRoot/UILobby/mPlayerInfo/mNameText"));
+            Assert.Equal("4,321", TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText"));
             Assert.Equal("CStateHome", __StateStack._NowStateScriptName());
             Assert.Null(UnityPlayer.Find("UIRoot/UILoginPage"));
         }
@@ -104,7 +104,7 @@ namespace Program.Tests
             UnityPlayer.Step(0.1f);
             UnityPlayer.Click("UIRoot/UIInputNamePage/mSubmitButton");
             StepUntilOpen("UIRoot/UILobby");
-            Assert.Equal("winner", TextAt("UIRoot/UILobby/mNameText"));
+            Assert.Equal("winner", TextAt("UIRoot/UILobby/mPlayerInfo/mNameText"));
             Assert.Null(UnityPlayer.Find("UIRoot/UIInputNamePage"));
         }
 

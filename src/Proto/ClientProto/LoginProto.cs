@@ -226,6 +226,8 @@ namespace ClientProto
     {
         public string name;
         public string icon;
+        public string oldPassword;
+        public string newPassword;
     }
 
     [Serializable]

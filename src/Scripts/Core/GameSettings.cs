@@ -41,6 +41,8 @@ public enum EventType
 {
     ResetUGUILoc,
     ON_LOGIN_BACK,
+    UpdateAccountInfo = 3,
+    UpdateCoin = 18,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

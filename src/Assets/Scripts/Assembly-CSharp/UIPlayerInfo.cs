@@ -11,7 +11,7 @@ public class UIPlayerInfo : MonoBehaviour
     private void OnAccountInfoChanged(int eventId, object data)
     {
         int num = 0;
-        ClientProto.AccountBaseInfo accountBaseInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        ClientProto.AccountBaseInfo accountBaseInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null)
         {
             string icon = accountBaseInfo.icon;
@@ -24,7 +24,7 @@ public class UIPlayerInfo : MonoBehaviour
                 num = int.Parse(icon);
             }
         }
-        Sprite profileSprite = mn.baz(num);
+        Sprite profileSprite = UIUtility.GetHeadSprite(num);
         if (profileSprite != null && mHeadImage != null)
         {
             mHeadImage.sprite = profileSprite;
@@ -37,7 +37,7 @@ public class UIPlayerInfo : MonoBehaviour
 
     private void Start()
     {
-        ClientProto.AccountBaseInfo accountBaseInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        ClientProto.AccountBaseInfo accountBaseInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null)
         {
             string name = accountBaseInfo.name;
@@ -47,7 +47,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 coin = coin / 100L;
             }
-            mChipsText.text = mp.bds(coin);
+            mChipsText.text = NumberFormat.CoinFormat(coin);
             int num = 0;
             string icon = accountBaseInfo.icon;
             if (icon == null || (icon != null && icon.Length == 0))
@@ -58,7 +58,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 num = int.Parse(icon);
             }
-            Sprite profileSprite = mn.baz(num);
+            Sprite profileSprite = UIUtility.GetHeadSprite(num);
             if (profileSprite != null)
             {
                 mHeadImage.sprite = profileSprite;
@@ -68,22 +68,22 @@ public class UIPlayerInfo : MonoBehaviour
 
     private void OnEnable()
     {
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(3, OnAccountInfoChanged);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(18, OnCoinChanged);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.UpdateAccountInfo, OnAccountInfoChanged);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.UpdateCoin, OnCoinChanged);
         mHeadButton.onClick.AddListener(OnHeadButtonClick);
     }
 
     private void OnHeadButtonClick()
     {
         Debug.Log("弹出用户详情");
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
-        GameObject gameObject = mn.bax(mn.zw(), false);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        GameObject gameObject = UIManager.OpenUI(UIManager.ProfileUI, false);
         if (gameObject != null)
         {
             UIProfilePage component = gameObject.GetComponent<UIProfilePage>();
             if (component != null)
             {
-                component.mat();
+                component.Init();
             }
         }
     }
@@ -92,8 +92,8 @@ public class UIPlayerInfo : MonoBehaviour
     {
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(3, OnAccountInfoChanged);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(18, OnCoinChanged);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.UpdateAccountInfo, OnAccountInfoChanged);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.UpdateCoin, OnCoinChanged);
         }
         mHeadButton.onClick.RemoveListener(OnHeadButtonClick);
     }
@@ -108,7 +108,7 @@ public class UIPlayerInfo : MonoBehaviour
 
     private void OnCoinChanged(int eventId, object data)
     {
-        ClientProto.AccountBaseInfo accountBaseInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+        ClientProto.AccountBaseInfo accountBaseInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null)
         {
             long coin = accountBaseInfo.coin;
@@ -116,7 +116,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 coin = coin / 100L;
             }
-            mChipsText.text = mp.bds(coin);
+            mChipsText.text = NumberFormat.CoinFormat(coin);
         }
     }
 

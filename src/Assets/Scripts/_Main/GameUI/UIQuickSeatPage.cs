@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using DG.Tweening;
 using UnityEngine.Events;
 

@@ -43,7 +43,7 @@ public class UIProfilePage : MonoBehaviour
 
 	private void OnEditButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 		Debug.Log("编辑用户名");
 		mNameInputField.interactable = true;
 		mNameInputField.readOnly = false;
@@ -53,13 +53,13 @@ public class UIProfilePage : MonoBehaviour
 	{
 		mNameInputField.interactable = false;
 		mNameInputField.readOnly = true;
-		LMMonoSingleton<LobbyManager>.GetInstance().bpk(mNameInputField.text);
+		LMMonoSingleton<LobbyManager>.GetInstance().RequestChangeName(mNameInputField.text);
 	}
 
 	private void OnAccountInfoChanged(int eventId, object data)
 	{
 		int headIndex = 0;
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 		if (accountInfo != null)
 		{
 			string icon = accountInfo.icon;
@@ -73,7 +73,7 @@ public class UIProfilePage : MonoBehaviour
 			}
 			mNameInputField.text = accountInfo.name;
 		}
-		Sprite headSprite = mn.baz(headIndex);
+		Sprite headSprite = UIUtility.GetHeadSprite(headIndex);
 		if (headSprite != null && mHeadImage != null)
 		{
 			mHeadImage.sprite = headSprite;
@@ -82,7 +82,7 @@ public class UIProfilePage : MonoBehaviour
 
 	private void OnSubmitButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 		Debug.Log("提交密码修改");
 		string tips = string.Empty;
 		if (mOldPasswordInputField.text != null && mOldPasswordInputField.text.Length > 0)
@@ -93,32 +93,32 @@ public class UIProfilePage : MonoBehaviour
 				{
 					if (mConfirmPasswordInputField.text.Equals(mNewPasswordInputField.text))
 					{
-						LMMonoSingleton<LobbyManager>.GetInstance().bpi(mOldPasswordInputField.text, mNewPasswordInputField.text);
+						LMMonoSingleton<LobbyManager>.GetInstance().RequestChangePassword(mOldPasswordInputField.text, mNewPasswordInputField.text);
 						return;
 					}
-					tips = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_PROFILE_CHECK_OLD_AND_NEW);
+					tips = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_PROFILE_CHECK_OLD_AND_NEW);
 				}
 				else
 				{
-					tips = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_PROFILE_CHECK_CONFIRMPASS);
+					tips = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_PROFILE_CHECK_CONFIRMPASS);
 				}
 			}
 			else
 			{
-				tips = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_PROFILE_CHECK_NEWPASS);
+				tips = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_PROFILE_CHECK_NEWPASS);
 			}
 		}
 		else
 		{
-			tips = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_PROFILE_CHECK_OLDPASS);
+			tips = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_PROFILE_CHECK_OLDPASS);
 		}
-		GameObject tipsObject = mn.bax(mn.zx(), false);
+		GameObject tipsObject = UIManager.OpenUI(UIManager.GetTipsUI(), false);
 		if (tipsObject != null)
 		{
 			UITipsPage tipsPage = tipsObject.GetComponent<UITipsPage>();
 			if (tipsPage != null)
 			{
-				tipsPage.ceo(tips, 1f);
+				tipsPage.OpenTipsPage(tips, 1f);
 			}
 		}
 	}
@@ -130,16 +130,16 @@ public class UIProfilePage : MonoBehaviour
 			mRootObject.transform.GetChild(i).GetComponent<UIProfilePageItem>().SetUnselected();
 		}
 		item.SetSelected();
-		LMMonoSingleton<LobbyManager>.GetInstance().bpj(item.GetID().ToString());
+		LMMonoSingleton<LobbyManager>.GetInstance().RequestChangeHeadIcon(item.GetID().ToString());
 	}
 
 	private void Start() { }
 
 	public void Init()
 	{
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(UniEvent.EventType.UpdateAccountInfo, new go(OnAccountInfoChanged));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.UpdateAccountInfo, OnAccountInfoChanged);
 		InitHeadItems();
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 		if (accountInfo != null)
 		{
 			mNameInputField.text = accountInfo.name;
@@ -148,19 +148,19 @@ public class UIProfilePage : MonoBehaviour
 
 	private void OnBackButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 		Debug.Log("关闭用户详情");
 		if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
 		{
-			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(UniEvent.EventType.UpdateAccountInfo, new go(OnAccountInfoChanged));
+			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.UpdateAccountInfo, OnAccountInfoChanged);
 		}
-		mn.bas(mn.zw());
+		UIManager.CloseUI(UIManager.ProfileUI);
 	}
 
 	private void InitHeadItems()
 	{
 		int headIndex = 0;
-		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().bxj();
+		ClientProto.AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 		if (accountInfo != null)
 		{
 			string icon = accountInfo.icon;
@@ -173,7 +173,7 @@ public class UIProfilePage : MonoBehaviour
 				headIndex = int.Parse(icon);
 			}
 		}
-		Sprite headSprite = mn.baz(headIndex);
+		Sprite headSprite = UIUtility.GetHeadSprite(headIndex);
 		if (headSprite != null)
 		{
 			mHeadImage.sprite = headSprite;
@@ -181,7 +181,7 @@ public class UIProfilePage : MonoBehaviour
 		Debug.Log(string.Concat("MyHead:", headSprite, ":", mHeadImage.sprite));
 		Debug.Log(string.Concat("MyheadTexure:", mHeadImage.sprite.texture));
 		Debug.Log("MyheadTexure2:" + mHeadImage.sprite.texture.name);
-		Sprite[] headSprites = mn.bba();
+		Sprite[] headSprites = UIUtility.GetHeadSprites();
 		for (int i = 0; i < headSprites.Length; i++)
 		{
 			GameObject itemObject = Instantiate(mHeadItemPrefab);

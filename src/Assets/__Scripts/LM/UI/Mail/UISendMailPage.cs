@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using LMGame;
 
 /// <summary>
 /// 发送邮件页面

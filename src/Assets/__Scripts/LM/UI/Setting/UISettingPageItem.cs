@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LMGame;
 
 /// <summary>
 /// 设置语言 Item

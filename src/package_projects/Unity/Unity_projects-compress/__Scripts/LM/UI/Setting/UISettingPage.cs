@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LMGame;
 using UnityEngine;
 using UnityEngine.UI;
 

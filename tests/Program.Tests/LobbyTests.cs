@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Program.Tests
+{
+    public class LobbyTests : GameTest
+    {
+        const string Bar = "UIRoot/UILobby/mPlayerInfo/";
+        const string Profile = "UIRoot/UIProfilePage/";
+
+        public LobbyTests()
+        {
+            var account = "lobby" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+            Server.AddAccount(account, "pw", 2500);
+            UnityPlayer.Type("UIRoot/UILoginPage/mUserNameInputField", account);
+            UnityPlayer.Type("UIRoot/UILoginPage/mPasswordInputField", "pw");
+            UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UILobby") != null);
+            Account = account;
+        }
+
+        string Account { get; }
+
+        [Fact]
+        public void ProfileChangesNameAvatarAndPasswordAndThePlayerBarShowsThem()
+        {
+            Assert.Equal("2,500", TextAt(Bar + "mChipsText"));
+            UnityPlayer.Click(Bar + "mHeadButton");
+            UnityPlayer.Click(Profile + "mEditButton");
+            UnityPlayer.Type(Profile + "mNameInputField", "Ace");
+            StepUntil(() => TextAt(Bar + "mNameText") == "Ace");
+
+            UnityPlayer.Click(Profile + "mRootObject/mHeadItemPrefab(Clone)#4/mHeadItemButton");
+            StepUntil(() => UnityPlayer.Find(Bar + "mHeadImage").GetComponent<Image>().sprite.name == "head_4");
+
+            UnityPlayer.Type(Profile + "mOldPasswordInputField", "wrong");
+            UnityPlayer.Type(Profile + "mNewPasswordInputField", "pw2");
+            UnityPlayer.Type(Profile + "mConfirmPasswordInputField", "pw3");
+            UnityPlayer.Click(Profile + "mSubmitButton");
+            Assert.Equal("The new passwords do not match.", TextAt("UIRoot/UITipsPage/mContentText"));
+            UnityPlayer.Type(Profile + "mConfirmPasswordInputField", "pw2");
+            UnityPlayer.Click(Profile + "mSubmitButton");
+            StepUntil(() => TextAt("UIRoot/UITipsPage/mContentText") == "the old password is wrong");
+            UnityPlayer.Type(Profile + "mOldPasswordInputField", "pw");
+            UnityPlayer.Click(Profile + "mSubmitButton");
+            StepUntil(() => TextAt("UIRoot/UITipsPage/mContentText") == "The password has been changed.");
+            Assert.Equal("pw2", Server.Accounts.Find(Account).Password);
+
+            UnityPlayer.Click(Profile + "mBackButton");
+            UnityPlayer.Step(0.1f);
+            Assert.Null(UnityPlayer.Find("UIRoot/UIProfilePage"));
+        }
+    }
+}
