@@ -72,6 +72,14 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         mCurrentGame = gameId;
     }
 
+    /// <summary>The player leaves the session: no game, and no account until the next login.</summary>
+    public void Logout()
+    {
+        mCurrentGame = null;
+        mCurrentRoom = null;
+        LMMonoSingleton<LoginManager>.GetInstance().Init();
+    }
+
     /// <summary>Back into the room the server says the player is still in.</summary>
     public void EnterGame(string gameId, string roomId, long buyIn)
     {

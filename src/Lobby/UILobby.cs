@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>The lobby page: the player bar, and the room page of the game the player picks.</summary>
 public class UILobby : MonoBehaviour
@@ -9,12 +10,21 @@ public class UILobby : MonoBehaviour
 
     [SerializeField]
     private UIPlayerInfo mPlayerInfo;
+    [SerializeField]
+    private Button mSettingButton;
 
     public static UILobby Instance { get; private set; }
 
     void Awake()
     {
         Instance = this;
+        mSettingButton.onClick.AddListener(OnSettingButtonClick);
+    }
+
+    void OnSettingButtonClick()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.OpenUI(UIManager.SettingUI, false).GetComponent<UISettingPage>().RegisterEvent();
     }
 
     void OnDestroy()

@@ -12,6 +12,7 @@ public static class UIManager
     public const string InputNameUI = "UI/UIInputNamePage";
     public const string LobbyUI = "UI/UILobby";
     public const string ProfileUI = "UI/UIProfilePage";
+    public const string SettingUI = "UI/UISettingPage";
     public const string RegisterUI = "UI/UIRegisterPage";
     public const string UI_LOADING = "UI/UILoadingPage";
     public const string WaitingUI = "UI/UIWaitTipsPage";

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -50,6 +51,38 @@ namespace Program.Tests
             UnityPlayer.Click(Profile + "mBackButton");
             UnityPlayer.Step(0.1f);
             Assert.Null(UnityPlayer.Find("UIRoot/UIProfilePage"));
+        }
+
+        [Fact]
+        public void SettingsKeepMusicAndSoundReTextTheLanguageAndLogOut()
+        {
+            const string Settings = "UIRoot/UISettingPage/";
+            UnityPlayer.Click("UIRoot/UILobby/mSettingButton");
+            Assert.Equal("mOpenSprite", UnityPlayer.Find(Settings + "mMusicImage").GetComponent<Image>().sprite.name);
+            UnityPlayer.Click(Settings + "mMusicButton");
+            UnityPlayer.Click(Settings + "mSoundButton");
+            var channels = LMMonoSingleton<SoundManager>.GetInstance().GetComponents<AudioSource>();
+            Assert.False(channels[0].isPlaying);
+            Assert.Equal(1, PlayerPrefs.GetInt(SoundDefine.SE));
+
+            UnityPlayer.Click(Settings + "mSettingDropdown/mDropDownBtn");
+            UnityPlayer.Click(Settings + "mSettingDropdown/mListViewGo/2");
+            Assert.Equal("Pengaturan", TextAt(Settings + "mTitleText"));
+            Assert.Equal("Keluar", TextAt(Settings + "mLogOutText"));
+            StepUntil(() => Server.ReceivedSnapshot().Contains("{\"cmd\":102,\"language\":2}"));
+
+            UnityPlayer.Click(Settings + "mLogoutButton");
+            Assert.Equal("Apakah Anda ingin keluar?", TextAt("UIRoot/UIMessageBoxPage/mContentText"));
+            UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
+            UnityPlayer.Step(0.1f);
+            Assert.NotNull(UnityPlayer.Find("UIRoot/UILoginPage"));
+            Assert.Null(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo());
+
+            __GameNetManager.Disconnect();
+            UnityPlayer.Reset();
+            UnityPlayer.Boot(typeof(Boot));
+            UnityPlayer.Step(0.1f);
+            Assert.True(LMMonoSingleton<SoundManager>.GetInstance().GetComponents<AudioSource>()[0].mute);
         }
     }
 }

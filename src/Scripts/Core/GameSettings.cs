@@ -39,8 +39,8 @@ public static class ConStant2
 /// <summary>Events sent across pages.</summary>
 public enum EventType
 {
-    ResetUGUILoc,
     ON_LOGIN_BACK,
+    ResetUGUILoc = 5,
     UpdateAccountInfo = 3,
     UpdateCoin = 18,
 }

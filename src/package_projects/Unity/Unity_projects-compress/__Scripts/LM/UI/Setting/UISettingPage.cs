@@ -50,7 +50,7 @@ public class UISettingPage : MonoBehaviour
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().Unregister(5, SetTextByLanguage);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(EventType.ResetUGUILoc, SetTextByLanguage);
         }
         mOpenSprite = null;
         mCloseSprite = null;
@@ -72,16 +72,16 @@ public class UISettingPage : MonoBehaviour
     /// <summary>
     /// 推出登录
     /// </summary>
-    private void OnExitLogin(MessageBoxEvent evt)
+    private void OnExitLogin(MessageButtonType evt)
     {
-        if (evt == MessageBoxEvent.enEvent_OK)
+        if (evt == MessageButtonType.OK)
         {
             
             LobbyManager.GetInstance().Logout();
-            ClientManager.ChangeState("CStateLogin", false);
+            __StateStack.SwitchState("CStateLogin", false);
         }
         //关闭弹窗
-        UIManager.RemoveUIInfo(UIManager.GetMessageBoxPageName());
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
     }
     
     /// <summary>
@@ -89,11 +89,11 @@ public class UISettingPage : MonoBehaviour
     /// </summary>
     public void RegisterEvent()
     {
-        GlobalEventNotify.GetInstance().Unregister(5, SetTextByLanguage);
-        GlobalEventNotify.GetInstance().Register(5, SetTextByLanguage);
+        GlobalEventNotify.GetInstance().RemoveEvent(EventType.ResetUGUILoc, SetTextByLanguage);
+        GlobalEventNotify.GetInstance().AddEvent(EventType.ResetUGUILoc, SetTextByLanguage);
         InitDropDownItem();
         //声音
-        int SoundState = PlayerPrefs.GetInt(SettingKeys.sound_key, 0);
+        int SoundState = PlayerPrefs.GetInt(SoundDefine.SE, 0);
         if (SoundState > 0)
         {
             mSoundImage.sprite = mCloseSprite;
@@ -103,7 +103,7 @@ public class UISettingPage : MonoBehaviour
             mSoundImage.sprite = mOpenSprite;
         }
         //音乐
-        int musicState = PlayerPrefs.GetInt(SettingKeys.music_key, 0);
+        int musicState = PlayerPrefs.GetInt(SoundDefine.BGM, 0);
         if (musicState > 0)
         {   
             mMusicImage.sprite = mCloseSprite;
@@ -120,20 +120,20 @@ public class UISettingPage : MonoBehaviour
     void DoMusicSense()
     {
         UnityEngine.Debug.Log("音乐设置");
-        int musicState = PlayerPrefs.GetInt(SettingKeys.music_key, 0);
+        int musicState = PlayerPrefs.GetInt(SoundDefine.BGM, 0);
         if (musicState > 0)
         {
-            PlayerPrefs.SetInt(SettingKeys.music_key, 0);
+            PlayerPrefs.SetInt(SoundDefine.BGM, 0);
             mMusicImage.sprite = mOpenSprite;
-            SoundManager.GetInstance().PlayMusic(AudioDefine.BGM_01, false);
+            SoundManager.GetInstance().PlayBGM(SoundDefine.BGM_LOGIN);
         }
         else
         {
-            PlayerPrefs.SetInt(SettingKeys.music_key, 1);
+            PlayerPrefs.SetInt(SoundDefine.BGM, 1);
             mMusicImage.sprite = mCloseSprite;
-            SoundManager.GetInstance().StopMusic();
+            SoundManager.GetInstance().BGMStop();
         }
-        SoundManager.GetInstance().PlayEffectAudio(AudioDefine.TBC_BUTTON);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
     }
 
     /// <summary>
@@ -141,12 +141,12 @@ public class UISettingPage : MonoBehaviour
     /// </summary>
     public void InitDropDownItem()
     {
-        string languageKey = UIDropDown.GetCurLanguage();
-        List<LocalizationItem> localizationItems = LocManager.GetInstance().GetLocalizationItems();
+        string languageKey = UIDropDown.getNowLanguageStr();
+        List<LocalizationItem> localizationItems = LocManager.GetInstance().GetLanguageList();
         mSettingDropdown.onItemEvent = SelectCurLanguage;
         for(int i = 0;i<localizationItems.Count;i++)
         {
-            mSettingDropdown.AddItem(localizationItems[i].mLanguageDes);
+            mSettingDropdown.addValue(localizationItems[i].mLanguageDes);
             if (languageKey.Equals(localizationItems[i].mLanguage))
             {
                 mSettingDropdown.mCurText.text = localizationItems[i].mLanguageDes;
@@ -155,11 +155,11 @@ public class UISettingPage : MonoBehaviour
     }
     private void SetTextByLanguage(int eventid, object param)
     {
-        mTitleText.text = LocManager.GetInstance().GetUItext(Appearance.KEY_SETTING_TITLE);
-        mMusicText.text = LocManager.GetInstance().GetUItext(Appearance.KEY_SETTING_MUSIC);
-        mSoundText.text = LocManager.GetInstance().GetUItext(Appearance.KEY_SETTING_SOUND);
-        mLanguageText.text = LocManager.GetInstance().GetUItext(Appearance.KEY_SETTING_LANGUAGE);
-        mLogOutText.text = LocManager.GetInstance().GetUItext(Appearance.KEY_SETTING_LOG_OUT);
+        mTitleText.text = LocManager.GetInstance().GetText(LocKey.KEY_SETTING_TITLE);
+        mMusicText.text = LocManager.GetInstance().GetText(LocKey.KEY_SETTING_MUSIC);
+        mSoundText.text = LocManager.GetInstance().GetText(LocKey.KEY_SETTING_SOUND);
+        mLanguageText.text = LocManager.GetInstance().GetText(LocKey.KEY_SETTING_LANGUAGE);
+        mLogOutText.text = LocManager.GetInstance().GetText(LocKey.KEY_SETTING_LOG_OUT);
     }
 
     /// <summary>
@@ -168,14 +168,14 @@ public class UISettingPage : MonoBehaviour
     private void OnClickLogout()
     {
         UnityEngine.Debug.Log("退出登录");
-        SoundManager.GetInstance().PlayEffectAudio(AudioDefine.TBC_BUTTON);
-        GameObject tips = UIManager.ShowUIForms(UIManager.GetMessageBoxPageName(), false);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        GameObject tips = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
         if (tips != null)
         {
             UIMessageBoxPage messageBoxPage = tips.GetComponent<UIMessageBoxPage>();
             if (messageBoxPage != null)
             {
-                messageBoxPage.ShowMessageBoxSelect(MessageBoxType.enMessageBoxType_OK_CACNEL, LocManager.GetInstance().GetUItext(Appearance.KEY_NOTICE_TITLE),LocManager.GetInstance().GetUItext(Appearance.KEY_REGISTER_LOCAL_TIPS_9), OnExitLogin);
+                messageBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK_CACNEL, LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),LocManager.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_9), OnExitLogin);
             }
         }
     }
@@ -185,28 +185,28 @@ public class UISettingPage : MonoBehaviour
     void DoSoundSense()
     {
         UnityEngine.Debug.Log("音效设置");
-        int soundState = PlayerPrefs.GetInt(SettingKeys.sound_key, 0);
+        int soundState = PlayerPrefs.GetInt(SoundDefine.SE, 0);
         if (soundState > 0)
         {
-            PlayerPrefs.SetInt(SettingKeys.sound_key, 0);
+            PlayerPrefs.SetInt(SoundDefine.SE, 0);
             mSoundImage.sprite = mOpenSprite;
         }
         else
         {
-            PlayerPrefs.SetInt(SettingKeys.sound_key, 1);
+            PlayerPrefs.SetInt(SoundDefine.SE, 1);
             mSoundImage.sprite = mCloseSprite;
         }
-        SoundManager.GetInstance().PlayEffectAudio(AudioDefine.TBC_BUTTON);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
     }
     private void OnClickCloseSettingPageButton()
     {
         UnityEngine.Debug.Log("关闭设置页面");
-        SoundManager.GetInstance().PlayEffectAudio(AudioDefine.CLP_BUTTON);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().Unregister(5, SetTextByLanguage);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(EventType.ResetUGUILoc, SetTextByLanguage);
         }
-        UIManager.RemoveUIInfo(UIManager.GetSettingPageName());
+        UIManager.CloseUI(UIManager.SettingUI);
     }
 
     private void OnDisable()
@@ -231,16 +231,16 @@ public class UISettingPage : MonoBehaviour
     /// <param name="curSelect"></param>
     private void SelectCurLanguage(int curSelect)
     {
-        string languageKey = LocManager.GetInstance().GetLocalizationItems()[curSelect].mLanguage;
-        PlayerPrefs.SetString(SettingKeys.language_key, languageKey);
+        string languageKey = LocManager.GetInstance().GetLanguageList()[curSelect].mLanguage;
+        PlayerPrefs.SetString(PrefsTag.StringPrefs.Language, languageKey);
         //设置当前主面板的语言
-        GlobalEventNotify.GetInstance().DoActionEvent(5, null);
+        GlobalEventNotify.GetInstance().NotifyEvent(EventType.ResetUGUILoc, null);
         //文本特殊替换
         UGUILocText[] texts = GameObject.FindObjectsOfType<UGUILocText>();
         for(int i = 0;i<texts.Length;i++){
-            texts[i].RefreshText();
+            texts[i].UpdateText();
         }
         //弹窗内容特殊替换
-        LoginManager.GetInstance().UpdateLocalizationTexts();
+        LoginManager.GetInstance().LanguageChoose();
     }
 }
