@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>The lobby page: the player bar, and the room page of the game the player picks.</summary>
+/// <summary>The lobby page: the player bar, the carousel of games, and the room page of the game the player picks.</summary>
 public class UILobby : MonoBehaviour
 {
     /// <summary>The room page of each game id; a game's page comes with its game.</summary>
@@ -10,6 +10,8 @@ public class UILobby : MonoBehaviour
 
     [SerializeField]
     private UIPlayerInfo mPlayerInfo;
+    [SerializeField]
+    private InfiniteLoopView mGameLoopView;
     [SerializeField]
     private Button mSettingButton;
 

@@ -20,15 +20,16 @@ namespace Program.Tests
         {
             var server = new StandInServer();
             server.Start();
-            Environment.SetEnvironmentVariable("PROGRAM_SERVER", "127.0.0.1:" + server.Port);
             return server;
         }
 
         protected GameTest()
         {
+            Environment.SetEnvironmentVariable("PROGRAM_SERVER", "127.0.0.1:" + Server.Port);
             FirebaseMessaging.Reset();
+            __GameNetManager.Disconnect();
             UnityPlayer.Boot(typeof(Boot));
-            StepUntil(() => __GameNetManager.State == myConnectStatus.enConnectStatus_Connected);
+            StepUntil(() => __GameNetManager.State == myConnectStatus.enConnectStatus_Connected, 30f);
         }
 
         public override void Dispose()
@@ -45,7 +46,7 @@ namespace Program.Tests
             {
                 if (condition()) return;
                 UnityPlayer.Step(0.1f);
-                Thread.Sleep(10);
+                Thread.Sleep(20);
             }
             if (!condition()) throw new TimeoutException("condition not met within " + seconds + " s of player time");
         }

@@ -17,7 +17,7 @@ namespace Program.Tests
             UnityPlayer.Type("UIRoot/UILoginPage/mUserNameInputField", account);
             UnityPlayer.Type("UIRoot/UILoginPage/mPasswordInputField", "pw");
             UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
-            StepUntil(() => UnityPlayer.Find("UIRoot/UILobby") != null);
+            StepUntil(() => !string.IsNullOrEmpty(TextAt(Bar + "mChipsText")));
             Account = account;
         }
 
@@ -51,6 +51,21 @@ namespace Program.Tests
             UnityPlayer.Click(Profile + "mBackButton");
             UnityPlayer.Step(0.1f);
             Assert.Null(UnityPlayer.Find("UIRoot/UIProfilePage"));
+        }
+
+        [Fact]
+        public void CarouselOpensTheChosenGameOrSaysAnotherGameIsRunning()
+        {
+            const string Carousel = "UIRoot/UILobby/mGameLoopView/";
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click(Carousel + "13");
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click(Carousel + "13");
+            Assert.Equal("Sic Bo is not open yet.", TextAt("UIRoot/UITipsPage/mContentText"));
+
+            LMMonoSingleton<LobbyManager>.GetInstance().setCurrentGame("7");
+            UnityPlayer.Click(Carousel + "13");
+            Assert.Equal("You are still playing Roulette.", TextAt("UIRoot/UIMessageBoxPage/mContentText"));
         }
 
         [Fact]

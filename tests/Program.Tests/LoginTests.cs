@@ -29,8 +29,7 @@ namespace Program.Tests
         {
             LogIn("Walker", "pw1");
             Assert.Equal("walker", UnityPlayer.Find(Page + "mUserNameInputField").GetComponent<InputField>().text);
-            StepUntilOpen("UIRoot/UILobby");
-            Assert.Equal("walker", TextAt("UIRoot/UILobby/mPlayerInfo/mNameText"));
+            StepUntil(() => TextAt("UIRoot/UILobby/mPlayerInfo/mNameText") == "walker");
             Assert.Equal("4,321", TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText"));
             Assert.Equal("CStateHome", __StateStack._NowStateScriptName());
             Assert.Null(UnityPlayer.Find("UIRoot/UILoginPage"));
@@ -103,8 +102,7 @@ namespace Program.Tests
             UnityPlayer.Type("UIRoot/UIInputNamePage/mNameInputField", "Winner");
             UnityPlayer.Step(0.1f);
             UnityPlayer.Click("UIRoot/UIInputNamePage/mSubmitButton");
-            StepUntilOpen("UIRoot/UILobby");
-            Assert.Equal("winner", TextAt("UIRoot/UILobby/mPlayerInfo/mNameText"));
+            StepUntil(() => TextAt("UIRoot/UILobby/mPlayerInfo/mNameText") == "winner");
             Assert.Null(UnityPlayer.Find("UIRoot/UIInputNamePage"));
         }
 

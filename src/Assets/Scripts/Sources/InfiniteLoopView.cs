@@ -157,10 +157,10 @@ class InfiniteLoopView : MonoBehaviour
         // 倒序
         for (int j = ___iCount - 1; j >= 0; j -= 1)
         {
-            m_ItemLst[j].Init(j);
-            m_ItemLst[j].Offset = _fFactor * (_iCurIndex - i);
-            m_ItemLst[j].Tween = false;
-            m_ItemLst[j].viewParent = this;
+            m_ItemLst[j].SetIndex(j);
+            m_ItemLst[j].SetPostion(_fFactor * (_iCurIndex - i));
+            m_ItemLst[j].SetOnlySelectObjShow(false);
+            m_ItemLst[j].SetInfiniteLoopView(this);
             i++;
         }
         m_iStartIndex = Mathf.Clamp(m_iStartIndex, 0, m_ItemLst.Count - 1);
@@ -175,7 +175,7 @@ class InfiniteLoopView : MonoBehaviour
             _fTotalHorizontalWIdth = m_fYIntervalWidth * ___iCount;
         }
         _curItem = m_ItemLst[m_iStartIndex];
-        m_fCurHorizontalValue = 0.5f - _curItem.MissingOffset;
+        m_fCurHorizontalValue = 0.5f - _curItem.CurValue;
         LerpTo(0, m_fCurHorizontalValue);
         if (m_LeftButton)
         {
@@ -191,7 +191,7 @@ class InfiniteLoopView : MonoBehaviour
     /// 移动.
     /// </summary>
     /// <param name="iceItem">Iceitem.</param>
-    internal virtual void OnSelected(InfiniteLoopViewItem iceItem)
+    internal virtual void OnItemClick(InfiniteLoopViewItem iceItem)
     {
         if (_bCanChangeItemStatus == false)
         {
@@ -246,8 +246,8 @@ class InfiniteLoopView : MonoBehaviour
     /// <param name="iceItemB">Ice item b.</param>
     protected virtual int Differ(InfiniteLoopViewItem iceItemA, InfiniteLoopViewItem iceItemB)
     {
-        ResortGameObject();
-        int iDiffer = Mathf.Abs(iceItemB.Angle) - Mathf.Abs(iceItemA.Angle);
+        SetSortedItemLst();
+        int iDiffer = Mathf.Abs(iceItemB.CurGroupID) - Mathf.Abs(iceItemA.CurGroupID);
         return Mathf.Abs(iDiffer);
     }
 
@@ -261,7 +261,7 @@ class InfiniteLoopView : MonoBehaviour
     {
         if (!needMoveNow)
         {
-            ResortGameObject();
+            SetSortedItemLst();
 
             m_fOriginHorizontalValue = fDes;
             Lerp(fDes);
@@ -284,19 +284,19 @@ class InfiniteLoopView : MonoBehaviour
     {
         for (int i = 0; i < m_ItemLst.Count; i++)
         {
-            float x = HorizontalOffset(horizontal, m_ItemLst[i].MissingOffset);
+            float x = HorizontalOffset(horizontal, m_ItemLst[i].CurValue);
 
-            float scale = Scale(horizontal, m_ItemLst[i].MissingOffset);
+            float scale = Scale(horizontal, m_ItemLst[i].CurValue);
 
-            float depth = Depth(horizontal, m_ItemLst[i].MissingOffset);
+            float depth = Depth(horizontal, m_ItemLst[i].CurValue);
 
             if (m_enSliderFace == ESliderFace.Horizontal)
             {
-                m_ItemLst[i].Refresh(x, m_fYFixedValue, scale, depth, m_ItemLst.Count);
+                m_ItemLst[i].UpdatePerItemPostion(x, m_fYFixedValue, scale, depth, m_ItemLst.Count);
             }
             else
             {
-                m_ItemLst[i].Refresh(m_fXFixedValue, x, scale, depth, m_ItemLst.Count);
+                m_ItemLst[i].UpdatePerItemPostion(m_fXFixedValue, x, scale, depth, m_ItemLst.Count);
             }
         }
     }
@@ -305,7 +305,7 @@ class InfiniteLoopView : MonoBehaviour
     /// 横向移动.
     /// </summary>
     /// <param name="pDelta">Delta.</param>
-    internal virtual void OnUpDate(Vector2 pDelta)
+    internal virtual void OnDrag(Vector2 pDelta)
     {
         float x = 0;
         if (m_enSliderFace == ESliderFace.Horizontal)
@@ -340,12 +340,12 @@ class InfiniteLoopView : MonoBehaviour
         {
             return;
         }
-        int currentSelectIndex = _curItem.Index - 1;
+        int currentSelectIndex = _curItem.CurID - 1;
         if (currentSelectIndex < 0)
         {
             currentSelectIndex = m_ItemLst.Count - 1;
         }
-        OnSelected(m_ItemLst[currentSelectIndex]);
+        OnItemClick(m_ItemLst[currentSelectIndex]);
     }
 
     /// <summary>
@@ -357,12 +357,12 @@ class InfiniteLoopView : MonoBehaviour
         {
             return;
         }
-        int currentSelectIndex = _curItem.Index + 1;
+        int currentSelectIndex = _curItem.CurID + 1;
         if (currentSelectIndex > m_ItemLst.Count - 1)
         {
             currentSelectIndex = 0;
         }
-        OnSelected(m_ItemLst[currentSelectIndex]);
+        OnItemClick(m_ItemLst[currentSelectIndex]);
     }
 
     /// <summary>
@@ -402,7 +402,7 @@ class InfiniteLoopView : MonoBehaviour
     /// <summary>
     /// Ons the inertia.
     /// </summary>
-    internal virtual void OnInertia()
+    internal virtual void OnDragEndCall()
     {
         int iTemp = 0;
         float fHoritonl = m_fCurHorizontalValue - (int)m_fCurHorizontalValue;
@@ -410,7 +410,7 @@ class InfiniteLoopView : MonoBehaviour
         float iFloat = 0.5f * ((m_fCurHorizontalValue < 0) ? -1 : 1);
         for (int i = 0; i < m_ItemLst.Count; i++)
         {
-            float iTemp1 = Mathf.Abs(Mathf.Abs(fHoritonl) - Mathf.Abs(iFloat - m_ItemLst[i].MissingOffset));
+            float iTemp1 = Mathf.Abs(Mathf.Abs(fHoritonl) - Mathf.Abs(iFloat - m_ItemLst[i].CurValue));
             if (iTemp1 < iMin)
             {
                 iTemp = i;
@@ -419,7 +419,7 @@ class InfiniteLoopView : MonoBehaviour
         }
         m_fOriginHorizontalValue = m_fCurHorizontalValue;
         // 加上或减去的偏移量
-        float ixf = (int)m_fCurHorizontalValue + (iFloat - m_ItemLst[iTemp].MissingOffset);
+        float ixf = (int)m_fCurHorizontalValue + (iFloat - m_ItemLst[iTemp].CurValue);
         _preItem = _curItem;
         _curItem = m_ItemLst[iTemp];
         LerpTo(m_fOriginHorizontalValue, ixf, true);
@@ -465,18 +465,18 @@ class InfiniteLoopView : MonoBehaviour
         }
         for (int i = 0; i < m_ItemLst.Count; i++)
         {
-            m_ItemLst[i].Tween = false;
+            m_ItemLst[i].SetOnlySelectObjShow(false);
         }
         if (_curItem != null)
         {
-            _curItem.Tween = true;
+            _curItem.SetOnlySelectObjShow(true);
         }
     }
 
     /// <summary>
     /// 排序.
     /// </summary>
-    protected virtual void ResortGameObject()
+    protected virtual void SetSortedItemLst()
     {
         if (m_enSliderFace == ESliderFace.Horizontal)
         {
@@ -488,7 +488,24 @@ class InfiniteLoopView : MonoBehaviour
         }
         for (int iTemp = 0; iTemp < m_ItemSortedLst.Count; iTemp++)
         {
-            m_ItemSortedLst[iTemp].SiblingIndex = iTemp;
+            m_ItemSortedLst[iTemp].SetGroupIndex(iTemp);
+        }
+    }
+
+    /// <summary>
+    /// 按滑动方向上的位置比较两个Item.
+    /// </summary>
+    /// <param name="item1">Item1.</param>
+    /// <param name="item2">Item2.</param>
+    protected virtual int SortByX2(InfiniteLoopViewItem item1, InfiniteLoopViewItem item2)
+    {
+        if (m_enSliderFace == ESliderFace.Horizontal)
+        {
+            return item1.transform.localPosition.x.CompareTo(item2.transform.localPosition.x);
+        }
+        else
+        {
+            return item1.transform.localPosition.y.CompareTo(item2.transform.localPosition.y);
         }
     }
 
@@ -497,7 +514,7 @@ class InfiniteLoopView : MonoBehaviour
     /// </summary>
     void DeleteNoChildren()
     {
-        if (LMMonoSingleton<LoginManager>.GetInstance().GetNoShowLobbyList() == null || LMMonoSingleton<LoginManager>.GetInstance().GetNoShowLobbyList().Length == 0)
+        if (LMMonoSingleton<LoginManager>.GetInstance().gGames_skin5 == null || LMMonoSingleton<LoginManager>.GetInstance().gGames_skin5.Length == 0)
             return;
 
         InfiniteLoopViewItem[] infitenLoopView = GetComponentsInChildren<InfiniteLoopViewItem>();
@@ -509,13 +526,13 @@ class InfiniteLoopView : MonoBehaviour
                 if (infitenLoopView[index].gameObject.name == "17")
                 {
                     isFind = false;
-                    for (int i = 0; i < LMMonoSingleton<LoginManager>.GetInstance().GetNoShowLobbyList().Length; i++)
+                    for (int i = 0; i < LMMonoSingleton<LoginManager>.GetInstance().gGames_skin5.Length; i++)
                     {
-                        if (LMMonoSingleton<LoginManager>.GetInstance().GetNoShowLobbyList()[i] == 17
-                            || LMMonoSingleton<LoginManager>.GetInstance().GetNoShowLobbyList()[i] == 18
-                            || LMMonoSingleton<LoginManager>.GetInstance().GetNoShowLobbyList()[i] == 19
-                            || LMMonoSingleton<LoginManager>.GetInstance().GetNoShowLobbyList()[i] == 20
-                            || LMMonoSingleton<LoginManager>.GetInstance().GetNoShowLobbyList()[i] == 21)
+                        if (LMMonoSingleton<LoginManager>.GetInstance().gGames_skin5[i] == 17
+                            || LMMonoSingleton<LoginManager>.GetInstance().gGames_skin5[i] == 18
+                            || LMMonoSingleton<LoginManager>.GetInstance().gGames_skin5[i] == 19
+                            || LMMonoSingleton<LoginManager>.GetInstance().gGames_skin5[i] == 20
+                            || LMMonoSingleton<LoginManager>.GetInstance().gGames_skin5[i] == 21)
                         {
                             isFind = true;
                             break;
@@ -530,9 +547,9 @@ class InfiniteLoopView : MonoBehaviour
       )
                 {
                     isFind = false;
-                    for (int i = 0; i < LMMonoSingleton<LoginManager>.GetInstance().GetNoShowLobbyList().Length; i++)
+                    for (int i = 0; i < LMMonoSingleton<LoginManager>.GetInstance().gGames_skin5.Length; i++)
                     {
-                        if (LMMonoSingleton<LoginManager>.GetInstance().GetNoShowLobbyList()[i].ToString().Equals(infitenLoopView[index].gameObject.name))
+                        if (LMMonoSingleton<LoginManager>.GetInstance().gGames_skin5[i].ToString().Equals(infitenLoopView[index].gameObject.name))
                         { isFind = true; break; }
                     }
                 }
@@ -550,20 +567,20 @@ class InfiniteLoopView : MonoBehaviour
     /// </summary>
     protected void CheckAndSetSelectedFromData()
     {
-        m_ItemLst.ForEach((w) => w.Highlight = false);
-        if (LMMonoSingleton<LoginManager>.GetInstance().GetHighlightLobbyList() != null)
+        m_ItemLst.ForEach((w) => w.SetNewImageShow(false));
+        if (LMMonoSingleton<LoginManager>.GetInstance().gGames_skin6 != null)
         {
-            for (int i = 0; i < LMMonoSingleton<LoginManager>.GetInstance().GetHighlightLobbyList().Length; i++)
+            for (int i = 0; i < LMMonoSingleton<LoginManager>.GetInstance().gGames_skin6.Length; i++)
             {
-                string sLobbyId = LMMonoSingleton<LoginManager>.GetInstance().GetHighlightLobbyList()[i].ToString();
+                string sLobbyId = LMMonoSingleton<LoginManager>.GetInstance().gGames_skin6[i].ToString();
                 InfiniteLoopViewItem item = m_ItemLst.Find((w) => w.gameObject.name.CompareTo(sLobbyId) == 0);
                 if (item != null)
                 {
-                    item.Highlight = true;
+                    item.SetNewImageShow(true);
                 }
             }
         }
-        string sJumpLobby = LMMonoSingleton<LoginManager>.GetInstance().GetJumpLobby().ToString();
+        string sJumpLobby = LMMonoSingleton<LoginManager>.GetInstance().gOpenCenterGameId.ToString();
         m_iStartIndex = m_ItemLst.FindIndex((w) => w.name.CompareTo(sJumpLobby) == 0);
     }
 
@@ -602,18 +619,18 @@ class InfiniteLoopView : MonoBehaviour
     private bool JudgeLoginPermission(string strLobbyId)
     {
         bool isCanLogin = true;
-        if (!string.IsNullOrEmpty(LMMonoSingleton<LobbyManager>.GetInstance().GetCurGameResName()))
+        if (!string.IsNullOrEmpty(LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame()))
         {
-            if (strLobbyId.CompareTo(LMMonoSingleton<LobbyManager>.GetInstance().GetCurGameResName()) != 0)
+            if (strLobbyId.CompareTo(LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame()) != 0)
             {
                 isCanLogin = false;
             }
         }
         if (isCanLogin == false)
         {
-            string DesShow = LMMonoSingleton<LocManager>.GetInstance().GetLocByKey(Constant.KEY_STILL_AT_GAME);
-            DesShow = DesShow.Replace("{GAMENAME}", Tools.GetLobbyNameByID(LMMonoSingleton<LobbyManager>.GetInstance().GetCurGameResName()));
-            GameManager.OpenHintBox(DesShow, GameManager.enHintBoxType.enType_Box, string.Empty);
+            string DesShow = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_STILL_AT_GAME);
+            DesShow = DesShow.Replace("{GAMENAME}", Tools.GetLobbyNameByID(LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame()));
+            GameManager.tran(DesShow, GameManager.MsgType.enType_Box, string.Empty);
         }
         return isCanLogin;
     }
@@ -628,7 +645,7 @@ class InfiniteLoopView : MonoBehaviour
         {
             return;
         }
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SoundType.Click);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (!JudgeLoginPermission(sLobbyItem))
         {
             return;
@@ -637,9 +654,9 @@ class InfiniteLoopView : MonoBehaviour
         {
             UILobby.Instance.PlayGame(sLobbyItem);
         }
-        else if (UILobbyForVerticalReal.Instance != null)
+        else if (UILobby.Instance != null)
         {
-            UILobbyForVerticalReal.Instance.HandleLobbyItem(sLobbyItem);
+            UILobby.Instance.PlayGame(sLobbyItem);
         }
     }
     #endregion

@@ -25,7 +25,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         OnItemClick(m_ItemLst[index]);
     }
 
-    protected override void OnLeftButtonClick2()
+    private void OnLeftButtonClick2()
     {
         if (!_bCanChangeItemStatus) return;
         var index = GetRightItemIndex(-1);
@@ -39,21 +39,21 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         return _fYAxisValueForPerGroup[index % m_iConstraintCount];
     }
 
-    internal override void UpdatePerItemPosition2(float value)
+    internal void UpdatePerItemPosition2(float value)
     {
         if (m_iConstraintCount == 1)
         {
-            base.UpdatePerItemPosition(value);
+            base.Lerp(value);
             return;
         }
         for (int i = 0; i < m_ItemLst.Count; ++i)
         {
-            var xPos = GetItemX(value, m_ItemLst[i].CurValue);
+            var xPos = HorizontalOffset(value, m_ItemLst[i].CurValue);
             var yPos = GetInitYValue(i);
-            var scale = GetItemScale(value, m_ItemLst[i].CurValue);
-            var index = GetItemIndex(value, m_ItemLst[i].CurValue);
+            var scale = Scale(value, m_ItemLst[i].CurValue);
+            var index = Depth(value, m_ItemLst[i].CurValue);
 
-            if (m_enSliderFace == EnumSliderFace.Vertical)
+            if (m_enSliderFace == ESliderFace.Horizontal)
             {
                 m_ItemLst[i].UpdatePerItemPostion(xPos, yPos, scale, index, m_ItemLst.Count);
             }
@@ -87,7 +87,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
             base.SetSortedItemLst();
             return;
         }
-        if (m_enSliderFace == EnumSliderFace.Vertical)
+        if (m_enSliderFace == ESliderFace.Horizontal)
             m_ItemSortedLst.Sort(SortByX);
         else
             m_ItemSortedLst.Sort(SortByX);
@@ -105,14 +105,14 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         }
     }
 
-    protected override void UpdateSortedItemLst()
+    private void UpdateSortedItemLst()
     {
         if (m_iConstraintCount == 1)
         {
             base.SetSortedItemLst();
             return;
         }
-        if (m_enSliderFace == EnumSliderFace.Vertical)
+        if (m_enSliderFace == ESliderFace.Horizontal)
             m_ItemSortedLst.Sort(SortByX);
         else
             m_ItemSortedLst.Sort(SortByX);
@@ -136,7 +136,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
             base.OnDrag(data);
     }
 
-    internal override void OnDragEndCall2()
+    internal void OnDragEndCall2()
     {
 
         if (_bCanDrag)
@@ -197,13 +197,13 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         }
     }
 
-    internal override void OnDrag2(Vector2 data)
+    internal void OnDrag2(Vector2 data)
     {
         if (_bCanDrag)
             base.OnDrag(data);
     }
 
-    internal override void Init2()
+    internal void Init2()
     {
         if (m_iConstraintCount <= 1)
             m_iConstraintCount = 1;
@@ -227,7 +227,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
             float fixedY = 0;
             _fYAxisValueForPerGroup = new float[m_iConstraintCount];
             Vector2 size = GetComponent<RectTransform>().sizeDelta;
-            if (m_enSliderFace == EnumSliderFace.Vertical)
+            if (m_enSliderFace == ESliderFace.Horizontal)
             {
                 space = size.y / m_iConstraintCount / 2;
                 fixedY = m_fYFixedValue;
@@ -263,7 +263,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         m_ItemLst.AddRange(GetComponentsInChildren<InfiniteLoopViewItem>());
         if (m_ItemLst.Count > 0)
         {
-            OnItemsLoaded();
+            CheckAndSetSelectedFromData();
         }
 
         int unitCount = m_ItemLst.Count;
@@ -301,13 +301,13 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         }
         m_iStartIndex = Mathf.Clamp(m_iStartIndex, 0, m_ItemLst.Count - 1);
         m_ItemSortedLst = new List<InfiniteLoopViewItem>(m_ItemLst.ToArray());
-        if (m_enSliderFace == EnumSliderFace.Vertical)
+        if (m_enSliderFace == ESliderFace.Horizontal)
             _fTotalHorizontalWIdth = (m_fXIntervalWidth * unitCount) / m_iConstraintCount;
         else
             _fTotalHorizontalWIdth = (m_fYIntervalWidth * unitCount) / m_iConstraintCount;
         _curItem = m_ItemLst[m_iStartIndex];
         m_fCurHorizontalValue = 0.5f - _curItem.CurValue;
-        SetPos(0f, m_fCurHorizontalValue, false);
+        LerpTo(0f, m_fCurHorizontalValue, false);
         if (m_ItemLst.Count <= m_iConstraintCount)
         {
             if (m_LeftButton != null)
@@ -349,7 +349,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
             float fixedY = 0;
             _fYAxisValueForPerGroup = new float[m_iConstraintCount];
             Vector2 size = GetComponent<RectTransform>().sizeDelta;
-            if (m_enSliderFace == EnumSliderFace.Vertical)
+            if (m_enSliderFace == ESliderFace.Horizontal)
             {
                 space = size.y / m_iConstraintCount / 2;
                 fixedY = m_fYFixedValue;
@@ -385,7 +385,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         m_ItemLst.AddRange(GetComponentsInChildren<InfiniteLoopViewItem>());
         if (m_ItemLst.Count > 0)
         {
-            OnItemsLoaded();
+            CheckAndSetSelectedFromData();
         }
 
         int unitCount = m_ItemLst.Count;
@@ -423,13 +423,13 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         }
         m_iStartIndex = Mathf.Clamp(m_iStartIndex, 0, m_ItemLst.Count - 1);
         m_ItemSortedLst = new List<InfiniteLoopViewItem>(m_ItemLst.ToArray());
-        if (m_enSliderFace == EnumSliderFace.Vertical)
+        if (m_enSliderFace == ESliderFace.Horizontal)
             _fTotalHorizontalWIdth = (m_fXIntervalWidth * unitCount) / m_iConstraintCount;
         else
             _fTotalHorizontalWIdth = (m_fYIntervalWidth * unitCount) / m_iConstraintCount;
         _curItem = m_ItemLst[m_iStartIndex];
         m_fCurHorizontalValue = 0.5f - _curItem.CurValue;
-        SetPos(0f, m_fCurHorizontalValue, false);
+        LerpTo(0f, m_fCurHorizontalValue, false);
         if (m_ItemLst.Count <= m_iConstraintCount)
         {
             if (m_LeftButton != null)
@@ -449,7 +449,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
 
     private int SortByLocalPosition(InfiniteLoopViewItem item1, InfiniteLoopViewItem item2)
     {
-        if (m_enSliderFace == EnumSliderFace.Vertical)
+        if (m_enSliderFace == ESliderFace.Horizontal)
             return item1.transform.localPosition.x.CompareTo(item2.transform.localPosition.x);
         else
             return item1.transform.localPosition.y.CompareTo(item2.transform.localPosition.y);
@@ -460,13 +460,13 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         if (!_bCanDrag)
         {
             m_bIsTweenNow = false;
-            ReSetSortedItemLst(item.gameObject.name);
+            HandleLobbyItem(item.gameObject.name);
             return;
         }
         if (m_bIsClickForOpen)
         {
             m_bIsTweenNow = false;
-            ReSetSortedItemLst(item.gameObject.name);
+            HandleLobbyItem(item.gameObject.name);
             return;
         }
         if (!_bCanChangeItemStatus) return;
@@ -475,7 +475,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         {
 
             if (!m_bIsTweenNow)
-                ReSetSortedItemLst(item.gameObject.name);
+                HandleLobbyItem(item.gameObject.name);
             return;
         }
 
@@ -514,7 +514,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         return index;
     }
 
-    protected override int SortByX3(InfiniteLoopViewItem item1, InfiniteLoopViewItem item2)
+    private int SortByX3(InfiniteLoopViewItem item1, InfiniteLoopViewItem item2)
     {
         if (m_iConstraintCount == 1)
         {
@@ -523,21 +523,21 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         return (base.SortByX2(item1, item2) * 2);
     }
 
-    internal override void UpdatePerItemPosition(float value)
+    internal override void Lerp(float value)
     {
         if (m_iConstraintCount == 1)
         {
-            base.UpdatePerItemPosition(value);
+            base.Lerp(value);
             return;
         }
         for (int i = 0; i < m_ItemLst.Count; ++i)
         {
-            var xPos = GetItemX(value, m_ItemLst[i].CurValue);
+            var xPos = HorizontalOffset(value, m_ItemLst[i].CurValue);
             var yPos = GetInitYValue(i);
-            var scale = GetItemScale(value, m_ItemLst[i].CurValue);
-            var index = GetItemIndex(value, m_ItemLst[i].CurValue);
+            var scale = Scale(value, m_ItemLst[i].CurValue);
+            var index = Depth(value, m_ItemLst[i].CurValue);
 
-            if (m_enSliderFace == EnumSliderFace.Vertical)
+            if (m_enSliderFace == ESliderFace.Horizontal)
             {
                 m_ItemLst[i].UpdatePerItemPostion(xPos, yPos, scale, index, m_ItemLst.Count);
             }
@@ -574,18 +574,18 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         }
     }
 
-    internal override void OnItemClick2(InfiniteLoopViewItem item)
+    internal void OnItemClick2(InfiniteLoopViewItem item)
     {
         if (!_bCanDrag)
         {
             m_bIsTweenNow = false;
-            ReSetSortedItemLst(item.gameObject.name);
+            HandleLobbyItem(item.gameObject.name);
             return;
         }
         if (m_bIsClickForOpen)
         {
             m_bIsTweenNow = false;
-            ReSetSortedItemLst(item.gameObject.name);
+            HandleLobbyItem(item.gameObject.name);
             return;
         }
         if (!_bCanChangeItemStatus) return;
@@ -593,7 +593,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
         if (_curItem.CurGroupID == item.CurGroupID)
         {
             if (!m_bIsTweenNow)
-                ReSetSortedItemLst(item.gameObject.name);
+                HandleLobbyItem(item.gameObject.name);
             return;
         }
 
@@ -602,13 +602,13 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
 
     private int SortByX(InfiniteLoopViewItem item1, InfiniteLoopViewItem item2)
     {
-        if (m_enSliderFace == EnumSliderFace.Vertical)
+        if (m_enSliderFace == ESliderFace.Horizontal)
             return item1.transform.localPosition.x.CompareTo(item2.transform.localPosition.x);
         else
             return item1.transform.localPosition.y.CompareTo(item2.transform.localPosition.y);
     }
 
-    protected override void OnRightButtonClick2()
+    private void OnRightButtonClick2()
     {
         if (!_bCanChangeItemStatus) return;
 
