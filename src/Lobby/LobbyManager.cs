@@ -14,6 +14,86 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_CHANGE_NAME, OnChangeAccount);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_CHANGE_HEAD_ICON, OnChangeAccount);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_CHANGE_PASSWORD, OnChangePassword);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_SEND_MAIL, OnSendMail);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_JACKPOT_WINLIST, OnQueryJackpotWinList);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUICKSEAT, OnQuickSeat);
+    }
+
+    /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>
+    public SC_CMD_QUICKSEAT_INFO_body mQuickSeatInfo;
+    public string mInquiringGameId = string.Empty;
+
+    public void SendMail(string title, string content)
+    {
+        SendLobby(CmdType.CMD_SEND_MAIL, new CS_CMD_LOBBY_body { title = title, content = content });
+    }
+
+    public void QueryJackpotWinList(string gameId)
+    {
+        SendLobby(CmdType.CMD_QUERY_JACKPOT_WINLIST, new CS_CMD_LOBBY_body { gameid = gameId });
+    }
+
+    public void InquiringQuickSeatInfo(string gameId)
+    {
+        mInquiringGameId = gameId;
+        mQuickSeatInfo = null;
+    }
+
+    public void EnterQuickSeatPage(string gameId)
+    {
+        SendLobby(CmdType.CMD_QUICKSEAT_INFO, new CS_CMD_LOBBY_body { gameid = gameId });
+    }
+
+    /// <summary>Asks for a seat at a table of that level (roomType), size (maxPlayer) and speed (1 = fast).</summary>
+    public void ReqQuickSeatInfo(string gameId, int roomType, int maxPlayer, int speed)
+    {
+        SendLobby(CmdType.CMD_QUICKSEAT, new CS_CMD_LOBBY_body { gameid = gameId, roomType = roomType, maxPlayer = maxPlayer, isFast = speed == 1 });
+    }
+
+    void SendLobby(CmdType cmd, CS_CMD_LOBBY_body body)
+    {
+        __GameNetManager.SendMsg(JsonUtility.ToJson(new CS_CMD_LOBBY { cmd = (int)cmd, body = body }));
+    }
+
+    void OnSendMail(JsonWrapper msg)
+    {
+        SC_CMD_RESULT reply = msg.Parse<SC_CMD_RESULT>();
+        if (reply.body.result)
+        {
+            UIManager.CloseUI(UIManager.MailUI);
+        }
+        GameManager.tran(reply.body.result ? LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_MAIL_SEND_SUCCESS) : reply.body.errmsg, GameManager.MsgType.enType_Tip);
+    }
+
+    void OnQueryJackpotWinList(JsonWrapper msg)
+    {
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.QueryJackpotWinListResp, msg.Parse<SC_CMD_QUERY_JACKPOT_WINLIST>());
+    }
+
+    void OnQuickSeatInfo(JsonWrapper msg)
+    {
+        SC_CMD_QUICKSEAT_INFO reply = msg.Parse<SC_CMD_QUICKSEAT_INFO>();
+        if (reply.body.gameid == mInquiringGameId)
+        {
+            mQuickSeatInfo = reply.body;
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.OPEN_QUICK, null);
+        }
+    }
+
+    /// <summary>The room the server picked: the player goes in; none fitting: its message.</summary>
+    void OnQuickSeat(JsonWrapper msg)
+    {
+        SC_CMD_RESULT reply = msg.Parse<SC_CMD_RESULT>();
+        if (reply.body.result)
+        {
+            UIManager.CloseUI(UIManager.QuickSeatUI);
+            EnterGame(reply.body.gameid, reply.body.roomid, -1L);
+        }
+        else
+        {
+            GameManager.tran(reply.body.errmsg, GameManager.MsgType.enType_Tip);
+        }
     }
 
     public void RequestChangeName(string name)

@@ -13,6 +13,14 @@ public class UILobby : MonoBehaviour
     [SerializeField]
     private InfiniteLoopView mGameLoopView;
     [SerializeField]
+    private UINetPing mNetPing;
+    [SerializeField]
+    private Button mMailButton;
+    [SerializeField]
+    private Button mJackpotButton;
+    [SerializeField]
+    private Button mQuickSeatButton;
+    [SerializeField]
     private Button mSettingButton;
 
     public static UILobby Instance { get; private set; }
@@ -21,12 +29,20 @@ public class UILobby : MonoBehaviour
     {
         Instance = this;
         mSettingButton.onClick.AddListener(OnSettingButtonClick);
+        mMailButton.onClick.AddListener(() => OpenPage(UIManager.MailUI));
+        mJackpotButton.onClick.AddListener(() => OpenPage(UIManager.JackpotUI).GetComponent<UIJackpotPage>().onShowSecondMenu());
+        mQuickSeatButton.onClick.AddListener(() => OpenPage(UIManager.QuickSeatUI).GetComponent<UIQuickSeatPage>().OpenQuickSeatPage("4"));
+    }
+
+    GameObject OpenPage(string page)
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        return UIManager.OpenUI(page, false);
     }
 
     void OnSettingButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
-        UIManager.OpenUI(UIManager.SettingUI, false).GetComponent<UISettingPage>().RegisterEvent();
+        OpenPage(UIManager.SettingUI).GetComponent<UISettingPage>().RegisterEvent();
     }
 
     void OnDestroy()

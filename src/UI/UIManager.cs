@@ -13,6 +13,11 @@ public static class UIManager
     public const string LobbyUI = "UI/UILobby";
     public const string ProfileUI = "UI/UIProfilePage";
     public const string SettingUI = "UI/UISettingPage";
+    public const string MailUI = "UI/UISendMailPage";
+    public const string JackpotUI = "UI/UIJackpotPage";
+    public const string QuickSeatUI = "UI/UIQuickSeatPage";
+    public const string NetworkUI = "UI/UINetworkPage";
+    public const string BonusUI = "UI/UIBonusPage";
     public const string RegisterUI = "UI/UIRegisterPage";
     public const string UI_LOADING = "UI/UILoadingPage";
     public const string WaitingUI = "UI/UIWaitTipsPage";

@@ -17,6 +17,7 @@ namespace GameServer
         public string Email = "";
         public string Phone = "";
         public string Token; // null until the account logs in
+        public List<string> Mail = new List<string>(); // mails the player sent: title, a newline, the text
     }
 
     public class AccountStore

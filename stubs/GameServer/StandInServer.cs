@@ -2,6 +2,7 @@
 // WebSocket (path "/") with JSON text frames as /tmp/spec/protocol.md says, plus GET /server.dat and /ad.html.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
@@ -192,7 +193,7 @@ namespace GameServer
                     replies.Add(Message(1, reply));
                     if (ok)
                     {
-                        replies.Add(Message(4, new JsonObject { ["servers"] = new JsonArray(new JsonObject
+                        replies.Add(Message(4, new JsonObject { ["ip_data"] = new JsonArray(new JsonObject
                             { ["id"] = 1, ["name"] = "Stand-in server", ["ip"] = "127.0.0.1", ["port"] = Port }) }));
                         JsonArray games = new JsonArray();
                         foreach ((int id, string name) in Games)
@@ -248,6 +249,45 @@ namespace GameServer
                     replies.Add(Message(13, new JsonObject { ["result"] = err.Length == 0, ["errmsg"] = err }));
                     break;
                 }
+                case 14: // send mail: kept with the account
+                {
+                    Account a = c.Account;
+                    string err = a == null ? "not logged in" : Str(body, "title").Length == 0 ? "the mail has no title" : "";
+                    if (err.Length == 0) lock (a.Mail) a.Mail.Add(Str(body, "title") + "\n" + Str(body, "content"));
+                    replies.Add(Message(14, new JsonObject { ["result"] = err.Length == 0, ["errmsg"] = err }));
+                    break;
+                }
+                case 15: // jackpot winners of a game: the wins recorded so far, newest last
+                {
+                    JsonArray groups = new JsonArray();
+                    lock (JackpotWins)
+                        foreach (var g in JackpotWins.Where(w => w.GameId == Str(body, "gameid")).GroupBy(w => w.Type))
+                        {
+                            JsonArray items = new JsonArray();
+                            foreach (var w in g) items.Add(new JsonObject { ["date"] = w.Date, ["name"] = w.Name, ["win"] = w.Win, ["roomId"] = w.RoomId });
+                            groups.Add(new JsonObject { ["jackPotType"] = g.Key, ["nextSaveIndex"] = items.Count, ["itemList"] = items });
+                        }
+                    replies.Add(Message(15, new JsonObject { ["gameid"] = Str(body, "gameid"), ["jackpotGroupList"] = groups }));
+                    break;
+                }
+                case 16: // quick seat: the kinds of room open in a game
+                {
+                    JsonArray rooms = new JsonArray();
+                    foreach (Room r in Rooms) rooms.Add(new JsonObject { ["roomType"] = r.Type, ["maxPlayer"] = r.MaxPlayer, ["isFast"] = r.IsFast });
+                    replies.Add(Message(16, new JsonObject { ["gameid"] = Str(body, "gameid"), ["openThings"] = rooms }));
+                    break;
+                }
+                case 17: // quick seat: the first room that fits the level, size and speed asked for
+                {
+                    bool fast = body["isFast"] is JsonValue v && v.TryGetValue(out bool b) && b;
+                    Room room = Rooms.FirstOrDefault(r => r.Type == Int(body, "roomType") && r.MaxPlayer == Int(body, "maxPlayer") && r.IsFast == fast);
+                    replies.Add(Message(17, new JsonObject
+                    {
+                        ["result"] = room != null, ["errmsg"] = room == null ? "no room fits" : "",
+                        ["gameid"] = Str(body, "gameid"), ["roomid"] = room == null ? "" : room.Id,
+                    }));
+                    break;
+                }
                 case 12: // has the player read the mail: no mail is kept yet
                     replies.Add(Message(12, new JsonObject { ["isRead"] = true }));
                     break;
@@ -270,6 +310,36 @@ namespace GameServer
             }
             return replies;
         }
+
+        // A room of the quick-seat table: level (roomType), seats, speed.
+        private class Room
+        {
+            public string Id;
+            public int Type;
+            public int MaxPlayer;
+            public bool IsFast;
+        }
+
+        private static readonly Room[] Rooms =
+        {
+            new Room { Id = "101", Type = 2, MaxPlayer = 5, IsFast = false },
+            new Room { Id = "102", Type = 2, MaxPlayer = 9, IsFast = true },
+            new Room { Id = "201", Type = 3, MaxPlayer = 5, IsFast = true },
+            new Room { Id = "301", Type = 4, MaxPlayer = 9, IsFast = false },
+        };
+
+        // A jackpot win, recorded by the games (none yet): game, kind of win (1-4), when, who, how much, where.
+        public class JackpotWin
+        {
+            public string GameId;
+            public int Type;
+            public string Date;
+            public string Name;
+            public long Win;
+            public int RoomId;
+        }
+
+        public List<JackpotWin> JackpotWins { get; } = new List<JackpotWin>();
 
         private static JsonObject Message(int cmd, JsonObject body) => new JsonObject { ["cmd"] = cmd, ["body"] = body };
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's JsonUtility, handed on to System.Text.Json with Unity's rules: public and
-// [SerializeField] fields (no properties), [NonSerialized] left out, nested [Serializable] classes, arrays and lists.
+// [SerializeField] fields (no properties), [NonSerialized] left out, nested [Serializable] classes, arrays and lists;
+// a null field is written as Unity writes it ("", [], or a default object).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -37,10 +38,20 @@ namespace UnityEngine
                     if (info.Properties.Any(p => p.Name == f.Name)) continue;
                     var prop = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
                     var field = f;
-                    prop.Get = o => field.GetValue(o);
+                    prop.Get = o => field.GetValue(o) ?? Empty(field.FieldType);
                     prop.Set = (o, v) => field.SetValue(o, v);
                     info.Properties.Add(prop);
                 }
+        }
+
+        /// <summary>What Unity writes for a null field: "" for a string, [] for an array or list, a default object for a class.</summary>
+        static object Empty(Type type)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) return Activator.CreateInstance(type);
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(type);
+            return null;
         }
 
         public static string ToJson(object obj) => ToJson(obj, false);

@@ -1,7 +1,8 @@
 // Stand-in for what Unity reads from scenes and prefabs, which are not written here: blank placeholders.
 // A component added to a placeholder object gets each null serialized field filled with a placeholder child
 // named after the field (with that component), a blank asset, a new UnityEvent or a new [Serializable] object.
-// Arrays and lists get DefaultCount items, or the count in placeholder-counts.txt ("Type.field count" a line).
+// Arrays and lists get DefaultCount items (children "0", "1"... of a child named after the field), or the count in
+// placeholder-counts.txt ("Type.field count" a line).
 // placeholder-state.txt gives a filled field the state its prefab had: "Type.field inactive", "Type.field on" (a
 // Toggle), "Type.field child:NAME:Full.Type.Name" (a child holding that component); a field may have several lines.
 using System;
@@ -77,14 +78,16 @@ namespace UnityEngine
                         {
                             int n = CountFor(type, f.Name);
                             var arr = Array.CreateInstance(ft.GetElementType(), n);
-                            for (int i = 0; i < n; i++) arr.SetValue(Make(ft.GetElementType(), f.Name + "[" + i + "]", host, chain), i);
+                            var holder = Holder(ft.GetElementType(), host, f.Name);
+                            for (int i = 0; i < n; i++) arr.SetValue(Make(ft.GetElementType(), holder != host ? i.ToString() : f.Name + "[" + i + "]", holder, chain), i);
                             f.SetValue(target, arr);
                         }
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]))
                         {
                             int n = CountFor(type, f.Name);
                             var list = (IList)Activator.CreateInstance(ft);
-                            for (int i = 0; i < n; i++) list.Add(Make(ft.GetGenericArguments()[0], f.Name + "[" + i + "]", host, chain));
+                            var holder = Holder(ft.GetGenericArguments()[0], host, f.Name);
+                            for (int i = 0; i < n; i++) list.Add(Make(ft.GetGenericArguments()[0], holder != host ? i.ToString() : f.Name + "[" + i + "]", holder, chain));
                             f.SetValue(target, list);
                         }
                         else if (Fillable(ft))
@@ -122,6 +125,11 @@ namespace UnityEngine
             Fill(obj, chain, Child(host, name));
             return obj;
         }
+
+        /// <summary>The objects of an array or list field are the children "0", "1"... of a child named after the field;
+        /// assets of one are named "field[0]"...</summary>
+        static GameObject Holder(Type element, GameObject host, string field) =>
+            typeof(Component).IsAssignableFrom(element) || element == typeof(GameObject) ? Child(host, field) : host;
 
         static GameObject Child(GameObject host, string name) =>
             host == null ? null : host.transform.FindExisting(name)?.gameObject ?? Engine.NewPlaceholder(name, host.transform);

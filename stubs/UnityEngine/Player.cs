@@ -59,12 +59,11 @@ namespace UnityEngine
             } while (seconds > 1e-6f);
         }
 
-        /// <summary>Destroys every object and resets the clock: a fresh start of the player.</summary>
+        /// <summary>Destroys every object: a fresh start of the player. The clock runs on, as the game's static state
+        /// (timers kept in static fields) lives on in the same process.</summary>
         public static void Reset()
         {
             Engine.Reset();
-            Time.time = Time.unscaledTime = Time.deltaTime = 0;
-            Time.frameCount = 0;
             Time.timeScale = 1;
             QuitRequested = false;
         }

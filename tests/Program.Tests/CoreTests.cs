@@ -26,7 +26,7 @@ namespace Program.Tests
             Assert.Single(ticks);
             UnityPlayer.Step(2.5f);
             Assert.Equal(3, ticks.Count);
-            Assert.InRange(ticks[1], 1f, 1.1f);
+            Assert.InRange(ticks[1] - ticks[0], 1f, 1.1f);
 
             v.Coroutiner.StopCoroutine(routine);
             UnityPlayer.Step(2f);

@@ -99,5 +99,76 @@ namespace Program.Tests
             UnityPlayer.Step(0.1f);
             Assert.True(LMMonoSingleton<SoundManager>.GetInstance().GetComponents<AudioSource>()[0].mute);
         }
+
+        [Fact]
+        public void SendAMailOrGetTheMessageForAnEmptyTitle()
+        {
+            const string Mail = "UIRoot/UISendMailPage/";
+            UnityPlayer.Click("UIRoot/UILobby/mMailButton");
+            UnityPlayer.Type(Mail + "mContentField", "Please add more tables");
+            UnityPlayer.Click(Mail + "mSendButton");
+            Assert.Equal("Please enter a title.", TextAt("UIRoot/UITipsPage/mContentText"));
+
+            UnityPlayer.Type(Mail + "mTitleInputField", "Tables");
+            UnityPlayer.Click(Mail + "mSendButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UISendMailPage") == null);
+            Assert.Equal("Your mail has been sent.", TextAt("UIRoot/UITipsPage/mContentText"));
+            Assert.Equal(new[] { "Tables\nPlease add more tables" }, Server.Accounts.Find(Account).Mail);
+        }
+
+        [Fact]
+        public void JackpotWinnersOfTexasAndOfDomino()
+        {
+            const string Jackpot = "UIRoot/UIJackpotPage/";
+            Server.JackpotWins.Add(new GameServer.StandInServer.JackpotWin { GameId = "5", Type = 2, Date = "12-10", Name = "dora", Win = 77000, RoomId = 3 });
+            UnityPlayer.Click("UIRoot/UILobby/mJackpotButton");
+            StepUntil(() => UnityPlayer.Find(Jackpot + "mWaitCircle") == null);
+            Assert.Equal("Royal Flush", TextAt(Jackpot + "mTapBar/0/Text"));
+            Assert.False(UnityPlayer.Find(Jackpot + "mContent/0") != null);
+
+            UnityPlayer.Click(Jackpot + "mDuominoButton");
+            StepUntil(() => TextAt(Jackpot + "mTapBar/0/Text") == "Six God");
+            UnityPlayer.Click(Jackpot + "mTapBar/1");
+            Assert.Equal("dora", TextAt(Jackpot + "mContent/0/name"));
+            Assert.Equal("Twin Series", TextAt(Jackpot + "mContent/0/prize"));
+            Assert.Equal("77000", TextAt(Jackpot + "mContent/0/win"));
+        }
+
+        [Fact]
+        public void QuickSeatByLevelPlayersAndSpeedEntersAFittingRoom()
+        {
+            const string Seat = "UIRoot/UIQuickSeatPage/";
+            UnityPlayer.Click("UIRoot/UILobby/mQuickSeatButton");
+            StepUntil(() => LMMonoSingleton<LobbyManager>.GetInstance().mQuickSeatInfo != null);
+            UnityPlayer.Click(Seat + "mTableLimitTapBar/1");
+            Assert.NotNull(UnityPlayer.Find(Seat + "mPlayerLimitTapBar/3"));
+            Assert.Null(UnityPlayer.Find(Seat + "mPlayerLimitTapBar/7"));
+            UnityPlayer.Click(Seat + "mSearchBtn");
+            StepUntil(() => LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame() == "4");
+            Assert.Contains(Server.ReceivedSnapshot(), r => r.Contains("\"cmd\":17,\"body\":{\"gameid\":\"4\",\"title\":\"\",\"content\":\"\",\"roomType\":3,\"maxPlayer\":5,\"isFast\":true}"));
+            Assert.Equal("CStateGame", __StateStack._NowStateScriptName());
+        }
+
+        [Fact]
+        public void NetworkPingShowsItsLevelTheNetworkPageClosesAndSpritesAnimate()
+        {
+            StepUntil(() => UnityPlayer.Find("UIRoot/UILobby/mNetPing/mNetImage").GetComponent<Image>().sprite != null, 5f);
+            Assert.StartsWith("mSpriteArray[", UnityPlayer.Find("UIRoot/UILobby/mNetPing/mNetImage").GetComponent<Image>().sprite.name);
+
+            UIManager.OpenUI(UIManager.NetworkUI, false);
+            UnityPlayer.Step(2f);
+            Assert.NotNull(UnityPlayer.Find("UIRoot/UINetworkPage"));
+            UnityPlayer.Step(1.5f);
+            Assert.Null(UnityPlayer.Find("UIRoot/UINetworkPage"));
+
+            var coin = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Effects/CoinSpin"));
+            var animation = coin.GetComponent<UISpriteAnimation>();
+            animation.SetSoundFrame(1, "btn_click");
+            animation.StartPlaying();
+            Assert.Equal("SpriteFrames[0]", coin.GetComponent<Image>().sprite.name);
+            UnityPlayer.Step(0.45f);
+            Assert.Equal("SpriteFrames[2]", coin.GetComponent<Image>().sprite.name);
+            Assert.Equal("btn_click", LMMonoSingleton<SoundManager>.GetInstance().GetComponents<AudioSource>()[1].clip.name);
+        }
     }
 }

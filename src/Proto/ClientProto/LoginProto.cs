@@ -115,18 +115,9 @@ namespace ClientProto
     }
 
     [Serializable]
-    public class ServerListItem
-    {
-        public int id;
-        public string name;
-        public string ip;
-        public int port;
-    }
-
-    [Serializable]
     public class SC_CMD_SERVERLIST_body
     {
-        public ServerListItem[] servers;
+        public System.Collections.Generic.List<IPData> ip_data;
     }
 
     [Serializable]

@@ -42,6 +42,8 @@ public enum EventType
     ON_LOGIN_BACK,
     ResetUGUILoc = 5,
     UpdateAccountInfo = 3,
+    QueryJackpotWinListResp,
+    OPEN_QUICK,
     UpdateCoin = 18,
 }
 

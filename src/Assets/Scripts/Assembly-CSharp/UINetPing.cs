@@ -51,7 +51,7 @@ public class UINetPing : MonoBehaviour
 
     private void OnEnable()
     {
-        JosnConfigData josnConfigData = LMMonoSingleton<GameManager>.GetInstance().bfr();
+        ClientProto.SC_CMD_SERVERLIST_body josnConfigData = LMMonoSingleton<LoginManager>.GetInstance().getServerList();
         if (josnConfigData != null)
         {
             List<IPData> ip_data = josnConfigData.ip_data;

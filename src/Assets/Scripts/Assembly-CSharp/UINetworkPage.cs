@@ -29,7 +29,7 @@ public class UINetworkPage : MonoBehaviour
         if(Time.time - mStartTime > 3f)
         {
             Debug.LogError("abc");
-            mn.bas(mn.sm);
+            UIManager.CloseUI(UIManager.NetworkUI);
         }
     }
 

@@ -152,7 +152,7 @@ public class UISpriteAnimation : MonoBehaviour
             mTimer = 0f;
             if (mCurrentFrame == mSoundFrame)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(mSoundName);
+                LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(mSoundName);
             }
             if (Foward)
             {

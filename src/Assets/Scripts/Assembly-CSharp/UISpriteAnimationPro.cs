@@ -110,7 +110,7 @@ public class UISpriteAnimationPro : MonoBehaviour
             mTimer = 0f;
             if (mCurrentFrame == mSoundFrame)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(mSoundName);
+                LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(mSoundName);
             }
             if (Foward)
             {

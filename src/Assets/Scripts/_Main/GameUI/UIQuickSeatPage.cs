@@ -58,7 +58,7 @@ public class UIQuickSeatPage : MonoBehaviour
     {
         mGameId = gameId;
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListen((int)GlobalEventType.OPEN_QUICK, OnReceiveQuickSeatInfo);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.OPEN_QUICK, OnReceiveQuickSeatInfo);
 
         for (int i = 0; i < mTableLimitTapBar.Length; ++i)
         {
@@ -121,7 +121,7 @@ public class UIQuickSeatPage : MonoBehaviour
     {
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveListen((int)GlobalEventType.OPEN_QUICK, OnReceiveQuickSeatInfo);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.OPEN_QUICK, OnReceiveQuickSeatInfo);
         }
     }
 
@@ -137,7 +137,7 @@ public class UIQuickSeatPage : MonoBehaviour
     {
         Debug.LogError("onClick:" + index);
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(UISoundEnum.BUTTON);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
         sTableLimitIndex = index;
 
@@ -193,7 +193,7 @@ public class UIQuickSeatPage : MonoBehaviour
     {
         Debug.LogError("onClick:" + index);
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(UISoundEnum.BUTTON);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
         sPlayerLimitIndex = index;
         updatePlayerLimit();
@@ -213,7 +213,7 @@ public class UIQuickSeatPage : MonoBehaviour
     {
         Debug.LogError("onClick:" + index);
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(UISoundEnum.BUTTON);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
         sSpeedLimitIndex = index;
 
@@ -225,15 +225,15 @@ public class UIQuickSeatPage : MonoBehaviour
         mSearchBtn.enabled = false;
         mNextShowSearchButtonTime = Time.realtimeSinceStartup + 1;
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(UISoundEnum.BUTTON);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
         LMMonoSingleton<LobbyManager>.GetInstance().ReqQuickSeatInfo(mGameId, sTableLimitIndex + 2, sPlayerLimitIndex + 2, sSpeedLimitIndex);
     }
 
     void OnClickCloseButton()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(UISoundEnum.close);
-        UIManagerControl.Instance.OpenUI(UINAME.UI_LOBBY);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.OpenUI(UIManager.LobbyUI, false);
     }
 
     void ReValidatelimit()

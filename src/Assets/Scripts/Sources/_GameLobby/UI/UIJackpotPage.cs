@@ -46,10 +46,10 @@ public partial class UIJackpotPage : MonoBehaviour
 
     void Awake()
     {
-        mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().getString(TexasLocKey.KEY_TITLE);
-        mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().getString(DominoLocKey.KEY_TITLE);
+        mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_TITLE);
+        mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TITLE);
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RegistGlobalEventHandler(EventID.QueryJackpotWinListResp, HandleQueryJackpotWinList);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.QueryJackpotWinListResp, HandleQueryJackpotWinList);
 
         mTapBar[0].GetComponent<Button>().onClick.AddListener(OnTap1Clicked);
         mTapBar[1].GetComponent<Button>().onClick.AddListener(OnTap2Clicked);
@@ -169,7 +169,7 @@ public partial class UIJackpotPage : MonoBehaviour
     public void HandleQueryJackpotWinList(int type, object value)
     {
         Debug.LogError("HandleQueryJackpotWinList");
-        mShowData = ((SCPACK_QUERY_JACKPOT_WINLIST)value).msgBody;
+        mShowData = (ClientProto.SC_CMD_QUERY_JACKPOT_WINLIST)value;
 
         mWaitCircle.gameObject.SetActive(false);
         initWinTypeStrList();
@@ -180,14 +180,14 @@ public partial class UIJackpotPage : MonoBehaviour
     void OnBackButtonClicked()
     {
         Debug.Log("关闭 Jackpot");
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SoundType.btnClickBack);
-        UIPageManager.handlePageEvent(UIPageManager.PageEventBack);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.JackpotUI);
     }
 
     void OnDestroy()
     {
         mBackButton = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().UnregistGlobalEventHandler(EventID.QueryJackpotWinListResp, HandleQueryJackpotWinList);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.QueryJackpotWinListResp, HandleQueryJackpotWinList);
     }
 
     void initWinTypeStrList()
@@ -197,23 +197,23 @@ public partial class UIJackpotPage : MonoBehaviour
         switch (mENCurGame)
         {
             case CurGame.TEXAS:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().getString(TexasLocKey.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().getString(TexasLocKey.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().getString(TexasLocKey.KEY_GAME4_CARDTYPE_4KIND);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().getString(TexasLocKey.KEY_GAME4_CARDTYPE_FULL_HOUSE);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_4KIND);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_FULL_HOUSE);
                 break;
             case CurGame.DOMINO:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().getString(DominoLocKey.KEY_GAME5_WIN_TYPE_SIX_GOD);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().getString(DominoLocKey.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().getString(DominoLocKey.KEY_GAME5_WIN_TYPE_BIG_SERIES);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().getString(DominoLocKey.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SIX_GOD);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_BIG_SERIES);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
                 break;
 
             default:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().getString(TexasLocKey.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().getString(TexasLocKey.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().getString(TexasLocKey.KEY_GAME4_CARDTYPE_4KIND);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().getString(TexasLocKey.KEY_GAME4_CARDTYPE_FULL_HOUSE);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_4KIND);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_FULL_HOUSE);
                 break;
         }
         
@@ -239,7 +239,7 @@ public partial class UIJackpotPage : MonoBehaviour
 
     private void SelectTexas(GameObject go)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SoundType.btnClick);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         SelectButton(go);
         mWaitCircle.gameObject.SetActive(true);
         mENCurGame = CurGame.TEXAS;
@@ -248,7 +248,7 @@ public partial class UIJackpotPage : MonoBehaviour
 
     private void SelectDomino(GameObject go)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SoundType.btnClick);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         SelectButton(go);
         mWaitCircle.gameObject.SetActive(true);
         mENCurGame = CurGame.DOMINO;

@@ -51,8 +51,8 @@ public class UISendMailPage : MonoBehaviour
     private void OnClickCloseUISendMailPage()
     {
         Debug.Log("关闭发送邮件");
-        SoundManager.GetInstance().PlayEffectAudio(AudioDefine.CLP_BUTTON);
-        UIManager.RemoveUIInfo(UIManager.GetTopUIFormsName()); 
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.GetStackTopUiName()); 
     }
     
     /// <summary>
@@ -60,15 +60,15 @@ public class UISendMailPage : MonoBehaviour
     /// </summary>
     private void OnClickSendMail()
     {
-        SoundManager.GetInstance().PlayEffectAudio(AudioDefine.TBC_BUTTON);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         String tipString = null;
         if (!CheckStringLengthFit(mTitleInputField.text))
         {
-            tipString = LocManager.GetInstance().GetUItext(Appearance.KEY_MAIL_INSERT_MESSAGE_TITLE_NOT_NULL);
+            tipString = LocManager.GetInstance().GetText(LocKey.KEY_MAIL_INSERT_MESSAGE_TITLE_NOT_NULL);
         }
         else if (!CheckStringLengthFit(mContentField.text))
         {
-            tipString = LocManager.GetInstance().GetUItext(Appearance.KEY_MAIL_INSERT_MESSAGE_MESSAGE_NOT_NULL);
+            tipString = LocManager.GetInstance().GetText(LocKey.KEY_MAIL_INSERT_MESSAGE_MESSAGE_NOT_NULL);
         }
         if (tipString == null)
         {
@@ -76,13 +76,13 @@ public class UISendMailPage : MonoBehaviour
         }
         else
         {
-            GameObject tips = UIManager.ShowUIForms(UIManager.GetTipsPageName(), false);
+            GameObject tips = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (tips != null)
             {
                 UITipsPage tipsPage = tips.GetComponent<UITipsPage>();
                 if (tipsPage != null)
                 {
-                    tipsPage.ShowDes(tipString, 1.0f);
+                    tipsPage.OpenTipsPage(tipString, 1.0f);
                 }
             }
         }

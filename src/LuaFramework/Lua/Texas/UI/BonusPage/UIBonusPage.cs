@@ -31,15 +31,15 @@ public class UIBonusPage : MonoBehaviour {
     {
         //关闭
         Debug.Log("关闭Bonus");
-        SoundManager.GetInstance().PlayAudio(SoundMt.staticSound11);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         
-        HideHelper.Hide(HideHelper.TableBonus);
+        UIManager.CloseUI(UIManager.BonusUI);
     }
 
     private void Share()
     {
         //分享
-        SoundManager.GetInstance().PlayAudio(SoundMt.staticSound32);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         Debug.Log("分享");
     }
 
