@@ -2,7 +2,7 @@ using ClientProto;
 using UnityEngine;
 
 /// <summary>The lobby's side of the session: the game the player is in, and changes to the player's account.</summary>
-public class LobbyManager : LMMonoSingleton<LobbyManager>
+public partial class LobbyManager : LMMonoSingleton<LobbyManager>
 {
     string mCurrentGame;
     string mCurrentRoom;

@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace GameServer
 {
-    public class StandInServer
+    public partial class StandInServer
     {
         // Game ids on the game list, with the names shown for them.
         private static readonly (int id, string name)[] Games =
@@ -304,8 +304,9 @@ namespace GameServer
                     replies.Add(new JsonObject { ["cmd"] = 102, ["language"] = language });
                     break;
                 }
-                default: // game messages (cmd 9) and anything else: logged, not answered yet
-                    Log?.Invoke("connection " + c.Number + ": cmd " + cmd + " ignored");
+                default: // the bank's messages; game messages (cmd 9) and anything else: logged, not answered yet
+                    if (!HandleBank(c, cmd, body, replies))
+                        Log?.Invoke("connection " + c.Number + ": cmd " + cmd + " ignored");
                     break;
             }
             return replies;

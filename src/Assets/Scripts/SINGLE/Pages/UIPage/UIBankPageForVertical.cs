@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
-using UnityEngine.Profiling;
 using UnityEngine.UI;
 
 public class UIBankPageForVertical : MonoBehaviour
