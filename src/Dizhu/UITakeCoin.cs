@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ClientProto;
 using System;
-using UnityEngine.SceneManagement;
-using LMU3DPlugin;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 
@@ -43,7 +41,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour {
     }
 
     private void HandleCloseEvent() {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayButtonSound(ButtonSound.Quit);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         gameObject.SetActive(false);
     }
 
@@ -54,7 +52,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour {
     }
 
     private void HandleDelEvent() {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayButtonSound(ButtonSound.Normal);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         mNowNum /= 10;
         UpdateMNumText();
     }
@@ -64,7 +62,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour {
             mNumText.text = string.Empty;
         }
         else {
-            mNumText.text = StringHelper.ChangeCoinStrAddMK(mNowNum);
+            mNumText.text = NumberFormat.CoinFormat(mNowNum);
         }
     }
     void Update() {
@@ -72,7 +70,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour {
     }
 
     private void HandleClickNumberEvent(GameObject go, PointerEventData arg2) {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayButtonSound(ButtonSound.Normal);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (mNumText.text.Length >= 18) {
             //不超过18数字
             return;
@@ -83,7 +81,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour {
     }
 
     private void HandleOkEvent() {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayButtonSound(ButtonSound.Normal);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         gameObject.SetActive(false);
         if (onInputOk != null) {
             onInputOk(mNowNum);
@@ -179,7 +177,7 @@ public class UITakeCoinPage : MonoBehaviour {
     }
 
     private void HandleShowInputEvent() {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayButtonSound(ButtonSound.Normal);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         mInputNumPage.Clear();
         mInputNumPage.gameObject.SetActive(true);
     }
@@ -211,7 +209,7 @@ public class UITakeCoinPage : MonoBehaviour {
                 mMinMoney = lockMinMoney;
             }
         }
-        if (!LMMonoSingleton<LoginManager>.GetInstance().IsVisitorAccount() && LMMonoSingleton<LoginManager>.GetInstance().IsBankRequireRuleOpen()) {
+        if (!LMMonoSingleton<LoginManager>.GetInstance().IsVisitorAccount() && LoginManager.IsBankRequireRule) {
             mMaxMoney = maxMoney;
             if (Application.identifier == LoginManager.NORMAL_APP_LIVE_ID || open_type == UITakeCoinPage.OPENTYPE_ADDCHIPS) {//正式服 || 加码
                 mMaxMoney = mAllMoney < maxMoney ? mAllMoney : maxMoney;
@@ -221,7 +219,7 @@ public class UITakeCoinPage : MonoBehaviour {
             mMaxMoney = mAllMoney < maxMoney ? mAllMoney : maxMoney;
         }
         mStepMinMoney = maxMoney / 200;
-        this.mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetValue(LocKey.KEY_TAKEMONEY_MIN_MAX_NOTICE) + StringHelper.ChangeCoinStr(minMoney, 2) + "/" + StringHelper.ChangeCoinStr(maxMoney, 2);
+        this.mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKEMONEY_MIN_MAX_NOTICE) + NumberFormat.CoinFormat(minMoney) + "/" + NumberFormat.CoinFormat(maxMoney);
         if (curAllMoney > maxMoney) {
             mTakeMoney = maxMoney;
         }
@@ -229,12 +227,12 @@ public class UITakeCoinPage : MonoBehaviour {
             mTakeMoney = curAllMoney;
         }
         mTakeMoney = mTakeMoney < minMoney ? minMoney : mTakeMoney;
-        mAllMoneyText.text = StringHelper.ChangeCoinStrAddMK(curAllMoney - lockMinMoney);
+        mAllMoneyText.text = NumberFormat.CoinFormat(curAllMoney - lockMinMoney);
 
         mAddSubFrameCount = Time.frameCount;
         //如果最大值不大于最小值，关闭界面
         if (mMaxMoney <= mMinMoney) {
-            UIManager.CloseUIPageByResPath(UIManager.GetTakeMoneyResPath());
+            UIManager.CloseUI(UIManager.TakeCoinUI);
             return;
         }
         else {
@@ -249,13 +247,13 @@ public class UITakeCoinPage : MonoBehaviour {
             cs_open_input_money.gameid = gameId;
             cs_open_input_money.sitNum = chairId;
             string sendString = UnityEngine.JsonUtility.ToJson(cs_open_input_money);
-            SocketManager.SendMsgToServer(sendString, false);
+            __GameNetManager.SendMsg(sendString, false);
         }
     }
 
     private void HandleCloseEvent() {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayButtonSound(ButtonSound.Quit);
-        UIManager.CloseUIPageByResPath(UIManager.GetTakeMoneyResPath());
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.TakeCoinUI);
     }
 
     private void UpdateMBuyBtnAndTitleInfo() {
@@ -267,27 +265,27 @@ public class UITakeCoinPage : MonoBehaviour {
         }
 
         if (mIsBuyNow) {
-            if (LMMonoSingleton<LoginManager>.GetInstance().IsBankRequireRuleOpen() && !LMMonoSingleton<LoginManager>.GetInstance().IsVisitorAccount()) {
+            if (LoginManager.IsBankRequireRule && !LMMonoSingleton<LoginManager>.GetInstance().IsVisitorAccount()) {
                 mBuyBtn.GetComponent<Image>().sprite = mBuySprite;
-                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetValue(LocKey.KEY_TAKECOIN_BTN_BUY);
+                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKECOIN_BTN_BUY);
             }
             else {
                 mBuyBtn.GetComponent<Image>().sprite = mGraySprite;
-                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetValue(LocKey.KEY_TAKECOIN_BTN_ADD);
+                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKECOIN_BTN_ADD);
             }
         }
         else {
             mBuyBtn.GetComponent<Image>().sprite = mAddSprite;
-            mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetValue(LocKey.KEY_TAKECOIN_BTN_ADD);
+            mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKECOIN_BTN_ADD);
         }
     }
 
     private void HandleBuyMoneyEvent() {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayButtonSound(ButtonSound.Normal);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (mIsBuyNow) {
-            if (LMMonoSingleton<LoginManager>.GetInstance().IsBankRequireRuleOpen() && !LMMonoSingleton<LoginManager>.GetInstance().IsVisitorAccount()) {
+            if (LoginManager.IsBankRequireRule && !LMMonoSingleton<LoginManager>.GetInstance().IsVisitorAccount()) {
                 if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer) {
-                    GameObject bankViewObj = UIManager.OpenUIPageByResPath(UIManager.GetBankPageResPath(), false);
+                    GameObject bankViewObj = UIManager.OpenUI(UIManager.GetBankPageResPath(), false);
                     if (bankViewObj != null) {
                         if (LoginManager.IsBankRequireRule) {
                             UIBankPageForVertical bankView = bankViewObj.GetComponent<UIBankPageForVertical>();
@@ -307,20 +305,20 @@ public class UITakeCoinPage : MonoBehaviour {
         }
         else {
             if (UIGame4Root.GetInstance() != null && UIGame4Root.GetInstance().IsSeatTaken(mChairId)) {
-                UIGame4Root.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetValue(LocKey.KEY_SEAT_HAVE_PLAYER));
-                UIManager.CloseUIPageByResPath(UIManager.GetTakeMoneyResPath());
+                UIGame4Root.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
+                UIManager.CloseUI(UIManager.TakeCoinUI);
                 return;
             }
 
-            if (UIGame5Root.GetInstance() != null && UIGame5Root.GetInstance().IsSeatTaken(mChairId)) {
-                UIGame5Root.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetValue(LocKey.KEY_SEAT_HAVE_PLAYER));
-                UIManager.CloseUIPageByResPath(UIManager.GetTakeMoneyResPath());
+            if (RootForIxlaRio.GetInstance() != null && RootForIxlaRio.GetInstance().IsSeatTaken(mChairId)) {
+                RootForIxlaRio.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
+                UIManager.CloseUI(UIManager.TakeCoinUI);
                 return;
             }
 
             if (mOpenType == UITakeCoinPage.OPENTYPE_SITDOWN) {
-                if (UIGame5Root.GetInstance() != null) {
-                    UIGame5Root.GetInstance().CreatTimeOut(true);
+                if (RootForIxlaRio.GetInstance() != null) {
+                    RootForIxlaRio.GetInstance().CreatTimeOut(true);
                 }
                 CS_CMD_ROOM_SITDOWN roomSitDown = new CS_CMD_ROOM_SITDOWN();
                 roomSitDown.cmd = 29;
@@ -330,7 +328,7 @@ public class UITakeCoinPage : MonoBehaviour {
                 roomSitDown.body.takeInJetton = mTakeMoney;
 
                 string sendString = UnityEngine.JsonUtility.ToJson(roomSitDown);
-                SocketManager.SendMsgToServer(sendString, false);
+                __GameNetManager.SendMsg(sendString, false);
             }
             else if (mOpenType == UITakeCoinPage.OPENTYPE_ENTER_ROOM) {
                 Debug.LogError("SendRoomEnter:" + DateTime.Now.Second + ":" + DateTime.Now.Millisecond);
@@ -339,7 +337,7 @@ public class UITakeCoinPage : MonoBehaviour {
             else if (mOpenType == UITakeCoinPage.OPENTYPE_ADDCHIPS) {
                 LMMonoSingleton<LobbyManager>.GetInstance().SendAddChip(mGameId, mTakeMoney);
             }
-            UIManager.CloseUIPageByResPath(UIManager.GetTakeMoneyResPath());
+            UIManager.CloseUI(UIManager.TakeCoinUI);
         }
     }
 
@@ -355,7 +353,7 @@ public class UITakeCoinPage : MonoBehaviour {
         UpdateMDragMarkWidth(nowValue);
     }
     void UpdateMTakeMoneyText() {
-        mTakeMoneyText.text = StringHelper.ChangeCoinStrAddMK(mTakeMoney);
+        mTakeMoneyText.text = NumberFormat.CoinFormat(mTakeMoney);
     }
 
     public void UpdateMDragMarkWidth(float value) {

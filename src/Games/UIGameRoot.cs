@@ -10,6 +10,19 @@ public class UIGameRoot<T> : MonoBehaviour where T : UIGameRoot<T>
 
     public int mHeartBeatLogicSeq;
 
+    /// <summary>The chairs of the table that players hold, as the table's messages tell.</summary>
+    protected readonly System.Collections.Generic.HashSet<int> mTakenSeats = new System.Collections.Generic.HashSet<int>();
+
+    public bool IsSeatTaken(int chair)
+    {
+        return mTakenSeats.Contains(chair);
+    }
+
+    public void ShowTips(string text)
+    {
+        UIManager.OpenUI(UIManager.GetTipsUI(), false).GetComponent<UITipsPage>().OpenTipsPage(text, 2f);
+    }
+
     public static T GetInstance()
     {
         return mInstance;

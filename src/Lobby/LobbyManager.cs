@@ -18,6 +18,10 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_JACKPOT_WINLIST, OnQueryJackpotWinList);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUICKSEAT, OnQuickSeat);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_STORE_RECEIPT, OnStoreReceipt);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_ROOM_SITDOWN, OnTakeIn);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_ROOM_ENTER, OnTakeIn);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_ADD_CHIPS, OnTakeIn);
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

@@ -21,6 +21,8 @@ public class UILobby : MonoBehaviour
     [SerializeField]
     private Button mQuickSeatButton;
     [SerializeField]
+    private Button mStoreButton;
+    [SerializeField]
     private Button mSettingButton;
 
     public static UILobby Instance { get; private set; }
@@ -31,6 +33,7 @@ public class UILobby : MonoBehaviour
         mSettingButton.onClick.AddListener(OnSettingButtonClick);
         mMailButton.onClick.AddListener(() => OpenPage(UIManager.MailUI));
         mJackpotButton.onClick.AddListener(() => OpenPage(UIManager.JackpotUI).GetComponent<UIJackpotPage>().onShowSecondMenu());
+        mStoreButton.onClick.AddListener(() => OpenPage(UIManager.StoreUI));
         mQuickSeatButton.onClick.AddListener(() => OpenPage(UIManager.QuickSeatUI).GetComponent<UIQuickSeatPage>().OpenQuickSeatPage("4"));
     }
 

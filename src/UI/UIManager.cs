@@ -18,6 +18,8 @@ public static class UIManager
     public const string QuickSeatUI = "UI/UIQuickSeatPage";
     public const string NetworkUI = "UI/UINetworkPage";
     public const string BonusUI = "UI/UIBonusPage";
+    public const string StoreUI = "UI/UIStorePage";
+    public const string TakeCoinUI = "UI/UITakeCoinPage";
     public const string RegisterUI = "UI/UIRegisterPage";
     public const string UI_LOADING = "UI/UILoadingPage";
     public const string WaitingUI = "UI/UIWaitTipsPage";

@@ -288,6 +288,37 @@ namespace GameServer
                     }));
                     break;
                 }
+                case 18: // store: a paid purchase's receipt credits the chips of its pack
+                {
+                    Account a = c.Account;
+                    long chips = StorePacks.TryGetValue(Str(msg, "productId").Substring(Str(msg, "productId").LastIndexOf('.') + 1), out long n) ? n : 0;
+                    string err = a == null ? "not logged in" : Str(msg, "receipt").Length == 0 ? "the purchase has no receipt" : chips == 0 ? "unknown product" : "";
+                    if (err.Length == 0) a.Coin += chips;
+                    replies.Add(new JsonObject
+                    {
+                        ["cmd"] = 18, ["result"] = err.Length == 0, ["errmsg"] = err,
+                        ["chargeCoin"] = err.Length == 0 ? chips : 0, ["exCoinNum"] = a == null ? 0 : a.Coin,
+                    });
+                    break;
+                }
+                case 87: // the buy-in dialog opened at a seat: nothing moves yet
+                    replies.Add(new JsonObject { ["cmd"] = 87, ["gameid"] = Str(msg, "gameid"), ["sitNum"] = Int(msg, "sitNum") });
+                    break;
+                case 29: // sit down with coins taken to the table
+                case 88: // enter a room with coins taken to the table
+                case 89: // add chips at the table
+                {
+                    Account a = c.Account;
+                    long take = Long(body, "takeInJetton");
+                    string err = a == null ? "not logged in" : take <= 0 ? "nothing to take in" : take > a.Coin ? "not enough coins" : "";
+                    if (err.Length == 0) a.Coin -= take;
+                    replies.Add(Message(cmd, new JsonObject
+                    {
+                        ["result"] = err.Length == 0, ["errmsg"] = err, ["gameid"] = Str(body, "gameid"),
+                        ["roomid"] = Str(body, "roomid"), ["coin"] = a == null ? 0 : a.Coin,
+                    }));
+                    break;
+                }
                 case 12: // has the player read the mail: no mail is kept yet
                     replies.Add(Message(12, new JsonObject { ["isRead"] = true }));
                     break;
@@ -321,6 +352,13 @@ namespace GameServer
             public bool IsFast;
         }
 
+        // The chips each store pack gives, by the last part of its product id.
+        private static readonly Dictionary<string, long> StorePacks = new Dictionary<string, long>
+        {
+            ["10000gold"] = 100000, ["25000gold"] = 275000, ["50000gold"] = 650000,
+            ["100000gold"] = 1400000, ["200000gold"] = 3000000, ["500000gold"] = 8000000,
+        };
+
         private static readonly Room[] Rooms =
         {
             new Room { Id = "101", Type = 2, MaxPlayer = 5, IsFast = false },
@@ -348,6 +386,16 @@ namespace GameServer
         {
             JsonNode n = o[key];
             return n == null ? "" : n is JsonValue v && v.TryGetValue(out string s) ? s : n.ToJsonString();
+        }
+
+        private static long Long(JsonObject o, string key)
+        {
+            if (o[key] is JsonValue v)
+            {
+                if (v.TryGetValue(out long l)) return l;
+                if (v.TryGetValue(out string s) && long.TryParse(s, out l)) return l;
+            }
+            return 0;
         }
 
         private static int Int(JsonObject o, string key)

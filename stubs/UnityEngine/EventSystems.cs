@@ -29,6 +29,7 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
+        public Vector2 scrollDelta { get; set; }
         public Vector2 pressPosition { get; set; }
         public GameObject pointerPress { get; set; }
         public GameObject pointerDrag { get; set; }

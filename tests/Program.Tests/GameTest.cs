@@ -51,6 +51,18 @@ namespace Program.Tests
             if (!condition()) throw new TimeoutException("condition not met within " + seconds + " s of player time");
         }
 
+        /// <summary>Logs a new account in through the login page and waits for the lobby's player bar.</summary>
+        protected static string LogInNewAccount(long coins)
+        {
+            var account = "player" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Server.AddAccount(account, "pw", coins);
+            UnityPlayer.Type("UIRoot/UILoginPage/mUserNameInputField", account);
+            UnityPlayer.Type("UIRoot/UILoginPage/mPasswordInputField", "pw");
+            UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
+            StepUntil(() => !string.IsNullOrEmpty(TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText")));
+            return account;
+        }
+
         protected static string TextAt(string path) => UnityPlayer.Find(path)?.GetComponent<Text>().text;
 
         protected static int Requests(string cmd) => Server.ReceivedSnapshot().Count(r => r.Contains("\"cmd\":" + cmd + ","));

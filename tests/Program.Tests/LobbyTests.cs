@@ -12,13 +12,7 @@ namespace Program.Tests
 
         public LobbyTests()
         {
-            var account = "lobby" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
-            Server.AddAccount(account, "pw", 2500);
-            UnityPlayer.Type("UIRoot/UILoginPage/mUserNameInputField", account);
-            UnityPlayer.Type("UIRoot/UILoginPage/mPasswordInputField", "pw");
-            UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
-            StepUntil(() => !string.IsNullOrEmpty(TextAt(Bar + "mChipsText")));
-            Account = account;
+            Account = LogInNewAccount(2500);
         }
 
         string Account { get; }

@@ -27,6 +27,7 @@ namespace ClientProto
         public string errmsg;
         public string gameid;
         public string roomid;
+        public long coin;
     }
 
     [Serializable]

@@ -44,6 +44,7 @@ public enum EventType
     UpdateAccountInfo = 3,
     QueryJackpotWinListResp,
     OPEN_QUICK,
+    PurchaseSuccess,
     UpdateCoin = 18,
 }
 

@@ -151,13 +151,19 @@ namespace UnityEngine.UI
         public float normalizedValue { get => maxValue == minValue ? 0 : (value - minValue) / (maxValue - minValue); set => this.value = minValue + (maxValue - minValue) * value; }
     }
 
-    public class Scrollbar : Selectable
+    public class Scrollbar : Selectable, IDragHandler
     {
         [Serializable] public class ScrollEvent : UnityEvent<float> { }
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
         float current;
         public float value { get => current; set { var v = Mathf.Clamp01(value); if (v == current) return; current = v; onValueChanged.Invoke(v); } }
         public float size { get; set; } = 0.2f;
+        /// <summary>A drag moves the handle by the drag's share of the bar's width.</summary>
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            var width = ((RectTransform)transform).sizeDelta.x;
+            if (width > 0) value += eventData.delta.x / width;
+        }
     }
 
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler

@@ -170,9 +170,9 @@ public class UIStorePage : MonoBehaviour, IStoreListener
 
         
 
-        ShowMessageBox((int)enMessageBoxType.OK, "Purchase Failed", string.Format("Purchase failed", new object[] { }),
+        ShowMessageBox((int)MessageBoxType.enMessageBoxType_OK, "Purchase Failed", string.Format("Purchase failed", new object[] { }),
          (eventId) => {
-             MessageTipShow.CloseTopMessageBox();
+             UIManager.CloseUI(UIManager.GetMessageBoxUI());
          });
 
         
@@ -253,7 +253,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
 
         UnityEngine.Debug.Log("start initiialize now");
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().AddListenerEvent((int)ClientProto.EventCenterEvent.EvtCenterEvent_PurchaseSucess, OnPurchaseSuccess);
+        LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().AddEvent(EventType.PurchaseSuccess, OnPurchaseSuccess);
     }
 
 
@@ -280,26 +280,26 @@ public class UIStorePage : MonoBehaviour, IStoreListener
 
 
         ClientProto.CS_SUBS_ADD_CHIPS requertmsg = new ClientProto.CS_SUBS_ADD_CHIPS();
-        requertmsg.cmd = (int)ClientProto.enProtoIds.SUBS_ADD_CHIPS_C_S;
+        requertmsg.cmd = (int)CmdType.CMD_STORE_RECEIPT;
         requertmsg.productId = e.purchasedProduct.definition.id;
         requertmsg.receipt = e.purchasedProduct.receipt;
         requertmsg.transactionID = e.purchasedProduct.transactionID;
         string sendMsg = UnityEngine.JsonUtility.ToJson(requertmsg);
-        MainClientScene.SendPackageImmeidate(sendMsg, false);
+        __GameNetManager.SendMsg(sendMsg, false);
         m_ProductWaitServer = null;
 
         return PurchaseProcessingResult.Complete;
     }
 
-    private void ShowMessageBox(int messageBoxType, string title, string content, NotifyEvent<ENMessageBoxEventID,System.Object> notify)
+    private void ShowMessageBox(int messageBoxType, string title, string content, MessageBoxEvent notify)
     {
-        GameObject messageBoxAsset = UIManager.GetInstance().OpenUI(UIDefine.UIMessageBoxPage, false);
+        GameObject messageBoxAsset = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
         if(messageBoxAsset!=null)
         { 
             UIMessageBoxPage messageBoxPage = messageBoxAsset.GetComponent<UIMessageBoxPage>();
             if (messageBoxPage != null)
             {
-                messageBoxPage.SetMessageBoxInfo((enMessageBoxType)messageBoxType, title, content, notify);
+                messageBoxPage.ShowBoxContent((MessageBoxType)messageBoxType, title, content, notify);
             }
         }
     }
@@ -308,9 +308,9 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     {
         if (m_ProductWaitServer != null)
         {
-            ShowMessageBox((int)enMessageBoxType.OK, "Purchasing", string.Format("Please wait. Purchasing is in progress.", new object[] { }), (eventId) =>
+            ShowMessageBox((int)MessageBoxType.enMessageBoxType_OK, "Purchasing", string.Format("Please wait. Purchasing is in progress.", new object[] { }), (eventId) =>
             {
-                MessageTipShow.CloseTopMessageBox();
+                UIManager.CloseUI(UIManager.GetMessageBoxUI());
             });
             return;
         }
@@ -345,15 +345,15 @@ public class UIStorePage : MonoBehaviour, IStoreListener
         }
 
 
-        ShowMessageBox((int)enMessageBoxType.OK_CACNEL, "BUY", string.Format("Do you want to buy {0} chips ?",nPrice), (eventId) => {
-            MessageTipShow.CloseTopMessageBox();
+        ShowMessageBox((int)MessageBoxType.enMessageBoxType_OK_CACNEL, "BUY", string.Format("Do you want to buy {0} chips ?",nPrice), (eventId) => {
+            UIManager.CloseUI(UIManager.GetMessageBoxUI());
             switch (eventId)
             {
-                case ENMessageBoxEventID.OK:
+                case MessageButtonType.OK:
                     m_PurchaseInProgress = true;
                     m_Controller.InitiatePurchase(m_Controller.products.WithID(productId), "developerPayload");
                     break;
-                case ENMessageBoxEventID.CANCEL:
+                case MessageButtonType.CANCEL:
                     break;
                 default:
                     break;
@@ -366,9 +366,9 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     {
         if (m_ProductWaitServer != null)
         {
-            ShowMessageBox((int)enMessageBoxType.OK, "Purchasing", string.Format("Please wait. Purchasing is in progress.", new object[] { }), (eventId) =>
+            ShowMessageBox((int)MessageBoxType.enMessageBoxType_OK, "Purchasing", string.Format("Please wait. Purchasing is in progress.", new object[] { }), (eventId) =>
             {
-                MessageTipShow.CloseTopMessageBox();
+                UIManager.CloseUI(UIManager.GetMessageBoxUI());
             });
             return;
         }
@@ -402,15 +402,15 @@ public class UIStorePage : MonoBehaviour, IStoreListener
             }
         }
 
-        ShowMessageBox((int)enMessageBoxType.OK_CACNEL, "BUY", string.Format("Do you want to buy {0} chips ?",ChipAmount), (eventId) => {
-            MessageTipShow.CloseTopMessageBox();
+        ShowMessageBox((int)MessageBoxType.enMessageBoxType_OK_CACNEL, "BUY", string.Format("Do you want to buy {0} chips ?",ChipAmount), (eventId) => {
+            UIManager.CloseUI(UIManager.GetMessageBoxUI());
             switch (eventId)
             {
-                case ENMessageBoxEventID.OK:
+                case MessageButtonType.OK:
                     m_PurchaseInProgress = true;
                     m_Controller.InitiatePurchase(m_Controller.products.WithID(productId), "developerPayload");
                     break;
-                case ENMessageBoxEventID.CANCEL:
+                case MessageButtonType.CANCEL:
                     break;
                 default:
                     break;
@@ -476,24 +476,24 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     {
         _realProductNamesForShow = null;
         m_Controller = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListenerEvent((int)ClientProto.EventCenterEvent.EvtCenterEvent_PurchaseSucess, OnPurchaseSuccess);
+        LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.PurchaseSuccess, OnPurchaseSuccess);
     }
 
 
     void OnPurchaseSuccess(int eventID, System.Object param)
     {
-        ep message = (ep)param;
-        LoginManager.GetInstance().mHoldCoins = message.exCoinNum;
+        ClientProto.SC_SUBS_ADD_CHIPS message = (ClientProto.SC_SUBS_ADD_CHIPS)param;
+        LoginManager.GetInstance().setAllCoin(message.exCoinNum);
        
         if(LoginManager.GetInstance().IsSupportMulti && (LoginManager.IsSkin6 || LoginManager.IsSkin2))
         {
             message.chargeCoin = message.chargeCoin / 100;
         }
 
-        ShowMessageBox((int)enMessageBoxType.OK, "Purchase Success", string.Format("Purchase {0} success.", CTools.FormatNumber(message.chargeCoin)),
+        ShowMessageBox((int)MessageBoxType.enMessageBoxType_OK, "Purchase Success", string.Format("Purchase {0} success.", NumberFormat.CoinFormat(message.chargeCoin)),
         (evenkId) => {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().DispatchEvent(PurchaseSuccessClosedEventId, null);
-            MessageTipShow.CloseTopMessageBox();
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((EventType)PurchaseSuccessClosedEventId, null);
+            UIManager.CloseUI(UIManager.GetMessageBoxUI());
         });
 
         m_Controller.ConfirmPendingPurchase(m_ProductWaitServer);
@@ -504,7 +504,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     {
         if(focus)
         {
-            LMMonoSingleton<WebNetwork>.GetInstance().SendPackage();
+            __GameNetManager.Update();
         }
     }
 
@@ -512,13 +512,13 @@ public class UIStorePage : MonoBehaviour, IStoreListener
 
     void ShowTips(string text)
     {
-        GameObject obj = UIManager.GetInstance().OpenUI(UIDefine.UITipsPage, false);
+        GameObject obj = UIManager.OpenUI(UIManager.GetTipsUI(), false);
         if (obj != null)
         {
             UITipsPage comp = obj.GetComponent<UITipsPage>();
             if (comp != null)
             {
-                comp.ShowTips(text, 1.0f);
+                comp.OpenTipsPage(text, 1.0f);
             }
         }
     }
