@@ -22,6 +22,17 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_ROOM_SITDOWN, OnTakeIn);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_ROOM_ENTER, OnTakeIn);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_ADD_CHIPS, OnTakeIn);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_BANK, OnQueryBank);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_BANK_NAME_LENGTH, OnQueryBankNameLength);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_BANK_DEPOSIT, OnQueryBankDeposit);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_BANK_WITHDRAW, OnQueryBankWithdraw);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_BANK_STATUS, OnQueryBankStatus);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_BANK_BONUS, OnQueryBankBonus);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_BANK_INSERT, OnBankInsert);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_BANK_DEPOSIT, OnBankDeposit);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_BANK_WITHDRAW, OnBankWithdraw);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_BANK_RECORD, OnQueryBankRecord);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_BANK_RULE, OnBankRule);
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

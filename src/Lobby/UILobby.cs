@@ -23,6 +23,8 @@ public class UILobby : MonoBehaviour
     [SerializeField]
     private Button mStoreButton;
     [SerializeField]
+    private Button mBankButton;
+    [SerializeField]
     private Button mSettingButton;
 
     public static UILobby Instance { get; private set; }
@@ -34,6 +36,7 @@ public class UILobby : MonoBehaviour
         mMailButton.onClick.AddListener(() => OpenPage(UIManager.MailUI));
         mJackpotButton.onClick.AddListener(() => OpenPage(UIManager.JackpotUI).GetComponent<UIJackpotPage>().onShowSecondMenu());
         mStoreButton.onClick.AddListener(() => OpenPage(UIManager.StoreUI));
+        mBankButton.onClick.AddListener(OnBankButtonClick);
         mQuickSeatButton.onClick.AddListener(() => OpenPage(UIManager.QuickSeatUI).GetComponent<UIQuickSeatPage>().OpenQuickSeatPage("4"));
     }
 
@@ -46,6 +49,23 @@ public class UILobby : MonoBehaviour
     void OnSettingButtonClick()
     {
         OpenPage(UIManager.SettingUI).GetComponent<UISettingPage>().RegisterEvent();
+    }
+
+    /// <summary>The cashier: the live app's withdraw-only bank; else the bank page the rule flag chooses.</summary>
+    void OnBankButtonClick()
+    {
+        if (Application.identifier == LoginManager.NORMAL_APP_LIVE_ID && Application.platform != RuntimePlatform.WindowsPlayer)
+        {
+            OpenPage(UIManager.BankGartaroUI).GetComponent<UIBankGartaroPage>().OpenBankPage(false, true, string.Empty);
+        }
+        else if (LoginManager.IsBankRequireRule)
+        {
+            OpenPage(UIManager.GetBankPageResPath()).GetComponent<UIBankPageForVertical>().OpenBankPage(false, true, string.Empty, false);
+        }
+        else
+        {
+            OpenPage(UIManager.GetBankPageResPath()).GetComponent<UIBankPage>().OpenBankPage(false, true, string.Empty);
+        }
     }
 
     void OnDestroy()

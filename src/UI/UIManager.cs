@@ -20,6 +20,11 @@ public static class UIManager
     public const string BonusUI = "UI/UIBonusPage";
     public const string StoreUI = "UI/UIStorePage";
     public const string TakeCoinUI = "UI/UITakeCoinPage";
+    public const string BankUI = "UI/UIBankPage";
+    public const string BankVerticalUI = "UI/UIBankPageForVertical";
+    public const string BankSideUI = "UI/UIBankSidePage";
+    public const string BankGartaroUI = "UI/UIBankGartaroPageForVertical";
+    public const string BankRecordUI = "UI/UIBankRecordPage";
     public const string RegisterUI = "UI/UIRegisterPage";
     public const string UI_LOADING = "UI/UILoadingPage";
     public const string WaitingUI = "UI/UIWaitTipsPage";
@@ -38,6 +43,12 @@ public static class UIManager
     public static string GetMessageBoxUI()
     {
         return "UI/UIMessageBoxPage";
+    }
+
+    /// <summary>The bank page the rule flag chooses: the one that shows the bank's rules first, or the plain one.</summary>
+    public static string GetBankPageResPath()
+    {
+        return LoginManager.IsBankRequireRule ? BankVerticalUI : BankUI;
     }
 
     public static Transform GetUIRoot()

@@ -1,5 +1,5 @@
 // The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
-// Its in-memory account store: accounts, passwords, coins and the token of the last login.
+// Its in-memory account store: accounts, passwords, coins, the token of the last login and each account's bank.
 using System;
 using System.Collections.Generic;
 
@@ -18,6 +18,24 @@ namespace GameServer
         public string Phone = "";
         public string Token; // null until the account logs in
         public List<string> Mail = new List<string>(); // mails the player sent: title, a newline, the text
+        // The bank (lock the account): the player's bank account (empty until registered), the coins kept in the bank,
+        // its records (oldest first) and the time of the last withdrawal taken.
+        public string BankName = "";
+        public string BankAccNumber = "";
+        public string BankAccName = "";
+        public long BankCoin;
+        public List<BankRecord> BankRecords = new List<BankRecord>();
+        public DateTime LastWithdraw = DateTime.MinValue;
+    }
+
+    // A deposit or withdrawal of an account's bank: when (server time), which, how much, and the deposit's date as the
+    // player gave it (empty: none given).
+    public class BankRecord
+    {
+        public DateTime Time;
+        public bool IsDeposit;
+        public long Amount;
+        public string Date = "";
     }
 
     public class AccountStore

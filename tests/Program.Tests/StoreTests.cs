@@ -42,5 +42,30 @@ namespace Program.Tests
             UnityPlayer.Step(0.1f);
             Assert.Equal("101,000", TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText"));
         }
+
+        [Fact]
+        public void BuyInPicksAnAmountWithTheKeypadRaisesItToTheMinimumAndSitsDownWithIt()
+        {
+            var account = LogInNewAccount(5000);
+            const string Page = "UIRoot/UITakeCoinPage/";
+            UIManager.OpenUI(UIManager.TakeCoinUI, false).GetComponent<UITakeCoinPage>()
+                .OpenTakeCoinPage(5000, 1000, 4000, "4", "101", UITakeCoinPage.OPENTYPE_SITDOWN, 2);
+            UnityPlayer.Step(0.1f);
+            void KeyIn(params string[] digits)
+            {
+                UnityPlayer.Click(Page + "mShowInputBtn");
+                foreach (var d in digits) UnityPlayer.Click(Page + "mInputNumPage/mNumberButton/" + d);
+                UnityPlayer.Click(Page + "mInputNumPage/mOkBtn");
+            }
+            KeyIn("5", "0", "0");
+            Assert.Equal("1,000", TextAt(Page + "mTakeMoneyText"));
+            KeyIn("2", "5", "0", "0");
+            Assert.Equal("2,500", TextAt(Page + "mTakeMoneyText"));
+
+            UnityPlayer.Click(Page + "mBuyBtn");
+            StepUntil(() => TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText") == "2,500");
+            Assert.Equal(2500, Server.CoinOf(account));
+            Assert.Null(UnityPlayer.Find("UIRoot/UITakeCoinPage"));
+        }
     }
 }

@@ -46,6 +46,10 @@ public enum EventType
     OPEN_QUICK,
     PurchaseSuccess,
     UpdateCoin = 18,
+    QueryBank = 20,
+    InsertBank = 21,
+    QueryDepositRule = 28,
+    QueryBankRecord = 29,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

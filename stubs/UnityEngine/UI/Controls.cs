@@ -97,10 +97,12 @@ namespace UnityEngine.UI
         public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
+        public delegate char OnValidateInput(string text, int charIndex, char addedChar);
 
         string value = "";
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+        public OnValidateInput onValidateInput { get; set; } // checks each character of a new text, as Unity does
         public Text textComponent { get; set; }
         public Graphic placeholder { get; set; }
         public ContentType contentType { get; set; }
@@ -117,6 +119,12 @@ namespace UnityEngine.UI
             set
             {
                 var v = value ?? "";
+                if (onValidateInput != null)
+                {
+                    var kept = "";
+                    foreach (var c in v) { var k = onValidateInput(kept, kept.Length, c); if (k != 0) kept += k; }
+                    v = kept;
+                }
                 if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
                 if (v == this.value) return;
                 this.value = v;

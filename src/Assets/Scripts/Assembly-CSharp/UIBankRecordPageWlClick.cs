@@ -21,7 +21,7 @@ internal sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHand
 		if (eventData.pointerEnter != null)
 		{
 			string text = base.gameObject.transform.parent.Find("time").GetComponent<Text>().text;
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+			LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 			text = text.Split(new char[]
 			{
 				' '
@@ -29,11 +29,11 @@ internal sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHand
 			switch (this.recordSource)
 			{
 			case UIBankRecordPageWlClick.RecordSource.Lobby:
-				LMMonoSingleton<LobbyManager>.GetInstance().bpc(67, text, 1);
+				LMMonoSingleton<LobbyManager>.GetInstance().RequestBankRecords(67, text, 1);
 				break;
 			case UIBankRecordPageWlClick.RecordSource.NumberGame:
 				Debug.Log("cur is number game 。。。。 ");
-				LMMonoSingleton<LobbyManager>.GetInstance().bpd(88, text, 1);
+				LMMonoSingleton<LobbyManager>.GetInstance().RequestBankRecords(88, text, 1);
 				break;
 			}
 		}
@@ -52,7 +52,7 @@ internal sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHand
 		if (eventData.pointerEnter != null)
 		{
 			string text = base.gameObject.transform.parent.Find("time").GetComponent<Text>().text;
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+			LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 			text = text.Split(new char[]
 			{
 				' '
@@ -60,11 +60,11 @@ internal sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHand
 			switch (this.recordSource)
 			{
 			case UIBankRecordPageWlClick.RecordSource.Lobby:
-				LMMonoSingleton<LobbyManager>.GetInstance().bpc(67, text, 1);
+				LMMonoSingleton<LobbyManager>.GetInstance().RequestBankRecords(67, text, 1);
 				break;
 			case UIBankRecordPageWlClick.RecordSource.NumberGame:
 				Debug.Log("cur is number game 。。。。 ");
-				LMMonoSingleton<LobbyManager>.GetInstance().bpd(88, text, 1);
+				LMMonoSingleton<LobbyManager>.GetInstance().RequestBankRecords(88, text, 1);
 				break;
 			}
 		}

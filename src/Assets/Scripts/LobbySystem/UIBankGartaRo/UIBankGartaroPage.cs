@@ -58,8 +58,8 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
         });
         mWithdrawAmount.transform.parent.GetComponent<Button>().onClick.AddListener(() =>
         {
-            mInputNumPage.onInputOk = (amount) => { mWithdrawAmount.text = mp.bds(amount); };
-            mInputNumPage.cdw();
+            mInputNumPage.onInputOk = (amount) => { mWithdrawAmount.text = NumberFormat.CoinFormat(amount); };
+            mInputNumPage.Clear();
             mInputNumPage.gameObject.SetActive(true);
         });
         mWithdrawSubmit.onClick.AddListener(() =>
@@ -71,38 +71,38 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
             string _tips = null;
             if (!CheckString(mWithdrawAmount.text))
             {
-                _tips = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_NOT_NULL);
+                _tips = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL);
             }
             else if(StringToLong(mWithdrawAmount.text)<0)
             {
-                _tips = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_MUST_NUMBER);
+                _tips = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER);
             }
             if (_tips == null)
             {
                 long _amount = StringToLong(mWithdrawAmount.text);
                 if (_amount > mQueryWithdrawCache.body.balance)
                 {
-                    _tips = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_BALANCE);
+                    _tips = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_BALANCE);
                 }
                 else
                 {
-                    LMMonoSingleton<LobbyManager>.GetInstance().bpg(_amount);
+                    LMMonoSingleton<LobbyManager>.GetInstance().RequestWithdraw(_amount);
                 }
             }
             if (null != _tips)
             {
-                GameObject _obj = mn.bax(mn.zx(), false);
+                GameObject _obj = UIManager.OpenUI(UIManager.GetTipsUI(), false);
                 if (null != _obj)
                 {
                     UITipsPage _pageTip = _obj.GetComponent<UITipsPage>();
                     if (null != _pageTip)
                     {
-                        _pageTip.ceo(_tips, 1f);
+                        _pageTip.OpenTipsPage(_tips, 1f);
                     }
                 }
             }
         });
-        LMMonoSingleton<LobbyManager>.GetInstance().boy(2, isLobby, tbcode);
+        LMMonoSingleton<LobbyManager>.GetInstance().RequestBankPage(2, isLobby, tbcode);
         mInputNumPage.Init();
     }
 
@@ -119,8 +119,8 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
             mWithdrawSubmit.gameObject.SetActive(false);
         }
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(GlobalEvent.GLOB_HANDE_ENUM_QueryBank, new go(handQueryBankEvent));
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(GlobalEvent.LOB_HANDE_ENUM_InsertBank, new go(handInsertBankEvent));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.QueryBank, handQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.InsertBank, HandlerWithdrawCallBack);
     }
 
     /// <summary>
@@ -130,20 +130,20 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
     /// <param name="binder"></param>
     protected void handQueryBankEvent(int sender, object binder)
     {
-        mn.bas(mn.sn);
-        gh _binder = (gh)binder;
-        Debug.LogError("handQueryBankEvent" + (_binder.px != null) + ":" + (_binder.pu != null) + ":" + (_binder.pv != null) + ":" + (_binder.pw != null) + ":" + (_binder.pt != null));
-        if (_binder.pv != null)
+        UIManager.CloseUI(UIManager.WaitingUI);
+        QueryBankEventParam _binder = (QueryBankEventParam)binder;
+        Debug.LogError("handQueryBankEvent" + (_binder.queryBonus != null) + ":" + (_binder.queryDeposit != null) + ":" + (_binder.queryWithdraw != null) + ":" + (_binder.queryStatus != null) + ":" + (_binder.queryBank != null));
+        if (_binder.queryWithdraw != null)
         {
-            processQueryBankWithdrawResult(_binder.pv);
+            processQueryBankWithdrawResult(_binder.queryWithdraw);
         }
-        else if (_binder.pw != null)
+        else if (_binder.queryStatus != null)
         {
-            processQueryBankTransResult(_binder.pw);
+            processQueryBankTransResult(_binder.queryStatus);
         }
-        else if (_binder.pt != null)
+        else if (_binder.queryBank != null)
         {
-            processQueryBankResult(_binder.pt);
+            processQueryBankResult(_binder.queryBank);
         }
     }
 
@@ -152,42 +152,42 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="binder"></param>
-    protected virtual void handInsertBankEvent(int sender, object binder)
+    protected virtual void HandlerWithdrawCallBack(int sender, object binder)
     {
-        mn.bas(mn.sn);
-        gi _binder = (gi)binder;
+        UIManager.CloseUI(UIManager.WaitingUI);
+        BankResultEventParam _binder = (BankResultEventParam)binder;
         string _retDesc = string.Empty;
-        Debug.LogError("insertBack:" + _binder.pz +":"+ _binder.pu + ":" + _binder.pv);
-        if (_binder.pv != null)
+        Debug.LogError("insertBack:" + _binder.insertBank +":"+ _binder.deposit + ":" + _binder.withdraw);
+        if (_binder.withdraw != null)
         {
-            if (_binder.pv.body.result)
+            if (_binder.withdraw.body.result)
             {
-                _retDesc = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_DOING_WITHDRAW_OK);
+                _retDesc = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DOING_WITHDRAW_OK);
                 this.OnBankTap(this.mBankTapArray[1].gameObject, null);
             }
             else 
             {
                 _retDesc = string.Empty;
-                GameManager.bga(_binder.pv.body.errmsg, GameManager.a.enType_Box, string.Empty);
+                GameManager.tran(_binder.withdraw.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
             }
         }
         if (!string.IsNullOrEmpty(_retDesc))
         {
-            GameObject _returnObj = mn.bax(mn.zt(), false);
+            GameObject _returnObj = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
             if (null != _returnObj)
             {
                 UIMessageBoxPage _pageReturn = _returnObj.GetComponent<UIMessageBoxPage>();
                 if (null != _pageReturn)
                 {
-                    _pageReturn.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_NOTICE_TITLE), _retDesc, onReturnGame);
+                    _pageReturn.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), _retDesc, onReturnGame);
                 }
             }
         }
     }
 
-    private void onReturnGame(ng arg0)
+    private void onReturnGame(MessageButtonType arg0)
     {
-        mn.bas(mn.zt());
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
     }
 
     protected virtual void OnDisable()
@@ -196,7 +196,7 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
         mBackButton.onClick.RemoveListener(this.OnCloseBankClick);
         for (int i = 0; i < this.mBankTapArray.Length; i++)
         {
-            EventTriggerListener.sx(this.mBankTapArray[i].gameObject).onClick -= OnBankTap;
+            EventTriggerListener.Get(this.mBankTapArray[i].gameObject).onClick -= OnBankTap;
         }
     }
 
@@ -238,7 +238,7 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
                 _textComp.color = Color.white;
             }
         }
-        LMMonoSingleton<LobbyManager>.GetInstance().boy(1 + _ss, isLobby, tbcode);
+        LMMonoSingleton<LobbyManager>.GetInstance().RequestBankPage(1 + _ss, isLobby, tbcode);
 
     }
 
@@ -250,7 +250,7 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
     {
         resetWithdrawPage();
         mQueryWithdrawCache = result;
-        mWithdrawBalance.text = mp.bds(result.body.balance);
+        mWithdrawBalance.text = NumberFormat.CoinFormat(result.body.balance);
         mWithdrawPassword.text = string.Empty;
         mWithdrawAmount.text = string.Empty;
         mWithdrawPage.gameObject.SetActive(true);
@@ -301,8 +301,8 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
     {
         if (!result.body.result)
         {
-            mn.bas(mn.sn);
-            GameManager.bga(result.body.errmsg, GameManager.a.enType_Box, string.Empty);
+            UIManager.CloseUI(UIManager.WaitingUI);
+            GameManager.tran(result.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
             return;
         }
     }
@@ -317,7 +317,7 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
         Debug.LogError("addClick");
         for (int i = 0; i < this.mBankTapArray.Length; i++)
         {
-            EventTriggerListener.sx(this.mBankTapArray[i].gameObject).onClick += OnBankTap;
+            EventTriggerListener.Get(this.mBankTapArray[i].gameObject).onClick += OnBankTap;
         }
     }
 
@@ -325,16 +325,16 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
     {
         mBackButton = null;
         mBankTapArray = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().td(GlobalEvent.GLOB_HANDE_ENUM_QueryBank, new go(handQueryBankEvent));
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().td(GlobalEvent.LOB_HANDE_ENUM_InsertBank, new go(handInsertBankEvent));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.QueryBank, handQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.InsertBank, HandlerWithdrawCallBack);
     }
 
     private void OnCloseBankClick()
     {
         Debug.Log("关闭银行");
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
-        mn.bas(mn.bae());
-        LMMonoSingleton<LobbyManager>.GetInstance().bou();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.GetStackTopUiName());
+        LMMonoSingleton<LobbyManager>.GetInstance().CloseBankPage();
     }
     //Is not empty
     private bool CheckString(string text_str)
@@ -369,13 +369,13 @@ public class UIBankGartaroPage : UnityEngine.MonoBehaviour
         else
         {
             string tips = "The interval between two clicks of the button is one minute.";
-            GameObject pObj = mn.bax(mn.zt(), false);
+            GameObject pObj = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
             if (pObj){
                 UIMessageBoxPage pBox = pObj.GetComponent<UIMessageBoxPage>();
-                pBox.ccp(nf.enMessageBoxType_OK, "Please wait", tips, (a) =>
+                pBox.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, "Please wait", tips, (a) =>
                 {
 
-                    mn.bas(mn.zt());
+                    UIManager.CloseUI(UIManager.GetMessageBoxUI());
                 });
             }
         }

@@ -270,8 +270,8 @@ public class UIBankPage : MonoBehaviour
             mWithdrawSubmit.gameObject.SetActive(false);
         }
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RegisterEventHandler(20, handQueryBankEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RegisterEventHandler(21, handleReqEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.QueryBank, handQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.InsertBank, handleReqEvent);
     }
 
     void Start()
@@ -289,7 +289,7 @@ public class UIBankPage : MonoBehaviour
         /***************************取款页面*****************************/
         mWithdrawSubmit.onClick.AddListener(OnMWithdrawSubmit_onclick);
 
-        LMMonoSingleton<LobbyManager>.GetInstance().OnQueryBankData(1, isLobby, tbcode); //银行接口没有考虑展现形式 没考虑请求时是否全屏弹出loading遮挡
+        LMMonoSingleton<LobbyManager>.GetInstance().RequestBankPage(1, isLobby, tbcode); //银行接口没有考虑展现形式 没考虑请求时是否全屏弹出loading遮挡
         mInputNumPage.Init();
 
         mInsertAccountName.onValidateInput += OnValidateInsertBankName;
@@ -342,8 +342,8 @@ public class UIBankPage : MonoBehaviour
         mBackButton = null;
         mBankTapArray = null;
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().UnregisterEventHandler(20, handQueryBankEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().UnregisterEventHandler(21, handleReqEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.QueryBank, handQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.InsertBank, handleReqEvent);
     }
 
     /// <summary>
@@ -352,9 +352,9 @@ public class UIBankPage : MonoBehaviour
     void OnMBackButton_onclick()
     {
         Debug.Log("关闭银行");
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SoundConst.BUTTON_CLICK);
-        UIManager.ClosePanel(UIManager.GetStackTopUiName());
-        LMMonoSingleton<LobbyManager>.GetInstance().OnHideMember();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.GetStackTopUiName());
+        LMMonoSingleton<LobbyManager>.GetInstance().CloseBankPage();
     }
 
     /// <summary>
@@ -403,7 +403,7 @@ public class UIBankPage : MonoBehaviour
             }
         }
 
-        LMMonoSingleton<LobbyManager>.GetInstance().OnQueryBankData(1 + iIdex, isLobby, tbcode);
+        LMMonoSingleton<LobbyManager>.GetInstance().RequestBankPage(1 + iIdex, isLobby, tbcode);
 
     }
 
@@ -414,38 +414,38 @@ public class UIBankPage : MonoBehaviour
     /// <param name="obj"></param>
     void handQueryBankEvent(int iCmd, object obj)
     {
-        UIManager.ClosePanel(UIManager.UI_LOADING);
-        BankQueryRspData rspData = (BankQueryRspData)obj;
+        UIManager.CloseUI(UIManager.UI_LOADING);
+        QueryBankEventParam rspData = (QueryBankEventParam)obj;
         Debug.LogError("handQueryBankEvent" +
-            (rspData.queryBankBonusRsp != null) + ":" +
-            (rspData.queryBankDepositRsp != null) + ":" +
-            (rspData.queryBankWithdrawRsp != null) + ":" +
-            (rspData.queryBankStatusRsp != null) + ":" +
-            (rspData.queryBankRsp != null)
+            (rspData.queryBonus != null) + ":" +
+            (rspData.queryDeposit != null) + ":" +
+            (rspData.queryWithdraw != null) + ":" +
+            (rspData.queryStatus != null) + ":" +
+            (rspData.queryBank != null)
             );
-        if (rspData.queryBankBonusRsp != null)
+        if (rspData.queryBonus != null)
         {
-            OnQueryBonus(rspData.queryBankBonusRsp);
+            OnQueryBonus(rspData.queryBonus);
         }
-        else if (rspData.queryBankDepositRsp != null)
+        else if (rspData.queryDeposit != null)
         {
-            OnQueryBankDepositSuccess(rspData.queryBankDepositRsp);
+            OnQueryBankDepositSuccess(rspData.queryDeposit);
         }
-        else if (rspData.queryBankWithdrawRsp != null)
+        else if (rspData.queryWithdraw != null)
         {
-            OnQueryBankWithdrawSuccess(rspData.queryBankWithdrawRsp);
+            OnQueryBankWithdrawSuccess(rspData.queryWithdraw);
         }
-        else if (rspData.queryBankStatusRsp != null)
+        else if (rspData.queryStatus != null)
         {
-            OnQueryBankStatus(rspData.queryBankStatusRsp);
+            OnQueryBankStatus(rspData.queryStatus);
         }
-        else if (rspData.queryBankRsp != null)
+        else if (rspData.queryBank != null)
         {
-            OnQueryBankRsp(rspData.queryBankRsp);
+            OnQueryBankRsp(rspData.queryBank);
         }
-        else if (rspData.queryBankNameLengthRsp != null)
+        else if (rspData.queryNameLength != null)
         {
-            OnQueryBankNameLength(rspData.queryBankNameLengthRsp);
+            OnQueryBankNameLength(rspData.queryNameLength);
         }
     }
 
@@ -456,55 +456,55 @@ public class UIBankPage : MonoBehaviour
     /// <param name="obj"></param>
     void handleReqEvent(int iCmd, object obj)
     {
-        UIManager.ClosePanel(UIManager.UI_LOADING);
-        BankDoingRspData reqData = (BankDoingRspData)obj;
+        UIManager.CloseUI(UIManager.UI_LOADING);
+        BankResultEventParam reqData = (BankResultEventParam)obj;
         string strShowText = string.Empty;
-        Debug.LogError("insertBack:" + reqData.doingBankInsertBankReq + ":" + reqData.lastDepositReport + ":" + reqData.lastWithdrawReport);
+        Debug.LogError("insertBack:" + reqData.insertBank + ":" + reqData.deposit + ":" + reqData.withdraw);
         bool bIsClose = false;
-        if (reqData.doingBankInsertBankReq != null)
+        if (reqData.insertBank != null)
         {
-            Debug.LogError("inserBansk:" + reqData.doingBankInsertBankReq.body.result);
-            if (reqData.doingBankInsertBankReq.body.result)
+            Debug.LogError("inserBansk:" + reqData.insertBank.body.result);
+            if (reqData.insertBank.body.result)
             {
                 bIsClose = true;
-                strShowText = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_INSERT_BANK_OK);
+                strShowText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_INSERT_BANK_OK);
             }
             else
             {
                 strShowText = string.Empty;
-                GameManager.FloatRemind(reqData.doingBankInsertBankReq.body.errmsg, GameManager.enRemindType.enType_Box, string.Empty);
+                GameManager.tran(reqData.insertBank.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
             }
         }
-        else if (reqData.lastDepositReport != null)
+        else if (reqData.deposit != null)
         {
-            if (reqData.lastDepositReport.body.result)
+            if (reqData.deposit.body.result)
             {
-                strShowText = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_DOING_DEPOSIT_OK);
+                strShowText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DOING_DEPOSIT_OK);
                 OnClickSwipt(mBankTapArray[2].gameObject, null);
             }
             else
             {
                 strShowText = string.Empty;
-                GameManager.FloatRemind(reqData.lastDepositReport.body.errmsg, GameManager.enRemindType.enType_Box, string.Empty);
+                GameManager.tran(reqData.deposit.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
             }
         }
-        else if (reqData.lastWithdrawReport != null)
+        else if (reqData.withdraw != null)
         {
-            if (reqData.lastWithdrawReport.body.result)
+            if (reqData.withdraw.body.result)
             {
-                strShowText = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_DOING_WITHDRAW_OK);
+                strShowText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DOING_WITHDRAW_OK);
                 OnClickSwipt(mBankTapArray[2].gameObject, null);
             }
             else
             {
                 strShowText = string.Empty;
-                GameManager.FloatRemind(reqData.lastWithdrawReport.body.errmsg, GameManager.enRemindType.enType_Box, string.Empty);
+                GameManager.tran(reqData.withdraw.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
             }
         }
 
         if (!string.IsNullOrEmpty(strShowText))
         {
-            var go = UIManager.OpenPanel(UIManager.GetMessageBoxUiName(), false);
+            var go = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
             if (go != null)
             {
                 var page = go.GetComponent<UIMessageBoxPage>();
@@ -512,11 +512,11 @@ public class UIBankPage : MonoBehaviour
                 {
                     if (bIsClose)
                     {
-                        page.Show1TipsAnd1Caption(enMessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_NOTICE_TITLE), strShowText, OnBindingBankOK);
+                        page.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strShowText, OnBindingBankOK);
                     }
                     else
                     {
-                        page.Show1TipsAnd1Caption(enMessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_NOTICE_TITLE), strShowText, OnCloseMessageBox);
+                        page.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strShowText, OnCloseMessageBox);
                     }
 
                 }
@@ -532,14 +532,14 @@ public class UIBankPage : MonoBehaviour
     {
         if (!svr.body.result)
         {
-            UIManager.ClosePanel(UIManager.UI_LOADING);
+            UIManager.CloseUI(UIManager.UI_LOADING);
 
-            GameManager.FloatRemind(svr.body.errmsg, GameManager.enRemindType.enType_Box, string.Empty);
+            GameManager.tran(svr.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
         }
         else if (svr.body.isShowInsertBank)
         {
             mInsertBankPage.gameObject.SetActive(true);
-            LMMonoSingleton<LobbyManager>.GetInstance().OnQueryBankNameAndAccLength();  // 发送查询请求 下拉插入银行列表
+            LMMonoSingleton<LobbyManager>.GetInstance().RequestBankNameLength();  // 发送查询请求 下拉插入银行列表
         }
     }
 
@@ -551,26 +551,26 @@ public class UIBankPage : MonoBehaviour
     {
         if (!svr.body.result)
         {
-            UIManager.ClosePanel(UIManager.GetStackTopUiName());
-            GameManager.FloatRemind(svr.body.errmsg, GameManager.enRemindType.enType_Box, string.Empty);
+            UIManager.CloseUI(UIManager.GetStackTopUiName());
+            GameManager.tran(svr.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
         }
         else
         {
-            UIManager.ClosePanel(UIManager.UI_LOADING);
+            UIManager.CloseUI(UIManager.UI_LOADING);
             if (svr.body.bank == null)
             {
-                UIManager.ClosePanel(UIManager.GetStackTopUiName());
-                GameManager.FloatRemind("Something Error", GameManager.enRemindType.enType_Box, string.Empty);
+                UIManager.CloseUI(UIManager.GetStackTopUiName());
+                GameManager.tran("Something Error", GameManager.MsgType.enType_Box, string.Empty);
             }
             else
             {
                 _bankNameAndLengthInfo = svr.body.bank;
-                mInsertBankName.ClearOptions();
+                mInsertBankName.clearValueList();
                 for (int i = 0; i < _bankNameAndLengthInfo.Length; i++)
                 {
                     if (!string.IsNullOrEmpty(_bankNameAndLengthInfo[i].bankName))
                     {
-                        mInsertBankName.AddOption(_bankNameAndLengthInfo[i].bankName);
+                        mInsertBankName.addValue(_bankNameAndLengthInfo[i].bankName);
                     }
                 }
             }
@@ -589,12 +589,12 @@ public class UIBankPage : MonoBehaviour
     void OnMDepositAmount_onclick()
     {
         mInputNumPage.onInputOk = OnMDepositAmountText_setValue;
-        mInputNumPage.ResetInput();
+        mInputNumPage.Clear();
         mInputNumPage.gameObject.SetActive(true);
     }
     void OnMDepositAmountText_setValue(long lValue)
     {
-        mDepositAmount.text = StringHelper.CurrencyFormat(lValue);
+        mDepositAmount.text = NumberFormat.CoinFormat(lValue);
     }
 
     void OnMDepositSubmit_onclick()
@@ -608,26 +608,26 @@ public class UIBankPage : MonoBehaviour
         //判断存款金额是否为空
         if (!CheckStringNotNull(mDepositAmount.text))
         {
-            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_DEPOSIT_DEPOSITAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_CHECK_STRING_NOT_NULL);
+            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DEPOSIT_DEPOSITAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL);
         }
         //判断存款金额是否为数字或者小于0
         else if (StringToLongAtoi(mDepositAmount.text) < 0)
         {
-            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_DEPOSIT_DEPOSITAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_CHECK_STRING_MUST_NUMBER);
+            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DEPOSIT_DEPOSITAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER);
         }
         if (strErrorRemind == null)
         {
-            LMMonoSingleton<LobbyManager>.GetInstance().OnSubmitDoingDeposit(StringToLongAtoi(mDepositAmount.text), ConvertDepositDateFormat(mDepositDate.Date.ToString("yyyy-MM-dd")));
+            LMMonoSingleton<LobbyManager>.GetInstance().RequestDeposit(StringToLongAtoi(mDepositAmount.text), ConvertDepositDateFormat(mDepositDate.Date.ToString("yyyy-MM-dd")));
         }
         else
         {
-            var go = UIManager.OpenPanel(UIManager.GetRemindUiName(), false);
+            var go = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (go != null)
             {
                 var page = go.GetComponent<UITipsPage>();
                 if (page != null)
                 {
-                    page.ShowRemind(strErrorRemind, 1);
+                    page.OpenTipsPage(strErrorRemind, 1);
                 }
             }
         }
@@ -682,25 +682,25 @@ public class UIBankPage : MonoBehaviour
         //判断姓名是否为空
         if (!CheckStringNotNull(mInsertAccountName.text))
         {
-            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_NEW_ACCOUNT_NAME) + " " + LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_CHECK_STRING_NOT_NULL);
+            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_NEW_ACCOUNT_NAME) + " " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL);
             Debug.Log("aaab");
         }
         //判断姓名是否全为文字
         else if (!CheckStringMustAllCharacter(mInsertAccountName.text))
         {
-            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_NEW_ACCOUNT_NAME) + " " + LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_CHECK_STRING_MUST_CHARACTER);
+            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_NEW_ACCOUNT_NAME) + " " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_CHARACTER);
             Debug.Log("aaab2");
         }
         //判断账户是否为空
         else if (!CheckStringNotNull(mInsertAccountNumber.text))
         {
-            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_NEW_ACCOUNT_NUMBER) + " " + LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_CHECK_STRING_NOT_NULL);
+            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_NEW_ACCOUNT_NUMBER) + " " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL);
             Debug.Log("aaab2");
         }
         //判断账户是否全为数字
         else if (!CheckStringAllNumber(mInsertAccountNumber.text))
         {
-            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_NEW_ACCOUNT_NUMBER) + " " + LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_CHECK_STRING_MUST_NUMBER);
+            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_NEW_ACCOUNT_NUMBER) + " " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER);
             Debug.Log("aaa3b");
         }
         else
@@ -731,7 +731,7 @@ public class UIBankPage : MonoBehaviour
             Debug.Log("BankLength:" + iBankNameLength + ":" + _bankNameAndLengthInfo[iIndex].bankName + ":" + mInsertAccountNumber.text + ":" + IsBankAccLengthMatch(mInsertAccountNumber.text, iBankNameLength));
             if (!IsBankAccLengthMatch(mInsertAccountNumber.text, iBankNameLength))
             {
-                strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_INSERT_BANK_ACCNUMBER_LENGTH);
+                strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_INSERT_BANK_ACCNUMBER_LENGTH);
                 strErrorRemind = strErrorRemind.Replace("{BANKNAME}", strBankName);
                 strErrorRemind = strErrorRemind.Replace("{LENGTH}", iBankNameLength.ToString());
             }
@@ -743,17 +743,17 @@ public class UIBankPage : MonoBehaviour
             infoBank.bankName = mInsertBankName.mCurText.text;
             infoBank.accNumber = mInsertAccountNumber.text.Trim();
             infoBank.accName = mInsertAccountName.text;
-            LMMonoSingleton<LobbyManager>.GetInstance().OnSubmitInsertBankData(infoBank);
+            LMMonoSingleton<LobbyManager>.GetInstance().RequestInsertBank(infoBank);
         }
         else
         {
-            var go = UIManager.OpenPanel(UIManager.GetRemindUiName(), false);
+            var go = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (go != null)
             {
                 var page = go.GetComponent<UITipsPage>();
                 if (page != null)
                 {
-                    page.ShowRemind(strErrorRemind, 1);
+                    page.OpenTipsPage(strErrorRemind, 1);
                 }
             }
         }
@@ -762,12 +762,12 @@ public class UIBankPage : MonoBehaviour
     void OnMWithdrawAmount_onclick()
     {
         mInputNumPage.onInputOk = OnMWithdrawAmountText_setValue;
-        mInputNumPage.ResetInput();
+        mInputNumPage.Clear();
         mInputNumPage.gameObject.SetActive(true);
     }
     void OnMWithdrawAmountText_setValue(long lValue)
     {
-        mWithdrawAmount.text = StringHelper.CurrencyFormat(lValue);
+        mWithdrawAmount.text = NumberFormat.CoinFormat(lValue);
     }
 
     /// <summary>
@@ -784,12 +784,12 @@ public class UIBankPage : MonoBehaviour
         //判断提款金额是否为空
         if (!CheckStringNotNull(mWithdrawAmount.text))
         {
-            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_CHECK_STRING_NOT_NULL);
+            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL);
         }
         //判断提款金额是否为数字或者小于0
         else if (StringToLongAtoi(mWithdrawAmount.text) < 0)
         {
-            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_CHECK_STRING_MUST_NUMBER);
+            strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER);
         }
 
         if (strErrorRemind == null)
@@ -798,23 +798,23 @@ public class UIBankPage : MonoBehaviour
             long lAmount = StringToLongAtoi(mWithdrawAmount.text);
             if (lAmount > mQueryWithdrawCache.body.balance)
             {
-                strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_BANK_WITHDRAW_BALANCE);
+                strErrorRemind = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_BALANCE);
             }
             else
             {
-                LMMonoSingleton<LobbyManager>.GetInstance().OnSubmitDoingWithdraw(lAmount);
+                LMMonoSingleton<LobbyManager>.GetInstance().RequestWithdraw(lAmount);
             }
         }
 
         if (strErrorRemind != null)
         {
-            var go = UIManager.OpenPanel(UIManager.GetRemindUiName(), false);
+            var go = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (go != null)
             {
                 var page = go.GetComponent<UITipsPage>();
                 if (page != null)
                 {
-                    page.ShowRemind(strErrorRemind, 1);
+                    page.OpenTipsPage(strErrorRemind, 1);
                 }
             }
         }
@@ -836,7 +836,7 @@ public class UIBankPage : MonoBehaviour
         mWithdrawBankName.text = svr.body.bank.bankName;
         mWithdrawAccountNumber.text = svr.body.bank.accNumber;
         mWithdrawAccountName.text = svr.body.bank.accName;
-        mWithdrawBalance.text = StringHelper.CurrencyFormat(svr.body.balance);
+        mWithdrawBalance.text = NumberFormat.CoinFormat(svr.body.balance);
         mWithdrawPassword.text = string.Empty;
         mWithdrawAmount.text = string.Empty;
 
@@ -959,11 +959,11 @@ public class UIBankPage : MonoBehaviour
         }
 
         string strRemind = "The interval between two clicks of the button is one minute.";
-        GameObject go = UIManager.OpenPanel(UIManager.GetMessageBoxUiName(), false);
+        GameObject go = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
         if (go)
         {
             UIMessageBoxPage page = go.GetComponent<UIMessageBoxPage>();
-            page.Show1TipsAnd1Caption(enMessageBoxType.enMessageBoxType_OK, "Please wait", strRemind, result => UIManager.ClosePanel(UIManager.GetMessageBoxUiName()));
+            page.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, "Please wait", strRemind, result => UIManager.CloseUI(UIManager.GetMessageBoxUI()));
         }
         return false;
     }
@@ -974,33 +974,33 @@ public class UIBankPage : MonoBehaviour
     /// <param name="strMessage"></param>
     void ShowNotice(string strMessage)
     {
-        string strTitle = LMMonoSingleton<LocManager>.GetInstance().GetValue(enKeyType.KEY_NOTICE_TITLE);
-        var go = UIManager.OpenPanel(UIManager.GetMessageBoxUiName(), false);
+        string strTitle = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE);
+        var go = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
         if (go != null)
         {
             var page = go.GetComponent<UIMessageBoxPage>();
             if (page != null)
             {
-                page.Show1TipsAnd1Caption(enMessageBoxType.enMessageBoxType_OK, strTitle, strMessage, OnCloseMessageBox);
+                page.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, strTitle, strMessage, OnCloseMessageBox);
             }
         }
     }
 
-    void OnCloseMessageBox(MessageBoxResult result)
+    void OnCloseMessageBox(MessageButtonType result)
     {
-        UIManager.ClosePanel(UIManager.GetMessageBoxUiName());
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
     }
 
     /// <summary>
     /// on insert new bank ok call back
     /// </summary>
     /// <param name="result"></param>
-    void OnBindingBankOK(MessageBoxResult result)
+    void OnBindingBankOK(MessageButtonType result)
     {
         Debug.LogError("inserBanskcallBack:");
         mInsertBankPage.gameObject.SetActive(false);
-        UIManager.ClosePanel(UIManager.GetMessageBoxUiName());
-        LMMonoSingleton<LobbyManager>.GetInstance().OnQueryBankData(1, isLobby, tbcode);
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
+        LMMonoSingleton<LobbyManager>.GetInstance().RequestBankPage(1, isLobby, tbcode);
     }
 
     /// <summary>

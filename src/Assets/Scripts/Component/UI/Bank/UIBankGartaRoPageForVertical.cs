@@ -5,7 +5,6 @@ using ClientProto;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using GameSrvProto;
 
 public class UIBankGartaroPageForVertical : UIBankGartaroPage
 {
@@ -40,7 +39,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
     private void OnInputNumber()
     {
         mInputNumPage.onInputOk = HandlerInputNumber;
-        mInputNumPage.Open();
+        mInputNumPage.Clear();
         mInputNumPage.gameObject.SetActive(true);
     }
     #region 银行的初始化和界面切换
@@ -55,7 +54,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
         mWithdrawSubmit.onClick.AddListener(OnWithdrawSubmit);
         mWithdrawSubmitV.onClick.AddListener(OnWithdrawSubmit);
 
-        LMMonoSingleton<LobbyManager>.GetInstance().SendQueryBank(2, isLobby, tbcode);
+        LMMonoSingleton<LobbyManager>.GetInstance().RequestBankPage(2, isLobby, tbcode);
 
         mInputNumPage.Init();
     }
@@ -80,14 +79,14 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
     }
     private void ShowMessage(string message)
     {
-        string key = LMMonoSingleton<LocManager>.GetInstance().GetString(KeyWord.KEY_NOTICE_TITLE);
-        GameObject msgBoxObj = UIManager.CreateUI(UIManager.GetMessageBoxRootType(), false);
+        string key = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE);
+        GameObject msgBoxObj = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
         if (msgBoxObj != null)
         {
             UIMessageBoxPage msgBox = msgBoxObj.GetComponent<UIMessageBoxPage>();
             if (msgBox != null)
             {
-                msgBox.InitMessageBox(MessageBox.enMessageBoxType.enMessageBoxType_OK, key, message, HandlerCloseMessageBox);
+                msgBox.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, key, message, HandlerCloseMessageBox);
             }
         }
     }
@@ -146,8 +145,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
         mBankTapArray = null;
         mBankTapArrayV = null;
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Remove(20, HandlerQueryBankEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Remove(21, HandlerWithdrawCallBack);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.QueryBank, HandlerQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.InsertBank, HandlerWithdrawCallBack);
     }
     /// <summary>
     /// 点击提交处理
@@ -158,11 +157,11 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
         string err = null;
         if (! CheckString(mWithdrawAmount.text))
         {
-            err = LMMonoSingleton<LocManager>.GetInstance().GetString(KeyWord.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetString(KeyWord.KEY_CHECK_STRING_NOT_NULL);
+            err = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL);
         }
         else if (ConvertLong(mWithdrawAmount.text) < 0)
         {
-            err = LMMonoSingleton<LocManager>.GetInstance().GetString(KeyWord.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetString(KeyWord.KEY_CHECK_STRING_MUST_NUMBER);
+            err = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER);
         }
 
         if(err == null)
@@ -170,24 +169,24 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
             long amount = ConvertLong(mWithdrawAmount.text);
             if(amount > mQueryWithdrawCache.body.balance)
             {
-                err = LMMonoSingleton<LocManager>.GetInstance().GetString(KeyWord.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().GetString(KeyWord.KEY_BANK_WITHDRAW_BALANCE);
+                err = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_BALANCE);
             }
             else
             {
-                LMMonoSingleton<LobbyManager>.GetInstance().SendBankWithdraw(amount);
+                LMMonoSingleton<LobbyManager>.GetInstance().RequestWithdraw(amount);
             }
 
         }
 
         if (err != null)
         {
-            GameObject _tips = UIManager.CreateUI(UIManager.GetTipsRootType(), false);
+            GameObject _tips = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (_tips != null)
             {
                 UITipsPage tipsPage = _tips.GetComponent<UITipsPage>();
                 if (tipsPage != null)
                 {
-                    tipsPage.ShowTips(err, 1.0f);
+                    tipsPage.OpenTipsPage(err, 1.0f);
                 }
             }
         }
@@ -234,7 +233,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
         OnBtnClearSelect(mBankTapArray[index].gameObject);
         OnBtnClearSelect(mBankTapArrayV[index].gameObject);
 
-        LMMonoSingleton<LobbyManager>.GetInstance().SendQueryBank(1 + i, isLobby, tbcode);
+        LMMonoSingleton<LobbyManager>.GetInstance().RequestBankPage(1 + i, isLobby, tbcode);
     }
     /// <summary>
     /// 清空界面上选中的选项卡
@@ -287,8 +286,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
     }
     private void HandlerInputNumber(long amount)
     {
-        mWithdrawAmount.text = SugarUtils.FormatMoneyString(amount);
-        mWithdrawAmountV.text = SugarUtils.FormatMoneyString(amount);
+        mWithdrawAmount.text = NumberFormat.CoinFormat(amount);
+        mWithdrawAmountV.text = NumberFormat.CoinFormat(amount);
     }
     /// <summary>
     /// 显示查询提款界面
@@ -299,8 +298,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
         ClearInput();
         mQueryWithdrawCache = withdraw;
 
-        mWithdrawBalance.text = SugarUtils.FormatMoneyString(withdraw.body.balance);
-        mWithdrawBalanceV.text = SugarUtils.FormatMoneyString(withdraw.body.balance);
+        mWithdrawBalance.text = NumberFormat.CoinFormat(withdraw.body.balance);
+        mWithdrawBalanceV.text = NumberFormat.CoinFormat(withdraw.body.balance);
 
         mWithdrawPassword.text = string.Empty;
         mWithdrawPasswordV.text = string.Empty;
@@ -373,15 +372,15 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
         else
         {
             var key = "The interval between two clicks of the button is one minute.";
-            GameObject msgBoxObj = UIManager.CreateUI(UIManager.GetMessageBoxRootType(), false);
+            GameObject msgBoxObj = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
 
             if (msgBoxObj)
             {
                 UIMessageBoxPage msgBox = msgBoxObj.GetComponent<UIMessageBoxPage>();
-                msgBox.InitMessageBox(MessageBox.enMessageBoxType.enMessageBoxType_OK, "Please wait",
+                msgBox.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, "Please wait",
                     key, (result) =>
                     {
-                        UIManager.DestroyUI(UIManager.GetMessageBoxRootType());
+                        UIManager.CloseUI(UIManager.GetMessageBoxUI());
                     });
             }
             return false;
@@ -396,9 +395,9 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
     private void OnBtnClose()
     {
         Debug.Log("关闭银行");
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundClip(SoundConfig.BT_EFFECT);
-        UIManager.DestroyUI(UIManager.GetHundredRootType());
-        LMMonoSingleton<LobbyManager>.GetInstance().popBankRequest();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.BankGartaroUI);
+        LMMonoSingleton<LobbyManager>.GetInstance().CloseBankPage();
     }
     /// <summary>
     /// 把金额字符串转换成数字
@@ -417,27 +416,27 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
     }
     protected void HandlerQueryBankEvent(int id, object data)//银行界面注册事件
     {
-        UIManager.DestroyUI(UIManager.WaitingRootType);
-        CS_QUERY_BANK _cs = (CS_QUERY_BANK)data;
-        Debug.LogError("handQueryBankEvent" + (_cs.mQueryTransfer != null) + ":" + (_cs.mQueryDeposit != null) + ":" + (_cs.mQueryWithdraw != null) + ":" + (_cs.mQueryStatus != null) + ":" + (_cs.mQueryBank != null));
-        if (_cs.mQueryWithdraw != null)
+        UIManager.CloseUI(UIManager.WaitingUI);
+        QueryBankEventParam _cs = (QueryBankEventParam)data;
+        Debug.LogError("handQueryBankEvent" + (_cs.queryBonus != null) + ":" + (_cs.queryDeposit != null) + ":" + (_cs.queryWithdraw != null) + ":" + (_cs.queryStatus != null) + ":" + (_cs.queryBank != null));
+        if (_cs.queryWithdraw != null)
         {
-            ShowWithdrawPage(_cs.mQueryWithdraw);
+            ShowWithdrawPage(_cs.queryWithdraw);
         }
-        else if (_cs.mQueryStatus != null)
+        else if (_cs.queryStatus != null)
         {
-            ShowHistoryPage(_cs.mQueryStatus);
+            ShowHistoryPage(_cs.queryStatus);
         }
-        else if (_cs.mQueryBank != null)
+        else if (_cs.queryBank != null)
         {
-            HandlerQueryBankMain(_cs.mQueryBank);
+            HandlerQueryBankMain(_cs.queryBank);
         }
     }
     protected override void HandlerWithdrawCallBack(int id, object data)
     {
         base.HandlerWithdrawCallBack(id, data);
-        CS_BANK_WITHDRAW _cs = (CS_BANK_WITHDRAW)data;
-        if (_cs.mQueryWithdraw != null && _cs.mQueryWithdraw.body.result)
+        BankResultEventParam _cs = (BankResultEventParam)data;
+        if (_cs.withdraw != null && _cs.withdraw.body.result)
         {
             OnBtnTabs(mBankTapArrayV[1].gameObject, null);           
         }
@@ -459,8 +458,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 
 
         }
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Add(20, HandlerQueryBankEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Add(21, HandlerWithdrawCallBack);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.QueryBank, HandlerQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.InsertBank, HandlerWithdrawCallBack);
 
         if (OnlyBackShow)
         {
@@ -512,9 +511,9 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
     /// <summary>
     /// 关闭消息框
     /// </summary>
-	private void HandlerCloseMessageBox(MessageBoxResult result)
+	private void HandlerCloseMessageBox(MessageButtonType result)
     {
-        UIManager.DestroyUI(UIManager.GetMessageBoxRootType());
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
     }
     /// <summary>
     /// 银行主界面数据请求接收函数
@@ -524,8 +523,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
     {
         if (!query.body.result)
         {
-            UIManager.DestroyUI(UIManager.WaitingRootType);
-            GameManager.SynchronousWriteMessage(query.body.errmsg, GameManager.enMessageBoxType.enType_Box, string.Empty);
+            UIManager.CloseUI(UIManager.WaitingUI);
+            GameManager.tran(query.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
             return;
         }
     }

@@ -265,9 +265,9 @@ public class UIBankPageForVertical : MonoBehaviour
         m_BackButtonV = null;
         m_BankTapArrayH = null;
         m_BankTapArrayV = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Remove(20, handQueryBankEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Remove(21, InsertBankOrDepositOrWithdrawOrNameLengthEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Remove(28, handQueryDepositRuleEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.QueryBank, handQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.InsertBank, InsertBankOrDepositOrWithdrawOrNameLengthEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.QueryDepositRule, handQueryDepositRuleEvent);
 
     }
 
@@ -327,9 +327,9 @@ public class UIBankPageForVertical : MonoBehaviour
             m_WithdrawSubmitV.gameObject.SetActive(false);
         }
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Attach(20, handQueryBankEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Attach(21, InsertBankOrDepositOrWithdrawOrNameLengthEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Attach(28, handQueryDepositRuleEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.QueryBank, handQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.InsertBank, InsertBankOrDepositOrWithdrawOrNameLengthEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.QueryDepositRule, handQueryDepositRuleEvent);
 
         GetComponent<UIWhirlScp>().enabled = LoginManager.IsVerticalMode;
         _mustVertical = mustVertical;
@@ -340,7 +340,7 @@ public class UIBankPageForVertical : MonoBehaviour
 
         CS_CMD_BANK_RULE tCS_CMD_BANK_RULE = new CS_CMD_BANK_RULE() { cmd = 98, body = new CS_CMD_BANK_RULE_body() { ruleType = 0 } };
         string tToken = UnityEngine.JsonUtility.ToJson(tCS_CMD_BANK_RULE);
-        ProtoBuffMgr.SendLobbyPB(tToken, false);
+        __GameNetManager.SendMsg(tToken, false);
     }
 
     /// <summary>
@@ -388,7 +388,7 @@ public class UIBankPageForVertical : MonoBehaviour
         if (false == tSC_CMD_QUERY_BANK.body.result)
         {
             UIManager.CloseUI(UIManager.WaitingUI);
-            GameManager.ShowMessage(tSC_CMD_QUERY_BANK.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
+            GameManager.tran(tSC_CMD_QUERY_BANK.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
         }
         else
         {
@@ -409,16 +409,16 @@ public class UIBankPageForVertical : MonoBehaviour
     {
         if (!tSC_CMD_QUERY_BANK_NAME_LENGTH.body.result)
         {
-            UIManager.CloseUI(UIManager.GetBankUI());
-            GameManager.ShowMessage(tSC_CMD_QUERY_BANK_NAME_LENGTH.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
+            UIManager.CloseUI(UIManager.BankVerticalUI);
+            GameManager.tran(tSC_CMD_QUERY_BANK_NAME_LENGTH.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
         }
         else
         {
             UIManager.CloseUI(UIManager.WaitingUI);
             if (tSC_CMD_QUERY_BANK_NAME_LENGTH.body.bank == null)
             {
-                UIManager.CloseUI(UIManager.GetBankUI());
-                GameManager.ShowMessage("Something Error", GameManager.MsgType.enType_Box, string.Empty);
+                UIManager.CloseUI(UIManager.BankVerticalUI);
+                GameManager.tran("Something Error", GameManager.MsgType.enType_Box, string.Empty);
             }
             else
             {
@@ -426,14 +426,14 @@ public class UIBankPageForVertical : MonoBehaviour
                 _bankNameAndLengthInfo = tSC_CMD_QUERY_BANK_NAME_LENGTH.body.bank;
 
                 //更新银行名称
-                m_InsertBankNameH.clearItem();
-                m_InsertBankNameV.clearItem();
+                m_InsertBankNameH.clearValueList();
+                m_InsertBankNameV.clearValueList();
                 for (int i = 0; i < _bankNameAndLengthInfo.Length; i++)
                 {
                     if (!string.IsNullOrEmpty(_bankNameAndLengthInfo[i].bankName))
                     {
-                        m_InsertBankNameH.addItem(_bankNameAndLengthInfo[i].bankName);
-                        m_InsertBankNameV.addItem(_bankNameAndLengthInfo[i].bankName);
+                        m_InsertBankNameH.addValue(_bankNameAndLengthInfo[i].bankName);
+                        m_InsertBankNameV.addValue(_bankNameAndLengthInfo[i].bankName);
                     }
 
                 }
@@ -518,7 +518,7 @@ public class UIBankPageForVertical : MonoBehaviour
             else
             {
                 tAlterStr = string.Empty;
-                GameManager.ShowMessage(tEventParam.insertBank.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
+                GameManager.tran(tEventParam.insertBank.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
             }
         }
         else if (tEventParam.deposit != null)
@@ -533,7 +533,7 @@ public class UIBankPageForVertical : MonoBehaviour
             else
             {
                 tAlterStr = string.Empty;
-                GameManager.ShowMessage(tEventParam.deposit.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
+                GameManager.tran(tEventParam.deposit.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
             }
         }
         else if (tEventParam.withdraw != null)
@@ -548,7 +548,7 @@ public class UIBankPageForVertical : MonoBehaviour
             else
             {
                 tAlterStr = string.Empty;
-                GameManager.ShowMessage(tEventParam.withdraw.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
+                GameManager.tran(tEventParam.withdraw.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
             }
         }
 
@@ -563,18 +563,18 @@ public class UIBankPageForVertical : MonoBehaviour
                 {
                     if (isHidestand)
                     {
-                        tMessageBoxPage.Show(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), tAlterStr, inserBanskcallBack);
+                        tMessageBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), tAlterStr, inserBanskcallBack);
                     }
                     else
                     {
-                        tMessageBoxPage.Show(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), tAlterStr, depostSuccessCallBack);
+                        tMessageBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), tAlterStr, depostSuccessCallBack);
                     }
                 }
             }
         }
     }
 
-    void inserBanskcallBack(MsgBoxButtonClickType tMsgBoxButtonClickType)
+    void inserBanskcallBack(MessageButtonType tMsgBoxButtonClickType)
     {
         Debug.LogError("inserBanskcallBack:");
         m_InsertBankPageH.gameObject.SetActive(false);
@@ -583,12 +583,12 @@ public class UIBankPageForVertical : MonoBehaviour
         LMMonoSingleton<LobbyManager>.GetInstance().RequestBankPage(1, isLobby, tbcode);
     }
 
-    void depostSuccessCallBack(MsgBoxButtonClickType tMsgBoxButtonClickType)
+    void depostSuccessCallBack(MessageButtonType tMsgBoxButtonClickType)
     {
         UIManager.CloseUI(UIManager.GetMessageBoxUI());
     }
 
-    static void OnWaitMessageBoxClosed(MsgBoxButtonClickType tMsgBoxButtonClickType)
+    static void OnWaitMessageBoxClosed(MessageButtonType tMsgBoxButtonClickType)
     {
         UIManager.CloseUI(UIManager.GetMessageBoxUI());
     }
@@ -608,8 +608,8 @@ public class UIBankPageForVertical : MonoBehaviour
         m_WithdrawAccountNumberV.text = tSC_CMD_QUERY_BANK_WITHDRAW.body.bank.accNumber;
         m_WithdrawAccountNameH.text = tSC_CMD_QUERY_BANK_WITHDRAW.body.bank.accName;
         m_WithdrawAccountNameV.text = tSC_CMD_QUERY_BANK_WITHDRAW.body.bank.accName;
-        m_WithdrawBalanceH.text = CommonUtil.FormatCoin(tSC_CMD_QUERY_BANK_WITHDRAW.body.balance);
-        m_WithdrawBalanceV.text = CommonUtil.FormatCoin(tSC_CMD_QUERY_BANK_WITHDRAW.body.balance);
+        m_WithdrawBalanceH.text = NumberFormat.CoinFormat(tSC_CMD_QUERY_BANK_WITHDRAW.body.balance);
+        m_WithdrawBalanceV.text = NumberFormat.CoinFormat(tSC_CMD_QUERY_BANK_WITHDRAW.body.balance);
         m_WithdrawPasswordH.text = string.Empty;
         m_WithdrawPasswordV.text = string.Empty;
         m_WithdrawAmountH.text = string.Empty;
@@ -761,7 +761,7 @@ public class UIBankPageForVertical : MonoBehaviour
         }
         else
         {
-            GameManager.ShowMessage(tEventParam.bankRule.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
+            GameManager.tran(tEventParam.bankRule.body.errmsg, GameManager.MsgType.enType_Box, string.Empty);
         }
     }
 
@@ -992,7 +992,7 @@ public class UIBankPageForVertical : MonoBehaviour
         if (tMsgBoxPage != null)
         {
             UIMessageBoxPage tMessageBoxPage = tMsgBoxPage.GetComponent<UIMessageBoxPage>();
-            tMessageBoxPage.Show(MessageBoxType.enMessageBoxType_OK, "Please wait", tTips, OnWaitMessageBoxClosed);
+            tMessageBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, "Please wait", tTips, OnWaitMessageBoxClosed);
         }
         return false;
     }
@@ -1000,14 +1000,14 @@ public class UIBankPageForVertical : MonoBehaviour
     void handleDepositAmountBtnDown()
     {
         mInputNumPage.onInputOk = onDepositAmountInputOk;
-        mInputNumPage.ResetInput();
+        mInputNumPage.Clear();
         mInputNumPage.gameObject.SetActive(true);
     }
 
     void onDepositAmountInputOk(long tvalue)
     {
-        m_DepositAmountH.text = CommonUtil.FormatCoin(tvalue);
-        m_DepositAmountV.text = CommonUtil.FormatCoin(tvalue);
+        m_DepositAmountH.text = NumberFormat.CoinFormat(tvalue);
+        m_DepositAmountV.text = NumberFormat.CoinFormat(tvalue);
     }
 
     void handleDepositSubmitBtnDown()
@@ -1038,7 +1038,7 @@ public class UIBankPageForVertical : MonoBehaviour
                 UITipsPage tTipsPage = tMsgTipsPage.GetComponent<UITipsPage>();
                 if (tTipsPage != null)
                 {
-                    tTipsPage.ShowTips(tErrTip, 1.0f);
+                    tTipsPage.OpenTipsPage(tErrTip, 1.0f);
                 }
             }
         }
@@ -1119,7 +1119,7 @@ public class UIBankPageForVertical : MonoBehaviour
                 UITipsPage tTipsPage = tMsgTipsPage.GetComponent<UITipsPage>();
                 if (tTipsPage != null)
                 {
-                    tTipsPage.ShowTips(tErrTip, 1.0f);
+                    tTipsPage.OpenTipsPage(tErrTip, 1.0f);
                 }
             }
         }
@@ -1163,7 +1163,7 @@ public class UIBankPageForVertical : MonoBehaviour
                 UITipsPage tTipsPage = tMsgTipsPage.GetComponent<UITipsPage>();
                 if (tTipsPage != null)
                 {
-                    tTipsPage.ShowTips(tErrTip, 1.0f);
+                    tTipsPage.OpenTipsPage(tErrTip, 1.0f);
                 }
             }
         }
@@ -1172,14 +1172,14 @@ public class UIBankPageForVertical : MonoBehaviour
     void handleWithdrawAmountBtnDown()
     {
         mInputNumPage.onInputOk = onWithdrawAmountInputOk;
-        mInputNumPage.ResetInput();
+        mInputNumPage.Clear();
         mInputNumPage.gameObject.SetActive(true);
     }
 
     void onWithdrawAmountInputOk(long tvalue)
     {
-        m_WithdrawAmountH.text = CommonUtil.FormatCoin(tvalue);
-        m_WithdrawAmountV.text = CommonUtil.FormatCoin(tvalue);
+        m_WithdrawAmountH.text = NumberFormat.CoinFormat(tvalue);
+        m_WithdrawAmountV.text = NumberFormat.CoinFormat(tvalue);
     }
 
     void initAccValueChanged(string tValue)
@@ -1214,8 +1214,8 @@ public class UIBankPageForVertical : MonoBehaviour
 
     void initBackButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SoundKey.ButtonClick);
-        UIManager.CloseUI(UIManager.GetBankUI());
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.BankVerticalUI);
         UIManager.CloseUI(UIManager.BankSideUI);
         LMMonoSingleton<LobbyManager>.GetInstance().CloseBankPage();
     }

@@ -24,7 +24,7 @@ static class MathExtension
     {
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            GameObject cashPanelPrefabs = mGlobalUIManager.GetPopNormalPanel(mGlobalUIManager.PopNormalPanel.BANK_PANEL);
+            GameObject cashPanelPrefabs = UIManager.OpenUI(UIManager.BankVerticalUI, false);
 
             if (cashPanelPrefabs != null)
             {
@@ -37,7 +37,7 @@ static class MathExtension
         }
         else
         {
-            GameObject cashPanelPrefabs = mGlobalUIManager.GetPopNormalPanel(mGlobalUIManager.PopNormalPanel.WLUNIXBANK_PANEL);
+            GameObject cashPanelPrefabs = UIManager.OpenUI(UIManager.BankGartaroUI, false);
             if (cashPanelPrefabs != null)
             {
                 UIBankGartaroPage tempBankPage = cashPanelPrefabs.GetComponent<UIBankGartaroPage>();
@@ -61,13 +61,13 @@ static class MathExtension
     public static void SetSoundMute(bool isMute)
     {
         int muteVal = isMute ? 1 : 0;
-        PlayerPrefs.SetInt(GameDefine.SOUND_MUTE_KEY, muteVal);
-        LMMonoSingleton<SoundManager>.GetInstance().RefreshSoundSetting();
+        PlayerPrefs.SetInt(SoundDefine.BGM, muteVal);
+        LMMonoSingleton<SoundManager>.GetInstance().RefreshBGMMute();
     }
 
     public static bool IsSoundOn()
     {
-        int muteVal = PlayerPrefs.GetInt(GameDefine.SOUND_MUTE_KEY, 0);
+        int muteVal = PlayerPrefs.GetInt(SoundDefine.BGM, 0);
         return muteVal <= 0;
     }
 
@@ -97,7 +97,7 @@ static class MathExtension
     public static DG.Tweening.Tweener ToTween(this UnityEngine.UI.Text target, long startVal, long endVal, bool isbig = false)
     {
         float aniTime = (isbig) ? ROLLING_NEXT_ROW_TIME : ROLLING_TIME;
-        var tween = DOTween.To(() => startVal, (x) => target.text = UIHelper.KMBTransform(x), endVal, aniTime);
+        var tween = DOTween.To(() => startVal, (x) => target.text = NumberFormat.CoinFormat(x), endVal, aniTime);
         return tween;
     }
 
