@@ -20,6 +20,8 @@ public static class UIManager
     public const string BonusUI = "UI/UIBonusPage";
     public const string StoreUI = "UI/UIStorePage";
     public const string TakeCoinUI = "UI/UITakeCoinPage";
+    public const string Game8RuleUI = "UI/UIGame8Rule";
+    public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";
     public const string BankVerticalUI = "UI/UIBankPageForVertical";
     public const string BankSideUI = "UI/UIBankSidePage";

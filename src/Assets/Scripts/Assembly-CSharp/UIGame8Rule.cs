@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
@@ -24,8 +23,8 @@ public class UIGame8Rule : MonoBehaviour
 
     private void onClickClose()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().StringUnit(bj.BANDERDADU_UICLOSE));
-        mn.DestoryMyself(mn.UIGame8Rule);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Game8RuleUI);
     }
 
     void OnEnable()
@@ -37,7 +36,7 @@ public class UIGame8Rule : MonoBehaviour
     void Start()
     {
         RenRoom = GameObject.Find("ButtonHoom");
-        string tmpStr = LMMonoSingleton<LocManager>.GetInstance().Tr(e.KEY_GAME8BDDADU_RULESTitle);
+        string tmpStr = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME8BDDADU_RULESTitle);
         text1.text = tmpStr.Replace("{CM}", ",");
     }
 

@@ -11,9 +11,9 @@ public class UIGame10Rule : MonoBehaviour
     {
         RenRoom = GameObject.Find("ButtonHoom");
     
-        string strtitle1 =  LMMonoSingleton<LocManager>.GetInstance().GetStringFormLanguage(LocKeys.KEY_GAME10BDADuQ_TITLE1);
-        string strtitle2 =  LMMonoSingleton<LocManager>.GetInstance().GetStringFormLanguage(LocKeys.KEY_GAME10BDADuQ_TITLE2);
-        string strtitle3 =  LMMonoSingleton<LocManager>.GetInstance().GetStringFormLanguage(LocKeys.KEY_GAME10BDADuQ_TITLE3);
+        string strtitle1 =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME10BDADuQ_TITLE1);
+        string strtitle2 =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME10BDADuQ_TITLE2);
+        string strtitle3 =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME10BDADuQ_TITLE3);
 
         title1.text = strtitle1.Replace("{CM}",",");
         title2.text = strtitle2.Replace("{CM}",",");
@@ -52,14 +52,14 @@ public class UIGame10Rule : MonoBehaviour
 
    private void ClosePanel()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSound(LMMonoSingleton<LocManager>.GetInstance().GetClipFormLanguage(SoundKeys.BANDERADuQ_UICLOSE));
-        UIManager.Close(UIManager.BANDERADuQ);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Game10RuleUI);
     }  
 
  void CloseClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSound(LMMonoSingleton<LocManager>.GetInstance().GetClipFormLanguage(SoundKeys.BANDERADuQ_UICLOSE));
-        UIManager.Close(UIManager.BANDERADuQ);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Game10RuleUI);
     } 
 
 
@@ -67,9 +67,9 @@ public class UIGame10Rule : MonoBehaviour
 void RefreshTitles()
     {
         RenRoom = GameObject.Find("ButtonHoom");
-     string strtitle1 =  LMMonoSingleton<LocManager>.GetInstance().GetStringFormLanguage(LocKeys.KEY_GAME10BDADuQ_TITLE1);
-        string strtitle2 =  LMMonoSingleton<LocManager>.GetInstance().GetStringFormLanguage(LocKeys.KEY_GAME10BDADuQ_TITLE2);
-        string strtitle3 =  LMMonoSingleton<LocManager>.GetInstance().GetStringFormLanguage(LocKeys.KEY_GAME10BDADuQ_TITLE3);
+     string strtitle1 =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME10BDADuQ_TITLE1);
+        string strtitle2 =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME10BDADuQ_TITLE2);
+        string strtitle3 =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME10BDADuQ_TITLE3);
         title1.text = strtitle1.Replace("{CM}",",");
         title2.text = strtitle2.Replace("{CM}",",");
         title3.text = strtitle3.Replace("{CM}",",");

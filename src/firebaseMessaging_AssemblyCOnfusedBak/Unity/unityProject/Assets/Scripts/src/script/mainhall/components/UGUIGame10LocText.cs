@@ -5,7 +5,7 @@ public class UGUIGame10LocText : MonoBehaviour
 {
     public int locID;
 
-    public d locType;
+    public LocKey locType;
 
     public void SetLocId(int id)
     {
@@ -13,13 +13,13 @@ public class UGUIGame10LocText : MonoBehaviour
         Refresh();
     }
 
-    public void SetLocKey(d key)
+    public void SetLocKey(LocKey key)
     {
         locID = (int)key;
         Refresh();
     }
 
-    public void ApplyLocKey(d key)
+    public void ApplyLocKey(LocKey key)
     {
         locID = (int)key;
         Refresh();
@@ -30,11 +30,11 @@ public class UGUIGame10LocText : MonoBehaviour
         string val = string.Empty;
         if (locID > 0)
         {
-            val = LMMonoSingleton<LocManager>.GetInstance().buc((d)locID);
+            val = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
         }
         else
         {
-            val = LMMonoSingleton<LocManager>.GetInstance().buc(locType);
+            val = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
         }
         if (val != null && val.Length > 0)
         {
@@ -67,11 +67,11 @@ public class UGUIGame10LocText : MonoBehaviour
         string val = string.Empty;
         if (locID > 0)
         {
-            val = LMMonoSingleton<LocManager>.GetInstance().buc((d)locID);
+            val = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
         }
         else
         {
-            val = LMMonoSingleton<LocManager>.GetInstance().buc(locType);
+            val = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
         }
         if (val != null && val.Length > 0)
         {
