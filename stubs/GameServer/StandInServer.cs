@@ -336,7 +336,7 @@ namespace GameServer
                     break;
                 }
                 default: // the bank's messages; game messages (cmd 9) and anything else: logged, not answered yet
-                    if (!HandleBank(c, cmd, body, replies))
+                    if (!HandleBank(c, cmd, body, replies) && !HandleGame(c, cmd, msg, replies))
                         Log?.Invoke("connection " + c.Number + ": cmd " + cmd + " ignored");
                     break;
             }
@@ -408,7 +408,7 @@ namespace GameServer
             return 0;
         }
 
-        private class Connection
+        private partial class Connection
         {
             private readonly StandInServer server;
             private readonly WebSocket socket;
@@ -453,6 +453,9 @@ namespace GameServer
                 catch (Exception) { } // the socket was closed under us
                 socket.Abort();
             }
+
+            // A message the server sends without a request (a game's round), in order with the replies.
+            public Task Push(JsonObject message) => Send(message.ToJsonString());
 
             // Sends one text frame, or the close frame when text is null; one send at a time.
             private async Task Send(string text)
