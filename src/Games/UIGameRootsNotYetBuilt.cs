@@ -5,11 +5,6 @@ public class UIGame6Root : UIGameRoot<UIGame6Root> { }
 
 public class UIGame40Root : UIGameRoot<UIGame40Root> { }
 
-namespace Game7
-{
-    public class UIGame7Root : UIGameLogicRoot<UIGame7Root> { }
-}
-
 namespace Game13
 {
     public class UIGame13Root : UIGameLogicRoot<UIGame13Root> { }

@@ -19,6 +19,8 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUICKSEAT, OnQuickSeat);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_STORE_RECEIPT, OnStoreReceipt);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_ROOMLIST, OnRoomList);
+        __GameNetManager.AddNetCmdCallBack(CmdType.CMD_LEAVE_NUMBERGAME_LOBBY, OnLeaveNumberGameLobby);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_ROOM_SITDOWN, OnTakeIn);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_ROOM_ENTER, OnTakeIn);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_ADD_CHIPS, OnTakeIn);
@@ -33,6 +35,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_BANK_WITHDRAW, OnBankWithdraw);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_BANK_RECORD, OnQueryBankRecord);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_BANK_RULE, OnBankRule);
+        InitGame7();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

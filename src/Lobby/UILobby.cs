@@ -5,8 +5,12 @@ using UnityEngine.UI;
 /// <summary>The lobby page: the player bar, the carousel of games, and the room page of the game the player picks.</summary>
 public class UILobby : MonoBehaviour
 {
-    /// <summary>The room page of each game id; a game's page comes with its game.</summary>
-    static readonly Dictionary<string, string> RoomPages = new Dictionary<string, string>();
+    /// <summary>The room page of each game id; a game's page comes with its game. The page is told its game id
+    /// (Initialize).</summary>
+    static readonly Dictionary<string, string> RoomPages = new Dictionary<string, string>
+    {
+        { "7", UIManager.RouletteRoomUI },
+    };
 
     [SerializeField]
     private UIPlayerInfo mPlayerInfo;
@@ -76,12 +80,21 @@ public class UILobby : MonoBehaviour
         }
     }
 
+    /// <summary>Back from a game's room page to the lobby.</summary>
+    public void BackLobby()
+    {
+        foreach (string page in RoomPages.Values)
+        {
+            UIManager.CloseUI(page);
+        }
+    }
+
     public void PlayGame(string gameId)
     {
         string page;
         if (RoomPages.TryGetValue(gameId, out page))
         {
-            UIManager.OpenUI(page, false);
+            UIManager.OpenUI(page, false).SendMessage("Initialize", gameId);
             return;
         }
         string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME_NOT_OPEN).Replace("{GAMENAME}", Tools.GetLobbyNameByID(gameId));

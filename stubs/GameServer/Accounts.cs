@@ -17,6 +17,7 @@ namespace GameServer
         public string Email = "";
         public string Phone = "";
         public string Token; // null until the account logs in
+        public string InGameId = "", InRoomId = ""; // the room the player sits in, if any
         public List<string> Mail = new List<string>(); // mails the player sent: title, a newline, the text
         // The bank (lock the account): the player's bank account (empty until registered), the coins kept in the bank,
         // its records (oldest first) and the time of the last withdrawal taken.
@@ -63,6 +64,12 @@ namespace GameServer
             if (!TryAdd(account, password, coin, out Account created))
                 throw new ArgumentException("account name empty or taken: " + account);
             created.Nick = account;
+        }
+
+        // Every account, as a snapshot.
+        public Account[] All()
+        {
+            lock (gate) return new List<Account>(byName.Values).ToArray();
         }
 
         public Account Find(string account)

@@ -90,6 +90,7 @@ namespace GameServer
                 connections.Clear();
             }
             if (old == null) return;
+            StopGames();
             Task.WaitAll(Array.ConvertAll(open, c => Task.Run(c.Close)));
             try { old.Close(); } catch (Exception) { }
         }
@@ -336,7 +337,7 @@ namespace GameServer
                     break;
                 }
                 default: // the bank's messages; game messages (cmd 9) and anything else: logged, not answered yet
-                    if (!HandleBank(c, cmd, body, replies) && !HandleGame(c, cmd, msg, replies))
+                    if (!HandleBank(c, cmd, body, replies) && !HandleRooms(c, cmd, body, replies) && !HandleGame(c, cmd, msg, replies))
                         Log?.Invoke("connection " + c.Number + ": cmd " + cmd + " ignored");
                     break;
             }

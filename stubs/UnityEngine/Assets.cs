@@ -11,6 +11,8 @@ namespace UnityEngine
     {
         public int width { get; set; } = 64;
         public int height { get; set; } = 64;
+        /// <summary>There is no GPU texture: no native handle.</summary>
+        public IntPtr GetNativeTexturePtr() => IntPtr.Zero;
     }
     public class Texture2D : Texture
     {

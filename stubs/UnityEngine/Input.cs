@@ -1,11 +1,14 @@
 // Stand-in for the Unity engine's Input: keys pressed through the player's "key NAME" command are down for one
-// frame; no touches or mouse buttons.
+// frame; no touches or mouse buttons. The device's tilt (acceleration) and orientation are level and unknown
+// unless a test sets them.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Home = 278, Menu = 319 }
+    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Q = 113, W = 119, Home = 278, Menu = 319 }
+
+    public enum DeviceOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, FaceUp = 5, FaceDown = 6 }
 
     public struct Touch
     {
@@ -30,5 +33,7 @@ namespace UnityEngine
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => throw new ArgumentOutOfRangeException(nameof(index));
         public static bool multiTouchEnabled { get; set; }
+        public static Vector3 acceleration { get; set; }
+        public static DeviceOrientation deviceOrientation { get; set; }
     }
 }

@@ -99,6 +99,18 @@ namespace UnityEngine
     {
         Vector3 euler;
         public static Quaternion identity => new Quaternion();
+        /// <summary>From the four components (Unity's ZXY Euler order); a zero quaternion is no rotation.</summary>
+        public Quaternion(float x, float y, float z, float w)
+        {
+            float n = System.MathF.Sqrt(x * x + y * y + z * z + w * w);
+            if (n == 0f) { euler = Vector3.zero; return; }
+            x /= n; y /= n; z /= n; w /= n;
+            const float deg = 180f / System.MathF.PI;
+            float ex = System.MathF.Asin(System.Math.Clamp(2f * (w * x - y * z), -1f, 1f)) * deg;
+            float ey = System.MathF.Atan2(2f * (w * y + x * z), 1f - 2f * (x * x + y * y)) * deg;
+            float ez = System.MathF.Atan2(2f * (w * z + x * y), 1f - 2f * (x * x + z * z)) * deg;
+            euler = Wrap(new Vector3(ex, ey, ez));
+        }
         public Vector3 eulerAngles { get => euler; set => euler = Wrap(value); }
         public static Quaternion Euler(Vector3 e) => new Quaternion { euler = Wrap(e) };
         public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));

@@ -5,6 +5,7 @@
 // placeholder-counts.txt ("Type.field count" a line).
 // placeholder-state.txt gives a filled field the state its prefab had: "Type.field inactive", "Type.field on" (a
 // Toggle), "Type.field child:NAME:Full.Type.Name" (a child holding that component); a field may have several lines.
+// The state of an array field is that of each of its items.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -81,6 +82,7 @@ namespace UnityEngine
                             var holder = Holder(ft.GetElementType(), host, f.Name);
                             for (int i = 0; i < n; i++) arr.SetValue(Make(ft.GetElementType(), holder != host ? i.ToString() : f.Name + "[" + i + "]", holder, chain), i);
                             f.SetValue(target, arr);
+                            foreach (var item in arr) SetState(item, type, f.Name);
                         }
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]))
                         {

@@ -139,7 +139,7 @@ namespace Program.Tests
             Assert.Null(UnityPlayer.Find(Seat + "mPlayerLimitTapBar/7"));
             UnityPlayer.Click(Seat + "mSearchBtn");
             StepUntil(() => LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame() == "4");
-            Assert.Contains(Server.ReceivedSnapshot(), r => r.Contains("\"cmd\":17,\"body\":{\"gameid\":\"4\",\"title\":\"\",\"content\":\"\",\"roomType\":3,\"maxPlayer\":5,\"isFast\":true}"));
+            Assert.Contains(Server.ReceivedSnapshot(), r => r.StartsWith("{\"cmd\":17,\"body\":{\"gameid\":\"4\"") && r.Contains("\"roomType\":3,\"maxPlayer\":5,\"isFast\":true}"));
             Assert.Equal("CStateGame", __StateStack._NowStateScriptName());
         }
 

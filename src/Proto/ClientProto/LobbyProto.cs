@@ -6,6 +6,7 @@ namespace ClientProto
     public class CS_CMD_LOBBY_body
     {
         public string gameid;
+        public string roomid;
         public string title;
         public string content;
         public int roomType;

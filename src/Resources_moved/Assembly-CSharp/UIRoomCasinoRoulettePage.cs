@@ -104,8 +104,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
     private void OnSwitchHostNewCallback(int nId, object param)
     {
         _nextRequireTime = Time.time + _requireClipTime;
-        MessageData_SCLuckyRoulette roleData = param as MessageData_SCLuckyRoulette;
-        SC_SUBS_QUERY_ROOMLIST enData = roleData.msgBody;
+        SC_SUBS_QUERY_ROOMLIST roleData = param as SC_SUBS_QUERY_ROOMLIST;
+        SC_SUBS_QUERY_ROOMLIST enData = roleData;
 
         if ((enData.willShowMessage != null) && (enData.willShowMessage.Length > 0))
         {
@@ -114,7 +114,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
             if (int.TryParse(enData.willShowMessage, out intMsgTid))
             {
-                strMsg = LocManager.Instance.GetText((LangType)intMsgTid);
+                strMsg = LocManager.GetInstance().GetText((LocKey)intMsgTid);
             }
             else
             {
@@ -123,19 +123,19 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
             if (strMsg != null && strMsg != string.Empty)
             {
-                GameObject msgBoxRoot = MessageBoxMgr.CreateAndShowMessageBoxBtns(MessageBoxMgr.MessageBoxId, false);
+                GameObject msgBoxRoot = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
                 if (msgBoxRoot != null)
                 {
                     UIMessageBoxPage msgBoxPage = msgBoxRoot.GetComponent<UIMessageBoxPage>();
                     if (msgBoxPage != null)
                     {
-                        msgBoxPage.Set(UIMessageBoxPage.MessageBoxType.OK, LocManager.Instance.GetText(LangType.KEY_NOTICE_TITLE), strMsg, OnMsgBoxOKPressed);
+                        msgBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strMsg, OnMsgBoxOKPressed);
                     }
                 }
             }
         }
 
-        MessageBoxMgr.CloseMessageBox(MessageBoxMgr.TipsMsgBoxId);
+        UIManager.CloseUI(UIManager.GetTipsUI());
 
         mTable24Item.gameObject.SetActive(false);
         mTable24ItemV.gameObject.SetActive(false);
@@ -149,13 +149,13 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         {
             if (string.IsNullOrEmpty(enData.willShowMessage))
             {
-                GameObject msgBoxRoot = MessageBoxMgr.CreateAndShowMessageBoxBtns(MessageBoxMgr.MessageBoxId, false);
+                GameObject msgBoxRoot = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
                 if (msgBoxRoot != null)
                 {
                     UIMessageBoxPage msgBoxPage = msgBoxRoot.GetComponent<UIMessageBoxPage>();
                     if (msgBoxPage != null)
                     {
-                        msgBoxPage.Set(UIMessageBoxPage.MessageBoxType.OK, LocManager.Instance.GetText(LangType.KEY_NOTICE_TITLE), LocManager.Instance.GetText(LangType.KEY_GAME4_QUERY_FIXROOM_GAME_IS_CLOSE), OnMsgBoxOKPressed);
+                        msgBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LocManager.GetInstance().GetText(LocKey.KEY_GAME4_QUERY_FIXROOM_GAME_IS_CLOSE), OnMsgBoxOKPressed);
                     }
                 }
             }
@@ -305,8 +305,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveListener((int)DefineEnum.MessageDataId.NEW_SWITCH_HOST_Lucky_Roulette_SC_SubscriptionRoomList, OnSwitchHostNewCallback);
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveListener((int)DefineEnum.MessageDataId.NEW_SWITCH_HOST_Lucky_Roulette_CS_SubscriptionRoomList, OnLeaveRoomCallback);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(EventType.RoomListRefresh, OnSwitchHostNewCallback);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(EventType.LeaveNumberGameLobby, OnLeaveRoomCallback);
         }
         mHomeBtn = null;
         mHomeBtnV = null;
@@ -344,10 +344,10 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void OnCashierBtnClick()
     {
-        SoundManager.Instance.PlaySfxUI(SoundConfig.SFX_UI_CLICK);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            GameObject uiBankRoot = MessageBoxMgr.CreateAndShowMessageBoxBtns(MessageBoxMgr.BankOutId, false);
+            GameObject uiBankRoot = UIManager.OpenUI(UIManager.GetBankPageResPath(), false);
             if (uiBankRoot != null)
             {
                 UIBankPage uiBankPage = uiBankRoot.GetComponent<UIBankPage>();
@@ -367,7 +367,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         }
         else
         {
-            GameObject msgBoxGartaroBankPage = MessageBoxMgr.CreateAndShowMessageBoxBtns(MessageBoxMgr.BankOutWlId, false);
+            GameObject msgBoxGartaroBankPage = UIManager.OpenUI(UIManager.BankGartaroUI, false);
             if (msgBoxGartaroBankPage != null)
             {
                 UIBankGartaroPage uiBankPage = msgBoxGartaroBankPage.GetComponent<UIBankGartaroPage>();
@@ -381,15 +381,15 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void OnTransformBtnClick()
     {
-        SoundManager.Instance.PlaySfxUI(SoundConfig.SFX_UI_CLICK);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         Debug.Log("银行存取记录");
-        GameObject msgBoxRoot = MessageBoxMgr.CreateAndShowMessageBoxBtns(MessageBoxMgr.UIBankRecordId, false);
+        GameObject msgBoxRoot = UIManager.OpenUI(UIManager.BankRecordUI, false);
         if (msgBoxRoot != null)
         {
             UIBankRecordPage msgBoxPage = msgBoxRoot.GetComponent<UIBankRecordPage>();
             if (msgBoxPage != null)
             {
-                msgBoxPage.Init(UIBankRecordPageWlClick.CurrentType.NumberGame);
+                msgBoxPage.Init(UIBankRecordPageWlClick.RecordSource.NumberGame);
             }
         }
     }
@@ -398,15 +398,15 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     void Start()
     {
-        mCashierBtn.gameObject.SetActive(LoginManager.Instance.isVisitor() == false);
-        mCashierBtnV.gameObject.SetActive(LoginManager.Instance.isVisitor() == false);
+        mCashierBtn.gameObject.SetActive(LoginManager.GetInstance().IsVisitorAccount() == false);
+        mCashierBtnV.gameObject.SetActive(LoginManager.GetInstance().IsVisitorAccount() == false);
     }
 
     private void Update()
     {
         if (_nextRequireTime < Time.time && _nextRequireTime != -1f)
         {
-            LobbyManager.Instance.box(GameID,-10);
+            LobbyManager.GetInstance().subscribeRefreshRoom(GameID,-10);
             _nextRequireTime = Time.time + _waitServerTime;
         }
     }
@@ -426,20 +426,20 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         switch (type)
         {
             case enTableType.T24:
-                mTitleText.text = (LocManager.Instance.GetText(LangType.KEY_GAME7_LOBBY_TABLE_TITLE_24));
-                mTitleTextV.text = (LocManager.Instance.GetText(LangType.KEY_GAME7_LOBBY_TABLE_TITLE_24));
+                mTitleText.text = (LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24));
+                mTitleTextV.text = (LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24));
                 mPlayerNumText.text = CurTable24AllPlayerCount + string.Empty;
                 mPlayerNumTextV.text = CurTable24AllPlayerCount + string.Empty;
                 break;
             case enTableType.T36:
-                mTitleText.text = (LocManager.Instance.GetText(LangType.KEY_GAME7_LOBBY_TABLE_TITLE_36));
-                mTitleTextV.text = (LocManager.Instance.GetText(LangType.KEY_GAME7_LOBBY_TABLE_TITLE_36));
+                mTitleText.text = (LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36));
+                mTitleTextV.text = (LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36));
                 mPlayerNumText.text = CurTable36AllPlayerCount + string.Empty;
                 mPlayerNumTextV.text = CurTable36AllPlayerCount + string.Empty;
                 break;
             case enTableType.T50:
-                mTitleText.text = (LocManager.Instance.GetText(LangType.KEY_GAME7_LOBBY_TABLE_TITLE_50));
-                mTitleTextV.text = (LocManager.Instance.GetText(LangType.KEY_GAME7_LOBBY_TABLE_TITLE_50));
+                mTitleText.text = (LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50));
+                mTitleTextV.text = (LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50));
                 mPlayerNumText.text = CurTable50AllPlayerCount + string.Empty;
                 mPlayerNumTextV.text = CurTable50AllPlayerCount + string.Empty;
                 break;
@@ -479,8 +479,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         {
             // 进入放冲房间
             print("enter room : " + this.name);
-            SoundManager.Instance.PlaySfxUI(SoundConfig.SFX_UI_CLICK);
-            LobbyManager.Instance.RequestRoom(GameID, dataLst[index].roomId.ToString(), -1);
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+            LobbyManager.GetInstance().RequestRoom(GameID, dataLst[index].roomId.ToString(), -1);
         }
     }
 
@@ -492,7 +492,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
             cmd = 91
         };
         string req = JsonUtility.ToJson(reqData);
-        SocketManager.Instance.SendDataOnLine(req, false);
+        __GameNetManager.SendMsg(req, false);
     }
 
     private void OnTable1BtnClick()
@@ -535,14 +535,14 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         EnterToRandomRoom(3);
     }
 
-    private void OnMsgBoxOKPressed(UIMessageBoxPage.MessageBoxResult result)
+    private void OnMsgBoxOKPressed(MessageButtonType result)
     {
-        MessageBoxMgr.CloseMessageBox(MessageBoxMgr.MessageBoxId);
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
     }
 
     private void OnRoomItemClickCallback(enTableType tableType)
     {
-        SoundManager.Instance.PlaySfxUI(SoundConfig.SFX_UI_CLICK);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (RoomItemDataDic.ContainsKey(tableType))
         {
             List<UIRoomCasinoRoulettePageItem.TableData> datas = RoomItemDataDic[tableType];
@@ -556,23 +556,23 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         mButtonRootV.SetActive(false);
         GameID = gameId;
 
-        GlobalEventNotify.Instance.RemoveListener((int)DefineEnum.MessageDataId.NEW_SWITCH_HOST_Lucky_Roulette_SC_SubscriptionRoomList, OnSwitchHostNewCallback);
-        GlobalEventNotify.Instance.AddListener((int)DefineEnum.MessageDataId.NEW_SWITCH_HOST_Lucky_Roulette_SC_SubscriptionRoomList, OnSwitchHostNewCallback);
-        GlobalEventNotify.Instance.RemoveListener((int)DefineEnum.MessageDataId.NEW_SWITCH_HOST_Lucky_Roulette_CS_SubscriptionRoomList, OnLeaveRoomCallback);
-        GlobalEventNotify.Instance.AddListener((int)DefineEnum.MessageDataId.NEW_SWITCH_HOST_Lucky_Roulette_CS_SubscriptionRoomList, OnLeaveRoomCallback);
+        GlobalEventNotify.GetInstance().RemoveEvent(EventType.RoomListRefresh, OnSwitchHostNewCallback);
+        GlobalEventNotify.GetInstance().AddEvent(EventType.RoomListRefresh, OnSwitchHostNewCallback);
+        GlobalEventNotify.GetInstance().RemoveEvent(EventType.LeaveNumberGameLobby, OnLeaveRoomCallback);
+        GlobalEventNotify.GetInstance().AddEvent(EventType.LeaveNumberGameLobby, OnLeaveRoomCallback);
 
-        LobbyManager.Instance.box(gameId,-10);
+        LobbyManager.GetInstance().subscribeRefreshRoom(gameId,-10);
         _nextRequireTime = Time.time + _waitServerTime;
-        if (!string.IsNullOrEmpty(LobbyManager.Instance.GetReloadTip()))
+        if (!string.IsNullOrEmpty(LobbyManager.GetInstance().GetReloadTip()))
         {
             //进入房间失败提示
-            GameObject tipDialogPage = MessageBoxMgr.CreateAndShowMessageBoxBtns(MessageBoxMgr.TipsMsgBoxId, false);
+            GameObject tipDialogPage = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (tipDialogPage)
             {
                 UITipsPage tipPage = tipDialogPage.GetComponent<UITipsPage>();
                 if (tipPage != null)
                 {
-                    tipPage.Show(LobbyManager.Instance.GetReloadTip(), 2.0f);
+                    tipPage.OpenTipsPage(LobbyManager.GetInstance().GetReloadTip(), 2.0f);
                 }
             }
         }
@@ -580,27 +580,27 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void OnLeaveRoomCallback(int nId, object param)
     {
-        MessageData_SCLeaveLobby roleData = param as MessageData_SCLeaveLobby;
-        ClientProto.SC_SUBS_LEAVE_NUMBERGAME_LOBBY enData = roleData.msgBody;
+        ClientProto.SC_SUBS_LEAVE_NUMBERGAME_LOBBY roleData = param as ClientProto.SC_SUBS_LEAVE_NUMBERGAME_LOBBY;
+        ClientProto.SC_SUBS_LEAVE_NUMBERGAME_LOBBY enData = roleData;
 
         if (enData.isOk)
         {
-            if (UILobby.Instance() != null)
+            if (UILobby.Instance != null)
             {
-                UILobby.Instance().BackLobby();
+                UILobby.Instance.BackLobby();
             }
-            else if (UILobbyForVerticalReal.Instance() != null)
+            else if (UILobby.Instance != null)
             {
-                UILobbyForVerticalReal.Instance().BackLobby();
+                UILobby.Instance.BackLobby();
             }
         }
         else
         {
             //提示进入失败
-            GameObject msgtipDialogPage = MessageBoxMgr.CreateAndShowMessageBoxBtns(MessageBoxMgr.TipsMsgBoxId, false);
+            GameObject msgtipDialogPage = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (msgtipDialogPage)
             {
-                string  strMessage = LocManager.Instance.GetText(LangType.KEY_GAME7_LOBBY_LEAVE_ERROR);
+                string  strMessage = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_LEAVE_ERROR);
                 strMessage = strMessage.Replace("{ROOMID}", enData.inRoomId.ToString());
                 strMessage = strMessage.Replace("{BLINDMIN}", UIGame7Config.GetKg(enData.blindMin));
                 strMessage = strMessage.Replace("{BLINDMAX}", UIGame7Config.GetKg(enData.blindMax));
@@ -610,13 +610,13 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                 switch (enData.roomType)
                 {
                     case 2:
-                        strRoomType = LocManager.Instance.GetText(LangType.KEY_GAME7_LOBBY_TABLE_TITLE_24);
+                        strRoomType = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24);
                         break;
                     case 3:
-                        strRoomType = LocManager.Instance.GetText(LangType.KEY_GAME7_LOBBY_TABLE_TITLE_36);
+                        strRoomType = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36);
                         break;
                     case 4:
-                        strRoomType = LocManager.Instance.GetText(LangType.KEY_GAME7_LOBBY_TABLE_TITLE_50);
+                        strRoomType = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50);
                         break;
                     default:
                         break;
@@ -626,7 +626,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                 switch (enData.inGameId)
                 {
                     case "7":
-                        game7Name = LocManager.Instance.GetText(LangType.KEY_GAME7_GAME_NAME) + " : ";
+                        game7Name = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_GAME_NAME) + " : ";
                         strMessage = strMessage.Replace("{ROOMTYPE}", strRoomType);
                         break;
                     default:
@@ -634,7 +634,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                 }
                 strMessage = game7Name + strMessage;
                 UITipsPage tipPage = msgtipDialogPage.GetComponent<UITipsPage>();
-                tipPage.Show(strMessage, 2.0f);
+                tipPage.OpenTipsPage(strMessage, 2.0f);
             }
         }
     }
@@ -653,7 +653,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     void OnClickBkgBtn()
     {
-        SoundManager.Instance.PlaySfxUI(SoundConfig.SFX_UI_CLICK);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         mButtonRoot.SetActive(false);
         mButtonRootV.SetActive(false);
         CloseCoordinateListener();
@@ -675,8 +675,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveListener((int)DefineEnum.MessageDataId.NEW_SWITCH_HOST_Lucky_Roulette_SC_SubscriptionRoomList, OnSwitchHostNewCallback);
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveListener((int)DefineEnum.MessageDataId.NEW_SWITCH_HOST_Lucky_Roulette_CS_SubscriptionRoomList, OnLeaveRoomCallback);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(EventType.RoomListRefresh, OnSwitchHostNewCallback);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(EventType.LeaveNumberGameLobby, OnLeaveRoomCallback);
         }
         mHomeBtn.onClick.RemoveAllListeners();
         mHomeBtnV.onClick.RemoveAllListeners();

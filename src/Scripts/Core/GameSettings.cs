@@ -45,11 +45,15 @@ public enum EventType
     QueryJackpotWinListResp,
     OPEN_QUICK,
     PurchaseSuccess,
+    RoomListRefresh,
+    LeaveNumberGameLobby,
     UpdateCoin = 18,
     QueryBank = 20,
     InsertBank = 21,
     QueryDepositRule = 28,
     QueryBankRecord = 29,
+    GameRoomBroadCast = 40,
+    GameRoomRevert = 41,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

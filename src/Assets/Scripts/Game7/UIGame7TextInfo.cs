@@ -109,11 +109,11 @@ namespace Game7
             }
             if (mPeriodeLiveText)
             {
-                mPeriodeLiveText.text = LMMonoSingleton<LocManager>.GetInstance().GetLocalText(TextKeys.KEY_GAME7_TEXT_PERIODE) + a;
+                mPeriodeLiveText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_TEXT_PERIODE) + a;
             }
         }
 
-        public void SetPlayerInfoText(string a, long b, bool c, float d)
+        public void SetPlayerInfoText(string a, long b, bool c = false, float d = 0)
         {
             if (mPlayerInfoTextH)
             {
@@ -126,7 +126,7 @@ namespace Game7
                     }
                     else
                     {
-                        mPlayerNumbTextH.text = NumberFormat.FormatChips(b);
+                        mPlayerNumbTextH.text = NumberFormat.CoinFormat(b);
                     }
                 }
             }
@@ -141,7 +141,7 @@ namespace Game7
                     }
                     else
                     {
-                        mPlayerNumbTextV.text = NumberFormat.FormatChips(b);
+                        mPlayerNumbTextV.text = NumberFormat.CoinFormat(b);
                     }
                 }
             }
@@ -149,7 +149,7 @@ namespace Game7
 
         public void SetWinLose(long a = 0)
         {
-            mWinLoseText.text = NumberFormat.FormatChips(a);
+            mWinLoseText.text = NumberFormat.CoinFormat(a);
             if (a >= 0)
             {
                 mWinLoseText.color = Color.green;
@@ -160,7 +160,7 @@ namespace Game7
             }
         }
 
-        public void SetTotalBetText(long a, bool b, float c)
+        public void SetTotalBetText(long a, bool b = false, float c = 0)
         {
             if (mTotalChipsTextH && mTotalChipsTextV)
             {
@@ -171,8 +171,8 @@ namespace Game7
                 }
                 else
                 {
-                    mTotalChipsTextH.text = NumberFormat.FormatChips(a);
-                    mTotalChipsTextV.text = NumberFormat.FormatChips(a);
+                    mTotalChipsTextH.text = NumberFormat.CoinFormat(a);
+                    mTotalChipsTextV.text = NumberFormat.CoinFormat(a);
                 }
             }
         }
@@ -188,8 +188,8 @@ namespace Game7
                 }
                 else
                 {
-                    mConfirmBetTextH.text = NumberFormat.FormatChips(a);
-                    mConfirmBetTextV.text = NumberFormat.FormatChips(a);
+                    mConfirmBetTextH.text = NumberFormat.CoinFormat(a);
+                    mConfirmBetTextV.text = NumberFormat.CoinFormat(a);
                 }
             }
         }
@@ -208,15 +208,15 @@ namespace Game7
 
         public void CountForWaite(int a, int b)
         {
-            mDaojishiInfoTextH.text = LMMonoSingleton<LocManager>.GetInstance().GetLocalText(TextKeys.KEY_GAME7_TIME_WAITE);
-            mDaojishiInfoTextV.text = LMMonoSingleton<LocManager>.GetInstance().GetLocalText(TextKeys.KEY_GAME7_TIME_WAITE);
+            mDaojishiInfoTextH.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_TIME_WAITE);
+            mDaojishiInfoTextV.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_TIME_WAITE);
             StartCount(a, b);
         }
 
         public void CountForStart(int a, int b)
         {
-            mDaojishiInfoTextH.text = LMMonoSingleton<LocManager>.GetInstance().GetLocalText(TextKeys.KEY_GAME7_TIME_START);
-            mDaojishiInfoTextV.text = LMMonoSingleton<LocManager>.GetInstance().GetLocalText(TextKeys.KEY_GAME7_TIME_START);
+            mDaojishiInfoTextH.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_TIME_START);
+            mDaojishiInfoTextV.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_TIME_START);
             StartCount(a, b);
         }
 
@@ -240,11 +240,11 @@ namespace Game7
             mDaojishiNumTextV.enabled = false;
 
             mDaojishiStopTextH.enabled = true;
-            mDaojishiStopTextH.text = LMMonoSingleton<LocManager>.GetInstance().GetLocalText(TextKeys.KEY_GAME7_TIME_DEALING);
+            mDaojishiStopTextH.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_TIME_DEALING);
             mDaojishiStopTextH.color = Color.black;
 
             mDaojishiStopTextV.enabled = true;
-            mDaojishiStopTextV.text = LMMonoSingleton<LocManager>.GetInstance().GetLocalText(TextKeys.KEY_GAME7_TIME_DEALING);
+            mDaojishiStopTextV.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_TIME_DEALING);
             mDaojishiStopTextV.color = Color.black;
 
             mDaojishiVerticalBKGImg.color = StartDealingBgImgColor;
@@ -279,11 +279,11 @@ namespace Game7
             mDaojishiNumTextV.enabled = false;
 
             mDaojishiStopTextH.enabled = true;
-            mDaojishiStopTextH.text = LMMonoSingleton<LocManager>.GetInstance().GetLocalText(TextKeys.KEY_GAME7_TIME_STOP);
+            mDaojishiStopTextH.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_TIME_STOP);
             mDaojishiStopTextH.color = Color.black;
 
             mDaojishiStopTextV.enabled = true;
-            mDaojishiStopTextV.text = LMMonoSingleton<LocManager>.GetInstance().GetLocalText(TextKeys.KEY_GAME7_TIME_STOP);
+            mDaojishiStopTextV.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_TIME_STOP);
             mDaojishiStopTextV.color = Color.black;
 
             mDaojishiVerticalBKGImg.color = StartDealingBgImgColor;
@@ -346,7 +346,7 @@ namespace Game7
 
                     if (1 <= CurTimeCount && CurTimeCount <= 11 && IsTick)
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundKeys.ROULETTE_TICK));
+                        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_TICK);
 
                     }
                     else
@@ -500,7 +500,7 @@ namespace Game7
             if (mPlayerHeadImage)
             {
                 int HeadIconId = 0;
-                ClientProto.AccountBaseInfo mUserBaseInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBInfo();
+                ClientProto.AccountBaseInfo mUserBaseInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
                 if (mUserBaseInfo != null)
                 {
                     string HeadIconIdStr = mUserBaseInfo.icon;
@@ -513,7 +513,7 @@ namespace Game7
                         HeadIconId = int.Parse(HeadIconIdStr);
                     }
                 }
-                Sprite tempImg = UserPortraitMgr.GetMahjongIcon(HeadIconId);
+                Sprite tempImg = UIUtility.GetHeadSprite(HeadIconId);
                 mPlayerHeadImage.sprite = tempImg;
             }
 
@@ -560,10 +560,10 @@ namespace Game7
                 {
                     long final = (long)x;
                     long temp = final;
-                    target.text = NumberFormat.FormatChips(temp);
+                    target.text = NumberFormat.CoinFormat(temp);
                 }, TempCount, endCount, d).SetDelay(c).OnComplete(delegate ()
                 {
-                    target.text = NumberFormat.FormatChips(endCount);
+                    target.text = NumberFormat.CoinFormat(endCount);
                 });
                 TweenerLst.Add(TempTweener);
                 return TempTweener;

@@ -6,18 +6,18 @@ public class UIGame7LocText : MonoBehaviour
 {
     public int locID;
 
-    public Game7LocType locType;
+    public LocKey locType;
 
     public void SetLocText()
     {
         string text = string.Empty;
         if (this.locID > 0)
         {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetLocText((Game7LocType)this.locID);
+            text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)this.locID);
         }
         else
         {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetLocText(this.locType);
+            text = LMMonoSingleton<LocManager>.GetInstance().GetText(this.locType);
         }
         if (text != null && text.Length > 0)
         {
@@ -61,13 +61,13 @@ public class UIGame7LocText : MonoBehaviour
         this.SetLocText();
     }
 
-    public void reloadLocText(Game7LocType a)
+    public void reloadLocText(LocKey a)
     {
         this.locID = (int)a;
         this.SetLocText();
     }
 
-    public void reloadLocType(Game7LocType lid)
+    public void reloadLocType(LocKey lid)
     {
         this.locID = (int)lid;
         this.SetLocText();

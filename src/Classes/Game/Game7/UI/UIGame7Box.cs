@@ -34,7 +34,7 @@ namespace Game7
             mButtonClose.onClick.RemoveAllListeners();
             mButtonOk.onClick.AddListener(delegate ()
             {
-                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetLocText(SoundLocType.ROULETTE_CLICK2));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
                 gameObject.SetActive(false);
                 if (okEvent != null)
                 {
@@ -43,17 +43,17 @@ namespace Game7
             });
             mBuutonCancle.onClick.AddListener(delegate ()
             {
-                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetLocText(SoundLocType.ROULETTE_CLICK2));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
                 gameObject.SetActive(false);
             });
             mBkgClick.onClick.AddListener(delegate ()
             {
-                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetLocText(SoundLocType.ROULETTE_CLICK2));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
                 gameObject.SetActive(false);
             });
             mButtonClose.onClick.AddListener(delegate ()
             {
-                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetLocText(SoundLocType.ROULETTE_CLICK2));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
                 gameObject.SetActive(false);
             });
         }

@@ -17,62 +17,62 @@ namespace Game7
         {
             UIGame7Root.Instance.SendLeaveRequest();
 
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         }
 
         private void HandleLimitButtonClick()
         {
             UIGame7Root.Instance.HandleLimitClick();
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         }
 
         private void HandleStatisticButtonClick()
         {
             UIGame7Root.Instance.SendDataRequest("统计", true);
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         }
 
         private void HanldeHistoryButtonClick()
         {
             UIGame7Root.Instance.SendDataRequest("历史", true);
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         }
 
         private void HandlePayoutButtonClick()
         {
             UIGame7Root.Instance.HandlePayoutClick();
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         }
 
         private void HandleUndoButtonClick()
         {
             UIGame7Root.Instance.SendUndoBet();
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         }
 
         private void HandleClearButtonClick()
         {
             UIGame7Root.Instance.SendClearBet();
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
         }
 
         private void HanldleSameButtonClick()
         {
             UIGame7Root.Instance.SendSameBet();
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         }
 
         private void Handle2XButtonClick()
         {
             UIGame7Root.Instance.Send2XBet();
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         }
 
         private void HandleConfirmButtonClick()
         {
             UIGame7Root.Instance.SendConfirmBet();
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CLICK2));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         }
         #endregion
 
@@ -248,7 +248,7 @@ namespace Game7
                     }
                 }
             }
-            SoundManager.GetInstance().PlayOnce(LocManager.GetInstance().GetAudio(AudioType.ROULETTE_CHIPS));
+            SoundManager.GetInstance().SetSEValue(RouletteSound.ROULETTE_CHIPS);
         }
 
         /// <summary>

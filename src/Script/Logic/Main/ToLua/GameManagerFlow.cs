@@ -2,6 +2,8 @@
 public enum enFunc
 {
     enFunc_Default,
+    /// <summary>Back to the room list of the number game the player leaves.</summary>
+    enFunc_NumbergamePage,
 }
 
 public partial class GameManager

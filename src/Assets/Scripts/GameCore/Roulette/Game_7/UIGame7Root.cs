@@ -1,5 +1,4 @@
 using Game12;
-using LobbyLogic.NetWork.ResponseHandle;
 using UnityEngine;
 
 using System;
@@ -115,7 +114,7 @@ namespace Game7
 		Dictionary<int,long> mConfirmBeNumberDic = new Dictionary<int, long>();
 		Dictionary<int,long> mTotalCofmNumberDIc = new Dictionary<int, long>();
 
-		List<lb> CurTenWinType = new List<lb> ();
+		List<enOddsType> CurTenWinType = new List<enOddsType> ();
 
 		List<int> mWinGameBetDIc = new List<int>();
 
@@ -140,8 +139,8 @@ namespace Game7
 					mBoxInfoScp.CloseBox ();
 				else 
 				mBoxInfoScp.OpenBox (
-						LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_BOX_TITLE_LEAVE),
-						LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_BOX_CONTENT_LEAVE), HandleLeaveRequest
+						LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_TITLE_LEAVE),
+						LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_CONTENT_LEAVE), HandleLeaveRequest
 					);
 			}
 
@@ -152,7 +151,7 @@ namespace Game7
 					if (mWhirlMgScp.ChangeWhirl (enSceneStatus.VerticalScreen)) 
 					{
 					if(m_FloatingBox) m_FloatingBox.Close();
-					LMMonoSingleton<GameManager> .GetInstance().bfw (false);
+					LMMonoSingleton<GameManager>.GetInstance().SetLandscape(false);
 					mDataBaseScp.CloseAllPage ();
 					mTableButtonsScp.ShowDataClickImg (string.Empty);
 					}
@@ -163,7 +162,7 @@ namespace Game7
 					if (mWhirlMgScp.ChangeWhirl (enSceneStatus.HorizontalScreen)) 
 					{
 					if(m_FloatingBox) m_FloatingBox.Close();
-					LMMonoSingleton<GameManager> .GetInstance().bfw (true);
+					LMMonoSingleton<GameManager>.GetInstance().SetLandscape(true);
 					HandleSpecialOpen();
 					}
 				}
@@ -192,7 +191,7 @@ namespace Game7
 
 		void HandleRoomRevertEvent (int nType, object param)
 		{
-			ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+			ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 			if (body == null)
 			{
 				return;
@@ -202,7 +201,7 @@ namespace Game7
 			if (body.isReconnect)
 			{
 				ClientProto.FixRoomInfo roomInfo = body.roomInfo;
-				Poker7Proto.PveRoomPoker7Info info = JsonUtility.FromJson<Poker7Proto.PveRoomPoker7Info>(roomInfo.fixRoomPrivate);
+				RouletteProto.PveRoomRouletteInfo info = JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(roomInfo.fixRoomPrivate);
 
 				if (info.gameStatus.logicSeq != 0 && info.gameStatus.logicSeq == LogicSeq)
 				{
@@ -321,8 +320,8 @@ namespace Game7
 			if (LogicSeq != logicSeq && LogicSeq != logicSeq - 1 && LogicSeq != logicSeq - 2) {
 				Debug.LogError ("ProcessNeedRevertGame:" + logicSeq + ":" + LogicSeq);
 				LogicSeq = -1;
-				mz.byr (Time.realtimeSinceStartup + 2f);
-				mz.bzi ();
+				__GameNetManager.SetGetHeartTime(Time.realtimeSinceStartup + 2f);
+				__GameNetManager.SendReconnectConfirm();
 				return true;
 			} else {
 				LogicSeq = logicSeq;
@@ -336,8 +335,8 @@ namespace Game7
 			if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id.CompareTo (playerid) == 0 && LogicSeq != logicSeq && LogicSeq != logicSeq - 1 && LogicSeq != logicSeq - 2) {
 				Debug.LogError ("ProcessNeedRevertGame:" + logicSeq + ":" + LogicSeq);
 				LogicSeq = -1;
-				mz.byr (Time.realtimeSinceStartup + 2f);
-				mz.bzi ();
+				__GameNetManager.SetGetHeartTime(Time.realtimeSinceStartup + 2f);
+				__GameNetManager.SendReconnectConfirm();
 				return true;
 			}
 			LogicSeq = logicSeq;
@@ -354,12 +353,12 @@ namespace Game7
 				return;
 			if (!string.IsNullOrEmpty (param.errorMsg)) {
 				ShowTips (param.errorMsg);
-				LMMonoSingleton<SoundManager>.GetInstance ().cbb (LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_CHIPADDON));
+				LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_CHIPADDON);
 				return;
 			}
 
             if (param.newBetLists == null || param.newBetLists.Length == 0) {
-				ShowTips (LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_PROMPT_BET_2XBET), 2);
+				ShowTips (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_2XBET), 2);
 			} else {
 				ClearUnConfirmBet ();
                 foreach (RouletteProto.oneBet n in param.newBetLists) {
@@ -369,7 +368,7 @@ namespace Game7
 				}
 				mTextInfoScp.SetTotalBetText (CurUnConfirmChips);
 			}
-			LMMonoSingleton<SoundManager>.GetInstance ().cbb( LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_CHIPADDON));
+			LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_CHIPADDON);
 		}
 
 		/// <summary>
@@ -388,9 +387,9 @@ namespace Game7
 			mTextInfoScp.SetTotalBetText (CurUnConfirmChips);
 			mTextInfoScp.SetPlayerInfoText (CurPlayerInfo.playerNickName,CurTotalJotten);
 			mTableButtonsScp.SetMidBetButtonShow ();
-			LMMonoSingleton<SoundManager>.GetInstance ().cbb (LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_CHIPADDON));
+			LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_CHIPADDON);
 			if (CurErrorOddsIndex != -1) {
-				string result = LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_CONFIRM_ERROR);
+				string result = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
 				result = string.Format (result, UIGame7Config.GetKg (CurAllMinBlind [CurErrorOddsIndex]), UIGame7Config.GetKg (CurAllMaxBlind [CurErrorOddsIndex]));
 				ShowTips (result);
 			}
@@ -405,7 +404,7 @@ namespace Game7
 			if (param.playerid.CompareTo (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
 				return;
 			if (mUnConfirmNumberDic.Count == 0) {
-				ShowTips (LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_PROMPT_BET_UNDO), 2);
+				ShowTips (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_UNDO), 2);
 				return;
 			}
 			ClearUnConfirmBet ();
@@ -416,7 +415,7 @@ namespace Game7
 				SaveBetDicFormOneBet (true, n);
 			}
 			mTextInfoScp.SetTotalBetText (CurUnConfirmChips);
-			LMMonoSingleton<SoundManager>.GetInstance ().cbb (LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_CHIPADDON));
+			LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_CHIPADDON);
 
 			if (mUnConfirmNumberDic.Count == 0 && mConfirmBeNumberDic.Count == 0)
 				mTableButtonsScp.SetStartBetButtonShow ();
@@ -425,7 +424,7 @@ namespace Game7
 
 			foreach(KeyValuePair<int,long> v in mUnConfirmNumberDic)
 			{
-				lb temp_lb;
+				enOddsType temp_lb;
 				TransformTypeFromIndexType (out temp_lb,v.Key);
 				if (CurAllMinBlind [(int)temp_lb] > v.Value || v.Value > CurAllMaxBlind [(int)temp_lb])
 				{
@@ -444,7 +443,7 @@ namespace Game7
 			if (param.playerid.CompareTo (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
 				return;
 			if (mUnConfirmNumberDic.Count == 0) {
-				ShowTips (LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_PROMPT_BET_CLEAR), 2);
+				ShowTips (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_CLEAR), 2);
 				return;
 			}
 			ClearUnConfirmBet ();
@@ -467,7 +466,7 @@ namespace Game7
 			if (!string.IsNullOrEmpty (param.errorMsg)) {
 				mTableTipsScp.Show (param.errorMsg);
 			} else if (param.newBetLists == null || param.newBetLists.Length==0) {
-				ShowTips (LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_PROMPT_BET_SAME), 2);
+				ShowTips (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_SAME), 2);
 			} else {
 				ClearUnConfirmBet ();
 				for (int i = 0; i < param.newBetLists.Length; i++) {
@@ -475,7 +474,7 @@ namespace Game7
 					CurUnConfirmChips += param.newBetLists [i].betCount;
 					SaveBetDicFormOneBet (true, param.newBetLists [i]);
 				}
-				LMMonoSingleton<SoundManager>.GetInstance ().cbb (LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_CHIPADDON));
+				LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_CHIPADDON);
 				mTableButtonsScp.SetMidBetButtonShow ();
 			}
 			mTextInfoScp.SetTotalBetText (CurUnConfirmChips);
@@ -495,9 +494,9 @@ namespace Game7
 			print ("cur waite time is " + param.waitTime);
 			SetGameStatus (enGameState.enGameState_bet, param.waitTime, param.waitTime);
 			ShowTips (mArtFontPlaceBetsSpt, 2);
-			LMMonoSingleton<SoundManager>.GetInstance ().cbb (LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_PLACEYOURBETS));
+			LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_PLACEYOURBETS);
 
-			m_LiveStream.fot (param.vedioAddress, true);
+			m_LiveStream.PlayLive (param.vedioAddress, true);
 		}
 
 		/// <summary>
@@ -533,7 +532,7 @@ namespace Game7
 			if (param.playerid.CompareTo (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0) {
 				foreach (RouletteProto.oneBet p in param.betConfirm)
 				{
-					int index = TransformBetTypeIndex ((lb)p.betType, p.betStart);
+					int index = TransformBetTypeIndex ((enOddsType)p.betType, p.betStart);
 					SaveTotalConfmFromOneBet (p);
 				}
 				return;
@@ -550,7 +549,7 @@ namespace Game7
 			CurPlayerInfo.jetton = CurTotalJotten;
 			ResetPlayerInfoText (true, 0);
 			ShowTips (mArtFontBetConfirmSpt,2);
-			LMMonoSingleton<SoundManager>.GetInstance ().cbb (LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_BETCONFIRM));
+			LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_BETCONFIRM);
 			if (mDataBaseScp.CurPageIsHistory)
 				SendDataRequest ("历史");
 		}
@@ -566,7 +565,7 @@ namespace Game7
 			Debug.Log ("----------> process result");
 
 			if (param.ball == 0) {
-				ShowTips (LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_RESULT_LATER), 2);
+				ShowTips (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_RESULT_LATER), 2);
 				return;
 			}
 			CurPlayerInfo.playerNickName = param.nowPlayer.nickName;
@@ -581,9 +580,9 @@ namespace Game7
 			SetGameStatus (enGameState.enGameState_result, 0, 0, false);
 			this.mResultScp.SetResult (param.nowPlayer.winLose >= 0, param.ball, param.nowPlayer.winLose, param.nowPlayer.confirmBet!=0);
 			this.mResultScp.Show (param.nowPlayer.confirmBet!=0 && param.winBet != null && param.winBet.Length>0);
-			mDataBaseScp.SetData (UIGame7DataBase.enDataPageType.Statistic);
+			mDataBaseScp.SetData (UIGame7DataBase.enDataPageType.Statistic, BigballList);
 			int t = 11 + (param.ball == 0 ? 50 : param.ball) - 1;
-			LMMonoSingleton<SoundManager>.GetInstance ().cbb ( LMMonoSingleton<LocManager> .GetInstance().bup((bt)t));
+			LMMonoSingleton<SoundManager>.GetInstance().SetSEValue((RouletteSound)t);
 
 			if (param.nowPlayer.confirmBet != 0) {
 				if (param.winBet != null) {
@@ -600,14 +599,14 @@ namespace Game7
 
 					for (int i = 0; i < param.winBet.Length; i++) {
 						if (CurTenWinType.Contains (param.winBet [i].betType)) {
-							LMMonoSingleton<SoundManager>.GetInstance ().cbb (LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_LUCKYWIN));
+							LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_LUCKYWIN);
 							special = true;
 							break;
 						}
 					}
 
 					if(!special)
-					LMMonoSingleton<SoundManager>.GetInstance ().cbb (LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_BETWIN));
+					LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_BETWIN);
 				}
 				
 			} else {
@@ -659,9 +658,9 @@ namespace Game7
 				if (param.his [j].gameId.Equals ("7")) {
 					history.game = TransformRoomType ((RoomType)param.his [j].roomType);
 				} else if (param.his [j].gameId.Equals ("12")) {
-					history.game = LMMonoSingleton<LocManager>.GetInstance().bty(p.KEY_GAME12_TITLE);
+					history.game = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME12_TITLE);
 				} else if (param.his [j].gameId.Equals ("13")) {
-					history.game = LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_TITLE);
+					history.game = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME13_TITLE);
 				}
 
 				this.mDataBaseScp.SetData (UIGame7DataBase.enDataPageType.History, history);
@@ -678,9 +677,9 @@ namespace Game7
 					if (param.his [i].gameId.Equals ("7")) {
 						history.game = TransformRoomType ((RoomType)param.his [i].roomType);
 					} else if (param.his [i].gameId.Equals ("12")) {
-						history.game = LMMonoSingleton<LocManager>.GetInstance().bty(p.KEY_GAME12_TITLE);
+						history.game = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME12_TITLE);
 					} else if (param.his [i].gameId.Equals ("13")) {
-						history.game = LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_TITLE);
+						history.game = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME13_TITLE);
 					}
 
 					this.mDataBaseScp.SetData (UIGame7DataBase.enDataPageType.History, history);
@@ -693,7 +692,7 @@ namespace Game7
 			if(param.betLists==null)
 				return;
 			
-			mHistoryDetail.ern (param.betLists, param.ball, param.gameId);
+			mHistoryDetail.ShowDetail (param.betLists, param.ball, param.gameId);
 		}
 
 		void ProcessBetError (RouletteProto.SC_SUBS_BET_ERROR param)
@@ -711,29 +710,29 @@ namespace Game7
 			
 			if(param.result) {
 				if(param.jetton > -999999999)
-					LMMonoSingleton<LoginManager>.GetInstance().bxk(param.jetton);
-				if (mm.yw()== "CStateGame")
+					LMMonoSingleton<LoginManager>.GetInstance().setAllCoin(param.jetton);
+				if (__StateStack._NowStateScriptName()== "CStateGame")
 				{
-					mm.yn("CStateHome",false);
-					LMMonoSingleton<LobbyManager>.GetInstance().bkb("" );
+					__StateStack.SwitchState("CStateHome", false);
+					LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason("" );
 					if(!String.IsNullOrEmpty(param.reason)&& param.reason!="0") {
 						int k;
 						if(int.TryParse(param.reason, out k)) {
-							LMMonoSingleton<LobbyManager>.GetInstance().bkb(LMMonoSingleton<LocManager> .GetInstance().btu((a)k));
+							LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)k));
 						}
 						else {
-							LMMonoSingleton<LobbyManager>.GetInstance().bkb(param.reason);
+							LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(param.reason);
 						}
 					}
-					Debug.LogError ("backReason444:"+LMMonoSingleton<LobbyManager>.GetInstance().bka()+":");
+					Debug.LogError ("backReason444:"+LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason()+":");
 
 					if (LoginManager.IsVerticalMode) {
 						if (mWhirlMgScp.GetCurScenceStatus () == enSceneStatus.VerticalScreen) {
-							LMMonoSingleton<GameManager> .GetInstance().bfw(true);
+							LMMonoSingleton<GameManager>.GetInstance().SetLandscape(true);
 							if (Input.deviceOrientation != DeviceOrientation.Portrait || Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
 								Screen.orientation = ScreenOrientation.LandscapeLeft;
 						} else {
-							LMMonoSingleton<GameManager> .GetInstance().bfw(false);
+							LMMonoSingleton<GameManager>.GetInstance().SetLandscape(false);
 							Screen.orientation = ScreenOrientation.Portrait;
 						}
 					}
@@ -759,7 +758,7 @@ namespace Game7
 				case "历史":
 					RouletteProto.SC_SUBS_QUERY_ROW_HISTORY s = new RouletteProto.SC_SUBS_QUERY_ROW_HISTORY ();
 					string data = JsonUtility.ToJson (s);
-					mn.bbb(ClientProto.PBGameMessageType.CMD_GAME_MESSAGE,CurGameId,14, data);
+					__GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = CurGameId, subcmd = 14, data = data }));
 					break;
 				default:
 					break;
@@ -802,18 +801,18 @@ namespace Game7
 			mDataBaseScp.MyStart ();
 			mTableButtonsScp.MyStart ();
 			m_LiveStream.MyStart();
-			LMMonoSingleton<SoundManager>.GetInstance ().cau (LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_BG), true);
-			if (LMMonoSingleton<GameManager>.GetInstance().bfv())
+			LMMonoSingleton<SoundManager>.GetInstance().ChangeBGM(RouletteSound.ROULETTE_BG);
+			if (LMMonoSingleton<GameManager>.GetInstance().IsLandscape())
 				HandleSpecialOpen ();
 
-			LMMonoSingleton<GlobalEventNotify> .GetInstance().tc (9, HandleGameMessageEvent);
-			LMMonoSingleton<GlobalEventNotify> .GetInstance().tc (14, HandleRoomRevertEvent);
+			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.GameRoomBroadCast, HandleGameMessageEvent);
+			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.GameRoomRevert, HandleRoomRevertEvent);
 
 			CurErrorOddsIndex = -1;
 			IsFirst = true;
 			UpdateRoom ();
-			LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
-			mHistoryDetail.ero();
+			LMMonoSingleton<LobbyManager>.GetInstance().GetCachedGameMessages().Clear();
+			mHistoryDetail.Init();
 		}
 
 		void Start()
@@ -861,13 +860,13 @@ namespace Game7
 			switch (roomType)
 			{
 				case RoomType.enRoomType_24ball:
-					result = LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_LOBBY_TABLE_TITLE_24);
+					result = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24);
 					break;
 				case RoomType.enRoomType_36ball:
-					result = LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_LOBBY_TABLE_TITLE_36);
+					result = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36);
 					break;
 				case RoomType.enRoomType_50ball:
-					result = LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_LOBBY_TABLE_TITLE_50);
+					result = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50);
 					break;
 				default:
 					break;
@@ -881,7 +880,7 @@ namespace Game7
 		void UpdateRoom()
 		{
 			//重连恢复
-			ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+			ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 			if (body == null)
 				return;
 
@@ -899,22 +898,22 @@ namespace Game7
 
 			if (IsFirst) {
 				IsFirst = false;
-				enSceneStatus state = LMMonoSingleton<GameManager>.GetInstance().bfv() ? enSceneStatus.VerticalScreen : enSceneStatus.HorizontalScreen;
+				enSceneStatus state = LMMonoSingleton<GameManager>.GetInstance().IsLandscape() ? enSceneStatus.HorizontalScreen : enSceneStatus.VerticalScreen;
 				switch (roomInfo.roomtype) {
 				case 2:
-					mTextInfoScp.SetTitle(LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_LOBBY_TABLE_TITLE_24));
+					mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24));
 					mWhirlMgScp.InitWhirl (enTableType.T24, state);
 					mTableChipsScp.Init (enTableType.T24);
 					CurTableType = enTableType.T24;
 					break;
 				case 3:
-					mTextInfoScp.SetTitle(LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_LOBBY_TABLE_TITLE_36));
+					mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36));
 					mWhirlMgScp.InitWhirl (enTableType.T36, state);
 					mTableChipsScp.Init (enTableType.T36);
 					CurTableType = enTableType.T36;
 					break;
 				case 4:
-					mTextInfoScp.SetTitle(LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_LOBBY_TABLE_TITLE_50));
+					mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50));
 					mWhirlMgScp.InitWhirl (enTableType.T50, state);
 					mTableChipsScp.Init (enTableType.T50);
 					CurTableType = enTableType.T50;
@@ -939,7 +938,7 @@ namespace Game7
 			CurUnConfirmChips = 0;
 			CurWinLose = 0;
 			BigballList = info.gameStatus.bigBallList;
-			mDataBaseScp.SetData (UIGame7DataBase.enDataPageType.Statistic);
+			mDataBaseScp.SetData (UIGame7DataBase.enDataPageType.Statistic, BigballList);
 
 			if (CurPlayerInfo.notSureBetList == null)
 				CurPlayerInfo.notSureBetList = new RouletteProto.oneBet[0];
@@ -953,7 +952,7 @@ namespace Game7
             mTextInfoScp.SetPeriodeText(info.gameStatus.gameUniqueId);
 			for (int i = 0; i < info.odds.Length; i++) {
 				if (info.odds [i] >= 10)
-					CurTenWinType.Add ((lb)i);
+					CurTenWinType.Add ((enOddsType)i);
 			}
 
 			PayoutData payout;
@@ -993,23 +992,23 @@ namespace Game7
 
 			if (info.blindMinLists != null && info.blindMaxLists != null) {
 				PayoutData payout2 = new PayoutData {
-					straight = new float[]{ info.blindMinLists [(int)lb.enOdds_straightSingle], info.blindMaxLists [(int)lb.enOdds_straightSingle] },
-					smallbig = new float[]{ info.blindMinLists [(int)lb.enOdds_smallBig], info.blindMaxLists [(int)lb.enOdds_smallBig] },
-					evenodd = new float[]{ info.blindMinLists [(int)lb.enOdds_evenOdd], info.blindMaxLists [(int)lb.enOdds_evenOdd] },
+					straight = new float[]{ info.blindMinLists [(int)enOddsType.enOdds_straightSingle], info.blindMaxLists [(int)enOddsType.enOdds_straightSingle] },
+					smallbig = new float[]{ info.blindMinLists [(int)enOddsType.enOdds_smallBig], info.blindMaxLists [(int)enOddsType.enOdds_smallBig] },
+					evenodd = new float[]{ info.blindMinLists [(int)enOddsType.enOdds_evenOdd], info.blindMaxLists [(int)enOddsType.enOdds_evenOdd] },
 				};
 				if (CurTableType == enTableType.T50) {
 					payout2.redblack = new float[2];
 					payout2.dozen = new float[2];
-					payout2.head = new float[]{ info.blindMinLists [(int)lb.enOdds_head], info.blindMaxLists [(int)lb.enOdds_head] };
-					payout2.evenoddbig = new float[]{ info.blindMinLists [(int)lb.enOdds_bigEvenOdd], info.blindMaxLists [(int)lb.enOdds_bigEvenOdd] };
-					payout2.evenoddsmall = new float[]{ info.blindMinLists [(int)lb.enOdds_smallEvenOdd], info.blindMaxLists [(int)lb.enOdds_smallEvenOdd] };
+					payout2.head = new float[]{ info.blindMinLists [(int)enOddsType.enOdds_head], info.blindMaxLists [(int)enOddsType.enOdds_head] };
+					payout2.evenoddbig = new float[]{ info.blindMinLists [(int)enOddsType.enOdds_bigEvenOdd], info.blindMaxLists [(int)enOddsType.enOdds_bigEvenOdd] };
+					payout2.evenoddsmall = new float[]{ info.blindMinLists [(int)enOddsType.enOdds_smallEvenOdd], info.blindMaxLists [(int)enOddsType.enOdds_smallEvenOdd] };
 				} else {
-					payout2.redblack = new float[]{ info.blindMinLists [(int)lb.enOdds_redBlack], info.blindMaxLists [(int)lb.enOdds_redBlack] };
-					payout2.dozen = new float[]{ info.blindMinLists [(int)lb.enOdds_dozen], info.blindMaxLists [(int)lb.enOdds_dozen] };
+					payout2.redblack = new float[]{ info.blindMinLists [(int)enOddsType.enOdds_redBlack], info.blindMaxLists [(int)enOddsType.enOdds_redBlack] };
+					payout2.dozen = new float[]{ info.blindMinLists [(int)enOddsType.enOdds_dozen], info.blindMaxLists [(int)enOddsType.enOdds_dozen] };
                     payout2.head = new float[2];
 					if (CurTableType == enTableType.T24) {
-						payout2.evenoddbig = new float[]{ info.blindMinLists [(int)lb.enOdds_bigEvenOdd], info.blindMaxLists [(int)lb.enOdds_bigEvenOdd] };
-						payout2.evenoddsmall = new float[]{ info.blindMinLists [(int)lb.enOdds_smallEvenOdd], info.blindMaxLists [(int)lb.enOdds_smallEvenOdd] };
+						payout2.evenoddbig = new float[]{ info.blindMinLists [(int)enOddsType.enOdds_bigEvenOdd], info.blindMaxLists [(int)enOddsType.enOdds_bigEvenOdd] };
+						payout2.evenoddsmall = new float[]{ info.blindMinLists [(int)enOddsType.enOdds_smallEvenOdd], info.blindMaxLists [(int)enOddsType.enOdds_smallEvenOdd] };
 					} else {
 						payout2.evenoddbig = new float[2];
 						payout2.evenoddsmall = new float[2];
@@ -1051,12 +1050,12 @@ namespace Game7
 				} else {
 					
 					ProcessGameRes (info.gameStatus.lastResult);
-					m_LiveStream.fot(info.gameStatus.vedioAddress, true);
+					m_LiveStream.PlayLive(info.gameStatus.vedioAddress, true);
 					return;
 				}
 			}
 			SetGameStatus (t, info.gameStatus.curOpAllSce, info.gameStatus.curOpRemainSec, false);
-			m_LiveStream.fot(info.gameStatus.vedioAddress, true);
+			m_LiveStream.PlayLive(info.gameStatus.vedioAddress, true);
 		}
 		#endregion
 
@@ -1074,7 +1073,7 @@ namespace Game7
 		public void ShowTipsWithTime0()
 		{
             mTableTipsScp.Show(mArtFontChipsBugouSpt);
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_NOMOREBET));
+            LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_NOMOREBET);
         }
 
 		public void ShowTips(Sprite sprt, float showTime = 2)
@@ -1089,10 +1088,10 @@ namespace Game7
 
 		void ShowTipsOutOfRange(int index)
 		{
-			lb type;
+			enOddsType type;
 			TransformTypeFromIndexType (out type, index);
 
-			string result = LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_CONFIRM_ERROR);
+			string result = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
 			result = string.Format (result, UIGame7Config.GetKg (CurAllMinBlind [(int)type]),UIGame7Config.GetKg (CurAllMaxBlind [(int)type]));
 			ShowTips (result);
 		}
@@ -1105,9 +1104,9 @@ namespace Game7
 			if (CurErrorOddsIndex == -1) {
 				RouletteProto.SC_SUBS_SEND_BET_CONFIRM s = new RouletteProto.SC_SUBS_SEND_BET_CONFIRM ();
 				string data = JsonUtility.ToJson (s);
-				mn.bbb(ClientProto.PBGameMessageType.CMD_GAME_MESSAGE,CurGameId,2, data);
+				__GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = CurGameId, subcmd = 2, data = data }));
 			} else {
-				string result2 = LMMonoSingleton<LocManager> .GetInstance().btx (k.KEY_GAME7_CONFIRM_ERROR);
+				string result2 = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
 				result2 = string.Format (result2, UIGame7Config.GetKg (CurAllMinBlind [CurErrorOddsIndex]), UIGame7Config.GetKg (CurAllMaxBlind [CurErrorOddsIndex]));
 				ShowTips (result2);
 			}
@@ -1117,14 +1116,14 @@ namespace Game7
 		{
 			RouletteProto.SC_SUBS_SEND_BET_UNDO s = new RouletteProto.SC_SUBS_SEND_BET_UNDO ();
 			string data = JsonUtility.ToJson (s);
-			mn.bbb(ClientProto.PBGameMessageType.CMD_GAME_MESSAGE,CurGameId,3 , data);
+			__GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = CurGameId, subcmd = 3, data = data }));
 		}
 
 		public void Send2XBet()
 		{
 			foreach (KeyValuePair<int,long> v in mUnConfirmNumberDic)
 			{
-				lb temp_lb;
+				enOddsType temp_lb;
 				TransformTypeFromIndexType (out temp_lb,v.Key);
 				if (CurAllMinBlind [(int)temp_lb] > v.Value*2 || v.Value*2 > CurAllMaxBlind [(int)temp_lb])
 				{
@@ -1135,21 +1134,21 @@ namespace Game7
 
 			RouletteProto.SC_SUBS_SEND_BET_2X S = new RouletteProto.SC_SUBS_SEND_BET_2X ();
 			string data = JsonUtility.ToJson (S);
-			mn.bbb(ClientProto.PBGameMessageType.CMD_GAME_MESSAGE,CurGameId,6 , data);
+			__GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = CurGameId, subcmd = 6, data = data }));
 		}
 
 		public void SendClearBet()
 		{
 			RouletteProto.SC_SUBS_SEND_BET_CLEAR S = new RouletteProto.SC_SUBS_SEND_BET_CLEAR ();
 			string data = JsonUtility.ToJson (S);
-			mn.bbb(ClientProto.PBGameMessageType.CMD_GAME_MESSAGE,CurGameId,4 , data);
+			__GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = CurGameId, subcmd = 4, data = data }));
 		}
 
 		public void SendSameBet()
 		{
 			RouletteProto.SC_SUBS_SEND_SAME_GAME S = new RouletteProto.SC_SUBS_SEND_SAME_GAME ();
 			string data = JsonUtility.ToJson (S);
-			mn.bbb(ClientProto.PBGameMessageType.CMD_GAME_MESSAGE,CurGameId,5 , data);
+			__GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = CurGameId, subcmd = 5, data = data }));
 		}
 
 		#endregion
@@ -1158,11 +1157,11 @@ namespace Game7
 		public void SendExternClickBet(int index)
         {
             if (CurTotalJotten - CurUnConfirmChips - CurOneChips < 0) {
-				ShowTips (LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2);
+				ShowTips (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2);
 				return;
 			}
 
-			lb type = lb.enOdds_straightSingle;
+			enOddsType type = enOddsType.enOdds_straightSingle;
 			int startNum = TransformTypeFromIndexType (out type, index);
 			
 			long addValue = 0;
@@ -1186,7 +1185,7 @@ namespace Game7
 				betCount = CurOneChips,
             };
 			string data = JsonUtility.ToJson (s);
-			mn.bbb(ClientProto.PBGameMessageType.CMD_GAME_MESSAGE,CurGameId,1, data);
+			__GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = CurGameId, subcmd = 1, data = data }));
 		}
 
 
@@ -1195,7 +1194,7 @@ namespace Game7
 			Debug.LogError ("CurOneChipsNow:" + CurOneChips);
 			if (CurTotalJotten - CurUnConfirmChips-CurOneChips < 0 )
 			{
-                ShowTips(LMMonoSingleton<LocManager> .GetInstance().btx(k.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2);
 				return;
 			}
 
@@ -1222,12 +1221,12 @@ namespace Game7
 
             RouletteProto.CS_SUBS_SEND_BET s = new RouletteProto.CS_SUBS_SEND_BET ()
             {
-                betType = lb.enOdds_straightSingle,
+                betType = enOddsType.enOdds_straightSingle,
 				betStart = index,
 				betCount = CurOneChips,
             };
 			string data = JsonUtility.ToJson (s);
-			mn.bbb(ClientProto.PBGameMessageType.CMD_GAME_MESSAGE,CurGameId,1, data);
+			__GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = CurGameId, subcmd = 1, data = data }));
 		}
 
 
@@ -1236,14 +1235,14 @@ namespace Game7
 		#region History Detail
 		public void SendHistoryDetail(int ball,string gameid,int id)
 		{
-			mHistoryDetail.erm (ball,gameid);
+			mHistoryDetail.OpenDetail (ball,gameid);
 
 			RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL r = new RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL ()
 			{
 				historyUniqueId = id,
 			};
 			string data = JsonUtility.ToJson (r);
-			mn.bbb(ClientProto.PBGameMessageType.CMD_GAME_MESSAGE,CurGameId,15, data);
+			__GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = CurGameId, subcmd = 15, data = data }));
 		}
 		#endregion
 
@@ -1291,7 +1290,7 @@ namespace Game7
 					HideResult ();
 					mTableChipsScp.HideTableMask ();
 					ShowTips (mArtFontStartdealingSpt, 2);
-					LMMonoSingleton<SoundManager>.GetInstance ().cbb (LMMonoSingleton<LocManager> .GetInstance().bup(bt.ROULETTE_STARTDEALING));
+					LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_STARTDEALING);
 					break;
 				}
 			case enGameState.enGameState_result:
@@ -1398,7 +1397,7 @@ namespace Game7
 		{
 			Dictionary<int, long> temp_dic = isUnConfirm ? mUnConfirmNumberDic : mConfirmBeNumberDic;
 
-			int index = TransformBetTypeIndex ((lb)p.betType, p.betStart);
+			int index = TransformBetTypeIndex ((enOddsType)p.betType, p.betStart);
 			if (index != -1) {
 				if (temp_dic.ContainsKey (index)) {
 					temp_dic [index]+= p.betCount;
@@ -1429,7 +1428,7 @@ namespace Game7
 
 		void SaveTotalConfmFromOneBet( RouletteProto.oneBet p)
 		{
-			int index = TransformBetTypeIndex ((lb)p.betType, p.betStart);
+			int index = TransformBetTypeIndex ((enOddsType)p.betType, p.betStart);
 			if (mTotalCofmNumberDIc.ContainsKey (index)) {
 				mTotalCofmNumberDIc [index]+= p.betCount;
 			} else {
@@ -1438,12 +1437,12 @@ namespace Game7
 			mTableChipsScp.SetOneBet (index, mTotalCofmNumberDIc[index], -1,-1,false);
 		}
 
-		int TransformBetTypeIndex(lb type, int num)
+		int TransformBetTypeIndex(enOddsType type, int num)
 		{
 			int currentIndex = -1;
 			int tableIndex = -1;
 			switch (type){
-				case lb.enOdds_straightSingle:{
+				case enOddsType.enOdds_straightSingle:{
 					currentIndex = num;
 					if(CurTableType == enTableType.T50)
 					{
@@ -1455,7 +1454,7 @@ namespace Game7
 					}
 					break;
 				}
-				case lb.enOdds_redBlack:{
+				case enOddsType.enOdds_redBlack:{
 					Color c = UIGame7Config.GetNumberColor (CurTableType, num);
 					if(c==Color.red)
 					{
@@ -1467,7 +1466,7 @@ namespace Game7
 					}
 					break;
 				} 
-				case lb.enOdds_smallBig:{
+				case enOddsType.enOdds_smallBig:{
 					int number = UIGame7Config.GetTableMidNum (CurTableType);
 					if (number > 0) {
 						if (num <= number) {
@@ -1478,7 +1477,7 @@ namespace Game7
 					}
 					break;
 				}
-				case lb.enOdds_evenOdd:{
+				case enOddsType.enOdds_evenOdd:{
 					if (num % 2 == 0) {
 						currentIndex = 64;
 					} else {
@@ -1486,28 +1485,28 @@ namespace Game7
 					}
 					break;
 				}
-				case lb.enOdds_dozen:{
+				case enOddsType.enOdds_dozen:{
 					tableIndex = UIGame7Config.GetDozenOrHeadIndex (CurTableType, num);
 					if (tableIndex == -1)
 						break;
 					currentIndex = 78 + tableIndex;
 					break;
 				}
-				case lb.enOdds_2to1:{
+				case enOddsType.enOdds_2to1:{
 					tableIndex = UIGame7Config.Get2To1Index (CurTableType, num);
 					if (tableIndex == -1)
 						break;
 					currentIndex = 66 + tableIndex;
 					break;
 				}
-				case lb.enOdds_head:{
+				case enOddsType.enOdds_head:{
 					tableIndex = UIGame7Config.GetDozenOrHeadIndex (CurTableType, num);
 					if (tableIndex == -1)
 						break;
 					currentIndex = 73 + tableIndex;
 					break;
 				}
-				case lb.enOdds_bigEvenOdd:{
+				case enOddsType.enOdds_bigEvenOdd:{
 					if (num % 2 == 0) {
 						currentIndex = 69;
 					} else {
@@ -1515,7 +1514,7 @@ namespace Game7
 					}
 					break;
 				}
-				case lb.enOdds_smallEvenOdd:{
+				case enOddsType.enOdds_smallEvenOdd:{
 					if (num % 2 == 0) {
 						currentIndex = 71;
 					} else {
@@ -1535,94 +1534,94 @@ namespace Game7
 		/// <returns>The bet start number.</returns>
 		/// <param name="type">The odds type of the index.</param>
 		/// <param name="startnum">The table index, between 60-80.</param>
-		int TransformTypeFromIndexType(out lb type, int startnum)
+		int TransformTypeFromIndexType(out enOddsType type, int startnum)
 		{
 			int num = 0;
-			type = lb.enOdds_straightSingle;
+			type = enOddsType.enOdds_straightSingle;
 			switch (startnum) {
 			case 60:
 				num = UIGame7Config.BET_START_RED;
-				type = lb.enOdds_redBlack;
+				type = enOddsType.enOdds_redBlack;
 				break;
 			case 61:
 				num = UIGame7Config.BET_START_BLACK;
-				type = lb.enOdds_redBlack;
+				type = enOddsType.enOdds_redBlack;
 				break;
 			case 62:
 				num = UIGame7Config.BET_START_SMALL;
-				type = lb.enOdds_smallBig;
+				type = enOddsType.enOdds_smallBig;
 				break;
 			case 63:
 				num = CurTableType == enTableType.T50 ? UIGame7Config.BET_START_BIG_50 : UIGame7Config.BET_START_BIG_2436;
-				type = lb.enOdds_smallBig;
+				type = enOddsType.enOdds_smallBig;
 				break;
 			case 64:
 				num = UIGame7Config.BET_START_EVEN;
-				type = lb.enOdds_evenOdd;
+				type = enOddsType.enOdds_evenOdd;
 				break;
 			case 65:
 				num = UIGame7Config.BET_START_ODD;
-				type = lb.enOdds_evenOdd;
+				type = enOddsType.enOdds_evenOdd;
 				break;
 			case 66:
 				num = UIGame7Config.BET_START_TWOTOONE1;
-				type = lb.enOdds_2to1;
+				type = enOddsType.enOdds_2to1;
 				break;
 			case 67:
 				num = UIGame7Config.BET_START_TWOTOONE2;
-				type = lb.enOdds_2to1;
+				type = enOddsType.enOdds_2to1;
 				break;
 			case 68:
 				num = UIGame7Config.BET_START_TWOTOONE3;
-				type = lb.enOdds_2to1;
+				type = enOddsType.enOdds_2to1;
 				break;
 			case 69:
 				num = CurTableType == enTableType.T50 ? UIGame7Config.BET_START_BIGEVEN_50 : UIGame7Config.BET_START_BIGEVEN_2436;
-				type = lb.enOdds_bigEvenOdd;
+				type = enOddsType.enOdds_bigEvenOdd;
 				break;
 			case 70:
 				num = CurTableType == enTableType.T50 ? UIGame7Config.BET_START_BIGODD_50 : UIGame7Config.BET_START_BIGODD_2436;
-				type = lb.enOdds_bigEvenOdd;
+				type = enOddsType.enOdds_bigEvenOdd;
 				break;
 			case 71:
 				num = UIGame7Config.BET_START_SMALLEVEN;
-				type = lb.enOdds_smallEvenOdd;
+				type = enOddsType.enOdds_smallEvenOdd;
 				break;
 			case 72:
 				num = UIGame7Config.BET_START_SMALLODD;
-				type = lb.enOdds_smallEvenOdd;
+				type = enOddsType.enOdds_smallEvenOdd;
 				break;
 			case 73:
 				num = UIGame7Config.BET_START_HEAD0;
-				type = lb.enOdds_head;
+				type = enOddsType.enOdds_head;
 				break;
 			case 74:
 				num = UIGame7Config.BET_START_HEAD1;
-				type = lb.enOdds_head;
+				type = enOddsType.enOdds_head;
 				break;
 			case 75:
 				num = UIGame7Config.BET_START_HEAD2;
-				type = lb.enOdds_head;
+				type = enOddsType.enOdds_head;
 				break;
 			case 76:
 				num = UIGame7Config.BET_START_HEAD3;
-				type = lb.enOdds_head;
+				type = enOddsType.enOdds_head;
 				break;
 			case 77:
 				num = UIGame7Config.BET_START_HEAD4;
-				type = lb.enOdds_head;
+				type = enOddsType.enOdds_head;
 				break;
 			case 78:
 				num = UIGame7Config.BET_START_FIRSTTWELVE;
-				type = lb.enOdds_dozen;
+				type = enOddsType.enOdds_dozen;
 				break;
 			case 79:
 				num = UIGame7Config.BET_START_SECONDTWELVE;
-				type = lb.enOdds_dozen;
+				type = enOddsType.enOdds_dozen;
 				break;
 			case 80:
 				num = UIGame7Config.BET_START_THIRDTWELVE;
-				type = lb.enOdds_dozen;
+				type = enOddsType.enOdds_dozen;
 				break;
 			}
 			return num;
@@ -1720,8 +1719,8 @@ namespace Game7
 		{
 			if(LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
 			{
-				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(9, HandleGameMessageEvent);
-				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(14, HandleRoomRevertEvent);
+				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.GameRoomBroadCast, HandleGameMessageEvent);
+				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.GameRoomRevert, HandleRoomRevertEvent);
 			}
 			_instance = null;
 			mTextInfoScp = null;
@@ -1748,21 +1747,21 @@ namespace Game7
         #region Leave
         void HandleLeaveRequest()
         {
-            LMMonoSingleton<GameManager>.GetInstance().bfo(mw.enFunc_NumbergamePage);
-            LMMonoSingleton<GameManager>.GetInstance().bfm(CurGameId);
-            mn.bax(mn.sm, false);
+            LMMonoSingleton<GameManager>.GetInstance().SetNextFunc(enFunc.enFunc_NumbergamePage);
+            LMMonoSingleton<LobbyManager>.GetInstance().setCurrentGame(CurGameId);
+            UIManager.OpenUI(UIManager.WaitingUI, false);
             string data = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY
             {
                 cmd = 32,
             });
-            mz.byu(data, false);
+            __GameNetManager.SendMsg(data);
         }
 
         public void SendLeaveRequest()
         {
             mBoxInfoScp.OpenBox(
-                LMMonoSingleton<LocManager> .GetInstance().btx(k.KEY_GAME7_BOX_TITLE_LEAVE),
-                LMMonoSingleton<LocManager> .GetInstance().btx(k.KEY_GAME7_BOX_CONTENT_LEAVE), HandleLeaveRequest
+                LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_TITLE_LEAVE),
+                LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_CONTENT_LEAVE), HandleLeaveRequest
                 );
         }
 		#endregion
@@ -1798,7 +1797,7 @@ namespace Game7
 				float Odds = -1;
                 if (isSingle) {
 					value += 60;
-					lb temp_lb;
+					enOddsType temp_lb;
 					int realIndex = TransformTypeFromIndexType (out temp_lb,value);
 					minValue = CurAllMinBlind [(int)temp_lb];
 					maxValue = CurAllMaxBlind [(int)temp_lb];

@@ -51,12 +51,12 @@ namespace Game7
             bool flag = m_MinbetValue;
             if (flag)
             {
-                m_MinbetValue.text = NumberFormatter.Change1234_2Str(minbet);
+                m_MinbetValue.text = NumberFormat.CoinFormat(minbet);
             }
             bool flag2 = m_MaxbetValue;
             if (flag2)
             {
-                m_MaxbetValue.text = NumberFormatter.Change1234_2Str(maxbet);
+                m_MaxbetValue.text = NumberFormat.CoinFormat(maxbet);
             }
             bool flag3 = m_ODDSValue;
             if (flag3)

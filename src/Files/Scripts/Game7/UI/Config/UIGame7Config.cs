@@ -1,4 +1,3 @@
-using DataTable;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -124,7 +123,7 @@ namespace Game7
             else
             {
                 iCun /= 1000L;
-                text = NumberFormatter.Change1234_2Str(iCun) + "k";
+                text = NumberFormat.CoinFormat(iCun) + "k";
             }
             return text;
         }

@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using DG.Tweening;
 using UnityEngine.UI;
-using DataModel;
-using EasyMobile;
-using Firebase.Messaging;
 
 namespace Game7
 {
@@ -50,7 +47,7 @@ namespace Game7
 			switch (CurType)
 			{
 				case PayoutOrLimit.Payout:
-					value = LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_VALUE);
+					value = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_VALUE);
 					value = value.Replace(STR_TYPE_LEFT,_values[0] + string.Empty);
 					value = value.Replace(STR_TYPE_RIGHT,_values[1] + string.Empty);
 					break;
@@ -92,42 +89,42 @@ namespace Game7
 
 			if (_data.straight != null && _data.straight.Length == 2 && _data.straight[1] != 0)
 			{
-				CreateItem(_data.straight, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
+				CreateItem(_data.straight, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
 			}
 
 			if (_data.redblack != null && _data.redblack.Length == 2 && _data.redblack[1] != 0)
 			{
-				CreateItem(_data.redblack, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
+				CreateItem(_data.redblack, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
 			}
 
 			if (_data.smallbig != null && _data.smallbig.Length == 2 && _data.smallbig[1] != 0)
 			{
-				CreateItem(_data.smallbig, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
+				CreateItem(_data.smallbig, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
 			}
 
 			if (_data.evenodd != null && _data.evenodd.Length == 2 && _data.evenodd[1] != 0)
 			{
-				CreateItem(_data.evenodd, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_EVENODD));
+				CreateItem(_data.evenodd, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_EVENODD));
 			}
 
 			if (_data.dozen != null && _data.dozen.Length == 2 && _data.dozen[1] != 0)
 			{
-				CreateItem(_data.dozen, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_DOZEN));
+				CreateItem(_data.dozen, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_DOZEN));
 			}
 
 			if (_data.head != null && _data.head.Length == 2 && _data.head[1] != 0)
 			{
-				CreateItem(_data.head, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_HEAD));
+				CreateItem(_data.head, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_HEAD));
 			}
 
 			if (_data.evenoddbig != null && _data.evenoddbig.Length == 2 && _data.evenoddbig[1] != 0)
 			{
-				CreateItem(_data.evenoddbig, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
+				CreateItem(_data.evenoddbig, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
 			}
 
 			if (_data.evenoddsmall != null && _data.evenoddsmall.Length == 2 && _data.evenoddsmall[1] != 0)
 			{
-				CreateItem(_data.evenoddsmall, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
+				CreateItem(_data.evenoddsmall, _target, _prefabs,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
 			}
 		}
 

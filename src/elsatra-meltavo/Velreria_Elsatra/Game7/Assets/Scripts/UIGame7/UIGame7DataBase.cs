@@ -21,6 +21,7 @@ namespace Game7
             mDataStatistic = GetComponentInChildren<UIGame7DataStatistic>();
             mDataHistory = GetComponentInChildren<UIGame7DataHistory>();
             mDataLimit = GetComponentsInChildren<UIGame7DataPayout>()[1];
+            mDataLimit.CurType = UIGame7DataPayout.PayoutOrLimit.Limit;
 
             mDataStatistic.Init();
             mDataPayout.Close();
@@ -77,7 +78,7 @@ namespace Game7
 
         public void OpenDefaultPage()
         {
-            if (CurShowingPage == null && UIGame7Root.Instance.GetCurScenceStatus() == enScenceStatus.Idle)
+            if (CurShowingPage == null && UIGame7Root.Instance.GetCurScenceStatus() == enSceneStatus.Idle)
             {
                 // Set Payout Page as default scene
                 CurShowingPage = mDataPayout;
@@ -98,7 +99,7 @@ namespace Game7
         // Function used for opening default page
         public void DefaultShowDetail()
         {
-            if (CurShowingPage == null && UIGame7Root.Instance.GetCurScenceStatus() == enScenceStatus.Idle)
+            if (CurShowingPage == null && UIGame7Root.Instance.GetCurScenceStatus() == enSceneStatus.Idle)
             {
                 // Set Payout Page as default scene
                 CurShowingPage = mDataPayout;
@@ -156,6 +157,7 @@ namespace Game7
             mDataStatistic = GetComponentInChildren<UIGame7DataStatistic>();
             mDataHistory = GetComponentInChildren<UIGame7DataHistory>();
             mDataLimit = GetComponentsInChildren<UIGame7DataPayout>()[1];
+            mDataLimit.CurType = UIGame7DataPayout.PayoutOrLimit.Limit;
 
             mDataStatistic.Init();
             mDataPayout.Close();

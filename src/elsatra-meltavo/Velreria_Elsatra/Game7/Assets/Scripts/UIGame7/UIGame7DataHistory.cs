@@ -116,8 +116,8 @@ namespace Game7
                     item.GetComponentsInChildren<Text>()[0].text = data.game;
                     item.GetComponentsInChildren<Text>()[1].text = data.periode;
                     item.GetComponentsInChildren<Text>()[2].text = data.type;
-                    item.GetComponentsInChildren<Text>()[3].text = StringFomart.Format(data.amount);
-                    item.GetComponentsInChildren<Text>()[4].text = StringFomart.Format(data.balance);
+                    item.GetComponentsInChildren<Text>()[3].text = NumberFormat.CoinFormat(data.amount);
+                    item.GetComponentsInChildren<Text>()[4].text = NumberFormat.CoinFormat(data.balance);
                     UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[3], 18);
                     UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[4], 18);
                     item.name = data.roomId.ToString();
@@ -144,8 +144,8 @@ namespace Game7
                     item.GetComponentsInChildren<Text>()[0].text = data.game;
                     item.GetComponentsInChildren<Text>()[1].text = data.periode;
                     item.GetComponentsInChildren<Text>()[2].text = data.type;
-                    item.GetComponentsInChildren<Text>()[3].text = StringFomart.Format(data.amount);
-                    item.GetComponentsInChildren<Text>()[4].text = StringFomart.Format(data.balance);
+                    item.GetComponentsInChildren<Text>()[3].text = NumberFormat.CoinFormat(data.amount);
+                    item.GetComponentsInChildren<Text>()[4].text = NumberFormat.CoinFormat(data.balance);
                     UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[3], 18);
                     UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[4], 18);
                     item.name = data.roomId.ToString();

@@ -1,0 +1,49 @@
+using System;
+using Game7;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>A roulette table kind on the room page: its limits, its players and its ball count; a tap picks it.</summary>
+public class UIRoomCasinoRoulettePageItem : MonoBehaviour
+{
+    /// <summary>One room of the table kind: its limits as text, its players, its id and balls.</summary>
+    public class TableData
+    {
+        public string str;
+        public int playerCnt;
+        public int roomId;
+        public int balls;
+    }
+
+    [SerializeField]
+    private Button mButton;
+    [SerializeField]
+    private Text mLimitText;
+    [SerializeField]
+    private Text mPlayerCountText;
+    [SerializeField]
+    private Text mBallsText;
+
+    public Action<enTableType> onClick;
+
+    private enTableType mTableType;
+
+    void Awake()
+    {
+        mButton.onClick.AddListener(() =>
+        {
+            if (onClick != null)
+            {
+                onClick(mTableType);
+            }
+        });
+    }
+
+    public void Set(string limits, int playerCount, int balls)
+    {
+        mLimitText.text = limits;
+        mPlayerCountText.text = playerCount.ToString();
+        mBallsText.text = balls.ToString();
+        mTableType = balls == 24 ? enTableType.T24 : balls == 36 ? enTableType.T36 : enTableType.T50;
+    }
+}

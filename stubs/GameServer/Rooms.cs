@@ -1,0 +1,66 @@
+// The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
+// The room lists of the games (roulette: 24, 36 and 50-ball tables, four rooms each at most).
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class StandInServer
+    {
+        // A room of a game: its table type (2, 3, 4 = 24, 36, 50 balls for roulette), balls and bet limits.
+        public class GameRoom
+        {
+            public string GameId;
+            public string Id;
+            public int Type;
+            public int Balls;
+            public long BlindMin;
+            public long BlindMax;
+        }
+
+        public static readonly GameRoom[] GameRooms =
+        {
+            new GameRoom { GameId = "7", Id = "701", Type = 2, Balls = 24, BlindMin = 100, BlindMax = 5000 },
+            new GameRoom { GameId = "7", Id = "702", Type = 2, Balls = 24, BlindMin = 1000, BlindMax = 50000 },
+            new GameRoom { GameId = "7", Id = "711", Type = 3, Balls = 36, BlindMin = 100, BlindMax = 10000 },
+            new GameRoom { GameId = "7", Id = "712", Type = 3, Balls = 36, BlindMin = 500, BlindMax = 20000 },
+            new GameRoom { GameId = "7", Id = "713", Type = 3, Balls = 36, BlindMin = 2000, BlindMax = 100000 },
+            new GameRoom { GameId = "7", Id = "721", Type = 4, Balls = 50, BlindMin = 200, BlindMax = 20000 },
+        };
+
+        // Answers a room list request (cmd 40) or leaving a game's room list (cmd 91); false for any other cmd.
+        private bool HandleRooms(Connection c, int cmd, JsonObject body, List<JsonObject> replies)
+        {
+            if (cmd == 40)
+            {
+                string gameId = Str(body, "gameid");
+                int type = Int(body, "roomType");
+                JsonArray rooms = new JsonArray();
+                foreach (GameRoom r in GameRooms.Where(r => r.GameId == gameId && (type < 0 || r.Type == type)))
+                {
+                    int players = Accounts.All().Count(a => a.InGameId == r.GameId && a.InRoomId == r.Id);
+                    rooms.Add(new JsonObject
+                    {
+                        ["roomType"] = r.Type, ["blindMin"] = r.BlindMin, ["blindMax"] = r.BlindMax,
+                        ["playerCount"] = players, ["roomId"] = int.Parse(r.Id), ["balls"] = r.Balls,
+                    });
+                }
+                replies.Add(new JsonObject { ["cmd"] = 40, ["gameid"] = gameId, ["willShowMessage"] = "", ["roomList"] = rooms });
+                return true;
+            }
+            if (cmd == 91)
+            {
+                Account a = c.Account;
+                GameRoom room = a == null ? null : GameRooms.FirstOrDefault(r => r.GameId == a.InGameId && r.Id == a.InRoomId);
+                replies.Add(new JsonObject
+                {
+                    ["cmd"] = 91, ["isOk"] = room == null, ["inGameId"] = room?.GameId ?? "", ["inRoomId"] = room == null ? 0 : int.Parse(room.Id),
+                    ["roomType"] = room?.Type ?? 0, ["blindMin"] = room?.BlindMin ?? 0, ["blindMax"] = room?.BlindMax ?? 0,
+                });
+                return true;
+            }
+            return false;
+        }
+    }
+}
