@@ -5,11 +5,6 @@ public class UIGame6Root : UIGameRoot<UIGame6Root> { }
 
 public class UIGame40Root : UIGameRoot<UIGame40Root> { }
 
-namespace Game13
-{
-    public class UIGame13Root : UIGameLogicRoot<UIGame13Root> { }
-}
-
 namespace Game21
 {
     public class UIGame21Root : UIGameLogicRoot<UIGame21Root> { }

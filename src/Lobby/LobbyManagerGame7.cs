@@ -27,6 +27,7 @@ public partial class LobbyManager
             int sub = subCmd;
             __GameNetManager.AddNetCmdCallBackByString(Game7Id, sub, msg => OnGame7Message(sub, msg));
         }
+        InitGame13();
     }
 
     /// <summary>The room the player entered last, as the server described it.</summary>
@@ -66,6 +67,7 @@ public partial class LobbyManager
         mCurrentRoom = reply.body.roomid;
         if (reply.body.gameid != Game7Id)
         {
+            OnEnterGame13Room(reply.body);
             return;
         }
         if (UIGame7Root.Instance != null)

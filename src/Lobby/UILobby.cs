@@ -10,6 +10,7 @@ public class UILobby : MonoBehaviour
     static readonly Dictionary<string, string> RoomPages = new Dictionary<string, string>
     {
         { "7", UIManager.RouletteRoomUI },
+        { "13", UIManager.RouletteRoomUI },
     };
 
     [SerializeField]

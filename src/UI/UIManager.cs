@@ -22,6 +22,7 @@ public static class UIManager
     public const string TakeCoinUI = "UI/UITakeCoinPage";
     public const string RouletteRoomUI = "UI/UIRoomCasinoRoulettePage";
     public const string Game7TableUI = "UI/UIGame7Root";
+    public const string Game13TableUI = "UI/UIGame13Root";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

@@ -1,6 +1,6 @@
 // The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
 // The game tables: game messages (cmd 9 and the games' own commands) and the rounds the tables wait for.
-// Roulette (game 7): entering a room (cmd 41), leaving it (cmd 32), the bets (cmd 9, gameid "7", sub-commands
+// Roulette (game 7; sic bo, game 13, runs on the same loop: SicBo.cs): entering a room (cmd 41), leaving it (cmd 32), the bets (cmd 9, gameid "7", sub-commands
 // 1-6), the player's history and a round's detail (14, 15); each room runs its rounds on a timer: start (8), stop
 // betting (9), the ball thrown (10), the result (7) with the room's statistics (13), then the next round.
 using System;
@@ -47,6 +47,7 @@ namespace GameServer
         {
             public Connection Connection;
             public Account Account;
+            public string GameId = "7"; // the game of the table: "7" roulette, "13" sic bo
             public int Seq; // the logic sequence of the last numbered message sent to this player
             public List<RouletteBet> Unconfirmed = new List<RouletteBet>();
             public List<RouletteBet> Confirmed = new List<RouletteBet>();
@@ -69,6 +70,7 @@ namespace GameServer
         private class RouletteHistory
         {
             public int Id;
+            public string GameId = "7";
             public int Periode;
             public int RoomType;
             public int Ball;
@@ -88,11 +90,12 @@ namespace GameServer
                     EnterRouletteRoom(c, msg["body"] as JsonObject ?? new JsonObject(), replies);
                 else if (cmd == 32)
                     LeaveRouletteRoom(c, replies);
-                else if (cmd == 9 && Str(msg, "gameid") == "7")
+                else if (cmd == 9 && (Str(msg, "gameid") == "7" || Str(msg, "gameid") == SicBoId))
                 {
                     JsonObject data = null;
                     try { data = JsonNode.Parse(Str(msg, "data")) as JsonObject; } catch (Exception) { }
-                    RouletteMessage(c, Int(msg, "subcmd"), data ?? new JsonObject(), replies, pushes);
+                    if (Str(msg, "gameid") == SicBoId) SicBoMessage(c, Int(msg, "subcmd"), data ?? new JsonObject(), replies, pushes);
+                    else RouletteMessage(c, Int(msg, "subcmd"), data ?? new JsonObject(), replies, pushes);
                 }
                 else
                     handled = false;
@@ -118,7 +121,7 @@ namespace GameServer
         private static JsonObject Numbered(RoulettePlayer p, int subCmd, JsonObject data)
         {
             data["logicSeq"] = ++p.Seq;
-            return GameMessage("7", subCmd, data);
+            return GameMessage(p.GameId, subCmd, data);
         }
 
         // Sends pushes outside the lock; a player whose connection is gone leaves the table.
@@ -176,11 +179,11 @@ namespace GameServer
             reply["isReconnect"] = player != null;
             if (player == null)
             {
-                player = new RoulettePlayer { Connection = c, Account = a };
+                player = new RoulettePlayer { Connection = c, Account = a, GameId = gameId };
                 table.Players.Add(player);
             }
             lock (a) { a.InGameId = gameId; a.InRoomId = roomId; }
-            reply["roomInfo"] = new JsonObject { ["roomid"] = roomId, ["roomtype"] = room.Type, ["fixRoomPrivate"] = RoomInfo(table, player).ToJsonString() };
+            reply["roomInfo"] = new JsonObject { ["roomid"] = roomId, ["roomtype"] = room.Type, ["fixRoomPrivate"] = (gameId == SicBoId ? SicBoRoomInfo(table, player) : RoomInfo(table, player)).ToJsonString() };
             replies.Add(Message(41, reply));
         }
 
@@ -198,6 +201,7 @@ namespace GameServer
                 PhaseStart = DateTime.UtcNow,
                 PhaseEnd = DateTime.UtcNow.AddSeconds(0.3),
             };
+            if (room.GameId == SicBoId) SicBoLimits(t);
             t.Timer = new Timer(_ => NextPhase(t), null, 300, Timeout.Infinite);
             return t;
         }
@@ -231,7 +235,7 @@ namespace GameServer
             };
         }
 
-        private string VideoAddress(RouletteTable t) => "rtmp://127.0.0.1:" + Port + "/live/roulette" + t.Room.Id;
+        private string VideoAddress(RouletteTable t) => "rtmp://127.0.0.1:" + Port + (t.Room.GameId == SicBoId ? "/live/sicbo" : "/live/roulette") + t.Room.Id;
 
         private static JsonArray Bets(IEnumerable<RouletteBet> bets) => new JsonArray(bets.Select(b => (JsonNode)b.Json()).ToArray());
 
@@ -258,7 +262,7 @@ namespace GameServer
             }
             long coin = 0;
             if (a != null) lock (a) coin = a.Coin;
-            replies.Add(GameMessage("7", 12, new JsonObject
+            replies.Add(GameMessage(t?.Room.GameId ?? "7", 12, new JsonObject
             {
                 ["levelPlayerId"] = a?.Id ?? "", ["result"] = !pending, ["jetton"] = coin,
                 ["reason"] = pending ? "Your bets of this round are still on the table." : "",
@@ -280,7 +284,7 @@ namespace GameServer
                 {
                     RouletteBet bet = new RouletteBet { Type = Int(data, "betType"), Start = Int(data, "betStart"), Count = Long(data, "betCount") };
                     string err = BetError(t, p, new[] { bet }, coin, false);
-                    if (err != null) { replies.Add(Numbered(p, 16, new JsonObject { ["errorMsg"] = err })); return; }
+                    if (err != null) { replies.Add(Numbered(p, BetErrorSub(p), new JsonObject { ["errorMsg"] = err })); return; }
                     p.Unconfirmed.Add(bet);
                     replies.Add(Numbered(p, 1, new JsonObject { ["playerid"] = id, ["bet"] = bet.Json(), ["totalJetton"] = coin }));
                     break;
@@ -295,7 +299,7 @@ namespace GameServer
                             if (a.Coin < sum) err = "Not enough coins.";
                             else a.Coin -= sum;
                         }
-                    if (err != null) { replies.Add(Numbered(p, 16, new JsonObject { ["errorMsg"] = err })); return; }
+                    if (err != null) { replies.Add(Numbered(p, BetErrorSub(p), new JsonObject { ["errorMsg"] = err })); return; }
                     List<RouletteBet> confirmed = p.Unconfirmed;
                     p.Confirmed.AddRange(confirmed);
                     p.Unconfirmed = new List<RouletteBet>();
@@ -326,13 +330,13 @@ namespace GameServer
                 }
                 case 14: // the player's history, oldest first
                 {
-                    List<RouletteHistory> rows = rouletteHistory.TryGetValue(id, out List<RouletteHistory> h) ? h : new List<RouletteHistory>();
-                    replies.Add(GameMessage("7", 14, new JsonObject
+                    List<RouletteHistory> rows = rouletteHistory.TryGetValue(id, out List<RouletteHistory> h) ? h.Where(r => r.GameId == p.GameId).ToList() : new List<RouletteHistory>();
+                    replies.Add(GameMessage(p.GameId, 14, new JsonObject
                     {
                         ["his"] = new JsonArray(rows.Select(r => (JsonNode)new JsonObject
                         {
                             ["periode"] = r.Periode, ["type"] = r.WinLose > 0 ? "WIN" : "BET", ["amount"] = r.WinLose, ["finalJetton"] = r.FinalCoin,
-                            ["historyUniqueId"] = r.Id, ["gameId"] = "7", ["roomType"] = r.RoomType,
+                            ["historyUniqueId"] = r.Id, ["gameId"] = r.GameId, ["roomType"] = r.RoomType,
                         }).ToArray()),
                     }));
                     break;
@@ -342,9 +346,9 @@ namespace GameServer
                     int hid = Int(data, "historyUniqueId");
                     RouletteHistory r = rouletteHistory.TryGetValue(id, out List<RouletteHistory> h) ? h.FirstOrDefault(x => x.Id == hid) : null;
                     if (r == null) return;
-                    replies.Add(GameMessage("7", 15, new JsonObject
+                    replies.Add(GameMessage(r.GameId, 15, new JsonObject
                     {
-                        ["historyUniqueId"] = r.Id, ["ball"] = r.Ball, ["gameId"] = "7",
+                        ["historyUniqueId"] = r.Id, ["ball"] = r.Ball, ["gameId"] = r.GameId,
                         ["betLists"] = new JsonArray(r.Bets.Select(x => (JsonNode)new JsonObject
                             { ["betType"] = x.bet.Type, ["betStart"] = x.bet.Start, ["betCount"] = x.bet.Count, ["winJetton"] = x.win }).ToArray()),
                     }));
@@ -360,7 +364,7 @@ namespace GameServer
             if (t.State != 1) return "Betting is closed.";
             List<RouletteBet> unconfirmed = replace ? new List<RouletteBet>() : p.Unconfirmed;
             foreach (RouletteBet b in bets)
-                if (b.Type < 0 || b.Type >= t.Odds.Length || t.Odds[b.Type] == 0 || b.Start < 1 || b.Start > t.Room.Balls || b.Count <= 0)
+                if (b.Type < 0 || b.Type >= t.Odds.Length || t.Odds[b.Type] == 0 || !ValidStart(t, b) || b.Count <= 0)
                     return "There is no such spot on this table.";
             foreach (IGrouping<(int, int), RouletteBet> spot in bets.GroupBy(b => (b.Type, b.Start)))
             {
@@ -412,7 +416,7 @@ namespace GameServer
                     case 4: // a new round: betting opens
                         t.State = 1;
                         t.Round = ++rouletteRound;
-                        seconds = RouletteBetSeconds;
+                        seconds = t.Room.GameId == SicBoId ? SicBoBetSeconds : RouletteBetSeconds;
                         foreach (RoulettePlayer p in t.Players)
                         {
                             if (p.Confirmed.Count > 0) p.LastRound = p.Confirmed;
@@ -426,7 +430,7 @@ namespace GameServer
                         break;
                     case 1: // no more bets: what is not confirmed is void
                         t.State = 2;
-                        seconds = RouletteStopSeconds;
+                        seconds = t.Room.GameId == SicBoId ? SicBoStopSeconds : RouletteStopSeconds;
                         foreach (RoulettePlayer p in t.Players)
                         {
                             p.Unconfirmed.Clear();
@@ -435,14 +439,15 @@ namespace GameServer
                         break;
                     case 2: // the ball is thrown
                         t.State = 3;
-                        seconds = RouletteDealSeconds;
+                        seconds = t.Room.GameId == SicBoId ? SicBoDealSeconds : RouletteDealSeconds;
                         foreach (RoulettePlayer p in t.Players)
                             pushes.Add((p.Connection, Numbered(p, 10, new JsonObject { ["gameUniqueId"] = t.Round.ToString(), ["gameStatus"] = 3 })));
                         break;
                     default: // the result
                         t.State = 4;
-                        seconds = RouletteResultSeconds;
-                        Result(t, pushes);
+                        seconds = t.Room.GameId == SicBoId ? SicBoResultSeconds : RouletteResultSeconds;
+                        if (t.Room.GameId == SicBoId) SicBoResult(t, pushes);
+                        else Result(t, pushes);
                         break;
                 }
                 t.PhaseStart = DateTime.UtcNow;
@@ -458,11 +463,18 @@ namespace GameServer
             if (ball < 1 || ball > t.Room.Balls) ball = rouletteRandom.Next(1, t.Room.Balls + 1);
             t.Balls.Insert(0, ball);
             if (t.Balls.Count > 20) t.Balls.RemoveAt(20);
+            Settle(t, pushes, ball, ball, b => Wins(t.Room.Balls, b, ball) ? (long)(b.Count * (t.Odds[b.Type] + 1)) : 0L, BallLists(t));
+        }
+
+        // Pays the confirmed bets of the round (payout: what a bet pays back, stake included, 0 when it loses), keeps the
+        // players' history and sends each the result (7, with ballJson) and the room's statistics (13).
+        private void Settle(RouletteTable t, List<(Connection, JsonObject)> pushes, int historyBall, JsonNode ballJson, Func<RouletteBet, long> payout, JsonObject stats)
+        {
             foreach (RoulettePlayer p in t.Players)
             {
                 Account a = p.Account;
                 long stake = p.Confirmed.Sum(b => b.Count);
-                List<(RouletteBet bet, long win)> paid = p.Confirmed.Select(b => (b, Wins(t.Room.Balls, b, ball) ? (long)(b.Count * (t.Odds[b.Type] + 1)) : 0L)).ToList();
+                List<(RouletteBet bet, long win)> paid = p.Confirmed.Select(b => (b, payout(b))).ToList();
                 long won = paid.Sum(x => x.Item2);
                 long before, after;
                 lock (a)
@@ -474,21 +486,21 @@ namespace GameServer
                 if (stake > 0)
                 {
                     if (!rouletteHistory.TryGetValue(a.Id, out List<RouletteHistory> rows)) rouletteHistory[a.Id] = rows = new List<RouletteHistory>();
-                    rows.Add(new RouletteHistory { Id = rouletteHistoryId++, Periode = t.Round, RoomType = t.Room.Type, Ball = ball, WinLose = won - stake, FinalCoin = after, Bets = paid });
+                    rows.Add(new RouletteHistory { Id = rouletteHistoryId++, GameId = t.Room.GameId, Periode = t.Round, RoomType = t.Room.Type, Ball = historyBall, WinLose = won - stake, FinalCoin = after, Bets = paid });
                     if (rows.Count > 20) rows.RemoveAt(0);
                 }
                 pushes.Add((p.Connection, Numbered(p, 7, new JsonObject
                 {
-                    ["gameUniqueId"] = t.Round.ToString(), ["ball"] = ball,
+                    ["gameUniqueId"] = t.Round.ToString(), ["ball"] = ballJson.DeepClone(),
                     ["nowPlayer"] = new JsonObject
                     {
                         ["playerid"] = a.Id, ["nickName"] = a.Nick, ["confirmBet"] = stake, ["bet"] = stake, ["totalJetton"] = before, ["winLose"] = won - stake,
                     },
                     ["winBet"] = new JsonArray(paid.Where(x => x.Item2 > 0).Select(x => (JsonNode)new JsonObject
                         { ["betType"] = x.Item1.Type, ["betStart"] = x.Item1.Start, ["winJetton"] = x.Item2 }).ToArray()),
-                    ["bigBallList"] = BallLists(t),
+                    ["bigBallList"] = stats.DeepClone(),
                 })));
-                pushes.Add((p.Connection, GameMessage("7", 13, new JsonObject { ["bigBallList"] = BallLists(t) })));
+                pushes.Add((p.Connection, GameMessage(t.Room.GameId, 13, new JsonObject { ["bigBallList"] = stats.DeepClone() })));
             }
         }
     }

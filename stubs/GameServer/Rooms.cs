@@ -1,5 +1,6 @@
 // The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
-// The room lists of the games (roulette: 24, 36 and 50-ball tables, four rooms each at most).
+// The room lists of the games (roulette: 24, 36 and 50-ball tables, four rooms each at most; sic bo: one table kind,
+// listed as the roulette room page reads it).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -27,6 +28,8 @@ namespace GameServer
             new GameRoom { GameId = "7", Id = "712", Type = 3, Balls = 36, BlindMin = 500, BlindMax = 20000 },
             new GameRoom { GameId = "7", Id = "713", Type = 3, Balls = 36, BlindMin = 2000, BlindMax = 100000 },
             new GameRoom { GameId = "7", Id = "721", Type = 4, Balls = 50, BlindMin = 200, BlindMax = 20000 },
+            new GameRoom { GameId = "13", Id = "1301", Type = 2, Balls = 24, BlindMin = 100, BlindMax = 5000 },
+            new GameRoom { GameId = "13", Id = "1302", Type = 2, Balls = 24, BlindMin = 1000, BlindMax = 50000 },
         };
 
         // Answers a room list request (cmd 40) or leaving a game's room list (cmd 91); false for any other cmd.

@@ -54,6 +54,7 @@ public enum EventType
     QueryBankRecord = 29,
     GameRoomBroadCast = 40,
     GameRoomRevert = 41,
+    Game13RoomBroadCast = 42,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Game7;
 
 
 namespace Game13
@@ -22,7 +23,7 @@ namespace Game13
         private UIGame13DataRule m_DataRuleScp;
 
         [SerializeField]
-        private UIGame13WhirlManager mWhirlMgScp;
+        private UIGame7WhirlManager mWhirlMgScp;
 
         [SerializeField]
         private UIGame13TableChips mTableChipsScp;
@@ -31,10 +32,10 @@ namespace Game13
         private UIGame13TableButtons mTableButtonsScp;
 
         [SerializeField]
-        private UIGame13Prompt mTableTipsScp;
+        private UIGame7Prompt mTableTipsScp;
 
         [SerializeField]
-        private UIGame13Box mBoxInfoScp;
+        private UIGame7Box mBoxInfoScp;
 
         [SerializeField]
         private UIGame13Resulet mResultScp;
@@ -79,7 +80,7 @@ namespace Game13
 
         private long BaseOneChip = 1000;
         private bool IsFirst = true;
-        private List<lm> CurTenWinType = new List<lm>();
+        private List<enSicBoOddsType> CurTenWinType = new List<enSicBoOddsType>();
         #region 内部内容
         private static UIGame13Root _instances = null;
         private long mJetton;
@@ -116,7 +117,7 @@ namespace Game13
         #endregion
 
         #region leoprard  单跟双的独有属性
-        public ln leoprardType;
+        public enLeopardType leoprardType;
         #endregion
 
         #region LightEcting
@@ -124,9 +125,9 @@ namespace Game13
         #endregion
 
         #region 内部字段管理
-        internal nw baze()
+        internal enSceneStatus baze()
         {
-            return mWhirlMgScp.foa();
+            return mWhirlMgScp.GetCurScenceStatus();
         }
         internal int[] fgs()
         {
@@ -187,7 +188,7 @@ namespace Game13
         #endregion
         internal void fir()
         {
-            mBoxInfoScp.fco(LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_BOX_CONTENT_LEAVE), new UIGame13Box.b(BackToLobby), UIGame13Box.a.Button_Ok_Close);
+            mBoxInfoScp.OpenBox(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_CONTENT_LEAVE), BackToLobby);
         }
         private void SetMarkValue(long value)
         {
@@ -211,25 +212,25 @@ namespace Game13
             {
                 if (message.jetton > -999999999)
                 {
-                    LMMonoSingleton<LoginManager>.GetInstance().bxk(message.jetton);
+                    LMMonoSingleton<LoginManager>.GetInstance().setAllCoin(message.jetton);
                 }
-                if (mm.yw() == "CStateGame")
+                if (__StateStack._NowStateScriptName() == "CStateGame")
                 {
-                    mm.yn("CStateHome", false);
-                    LMMonoSingleton<LobbyManager>.GetInstance().bkb(string.Empty);
+                    __StateStack.SwitchState("CStateHome", false);
+                    LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
                     if (!string.IsNullOrEmpty(message.reason) && message.reason != "0")
                     {
                         int tempResult = 0;
                         if (int.TryParse(message.reason, out tempResult))
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().bkb(LMMonoSingleton<LocManager>.GetInstance().btu((global::a)tempResult));
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)tempResult));
                         }
                         else
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().bkb(message.reason);
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(message.reason);
                         }
                     }
-                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().bka() + ":");
+                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason() + ":");
                 }
             }
             else
@@ -260,25 +261,25 @@ namespace Game13
             }
             if (mUnConfirmNumberDic.Count == 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_BET_CLEAR), 2.0F);
+                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_CLEAR), 2.0F);
                 return;
             }
             ClearUnConfirmBets();
             RefreshInfo(true, 0F);
             if (mUnConfirmNumberDic.Count == 0 && mConfirmBeNumberDic.Count == 0)
             {
-                mTableButtonsScp.fky();
+                mTableButtonsScp.SetStartBetButtonShow();
             }
             else
             {
-                mTableButtonsScp.fla();
+                mTableButtonsScp.SetEndBetButtonShow();
             }
         }
         internal void fim()
         {
             SICBOProto.SC_SUBS_SEND_BET_CLEAR request = new SICBOProto.SC_SUBS_SEND_BET_CLEAR();
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 4, json);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 4, data = json }));
         }
         private void AddTotalConfirmBet(SICBOProto.oneBet bet)
         {
@@ -293,7 +294,7 @@ namespace Game13
                 mTotalCofmNumberDIc.Add(convert, bet.betCount);
             }
 
-            mTableChipsScp.flj(convert, mTotalCofmNumberDIc[convert], -1, -1, false);
+            mTableChipsScp.SetOneBet(convert, mTotalCofmNumberDIc[convert], -1, -1, false);
         }
         private void SetBlindShow(int[] value)
         {
@@ -314,23 +315,23 @@ namespace Game13
             {
                 return;
             }
-            ns b = new ns()
+            DiceHistoryData b = new DiceHistoryData()
             {
-                bnz = new int[message.his.Length, 3],
-                bop = new int[message.his.Length],//哪一期
+                dice = new int[message.his.Length, 3],
+                periodes = new int[message.his.Length],//哪一期
                 count = message.his.Length,
             };
             for (int vi = 0; vi < message.his.Length; vi++)
             {
                 if (message.his[vi].ball != null)
                 {
-                    b.bnz[vi, 0] = message.his[vi].ball[0];
-                    b.bnz[vi, 1] = message.his[vi].ball[1];
-                    b.bnz[vi, 2] = message.his[vi].ball[2];
-                    b.bop[vi] = message.his[vi].periode;
+                    b.dice[vi, 0] = message.his[vi].ball[0];
+                    b.dice[vi, 1] = message.his[vi].ball[1];
+                    b.dice[vi, 2] = message.his[vi].ball[2];
+                    b.periodes[vi] = message.his[vi].periode;
                 }
             }
-            m_DataHishtoryScp.fdf(b);
+            m_DataHishtoryScp.SetData(b);
         }
         private void AddBet(bool isUnConfirm, SICBOProto.oneBet bet)
         {
@@ -369,18 +370,18 @@ namespace Game13
             }
             if (isUnConfirm)
             {
-                mTableChipsScp.flj(convert, -1, mUnConfirmNumberDic[convert], -1, isRed);
+                mTableChipsScp.SetOneBet(convert, -1, mUnConfirmNumberDic[convert], -1, isRed);
             }
             else
             {
-                mTableChipsScp.flj(convert, mTotalCofmNumberDIc[convert], -1, mConfirmBeNumberDic[convert], false);
+                mTableChipsScp.SetOneBet(convert, mTotalCofmNumberDIc[convert], -1, mConfirmBeNumberDic[convert], false);
             }
         }
         private void OnQueryRowHistory(RouletteProto.SC_SUBS_QUERY_ROW_HISTORY message)
         {
             if (message.his == null)
                 return;
-            m_DataHishtorysScp.ffe(message.his);
+            m_DataHishtorysScp.SetData(message.his);
         }
         /// <summary>
         /// 进入发牌
@@ -391,7 +392,7 @@ namespace Game13
             RefreshInfo(false, 0F);
             SetGameState(message.gameStatus, 0, 0, false);
             SetGameUniqueId(message.gameUniqueId);
-            mTextInfoScp.fnn(fhj());
+            mTextInfoScp.SetPeriodeText(fhj());
         }
         internal int fgx()
         {
@@ -408,10 +409,10 @@ namespace Game13
         {
             if (fga() - fgi() - fge() < 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CHIPS_NOTENOUGT), 2.0F);
+                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0F);
                 return;
             }
-            lm mType = lm.enOdds_1In6;
+            enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
             int mStart = ConvertToBetType(out mType, index);
             Debug.LogFormat("bet type is : {0}, bet start is {1}.", mType.ToString(), mStart);
             long mHadeBetMonet = 0;
@@ -436,14 +437,14 @@ namespace Game13
                 betCount = fge(),
             };
             string mSendJson = JsonUtility.ToJson(mSendData);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 1, mSendJson);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 1, data = mSendJson }));
         }
         /// <summary>
         /// 显示信息提示框
         /// </summary>
         internal void bban(Sprite sprite, float duration = 2.0F)
         {
-            mTableTipsScp.fcy(sprite, duration);
+            mTableTipsScp.Show(sprite, duration);
         }
         internal int fgk()
         {
@@ -456,30 +457,30 @@ namespace Game13
         /// <summary>
         /// 切换UI.
         /// </summary>
-        internal void bazo(nq panel, bool toggle = true)
+        internal void bazo(enDataPanel panel, bool toggle = true)
         {
             if (toggle && !fie(panel))
             {
                 return;
             }
-            if (panel == nq.History)
+            if (panel == enDataPanel.History)
             {
                 SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
                 string json = JsonUtility.ToJson(request);
-                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 16, json);
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 16, data = json }));
             }
-            else if (panel == nq.Record)
+            else if (panel == enDataPanel.Record)
             {
                 SICBOProto.SC_SUBS_QUERY_HISTORY newInfo = new SICBOProto.SC_SUBS_QUERY_HISTORY();
                 string sendJson = JsonUtility.ToJson(newInfo);
-                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 13, sendJson);
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 13, data = sendJson }));
             }
-            if (panel == nq.Payment)
+            if (panel == enDataPanel.Payment)
             {
                 //查询个人投注的每一把的数据
                 SICBOProto.SC_SUBS_QUERY_ROW_HISTORY rowRequest = new SICBOProto.SC_SUBS_QUERY_ROW_HISTORY();
                 string rowJson = JsonUtility.ToJson(rowRequest);
-                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 14, rowJson);
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 14, data = rowJson }));
             }
         }
         private void SetRoomId(string value)
@@ -511,7 +512,7 @@ namespace Game13
             }
             if (result.ball[0] == 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_RESULT_LATER), 2.0F);
+                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_RESULT_LATER), 2.0F);
                 return;
             }
             CurPlayerInfo.playerNickName = result.nowPlayer.nickName;
@@ -520,10 +521,10 @@ namespace Game13
             SetCurBet(result.nowPlayer.bet);
             SetJetton(result.nowPlayer.totalJetton);
             SetWinLose(result.nowPlayer.winLose);
-            SetGameState(lk.enGameState_result, 0, 0, false);
+            SetGameState(enGameState.enGameState_result, 0, 0, false);
 
-            mResultScp.ffu(result.nowPlayer.winLose >= 0.0, result.ball, result.nowPlayer.winLose, result.nowPlayer.confirmBet != 0L);
-            mResultScp.ffs((result.nowPlayer.confirmBet != 0L) && (result.winBet != null && result.winBet.Length > 0));
+            mResultScp.SetResult(result.nowPlayer.winLose >= 0.0, result.ball, result.nowPlayer.winLose, result.nowPlayer.confirmBet != 0L);
+            mResultScp.Show((result.nowPlayer.confirmBet != 0L) && (result.winBet != null && result.winBet.Length > 0));
             if (result.nowPlayer.confirmBet != 0L /*自己下注，并且有筹码返回的时候*/)
             {
                 if (result.winBet != null)
@@ -534,8 +535,8 @@ namespace Game13
                     }
                 }
                 CurPlayerInfo.jetton = fga();
-                mTextInfoScp.fnl(CurPlayerInfo.playerNickName, fga(), true, 1F);
-                mTextInfoScp.fnq(fhb());
+                mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, fga(), true, 1F);
+                mTextInfoScp.SetWinLose(fhb());
 
                 if (result.winBet.Length != 0)
                 {
@@ -544,20 +545,20 @@ namespace Game13
                     {
                         if (CurTenWinType.Contains(result.winBet[vi].betType))
                         {
-                            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_WIN_LUCK));
+                            LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SicBoSound.SICBO_WIN_LUCK);
                             isWinLuck = true;
                             break;
                         }
                     }
                     if (!isWinLuck)
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_WIN));
+                        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SicBoSound.SICBO_WIN);
                     }
                 }
             }
             else /*自己不下注，其他人下注*/
             {
-                mTextInfoScp.fnl(CurPlayerInfo.playerNickName, fga(), false, 0F);
+                mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, fga(), false, 0F);
             }
 
             if (null != ShanshuoCor)
@@ -566,16 +567,16 @@ namespace Game13
                 ShanshuoCor = null;
             }
             ShanshuoCor = StartCoroutine(PlayWinEffect(result.ball));
-            fiq(nq.History, false);
-            fiq(nq.Payment, false);
+            fiq(enDataPanel.History, false);
+            fiq(enDataPanel.Payment, false);
         }
         #region 清理操作
         void OnDestroy()
         {
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(9, OnGameMessage);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(14, OnReconnect);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.Game13RoomBroadCast, OnGameMessage);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.GameRoomRevert, OnReconnect);
             }
             _instances = null;
             mTextInfoScp = null;
@@ -603,7 +604,7 @@ namespace Game13
         //进入房间
         private void EnterRoom()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterBdbody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterBdbody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (enterBdbody == null)
             {
                 return;
@@ -623,11 +624,11 @@ namespace Game13
             if (IsFirst)
             {
                 IsFirst = false;
-                mTextInfoScp.fnr(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_TITLE));
-                mWhirlMgScp.fnz(nw.HorizontalScreen);
+                mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME13_TITLE));
+                mWhirlMgScp.InitWhirl(enTableType.T50, enSceneStatus.HorizontalScreen);
                 mTableChipsScp.Init();
             }
-            if (mRoominfo.gameStatus.gameStatus == lk.enGameState_noStart)
+            if (mRoominfo.gameStatus.gameStatus == enGameState.enGameState_noStart)
             {
                 Debug.Log("<color=#00FF41FF>---------------------------- waite game -----------------</color>");
             }
@@ -649,15 +650,15 @@ namespace Game13
             }
             SetMarkValue(-1);
             ResetAllBets();
-            mTableChipsScp.flq();
+            mTableChipsScp.ClearAll();
             mTableButtonsScp.Init(mRoominfo.blindShow);
-            mTextInfoScp.fnn(mRoominfo.gameStatus.gameUniqueId);
+            mTextInfoScp.SetPeriodeText(mRoominfo.gameStatus.gameUniqueId);
             #region 富贵赌博代码
             for (int vi = 0; vi < mRoominfo.odds.Length; vi++)
             {
                 if (mRoominfo.odds[vi] >= 10.0F)
                 {
-                    CurTenWinType.Add((lm)vi);
+                    CurTenWinType.Add((enSicBoOddsType)vi);
                 }
             }
             #endregion
@@ -673,7 +674,7 @@ namespace Game13
                     fgs()[vi] = fgk();
                 }
             }
-            m_DataHishtoryScp.fdj(fgk(), fgz(), fgk(), fgz());
+            m_DataHishtoryScp.SetLimits(fgk(), fgz(), fgk(), fgz());
             foreach (SICBOProto.oneBet ob in CurPlayerInfo.confirmBetLists)
             {
                 SetConfirmBet(fgg() + ob.betCount);
@@ -684,7 +685,7 @@ namespace Game13
             {
                 AddTotalConfirmBet(ob);
             }
-            if (mRoominfo.gameStatus.gameStatus == lk.enGameState_bet)
+            if (mRoominfo.gameStatus.gameStatus == enGameState.enGameState_bet)
             {
 
                 foreach (SICBOProto.oneBet ob in CurPlayerInfo.notSureBetList)
@@ -696,13 +697,13 @@ namespace Game13
             SetCurBet(fgi());
             SetJetton(fga() - fgi());
             RefreshInfo(false, 0F);
-            lk mGamestate = mRoominfo.gameStatus.gameStatus;
+            enGameState mGamestate = mRoominfo.gameStatus.gameStatus;
             bool mResultShown = false;
-            if (mRoominfo.gameStatus.gameStatus == lk.enGameState_result)
+            if (mRoominfo.gameStatus.gameStatus == enGameState.enGameState_result)
             {
                 if (mRoominfo.gameStatus.lastResult == null || mRoominfo.gameStatus.lastResult.nowPlayer == null/*可能结果已结束，但是还没有显示出来*/)
                 {
-                    mGamestate = lk.enGameState_dealing;
+                    mGamestate = enGameState.enGameState_dealing;
                 }
                 else
                 {
@@ -714,21 +715,21 @@ namespace Game13
             {
                 SetGameState(mGamestate, mRoominfo.gameStatus.curOpAllSce, mRoominfo.gameStatus.curOpRemainSec, false);
             }
-            fiq(nq.History, false);
-            fiq(nq.Payment, false);
+            fiq(enDataPanel.History, false);
+            fiq(enDataPanel.Payment, false);
             #region 富贵赌博代码
             SetLocalOddsList(_localOdds);
             #endregion
 
-            if (!LMMonoSingleton<GameManager>.GetInstance().bfv())
+            if (!LMMonoSingleton<GameManager>.GetInstance().IsLandscape())
             {
-                m_DataHishtoryScp.fdh();
-                mTableButtonsScp.fkx(nq.CloseAll);
+                m_DataHishtoryScp.Close();
+                mTableButtonsScp.ShowDataClickImg(enDataPanel.CloseAll);
             }
 
             if (!string.IsNullOrEmpty(mRoominfo.gameStatus.vedioAddress))
             {
-                m_LiveStreamScp.fot(mRoominfo.gameStatus.vedioAddress, true);
+                m_LiveStreamScp.PlayLive(mRoominfo.gameStatus.vedioAddress, true);
             }
         }
         public static UIGame13Root ffy()
@@ -741,11 +742,11 @@ namespace Game13
         private void RefreshInfo(bool animate = true, float delay = 0)
         {
             print("<color=#FF0D0DFF>开始动画</color>");
-            mTextInfoScp.fnp();
-            mTextInfoScp.fnl(CurPlayerInfo.playerNickName, fga(), animate, delay);
-            mTextInfoScp.fnk(fgg(), animate, delay);
-            mTextInfoScp.fnm(fgk(), fgz());
-            mTextInfoScp.fnq(fhb());
+            mTextInfoScp.StopTween();
+            mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, fga(), animate, delay);
+            mTextInfoScp.SetConfirmBetText(fgg(), animate, delay);
+            mTextInfoScp.SetLimitText(fgk(), fgz());
+            mTextInfoScp.SetWinLose(fhb());
         }
         private void SetBlindMaxList(int[] value)
         {
@@ -764,47 +765,47 @@ namespace Game13
         {
             mTableButtonsScp.MyStart();
             m_LiveStreamScp.MyStart();
-            LMMonoSingleton<SoundManager>.GetInstance().cau(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_BG), true);
+            LMMonoSingleton<SoundManager>.GetInstance().ChangeBGM(SicBoSound.SICBO_BG);
             ShowDefaultHistory();
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(9, OnGameMessage);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(14, OnReconnect);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Game13RoomBroadCast, OnGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.GameRoomRevert, OnReconnect);
             SetErrorBetType(-1);
             IsFirst = true;
             EnterRoom();
             SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 16, json);
-            LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 16, data = json }));
+            LMMonoSingleton<LobbyManager>.GetInstance().GetCachedGameMessages().Clear();
             m_DataRecordScp.Init();
         }
         internal long fhb()
         {
             return mWinLose;
         }
-        internal void fiq(nq panel, bool toggle = true)
+        internal void fiq(enDataPanel panel, bool toggle = true)
         {
             if (toggle && !fie(panel))
             {
                 return;
             }
-            if (panel == nq.History)
+            if (panel == enDataPanel.History)
             {
                 SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
                 string json = JsonUtility.ToJson(request);
-                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 16, json);
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 16, data = json }));
             }
-            else if (panel == nq.Record)
+            else if (panel == enDataPanel.Record)
             {
                 SICBOProto.SC_SUBS_QUERY_HISTORY newInfo = new SICBOProto.SC_SUBS_QUERY_HISTORY();
                 string sendJson = JsonUtility.ToJson(newInfo);
-                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 13, sendJson);
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 13, data = sendJson }));
             }
-            if (panel == nq.Payment)
+            if (panel == enDataPanel.Payment)
             {
                 //查询个人投注的每一把的数据
                 SICBOProto.SC_SUBS_QUERY_ROW_HISTORY rowRequest = new SICBOProto.SC_SUBS_QUERY_ROW_HISTORY();
                 string rowJson = JsonUtility.ToJson(rowRequest);
-                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 14, rowJson);
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 14, data = rowJson }));
             }
         }
         internal string fhd()
@@ -842,9 +843,9 @@ namespace Game13
         {
             SICBOProto.SC_SUBS_SEND_SAME_GAME request = new SICBOProto.SC_SUBS_SEND_SAME_GAME();
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 5, json);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 5, data = json }));
         }
-        private int ConvertToTableIndex(lm type, int start)
+        private int ConvertToTableIndex(enSicBoOddsType type, int start)
         {
             int doReturn = -1;
             if (7 <= (int)type && (int)type <= 20)
@@ -853,7 +854,7 @@ namespace Game13
             }
             switch (type)
             {
-                case lm.enOdds_BigSmall:
+                case enSicBoOddsType.enOdds_BigSmall:
                     {
                         if (start == 4)
                         {
@@ -865,27 +866,27 @@ namespace Game13
                         }
                     }
                     break;
-                case lm.enOdds_OddEven:
+                case enSicBoOddsType.enOdds_OddEven:
                     {
                         doReturn = start - 3;
                     }
                     break;
-                case lm.enOdds_2sameIn6:
+                case enSicBoOddsType.enOdds_2sameIn6:
                     {
                         doReturn = start + 4 - 1;
                     }
                     break;
-                case lm.enOdds_3sameIn6:
+                case enSicBoOddsType.enOdds_3sameIn6:
                     {
                         doReturn = start + 10 - 1;
                     }
                     break;
-                case lm.enOdds_3sameIn1:
+                case enSicBoOddsType.enOdds_3sameIn1:
                     {
                         doReturn = 16;
                     }
                     break;
-                case lm.enOdds_2In15:
+                case enSicBoOddsType.enOdds_2In15:
                     {
                         if (start == 12)
                         {
@@ -949,7 +950,7 @@ namespace Game13
                         }
                     }
                     break;
-                case lm.enOdds_1In6:
+                case enSicBoOddsType.enOdds_1In6:
                     {
                         doReturn = start + 46 - 1;
                     }
@@ -960,54 +961,54 @@ namespace Game13
         /// <summary>
         /// 设置游戏状态.
         /// </summary>
-        private void SetGameState(lk state, int allTime = 0, int remainTime = 0, bool animate = true)
+        private void SetGameState(enGameState state, int allTime = 0, int remainTime = 0, bool animate = true)
         {
             switch (state)
             {
-                case lk.enGameState_noStart:
+                case enGameState.enGameState_noStart:
                     {
-                        mTableChipsScp.fll(false, animate);
-                        mTableButtonsScp.flc(false);
-                        mTextInfoScp.fne(allTime / 1000, remainTime / 1000);
+                        mTableChipsScp.TableTo3D(false, animate);
+                        mTableButtonsScp.ShowButtons(false);
+                        mTextInfoScp.CountForWaite(allTime / 1000, remainTime / 1000);
                         SetBetButtonsEnabled(false);
-                        mResultScp.fft();
+                        mResultScp.Hide();
                     }
                     break;
-                case lk.enGameState_bet:
+                case enGameState.enGameState_bet:
                     {
-                        mTableChipsScp.fll(false, animate);
-                        mTableButtonsScp.flc(animate);
-                        mTextInfoScp.fnd(allTime / 1000, remainTime / 1000);
+                        mTableChipsScp.TableTo3D(false, animate);
+                        mTableButtonsScp.ShowButtons(animate);
+                        mTextInfoScp.CountForStart(allTime / 1000, remainTime / 1000);
                         SetBetButtonsEnabled(true);
-                        mResultScp.fft();
+                        mResultScp.Hide();
                     }
                     break;
-                case lk.enGameState_waitDealing:
+                case enGameState.enGameState_waitDealing:
                     {
-                        mTableChipsScp.fll(true, animate);
-                        mTableButtonsScp.flb(animate);
-                        mTextInfoScp.fng();
+                        mTableChipsScp.TableTo3D(true, animate);
+                        mTableButtonsScp.HideButtons(animate);
+                        mTextInfoScp.StopCount();
                         SetBetButtonsEnabled(false);
-                        mResultScp.fft();
+                        mResultScp.Hide();
                     }
                     break;
-                case lk.enGameState_dealing:
+                case enGameState.enGameState_dealing:
                     {
-                        mTableChipsScp.fll(true, false);
-                        mTableButtonsScp.flb(false);
-                        mTextInfoScp.fnh();
+                        mTableChipsScp.TableTo3D(true, false);
+                        mTableButtonsScp.HideButtons(false);
+                        mTextInfoScp.StartDealing();
                         SetBetButtonsEnabled(false);
-                        mResultScp.fft();
+                        mResultScp.Hide();
 
                         fjp(mArtFontStartdealingSpt, 2.0F);
-                        LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_STARTDEALING));
+                        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_STARTDEALING);
                     }
                     break;
-                case lk.enGameState_result:
+                case enGameState.enGameState_result:
                     {
-                        mTableChipsScp.fll(true, animate);
-                        mTableButtonsScp.flb(animate);
-                        mTextInfoScp.fno();
+                        mTableChipsScp.TableTo3D(true, animate);
+                        mTableButtonsScp.HideButtons(animate);
+                        mTextInfoScp.HideForResult();
                         SetBetButtonsEnabled(false);
                     }
                     break;
@@ -1018,13 +1019,13 @@ namespace Game13
         }
         internal void fjq()
         {
-            mTableTipsScp.fcy(mArtFontChipsBugouSpt, 2.0F);
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_NOMOREBET));
+            mTableTipsScp.Show(mArtFontChipsBugouSpt, 2.0F);
+            LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_NOMOREBET);
         }
         internal void bbao()
         {
-            mTableTipsScp.fcy(mArtFontChipsBugouSpt, 2.0F);
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_NOMOREBET));
+            mTableTipsScp.Show(mArtFontChipsBugouSpt, 2.0F);
+            LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_NOMOREBET);
         }
         private void OnQueryHistory(SICBOProto.SC_SUBS_QUERY_HISTORY message)
         {
@@ -1032,18 +1033,18 @@ namespace Game13
             {
                 return;
             }
-            nt b;
-            b = new nt();
+            RecordData b;
+            b = new RecordData();
             if (message.bigBallList.evenLists != null)
             {
-                b.bow = message.bigBallList.evenLists;
+                b.evenLists = message.bigBallList.evenLists;
             }
             if (message.bigBallList.bigLists != null)
             {
-                b.box = message.bigBallList.bigLists;
+                b.bigLists = message.bigBallList.bigLists;
             }
-            b.bou = message.bigBallList.balls;
-            m_DataRecordScp.fee(b);
+            b.balls = message.bigBallList.balls;
+            m_DataRecordScp.SetData(b);
 
 
         }
@@ -1053,11 +1054,11 @@ namespace Game13
             {
                 if (mConfirmBeNumberDic.ContainsKey(key.Key))
                 {
-                    mTableChipsScp.flj(key.Key, -1, 0, mConfirmBeNumberDic[key.Key], false);
+                    mTableChipsScp.SetOneBet(key.Key, -1, 0, mConfirmBeNumberDic[key.Key], false);
                 }
                 else
                 {
-                    mTableChipsScp.flj(key.Key, 0, 0, 0, false);
+                    mTableChipsScp.SetOneBet(key.Key, 0, 0, 0, false);
                 }
             }
 
@@ -1085,9 +1086,9 @@ namespace Game13
             }
             return false;
         }
-        internal nw fig()
+        internal enSceneStatus fig()
         {
-            return mWhirlMgScp.foa();
+            return mWhirlMgScp.GetCurScenceStatus();
         }
         internal void fih(long value)
         {
@@ -1103,97 +1104,97 @@ namespace Game13
         }
         private void OnGameMessage(int id, object data)
         {
-            ff message = (ff)data;
+            SICBOProto.PBGameRoomBroadCast message = (SICBOProto.PBGameRoomBroadCast)data;
             bool processResult = false;
-            switch (message.nc)
+            switch (message.subCmd)
             {
                 case 1:
-                    processResult = CheckLogicSeq(message.nu.logicSeq);
+                    processResult = CheckLogicSeq(message.SC_SUBS_SEND_BET.logicSeq);
                     break;
                 case 6:
-                    processResult = CheckLogicSeq(message.nw.logicSeq);
+                    processResult = CheckLogicSeq(message.SC_SUBS_SEND_BET_2X.logicSeq);
                     break;
                 case 8:
-                    processResult = CheckLogicSeq(message.nv.logicSeq);
+                    processResult = CheckLogicSeq(message.SC_SUBS_GAME_START.logicSeq);
                     break;
                 case 5:
-                    processResult = CheckLogicSeq(message.oe.logicSeq);
+                    processResult = CheckLogicSeq(message.SC_SUBS_SEND_SAME_GAME.logicSeq);
                     break;
                 case 3:
-                    processResult = CheckLogicSeq(message.oc.logicSeq);
+                    processResult = CheckLogicSeq(message.SC_SUBS_SEND_BET_UNDO.logicSeq);
                     break;
                 case 7:
-                    processResult = CheckLogicSeq(message.ny.logicSeq);
+                    processResult = CheckLogicSeq(message.SC_SUBS_GAME_RESULT.logicSeq);
                     break;
                 case 4:
-                    processResult = CheckLogicSeq(message.od.logicSeq);
+                    processResult = CheckLogicSeq(message.SC_SUBS_SEND_BET_CLEAR.logicSeq);
                     break;
                 case 9:
-                    processResult = CheckLogicSeq(message.oa.logicSeq);
+                    processResult = CheckLogicSeq(message.SC_SUBS_GAME_STOP_BET.logicSeq);
                     break;
                 case 10:
-                    processResult = CheckLogicSeq(message.nz.logicSeq);
+                    processResult = CheckLogicSeq(message.SC_SUBS_GAME_DEALING.logicSeq);
                     break;
                 case 2:
-                    processResult = CheckPlayerLogicSeq(message.og.logicSeq, message.og.playerid);
+                    processResult = CheckPlayerLogicSeq(message.SC_SUBS_SEND_BET_CONFIRM.logicSeq, message.SC_SUBS_SEND_BET_CONFIRM.playerid);
                     break;
                 case 17://GAMING.
-                    processResult = CheckLogicSeq(message.oj.logicSeq);
+                    processResult = CheckLogicSeq(message.SC_SUBS_BET_ERROR.logicSeq);
                     break;
             }
             if (processResult)
             {
                 return;
             }
-            switch (message.nc)
+            switch (message.subCmd)
             {
                 case 1:
-                    OnSendBet(message.nu);
+                    OnSendBet(message.SC_SUBS_SEND_BET);
                     break;
                 case 6:
-                    OnBet2X(message.nw);
+                    OnBet2X(message.SC_SUBS_SEND_BET_2X);
                     break;
                 case 3:
-                    OnBetUndo(message.oc);
+                    OnBetUndo(message.SC_SUBS_SEND_BET_UNDO);
                     break;
                 case 4:
-                    OnBetClear(message.od);
+                    OnBetClear(message.SC_SUBS_SEND_BET_CLEAR);
                     break;
                 case 5:
-                    OnBetSame(message.oe);
+                    OnBetSame(message.SC_SUBS_SEND_SAME_GAME);
                     break;
                 case 8:
-                    OnGameStart(message.nv);
+                    OnGameStart(message.SC_SUBS_GAME_START);
                     break;
                 case 9:
-                    OnStopBet(message.oa);
+                    OnStopBet(message.SC_SUBS_GAME_STOP_BET);
                     break;
                 case 10:
-                    OnGameDealing(message.nz);
+                    OnGameDealing(message.SC_SUBS_GAME_DEALING);
                     break;
                 case 2:
-                    OnBetConfirm(message.og);
+                    OnBetConfirm(message.SC_SUBS_SEND_BET_CONFIRM);
                     break;
                 case 7:
-                    OnGameResult(message.ny);
+                    OnGameResult(message.SC_SUBS_GAME_RESULT);
                     break;
                 case 16:
-                    OnQueryBallHistory(message.oh);
+                    OnQueryBallHistory(message.SC_SUBS_QUERY_BALL_HISTORY);
                     break;
                 case 15:
-                    OnQueryHistoryDetail(message.oi);
+                    OnQueryHistoryDetail(message.SC_SUBS_QUERY_HISTORY_Detail);
                     break;
                 case 12:
-                    OnBackLobby(message.of);
+                    OnBackLobby(message.SC_SUBS_ROOM_BACKLOBBY);
                     break;
                 case 14:
-                    OnQueryRowHistory(message.on);
+                    OnQueryRowHistory(message.SC_SUBS_QUERY_ROW_HISTORY);
                     break;
                 case 13:
-                    OnQueryHistory(message.ob);
+                    OnQueryHistory(message.SC_SUBS_QUERY_HISTORY);
                     break;
                 case 17://GAMING.
-                    OnBetError(message.oj);
+                    OnBetError(message.SC_SUBS_BET_ERROR);
                     break;
             }
         }
@@ -1204,9 +1205,9 @@ namespace Game13
 
         private void ShowDefaultHistory()
         {
-            m_DataHishtorysScp.ffg();
-            m_DataHishtoryScp.fdi(false);
-            mTableButtonsScp.fkx(nq.History);
+            m_DataHishtorysScp.Close();
+            m_DataHishtoryScp.Open(false);
+            mTableButtonsScp.ShowDataClickImg(enDataPanel.History);
         }
         private void OnSendBet(SICBOProto.SC_SUBS_SEND_BET message)
         {
@@ -1219,13 +1220,13 @@ namespace Game13
             SetCurBet(fgc() + message.bet.betCount);
             SetUnConfirmBet(fgi() + message.bet.betCount);
             SetJetton(message.totalJetton);
-            mTextInfoScp.fnl(CurPlayerInfo.playerNickName, fga(), true, 0F);
-            mTableButtonsScp.fkz();
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CHIPS_ADD));
+            mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, fga(), true, 0F);
+            mTableButtonsScp.SetMidBetButtonShow();
+            LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SicBoSound.SICBO_CHIPS_ADD);
             if (fgx() != -1)
             {
-                string mTipString = LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CONFIRM_ERROR);
-                mTipString = string.Format(mTipString, nr.fcr(fgs()[fgx()]), nr.fcr(fgq()[fgx()]));
+                string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
+                mTipString = string.Format(mTipString, UIGame7Config.GetKg(fgs()[fgx()]), UIGame7Config.GetKg(fgq()[fgx()]));
                 fjo(mTipString, 2.0F);
             }
         }
@@ -1234,29 +1235,29 @@ namespace Game13
             SetWinLose(0);
             ResetAllBets();
             RefreshInfo(false, 0F);
-            mResultScp.fft();
+            mResultScp.Hide();
             SetGameUniqueId(message.gameUniqueId);
-            mTextInfoScp.fnn(fhj());
+            mTextInfoScp.SetPeriodeText(fhj());
             print("cur waite time is " + message.waitTime);
-            SetGameState(lk.enGameState_bet, message.waitTime, message.waitTime, true);
+            SetGameState(enGameState.enGameState_bet, message.waitTime, message.waitTime, true);
             fjp(mArtFontPlaceBetsSpt, 2.0F);
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_PLACEYOURBETS));
+            LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_PLACEYOURBETS);
             if (!string.IsNullOrEmpty(message.vedioAddress))
             {
-                m_LiveStreamScp.fot(message.vedioAddress, true);
+                m_LiveStreamScp.PlayLive(message.vedioAddress, true);
             }
         }
         internal void fit(int index, string text, int historyId)
         {
-            mHistoryDetail.fen(index, text);
+            mHistoryDetail.OpenDetail(index, text);
             //查询个人投注的每一把的数据
             //详情投注历史
-            PRISALIXProto.CS_SUBS_QUERY_HISTORY_Detail request = new PRISALIXProto.CS_SUBS_QUERY_HISTORY_Detail()
+            RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL request = new RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL()
             {
                 historyUniqueId = historyId
             };
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 15, json);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 15, data = json }));
         }
 
         internal long baww()
@@ -1270,7 +1271,7 @@ namespace Game13
         }
         private void OnReconnect(int id, object data)
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterBdbody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterBdbody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (enterBdbody == null)
             {
                 return;
@@ -1278,7 +1279,7 @@ namespace Game13
             if (enterBdbody.isReconnect)
             {
                 ClientProto.FixRoomInfo mFixroom = enterBdbody.roomInfo;
-                Poker7Proto.PveRoomPoker7Info mRoominfo = JsonUtility.FromJson<Poker7Proto.PveRoomPoker7Info>(mFixroom.fixRoomPrivate);
+                SICBOProto.PveRoomSICBOInfo mRoominfo = JsonUtility.FromJson<SICBOProto.PveRoomSICBOInfo>(mFixroom.fixRoomPrivate);
                 if (mRoominfo.gameStatus.logicSeq != 0 && mRoominfo.gameStatus.logicSeq == fhh())
                 {
                     return;
@@ -1313,7 +1314,7 @@ namespace Game13
         }
         internal void fjp(Sprite sprite, float duration = 2.0f)
         {
-            mTableTipsScp.fcy(sprite, duration);
+            mTableTipsScp.Show(sprite, duration);
         }
         private void OnStopBet(SICBOProto.SC_SUBS_GAME_STOP_BET message)
         {
@@ -1321,7 +1322,7 @@ namespace Game13
             RefreshInfo(false, 0);
             SetGameState(message.gameStatus);
             SetGameUniqueId(message.gameUniqueId);
-            mTextInfoScp.fnn(fhj());
+            mTextInfoScp.SetPeriodeText(fhj());
         }
         private bool CheckLogicSeq(int logicSeq)
         {
@@ -1331,8 +1332,8 @@ namespace Game13
                 //发送重新进入
                 Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + fhh());
                 SetLogicSeq(-1);
-                mz.byr(Time.realtimeSinceStartup + 2.0F);
-                mz.bzi();
+                __GameNetManager.SetGetHeartTime(Time.realtimeSinceStartup + 2.0F);
+                __GameNetManager.SendReconnectConfirm();
                 return true;
             }
             else
@@ -1348,223 +1349,223 @@ namespace Game13
         /// <summary>
         /// 切换UI.
         /// </summary>
-        internal bool bazc(nq panel)
+        internal bool bazc(enDataPanel panel)
         {
             bool resutl = false;
-            bool mVertical = mWhirlMgScp.foa() == nw.VerticalScreen;
-            if (panel == nq.Rule)
+            bool mVertical = mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen;
+            if (panel == enDataPanel.Rule)
             {
-                resutl = m_DataRuleScp.fej(mVertical);
+                resutl = m_DataRuleScp.Open(mVertical);
             }
             else
             {
 
                 switch (panel)
                 {
-                    case nq.History:
-                        resutl = m_DataHishtoryScp.fdi(mVertical);
-                        m_DataRecordScp.feg();
-                        m_DataHishtorysScp.ffg();
+                    case enDataPanel.History:
+                        resutl = m_DataHishtoryScp.Open(mVertical);
+                        m_DataRecordScp.Close();
+                        m_DataHishtorysScp.Close();
                         break;
-                    case nq.Record:
+                    case enDataPanel.Record:
                         {
-                            resutl = m_DataRecordScp.fef(mVertical);
-                            m_DataHishtoryScp.fdh();
-                            m_DataHishtorysScp.ffg();
+                            resutl = m_DataRecordScp.Open(mVertical);
+                            m_DataHishtoryScp.Close();
+                            m_DataHishtorysScp.Close();
                         }
                         break;
-                    case nq.Payment:
+                    case enDataPanel.Payment:
                         {
-                            resutl = m_DataHishtorysScp.ffh(mVertical);
-                            m_DataHishtoryScp.fdh();
-                            m_DataRecordScp.feg();
+                            resutl = m_DataHishtorysScp.Open(mVertical);
+                            m_DataHishtoryScp.Close();
+                            m_DataRecordScp.Close();
                         }
                         break;
                     default:
                         {
                             if (mVertical)
                             {
-                                m_DataHishtoryScp.fdh();
-                                m_DataRecordScp.feg();
-                                m_DataHishtorysScp.ffg();
+                                m_DataHishtoryScp.Close();
+                                m_DataRecordScp.Close();
+                                m_DataHishtorysScp.Close();
                             }
-                            m_DataRuleScp.fei();
+                            m_DataRuleScp.Close();
                         }
                         break;
                 }
-                mTableButtonsScp.fkx(panel);
+                mTableButtonsScp.ShowDataClickImg(panel);
             }
             return resutl;
         }
         /// <summary>
         /// 切换UI.
         /// </summary>
-        internal bool fie(nq panel)
+        internal bool fie(enDataPanel panel)
         {
             bool resutl = false;
-            bool mVertical = mWhirlMgScp.foa() == nw.VerticalScreen;
-            if (panel == nq.Rule)
+            bool mVertical = mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen;
+            if (panel == enDataPanel.Rule)
             {
-                resutl = m_DataRuleScp.fej(mVertical);
+                resutl = m_DataRuleScp.Open(mVertical);
             }
             else
             {
 
                 switch (panel)
                 {
-                    case nq.History:
-                        resutl = m_DataHishtoryScp.fdi(mVertical);
-                        m_DataRecordScp.feg();
-                        m_DataHishtorysScp.ffg();
+                    case enDataPanel.History:
+                        resutl = m_DataHishtoryScp.Open(mVertical);
+                        m_DataRecordScp.Close();
+                        m_DataHishtorysScp.Close();
                         break;
-                    case nq.Record:
+                    case enDataPanel.Record:
                         {
-                            resutl = m_DataRecordScp.fef(mVertical);
-                            m_DataHishtoryScp.fdh();
-                            m_DataHishtorysScp.ffg();
+                            resutl = m_DataRecordScp.Open(mVertical);
+                            m_DataHishtoryScp.Close();
+                            m_DataHishtorysScp.Close();
                         }
                         break;
-                    case nq.Payment:
+                    case enDataPanel.Payment:
                         {
-                            resutl = m_DataHishtorysScp.ffh(mVertical);
-                            m_DataHishtoryScp.fdh();
-                            m_DataRecordScp.feg();
+                            resutl = m_DataHishtorysScp.Open(mVertical);
+                            m_DataHishtoryScp.Close();
+                            m_DataRecordScp.Close();
                         }
                         break;
                     default:
                         {
                             if (mVertical)
                             {
-                                m_DataHishtoryScp.fdh();
-                                m_DataRecordScp.feg();
-                                m_DataHishtorysScp.ffg();
+                                m_DataHishtoryScp.Close();
+                                m_DataRecordScp.Close();
+                                m_DataHishtorysScp.Close();
                             }
-                            m_DataRuleScp.fei();
+                            m_DataRuleScp.Close();
                         }
                         break;
                 }
-                mTableButtonsScp.fkx(panel);
+                mTableButtonsScp.ShowDataClickImg(panel);
             }
             return resutl;
         }
-        private int ConvertToBetType(out lm type, int index)
+        private int ConvertToBetType(out enSicBoOddsType type, int index)
         {
             int doReturn;
             if (0 <= index && index < 2)
             {
-                type = lm.enOdds_BigSmall;
+                type = enSicBoOddsType.enOdds_BigSmall;
                 doReturn = index == 0 ? 4 : 17;
             }
             else if (2 <= index && index < 4)
             {
-                type = lm.enOdds_OddEven;
+                type = enSicBoOddsType.enOdds_OddEven;
                 doReturn = index == 3 ? 6 : 5;
             }
             else if (4 <= index && index < 10)
             {
-                type = lm.enOdds_2sameIn6;
+                type = enSicBoOddsType.enOdds_2sameIn6;
                 doReturn = index - 4 + 1;
             }
             else if (10 <= index && index < 16)
             {
-                type = lm.enOdds_3sameIn6;
+                type = enSicBoOddsType.enOdds_3sameIn6;
                 doReturn = index - 10 + 1;
             }
             else if (16 <= index && index < 17)
             {
-                type = lm.enOdds_3sameIn1;
+                type = enSicBoOddsType.enOdds_3sameIn1;
                 doReturn = 0;
             }
             else if (17 <= index && index < 31)
             {
-                type = (lm)(7 + index - 17);
+                type = (enSicBoOddsType)(7 + index - 17);
                 doReturn = index - 16 + 3;
             }
             else if (index == 31)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 12;
             }
             else if (index == 32)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 13;
             }
             else if (index == 33)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 14;
             }
             else if (index == 34)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 15;
             }
             else if (index == 35)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 16;
             }
             else if (index == 36)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 23;
             }
             else if (index == 37)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 24;
             }
             else if (index == 38)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 25;
             }
             else if (index == 39)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 26;
             }
             else if (index == 40)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 34;
             }
             else if (index == 41)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 35;
             }
             else if (index == 42)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 36;
             }
             else if (index == 43)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 45;
             }
             else if (index == 44)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 46;
             }
             else if (index == 45)
             {
-                type = lm.enOdds_2In15;
+                type = enSicBoOddsType.enOdds_2In15;
                 doReturn = 56;
             }
             else if (46 <= index && index < 52)
             {
-                type = lm.enOdds_1In6;
+                type = enSicBoOddsType.enOdds_1In6;
                 doReturn = index - 46 + 1;
             }
             else
             {
                 Debug.LogError("Error table index " + index);
                 doReturn = 0;
-                type = lm.enOdds_1In6;
+                type = enSicBoOddsType.enOdds_1In6;
             }
             return doReturn;
         }
@@ -1574,10 +1575,10 @@ namespace Game13
         }
         private void ShowBetLimitPrompt(int index)
         {
-            lm mType = lm.enOdds_1In6;
+            enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
             int mStart = ConvertToBetType(out mType, index);
-            string mTipString = LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CONFIRM_ERROR);
-            mTipString = string.Format(mTipString, nr.fcr(fgs()[(int)mType]), nr.fcr(fgq()[(int)mType]));
+            string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
+            mTipString = string.Format(mTipString, UIGame7Config.GetKg(fgs()[(int)mType]), UIGame7Config.GetKg(fgq()[(int)mType]));
             fjo(mTipString, 2.0F);
         }
         internal void bbaq(Text text)
@@ -1604,21 +1605,21 @@ namespace Game13
                 StopCoroutine(ShanshuoCor);
                 ShanshuoCor = null;
             }
-            mTableChipsScp.flp();
+            mTableChipsScp.StopWinEffect();
             foreach (KeyValuePair<int, long> key in mUnConfirmNumberDic)
             {
-                mTableChipsScp.flj(key.Key, 0, 0, 0, false);
+                mTableChipsScp.SetOneBet(key.Key, 0, 0, 0, false);
                 mConfirmBeNumberDic.Remove(key.Key);
             }
 
             foreach (KeyValuePair<int, long> key in mConfirmBeNumberDic)
             {
-                mTableChipsScp.flj(key.Key, 0, 0, 0, false);
+                mTableChipsScp.SetOneBet(key.Key, 0, 0, 0, false);
             }
 
             foreach (KeyValuePair<int, long> key in mTotalCofmNumberDIc)
             {
-                mTableChipsScp.flj(key.Key, 0, 0, 0, false);
+                mTableChipsScp.SetOneBet(key.Key, 0, 0, 0, false);
             }
 
             mUnConfirmNumberDic.Clear();
@@ -1637,8 +1638,8 @@ namespace Game13
             {
                 Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + fhh());
                 SetLogicSeq(-1);
-                mz.byr(Time.realtimeSinceStartup + 2.0F);
-                mz.bzi();
+                __GameNetManager.SetGetHeartTime(Time.realtimeSinceStartup + 2.0F);
+                __GameNetManager.SendReconnectConfirm();
                 return true;
             }
             else
@@ -1658,7 +1659,7 @@ namespace Game13
             }
             if (mUnConfirmNumberDic.Count == 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_BET_UNDO), 2.0F);
+                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_UNDO), 2.0F);
                 return;
             }
             ClearUnConfirmBets();
@@ -1668,18 +1669,18 @@ namespace Game13
                 SetUnConfirmBet(fgi() + ob.betCount);
                 AddBet(true, ob);
             }
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CHIPS_ADD));
+            LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SicBoSound.SICBO_CHIPS_ADD);
             if (mUnConfirmNumberDic.Count == 0 && mConfirmBeNumberDic.Count == 0)
             {
-                mTableButtonsScp.fky();
+                mTableButtonsScp.SetStartBetButtonShow();
             }
             else if (mUnConfirmNumberDic.Count == 0)
             {
-                mTableButtonsScp.fla();
+                mTableButtonsScp.SetEndBetButtonShow();
             }
             foreach (KeyValuePair<int, long> ob in mUnConfirmNumberDic)
             {
-                lm mType = lm.enOdds_1In6;
+                enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
                 int mStart = ConvertToBetType(out mType, ob.Key);
                 if (fgs()[(int)mType] > ob.Value || ob.Value > fgq()[(int)mType])
                 {
@@ -1694,22 +1695,22 @@ namespace Game13
             {
                 if (fgi() != 0)
                 {
-                    mTableButtonsScp.fkz();
+                    mTableButtonsScp.SetMidBetButtonShow();
                 }
                 else if (fgg() != 0)
                 {
-                    mTableButtonsScp.fla();
+                    mTableButtonsScp.SetEndBetButtonShow();
                 }
                 else
                 {
-                    mTableButtonsScp.fky();
+                    mTableButtonsScp.SetStartBetButtonShow();
                 }
-                mTableChipsScp.flm();
+                mTableChipsScp.StartBet();
             }
             else
             {
-                mTableButtonsScp.fla();
-                mTableChipsScp.fln();
+                mTableButtonsScp.SetEndBetButtonShow();
+                mTableChipsScp.StopBet();
             }
         }
         internal void bazf(long value)
@@ -1733,12 +1734,12 @@ namespace Game13
             {
                 SICBOProto.SC_SUBS_SEND_BET_CONFIRM request = new SICBOProto.SC_SUBS_SEND_BET_CONFIRM();
                 string json = JsonUtility.ToJson(request);
-                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 2, json);
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 2, data = json }));
             }
             else
             {
-                string mTipString = LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CONFIRM_ERROR);
-                mTipString = string.Format(mTipString, nr.fcr(fgs()[fgx()]), nr.fcr(fgq()[fgx()]));
+                string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
+                mTipString = string.Format(mTipString, UIGame7Config.GetKg(fgs()[fgx()]), UIGame7Config.GetKg(fgq()[fgx()]));
                 fjo(mTipString, 2.0F);
             }
         }
@@ -1748,12 +1749,12 @@ namespace Game13
             {
                 SICBOProto.SC_SUBS_SEND_BET_CONFIRM request = new SICBOProto.SC_SUBS_SEND_BET_CONFIRM();
                 string json = JsonUtility.ToJson(request);
-                mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 2, json);
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 2, data = json }));
             }
             else
             {
-                string mTipString = LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CONFIRM_ERROR);
-                mTipString = string.Format(mTipString, nr.fcr(fgs()[fgx()]), nr.fcr(fgq()[fgx()]));
+                string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
+                mTipString = string.Format(mTipString, UIGame7Config.GetKg(fgs()[fgx()]), UIGame7Config.GetKg(fgq()[fgx()]));
                 fjo(mTipString, 2.0F);
             }
         }
@@ -1761,7 +1762,7 @@ namespace Game13
         {
             foreach (KeyValuePair<int, long> ob in mUnConfirmNumberDic)
             {
-                lm mType;
+                enSicBoOddsType mType;
                 ConvertToBetType(out mType, ob.Key);
                 if (fgs()[(int)mType] > ob.Value * 2 || ob.Value * 2 > fgq()[(int)mType])
                 {
@@ -1771,13 +1772,13 @@ namespace Game13
             }
             SICBOProto.SC_SUBS_SEND_BET_2X request = new SICBOProto.SC_SUBS_SEND_BET_2X();
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 6, json);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 6, data = json }));
         }
         internal void bazn()
         {
             foreach (KeyValuePair<int, long> ob in mUnConfirmNumberDic)
             {
-                lm mType;
+                enSicBoOddsType mType;
                 ConvertToBetType(out mType, ob.Key);
                 if (fgs()[(int)mType] > ob.Value * 2 || ob.Value * 2 > fgq()[(int)mType])
                 {
@@ -1787,21 +1788,21 @@ namespace Game13
             }
             SICBOProto.SC_SUBS_SEND_BET_2X request = new SICBOProto.SC_SUBS_SEND_BET_2X();
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 6, json);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 6, data = json }));
         }
-        internal bool bayq(ln type)
+        internal bool bayq(enLeopardType type)
         {
             bool result = false;
-            if (leoprardType != ln.EAT_EXCEPT_DICE && leoprardType != ln.EAT_EXCEPT_NUMBER_DICE)
+            if (leoprardType != enLeopardType.EAT_EXCEPT_DICE && leoprardType != enLeopardType.EAT_EXCEPT_NUMBER_DICE)
             {
                 result = true;
             }
             return result;
         }
-        internal bool fhs(ln type)
+        internal bool fhs(enLeopardType type)
         {
             bool result = false;
-            if (leoprardType != ln.EAT_EXCEPT_DICE && leoprardType != ln.EAT_EXCEPT_NUMBER_DICE)
+            if (leoprardType != enLeopardType.EAT_EXCEPT_DICE && leoprardType != enLeopardType.EAT_EXCEPT_NUMBER_DICE)
             {
                 result = true;
             }
@@ -1819,28 +1820,28 @@ namespace Game13
         {
             mTableButtonsScp.MyStart();
             m_LiveStreamScp.MyStart();
-            LMMonoSingleton<SoundManager>.GetInstance().cau(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_BG), true);
+            LMMonoSingleton<SoundManager>.GetInstance().ChangeBGM(SicBoSound.SICBO_BG);
             ShowDefaultHistory();
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(9, OnGameMessage);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(14, OnReconnect);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Game13RoomBroadCast, OnGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.GameRoomRevert, OnReconnect);
             SetErrorBetType(-1);
             IsFirst = true;
             EnterRoom();
             SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 16, json);
-            LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 16, data = json }));
+            LMMonoSingleton<LobbyManager>.GetInstance().GetCachedGameMessages().Clear();
             m_DataRecordScp.Init();
         }
         internal void bazk()
         {
             SICBOProto.SC_SUBS_SEND_BET_CLEAR request = new SICBOProto.SC_SUBS_SEND_BET_CLEAR();
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 4, json);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 4, data = json }));
         }
         internal void bazp()
         {
-            mBoxInfoScp.fco(LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_BOX_CONTENT_LEAVE), new UIGame13Box.b(BackToLobby), UIGame13Box.a.Button_Ok_Close);
+            mBoxInfoScp.OpenBox(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_CONTENT_LEAVE), BackToLobby);
         }
         private void OnBetSame(SICBOProto.SC_SUBS_SEND_SAME_GAME message)
         {
@@ -1850,11 +1851,11 @@ namespace Game13
             }
             if (!string.IsNullOrEmpty(message.errorMsg))
             {
-                mTableTipsScp.fcx(message.errorMsg, 2.0F);
+                mTableTipsScp.Show(message.errorMsg, 2.0F);
             }
             else if (message.newBetLists == null || message.newBetLists.Length == 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_BET_SAME), 2.0F);
+                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_SAME), 2.0F);
             }
             else
             {
@@ -1865,8 +1866,8 @@ namespace Game13
                     SetUnConfirmBet(fgi() + message.newBetLists[vi].betCount);
                     AddBet(true, message.newBetLists[vi]);
                 }
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CHIPS_ADD));
-                mTableButtonsScp.fkz();
+                LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SicBoSound.SICBO_CHIPS_ADD);
+                mTableButtonsScp.SetMidBetButtonShow();
             }
         }
         public static UIGame13Root baws()
@@ -1877,7 +1878,7 @@ namespace Game13
         {
             SICBOProto.SC_SUBS_SEND_BET_UNDO request = new SICBOProto.SC_SUBS_SEND_BET_UNDO();
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 3, json);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 3, data = json }));
         }
 
         /// <summary>
@@ -1889,7 +1890,7 @@ namespace Game13
             int mSum = 0;
             if (dice != null && dice.Length == 3)
             {
-                if (dice[0] > nr.fcq() || dice[1] > nr.fcq() || dice[2] > nr.fcq())
+                if (dice[0] > UIGame13Config.DiceFaces || dice[1] > UIGame13Config.DiceFaces || dice[2] > UIGame13Config.DiceFaces)
                 {
                     return null;
                 }
@@ -1915,7 +1916,7 @@ namespace Game13
                 }
 
                 bool mIsBundleNumber = true;
-                if (leoprardType != ln.EAT_EXCEPT_NUMBER_DICE && fhr(dice))
+                if (leoprardType != enLeopardType.EAT_EXCEPT_NUMBER_DICE && fhr(dice))
                 {
                     mIsBundleNumber = false;
                 }
@@ -1971,7 +1972,7 @@ namespace Game13
         {
             SICBOProto.SC_SUBS_SEND_BET_UNDO request = new SICBOProto.SC_SUBS_SEND_BET_UNDO();
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 3, json);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 3, data = json }));
         }
         internal int[] fgu()
         {
@@ -1989,7 +1990,7 @@ namespace Game13
         {
             if (detail.betLists == null)
                 return;
-            mHistoryDetail.feo(detail.betLists, detail.ball, detail.gameId);
+            mHistoryDetail.ShowDetail(detail.betLists, detail.ball, detail.gameId);
         }
         internal int[] fgo()
         {
@@ -2001,16 +2002,16 @@ namespace Game13
         }
         internal void bbam(string text, float duration = 2.0F)
         {
-            mTableTipsScp.fcx(text, duration);
+            mTableTipsScp.Show(text, duration);
         }
         internal void bazi(int index)
         {
             if (fga() - fgi() - fge() < 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_CHIPS_NOTENOUGT), 2.0F);
+                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0F);
                 return;
             }
-            lm mType = lm.enOdds_1In6;
+            enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
             int mStart = ConvertToBetType(out mType, index);
             Debug.LogFormat("bet type is : {0}, bet start is {1}.", mType.ToString(), mStart);
             long mHadeBetMonet = 0;
@@ -2035,52 +2036,52 @@ namespace Game13
                 betCount = fge(),
             };
             string mSendJson = JsonUtility.ToJson(mSendData);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 1, mSendJson);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 1, data = mSendJson }));
         }
         internal void bazm()
         {
             SICBOProto.SC_SUBS_SEND_SAME_GAME request = new SICBOProto.SC_SUBS_SEND_SAME_GAME();
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 5, json);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 5, data = json }));
         }
         private void Update()
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
-                if (mBoxInfoScp.fcn())
+                if (mBoxInfoScp.IsOpen)
                 {
-                    mBoxInfoScp.fcp();
+                    mBoxInfoScp.CloseBox();
                 }
                 else
                 {
-                    mBoxInfoScp.fco(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_BOX_CONTENT_LEAVE), new UIGame13Box.b(BackToLobby), UIGame13Box.a.Button_Ok_Close);
+                    mBoxInfoScp.OpenBox(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_CONTENT_LEAVE), BackToLobby);
                 }
             }
             if (Application.platform != RuntimePlatform.WindowsPlayer && Application.platform != RuntimePlatform.WindowsEditor)
             {
                 if (Input.acceleration.x >= 0.8F || Input.acceleration.x <= -0.8F)
                 {
-                    if (mWhirlMgScp.fny(nw.VerticalScreen))
+                    if (mWhirlMgScp.ChangeWhirl(enSceneStatus.VerticalScreen))
                     {
                         if (m_FloatingBox)
                         {
                             m_FloatingBox.Close();
                         }
-                        LMMonoSingleton<GameManager>.GetInstance().bfw(false);
-                        m_DataHishtoryScp.fdh();
-                        m_DataHishtorysScp.ffg();
-                        mTableButtonsScp.fkx(nq.CloseAll);
+                        LMMonoSingleton<GameManager>.GetInstance().SetLandscape(false);
+                        m_DataHishtoryScp.Close();
+                        m_DataHishtorysScp.Close();
+                        mTableButtonsScp.ShowDataClickImg(enDataPanel.CloseAll);
                     }
                 }
                 if (Input.acceleration.y >= 0.8F || Input.acceleration.y <= -0.8F)
                 {
-                    if (mWhirlMgScp.fny(nw.HorizontalScreen))
+                    if (mWhirlMgScp.ChangeWhirl(enSceneStatus.HorizontalScreen))
                     {
                         if (m_FloatingBox)
                         {
                             m_FloatingBox.Close();
                         }
-                        LMMonoSingleton<GameManager>.GetInstance().bfw(true);
+                        LMMonoSingleton<GameManager>.GetInstance().SetLandscape(true);
                         ShowDefaultHistory();
                     }
                 }
@@ -2091,7 +2092,7 @@ namespace Game13
         /// </summary>
         internal void fjo(string text, float duration = 2.0F)
         {
-            mTableTipsScp.fcx(text, duration);
+            mTableTipsScp.Show(text, duration);
         }
         public SICBOProto.historyBallLists bayf()
         {
@@ -2099,15 +2100,15 @@ namespace Game13
         }
         internal void bazr(int index, string text, int historyId)
         {
-            mHistoryDetail.fen(index, text);
+            mHistoryDetail.OpenDetail(index, text);
             //查询个人投注的每一把的数据
             //详情投注历史
-            PRISALIXProto.CS_SUBS_QUERY_HISTORY_Detail request = new PRISALIXProto.CS_SUBS_QUERY_HISTORY_Detail()
+            RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL request = new RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL()
             {
                 historyUniqueId = historyId
             };
             string json = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, fhd(), 15, json);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 15, data = json }));
         }
         internal int[] baxk()
         {
@@ -2115,13 +2116,13 @@ namespace Game13
         }
         private void BackToLobby()
         {
-            LMMonoSingleton<GameManager>.GetInstance().bfo(mw.enFunc_NumbergamePage);
-            LMMonoSingleton<GameManager>.GetInstance().bfm(fhd());
-            mn.bax(mn.sm, false);
+            LMMonoSingleton<GameManager>.GetInstance().SetNextFunc(enFunc.enFunc_NumbergamePage);
+            LMMonoSingleton<LobbyManager>.GetInstance().setCurrentGame(fhd());
+            UIManager.OpenUI(UIManager.WaitingUI, false);
             ClientProto.CS_CMD_ROOM_BACKLOBBY request = new ClientProto.CS_CMD_ROOM_BACKLOBBY();
             request.cmd = 32;
             string json = JsonUtility.ToJson(request);
-            mz.byu(json, false);
+            __GameNetManager.SendMsg(json, false);
         }
         internal int[] fht(int[] dice)
         {
@@ -2129,7 +2130,7 @@ namespace Game13
             int mSum = 0;
             if (dice != null && dice.Length == 3)
             {
-                if (dice[0] > nr.fcq() || dice[1] > nr.fcq() || dice[2] > nr.fcq())
+                if (dice[0] > UIGame13Config.DiceFaces || dice[1] > UIGame13Config.DiceFaces || dice[2] > UIGame13Config.DiceFaces)
                 {
                     return null;
                 }
@@ -2155,7 +2156,7 @@ namespace Game13
                 }
 
                 bool mIsBundleNumber = true;
-                if (leoprardType != ln.EAT_EXCEPT_NUMBER_DICE && fhr(dice))
+                if (leoprardType != enLeopardType.EAT_EXCEPT_NUMBER_DICE && fhr(dice))
                 {
                     mIsBundleNumber = false;
                 }
@@ -2220,7 +2221,7 @@ namespace Game13
             }
             else
             {
-                fiq(nq.Payment, false);
+                fiq(enDataPanel.Payment, false);
                 ClearUnConfirmBets();
                 foreach (SICBOProto.oneBet ob in message.betConfirm)
                 {
@@ -2228,11 +2229,11 @@ namespace Game13
                     SetJetton(fga() - ob.betCount);
                     AddBet(false, ob);
                 }
-                mTableButtonsScp.fla();
+                mTableButtonsScp.SetEndBetButtonShow();
                 SetCurBet(0);
                 CurPlayerInfo.jetton = fga();
                 RefreshInfo(true, 0F);
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_BETCONFIRM));
+                LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_BETCONFIRM);
             }
 
         }
@@ -2248,7 +2249,7 @@ namespace Game13
             }
             else if (message.newBetLists == null || message.newBetLists.Length == 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_BET_2XBET), 2.0F);
+                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_2XBET), 2.0F);
             }
             else
             {
@@ -2260,7 +2261,7 @@ namespace Game13
                     SetUnConfirmBet(fgi() + ob.betCount);
                 }
             }
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CHIPS_ADD));
+            LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SicBoSound.SICBO_CHIPS_ADD);
         }
         internal Sprite bbar(int index)
         {
@@ -2316,7 +2317,7 @@ namespace Game13
                 long minBet = 0;
                 long maxBet = 0;
                 float left = -1;
-                lm mType = lm.enOdds_1In6;
+                enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
                 int mStart = ConvertToBetType(out mType, index);
                 minBet = fgs()[(int)mType];
                 maxBet = fgq()[(int)mType];
@@ -2334,7 +2335,7 @@ namespace Game13
                 long minBet = 0;
                 long maxBet = 0;
                 float left = -1;
-                lm mType = lm.enOdds_1In6;
+                enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
                 int mStart = ConvertToBetType(out mType, index);
                 minBet = fgs()[(int)mType];
                 maxBet = fgq()[(int)mType];
@@ -2357,7 +2358,7 @@ namespace Game13
                 float interval = 0F;
                 for (int i = 0; i < winIndexs.Length; i++)
                 {
-                    mTableChipsScp.flo(winIndexs[i]);
+                    mTableChipsScp.ShowWin(winIndexs[i]);
                     mWinGameBetLst.Add(winIndexs[i]);
                     yield return new WaitForSeconds(interval);
                 }
