@@ -36,6 +36,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_QUERY_BANK_RECORD, OnQueryBankRecord);
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_BANK_RULE, OnBankRule);
         InitGame7();
+        InitGame30();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

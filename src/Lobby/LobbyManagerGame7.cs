@@ -68,6 +68,7 @@ public partial class LobbyManager
         if (reply.body.gameid != Game7Id)
         {
             OnEnterGame13Room(reply.body);
+            OnEnterGame30Room(reply.body);
             return;
         }
         if (UIGame7Root.Instance != null)

@@ -11,6 +11,8 @@ public class UILobby : MonoBehaviour
     {
         { "7", UIManager.RouletteRoomUI },
         { "13", UIManager.RouletteRoomUI },
+        { "25", UIManager.Room25UI },
+        { "30", UIManager.JokerRoomUI },
     };
 
     [SerializeField]

@@ -23,6 +23,11 @@ public static class UIManager
     public const string RouletteRoomUI = "UI/UIRoomCasinoRoulettePage";
     public const string Game7TableUI = "UI/UIGame7Root";
     public const string Game13TableUI = "UI/UIGame13Root";
+    public const string JokerRoomUI = "UI/UIRoomFivePage";
+    public const string Room25UI = "UI/UIRoom25Page";
+    public const string Game30HistoryUI = "UI/UIGame30HistoryPage";
+    public const string Game30TableUI = "UI/UIGame30Root";
+    public const string Game30GambleUI = "UI/UIGame30Gamble";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

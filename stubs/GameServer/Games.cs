@@ -82,6 +82,7 @@ namespace GameServer
         // Answers a game request; false for any other cmd.
         private bool HandleGame(Connection c, int cmd, JsonObject msg, List<JsonObject> replies)
         {
+            if (HandleJokerPoker(c, cmd, msg, replies)) return true;
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
             bool handled = true;
             lock (rouletteGate)
@@ -165,6 +166,7 @@ namespace GameServer
                 replies.Add(Message(41, reply));
                 return;
             }
+            if (JokerSit(c, room, reply, replies)) return;
             RouletteTable old = FindTable(c, out RoulettePlayer player);
             if (old != null && old.Room != room)
             {

@@ -1,6 +1,6 @@
 // The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
 // The room lists of the games (roulette: 24, 36 and 50-ball tables, four rooms each at most; sic bo: one table kind,
-// listed as the roulette room page reads it).
+// listed as the roulette room page reads it; Joker poker, game 30, and game 25: five rooms each, listed by JokerPoker.cs).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -30,6 +30,16 @@ namespace GameServer
             new GameRoom { GameId = "7", Id = "721", Type = 4, Balls = 50, BlindMin = 200, BlindMax = 20000 },
             new GameRoom { GameId = "13", Id = "1301", Type = 2, Balls = 24, BlindMin = 100, BlindMax = 5000 },
             new GameRoom { GameId = "13", Id = "1302", Type = 2, Balls = 24, BlindMin = 1000, BlindMax = 50000 },
+            new GameRoom { GameId = "30", Id = "3001", Type = 1, BlindMin = 100, BlindMax = 5000 },
+            new GameRoom { GameId = "30", Id = "3002", Type = 1, BlindMin = 500, BlindMax = 25000 },
+            new GameRoom { GameId = "30", Id = "3003", Type = 1, BlindMin = 1000, BlindMax = 50000 },
+            new GameRoom { GameId = "30", Id = "3004", Type = 1, BlindMin = 5000, BlindMax = 250000 },
+            new GameRoom { GameId = "30", Id = "3005", Type = 1, BlindMin = 10000, BlindMax = 500000 },
+            new GameRoom { GameId = "25", Id = "2501", Type = 1, BlindMin = 100, BlindMax = 10000 },
+            new GameRoom { GameId = "25", Id = "2502", Type = 1, BlindMin = 100, BlindMax = 10000 },
+            new GameRoom { GameId = "25", Id = "2503", Type = 1, BlindMin = 100, BlindMax = 10000 },
+            new GameRoom { GameId = "25", Id = "2504", Type = 1, BlindMin = 100, BlindMax = 10000 },
+            new GameRoom { GameId = "25", Id = "2505", Type = 1, BlindMin = 100, BlindMax = 10000 },
         };
 
         // Answers a room list request (cmd 40) or leaving a game's room list (cmd 91); false for any other cmd.

@@ -81,8 +81,8 @@ public class UIRoom25PageItem : MonoBehaviour
 
 	private void OnButtonEnterRoomClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetCString(br.NostrumGems_GAME_BTN));
-		LMMonoSingleton<LobbyManager>.GetInstance().RequestEnterRoom(this.mGameId.ToString(), this.mRoomId.ToString(), -1L);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+		LMMonoSingleton<LobbyManager>.GetInstance().RequestRoom(this.mGameId.ToString(), this.mRoomId.ToString(), -1L);
 	}
 
 	private void OnDestroy()

@@ -55,6 +55,10 @@ public enum EventType
     GameRoomBroadCast = 40,
     GameRoomRevert = 41,
     Game13RoomBroadCast = 42,
+    JokerRoomList = 51,
+    JokerRoomHistory = 52,
+    JokerGameMessage = 53,
+    JokerRoomExit = 54,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

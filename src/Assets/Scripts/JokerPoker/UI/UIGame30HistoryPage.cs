@@ -72,14 +72,14 @@ public class UIGame30HistoryPage : MonoBehaviour {
 
     private void OnDestroy()
     {
-        GlobalEventNotify.GetInstance().UnRegisterEventJson((int)global_msg_id_type.EST_CMD_JOKER_POKER, OnServerMessageUpdate);
+        GlobalEventNotify.GetInstance().RemoveEvent(EventType.JokerRoomHistory, OnServerMessageUpdate);
     }
     /// <summary>
     /// 数据监听
     /// </summary>
     private void OnServerMessageUpdate(int id, object obj)
     {
-        UIEvent.Post(UIEvent.HideWaiting);
+        UIManager.CloseUI(UIManager.WaitingUI);
         SC_SUBS_QUERY_ROOM_HISTROY_DETAIL historyList = (SC_SUBS_QUERY_ROOM_HISTROY_DETAIL)obj;
 
         mHistoryList = new List<HistoryInfo>();
@@ -149,16 +149,16 @@ public class UIGame30HistoryPage : MonoBehaviour {
 
     public void ShowHistory(int roomId)
     {
-        UIEvent.Post(UIEvent.ShowWaiting, false);
-        CS_CMD_SINGLG_GAME_GLOBAL_MSG msg = new CS_CMD_SINGLG_GAME_GLOBAL_MSG() { cmd = (int)game_cmd_id.CS_CMD_GAME_STATIC_MSG, body = new CS_CMD_SINGLG_GAME_GLOBAL_MSG_body() };
-        msg.body.gameId = "30";
-        msg.body.subMsgId = (int)JokerPokerHandle.MessageType.CS_SubQueryRoomHistroyDetail;
-        msg.body.subMsg = JsonUtility.ToJson(new CS_SUBS_QUERY_ROOM_HISTROY_DETAIL { roomId = roomId });
+        UIManager.OpenUI(UIManager.WaitingUI, false);
+        CS_CMD_GAME_MESSAGE msg = new CS_CMD_GAME_MESSAGE() { cmd = (int)CmdType.CMD_GAME_MESSAGE };
+        msg.gameid = "30";
+        msg.subcmd = (int)JokerPokerHandle.MessageType.CS_SubQueryRoomHistroyDetail;
+        msg.data = JsonUtility.ToJson(new CS_SUBS_QUERY_ROOM_HISTROY_DETAIL { roomId = roomId });
         var mes = JsonUtility.ToJson(msg);
-        MessageSender.Send(mes, false);
+        __GameNetManager.SendMsg(mes, false);
 
-        GlobalEventNotify.GetInstance().UnRegisterEventJson((int)global_msg_id_type.EST_CMD_JOKER_POKER, OnServerMessageUpdate);
-        GlobalEventNotify.GetInstance().RegisterOnJson((int)global_msg_id_type.EST_CMD_JOKER_POKER, OnServerMessageUpdate);
+        GlobalEventNotify.GetInstance().RemoveEvent(EventType.JokerRoomHistory, OnServerMessageUpdate);
+        GlobalEventNotify.GetInstance().AddEvent(EventType.JokerRoomHistory, OnServerMessageUpdate);
     }
 
     void OnDisable()
@@ -177,7 +177,7 @@ public class UIGame30HistoryPage : MonoBehaviour {
     void OnClickCloseButton()
     {
         Debug.Log("退出页面");
-        UIEvent.Post(UIEvent.ClosePopUpPanel);
+        UIManager.CloseUI(UIManager.Game30HistoryUI);
     }
 
    
@@ -244,9 +244,9 @@ public class UIGame30HistoryPage : MonoBehaviour {
 
         mTypeText.text = "Tipe: " + cardType[his.type - 6];
 
-        mBetText.text = "Bet: " + Tools.GetTransTypeWithUnit(his.bet);
+        mBetText.text = "Bet: " + NumberFormat.CoinFormat(his.bet);
 
-        mScoreText.text = "Score: " + Tools.GetTransTypeWithUnit(his.score);
+        mScoreText.text = "Score: " + NumberFormat.CoinFormat(his.score);
 
         mDateText.text = "Date: " + his.date;
         mPeriodeText.text = "P: " + his.periode;

@@ -22,7 +22,7 @@ public partial class UIGame30Root : MonoBehaviour
     }
     private void ReConnectRefresh(int a, object b)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body _entermsg = LobbyManager.GetInstance().getEnterMsgBody();
+        ClientProto.SC_CMD_ROOM_ENTER_body _entermsg = LobbyManager.GetInstance().GetRoomEnterBody();
         if (_entermsg == null)
         {
             return;
@@ -45,12 +45,12 @@ public partial class UIGame30Root : MonoBehaviour
     //send 测试
     private void SenToDoubleEvent()
     {
-        SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_CLICK);
         JokerPokerProto.CS_SUBS_GAME_START _cs_info = new JokerPokerProto.CS_SUBS_GAME_START();
         _cs_info.iBet = (int)myWinCoin;
         Debug.Log("进入GAMBLE 发送的钱为:" + myWinCoin);
         string sendMsg = JsonUtility.ToJson(_cs_info);
-        mGameMgr.SendGameCommondMessage(OPCODE.CMD_GAME_MESSAGE, "30", 14, sendMsg);
+        JokerPokerHandle.Send("30", 14, sendMsg);
     }
     void ShowFiveCards(bool isa)
     {
@@ -116,14 +116,14 @@ public partial class UIGame30Root : MonoBehaviour
         {
             case 1:
                 //合同big large
-                SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_Fulsh));
+                LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_Fulsh);
                 StartCoroutine(winBigBouns.SetWinNumber(_winCoin.ToString()));
                 //竖版
                 StartCoroutine(winBigBounsS.SetWinNumber(_winCoin.ToString()));
                 break;
             case 2:
                 //合同big
-                SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_Bouns));
+                LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_Bouns);
                 StartCoroutine(winBigBouns.SetWinNumber(_winCoin.ToString()));
                 StartCoroutine(winBigBounsS.SetWinNumber(_winCoin.ToString()));
                 break;
@@ -171,7 +171,7 @@ public partial class UIGame30Root : MonoBehaviour
     }
     void BetSelect(int num)
     {
-        SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_GAME_coinend));
+        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_GAME_coinend);
         myOdds = betArry[num];
 
         changeOdds.transform.parent.Find("TextNum").GetComponent<Text>().text = myOdds.ToString();
@@ -217,21 +217,21 @@ public partial class UIGame30Root : MonoBehaviour
     }
     void StrartGame(RoomExitReason _reason)
     {
-        mUI.CloseUI(UIName.UIConnectTips);
+        UIManager.CloseUI(UIManager.WaitingUI);
 
         if (_reason == RoomExitReason.RER_TimeOut)
         {
-            mUI.ShowUI(UIName.UILobby, false);
+            UIManager.OpenUI(UIManager.LobbyUI, false);
 
-            GameManager.GetInstance().EnqueueFuncID(MenuID.enFunc_5Joker);
-            GameManager.GetInstance().ForceSkipOutRoom("30");
+            UIManager.OpenUI(UIManager.JokerRoomUI, false).SendMessage("Initialize", JokerPokerHandle.GameId);
+            LobbyManager.GetInstance().ForceSkipOutRoom("30");
 
             string exitRoomJson = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY
             {
                 cmd = 32
             });
 
-            NetworkGame.SendMsg(exitRoomJson, false);
+            __GameNetManager.SendMsg(exitRoomJson, false);
             return;
         }
     }
@@ -280,30 +280,31 @@ public partial class UIGame30Root : MonoBehaviour
         }
         myMoney = a;
         Debug.Log("gamble结束 我的钱为" + a);
-        textMoney.text = Utils.FormatBalance(myMoney);
-        textMoneyS.text = Utils.FormatBalance(myMoney);
+        textMoney.text = NumberFormat.CoinFormat(myMoney);
+        textMoneyS.text = NumberFormat.CoinFormat(myMoney);
     }
     void ReGgameSelf()
     {
         //结束游戏的时候需要判断当前的所得的金额
         if (mGameState == GameState.Gaming && state == STATE.DEAL)
         {
-            GameObject _uitip = mUI.ShowUI(UIName.UITips, false);
+            GameObject _uitip = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (_uitip != null)
             {
                 UITipsPage _window = _uitip.GetComponent<UITipsPage>();
                 if (_window != null)
                 {
-                    string content = LocManager.GetInstance().getLocStr(LocKey.KEY_GAME5POKER_BACKTITLE);
-                    _window.SetLabelContent(content, 1.0f);
+                    string content = LocManager.GetInstance().GetText(LocKey.KEY_GAME5POKER_BACKTITLE);
+                    _window.OpenTipsPage(content, 1.0f);
 
                 }
             }
             return;
         }
-        SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_GAME_OUT));
-        mUI.CloseUI(UIName.UIGame30Gamble);
+        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_GAME_OUT);
+        UIManager.CloseUI(UIManager.Game30GambleUI);
         ReGames();
+        SendBackLobby();
     }
     /// <summary>
     /// 返回gamble结束的钱数目
@@ -318,8 +319,8 @@ public partial class UIGame30Root : MonoBehaviour
         }
         myMoney = a;
         Debug.Log("gamble结束 我的钱为" + a);
-        textMoney.text = Utils.FormatBalance(myMoney);
-        textMoneyS.text = Utils.FormatBalance(myMoney);
+        textMoney.text = NumberFormat.CoinFormat(myMoney);
+        textMoneyS.text = NumberFormat.CoinFormat(myMoney);
     }
     void ReGames()
     {
@@ -333,16 +334,16 @@ public partial class UIGame30Root : MonoBehaviour
     }
     void GetSelectGamble()
     {
-        SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_CLICK);
         JokerPokerProto.CS_SUBS_GAME_START _cs_info = new JokerPokerProto.CS_SUBS_GAME_START();
         _cs_info.iBet = (int)myWinCoin;
         Debug.Log("进入GAMBLE 发送的钱为:" + myWinCoin);
         string sendMsg = JsonUtility.ToJson(_cs_info);
-        mGameMgr.SendGameCommondMessage(OPCODE.CMD_GAME_MESSAGE, "30", 12, sendMsg);
+        JokerPokerHandle.Send("30", 12, sendMsg);
     }
     private void ReConnectRefreshS(int a, object b)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body _entermsg = LobbyManager.GetInstance().getEnterMsgBody();
+        ClientProto.SC_CMD_ROOM_ENTER_body _entermsg = LobbyManager.GetInstance().GetRoomEnterBody();
         if (_entermsg == null)
         {
             return;
@@ -407,11 +408,11 @@ public partial class UIGame30Root : MonoBehaviour
     public void MyStart()
     {
         IsPlayBGEffectSound = true;
-        SoundManager.GetInstance().PlayBGM(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_BG), true);
-        SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_GAME_IN));
-        GlobalEventNotify.GetInstance().AddEventListener(6, OnRecvGameMessage);
-        GlobalEventNotify.GetInstance().AddEventListener(9, OnRoomExit);
-        GlobalEventNotify.GetInstance().AddEventListener(14, ReConnectRefresh);
+        LMMonoSingleton<SoundManager>.GetInstance().ChangeBGM(LocSEType.FivePoker_BG);
+        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_GAME_IN);
+        GlobalEventNotify.GetInstance().AddEvent(EventType.JokerGameMessage, OnRecvGameMessage);
+        GlobalEventNotify.GetInstance().AddEvent(EventType.JokerRoomExit, OnRoomExit);
+        GlobalEventNotify.GetInstance().AddEvent(EventType.GameRoomRevert, ReConnectRefresh);
         QueryJockport();
         ReConnecRefresh();
         InvokeRepeating("SendJokerpotScore", 10f, 10f);
@@ -419,12 +420,12 @@ public partial class UIGame30Root : MonoBehaviour
     }
     void SendSelectGamble()
     {
-        SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_CLICK);
         JokerPokerProto.CS_SUBS_GAME_START _cs_info = new JokerPokerProto.CS_SUBS_GAME_START();
         _cs_info.iBet = (int)myWinCoin;
         Debug.Log("进入GAMBLE 发送的钱为:" + myWinCoin);
         string sendMsg = JsonUtility.ToJson(_cs_info);
-        mGameMgr.SendGameCommondMessage(OPCODE.CMD_GAME_MESSAGE, "30", 12, sendMsg);
+        JokerPokerHandle.Send("30", 12, sendMsg);
     }
     /// <summary>
     /// 返回逻辑序号
@@ -590,14 +591,14 @@ public partial class UIGame30Root : MonoBehaviour
         {
             case 1:
                 //合同big large
-                SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_Fulsh));
+                LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_Fulsh);
                 StartCoroutine(winBigBouns.SetWinNumber(winCoin.ToString()));
                 //竖版
                 StartCoroutine(winBigBounsS.SetWinNumber(winCoin.ToString()));
                 break;
             case 2:
                 //合同big
-                SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_Bouns));
+                LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_Bouns);
                 StartCoroutine(winBigBouns.SetWinNumber(winCoin.ToString()));
                 StartCoroutine(winBigBounsS.SetWinNumber(winCoin.ToString()));
                 break;
@@ -632,12 +633,12 @@ public partial class UIGame30Root : MonoBehaviour
     /// </summary>
     void SendSaveEvent()
     {
-        SoundManager.GetInstance().PlaySE(LocManager.GetInstance().getLocSE(LocSEType.FivePoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(LocSEType.FivePoker_CLICK);
         JokerPokerProto.CS_SUBS_GAME_START _cs_info = new JokerPokerProto.CS_SUBS_GAME_START();
         _cs_info.iBet = (int)myWinCoin;
         Debug.Log("发送保存钱币的消息:" + myWinCoin);
         string sendMsg = JsonUtility.ToJson(_cs_info);
-        mGameMgr.SendGameCommondMessage(OPCODE.CMD_GAME_MESSAGE, "30", 17, sendMsg);
+        JokerPokerHandle.Send("30", 17, sendMsg);
     }
     void SetOdds()
     {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using MiniJSON;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -57,15 +56,15 @@ public class UIRoomFivePageItem : MonoBehaviour
 	private void OnJoinButtonClick()
 	{
 		MonoBehaviour.print("enter room : " + base.name);
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByID(AudioClipID.SevenPoker_CLICK));
-		LMMonoSingleton<LobbyManager>.GetInstance().JoinRoom(this.mGameId.ToString(), this.mRoomId.ToString(), -1L);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+		LMMonoSingleton<LobbyManager>.GetInstance().RequestRoom(this.mGameId.ToString(), this.mRoomId.ToString(), -1L);
 	}
 
 	private void OnHistoryButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByID(AudioClipID.SevenPoker_CLICK));
-		GameObject gameObject = UIHelper.OpenPage(UIHelper.S_GAME30_HISTORYPAGE, UILayer.PopupLayer);
-		UIHelper.ShowPage(UIHelper.S_LOBBY_PAGE, false);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+		GameObject gameObject = UIManager.OpenUI(UIManager.Game30HistoryUI, false);
+		UIRoomFivePage.ShowLobby(false);
 		bool flag2 = gameObject != null;
 		if (flag2)
 		{
@@ -73,7 +72,7 @@ public class UIRoomFivePageItem : MonoBehaviour
 			bool flag3 = component != null;
 			if (flag3)
 			{
-				component.ShowRoomHistory(this.mRoomId);
+				component.ShowHistory(this.mRoomId);
 			}
 		}
 	}
@@ -168,17 +167,17 @@ public class UIRoomFivePageItem : MonoBehaviour
 		bool flag = string.IsNullOrEmpty(item.name);
 		if (flag)
 		{
-			this.mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetStringByID(Game6LocKey.KEY_GAME6_PLAY);
+			this.mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_PLAY);
 			this.mJoinButton.GetComponent<Image>().sprite = this.mBtnRedSprite;
 			this.mNameText.text = string.Empty;
 		}
 		else
 		{
-			this.mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetStringByID(Game6LocKey.KEY_GAME6_VIEW);
+			this.mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_VIEW);
 			this.mJoinButton.GetComponent<Image>().sprite = this.mBtnGraySprite;
 			this.mNameText.text = item.name;
 		}
-		this.mMoneyText.text = item.money.LmcToString();
+		this.mMoneyText.text = NumberFormat.CoinFormat(item.money);
 		string str = string.Empty;
 		string text = string.Empty;
 		string text2 = string.Empty;

@@ -6,7 +6,7 @@ public class UGUIGame30LocText : MonoBehaviour
 {
 	public int locID;
 
-	public LocTextID locType;
+	public LocKey locType;
 
 	private void Start()
 	{
@@ -24,7 +24,7 @@ public class UGUIGame30LocText : MonoBehaviour
 		this.RefreshText();
 	}
 
-	public void SetLocType(LocTextID type)
+	public void SetLocType(LocKey type)
 	{
 		this.locID = (int)type;
 		this.RefreshText();
@@ -36,11 +36,11 @@ public class UGUIGame30LocText : MonoBehaviour
 		bool flag = this.locID > 0;
 		if (flag)
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().GetLocString((LocTextID)this.locID);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)this.locID);
 		}
 		else
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().GetLocString(this.locType);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText(this.locType);
 		}
 		bool flag2 = text != null && text.Length > 0;
 		if (flag2)
