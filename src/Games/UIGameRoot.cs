@@ -65,9 +65,6 @@ public class UIGame9Root : UIGameRoot<UIGame9Root> { }
 public class UIGame10Root : UIGameRoot<UIGame10Root> { }
 public class UIGame11Root : UIGameRoot<UIGame11Root> { }
 
-/// <summary>Big Two (game 14).</summary>
-public class UIGame14Root : UIGameRoot<UIGame14Root> { }
-
 /// <summary>Slot room 25.</summary>
 public class UIGame25Root : UIGameRoot<UIGame25Root> { }
 

@@ -26,12 +26,12 @@ public class UIBig2GameMoveItem : MonoBehaviour
 			this.gameStart.gameObject.SetActive(false);
 			if (array[0] == "*1")
 			{
-				this.head.sprite = ResManager.GetBig2CharHeadSprite(int.Parse(array[1]));
+				this.head.sprite = UIUtility.GetHeadSprite(int.Parse(array[1]));
 				this.playMove.text = array[2];
 			}
 			else
 			{
-				this.head.sprite = ResManager.GetBig2CharHeadSprite(int.Parse(array[0]));
+				this.head.sprite = UIUtility.GetHeadSprite(int.Parse(array[0]));
 				this.playMove.text = array[1];
 			}
 		}
@@ -58,12 +58,12 @@ public class UIBig2GameMoveItem : MonoBehaviour
 			this.gameStart.gameObject.SetActive(false);
 			if (array[0] == "*1")
 			{
-				this.head.sprite = ResManager.GetBig2CharHeadSprite(int.Parse(array[1]));
+				this.head.sprite = UIUtility.GetHeadSprite(int.Parse(array[1]));
 				this.playMove.text = array[2];
 			}
 			else
 			{
-				this.head.sprite = ResManager.GetBig2CharHeadSprite(int.Parse(array[0]));
+				this.head.sprite = UIUtility.GetHeadSprite(int.Parse(array[0]));
 				this.playMove.text = array[1];
 			}
 		}

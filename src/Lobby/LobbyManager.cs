@@ -37,6 +37,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         __GameNetManager.AddNetCmdCallBack(CmdType.CMD_BANK_RULE, OnBankRule);
         InitGame7();
         InitGame30();
+        InitGame14();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

@@ -11,6 +11,7 @@ public class UILobby : MonoBehaviour
     {
         { "7", UIManager.RouletteRoomUI },
         { "13", UIManager.RouletteRoomUI },
+        { "14", UIManager.Big2RoomUI },
         { "25", UIManager.Room25UI },
         { "30", UIManager.JokerRoomUI },
     };

@@ -28,6 +28,12 @@ public static class UIManager
     public const string Game30HistoryUI = "UI/UIGame30HistoryPage";
     public const string Game30TableUI = "UI/UIGame30Root";
     public const string Game30GambleUI = "UI/UIGame30Gamble";
+    public const string Big2RoomUI = "UI/UIBig2RoomPage";
+    public const string Big2RuleUI = "UI/UIBig2RulePage";
+    public const string Game14TableUI = "UI/UIGame14Root";
+    public const string Game14BuyInUI = "UI/UIGame14BuyIn";
+    public const string Game14ProfileUI = "UI/Game14ProfilePage";
+    public const string Game14OptionsUI = "UI/UIGame14Options";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

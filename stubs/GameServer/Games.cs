@@ -83,6 +83,7 @@ namespace GameServer
         private bool HandleGame(Connection c, int cmd, JsonObject msg, List<JsonObject> replies)
         {
             if (HandleJokerPoker(c, cmd, msg, replies)) return true;
+            if (HandleBigTwo(c, cmd, msg, replies)) return true;
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
             bool handled = true;
             lock (rouletteGate)
@@ -167,6 +168,7 @@ namespace GameServer
                 return;
             }
             if (JokerSit(c, room, reply, replies)) return;
+            if (BigTwoEnter(c, room, reply, replies)) return;
             RouletteTable old = FindTable(c, out RoulettePlayer player);
             if (old != null && old.Room != room)
             {

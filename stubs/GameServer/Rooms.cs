@@ -1,6 +1,7 @@
 // The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
 // The room lists of the games (roulette: 24, 36 and 50-ball tables, four rooms each at most; sic bo: one table kind,
-// listed as the roulette room page reads it; Joker poker, game 30, and game 25: five rooms each, listed by JokerPoker.cs).
+// listed as the roulette room page reads it; Joker poker, game 30, and game 25: five rooms each, listed by JokerPoker.cs;
+// Big Two, game 14: four tables by small stake, the fast ones type 2, listed by BigTwo.cs).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -35,6 +36,10 @@ namespace GameServer
             new GameRoom { GameId = "30", Id = "3003", Type = 1, BlindMin = 1000, BlindMax = 50000 },
             new GameRoom { GameId = "30", Id = "3004", Type = 1, BlindMin = 5000, BlindMax = 250000 },
             new GameRoom { GameId = "30", Id = "3005", Type = 1, BlindMin = 10000, BlindMax = 500000 },
+            new GameRoom { GameId = "14", Id = "1401", Type = 1, BlindMin = 100, BlindMax = 100 },
+            new GameRoom { GameId = "14", Id = "1402", Type = 1, BlindMin = 500, BlindMax = 500 },
+            new GameRoom { GameId = "14", Id = "1403", Type = 2, BlindMin = 1000, BlindMax = 1000 },
+            new GameRoom { GameId = "14", Id = "1404", Type = 2, BlindMin = 5000, BlindMax = 5000 },
             new GameRoom { GameId = "25", Id = "2501", Type = 1, BlindMin = 100, BlindMax = 10000 },
             new GameRoom { GameId = "25", Id = "2502", Type = 1, BlindMin = 100, BlindMax = 10000 },
             new GameRoom { GameId = "25", Id = "2503", Type = 1, BlindMin = 100, BlindMax = 10000 },

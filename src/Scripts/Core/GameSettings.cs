@@ -59,6 +59,10 @@ public enum EventType
     JokerRoomHistory = 52,
     JokerGameMessage = 53,
     JokerRoomExit = 54,
+    Big2RoomList = 61,
+    Big2GameMessage = 62,
+    Big2RoomExit = 63,
+    Big2SitFail = 64,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

@@ -67,8 +67,8 @@ public class CardDataManager : MonoBehaviour
     private int start = 1;
     private int start2 = 1;
     private int lastNum = -1;
-    private ni pType;
-    [HideInInspector] public ni handCType;
+    private Big2CardType pType;
+    [HideInInspector] public Big2CardType handCType;
     private static CardDataManager instence;
     private int mustHCard;
 
@@ -116,7 +116,7 @@ public class CardDataManager : MonoBehaviour
     //手牌排序
     public void SortCard()
     {
-        originalCard = SortType(originalCard, ni.zero);
+        originalCard = SortType(originalCard, Big2CardType.zero);
         adjustmentOfFrame(1);
         adjustmentOfFrame(2);
         initData(originalCard);
@@ -398,7 +398,7 @@ public class CardDataManager : MonoBehaviour
     }
 
     //判断选中的牌能否大于上家的牌 typeLast为上家出的牌型 sixCards为必须包含的牌
-    public void whichCardIsGreat(ni typeLast, List<int> lastCards, int sixCards = 0)
+    public void whichCardIsGreat(Big2CardType typeLast, List<int> lastCards, int sixCards = 0)
     {
         int compareNum = 0;
 
@@ -455,12 +455,12 @@ public class CardDataManager : MonoBehaviour
         }
 
         //当手牌为零的时候
-        if (handCType == ni.zero)
+        if (handCType == Big2CardType.zero)
         {
             if (sixCards > 0)
             {
                 sixCards = 0;
-                handCType = ni.single;
+                handCType = Big2CardType.single;
             }
             return;
         }
@@ -475,16 +475,16 @@ public class CardDataManager : MonoBehaviour
                 switch (typeLast)
                 {
                     //葫芦 和四张 三张大的大
-                    case ni.fullHouse:
-                    case ni.fourKind:
+                    case Big2CardType.fullHouse:
+                    case Big2CardType.fourKind:
                         if (compareNum % 100 < (originalList[2] % 100 == 2 ? 15 : (originalList[2] % 100 == 1 ? 14 : originalList[2] % 100)))
                         {
                             isOutOfLastCard = true;
                         }
                         break;
-                    case ni.straight:
-                    case ni.flush:
-                    case ni.SFlush:
+                    case Big2CardType.straight:
+                    case Big2CardType.flush:
+                    case Big2CardType.SFlush:
                         Debug.Log("当前我的最大值为：" + originalList[0]);
 
                         if (compareNum % 100 < originalList[0] % 100)
@@ -514,7 +514,7 @@ public class CardDataManager : MonoBehaviour
                 isOutOfLastCard = true;
             }
         }
-        else if (typeLast == ni.zero && handCType != ni.zero)
+        else if (typeLast == Big2CardType.zero && handCType != Big2CardType.zero)
         {
             isOutOfLastCard = true;
         }
@@ -634,7 +634,7 @@ public class CardDataManager : MonoBehaviour
     }
 
     //提示能大于上家的牌 getMust为true时只判断有没有能大于上家的牌
-    public void TipCards(ni typeLast, List<int> lastCards, ni compareType = ni.zero, bool getMust = false)
+    public void TipCards(Big2CardType typeLast, List<int> lastCards, Big2CardType compareType = Big2CardType.zero, bool getMust = false)
     {
         int compareNum = 0;
         acceptCard.Clear();
@@ -665,55 +665,55 @@ public class CardDataManager : MonoBehaviour
         }
         lastNum = compareNum;
         Debug.Log("当前牌组类型为  " + typeLast + "   当前getMt为" + getMust);
-        if (typeLast == ni.zero)
+        if (typeLast == Big2CardType.zero)
         {
             MThanL = true;
             return;
         }
         switch (typeLast)
         {
-            case ni.single:
+            case Big2CardType.single:
                 SingleCardsContrast(compareNum);
                 Single(getMust);
                 break;
-            case ni.pair:
+            case Big2CardType.pair:
                 PairCardsContrast(compareNum);
                 PairCard(compareNum, getMust);
                 break;
-            case ni.triple:
+            case Big2CardType.triple:
                 TripleCardsContrast(compareNum);
                 TripleCard(compareNum, getMust);
                 break;
-            case ni.fullHouse:
-                if (compareType < ni.fullHouse)
+            case Big2CardType.fullHouse:
+                if (compareType < Big2CardType.fullHouse)
                 {
                     compareNum = 0;
                 }
                 ChooseFullHouse(compareNum);
                 FullHouse(compareNum, getMust, compareType);
                 break;
-            case ni.fourKind:
-                if (compareType < ni.fourKind)
+            case Big2CardType.fourKind:
+                if (compareType < Big2CardType.fourKind)
                 {
                     compareNum = 0;
                 }
                 ChooseFourKind(compareNum);
                 FourKindCard(compareNum, getMust, compareType);
                 break;
-            case ni.straight:
+            case Big2CardType.straight:
                 PointStraight(compareNum);
                 ChooseStraight(compareNum, getMust, compareType);
                 break;
-            case ni.flush:
-                if (compareType < ni.flush)
+            case Big2CardType.flush:
+                if (compareType < Big2CardType.flush)
                 {
                     compareNum = 0;
                 }
                 ChooseFlush(compareNum);
                 ChooseFlushCard(compareNum, getMust, compareType);
                 break;
-            case ni.SFlush:
-                if (compareType < ni.SFlush)
+            case Big2CardType.SFlush:
+                if (compareType < Big2CardType.SFlush)
                 {
                     compareNum = 0;
                 }
@@ -916,7 +916,7 @@ public class CardDataManager : MonoBehaviour
         ChooseFourCard(a, b + 1, num);
     }
 
-    private void GetFiveCardsLastNum(ni typeLast, List<int> lastCards, ref int max)
+    private void GetFiveCardsLastNum(Big2CardType typeLast, List<int> lastCards, ref int max)
     {
         if (max == 0 && lastCards.Count == 0)
         {
@@ -926,7 +926,7 @@ public class CardDataManager : MonoBehaviour
         {
             max = acceptCard[acceptCard.Count - 1];
         }
-        else if (typeLast == ni.fullHouse || typeLast == ni.fourKind)
+        else if (typeLast == Big2CardType.fullHouse || typeLast == Big2CardType.fourKind)
         {
             max = acceptCard[acceptCard.Count - 3];
         }
@@ -1041,7 +1041,7 @@ public class CardDataManager : MonoBehaviour
         screenFive(1, index + 1);
     }
 
-    private System.Collections.Generic.List<int> SortType(System.Collections.Generic.List<int> a, ni type)
+    private System.Collections.Generic.List<int> SortType(System.Collections.Generic.List<int> a, Big2CardType type)
     {
         bool twoCard = false;
         //将A转换为14
@@ -1061,7 +1061,7 @@ public class CardDataManager : MonoBehaviour
             }
         }
 
-        if (twoCard && type == ni.straight || type == ni.SFlush)
+        if (twoCard && type == Big2CardType.straight || type == Big2CardType.SFlush)
         {
             for (int i = 0; i < 5; i++)
             {
@@ -1287,7 +1287,7 @@ public class CardDataManager : MonoBehaviour
         {
             if (a[0] % 100 == a[1] % 100)
             {
-                handCType = ni.pair;
+                handCType = Big2CardType.pair;
                 Debug.Log("是对子");
                 return true;
             }
@@ -1304,7 +1304,7 @@ public class CardDataManager : MonoBehaviour
 
                 if (a[2] % 100 == a[1] % 100)
                 {
-                    handCType = ni.triple;
+                    handCType = Big2CardType.triple;
                     Debug.Log("是三条");
                     return true;
                 }
@@ -1632,11 +1632,11 @@ public class CardDataManager : MonoBehaviour
             case GroupType.normal:
                 showGroupCardNormal(cardNormal.gameObject, cardIndex);
                 ShowCards(groupCard);
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buw(BM.BigTwo_Group));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
                 break;
             case GroupType.group:
                 UnGroupCard();
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buw(BM.BigTwo_UnGroup));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
                 break;
         }
     }
@@ -1845,7 +1845,7 @@ public class CardDataManager : MonoBehaviour
         bool isFlush = false;
         bool isStraight = false;
 
-        handCType = ni.zero;
+        handCType = Big2CardType.zero;
         //取得当前点击卡牌的类型  然后再判断组牌按钮是否亮起
 
         if (a.Count >= 2)
@@ -1867,7 +1867,7 @@ public class CardDataManager : MonoBehaviour
             //顺子
             if (Straight(a))
             {
-                handCType = ni.straight;
+                handCType = Big2CardType.straight;
                 groupBtn.gameObject.SetActive(true);
                 groupBtnS.gameObject.SetActive(true);
                 isStraight = true;
@@ -1877,7 +1877,7 @@ public class CardDataManager : MonoBehaviour
             //同花
             if (IsFlush(a))
             {
-                handCType = ni.flush;
+                handCType = Big2CardType.flush;
                 groupBtn.gameObject.SetActive(true);
                 groupBtnS.gameObject.SetActive(true);
                 isFlush = true;
@@ -1886,7 +1886,7 @@ public class CardDataManager : MonoBehaviour
             //判断是不是同花顺
             if (isStraight && isFlush)
             {
-                handCType = ni.SFlush;
+                handCType = Big2CardType.SFlush;
                 groupBtn.gameObject.SetActive(true);
                 groupBtnS.gameObject.SetActive(true);
                 Debug.Log("是同花顺");
@@ -1894,7 +1894,7 @@ public class CardDataManager : MonoBehaviour
             //判断是不是四张
             if (FourOfKind(a))
             {
-                handCType = ni.fourKind;
+                handCType = Big2CardType.fourKind;
                 groupBtn.gameObject.SetActive(true);
                 groupBtnS.gameObject.SetActive(true);
                 Debug.Log("是四带一");
@@ -1902,7 +1902,7 @@ public class CardDataManager : MonoBehaviour
             //判断是不是葫芦
             if (FullHouse(a))
             {
-                handCType = ni.fullHouse;
+                handCType = Big2CardType.fullHouse;
                 groupBtn.gameObject.SetActive(true);
                 groupBtnS.gameObject.SetActive(true);
                 Debug.Log("是三代二");
@@ -1910,12 +1910,12 @@ public class CardDataManager : MonoBehaviour
         }
         else if (a.Count == 1)
         {
-            handCType = ni.single;
+            handCType = Big2CardType.single;
         }
         else
         {
             Debug.Log("什么牌型都不是");
-            handCType = ni.zero;
+            handCType = Big2CardType.zero;
         }
     }
 
@@ -1980,7 +1980,7 @@ public class CardDataManager : MonoBehaviour
             groupBtn.gameObject.SetActive(false);
             cardNormalS.GetChild(index).localPosition = new Vector3(cardNormalS.GetChild(index).localPosition.x, 34, 0);
             groupBtnS.gameObject.SetActive(false);
-            handCType = ni.single;
+            handCType = Big2CardType.single;
         }
     }
 
@@ -2106,7 +2106,7 @@ public class CardDataManager : MonoBehaviour
     }
 
     //提示葫芦
-    private void FullHouse(int num, bool isMust, ni typeLast)
+    private void FullHouse(int num, bool isMust, Big2CardType typeLast)
     {
         if (fiveCardType.Count > 0 && index != -1)
         {
@@ -2123,12 +2123,12 @@ public class CardDataManager : MonoBehaviour
             {
                 if (isMust && FullHouse(cardGroup[i]))
                 {
-                    if (typeLast > ni.fullHouse)
+                    if (typeLast > Big2CardType.fullHouse)
                     {
                         Debug.Log("上家的牌型 大于 三代二");
                         return;
                     }
-                    if (typeLast < ni.fullHouse)
+                    if (typeLast < Big2CardType.fullHouse)
                     {
                         MThanL = true;
                         Debug.Log("上家的牌型 小于 三代二");
@@ -2172,7 +2172,7 @@ public class CardDataManager : MonoBehaviour
     }
 
     //提示四带一
-    private void FourKindCard(int num, bool isMust, ni typeLast)
+    private void FourKindCard(int num, bool isMust, Big2CardType typeLast)
     {
         if (fiveCardType.Count > 0 && index != -1)
         {
@@ -2189,12 +2189,12 @@ public class CardDataManager : MonoBehaviour
             {
                 if (isMust && FourOfKind(cardGroup[i]))
                 {
-                    if (typeLast > ni.fourKind)
+                    if (typeLast > Big2CardType.fourKind)
                     {
                         Debug.Log("我有四带一  上家的牌型大于四带一");
                         return;
                     }
-                    if (typeLast < ni.fourKind)
+                    if (typeLast < Big2CardType.fourKind)
                     {
                         MThanL = true;
                         Debug.Log("我有四带一  上家的牌型小于四带一");
@@ -2238,7 +2238,7 @@ public class CardDataManager : MonoBehaviour
     }
 
     //提示五连
-    private void ChooseStraight(int a, bool isMu, ni num)
+    private void ChooseStraight(int a, bool isMu, Big2CardType num)
     {
         Debug.Log("当前原始手牌是否有能大于上家的五连" + fiveCardType.Count);
         if (index == -1)
@@ -2250,7 +2250,7 @@ public class CardDataManager : MonoBehaviour
                 {
                     t.Add(originalCopy[fiveCardType[i][j]] % 100 > 13 ? originalCopy[fiveCardType[i][j]] - 13 : originalCopy[fiveCardType[i][j]]);
                 }
-                int maxNum = SortType(t, ni.SFlush)[4];
+                int maxNum = SortType(t, Big2CardType.SFlush)[4];
                 if (maxNum % 100 > a % 100)
                 {
                     index = i;
@@ -2285,12 +2285,12 @@ public class CardDataManager : MonoBehaviour
                 }
                 if (isMu && Straight(cardGroup[i]))
                 {
-                    if (num > ni.straight)
+                    if (num > Big2CardType.straight)
                     {
                         Debug.Log("我有五连   上家的牌型大于五连");
                         return;
                     }
-                    if (num < ni.straight)
+                    if (num < Big2CardType.straight)
                     {
                         MThanL = true;
                         Debug.Log("我有五连   上家的牌型也不会小于五连");
@@ -2347,7 +2347,7 @@ public class CardDataManager : MonoBehaviour
     }
 
     //提示同花
-    private void ChooseFlushCard(int num, bool isMust, ni typeLast)
+    private void ChooseFlushCard(int num, bool isMust, Big2CardType typeLast)
     {
         Debug.Log("在同花顺中判断同花的 index为:" + index + " 当前的typelast" + typeLast);
         if (index == -1)
@@ -2382,12 +2382,12 @@ public class CardDataManager : MonoBehaviour
             {
                 if (isMust && IsFlush(cardGroup[i]))
                 {
-                    if (typeLast > ni.flush)
+                    if (typeLast > Big2CardType.flush)
                     {
                         Debug.Log("我有同花   上家的牌型大于同花");
                         return;
                     }
-                    if (typeLast < ni.flush)
+                    if (typeLast < Big2CardType.flush)
                     {
                         MThanL = true;
                         Debug.Log("我有同花   上家的牌型小于同花");
@@ -2444,7 +2444,7 @@ public class CardDataManager : MonoBehaviour
     }
 
     //提示同花顺
-    private void SFlush(int num, bool isMust, ni typeLast)
+    private void SFlush(int num, bool isMust, Big2CardType typeLast)
     {
         if (index == -1)
         {
@@ -2455,7 +2455,7 @@ public class CardDataManager : MonoBehaviour
                 {
                     t.Add(originalCopy[lastCardType[i][j]] % 100 > 13 ? originalCopy[lastCardType[i][j]] - 13 : originalCopy[lastCardType[i][j]]);
                 }
-                int maxNum = SortType(t, ni.SFlush)[4];
+                int maxNum = SortType(t, Big2CardType.SFlush)[4];
                 if (maxNum % 100 > num % 100)
                 {
                     index = i;
@@ -2484,12 +2484,12 @@ public class CardDataManager : MonoBehaviour
             {
                 if (isMust && IsFlush(cardGroup[i]) && Straight(cardGroup[i]))
                 {
-                    if (typeLast > ni.SFlush)
+                    if (typeLast > Big2CardType.SFlush)
                     {
                         Debug.Log("我有同花顺   上家的牌型也不能大于同花");
                         return;
                     }
-                    if (typeLast < ni.SFlush)
+                    if (typeLast < Big2CardType.SFlush)
                     {
                         MThanL = true;
                         Debug.Log("我有同花顺   上家的牌型小于同花顺");

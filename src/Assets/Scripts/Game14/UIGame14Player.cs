@@ -168,7 +168,7 @@ namespace Game14
         {
             ImgCoin.SetActive(v);
             myBet.transform.localPosition = new Vector3(0, 0, 0);
-            myBet.text = MoneyFormat.GetZeroorWan(yuanBI);   //显示数字  赋值
+            myBet.text = NumberFormat.CoinFormat(yuanBI);   //显示数字  赋值
             float hei = myBet.preferredWidth;
             myBet.transform.localPosition = new Vector3(myBet.transform.localPosition.x + 20, myBet.transform.localPosition.y, 0f);
             ImgCoin.GetComponent<RectTransform>().sizeDelta = new Vector2(hei + 60f, 25);
@@ -187,8 +187,8 @@ namespace Game14
         {
             transform.DOLocalMove(headTarget, time).OnComplete(() =>
             {
-                AccountBaseInfo user = LMMonoSingleton<LoginManager>.GetInstance().GetAccountInfo();
-                SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterBody();
+                AccountBaseInfo user = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
+                SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
                 FixRoomInfo mRoomInfo = enterBody.roomInfo;
                 Big2Proto.FixRoomBig2Info fiveFlowerFixRoomInfo = JsonUtility.FromJson<Big2Proto.FixRoomBig2Info>(mRoomInfo.fixRoomPrivate);
                 Big2Proto.SC_SUBS_GAME_STATUS status = fiveFlowerFixRoomInfo.gameStatus;
@@ -418,7 +418,7 @@ namespace Game14
             Debug.LogError("Player:" + gameObject.name);
             head.gameObject.SetActive(true);
             mHead = info.icon;
-            head.sprite = Global.GetHeadSpriteByIcon(int.Parse(info.icon));
+            head.sprite = UIUtility.GetHeadSprite(int.Parse(info.icon));
             sit.gameObject.SetActive(false);
             seatParent.SetActive(true);
             isHavePop = true;
@@ -428,7 +428,7 @@ namespace Game14
             mRoomMember.icon = info.icon;
             mRoomMember.jetton = info.jetton;
             mCurMoney = info.jetton;  //赋值当前的钱
-            coin.text = MoneyFormat.GetZeroorWan(info.jetton);
+            coin.text = NumberFormat.CoinFormat(info.jetton);
             SetMyProfileData(true);
             sitTableNum.transform.parent.gameObject.SetActive(false);
             GameSupply(flag);
@@ -587,18 +587,18 @@ namespace Game14
 
         private void OnDownSeat()
         {
-            SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterBody();
+            SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             FixRoomInfo mRoomInfo = enterBody.roomInfo;
             Big2Proto.FixRoomBig2Info fiveFlowerFixRoomInfo = JsonUtility.FromJson<Big2Proto.FixRoomBig2Info>(mRoomInfo.fixRoomPrivate);
             mCurMoney = LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin;
             Debug.Log("当前我的钱为++++++++++++++" + mCurMoney);
-            GameObject go = Global.OpenWindow(UIWindowsPath.UIGame14BUYIN, UIGroup.GAME);
+            GameObject go = UIManager.OpenUI(UIManager.Game14BuyInUI, false);
             if (go != null)
             {
                 UIGame14BuyIn item = go.GetComponent<UIGame14BuyIn>();
                 if (item != null)
                 {
-                    item.IniResetBuyIn(mCurMoney, fiveFlowerFixRoomInfo.smallStake, mRoomId.ToString(), mCurPosition, false);
+                    item.SetBuyInBandaerDaDuPageInfo(mCurMoney, fiveFlowerFixRoomInfo.smallStake, mRoomId.ToString(), mCurPosition, false);
                 }
                 #region 发送
                 CS_OPEN_INPUT_MONEY t2 = new CS_OPEN_INPUT_MONEY
@@ -608,7 +608,7 @@ namespace Game14
                     sitNum = mCurPosition//坐下位置
                 };
                 string data2 = JsonUtility.ToJson(t2);
-                NetworkManager.SendMessage(data2, false);
+                __GameNetManager.SendMsg(data2);
                 #endregion
             }
         }
@@ -650,8 +650,8 @@ namespace Game14
 
         private void OnClickHeadButton()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayGameSound(strGameAudio.xs);
-            GameObject go = Global.OpenWindow(UIWindowsPath.UIGame14ProfilePage, UIGroup.GAME);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+            GameObject go = UIManager.OpenUI(UIManager.Game14ProfileUI, false);
 
             if (go != null)
             {
@@ -1384,7 +1384,7 @@ namespace Game14
             Debug.LogError("Player:" + gameObject.name);
             head.gameObject.SetActive(true);
             mHead = info.icon;
-            head.sprite = Global.GetHeadSpriteByIcon(int.Parse(info.icon));
+            head.sprite = UIUtility.GetHeadSprite(int.Parse(info.icon));
             sit.gameObject.SetActive(false);
             seatParent.SetActive(true);
             isHavePop = true;
@@ -1394,7 +1394,7 @@ namespace Game14
             mRoomMember.icon = info.icon;
             mRoomMember.jetton = info.jetton;
             mCurMoney = info.jetton;  //赋值当前的钱
-            coin.text = MoneyFormat.GetZeroorWan(info.jetton);
+            coin.text = NumberFormat.CoinFormat(info.jetton);
             SetMyProfileData(true);
             sitTableNum.transform.parent.gameObject.SetActive(false);
             FillBlanket(flag);
@@ -1510,11 +1510,11 @@ namespace Game14
         public void SetPlayerDataWithInfos(long beforcemoney, long curmoneys, string name, int v = 0)
         {
             playerName.text = name;
-            head.sprite = Global.GetHeadSpriteByIcon(v);
-            myBet.text = MoneyFormat.GetZeroorWan(beforcemoney);
+            head.sprite = UIUtility.GetHeadSprite(v);
+            myBet.text = NumberFormat.CoinFormat(beforcemoney);
             ImgCoin.transform.localPosition = new Vector3(0, 35, 0);
             ImgCoin.SetActive(true);
-            coin.text = MoneyFormat.GetZeroorWan(curmoneys);
+            coin.text = NumberFormat.CoinFormat(curmoneys);
             //玩家位置
             if (beforcemoney >= 0)
             {
@@ -1536,11 +1536,11 @@ namespace Game14
         public void SetPlayerDataWithInfo(long yuanBI, long yuanBi2, string name, int de = 0)
         {
             playerName.text = name;
-            head.sprite = Global.GetHeadSpriteByIcon(de);
-            myBet.text = MoneyFormat.GetZeroorWan(yuanBI);
+            head.sprite = UIUtility.GetHeadSprite(de);
+            myBet.text = NumberFormat.CoinFormat(yuanBI);
             ImgCoin.transform.localPosition = new Vector3(0, 35, 0);
             ImgCoin.SetActive(true);
-            coin.text = MoneyFormat.GetZeroorWan(yuanBi2);
+            coin.text = NumberFormat.CoinFormat(yuanBi2);
             //玩家位置
             if (yuanBI >= 0)
             {

@@ -7,7 +7,7 @@ public class UGUIGame14LocText : MonoBehaviour
     public int locID;
 
     // 設定語言文字
-    public Game14LocType locType;
+    public LocKey locType;
 
     public void reloadLocId(int id)
     {
@@ -32,7 +32,7 @@ public class UGUIGame14LocText : MonoBehaviour
         SetLocText();
     }
 
-    public void reloadLocText(Game14LocType a)
+    public void reloadLocText(LocKey a)
     {
         locID = (int)a;
         SetLocText();
@@ -54,11 +54,11 @@ public class UGUIGame14LocText : MonoBehaviour
         string text = string.Empty;
         if (locID > 0)
         {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetLocText((Game14LocType)locID);
+            text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
         }
         else
         {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetLocText(locType);
+            text = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
         }
         if (text != null && text.Length > 0)
         {
@@ -68,7 +68,7 @@ public class UGUIGame14LocText : MonoBehaviour
         GetComponent<Text>().text = string.Empty;
     }
 
-    public void reloadLocType(Game14LocType lid)
+    public void reloadLocType(LocKey lid)
     {
         locID = (int)lid;
         SetLocText();
@@ -79,11 +79,11 @@ public class UGUIGame14LocText : MonoBehaviour
         string text = string.Empty;
         if (locID > 0)
         {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetLocText((Game14LocType)locID);
+            text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
         }
         else
         {
-            text = LMMonoSingleton<LocManager>.GetInstance().GetLocText(locType);
+            text = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
         }
         if (text != null && text.Length > 0)
         {

@@ -14,7 +14,7 @@ public class UIBig2RoomPageItem : MonoBehaviour
 
     private string mGameID = string.Empty;
     private string mRoomID = string.Empty;
-    private RoomType mRoomtype = RoomType.enRoomType_Smallest;
+    private RoomType mRoomtype; // the room's table kind (RoomInfo.roomType)
 
     public UIBig2RoomPage.RoomInfo mFixRoomInfo;
 
@@ -46,7 +46,7 @@ public class UIBig2RoomPageItem : MonoBehaviour
             {
                 mTableMemberCount[i].gameObject.SetActive(true);
                 mTableMemberCount[i].transform.Find("People").GetComponent<Image>().sprite
-                    = UISystem.GetSprByHeadImgID(rInfo.seatman[i]);
+                    = UIUtility.GetHeadSprite(rInfo.seatman[i]);
                 mTableMemberCount[i].transform.Find("People/Text")
                     .GetComponent<Text>().text = rInfo.seatmanName[i];
                 float textWidth = mTableMemberCount[i].transform.Find("People/Text")
@@ -67,7 +67,7 @@ public class UIBig2RoomPageItem : MonoBehaviour
         {
             mTableMemberFull.GetComponent<Image>().sprite = mTableFullImg[1];
         }
-        mBlindText.text = NumberFormat.ShortFormat(rInfo.leftBlind, 1);
+        mBlindText.text = NumberFormat.CoinFormat(rInfo.leftBlind);
         mFastImg.gameObject.SetActive(rInfo.isFast);
     }
 
@@ -99,7 +99,7 @@ public class UIBig2RoomPageItem : MonoBehaviour
             {
                 mTableMemberCount[i].gameObject.SetActive(true);
                 mTableMemberCount[i].transform.Find("People").GetComponent<Image>().sprite
-                    = UISystem.GetSprByHeadImgID(rInfo.seatman[i]);
+                    = UIUtility.GetHeadSprite(rInfo.seatman[i]);
                 mTableMemberCount[i].transform.Find("People/Text")
                     .GetComponent<Text>().text = rInfo.seatmanName[i];
                 float textWidth = mTableMemberCount[i].transform.Find("People/Text")
@@ -120,7 +120,7 @@ public class UIBig2RoomPageItem : MonoBehaviour
         {
             mTableMemberFull.GetComponent<Image>().sprite = mTableFullImg[1];
         }
-        mBlindText.text = NumberFormat.ShortFormat(rInfo.leftBlind, 1);
+        mBlindText.text = NumberFormat.CoinFormat(rInfo.leftBlind);
         mFastImg.gameObject.SetActive(rInfo.isFast);
     }
 
@@ -133,7 +133,7 @@ public class UIBig2RoomPageItem : MonoBehaviour
             {
                 mTableMemberCount[i].gameObject.SetActive(true);
                 mTableMemberCount[i].transform.Find("People").GetComponent<Image>().sprite
-                    = UISystem.GetSprByHeadImgID(rInfo.seatman[i]);
+                    = UIUtility.GetHeadSprite(rInfo.seatman[i]);
                 mTableMemberCount[i].transform.Find("People/Text")
                     .GetComponent<Text>().text = rInfo.seatmanName[i];
                 float textWidth = mTableMemberCount[i].transform.Find("People/Text")
@@ -156,7 +156,7 @@ public class UIBig2RoomPageItem : MonoBehaviour
 
     void AddBtnEvent()
     {
-        mRoomPageItemButton.onClick.RemoveListener(HandleClickRoomPageItem);
+        mRoomPageItemButton.onClick.AddListener(HandleClickRoomPageItem);
     }
 
     private void OnEnable()
@@ -195,7 +195,7 @@ public class UIBig2RoomPageItem : MonoBehaviour
             {
                 mTableMemberCount[i].gameObject.SetActive(true);
                 mTableMemberCount[i].transform.Find("People").GetComponent<Image>().sprite
-                    = UISystem.GetSprByHeadImgID(rInfo.seatman[i]);
+                    = UIUtility.GetHeadSprite(rInfo.seatman[i]);
                 mTableMemberCount[i].transform.Find("People/Text")
                     .GetComponent<Text>().text = rInfo.seatmanName[i];
                 float textWidth = mTableMemberCount[i].transform.Find("People/Text")
@@ -223,8 +223,8 @@ public class UIBig2RoomPageItem : MonoBehaviour
 
     private void HandleClickRoomPageItem()
     {
-        SoundManager.GetInstance().PlayEffectByType(MusicEffectType.musicClick);
-        LobbyManager.GetInstance().EnterRoom(mGameID, mRoomID, -1L);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        LobbyManager.GetInstance().RequestRoom(mGameID, mRoomID, -1L);
     }
 
     void ClearUI()
@@ -236,7 +236,7 @@ public class UIBig2RoomPageItem : MonoBehaviour
 
     void Game14BigtwoRoom_LanguageChange()
     {
-        SoundManager.GetInstance().PlayEffectByType(MusicEffectType.musicClick);
-        LobbyManager.GetInstance().EnterRoom(mGameID, mRoomID, -1L);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        LobbyManager.GetInstance().RequestRoom(mGameID, mRoomID, -1L);
     }
 }

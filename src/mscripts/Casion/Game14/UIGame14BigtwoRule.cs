@@ -73,13 +73,13 @@ public class UIBig2RulePage : MonoBehaviour
 
     private void HandleCloseCurPage()
     {
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetResById(Game14ResId.BigTwo_Close));
-        UISystem.SwitchPage(UISystem.Game14BigtwoRulePage);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Big2RuleUI);
     }
 
     private void CloseCurPage()
     {
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetResById(Game14ResId.BigTwo_Close));
-        UISystem.SwitchPage(UISystem.Game14BigtwoRulePage);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Big2RuleUI);
     }
 }

@@ -118,8 +118,7 @@ public class UIGame14BuyIn : MonoBehaviour
         {
             this.minCoin = myCoin;
         }
-        string minBuyInText = LocManager.GetInstance()
-                   .GetTextById(Game14LocKey.KEY_GAME14_MinBuyIn);
+        string minBuyInText = LocManager.GetInstance().GetText(LocKey.KEY_GAME14_MinBuyIn);
         minBuyInText = minBuyInText.Replace("{FEE}", NumberFormat.CoinFormat(this.minCoin));
         Debug.Log(minBuyInText);
         this.curMinCoin.GetComponent<Text>().text = minBuyInText;
@@ -133,8 +132,8 @@ public class UIGame14BuyIn : MonoBehaviour
 
     private void HandleCloseEvent()
     {
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetCommonResById(BanderDaduResId.BANDERDADU_UICLOSE));
-        UISystem.SwitchPage(UISystem.Game14BuyInDialog);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Game14BuyInUI);
     }
 
 
@@ -192,13 +191,13 @@ public class UIGame14BuyIn : MonoBehaviour
 
     private void HandleBuyInBtnEvent()
     {
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetResById(Game14ResId.BigTwo_Click));
-        UISystem.SwitchPage(UISystem.Game14BuyInDialog);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Game14BuyInUI);
         if (UIGame14Root.GetInstance().Game14_IsSeatSitdown(this.mChairId) == true)
         {
-            UIGame14Root.GetInstance().SetWarningText(LocManager.GetInstance().GetLobbyTextById(LobbyLocKey.KEY_SEAT_HAVE_PLAYER));
+            UIGame14Root.GetInstance().SetWarningText(LocManager.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
 
-            UISystem.SwitchPage(UISystem.GetGame14WarningPage());
+            UIManager.CloseUI(UIManager.Game14BuyInUI);
             Debug.Log("已经有玩家坐下了");
             return;
         }
@@ -215,7 +214,7 @@ public class UIGame14BuyIn : MonoBehaviour
         string info = JsonUtility.ToJson(SitReq);
 
         Debug.Log("发送的赌注为" + mCurMoney + "座位号为:" + mChairId);
-        NetManager.Send(info, false);
+        JokerPokerHandle.Send(Big2Proto.GameId, (int)Big2Proto.CMDBigTwo.USER_SITDOWN_REQ, JsonUtility.ToJson(SitReq.body));
     }
 
     public void SetBuyInBandaerDaDuPageInfo1(long myCoin, long minCoin
@@ -232,8 +231,7 @@ public class UIGame14BuyIn : MonoBehaviour
         {
             this.minCoin = myCoin;
         }
-        string minBuyInText = LocManager.GetInstance()
-                  .GetTextById(Game14LocKey.KEY_GAME14_MinBuyIn);
+        string minBuyInText = LocManager.GetInstance().GetText(LocKey.KEY_GAME14_MinBuyIn);
         minBuyInText = minBuyInText.Replace("{FEE}", NumberFormat.CoinFormat(this.minCoin));
         Debug.Log(minBuyInText);
         this.curMinCoin.GetComponent<Text>().text = minBuyInText;
@@ -253,8 +251,8 @@ public class UIGame14BuyIn : MonoBehaviour
         {
             return;
         }
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetResById(Game14ResId.BigTwo_Click));
-        this.mInputNumPage.ResetInput();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        this.mInputNumPage.Clear();
         this.mInputNumPage.gameObject.SetActive(true);
     }
 
@@ -275,8 +273,8 @@ public class UIGame14BuyIn : MonoBehaviour
         {
             return;
         }
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetResById(Game14ResId.BigTwo_Click));
-        this.mInputNumPage.ResetInput();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        this.mInputNumPage.Clear();
         this.mInputNumPage.gameObject.SetActive(true);
     }
 
@@ -349,7 +347,7 @@ public class UIGame14BuyIn : MonoBehaviour
     /**按钮减少操作事件处理 */
     private void HandleSubEvent()
     {
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetResById(Game14ResId.BigTwo_Click));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         mCurMoney -= mStepMinMoney;
         if (mCurMoney <= minCoin)
         {
@@ -390,7 +388,7 @@ public class UIGame14BuyIn : MonoBehaviour
 
     private void HandleAddEvent()
     {
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetResById(Game14ResId.BigTwo_Click));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         mCurMoney += mStepMinMoney;
         if (mCurMoney >= myCoin)
         {
@@ -414,7 +412,7 @@ public class UIGame14BuyIn : MonoBehaviour
     /**减少的操作事件 */
     private void SubStepMoney()
     {
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetResById(Game14ResId.BigTwo_Click));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         mCurMoney -= mStepMinMoney;
         if (mCurMoney <= minCoin)
         {
@@ -425,8 +423,8 @@ public class UIGame14BuyIn : MonoBehaviour
     /**关闭界面 */
     private void CloseCurPage()
     {
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetCommonResById(BanderDaduResId.BANDERDADU_UICLOSE));
-        UISystem.SwitchPage(UISystem.Game14BuyInDialog);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Game14BuyInUI);
     }
     /**适配手机屏幕 */
     private void setComputerWindow()
@@ -446,13 +444,13 @@ public class UIGame14BuyIn : MonoBehaviour
     /**点击买入后处理事件 */
     private void BuyInAndSitDown()
     {
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetResById(Game14ResId.BigTwo_Click));
-        UISystem.SwitchPage(UISystem.Game14BuyInDialog);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Game14BuyInUI);
         if (UIGame14Root.GetInstance().Game14_IsSeatSitdown(this.mChairId) == true)
         {
-            UIGame14Root.GetInstance().SetWarningText(LocManager.GetInstance().GetLobbyTextById(LobbyLocKey.KEY_SEAT_HAVE_PLAYER));
+            UIGame14Root.GetInstance().SetWarningText(LocManager.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
 
-            UISystem.SwitchPage(UISystem.GetGame14WarningPage());
+            UIManager.CloseUI(UIManager.Game14BuyInUI);
             Debug.Log("已经有玩家坐下了");
             return;
         }
@@ -469,12 +467,12 @@ public class UIGame14BuyIn : MonoBehaviour
         string info = JsonUtility.ToJson(SitReq);
 
         Debug.Log("发送的赌注为" + mCurMoney + "座位号为:" + mChairId);
-        NetManager.Send(info, false);
+        JokerPokerHandle.Send(Big2Proto.GameId, (int)Big2Proto.CMDBigTwo.USER_SITDOWN_REQ, JsonUtility.ToJson(SitReq.body));
     }
     /**增加的操作事件 */
     private void AddStepMoney()
     {
-        SoundManager.GetInstance().PlayEffectByType(LocManager.GetInstance().GetResById(Game14ResId.BigTwo_Click));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         mCurMoney += mStepMinMoney;
         if (mCurMoney >= myCoin)
         {

@@ -3,7 +3,6 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using static Big2Proto;
-using static NetCmd;
 
 public class UIGame14Options : MonoBehaviour
 {
@@ -40,8 +39,8 @@ public class UIGame14Options : MonoBehaviour
     {
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventHandler((int)EGlobalEvent.eGE_RoomInfoChanage, OnReceivelRoomInfoChandeEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventHandler((int)EGlobalEvent.eGE_ReceiveJoinRoomFail, OnJoinRoomFail);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.Big2GameMessage, OnReceivelRoomInfoChandeEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.Big2SitFail, OnJoinRoomFail);
         }
 
         mCloseMask = null;
@@ -70,7 +69,7 @@ public class UIGame14Options : MonoBehaviour
         if (accountBaseInfo != null)
         {
             string userId = accountBaseInfo.id;
-            ClientProto.SC_CMD_ROOM_ENTER_body roomInfo = LobbyManager.GetInstance().GetCurRoomInfo();
+            Big2Proto.Big2EnterBody roomInfo = UIGame14Root.GetInstance().GetCurRoomInfo();
             if (roomInfo != null)
             {
                 int nMemberCount = roomInfo.memberlist.Length;
@@ -90,21 +89,21 @@ public class UIGame14Options : MonoBehaviour
         {
             mStandOprUpImage.gameObject.SetActive(true);
             mStandOprDownImage.gameObject.SetActive(false);
-            mStandOprText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_GAME4_STAND_UP);
+            mStandOprText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_STAND_UP);
 
             mStandOprUpImageS.gameObject.SetActive(true);
             mStandOprDownImageS.gameObject.SetActive(false);
-            mStandOprTextS.text = LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_GAME4_STAND_UP);
+            mStandOprTextS.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_STAND_UP);
         }
         else
         {
             mStandOprUpImage.gameObject.SetActive(false);
             mStandOprDownImage.gameObject.SetActive(true);
-            mStandOprText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_GAME4_SIT_DOWN);
+            mStandOprText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_SIT_DOWN);
 
             mStandOprUpImageS.gameObject.SetActive(false);
             mStandOprDownImageS.gameObject.SetActive(true);
-            mStandOprTextS.text = LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_GAME4_SIT_DOWN);
+            mStandOprTextS.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_SIT_DOWN);
         }
 
         var tween1 = mRootImage.rectTransform.DOLocalMoveX(-418f, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
@@ -152,7 +151,7 @@ public class UIGame14Options : MonoBehaviour
         if (accountBaseInfo != null)
         {
             string userId = accountBaseInfo.id;
-            ClientProto.SC_CMD_ROOM_ENTER_body roomInfo = LobbyManager.GetInstance().GetCurRoomInfo();
+            Big2Proto.Big2EnterBody roomInfo = UIGame14Root.GetInstance().GetCurRoomInfo();
             if (roomInfo != null)
             {
                 int nMemberCount = roomInfo.memberlist.Length;
@@ -172,21 +171,21 @@ public class UIGame14Options : MonoBehaviour
         {
             mStandOprUpImage.gameObject.SetActive(true);
             mStandOprDownImage.gameObject.SetActive(false);
-            mStandOprText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_GAME4_STAND_UP);
+            mStandOprText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_STAND_UP);
 
             mStandOprUpImageS.gameObject.SetActive(true);
             mStandOprDownImageS.gameObject.SetActive(false);
-            mStandOprTextS.text = LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_GAME4_STAND_UP);
+            mStandOprTextS.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_STAND_UP);
         }
         else
         {
             mStandOprUpImage.gameObject.SetActive(false);
             mStandOprDownImage.gameObject.SetActive(true);
-            mStandOprText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_GAME4_SIT_DOWN);
+            mStandOprText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_SIT_DOWN);
 
             mStandOprUpImageS.gameObject.SetActive(false);
             mStandOprDownImageS.gameObject.SetActive(true);
-            mStandOprTextS.text = LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_GAME4_SIT_DOWN);
+            mStandOprTextS.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_SIT_DOWN);
         }
 
         var tween1 = mRootImage.rectTransform.DOLocalMoveX(-418f, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
@@ -199,13 +198,13 @@ public class UIGame14Options : MonoBehaviour
     private void BackLobbyEventHandleBackRoomEvent()
     {
         Debug.LogError("BackLobbyEventHandleBackRoomEvent");
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectWithKey(LocalString.KEY_11);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
-        ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LobbyManager.GetInstance().GetCurRoomInfo();
+        Big2Proto.Big2EnterBody enterBody = UIGame14Root.GetInstance().GetCurRoomInfo();
        
         if (enterBody != null)
         {
-            LMMonoSingleton<GameManager>.GetInstance().PlayLobbyMusic(enterBody.roomInfo.roomtype);
+            LMMonoSingleton<SoundManager>.GetInstance().ChangeBGM(enterBody.roomInfo.roomtype);
         }
         LeaveRoom();
 
@@ -213,7 +212,7 @@ public class UIGame14Options : MonoBehaviour
 
     private void JinRuGame()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectWithKey(LocalString.KEY_11);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         bool isJoinRoom = false;
         bool isFullMember = false;
         string roomId = string.Empty;
@@ -221,12 +220,12 @@ public class UIGame14Options : MonoBehaviour
         if (accountBaseInfo != null)
         {
             string userId = accountBaseInfo.id;
-            ClientProto.SC_CMD_ROOM_ENTER_body roomInfo = LobbyManager.GetInstance().GetCurRoomInfo();
+            Big2Proto.Big2EnterBody roomInfo = UIGame14Root.GetInstance().GetCurRoomInfo();
             if (roomInfo != null)
             {
                 roomId = roomInfo.roomid;
                 int nMemberCount = roomInfo.memberlist.Length;
-                if (nMemberCount == LobbyManager.GetInstance().GetCurRoomInfo().roomInfo.maxmember)
+                if (nMemberCount == UIGame14Root.GetInstance().GetCurRoomInfo().roomInfo.maxmember)
                 {
                     isFullMember = true;
                 }
@@ -243,7 +242,7 @@ public class UIGame14Options : MonoBehaviour
             }
         }
 
-        UIManager.GetInstance().CloseUIForms(CommonStrings.GAME14_OPTION);
+        UIManager.CloseUI(UIManager.Game14OptionsUI);
         string jsonBetData = string.Empty;
 
         if (isJoinRoom)
@@ -253,37 +252,37 @@ public class UIGame14Options : MonoBehaviour
             betUpload.playCardType = PLAY_CARD_TYPE.CT_INVALID;
             betUpload.cardList = null;
             jsonBetData = JsonUtility.ToJson(betUpload);
-            UIManager.GetInstance().ShowUIForms(CommonStrings.GAME_LODING_ROOM_PAGE, false);
-            NetworkManager.GetInstance().Send(NetCmd.CMD_GAME_MESSAGE, "14", (int)CMDBigTwo.USER_OPERATOR_REQ, jsonBetData);
+            UIManager.OpenUI(UIManager.WaitingUI, false);
+            JokerPokerHandle.Send("14", (int)CMDBigTwo.USER_OPERATOR_REQ, jsonBetData);
         }
         else if (isFullMember)
         {
-            GameObject s1 = UIManager.GetInstance().ShowUIForms(CommonStrings.GAME_NOTIP_PAGE, false);
+            GameObject s1 = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (s1 != null)
             {
                 UITipsPage tips = s1.GetComponent<UITipsPage>();
                 if (tips != null)
                 {
-                    string tipstring = LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_GAME4_SITDOWN_FAIL_FULL);
-                    tips.SetShowText(tipstring, 1f);
+                    string tipstring = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_SITDOWN_FAIL_FULL);
+                    tips.OpenTipsPage(tipstring, 1f);
                 }
             }
         }
         else
         {
             int seat = FindEmptySeat();
-            ClientProto.SC_CMD_ROOM_ENTER_body enterRoomBody = LobbyManager.GetInstance().GetCurRoomInfo();
-            ClientProto.FixRoomInfo fixInfo = enterRoomBody.roomInfo;
+            Big2Proto.Big2EnterBody enterRoomBody = UIGame14Root.GetInstance().GetCurRoomInfo();
+            Big2Proto.Big2FixRoomInfo fixInfo = enterRoomBody.roomInfo;
             FixRoomBig2Info fixPrivate = JsonUtility.FromJson<FixRoomBig2Info>(fixInfo.fixRoomPrivate);
             var coin = LoginManager.GetInstance().mAccountBaseInfo.coin;
             Debug.Log("当前我的钱为++++++++++++++" + coin);
-            GameObject s1 = UIManager.GetInstance().ShowUIForms(CommonStrings.GAME14_BUYINPAGE, false);
+            GameObject s1 = UIManager.OpenUI(UIManager.Game14BuyInUI, false);
             if (s1 != null)
             {
                 UIGame14BuyIn buyPage = s1.GetComponent<UIGame14BuyIn>();
                 if (buyPage != null)
                 {
-                    buyPage.SetData(coin, fixPrivate.smallStake, roomId, seat, false);
+                    buyPage.SetBuyInBandaerDaDuPageInfo(coin, fixPrivate.smallStake, roomId, seat, false);
                 }
             }
         }
@@ -291,11 +290,11 @@ public class UIGame14Options : MonoBehaviour
 
     private void onHideClosePages()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectWithKey(LMMonoSingleton<LocManager>.GetInstance().GetString(Description.BigTwo_Close));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         var tween1 = mRootImage.rectTransform.DOLocalMoveX(-718f, 0.3f).SetEase(Ease.OutQuad);
         tween1.OnComplete(delegate ()
         {
-            UIManager.GetInstance().CloseUIForms(CommonStrings.GAME14_OPTION);
+            UIManager.CloseUI(UIManager.Game14OptionsUI);
         });
 
     }
@@ -306,26 +305,26 @@ public class UIGame14Options : MonoBehaviour
 
     private void mCloseButtonSClk()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectWithKey(LMMonoSingleton<LocManager>.GetInstance().GetString(Description.BigTwo_Close));
-        UIManager.GetInstance().CloseUIForms(CommonStrings.GAME14_OPTION);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Game14OptionsUI);
     }
 
     private void LeaveRoom()
     {
-        GameObject s1 = UIManager.GetInstance().ShowUIForms(CommonStrings.GAME_NOTIP_PAGE, false);
+        GameObject s1 = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
         UIMessageBoxPage messageBox = s1.GetComponent<UIMessageBoxPage>();
         if (messageBox != null)
         {
-            messageBox.SetInfo(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetString(CommonStrings.KEY_BACKPAGE_BACK_MAKESURE), onMessageBoxClkk);
+            messageBox.ShowBoxContent(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), onMessageBoxClkk);
         }
     }
 
-    private void onMessageBoxClkk(MessageBoxEvent evi)
+    private void onMessageBoxClkk(MessageButtonType evi)
     {
-        UIManager.GetInstance().CloseUIForms(CommonStrings.GAME_NOTIP_PAGE);
-        if (evi == MessageBoxEvent.Cancel)
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
+        if (evi == MessageButtonType.OK)
         {
-            UIManager.GetInstance().ShowUIForms(CommonStrings.GAME_LODING_ROOM_PAGE, false);
+            UIManager.OpenUI(UIManager.WaitingUI, false);
             string jsonBetData = string.Empty;
 
             CS_SUBS_SEND_BET betUpload = new CS_SUBS_SEND_BET();
@@ -333,8 +332,8 @@ public class UIGame14Options : MonoBehaviour
             betUpload.betType = BET_TYPE.enTPBetState_PASS;
             betUpload.playCardType = PLAY_CARD_TYPE.CT_SINGLE;
             jsonBetData = JsonUtility.ToJson(betUpload);
-            UIManager.GetInstance().ShowUIForms(CommonStrings.GAME_LODING_ROOM_PAGE, false);
-            NetworkManager.GetInstance().Send(NetCmd.CMD_GAME_MESSAGE, "14", (int)CMDBigTwo.USER_LEAVE_REQ, jsonBetData);
+            UIManager.OpenUI(UIManager.WaitingUI, false);
+            JokerPokerHandle.Send("14", (int)CMDBigTwo.USER_LEAVE_REQ, jsonBetData);
         }
     }
 
@@ -349,8 +348,8 @@ public class UIGame14Options : MonoBehaviour
         RuleBtnS.onClick.RemoveListener(LookRuleButt);
         mStandOprButtonS.onClick.RemoveListener(JinRuGame);
         mBackToRoomButtonS.onClick.RemoveListener(BackLobbyEventHandleBackRoomEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventHandler((int)EGlobalEvent.eGE_RoomInfoChanage, OnReceivelRoomInfoChandeEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventHandler((int)EGlobalEvent.eGE_ReceiveJoinRoomFail, OnJoinRoomFail);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Big2GameMessage, OnReceivelRoomInfoChandeEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Big2SitFail, OnJoinRoomFail);
     }
 
     private void OnEnable()
@@ -364,8 +363,8 @@ public class UIGame14Options : MonoBehaviour
         RuleBtnS.onClick.AddListener(LookRuleButt);
         mStandOprButtonS.onClick.AddListener(JinRuGame);
         mBackToRoomButtonS.onClick.AddListener(BackLobbyEventHandleBackRoomEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventHandler((int)EGlobalEvent.eGE_RoomInfoChanage, OnReceivelRoomInfoChandeEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventHandler((int)EGlobalEvent.eGE_ReceiveJoinRoomFail, OnJoinRoomFail);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Big2GameMessage, OnReceivelRoomInfoChandeEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Big2SitFail, OnJoinRoomFail);
     }
 
     private void OnJoinRoomFail(int a, object b)
@@ -373,14 +372,14 @@ public class UIGame14Options : MonoBehaviour
         DG.Tweening.Tweener tween1 = mRootImage.rectTransform.DOLocalMoveX(-718f, 0.25f).SetEase(Ease.OutQuad);
         tween1.OnComplete(delegate ()
         {
-            UIManager.GetInstance().CloseUIForms(CommonStrings.GAME14_OPTION);
+            UIManager.CloseUI(UIManager.Game14OptionsUI);
         });
     }
 
     private int FindEmptySeat()
     {
         int seat = 0;
-        ClientProto.SC_CMD_ROOM_ENTER_body enterRoomBody = LobbyManager.GetInstance().GetCurRoomInfo();
+        Big2Proto.Big2EnterBody enterRoomBody = UIGame14Root.GetInstance().GetCurRoomInfo();
         if (enterRoomBody != null)
         {
             int memberNumber = enterRoomBody.memberlist.Length;
@@ -412,9 +411,9 @@ public class UIGame14Options : MonoBehaviour
 
     private void LookRuleButt()
     {
-        UIManager.GetInstance().CloseUIForms(CommonStrings.GAME14_OPTION);
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectWithKey(LocalString.KEY_11);
-        UIManager.GetInstance().ShowUIForms(CommonStrings.Game14_LOOK_RULE, false);
+        UIManager.CloseUI(UIManager.Game14OptionsUI);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.OpenUI(UIManager.Big2RuleUI, false);
     }
     #endregion
 }
