@@ -202,9 +202,9 @@ namespace UnityEngine
             copy.active = false;
             if (parent != null) copy.transform.SetParent(parent, false);
             else roots.Add(copy);
-            foreach (var pair in map)
+            foreach (var pair in map.ToList())
                 if (pair.Key is Component src && !(src is Transform)) CopyFields(src, (Component)pair.Value, map);
-            foreach (var pair in map)
+            foreach (var pair in map.ToList())
                 if (pair.Key is MonoBehaviour) behaviours.Add((MonoBehaviour)pair.Value);
             copy.active = srcGo.active;
             if (copy.activeInHierarchy) Activated(copy);

@@ -170,7 +170,7 @@ namespace Program.Tests
             StepUntil(() => UnityPlayer.Find(Table) == null, 30f);
             Assert.Equal("", Server.Accounts.Find(account).InRoomId);
             StepUntil(() => UnityPlayer.ScreenText().Contains("You left the table after a long time without play."));
-            Assert.NotNull(UnityPlayer.Find(Rooms + "mRoomItems/3"));
+            StepUntil(() => UnityPlayer.Find(Rooms + "mRoomItems/3") != null);
         }
 }
 }
