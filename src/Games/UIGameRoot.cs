@@ -56,9 +56,6 @@ public class UIGameLogicRoot<T> : UIGameRoot<T> where T : UIGameRoot<T>
     }
 }
 
-/// <summary>Texas hold'em (game 4).</summary>
-public class UIGame4Root : UIGameRoot<UIGame4Root> { }
-
 /// <summary>Bandar Dadu rooms (games 8 to 11).</summary>
 public class UIGame8Root : UIGameRoot<UIGame8Root> { }
 public class UIGame9Root : UIGameRoot<UIGame9Root> { }

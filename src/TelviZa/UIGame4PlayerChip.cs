@@ -66,7 +66,7 @@ public class UIGame4PlayerChip : MonoBehaviour
         {
             mValueText.gameObject.SetActive(true);
         }
-        mValueText.text = LanguageMgr.GetMoneyText(chipCount);
+        mValueText.text = NumberFormat.CoinFormat(chipCount);
         this.gameObject.SetActive(true);
         SetValueSize();
         if (chipCount == 0)
@@ -239,7 +239,7 @@ public class UIGame4PlayerChip : MonoBehaviour
         {
             mValueText.gameObject.SetActive(true);
         }
-        mValueText.text = LanguageMgr.GetMoneyText(chipCount);
+        mValueText.text = NumberFormat.CoinFormat(chipCount);
         this.gameObject.SetActive(true);
         SetValueSize();
         if (chipCount == 0)

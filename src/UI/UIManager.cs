@@ -34,6 +34,11 @@ public static class UIManager
     public const string Game14BuyInUI = "UI/UIGame14BuyIn";
     public const string Game14ProfileUI = "UI/Game14ProfilePage";
     public const string Game14OptionsUI = "UI/UIGame14Options";
+    public const string Game4RoomUI = "UI/UIRoomPage";
+    public const string Game4TableUI = "UI/UIGame4Root";
+    public const string Game4HistoryUI = "UI/UIHistoryPage";
+    public const string Game4JackpotUI = "UI/UIGame4JackpotPage";
+    public const string Game4ProfileUI = "UI/UIGame4ProfilePage";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

@@ -84,6 +84,7 @@ namespace GameServer
         {
             if (HandleJokerPoker(c, cmd, msg, replies)) return true;
             if (HandleBigTwo(c, cmd, msg, replies)) return true;
+            if (HandleTexas(c, cmd, msg, replies)) return true;
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
             bool handled = true;
             lock (rouletteGate)
@@ -169,6 +170,7 @@ namespace GameServer
             }
             if (JokerSit(c, room, reply, replies)) return;
             if (BigTwoEnter(c, room, reply, replies)) return;
+            if (TexasEnter(c, room, reply, replies)) return;
             RouletteTable old = FindTable(c, out RoulettePlayer player);
             if (old != null && old.Room != room)
             {

@@ -309,6 +309,7 @@ namespace GameServer
                 case 88: // enter a room with coins taken to the table
                 case 89: // add chips at the table
                 {
+                    if (cmd == 29 && TexasSit(c, body, replies)) break;
                     Account a = c.Account;
                     long take = Long(body, "takeInJetton");
                     string err = a == null ? "not logged in" : take <= 0 ? "nothing to take in" : take > a.Coin ? "not enough coins" : "";

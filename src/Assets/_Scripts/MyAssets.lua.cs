@@ -4,7 +4,7 @@ using System;
 using DG.Tweening;
 using UnityEngine.Events;
 
-public class UIGame4PlayerPoker : MonoBehaviour 
+public partial class UIGame4PlayerPoker : MonoBehaviour 
 {
     [SerializeField]
     private Image mHeadImage;
@@ -63,7 +63,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         {
             if (i < cardList.Length)
             {
-                mUnOpenPokerArray[i].sprite = UIGame4Manager.GetPokerSpriteIndex(cardList[i]);
+                mUnOpenPokerArray[i].sprite = PokerCardHelper.GetSpriteSmall(cardList[i]);
             }
             mUnOpenPokerArray[i].gameObject.SetActive(true);
         }
@@ -79,7 +79,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     public void SetGold(long gold)
     {
-        string strGold = MathUtilities.GetJetton_Chip(gold);
+        string strGold = NumberFormat.CoinFormat(gold);
         mChipsText.text = strGold;
         RefreshChipTextPos();
     }
@@ -239,7 +239,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             SetGold(jetton);
             if (isAllIn && jetton == 0)
             {
-                mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocDefine.KEY_GAME4_USER_GOLD_ALLIN);
+                mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_USER_GOLD_ALLIN);
                 RefreshChipTextPos();
 
                 var headGo = mHeadImage.transform.Find("touxiang");
@@ -280,7 +280,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         {
             if (i<cardList.Length)
             {
-                mOpenPokerArray[i].sprite = UIGame4Manager.GetPokerSpriteIndex(cardList[i]);
+                mOpenPokerArray[i].sprite = PokerCardHelper.GetSpriteSmall(cardList[i]);
             }
         }
         if (mHandCardRoot != null && bShowHandCard)
@@ -296,7 +296,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             mGetChipsAnimation.Play(mSourceChips, mTargetChips, this);
         }
         
-        SetCardTypeFeeText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocDefine.KEY_GAME4_FEE).Replace("{MONEY}", mFee.ToString()), 1.5f);
+        SetCardTypeFeeText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_FEE).Replace("{MONEY}", mFee.ToString()), 1.5f);
     }
 
     private void RealSetHeadImageGray(bool snw)
@@ -325,7 +325,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     {
         if (mPlayerChip!=null)
         {
-            mPlayerChip.ShowProChips();
+            mPlayerChip.MoveOver();
         }
     }
 
@@ -419,11 +419,11 @@ public class UIGame4PlayerPoker : MonoBehaviour
         {
             icon = int.Parse(thisInfo.icon);
         }
-        mHeadImage.sprite = UIGame4Manager.GetHeadSpriteById(icon);
+        mHeadImage.sprite = UIUtility.GetHeadSprite(icon);
 
         if (mZhangJiaImage != null)
         {
-            bool bZhangjia = UIGame4Root.Instance.BIsFirstZhuang(mRoomMember.chair);
+            bool bZhangjia = UIGame4Root.GetInstance().BIsFirstZhuang(mRoomMember.chair);
         }
 
         Sprite spri = (Resources.Load("Poker/card_back", typeof(Sprite)) as Sprite);
@@ -488,36 +488,36 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     public void OnPlayBet(TexaspokerProto.enTPBetState betState, long jettonBet)
     {
-        PlayerBetEnum playerBet = PlayerBetEnum.BIG_BLIND;
+        ChipBeatType playerBet = ChipBeatType.BIG_BLIND;
         switch (betState)
         {
             case TexaspokerProto.enTPBetState.enTPBetState_ALLIN:
             case TexaspokerProto.enTPBetState.enTPBetState_BET:
             case TexaspokerProto.enTPBetState.enTPBetState_RAISE:
-                playerBet = PlayerBetEnum.RIASE;
+                playerBet = ChipBeatType.RIASE;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_BIGBLIND:
-                playerBet = PlayerBetEnum.BIG_BLIND;
+                playerBet = ChipBeatType.BIG_BLIND;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_SMALLBLIND:
-                playerBet = PlayerBetEnum.MIN_BLIND;
+                playerBet = ChipBeatType.MIN_BLIND;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_CHECK:
-                playerBet = PlayerBetEnum.CHECK;
+                playerBet = ChipBeatType.CHECK;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_CALL:
-                playerBet = PlayerBetEnum.CALL;
+                playerBet = ChipBeatType.CALL;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_FOLD:
-                playerBet = PlayerBetEnum.FOLD;
+                playerBet = ChipBeatType.FOLD;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_BIGBLIND_NEWPLAYER:
-                playerBet = PlayerBetEnum.BIG_BLIND;
+                playerBet = ChipBeatType.BIG_BLIND;
                 break;
         }
         if (mPlayerChip != null)
         {
-            mPlayerChip.OnPlayBet2(playerBet, jettonBet, false);
+            mPlayerChip.ReplayPlayerMove(playerBet, jettonBet, false);
         }
     }
     public void OnShowPlayerBetAni(int[] cardList,bool bShowHandCard)
@@ -530,7 +530,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         {
             if (i < cardList.Length)
             {
-                mUnOpenPokerArray[i].sprite = UIGame4Manager.GetPokerSpriteIndex(cardList[i]);
+                mUnOpenPokerArray[i].sprite = PokerCardHelper.GetSpriteSmall(cardList[i]);
             }
             mUnOpenPokerArray[i].gameObject.SetActive(true);
         }
@@ -578,7 +578,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             SetCardTypeFeeText(string.Empty);
             if (remotedata.feeJetton>0)
             {
-                SetCardTypeFeeText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocDefine.KEY_GAME4_FEE).Replace("{MONEY}", remotedata.feeJetton.ToString()));
+                SetCardTypeFeeText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_FEE).Replace("{MONEY}", remotedata.feeJetton.ToString()));
             }
             mPlayerResult.SetGameOverResult(winjettion > 0);
             int iIcon = 0;
@@ -590,7 +590,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             {
                 iIcon = int.Parse(icon);
             }
-            mHeadImage.sprite = UIGame4Manager.GetHeadSpriteById(iIcon);
+            mHeadImage.sprite = UIUtility.GetHeadSprite(iIcon);
             if (mZhangJiaImage != null)
             {
                 mZhangJiaImage.gameObject.SetActive(zhuangjia);
@@ -607,7 +607,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
                 if (mPlayerChip!=null)
                 {
-                    mPlayerChip.OnPlayBet(PlayerBetEnum.FOLD);
+                    mPlayerChip.ReplayPlayerMove(ChipBeatType.FOLD, 0);
                 }
             }
             else if (bIsPlay)
@@ -616,7 +616,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
                 {
                     if (i < cardList.Length)
                     {
-                        mUnOpenPokerArray[i].sprite = UIGame4Manager.GetPokerSpriteIndex(cardList[i]);
+                        mUnOpenPokerArray[i].sprite = PokerCardHelper.GetSpriteSmall(cardList[i]);
                         mUnOpenPokerArray[i].gameObject.SetActive(true);
                     }
                     else
@@ -801,7 +801,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             mGetChipsAnimation.Play(mSourceChips, mTargetChips, this);
         }
 
-        SetCardTypeFeeText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocDefine.KEY_GAME4_FEE).Replace("{MONEY}", mFee.ToString()), 1.5f);
+        SetCardTypeFeeText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_FEE).Replace("{MONEY}", mFee.ToString()), 1.5f);
     }
 
     //显示手牌牌背
@@ -821,9 +821,9 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     private void OnHeadClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayMusic(Music.UI_CLICK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
       
-        if (UIGame4Manager.GetUserData().Equals(UIGame4Manager.GetLastPlayUserID()))
+        if (UIGame4Manager.GetUserData().Equals(GetUID()))
         {
             var userWindow = UIGame4Manager.SetUserWindowPage();
             if (userWindow != null)
@@ -836,7 +836,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             }
             return;
         }
-        var goUserWindow = UIGame4Manager.GetUserWindow(UIGame4Manager.GetLastPlayUserID(), false);
+        var goUserWindow = UIGame4Manager.GetUserWindow(GetUID(), false);
         if (goUserWindow != null)
         {
             UIGame4ProfilePage[] userWindow = goUserWindow.GetComponentsInChildren<UIGame4ProfilePage>();
@@ -904,7 +904,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         {
             if (i < cardList.Length)
             {
-                mOpenPokerArray[i].sprite = UIGame4Manager.GetPokerSpriteIndex(cardList[i]);
+                mOpenPokerArray[i].sprite = PokerCardHelper.GetSpriteSmall(cardList[i]);
             }
         }
         if (mHandCardRoot != null && bShowHandCard)
@@ -964,7 +964,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     {
         if (mPlayerChip != null)
         {
-            mPlayerChip.ShowProChips();
+            mPlayerChip.MoveOver();
         }
     }
 
@@ -1030,12 +1030,12 @@ public class UIGame4PlayerPoker : MonoBehaviour
         SetCardTypeFeeText(string.Empty);
         if (memberInfo.feeJetton > 0)
         {
-            SetCardTypeFeeText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocDefine.KEY_GAME4_FEE).Replace("{MONEY}", memberInfo.feeJetton.ToString()));
+            SetCardTypeFeeText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_FEE).Replace("{MONEY}", memberInfo.feeJetton.ToString()));
         }
         mPlayerResult.SetGameOverResult(winJetton > 0);
 
         int headIcon = string.IsNullOrEmpty(iconText) ? 0 : int.Parse(iconText);
-        mHeadImage.sprite = UIGame4Manager.GetHeadSpriteById(headIcon);
+        mHeadImage.sprite = UIUtility.GetHeadSprite(headIcon);
         if (mZhangJiaImage != null)
         {
             mZhangJiaImage.gameObject.SetActive(isZhuangjia);
@@ -1051,7 +1051,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             SetHeadImageGray(true);
             if (mPlayerChip != null)
             {
-                mPlayerChip.OnPlayBet(PlayerBetEnum.FOLD);
+                mPlayerChip.ReplayPlayerMove(ChipBeatType.FOLD, 0);
             }
         }
         else if (isPlay)
@@ -1061,7 +1061,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
                 bool hasCard = i < handCards.Length;
                 if (hasCard)
                 {
-                    mUnOpenPokerArray[i].sprite = UIGame4Manager.GetPokerSpriteIndex(handCards[i]);
+                    mUnOpenPokerArray[i].sprite = PokerCardHelper.GetSpriteSmall(handCards[i]);
                 }
                 mUnOpenPokerArray[i].gameObject.SetActive(hasCard);
             }
@@ -1086,7 +1086,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     public void SetChips(long chips)
     {
-        mChipsText.text = MathUtilities.GetJetton_Chip(chips);
+        mChipsText.text = NumberFormat.CoinFormat(chips);
         RefreshChipTextPos();
     }
 
@@ -1158,9 +1158,9 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     private void OnHeadButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayMusic(Music.UI_CLICK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
-        if (UIGame4Manager.GetUserData().Equals(UIGame4Manager.GetLastPlayUserID()))
+        if (UIGame4Manager.GetUserData().Equals(GetUID()))
         {
             GameObject selfWindow = UIGame4Manager.SetUserWindowPage();
             if (selfWindow != null)
@@ -1174,7 +1174,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         }
         else
         {
-            GameObject otherWindow = UIGame4Manager.GetUserWindow(UIGame4Manager.GetLastPlayUserID(), false);
+            GameObject otherWindow = UIGame4Manager.GetUserWindow(GetUID(), false);
             if (otherWindow != null)
             {
                 UIGame4ProfilePage[] profilePages = otherWindow.GetComponentsInChildren<UIGame4ProfilePage>();
@@ -1198,11 +1198,11 @@ public class UIGame4PlayerPoker : MonoBehaviour
         SetNickName(member.name);
         SetGold(member.jetton);
         int headIcon = string.IsNullOrEmpty(member.icon) ? 0 : int.Parse(member.icon);
-        mHeadImage.sprite = UIGame4Manager.GetHeadSpriteById(headIcon);
+        mHeadImage.sprite = UIUtility.GetHeadSprite(headIcon);
 
         if (mZhangJiaImage != null)
         {
-            bool isFirstZhuang = UIGame4Root.Instance.BIsFirstZhuang(mRoomMember.chair);
+            bool isFirstZhuang = UIGame4Root.GetInstance().BIsFirstZhuang(mRoomMember.chair);
         }
 
         Sprite cardBack = Resources.Load("Poker/card_back", typeof(Sprite)) as Sprite;
@@ -1250,7 +1250,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         SetGold(jetton);
         if (isAllIn && jetton == 0)
         {
-            mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocDefine.KEY_GAME4_USER_GOLD_ALLIN);
+            mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_USER_GOLD_ALLIN);
             RefreshChipTextPos();
             mHeadImage.transform.Find("touxiang").gameObject.SetActive(true);
         }
@@ -1262,34 +1262,34 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     public void PlayBet(TexaspokerProto.enTPBetState betState, long jettonBet)
     {
-        PlayerBetEnum playerBet = PlayerBetEnum.BIG_BLIND;
+        ChipBeatType playerBet = ChipBeatType.BIG_BLIND;
         switch (betState)
         {
             case TexaspokerProto.enTPBetState.enTPBetState_ALLIN:
             case TexaspokerProto.enTPBetState.enTPBetState_BET:
             case TexaspokerProto.enTPBetState.enTPBetState_RAISE:
-                playerBet = PlayerBetEnum.RIASE;
+                playerBet = ChipBeatType.RIASE;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_SMALLBLIND:
-                playerBet = PlayerBetEnum.MIN_BLIND;
+                playerBet = ChipBeatType.MIN_BLIND;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_CHECK:
-                playerBet = PlayerBetEnum.CHECK;
+                playerBet = ChipBeatType.CHECK;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_CALL:
-                playerBet = PlayerBetEnum.CALL;
+                playerBet = ChipBeatType.CALL;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_FOLD:
-                playerBet = PlayerBetEnum.FOLD;
+                playerBet = ChipBeatType.FOLD;
                 break;
             case TexaspokerProto.enTPBetState.enTPBetState_BIGBLIND:
             case TexaspokerProto.enTPBetState.enTPBetState_BIGBLIND_NEWPLAYER:
-                playerBet = PlayerBetEnum.BIG_BLIND;
+                playerBet = ChipBeatType.BIG_BLIND;
                 break;
         }
         if (mPlayerChip != null)
         {
-            mPlayerChip.OnPlayBet2(playerBet, jettonBet, false);
+            mPlayerChip.ReplayPlayerMove(playerBet, jettonBet, false);
         }
     }
 

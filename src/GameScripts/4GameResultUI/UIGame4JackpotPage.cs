@@ -21,8 +21,8 @@ public class UIGame4JackpotPage : MonoBehaviour
     }
     private void OnCloseClicked()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
-        mn.bas(mn.st);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.CloseUI(UIManager.Game4JackpotUI);
     }
     public void bkaq(ClientProto.FixRoomTexasInfo info)
     {

@@ -28,19 +28,19 @@ public class UIGame4ResultPage : MonoBehaviour
         }
         if (cmpPlayerList[0].cardType == 10)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb("Texas_cardtype_royalflush");
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE("Texas_cardtype_royalflush");
         }
         else if (cmpPlayerList[0].cardType == 9)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb("");
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE("");
         }
         else if (cmpPlayerList[0].cardType == 8)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb("Texas_cardtype_fourofakind");
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE("Texas_cardtype_fourofakind");
         }
         else if (cmpPlayerList[0].cardType == 7)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb("Texas_cardtype_fullhouse");
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE("Texas_cardtype_fullhouse");
         }
         if (cmpPlayerList[0].cardType > 0 && cmpPlayerList[0].cardType - 1 < mResultItemArray.Length)
         {
@@ -80,19 +80,19 @@ public class UIGame4ResultPage : MonoBehaviour
         }
         if (cmpPlayerList[0].cardType == 10)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb("Texas_cardtype_royalflush");
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE("Texas_cardtype_royalflush");
         }
         else if (cmpPlayerList[0].cardType == 9)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb("");
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE("");
         }
         else if (cmpPlayerList[0].cardType == 8)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb("Texas_cardtype_fourofakind");
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE("Texas_cardtype_fourofakind");
         }
         else if (cmpPlayerList[0].cardType == 7)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb("Texas_cardtype_fullhouse");
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE("Texas_cardtype_fullhouse");
         }
         if (cmpPlayerList[0].cardType > 0 && cmpPlayerList[0].cardType - 1 < mResultItemArray.Length)
         {

@@ -32,7 +32,7 @@ public class Game14ProfilePage : MonoBehaviour
         mCloseButton.onClick.RemoveListener(OnClose);
     }
 
-    private void OnClose()
+    protected virtual void OnClose()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         UIManager.CloseUI(UIManager.Game14ProfileUI);

@@ -46,14 +46,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetDiscardState();
+				mUIGame4PlayerPokerGame.ShowDeathCard();
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetDiscardState();
+				mUIGame4PlayerPokerWatch.ShowDeathCard();
 			}
 		}
 	}
@@ -77,14 +77,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetSettlementChip(chip1, chip2, chip3);
+				mUIGame4PlayerPokerGame.SetGetChipsAnimation(chip1, chip2, chip3);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetSettlementChip(chip1, chip2, chip3);
+				mUIGame4PlayerPokerWatch.SetGetChipsAnimation(chip1, chip2, chip3);
 			}
 		}
 	}
@@ -169,14 +169,14 @@ public class UIGame4Player : MonoBehaviour
 		{
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.SetChip(chip);
+                mUIGame4PlayerPokerGame.SetChips(chip);
             }
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.SetChip(chip);
+                mUIGame4PlayerPokerWatch.SetChips(chip);
             }
 		}
 	}
@@ -187,11 +187,11 @@ public class UIGame4Player : MonoBehaviour
 	{
 		if (mUIGame4PlayerPokerGame != null)
 		{
-			mUIGame4PlayerPokerGame.HideMyTurn();
+			mUIGame4PlayerPokerGame.ResetPlayer();
 		}
 		if (mUIGame4PlayerPokerWatch != null)
 		{
-			mUIGame4PlayerPokerWatch.HideMyTurn();
+			mUIGame4PlayerPokerWatch.ResetPlayer();
 		}
 	}
 	/// <summary>
@@ -235,14 +235,14 @@ public class UIGame4Player : MonoBehaviour
 		{
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.SetMyPokerInfo(pokerValue, isAnim);
+                mUIGame4PlayerPokerGame.SetPlayHoleCard(pokerValue, isAnim);
             }
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.SetMyPokerInfo(pokerValue, isAnim);
+                mUIGame4PlayerPokerWatch.SetPlayHoleCard(pokerValue, isAnim);
             }
 		}
 	}
@@ -292,7 +292,7 @@ public class UIGame4Player : MonoBehaviour
 		}
 		if(isWait && betNumber > 0)
 		{
-			mPlayerStartUpChip.SetChip(UIGame4PlayerChip.en_chipState.FOLD, betNumber, false);
+			mPlayerStartUpChip.ReplayPlayerMove(ChipBeatType.FOLD, betNumber, false);
 		}
 		Debug.LogError("AddTurnChip：" + betNumber);
 		//记录回合下注
@@ -303,14 +303,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetBetInfo(betType, mTurnAllChip);
+				mUIGame4PlayerPokerGame.PlayBet((TexaspokerProto.enTPBetState)betType, mTurnAllChip);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetBetInfo(betType, mTurnAllChip);
+				mUIGame4PlayerPokerWatch.PlayBet((TexaspokerProto.enTPBetState)betType, mTurnAllChip);
 			}
 		}
 	}
@@ -320,7 +320,7 @@ public class UIGame4Player : MonoBehaviour
 	private void OnInvite()
 	{
 		
-		SoundManager.GetInstance().PlaySe(ENUM_SOUNDSE.SOUND_SE_COMMON_BUTTON);
+		SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         Debug.Log ("邀请好友"); 
 	}
 	/// <summary>
@@ -328,24 +328,24 @@ public class UIGame4Player : MonoBehaviour
 	/// </summary>
 	private void OnSitdown()
 	{
-		ClientProto.SC_CMD_ROOM_ENTER_body room = LobbyManager.GetInstance().GetEnterRoomInfo();
+		ClientProto.SC_CMD_ROOM_ENTER_body room = LobbyManager.GetInstance().GetRoomEnterBody();
 		ClientProto.FixRoomTexasInfo texasInfo = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(room.roomInfo.fixRoomPrivate);
 		//进入条件
-		if(LoginManager.GetInstance().GetLocalPlayer().coin < texasInfo.minGold)
+		if(LoginManager.GetInstance().GetAccountBaseInfo().coin < texasInfo.minGold)
 		{
-			UIGame4Root.getInstance().ShowTip(LocManager.GetInstance().GetValue(Loc.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
+			UIGame4Root.GetInstance().ShowTips(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
             return;
 		}
 		Debug.Log ("坐下:" + mChairID);
-		SoundManager.GetInstance().PlaySe(ENUM_SOUNDSE.SOUND_SE_COMMON_BUTTON);
-		long money = LoginManager.GetInstance().GetLocalPlayer().coin;
-		GameObject obj = UIManager.LoadPage(UIManager.GetTakeCoinPagePath(), false);
+		SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+		long money = LoginManager.GetInstance().GetAccountBaseInfo().coin;
+		GameObject obj = UIManager.OpenUI(UIManager.TakeCoinUI, false);
 		if (obj != null)
 		{
 			UITakeCoinPage com = obj.GetComponent<UITakeCoinPage>();
 			if (com != null)
 			{
-				com.SetTexasInfo(money, texasInfo.minGold, texasInfo.maxGold, room.gameid, mRoomID, 1, mChairID, true, 0);
+				com.OpenTakeCoinPage(money, texasInfo.minGold, texasInfo.maxGold, room.gameid, mRoomID, 1, mChairID, true, 0);
 			}
 		}
 	}
@@ -372,20 +372,20 @@ public class UIGame4Player : MonoBehaviour
 	{
 		if( mPlayerStartUpChip.transform.localScale.y == 1f)
 		{
-			mPlayerStartUpChip.ClearChip();
+			mPlayerStartUpChip.Close();
 		}
 		if (mMode == en_UIGame4PlayerMode.enPlayerMode_Game)
 		{
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.SetRenewalPoker();
+                mUIGame4PlayerPokerGame.HandUp(false);
             }
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.SetRenewalPoker();
+                mUIGame4PlayerPokerWatch.HandUp(false);
             }
 		}
 	}
@@ -487,14 +487,14 @@ public class UIGame4Player : MonoBehaviour
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                return mUIGame4PlayerPokerGame.GetPokerSendAnimation();
+                return mUIGame4PlayerPokerGame.GetSendCardAnimation();
             }
         }
         else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                return mUIGame4PlayerPokerWatch.GetPokerSendAnimation();
+                return mUIGame4PlayerPokerWatch.GetSendCardAnimation();
             }
         }
         return null;
@@ -516,11 +516,11 @@ public class UIGame4Player : MonoBehaviour
 		ClearData();
 		if (mUIGame4PlayerPokerGame != null)
 		{
-			mUIGame4PlayerPokerGame.Init();
+			mUIGame4PlayerPokerGame.ResetUI();
 		}
 		if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame)
 		{
-			mUIGame4PlayerPokerWatch.Init();
+			mUIGame4PlayerPokerWatch.ResetUI();
 		}
 		//默认
 		HideMyTurn();
@@ -542,24 +542,24 @@ public class UIGame4Player : MonoBehaviour
 	/// </summary>
 	private void OnSitdownplay()
 	{
-		ClientProto.SC_CMD_ROOM_ENTER_body room = LobbyManager.GetInstance().GetEnterRoomInfo();
+		ClientProto.SC_CMD_ROOM_ENTER_body room = LobbyManager.GetInstance().GetRoomEnterBody();
 		ClientProto.FixRoomTexasInfo texasInfo = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(room.roomInfo.fixRoomPrivate);
 		//进入条件
-		if (LoginManager.GetInstance().GetLocalPlayer().coin < texasInfo.minGold)
+		if (LoginManager.GetInstance().GetAccountBaseInfo().coin < texasInfo.minGold)
 		{
-			UIGame4Root.getInstance().ShowTip(LocManager.GetInstance().GetValue(Loc.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
+			UIGame4Root.GetInstance().ShowTips(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
 			return;
 		}
 		Debug.Log("坐下:" + mChairID);
-		SoundManager.GetInstance().PlaySe(ENUM_SOUNDSE.SOUND_SE_COMMON_BUTTON);
-		long money = LoginManager.GetInstance().GetLocalPlayer().coin;
-		GameObject obj = UIManager.LoadPage(UIManager.GetTakeCoinPagePath(), false);
+		SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+		long money = LoginManager.GetInstance().GetAccountBaseInfo().coin;
+		GameObject obj = UIManager.OpenUI(UIManager.TakeCoinUI, false);
 		if (obj != null)
 		{
 			UITakeCoinPage com = obj.GetComponent<UITakeCoinPage>();
 			if (com != null)
 			{
-				com.SetTexasInfo(money, texasInfo.minGold, texasInfo.maxGold, room.gameid, mRoomID, 1, mChairID, true, 0);
+				com.OpenTakeCoinPage(money, texasInfo.minGold, texasInfo.maxGold, room.gameid, mRoomID, 1, mChairID, true, 0);
 			}
 		}
 	}
@@ -575,11 +575,11 @@ public class UIGame4Player : MonoBehaviour
 		
 		if (mUIGame4PlayerPokerGame != null)
 		{
-			mUIGame4PlayerPokerGame.Init();
+			mUIGame4PlayerPokerGame.ResetUI();
 		}
 		if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null)
 		{
-			mUIGame4PlayerPokerWatch.Init();
+			mUIGame4PlayerPokerWatch.ResetUI();
 		}
 		//默认
 		HideMyTurn();
@@ -630,16 +630,16 @@ public class UIGame4Player : MonoBehaviour
 		Debug.LogError("iTurnJetton:" + jetton);
 		if(jetton > 0)
 		{
-			mPlayerStartUpChip.SetChip(UIGame4PlayerChip.en_chipState.FOLD, jetton, true);
+			mPlayerStartUpChip.ReplayPlayerMove(ChipBeatType.FOLD, jetton, true);
 		}
         if (mUIGame4PlayerPokerWatch != null)
         {
-            mUIGame4PlayerPokerWatch.Init();
+            mUIGame4PlayerPokerWatch.ResetUI();
         }
 
         if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
         {
-            mUIGame4PlayerPokerGame.Init();
+            mUIGame4PlayerPokerGame.ResetUI();
 
         }
         if (mUIGame4PlayerPokerWatch != null)
@@ -692,17 +692,17 @@ public class UIGame4Player : MonoBehaviour
 		Debug.LogError("iTurnJetton:" + jetton);
 		if(jetton > 0)
 		{
-			mPlayerStartUpChip.SetChip(UIGame4PlayerChip.en_chipState.FOLD, jetton, true);
+			mPlayerStartUpChip.ReplayPlayerMove(ChipBeatType.FOLD, jetton, true);
 		}
 		//重置手牌ui
 		if (mUIGame4PlayerPokerWatch != null)
 		{
-			mUIGame4PlayerPokerWatch.Init();
+			mUIGame4PlayerPokerWatch.ResetUI();
 		}
 		//重置手牌ui
 		if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
 		{
-			mUIGame4PlayerPokerGame.Init();
+			mUIGame4PlayerPokerGame.ResetUI();
 		}
 		//隐藏观战手牌
 		if(mUIGame4PlayerPokerWatch != null)
@@ -761,14 +761,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetPlayingState();
+				mUIGame4PlayerPokerGame.ShowHandCardBack();
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetPlayingState();
+				mUIGame4PlayerPokerWatch.ShowHandCardBack();
 			}
 		}
 	}
@@ -807,14 +807,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetMyPokerInfo(pokerValue, isAnim);
+				mUIGame4PlayerPokerGame.SetPlayHoleCard(pokerValue, isAnim);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetMyPokerInfo(pokerValue, isAnim);
+				mUIGame4PlayerPokerWatch.SetPlayHoleCard(pokerValue, isAnim);
 			}
 		}
 	}
@@ -828,7 +828,7 @@ public class UIGame4Player : MonoBehaviour
 		{
 			mSitdownRootObj.gameObject.SetActive(true);
 			//检查金币,按汇合条件下的最低门票的两倍计算
-			if (LoginManager.GetInstance().GetLocalPlayer().coin < UIGame4Root.getInstance().GetTableMinCoin() * 2)
+			if (LoginManager.GetInstance().GetAccountBaseInfo().coin < UIGame4Root.GetInstance().GetTableMinCoin() * 2)
 			{
 				mSitdownButton.enabled = true;
 				mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
@@ -859,14 +859,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				return mUIGame4PlayerPokerGame.GetPokerSendAnimation();
+				return mUIGame4PlayerPokerGame.GetSendCardAnimation();
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				return mUIGame4PlayerPokerWatch.GetPokerSendAnimation();
+				return mUIGame4PlayerPokerWatch.GetSendCardAnimation();
 			}
 		}
 		return null;
@@ -877,14 +877,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetWinnerPokers(winner, winPokers);
+				mUIGame4PlayerPokerGame.ShowPlayerCardList(winner, winPokers);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetWinnerPokers(winner, winPokers);
+				mUIGame4PlayerPokerWatch.ShowPlayerCardList(winner, winPokers);
 			}
 		}
 	}
@@ -894,14 +894,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetWinnerPokers(winner, winPokers);
+				mUIGame4PlayerPokerGame.ShowPlayerCardList(winner, winPokers);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetWinnerPokers(winner, winPokers);
+				mUIGame4PlayerPokerWatch.ShowPlayerCardList(winner, winPokers);
 			}
 		}
 	}
@@ -911,14 +911,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetFouceWinnerPokers(potRes);
+				mUIGame4PlayerPokerGame.ShowPlayerWinType(potRes);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetFouceWinnerPokers(potRes);
+				mUIGame4PlayerPokerWatch.ShowPlayerWinType(potRes);
 			}
 		}
 	}
@@ -928,14 +928,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetFouceWinnerPokers(potRes);
+				mUIGame4PlayerPokerGame.ShowPlayerWinType(potRes);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetFouceWinnerPokers(potRes);
+				mUIGame4PlayerPokerWatch.ShowPlayerWinType(potRes);
 			}
 		}
 	}
@@ -972,11 +972,11 @@ public class UIGame4Player : MonoBehaviour
 		}
 		if (mMode == en_UIGame4PlayerMode.enPlayerMode_Game)
 		{
-			mUIGame4PlayerPokerGame.SetHandPoker(pokerValue, isAnim, flyTime);
+			mUIGame4PlayerPokerGame.UpdateHandCard(pokerValue, isAnim, flyTime);
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
-			mUIGame4PlayerPokerWatch.SetHandPoker(pokerValue, isAnim, flyTime);
+			mUIGame4PlayerPokerWatch.UpdateHandCard(pokerValue, isAnim, flyTime);
 		}
 	}
     /// <summary>
@@ -991,11 +991,11 @@ public class UIGame4Player : MonoBehaviour
 		}
 		if (mMode == en_UIGame4PlayerMode.enPlayerMode_Game)
 		{
-			mUIGame4PlayerPokerGame.SetHandPoker(pokerValue, isAnim, flyTime);
+			mUIGame4PlayerPokerGame.UpdateHandCard(pokerValue, isAnim, flyTime);
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
-			mUIGame4PlayerPokerWatch.SetHandPoker(pokerValue, isAnim, flyTime);
+			mUIGame4PlayerPokerWatch.UpdateHandCard(pokerValue, isAnim, flyTime);
 		}
 	}
 	//设置下注信息
@@ -1023,11 +1023,11 @@ public class UIGame4Player : MonoBehaviour
 	{
 		if (mUIGame4PlayerPokerGame != null)
 		{
-			mUIGame4PlayerPokerGame.HideMyTurn();
+			mUIGame4PlayerPokerGame.ResetPlayer();
 		}
 		if (mUIGame4PlayerPokerWatch != null)
 		{
-			mUIGame4PlayerPokerWatch.HideMyTurn();
+			mUIGame4PlayerPokerWatch.ResetPlayer();
 		}
 	}
 	/// <summary>
@@ -1068,7 +1068,7 @@ public class UIGame4Player : MonoBehaviour
                 if (mUIGame4PlayerPokerGame != null)
 				{
 					mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-					mUIGame4PlayerPokerGame.SetPokerPlayerAvatar(member);
+					mUIGame4PlayerPokerGame.ShowPlayerInfo(member);
 				}
 			}
 			else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
@@ -1081,7 +1081,7 @@ public class UIGame4Player : MonoBehaviour
                 if (mUIGame4PlayerPokerWatch != null)
                 {
                     mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-                    mUIGame4PlayerPokerWatch.SetPokerPlayerAvatar(member);
+                    mUIGame4PlayerPokerWatch.ShowPlayerInfo(member);
 				}
 			}
 		}else
@@ -1162,7 +1162,7 @@ public class UIGame4Player : MonoBehaviour
                 if (mUIGame4PlayerPokerGame != null)
 				{
 					mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-					mUIGame4PlayerPokerGame.SetPokerPlayerAvatar(member);
+					mUIGame4PlayerPokerGame.ShowPlayerInfo(member);
 				}
 			}
 			else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
@@ -1175,7 +1175,7 @@ public class UIGame4Player : MonoBehaviour
                 if (mUIGame4PlayerPokerWatch != null)
                 {
                     mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-                    mUIGame4PlayerPokerWatch.SetPokerPlayerAvatar(member);
+                    mUIGame4PlayerPokerWatch.ShowPlayerInfo(member);
 				}
 			}
 		}else
@@ -1335,7 +1335,7 @@ public class UIGame4Player : MonoBehaviour
 		}
 		if(isWait && chip > 0)
 		{
-			mPlayerStartUpChip.SetChip(UIGame4PlayerChip.en_chipState.FOLD, chip, false);
+			mPlayerStartUpChip.ReplayPlayerMove(ChipBeatType.FOLD, chip, false);
 		}
 		Debug.LogError("AddTurnChip：" + chip);
 		//记录回合下注
@@ -1346,14 +1346,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetBetInfo(type, mTurnAllChip);
+				mUIGame4PlayerPokerGame.PlayBet((TexaspokerProto.enTPBetState)type, mTurnAllChip);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetBetInfo(type, mTurnAllChip);
+				mUIGame4PlayerPokerWatch.PlayBet((TexaspokerProto.enTPBetState)type, mTurnAllChip);
 			}
 		}
 	}
@@ -1402,14 +1402,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				return mUIGame4PlayerPokerGame.GetChipCount();
+				return mUIGame4PlayerPokerGame.GetJetton();
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				return mUIGame4PlayerPokerWatch.GetChipCount();
+				return mUIGame4PlayerPokerWatch.GetJetton();
 			}
 		}
 		return 0;
@@ -1476,14 +1476,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				return mUIGame4PlayerPokerGame.GetChipCount();
+				return mUIGame4PlayerPokerGame.GetJetton();
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				return mUIGame4PlayerPokerWatch.GetChipCount();
+				return mUIGame4PlayerPokerWatch.GetJetton();
 			}
 		}
 		return 0;
@@ -1505,7 +1505,7 @@ public class UIGame4Player : MonoBehaviour
 
 	void OnInvite2()
 	{
-		SoundManager.GetInstance().PlaySe(ENUM_SOUNDSE.SOUND_SE_COMMON_BUTTON);
+		SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 		Debug.Log("邀请好友");
 	}
 
@@ -1515,14 +1515,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetSettlementChip(chip1, chip2, chip3);
+				mUIGame4PlayerPokerGame.SetGetChipsAnimation(chip1, chip2, chip3);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetSettlementChip(chip1, chip2, chip3);
+				mUIGame4PlayerPokerWatch.SetGetChipsAnimation(chip1, chip2, chip3);
 			}
 		}
 	}
@@ -1561,14 +1561,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetChip(chip);
+				mUIGame4PlayerPokerGame.SetChips(chip);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetChip(chip);
+				mUIGame4PlayerPokerWatch.SetChips(chip);
 			}
 		}
 	}
@@ -1627,20 +1627,20 @@ public class UIGame4Player : MonoBehaviour
 	{
 		if (mPlayerStartUpChip.transform.localScale.y == 1f)
 		{
-			mPlayerStartUpChip.ClearChip();
+			mPlayerStartUpChip.Close();
 		}
 		if (mMode == en_UIGame4PlayerMode.enPlayerMode_Game)
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetRenewalPoker();
+				mUIGame4PlayerPokerGame.HandUp(false);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetRenewalPoker();
+				mUIGame4PlayerPokerWatch.HandUp(false);
 			}
 		}
 	}
@@ -1660,14 +1660,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetPlayingState();
+				mUIGame4PlayerPokerGame.ShowHandCardBack();
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetPlayingState();
+				mUIGame4PlayerPokerWatch.ShowHandCardBack();
 			}
 		}
 	}
@@ -1681,14 +1681,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.UpdateChip(chip, mIsPlaying);
+				mUIGame4PlayerPokerGame.SetjettonAndIsAllIn(chip, mIsPlaying);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.UpdateChip(chip, mIsPlaying);
+				mUIGame4PlayerPokerWatch.SetjettonAndIsAllIn(chip, mIsPlaying);
 			}
 		}
 	}
@@ -1702,14 +1702,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.UpdateChip(chip, mIsPlaying);
+				mUIGame4PlayerPokerGame.SetjettonAndIsAllIn(chip, mIsPlaying);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.UpdateChip(chip, mIsPlaying);
+				mUIGame4PlayerPokerWatch.SetjettonAndIsAllIn(chip, mIsPlaying);
 			}
 		}
 	}
@@ -1723,14 +1723,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetDiscardState();
+				mUIGame4PlayerPokerGame.ShowDeathCard();
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetDiscardState();
+				mUIGame4PlayerPokerWatch.ShowDeathCard();
 			}
 		}
 	}
@@ -1799,7 +1799,7 @@ public class UIGame4Player : MonoBehaviour
 		{
 			mSitdownRootObj.gameObject.SetActive(true);
 			//检查金币,按汇合条件下的最低门票的两倍计算
-			if (LoginManager.GetInstance().GetLocalPlayer().coin < UIGame4Root.getInstance().GetTableMinCoin() * 2)
+			if (LoginManager.GetInstance().GetAccountBaseInfo().coin < UIGame4Root.GetInstance().GetTableMinCoin() * 2)
 			{
 				mSitdownButton.enabled = true;
 				mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
@@ -1846,7 +1846,7 @@ public class UIGame4Player : MonoBehaviour
 			{
 				mSitdownRootObj.gameObject.SetActive(false);
 			}
-			mUIGame4PlayerPokerGame.SetHistoryInfo(info, state);
+			mUIGame4PlayerPokerGame.GameOverInfo(info, state);
 		}
 		else
 		{
@@ -1862,7 +1862,7 @@ public class UIGame4Player : MonoBehaviour
 			{
 				mSitdownRootObj.gameObject.SetActive(false);
 			}
-			mUIGame4PlayerPokerGame.ClearHistoryInfo();
+			mUIGame4PlayerPokerGame.ResetPlayerUI();
 		}
 	}
 
@@ -1893,7 +1893,7 @@ public class UIGame4Player : MonoBehaviour
 			{
 				mSitdownRootObj.gameObject.SetActive(false);
 			}
-			mUIGame4PlayerPokerGame.SetHistoryInfo(info, state);
+			mUIGame4PlayerPokerGame.GameOverInfo(info, state);
 		}
 		else
 		{
@@ -1909,7 +1909,7 @@ public class UIGame4Player : MonoBehaviour
 			{
 				mSitdownRootObj.gameObject.SetActive(false);
 			}
-			mUIGame4PlayerPokerGame.ClearHistoryInfo();
+			mUIGame4PlayerPokerGame.ResetPlayerUI();
 		}
 	}
 }

@@ -41,8 +41,8 @@ public class UIRoomPageItem : MonoBehaviour
     private void OnClickItemButton()
     {
         //发送请求，换桌
-        SoundManager.GetInstance().PlayEffectAudio(AudioDefine.TBC_BUTTON);
-        LobbyManager.GetInstance().SeatDown(mGameID,mRoomID,-1);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        LobbyManager.GetInstance().RequestRoom(mGameID, mRoomID, -1);
     }
 
     public void InitItemData(string gameId, UIRoomPage.StRoomInfo fixRoomInfo)
@@ -75,12 +75,12 @@ public class UIRoomPageItem : MonoBehaviour
         mTableMemberCountText.text = fixRoomInfo.iMarkPlayers + "/" + fixRoomInfo.iMaxPlayers;
         
         //盲注
-        mBlindText.text = "Blind:" + CountUtility.GetCountPrintString(fixRoomInfo.i64SmallBlind, 1) + "/" + CountUtility.GetCountPrintString(fixRoomInfo.i64BigBlind, 1);
+        mBlindText.text = "Blind:" + NumberFormat.CoinFormat(fixRoomInfo.i64SmallBlind) + "/" + NumberFormat.CoinFormat(fixRoomInfo.i64BigBlind);
 
         //最小/最大
         long minCoin = fixRoomInfo.minCoin;
         long maxCoin = fixRoomInfo.iMaxRate;
-        mMinMaxText.text = "Min/Max:" + CountUtility.GetCountPrintString(minCoin, 1) + "/" + CountUtility.GetCountPrintString(maxCoin, 1);
+        mMinMaxText.text = "Min/Max:" + NumberFormat.CoinFormat(minCoin) + "/" + NumberFormat.CoinFormat(maxCoin);
 
         if (fixRoomInfo.isfastPlayer)
         {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class UIHistoryPage : MonoBehaviour
 {
-    private const int HistoryMsgEvent = 11;
+    private const EventType HistoryMsgEvent = EventType.Game4History;
 
     private const int QueryGameHistoryCmd = 49;
 
@@ -135,7 +135,7 @@ public class UIHistoryPage : MonoBehaviour
     }
     private void UpdateGameHisInfo(GameHistory gameHisInfo)
     {
-        mGameUniqueId.text = LMMonoSingleton<LocManager>.GetInstance().GetString(KEY.KEY_GAME4_HISTORY_ROOMID_PRE) + gameHisInfo.uniqueId;
+        mGameUniqueId.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_HISTORY_ROOMID_PRE) + gameHisInfo.uniqueId;
 
         int tableId = gameHisInfo.roomId;
 
@@ -158,7 +158,7 @@ public class UIHistoryPage : MonoBehaviour
             infostr = info.ToString();
         }
 
-        mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(KEY.KEY_GAME4_TABLE) + GetRoomType((t_ROOM_TYPE)type) + " " + infostr;
+        mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_TABLE) + GetRoomType((ROOM_TYPE)type) + " " + infostr;
         mRoomInfoValueText.text = GetMoneyStr(gameHisInfo.smallBlindCount) + "/" + GetMoneyStr(gameHisInfo.bigBlindCount);
 
         if (gameHisInfo.JackPot > 0)
@@ -185,7 +185,7 @@ public class UIHistoryPage : MonoBehaviour
         {
             mPublicPokerArray[index].gameObject.SetActive(true);
 
-            mPublicPokerArray[index].sprite = GS_ImageLoadCenter.GetTexasMaJiangSprite(cardInfoArray[index]);
+            mPublicPokerArray[index].sprite = PokerCardHelper.GetSPSprteByType(cardInfoArray[index]);
         }
 
 
@@ -244,7 +244,7 @@ public class UIHistoryPage : MonoBehaviour
                 //所有真实玩家的数据
                 Debug.LogError("memList:" + index + ":" + info2[index].iChairId + ":" + playArray.Count);
                 Debug.LogError("memList:" + playArray[info2[index].iChairId] + ":" + info2.Length);
-                playArray[info2[index].iChairId].UpdateSitInInfo(info2[index], (info2[index].iChairId == gameHisInfo.Button));
+                playArray[info2[index].iChairId].SetHistoryInfo(info2[index], (info2[index].iChairId == gameHisInfo.Button));
             }
         }
 
@@ -265,26 +265,26 @@ public class UIHistoryPage : MonoBehaviour
         }
     }
 
-    private string GetRoomType(t_ROOM_TYPE type)
+    private string GetRoomType(ROOM_TYPE type)
     {
         string str = string.Empty;
 
         switch (type)
         {
-            case t_ROOM_TYPE.enRoomType_Smallest:
-                str = LMMonoSingleton<LocManager>.GetInstance().GetString(KEY.KEY_ROOMLIST_TAP_SAMLLEST);
+            case ROOM_TYPE.enRoomType_Smallest:
+                str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLLEST);
                 break;
-            case t_ROOM_TYPE.enRoomType_Small:
-                str = LMMonoSingleton<LocManager>.GetInstance().GetString(KEY.KEY_ROOMLIST_TAP_SAMLL);
+            case ROOM_TYPE.enRoomType_Small:
+                str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLL);
                 break;
-            case t_ROOM_TYPE.enRoomType_Medium:
-                str = LMMonoSingleton<LocManager>.GetInstance().GetString(KEY.KEY_ROOMLIST_TAP_MEDIUM);
+            case ROOM_TYPE.enRoomType_Medium:
+                str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_MEDIUM);
                 break;
-            case t_ROOM_TYPE.enRoomType_Large:
-                str = LMMonoSingleton<LocManager>.GetInstance().GetString(KEY.KEY_ROOMLIST_TAP_LARGE);
+            case ROOM_TYPE.enRoomType_Large:
+                str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_LARGE);
                 break;
-            case t_ROOM_TYPE.enRoomType_VIP:
-                str = LMMonoSingleton<LocManager>.GetInstance().GetString(KEY.KEY_ROOMLIST_TAP_VIP);
+            case ROOM_TYPE.enRoomType_VIP:
+                str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_VIP);
                 break;
         }
 
@@ -295,9 +295,9 @@ public class UIHistoryPage : MonoBehaviour
     {
         Debug.Log("关闭历史");
 
-        SoundManager.GetInstance().PlayAudio(SoundMt.staticSound11);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
-        HideHelper.Hide(HideHelper.TableHistory);
+        UIManager.CloseUI(UIManager.Game4HistoryUI);
     }
     private string GetMoneyStr(int iNum)
     {
@@ -341,7 +341,7 @@ public class UIHistoryPage : MonoBehaviour
         LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(HistoryMsgEvent, HanldeQueryHistoryEvent);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(HistoryMsgEvent, HanldeQueryHistoryEvent);
 
-        HideHelper.ShowStr(HideHelper.WaitRespond, false);
+        UIManager.OpenUI(UIManager.WaitingUI, false);
 
 
 
@@ -355,7 +355,7 @@ public class UIHistoryPage : MonoBehaviour
 
         string queryStr = JsonUtility.ToJson(query);
 
-        GameSocketManager.SendMessage(queryStr, false);
+        __GameNetManager.SendMsg(queryStr, false);
     }
 
 
@@ -444,7 +444,7 @@ public class UIHistoryPage : MonoBehaviour
         LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(HistoryMsgEvent, HanldeQueryHistoryEvent);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(HistoryMsgEvent, HanldeQueryHistoryEvent);
 
-        HideHelper.ShowStr(HideHelper.WaitRespond, false);
+        UIManager.OpenUI(UIManager.WaitingUI, false);
 
 
         //查询历史结果
@@ -457,7 +457,7 @@ public class UIHistoryPage : MonoBehaviour
 
         string queryStr = JsonUtility.ToJson(query);
 
-        GameSocketManager.SendMessage(queryStr, false);
+        __GameNetManager.SendMsg(queryStr, false);
     }
 
 
