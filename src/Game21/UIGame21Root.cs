@@ -28,9 +28,9 @@ namespace Game21
 
         private void Awake()
         {
-            ins = this;
+            Instance = this;
         }
-        internal static UIGame21Root ins { get; private set; }
+        internal static UIGame21Root Instance { get; private set; }
         string gameID_;
         internal string gameID
         {
@@ -45,7 +45,7 @@ namespace Game21
             }
         }
         int logicSeq_ = 0;
-        internal int logicSeq
+        internal int LogicSeq
         {
             get
             {
@@ -126,8 +126,8 @@ namespace Game21
 
             gameID = "21";
             LMMonoSingleton<LobbyManager>.GetInstance().lastRoomChat.Clear();
-            GlobalEventNotify.GetInstance().RegisterEvent(9, OnGameMessageEvent);
-            GlobalEventNotify.GetInstance().RegisterEvent(14, RefreshRoomIfReconnect);
+            GlobalEventNotify.GetInstance().AddEvent(EventType.BirdsPartyGameMessage, OnGameMessageEvent);
+            GlobalEventNotify.GetInstance().AddEvent(EventType.GameRoomRevert, RefreshRoomIfReconnect);
             BecomeCurrentRoom();
 
             if (m_WhrilScp != null)
@@ -149,8 +149,8 @@ namespace Game21
 
             if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
             {
-                GlobalEventNotify.GetInstanceWithoutCreate().UnRegisterEvent(9, OnGameMessageEvent);
-                GlobalEventNotify.GetInstanceWithoutCreate().UnRegisterEvent(14, RefreshRoomIfReconnect);
+                GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(EventType.BirdsPartyGameMessage, OnGameMessageEvent);
+                GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(EventType.GameRoomRevert, RefreshRoomIfReconnect);
             }
 
             if (m_WhrilScp != null)
@@ -186,14 +186,14 @@ namespace Game21
 
         public void RefreshRoomIfReconnect(int eventID, System.Object param)
         {
-            SC_CMD_ROOM_ENTER_body resInfo = LMMonoSingleton<LobbyManager>.GetInstance().lastRoomSitInfo;
+            SC_CMD_ROOM_ENTER_body resInfo = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (resInfo == null) return;
             if (resInfo.isReconnect)
             {
                 ClientProto.FixRoomInfo roomInfo = resInfo.roomInfo;
                 BirdsPartyProto.TableInfo tableInfo = JsonUtility.FromJson<BirdsPartyProto.TableInfo>(roomInfo.fixRoomPrivate);
 
-                if (tableInfo.logicSeq != 0 && tableInfo.logicSeq == logicSeq)
+                if (tableInfo.logicSeq != 0 && tableInfo.logicSeq == LogicSeq)
                     return;
             }
 
@@ -246,17 +246,17 @@ namespace Game21
 
         bool ProcessNeedRevertGame(int iSeq)
         {
-            Debug.LogError("ISEQ:" + iSeq + ":" + logicSeq);
-            if (logicSeq != iSeq && logicSeq != iSeq - 1 && logicSeq != iSeq - 2)
+            Debug.LogError("ISEQ:" + iSeq + ":" + LogicSeq);
+            if (LogicSeq != iSeq && LogicSeq != iSeq - 1 && LogicSeq != iSeq - 2)
             {
-                Debug.LogError("ProcessNeedRevertGame:" + iSeq + ":" + logicSeq);
-                logicSeq = -1;
-                mNetClient.SetReconnectTime(Time.realtimeSinceStartup + 2f);
-                mNetClient.Reconnect();
+                Debug.LogError("ProcessNeedRevertGame:" + iSeq + ":" + LogicSeq);
+                LogicSeq = -1;
+                __GameNetManager.SetGetHeartTime(Time.realtimeSinceStartup + 2f);
+                __GameNetManager.SendReconnectConfirm();
                 return true;
             }
 
-            logicSeq = iSeq;
+            LogicSeq = iSeq;
             return false;
         }
 
@@ -321,14 +321,14 @@ namespace Game21
                 m_SpinButtonScp.gameObject.SetActive(false);
                 m_SpinButtonScpV.gameObject.SetActive(false);
 
-                SoundManager.GetInstance().PlayNewBGM(LocManager.GetInstance().GetAudioClip(eSoundFunc.BIRDSPARTY_BG_FREE), true);
+                SoundManager.GetInstance().ChangeBGM(eSoundFunc.BIRDSPARTY_BG_FREE);
             }
             else
             {
                 m_SpinButtonScp.gameObject.SetActive(_bIsPlayByMyself);
                 m_SpinButtonScpV.gameObject.SetActive(_bIsPlayByMyself);
 
-                SoundManager.GetInstance().PlayNewBGM(LocManager.GetInstance().GetAudioClip((eSoundFunc)_curGameLevel), true);
+                SoundManager.GetInstance().ChangeBGM((eSoundFunc)_curGameLevel);
             }
         }
 
@@ -376,7 +376,7 @@ namespace Game21
             int subCmd = 1;
             string gameFrame = JsonUtility.ToJson(tempA);
 
-            mPlatformInterface.SendGameFrameMessage(CmdType.CMD_GAME_MESSAGE, gameID, subCmd, gameFrame);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = gameID, subcmd = subCmd, data = gameFrame }));
             AddLogicSeq();
             _fAutoNextTime = -1;
             return true;
@@ -391,7 +391,7 @@ namespace Game21
             int subCmd = 2;
             string gameFrame = JsonUtility.ToJson(tempA);
 
-            mPlatformInterface.SendGameFrameMessage(CmdType.CMD_GAME_MESSAGE, gameID, subCmd, gameFrame);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = gameID, subcmd = subCmd, data = gameFrame }));
             AddLogicSeq();
         }
 
@@ -402,13 +402,13 @@ namespace Game21
             string gameFrame = JsonUtility.ToJson(tempA);
             int subCmd = 10;
 
-            mPlatformInterface.SendGameFrameMessage(CmdType.CMD_GAME_MESSAGE, gameID, subCmd, gameFrame);
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = gameID, subcmd = subCmd, data = gameFrame }));
             AddLogicSeq();
         }
 
         void AddLogicSeq()
         {
-            logicSeq++;
+            LogicSeq++;
         }
         #endregion
 
@@ -434,33 +434,33 @@ namespace Game21
         {
             if (_bIsPlayByMyself && _curGameStatus == eGameState.enGameState_In_SmallGame)
             {
-                string sKey = LMMonoSingleton<LocManager>.GetInstance().GetGameShortString(GameTextForKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT);
+                string sKey = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT);
                 ProcessShowMessage(sKey);
                 return;
             }
 
             if (_gTuichuBox != null)
             {
-                mPlatformInterface.DestroyUIEntity(mPlatformInterface.UIMessageBoxPageName);
+                UIManager.CloseUI(UIManager.GetMessageBoxUI());
                 _gTuichuBox = null;
             }
             else
             {
-                _gTuichuBox = mPlatformInterface.GenUIPrefab(mPlatformInterface.UIMessageBoxPageName, false);
+                _gTuichuBox = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
                 UIMessageBoxPage mMessageBoxPage = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if (mMessageBoxPage != null)
                 {
-                    mMessageBoxPage.SetContent(KindOfMessageBox.enMessageBoxType_OK_CACNEL,
-                    LMMonoSingleton<LocManager>.GetInstance().GetShortString(TextForKey.KEY_NOTICE_TITLE),
-                    LMMonoSingleton<LocManager>.GetInstance().GetShortString(TextForKey.KEY_BACKPAGE_BACK_MAKESURE),
-                    delegate (MessageBoxStatus status) {
-                        if (status == MessageBoxStatus.OK_DEFAULT)
+                    mMessageBoxPage.ShowBoxContent(MessageBoxType.enMessageBoxType_OK_CACNEL,
+                    LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                    LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
+                    delegate (MessageButtonType status) {
+                        if (status == MessageButtonType.OK)
                         {
                             ProcessBackLobbyEvent();
                         }
                         else
                         {
-                            mPlatformInterface.DestroyUIEntity(mPlatformInterface.UIMessageBoxPageName);
+                            UIManager.CloseUI(UIManager.GetMessageBoxUI());
                             _gTuichuBox = null;
                         }
                     });
@@ -470,13 +470,13 @@ namespace Game21
 
         internal void ProcessShowMessage(string sMessage)
         {
-            GameObject tGameObj = mPlatformInterface.GenUIPrefab(mPlatformInterface.UITipsPageName, false);
+            GameObject tGameObj = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (tGameObj != null)
             {
                 UITipsPage mTipsPage = tGameObj.GetComponent<UITipsPage>();
                 if (mTipsPage != null)
                 {
-                    mTipsPage.InitTips(sMessage, 1f);
+                    mTipsPage.OpenTipsPage(sMessage, 1f);
                 }
             }
         }
@@ -492,7 +492,7 @@ namespace Game21
             {
                 if (SendStartGame_CMD())
                 {
-                    SoundManager.GetInstance().PlayFromAudioPool(LocManager.GetInstance().GetAudioClip(eSoundFunc.BIRDSPARTY_BUTTON_SPIN));
+                    SoundManager.GetInstance().SetSEValue(eSoundFunc.BIRDSPARTY_BUTTON_SPIN);
                     m_SpinButtonScp.UpdateStatus(UIGame21SpinButton.SpinBtnStatus.CanNotClick);
                     m_SpinButtonScpV.UpdateStatus(UIGame21SpinButton.SpinBtnStatus.CanNotClick);
                 }
@@ -572,7 +572,7 @@ namespace Game21
             {
                 m_PlayerInfoScp.UpdateTurnState(true);
                 if (_curTotalWin > 0)
-                    SoundManager.GetInstance().PlayFromAudioPool(LocManager.GetInstance().GetAudioClip(eSoundFunc.BIRDSPARTY_BET_ADD));
+                    SoundManager.GetInstance().SetSEValue(eSoundFunc.BIRDSPARTY_BET_ADD);
 
                 if (_bKnickFromServerForGetoutAfterScroll)
                 {
@@ -729,7 +729,7 @@ namespace Game21
             m_SpinButtonScpV.UpdateStatus(UIGame21SpinButton.SpinBtnStatus.CanNotClick);
 
             yield return new WaitForSeconds(kGameConstTime.fPlaySleepTime);
-            SoundManager.GetInstance().PlayFromAudioPool(LocManager.GetInstance().GetAudioClip(eSoundFunc.BIRDSPARTY_LEVEL_CHANGE));
+            SoundManager.GetInstance().SetSEValue(eSoundFunc.BIRDSPARTY_LEVEL_CHANGE);
             float velocity = m_MidSpriteScp.GetDropVelocity();
             velocity = kGameConstTime.GetColumnCount(_curGameLevel) * velocity;
             yield return m_UIScp.ChangeBandAnimationShow(_curGameLevel, velocity);
@@ -753,7 +753,7 @@ namespace Game21
         IEnumerator PlayStageEndSignalCor()
         {
             yield return new WaitForSeconds(kGameConstTime.fPlaySleepTime);
-            SoundManager.GetInstance().PlayFromAudioPool(LocManager.GetInstance().GetAudioClip(eSoundFunc.BIRDSPARTY_COIN_RAINING));
+            SoundManager.GetInstance().SetSEValue(eSoundFunc.BIRDSPARTY_COIN_RAINING);
             yield return m_UIScp.CleanGameCoinAnimationShow(_curTotalWin);
             ChangeLevelWhilePerStageEnd(ref _willGameLevel, ref _willGameSymbolCount, _willGameSymbolTotal);
 
@@ -762,7 +762,7 @@ namespace Game21
             UpdateMidData(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
             m_PlayerInfoScp.UpdateTurnState(true);
             if (_curTotalWin > 0)
-                SoundManager.GetInstance().PlayFromAudioPool(LocManager.GetInstance().GetAudioClip(eSoundFunc.BIRDSPARTY_BET_ADD));
+                SoundManager.GetInstance().SetSEValue(eSoundFunc.BIRDSPARTY_BET_ADD);
             ChangeLevelWhilePerStageEnd(ref _willGameLevel, ref _willGameSymbolCount, _willGameSymbolTotal);
             if (_curGameLevel != _willGameLevel)
             {
@@ -785,7 +785,7 @@ namespace Game21
             m_SpinButtonScp.gameObject.SetActive(false);
             m_SpinButtonScpV.gameObject.SetActive(false);
             yield return new WaitForSeconds(kGameConstTime.fPlaySleepTime);
-            SoundManager.GetInstance().PlayFromAudioPool(LocManager.GetInstance().GetAudioClip(eSoundFunc.BIRDSPARTY_WIN_FREE));
+            SoundManager.GetInstance().SetSEValue(eSoundFunc.BIRDSPARTY_WIN_FREE);
             var pos = m_MidSpriteScp.GetFreeSymbolCenter();
             yield return m_UIScp.ShowFreeGameFlagAnimation(_freeGameOverride, pos.Item1, pos.Item2);
             m_MidSpriteScp.OpenLeftLeftBand();
@@ -804,7 +804,7 @@ namespace Game21
         #region ReceiveCMD
         void ProcessChangeBetSucceed(SC_SUBS_BROAD_CHANGE_BET tData)
         {
-            SoundManager.GetInstance().PlayFromAudioPool(LocManager.GetInstance().GetAudioClip(eSoundFunc.BIRDSPARTY_BET));
+            SoundManager.GetInstance().SetSEValue(eSoundFunc.BIRDSPARTY_BET);
             _curBetCount = tData.bet;
             m_UIScp.SetCurBetCount(_curBetCount);
             m_UIScp.SetCurBetCoinDown();
@@ -874,7 +874,7 @@ namespace Game21
 
         void ProcessGameStop(SC_SUBS_LEAVE tData)
         {
-            if (tData.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().lastLoginInfo.id) != 0)
+            if (tData.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 UpdateStatusWhilePlayReturn(ePlayerState.enPlayerState_Init, string.Empty);
                 m_UIScp.UpdateFreeGameCoin(0);
@@ -883,14 +883,14 @@ namespace Game21
                 return;
             }
 
-            mPlatformInterface.DestroyUIEntity(mPlatformInterface.UIMessageBoxPageName);
+            UIManager.CloseUI(UIManager.GetMessageBoxUI());
             _gTuichuBox = null;
-            mPlatformInterface.DestroyUIEntity(mPlatformInterface.UIWaitingPageName);
+            UIManager.CloseUI(UIManager.WaitingUI);
 
             if (tData.result)
             {
                 if (tData.jetton > -999999999)
-                    LMMonoSingleton<LoginManager>.GetInstance().UpdateLocalPlayerJetton(tData.jetton);
+                    LMMonoSingleton<LoginManager>.GetInstance().setAllCoin(tData.jetton);
 
                 string sResult = tData.reason;
                 _sKnickReason = sResult;
@@ -906,16 +906,16 @@ namespace Game21
             }
             else
             {
-                GameManager.PushMsgTipsToQueue(tData.reason, GameManager.MsgTipsType.enType_Tip, string.Empty);
+                GameManager.tran(tData.reason, GameManager.MsgType.enType_Tip);
             }
         }
 
         void ProcessKickPlayer()
         {
-            if (mStateManager.GetCurStateName() == "CStateGame")
+            if (__StateStack._NowStateScriptName() == "CStateGame")
             {
-                mStateManager.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().RequestReturnLobby(GameManager.GetMsgTipsByKey(_sKnickReason));
+                __StateStack.SwitchState("CStateHome", false);
+                LMMonoSingleton<LobbyManager>.GetInstance().RequestReturnLobby(GameManager.tran(_sKnickReason));
             }
         }
         #endregion
@@ -923,18 +923,18 @@ namespace Game21
         #region GlobalEventFunction
         internal void ProcessBackLobbyEvent()
         {
-            LMMonoSingleton<GameManager>.GetInstance().BackLobby(eFunctionMask.enFunc_BirdParty);
-            mPlatformInterface.GenUIPrefab(mPlatformInterface.UIWaitingPageName, false);
+            LMMonoSingleton<GameManager>.GetInstance().SetNextFunc(enFunc.enFunc_BirdParty);
+            UIManager.OpenUI(UIManager.WaitingUI, false);
 
             ClientProto.CS_CMD_ROOM_BACKLOBBY tempA = new ClientProto.CS_CMD_ROOM_BACKLOBBY();
             tempA.cmd = 32;
             string sMessage = JsonUtility.ToJson(tempA);
-            mNetClient.SendMessage(sMessage, false);
+            __GameNetManager.SendMsg(sMessage, false);
         }
 
         void BecomeCurrentRoom()
         {
-            SC_CMD_ROOM_ENTER_body resInfo = LMMonoSingleton<LobbyManager>.GetInstance().lastRoomSitInfo;
+            SC_CMD_ROOM_ENTER_body resInfo = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (resInfo == null) return;
 
             StopAllAction();
@@ -948,7 +948,7 @@ namespace Game21
 
             _bIsPlayByMyself = true;
 
-            logicSeq = tableInfo.logicSeq;
+            LogicSeq = tableInfo.logicSeq;
             betCoinBase = tableInfo.roomType == 0 ? 1 : tableInfo.roomType;
             _curBetCount = tableInfo.betCnt;
             _bHaveSmallGame = false;
@@ -968,13 +968,13 @@ namespace Game21
             if (resInfo.memberlist.Length > 0)
             {
                 m_PlayerInfoScp.UpdateMyPlayerInfo(resInfo.memberlist[0].icon, resInfo.memberlist[0].jetton, resInfo.memberlist[0].name);
-                _bIsPlayByMyself = resInfo.memberlist[0].id.Equals(LMMonoSingleton<LoginManager>.GetInstance().lastLoginInfo.id);
+                _bIsPlayByMyself = resInfo.memberlist[0].id.Equals(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id);
             }
 
             ChangeStatusWhilePlayByMyseld(_bIsPlayByMyself);
 
             m_UIScp.SetCurPeriod(tableInfo.gameUniqueId);
-            m_UIScp.SetCurTableID(roomInfo.roomId);
+            m_UIScp.SetCurTableID(roomInfo.roomid);
             m_UIScp.SetCurBetCount(_curBetCount);
             m_UIScp.UpdateFreeGameCoin(0);
             m_UIScp.SetCurBetCoinDown();
@@ -989,14 +989,14 @@ namespace Game21
 
             UpdateMidData(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
 
-            GameObject tGameObj = mPlatformInterface.GenUIPrefab(mPlatformInterface.UITipsPageName, false);
+            GameObject tGameObj = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (tGameObj != null)
             {
                 UITipsPage mTipsPage = tGameObj.GetComponent<UITipsPage>();
                 if (mTipsPage != null)
                 {
-                    string strFormat = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetGameShortString(GameTextForKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, betCoinBase);
-                    mTipsPage.InitTips(strFormat, 2f);
+                    string strFormat = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, betCoinBase);
+                    mTipsPage.OpenTipsPage(strFormat, 2f);
                 }
             }
         }

@@ -5,7 +5,3 @@ public class UIGame6Root : UIGameRoot<UIGame6Root> { }
 
 public class UIGame40Root : UIGameRoot<UIGame40Root> { }
 
-namespace Game21
-{
-    public class UIGame21Root : UIGameLogicRoot<UIGame21Root> { }
-}

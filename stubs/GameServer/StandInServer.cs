@@ -224,6 +224,7 @@ namespace GameServer
                     break;
                 }
                 case 8: // revert game
+                    BirdsPartyRevert(c, replies);
                     replies.Add(Message(8, new JsonObject { ["result"] = true }));
                     break;
                 case 10: // change display name: 3 to 12 characters

@@ -86,6 +86,8 @@ static class PlayerProgram
             case "click":
             case "toggle": UnityPlayer.Click(Arg()); break;
             case "key": UnityPlayer.Key(Arg()); break;
+            case "press": UnityPlayer.Press(Arg()); break;
+            case "release": UnityPlayer.Release(Arg()); break;
             case "type":
                 {
                     var r = rest.TrimStart();
@@ -100,7 +102,7 @@ static class PlayerProgram
                 waitUntil = now + s;
                 break;
             case "quit": return true;
-            default: throw new ArgumentException("unknown command '" + verb + "' (screen, click, type, toggle, key, wait, quit)");
+            default: throw new ArgumentException("unknown command '" + verb + "' (screen, click, press, release, type, toggle, key, wait, quit)");
         }
         return false;
     }

@@ -83,6 +83,23 @@ namespace UnityEngine
             foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
         }
 
+        /// <summary>A finger put down on the object and held (a long press: Release later).</summary>
+        public static void Press(string path)
+        {
+            var go = Need(path);
+            var data = new PointerEventData(EventSystem.current) { pointerPress = go, position = Vector2.zero };
+            foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+        }
+
+        /// <summary>The finger held on the object lifted: pointer up, then the click.</summary>
+        public static void Release(string path)
+        {
+            var go = Need(path);
+            var data = new PointerEventData(EventSystem.current) { pointerPress = go, position = Vector2.zero };
+            foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+            foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+        }
+
         public static void Type(string path, string text)
         {
             var input = Need(path).GetComponent<InputField>() ?? throw new ArgumentException(path + " has no InputField");

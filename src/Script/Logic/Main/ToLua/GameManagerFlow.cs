@@ -4,6 +4,8 @@ public enum enFunc
     enFunc_Default,
     /// <summary>Back to the room list of the number game the player leaves.</summary>
     enFunc_NumbergamePage,
+    /// <summary>Back to Birds Party's place in the slot room the player leaves.</summary>
+    enFunc_BirdParty,
 }
 
 public partial class GameManager

@@ -1,0 +1,167 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Birds Party (game 21) against the stand-in server: entering from the lobby's common room-enter path,
+    /// a spin whose board cascades, changing the bet, automatic spins, the free game, leaving, and the server's
+    /// refusals and sending out. Boards are set through the server's next symbols: column by column from the bottom
+    /// (4 columns of 4 at the first stage), then each cascade stage's new symbols.</summary>
+    public class BirdsPartyTests : GameTest
+    {
+        const string Table = "UIRoot/UIGame21Root/";
+        const string Ui = Table + "m_UIScp/";
+        const string Spin = Table + "m_SpinButtonScp";
+        const string Tips = "UIRoot/UITipsPage/mContentText";
+
+        /// <summary>A board with no group to win: 1 and 2 in turn, shifted each column.</summary>
+        static readonly int[] Quiet = { 1, 2, 1, 2, 2, 1, 2, 1, 1, 2, 1, 2, 2, 1, 2, 1 };
+
+        static void NextSymbols(params int[] symbols)
+        {
+            Server.BirdsPartyNextSymbols.Clear();
+            foreach (int s in symbols) Server.BirdsPartyNextSymbols.Enqueue(s);
+        }
+
+        static int Requests(int subCmd) =>
+            Server.ReceivedSnapshot().Count(r => r.Contains("\"gameid\":\"21\"") && r.Contains("\"subcmd\":" + subCmd + ","));
+
+        static bool Still() => TextAt(Spin + "/mStateText") == "SPIN";
+
+        /// <summary>Logs in and enters Birds Party through the lobby's item 21 (the room-enter request, cmd 41).</summary>
+        static string EnterTable(long coins)
+        {
+            string account = LogInNewAccount(coins);
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/21");
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/21");
+            StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
+            return account;
+        }
+
+        [Fact]
+        public void EntersAndASpinCascadesWithItsWinAndBalance()
+        {
+            string account = EnterTable(10000);
+            Assert.Equal("10", TextAt(Ui + "mBetText"));
+            Assert.Equal("Stage 1", TextAt(Ui + "mStageText"));
+            Assert.Equal("10,000", TextAt(Table + "m_PlayerInfoScp/mCoinText"));
+
+            // column 0 is four 3s: they go (10 * 3 * (4 - 3) = 30), 4 5 6 7 fall in, and nothing more wins
+            NextSymbols(new[] { 3, 3, 3, 3 }.Concat(Quiet.Skip(4)).Concat(new[] { 4, 5, 6, 7 }).ToArray());
+            UnityPlayer.Click(Spin);
+            StepUntil(() => TextAt(Table + "m_MidSpriteScp/mColumns/0") == "3 3 3 3");
+            Assert.Equal("...", TextAt(Spin + "/mStateText"));
+            StepUntil(() => TextAt(Table + "m_MidSpriteScp/mColumns/0") == "4 5 6 7");
+            StepUntil(Still);
+            Assert.Equal("2 1 2 1", TextAt(Table + "m_MidSpriteScp/mColumns/1"));
+            Assert.Equal("30", TextAt(Ui + "mTotalWinText"));
+            Assert.Equal("10,020", TextAt(Table + "m_PlayerInfoScp/mCoinText"));
+            Assert.Equal(10020, Server.CoinOf(account));
+        }
+
+        [Fact]
+        public void ChangesTheBetAtTheSideAndFromTheMenu()
+        {
+            string account = EnterTable(10000);
+            UnityPlayer.Click(Ui + "mBetAddButton");
+            StepUntil(() => TextAt(Ui + "mBetText") == "20");
+            UnityPlayer.Click(Ui + "mBetSubButton");
+            StepUntil(() => TextAt(Ui + "mBetText") == "10");
+            UnityPlayer.Click(Ui + "mBetSubButton");
+            StepUntil(() => TextAt(Ui + "mBetText") == "500"); // down from the first bet goes round to the last
+            UnityPlayer.Click(Ui + "mBetMenuButton");
+            UnityPlayer.Click(Ui + "mBetItems/3");
+            StepUntil(() => TextAt(Ui + "mBetText") == "100");
+            Assert.False(UnityPlayer.Find(Table + "m_UIScp").transform.Find("mBetMenu").gameObject.activeSelf);
+
+            NextSymbols(Quiet);
+            UnityPlayer.Click(Spin);
+            StepUntil(() => TextAt(Table + "m_PlayerInfoScp/mCoinText") == "9,900");
+            Assert.Equal(9900, Server.CoinOf(account));
+        }
+
+        [Fact]
+        public void ALongPressSpinsByItselfUntilPressedAgain()
+        {
+            EnterTable(10000);
+            NextSymbols(Enumerable.Repeat(Quiet, 20).SelectMany(b => b).ToArray());
+            int before = Requests(1);
+            UnityPlayer.Press(Spin);
+            UnityPlayer.Step(0.5f);
+            Assert.Equal(before, Requests(1)); // not yet a long press
+            UnityPlayer.Step(0.6f);
+            UnityPlayer.Release(Spin);
+            Assert.Equal("AUTO", TextAt(Spin + "/mStateText"));
+            StepUntil(() => Requests(1) >= before + 3, 20f);
+
+            UnityPlayer.Click(Spin);
+            StepUntil(Still);
+            int spins = Requests(1);
+            UnityPlayer.Step(3f);
+            Assert.Equal(spins, Requests(1));
+            Assert.Equal(NumberFormat.CoinFormat(10000 - 10 * (spins - before)), TextAt(Table + "m_PlayerInfoScp/mCoinText"));
+        }
+
+        [Fact]
+        public void ThreeFreeSymbolsRunTenFreeSpinsThatCannotBeLeft()
+        {
+            string account = EnterTable(10000);
+            int[] free = (int[])Quiet.Clone();
+            free[0] = free[6] = free[13] = 8;
+            NextSymbols(free.Concat(Enumerable.Repeat(Quiet, 10).SelectMany(b => b)).ToArray());
+            int before = Requests(2);
+            UnityPlayer.Click(Spin);
+            StepUntil(() => TextAt(Ui + "mStageText") == "Free Game");
+            Assert.Equal("x1", TextAt(Ui + "mOverrideText"));
+
+            UnityPlayer.Click(Ui + "mBackButton");
+            Assert.Equal("You can't leave during the free game.", TextAt(Tips));
+
+            StepUntil(() => TextAt(Ui + "mFreeCountText") == "10/10", 40f);
+            StepUntil(() => TextAt(Ui + "mStageText") == "Stage 1", 10f);
+            Assert.Equal(before + 10, Requests(2));
+            Assert.Equal(9990, Server.CoinOf(account));
+            StepUntil(Still);
+        }
+
+        [Fact]
+        public void LeavesForThePageItCameFrom()
+        {
+            string account = EnterTable(10000);
+            NextSymbols(Quiet);
+            UnityPlayer.Click(Spin);
+            StepUntil(Still);
+            UnityPlayer.Click(Ui + "mBackButton");
+            Assert.Equal("Leave the table and go back to the lobby?", TextAt("UIRoot/UIMessageBoxPage/mContentText"));
+            UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
+            StepUntil(() => UnityPlayer.Find(Table) == null);
+            Assert.Equal("UI/UILobby", UIManager.GetStackTopUiName());
+            Assert.Null(UnityPlayer.Find("UIRoot/UIMessageBoxPage"));
+            Assert.Equal("9,990", TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText"));
+            Assert.Equal(9990, Server.CoinOf(account));
+        }
+
+        [Fact]
+        public void RefusesASpinBeyondTheMoneyAndSendsOutTheIdle()
+        {
+            string account = EnterTable(5);
+            UnityPlayer.Click(Spin);
+            StepUntil(() => TextAt(Tips) == "Not enough coins.");
+            Assert.Equal(5, Server.CoinOf(account));
+
+            Server.BirdsPartyIdleSeconds = 0.5;
+            try
+            {
+                StepUntil(() => UnityPlayer.Find(Table) == null);
+                StepUntil(() => TextAt(Tips) == "You were idle too long and left the table.");
+            }
+            finally
+            {
+                Server.BirdsPartyIdleSeconds = 600;
+            }
+        }
+    }
+}
