@@ -27,6 +27,8 @@ namespace Program.Tests
         static int Requests(int subCmd) =>
             Server.ReceivedSnapshot().Count(r => r.Contains("\"gameid\":\"21\"") && r.Contains("\"subcmd\":" + subCmd + ","));
 
+        static int Reverts() => Server.ReceivedSnapshot().Count(r => r.StartsWith("{\"cmd\":8"));
+
         static bool Still() => TextAt(Spin + "/mStateText") == "SPIN";
 
         /// <summary>Logs in and enters Birds Party through the lobby's item 21 (the room-enter request, cmd 41).</summary>
@@ -127,21 +129,29 @@ namespace Program.Tests
             StepUntil(Still);
         }
 
+        /// <summary>From a slot room's page (room 25's list stands in for the slot room here), in with the call the slot
+        /// room makes, a spin, and out again to that page.</summary>
         [Fact]
         public void LeavesForThePageItCameFrom()
         {
-            string account = EnterTable(10000);
+            string account = LogInNewAccount(10000);
+            UnityPlayer.Find("UIRoot/UILobby").GetComponent<UILobby>().PlayGame("25");
+            StepUntil(() => TextAt("UIRoot/UIRoom25Page/mItems/0/mNoText") == "2501");
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterGame21();
+            StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
             NextSymbols(Quiet);
             UnityPlayer.Click(Spin);
+            StepUntil(() => TextAt(Table + "m_PlayerInfoScp/mCoinText") == "9,990");
             StepUntil(Still);
+
             UnityPlayer.Click(Ui + "mBackButton");
             Assert.Equal("Leave the table and go back to the lobby?", TextAt("UIRoot/UIMessageBoxPage/mContentText"));
             UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
             StepUntil(() => UnityPlayer.Find(Table) == null);
-            Assert.Equal("UI/UILobby", UIManager.GetStackTopUiName());
+            Assert.Equal(UIManager.Room25UI, UIManager.GetStackTopUiName());
             Assert.Null(UnityPlayer.Find("UIRoot/UIMessageBoxPage"));
             Assert.Equal("9,990", TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText"));
-            Assert.Equal(9990, Server.CoinOf(account));
+            Assert.Equal("", Server.Accounts.Find(account).InGameId);
         }
 
         [Fact]
@@ -162,6 +172,26 @@ namespace Program.Tests
             {
                 Server.BirdsPartyIdleSeconds = 600;
             }
+        }
+    
+        [Fact]
+        public void TakesTheTableAgainAfterASpinLostWithTheConnection()
+        {
+            string account = EnterTable(10000);
+            int reverts = Reverts();
+            Server.Stop();
+            StepUntil(() => UnityPlayer.Find("UIRoot/UILoadingPage") != null);
+            UnityPlayer.Click(Spin); // lost: the table waits for its answer
+            Assert.Equal("...", TextAt(Spin + "/mStateText"));
+            Server.Start();
+            StepUntil(() => Reverts() > reverts, 20f);
+            StepUntil(Still);
+            Assert.Equal(10000, Server.CoinOf(account));
+
+            NextSymbols(Quiet);
+            UnityPlayer.Click(Spin);
+            StepUntil(() => TextAt(Table + "m_PlayerInfoScp/mCoinText") == "9,990");
+            StepUntil(Still);
         }
     }
 }
