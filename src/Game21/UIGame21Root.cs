@@ -166,6 +166,8 @@ namespace Game21
                     SendSmallGameStart_CMD();
                 else if (m_SpinButtonScp.GetClickStatus == UIGame21SpinButton.SpinClickStatus.LongStatus)
                     SendStartGame_CMD();
+                else // the automatic spins were stopped while waiting for the next: the button is free again
+                    ProcessStatusChange(m_MidSpriteScp.GetStatus);
             }
         }
 

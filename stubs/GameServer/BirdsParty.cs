@@ -2,8 +2,9 @@
 // Birds Party (game 21), a cascading slot, one room (2101) where each player plays alone: entering (cmd 41, the room's
 // table info: the bets, the stage, the free game if one is under way, the last result), a spin (cmd 9, sub 1: the bet
 // taken from the wallet), the free spins (sub 2, ten of them, nothing taken), changing the bet (sub 10), leaving (cmd
-// 32, answered with sub 11), coming back after a lost step (cmd 8: the room's info again) and the idle player sent
-// out (sub 11 with the reason). Each answer to the player's own messages carries the player's logic sequence.
+// 32, answered with sub 11), coming back after a lost step (cmd 8: the room's info again) and the player sent out
+// (sub 11 with the reason) when idle too long or a spin's bet is beyond the wallet; a request refused is answered
+// with sub 11, result false, and the reason. Each answer to the player's own messages carries the player's logic sequence.
 // The board: stage 1 to 3 has 4, 5 or 6 columns of as many rows (posx the column, posy the row from the bottom),
 // symbols 1-7 birds and 8 the free symbol. A spin draws the board; every orthogonally joined group of at least 4 alike
 // birds goes and wins bet * bird * (size - 3); the rest drops and new symbols fall in from the top; again until no
@@ -58,11 +59,7 @@ namespace GameServer
                 if (cmd == 41 && Str(body, "gameid") == BirdsPartyId)
                     BirdsEnter(c, Str(body, "roomid"), replies);
                 else if (cmd == 32 && p != null && p.Connection == c)
-                {
-                    birdsPlayers.Remove(p.Account.Id);
-                    lock (p.Account) { p.Account.InGameId = ""; p.Account.InRoomId = ""; }
-                    replies.Add(BirdsLeave(p, true, ""));
-                }
+                    replies.Add(BirdsSendOut(p, ""));
                 else if (cmd == 9 && Str(msg, "gameid") == BirdsPartyId && p != null)
                 {
                     JsonObject data = null;
@@ -140,6 +137,14 @@ namespace GameServer
             ["levelPlayerId"] = p.Account.Id, ["result"] = result, ["jetton"] = p.Account.Coin, ["reason"] = reason, ["bMustOut"] = result,
         });
 
+        // The player out of the table (leaving, or sent out for the reason given).
+        private JsonObject BirdsSendOut(BirdsPlayer p, string reason)
+        {
+            birdsPlayers.Remove(p.Account.Id);
+            lock (p.Account) { p.Account.InGameId = ""; p.Account.InRoomId = ""; }
+            return BirdsLeave(p, true, reason);
+        }
+
         private JsonObject BirdsMessage(BirdsPlayer p, int subCmd, JsonObject data)
         {
             Account a = p.Account;
@@ -155,7 +160,7 @@ namespace GameServer
                 if (p.FreeTotal > 0) return BirdsLeave(p, false, "The free game is under way.");
                 lock (a)
                 {
-                    if (a.Coin < p.Bet) return BirdsLeave(p, false, "Not enough coins.");
+                    if (a.Coin < p.Bet) return BirdsSendOut(p, "Not enough coins.");
                     a.Coin -= p.Bet;
                 }
                 int lastStage = p.Stage;
@@ -276,9 +281,7 @@ namespace GameServer
             lock (birdsGate)
                 foreach (BirdsPlayer p in birdsPlayers.Values.Where(p => (DateTime.UtcNow - p.LastActive).TotalSeconds > BirdsPartyIdleSeconds).ToList())
                 {
-                    birdsPlayers.Remove(p.Account.Id);
-                    lock (p.Account) { p.Account.InGameId = ""; p.Account.InRoomId = ""; }
-                    pushes.Add((p.Connection, BirdsLeave(p, true, "You were idle too long and left the table.")));
+                    pushes.Add((p.Connection, BirdsSendOut(p, "You were idle too long and left the table.")));
                 }
             foreach ((Connection c, JsonObject m) in pushes)
                 try { c.Push(m).Wait(2000); } catch (Exception) { }

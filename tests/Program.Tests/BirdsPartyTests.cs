@@ -29,6 +29,8 @@ namespace Program.Tests
 
         static int Reverts() => Server.ReceivedSnapshot().Count(r => r.StartsWith("{\"cmd\":8"));
 
+        static Game21.UIGame21MidSprite Board() => UnityPlayer.Find(Table + "m_MidSpriteScp").GetComponent<Game21.UIGame21MidSprite>();
+
         static bool Still() => TextAt(Spin + "/mStateText") == "SPIN";
 
         /// <summary>Logs in and enters Birds Party through the lobby's item 21 (the room-enter request, cmd 41).</summary>
@@ -64,6 +66,27 @@ namespace Program.Tests
             Assert.Equal(10020, Server.CoinOf(account));
         }
 
+        /// <summary>Ten groups of more than five move the board to the next stage (five columns); here one spin's
+        /// cascade of ten full boards, 1s and 2s in turn.</summary>
+        [Fact]
+        public void TenBigGroupsTakeTheBoardToTheNextStage()
+        {
+            string account = EnterTable(10000);
+            NextSymbols(Enumerable.Range(0, 10).SelectMany(i => Enumerable.Repeat(1 + i % 2, 16)).Concat(Quiet).ToArray());
+            UnityPlayer.Click(Spin);
+            StepUntil(() => TextAt(Ui + "mNeedSymbolText") == "5/10");
+            StepUntil(() => TextAt(Ui + "mStageText") == "Stage 2", 20f);
+            StepUntil(Still);
+            Assert.Equal("0/10", TextAt(Ui + "mNeedSymbolText"));
+            Assert.Equal("1,950", TextAt(Ui + "mTotalWinText")); // 10 * 13 * (5 * 1 + 5 * 2)
+            Assert.Equal(10000 - 10 + 1950, Server.CoinOf(account));
+
+            NextSymbols(Enumerable.Range(0, 25).Select(i => 1 + (i / 5 + i % 5) % 2).ToArray());
+            UnityPlayer.Click(Spin);
+            StepUntil(() => TextAt(Table + "m_MidSpriteScp/mColumns/4") == "1 2 1 2 1");
+            StepUntil(Still);
+        }
+
         [Fact]
         public void ChangesTheBetAtTheSideAndFromTheMenu()
         {
@@ -97,14 +120,20 @@ namespace Program.Tests
             UnityPlayer.Step(0.6f);
             UnityPlayer.Release(Spin);
             Assert.Equal("AUTO", TextAt(Spin + "/mStateText"));
-            StepUntil(() => Requests(1) >= before + 3, 20f);
+            // the third spin's result shown, the next not yet asked for
+            StepUntil(() => Requests(1) >= before + 3 && Board().GetStatus == Game21.UIGame21MidSprite.MidSprite_Status.Default
+                && TextAt(Table + "m_PlayerInfoScp/mCoinText") == NumberFormat.CoinFormat(10000 - 10 * (Requests(1) - before)), 20f);
 
+            // stopped while waiting for the next automatic spin: no more spins, and the button spins once again
             UnityPlayer.Click(Spin);
             StepUntil(Still);
             int spins = Requests(1);
             UnityPlayer.Step(3f);
             Assert.Equal(spins, Requests(1));
             Assert.Equal(NumberFormat.CoinFormat(10000 - 10 * (spins - before)), TextAt(Table + "m_PlayerInfoScp/mCoinText"));
+            UnityPlayer.Click(Spin);
+            StepUntil(() => Requests(1) == spins + 1);
+            StepUntil(Still);
         }
 
         [Fact]
@@ -155,25 +184,28 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void RefusesASpinBeyondTheMoneyAndSendsOutTheIdle()
+        public void SendsOutForASpinBeyondTheMoneyAndWhenIdle()
         {
             string account = EnterTable(5);
             UnityPlayer.Click(Spin);
-            StepUntil(() => TextAt(Tips) == "Not enough coins.");
+            StepUntil(() => UnityPlayer.Find(Table) == null);
+            Assert.Equal("Not enough coins.", TextAt(Tips));
             Assert.Equal(5, Server.CoinOf(account));
 
             Server.BirdsPartyIdleSeconds = 0.5;
             try
             {
+                UnityPlayer.Find("UIRoot/UILobby").GetComponent<UILobby>().PlayGame("21");
+                StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
                 StepUntil(() => UnityPlayer.Find(Table) == null);
-                StepUntil(() => TextAt(Tips) == "You were idle too long and left the table.");
+                Assert.Equal("You were idle too long and left the table.", TextAt(Tips));
             }
             finally
             {
                 Server.BirdsPartyIdleSeconds = 600;
             }
         }
-    
+
         [Fact]
         public void TakesTheTableAgainAfterASpinLostWithTheConnection()
         {
