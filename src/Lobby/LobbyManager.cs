@@ -39,6 +39,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         InitGame30();
         InitGame14();
         InitGame4();
+        InitGame21();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

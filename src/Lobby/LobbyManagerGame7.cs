@@ -71,6 +71,7 @@ public partial class LobbyManager
             OnEnterGame30Room(reply.body);
             OnEnterGame14Room(reply.body);
             OnEnterGame4Room(reply.body);
+            OnEnterGame21Room(reply.body);
             return;
         }
         if (UIGame7Root.Instance != null)

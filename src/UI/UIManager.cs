@@ -39,6 +39,7 @@ public static class UIManager
     public const string Game4HistoryUI = "UI/UIHistoryPage";
     public const string Game4JackpotUI = "UI/UIGame4JackpotPage";
     public const string Game4ProfileUI = "UI/UIGame4ProfilePage";
+    public const string Game21TableUI = "UI/UIGame21Root";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

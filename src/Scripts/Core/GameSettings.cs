@@ -66,6 +66,7 @@ public enum EventType
     Game4RoomList = 70,
     Game4GameMessage = 71,
     Game4History = 72,
+    BirdsPartyGameMessage = 160,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>
