@@ -3,8 +3,6 @@
 // heartbeat at the members that file has.
 public class UIGame6Root : UIGameRoot<UIGame6Root> { }
 
-public class UIGame40Root : UIGameRoot<UIGame40Root> { }
-
 namespace Game21
 {
     public class UIGame21Root : UIGameLogicRoot<UIGame21Root> { }

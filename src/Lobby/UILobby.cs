@@ -14,6 +14,7 @@ public class UILobby : MonoBehaviour
         { "14", UIManager.Big2RoomUI },
         { "25", UIManager.Room25UI },
         { "30", UIManager.JokerRoomUI },
+        { "40", UIManager.LotteryUI },
     };
 
     [SerializeField]

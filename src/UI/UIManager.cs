@@ -34,6 +34,9 @@ public static class UIManager
     public const string Game14BuyInUI = "UI/UIGame14BuyIn";
     public const string Game14ProfileUI = "UI/Game14ProfilePage";
     public const string Game14OptionsUI = "UI/UIGame14Options";
+    public const string LotteryUI = "UI/UILotteryLiveInit";
+    public const string Game40TableUI = "UI/UIGame40Root";
+    public const string LotteryDetailsUI = "UI/UILotteryDetailsPage";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

@@ -82,6 +82,7 @@ namespace GameServer
         // Answers a game request; false for any other cmd.
         private bool HandleGame(Connection c, int cmd, JsonObject msg, List<JsonObject> replies)
         {
+            if (HandleLottery(c, cmd, msg, replies)) return true;
             if (HandleJokerPoker(c, cmd, msg, replies)) return true;
             if (HandleBigTwo(c, cmd, msg, replies)) return true;
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();

@@ -5,7 +5,8 @@
 // placeholder-counts.txt ("Type.field count" a line).
 // placeholder-state.txt gives a filled field the state its prefab had: "Type.field inactive", "Type.field on" (a
 // Toggle), "Type.field child:NAME:Full.Type.Name" (a child holding that component); a field may have several lines.
-// The state of an array field is that of each of its items.
+// "component:Full.Type.Name" (the object itself holds that component). The state of an array field is that of each
+// of its items; "Type.field[2] ..." is the state of its item 2 alone (after the field's own).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,6 +58,11 @@ namespace UnityEngine
                     go.transform.Find(parts[1]).gameObject.GetComponent(type);
                 }
                 if (state == "inactive" && go != null) go.SetActive(false);
+                if (state.StartsWith("component:") && go != null)
+                {
+                    var name = state.Substring("component:".Length);
+                    go.GetComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).First(t => t != null));
+                }
             }
         }
 
@@ -83,6 +89,7 @@ namespace UnityEngine
                             for (int i = 0; i < n; i++) arr.SetValue(Make(ft.GetElementType(), holder != host ? i.ToString() : f.Name + "[" + i + "]", holder, chain), i);
                             f.SetValue(target, arr);
                             foreach (var item in arr) SetState(item, type, f.Name);
+                            for (int i = 0; i < n; i++) SetState(arr.GetValue(i), type, f.Name + "[" + i + "]");
                         }
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]))
                         {

@@ -52,13 +52,13 @@ namespace Program.Tests
         {
             const string Carousel = "UIRoot/UILobby/mGameLoopView/";
             UnityPlayer.Step(0.1f);
-            UnityPlayer.Click(Carousel + "40");
+            UnityPlayer.Click(Carousel + "17");
             UnityPlayer.Step(0.5f);
-            UnityPlayer.Click(Carousel + "40");
-            Assert.Equal("4D Lottery is not open yet.", TextAt("UIRoot/UITipsPage/mContentText"));
+            UnityPlayer.Click(Carousel + "17");
+            Assert.Equal("Five Dragon is not open yet.", TextAt("UIRoot/UITipsPage/mContentText"));
 
             LMMonoSingleton<LobbyManager>.GetInstance().setCurrentGame("7");
-            UnityPlayer.Click(Carousel + "40");
+            UnityPlayer.Click(Carousel + "17");
             Assert.Equal("You are still playing Roulette.", TextAt("UIRoot/UIMessageBoxPage/mContentText"));
         }
 

@@ -63,6 +63,9 @@ public enum EventType
     Big2GameMessage = 62,
     Big2RoomExit = 63,
     Big2SitFail = 64,
+    Game40Revert = 120,
+    Game40Message = 121,
+    Game40Reconnect = 122,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

@@ -60,7 +60,7 @@ public class LastAmountManager : MonoBehaviour
 
         for (int i = 0; i < length; i++)
         {
-            if (lostData[i] != endData[i])
+            if (lostData[i] != endData[i] || i == 0)
             {
 				localBouns[i].playAnim(int.Parse(lostData[i].ToString()), int.Parse(endData[i].ToString()));
             }
@@ -77,13 +77,13 @@ public class LastAmountManager : MonoBehaviour
         {
             localBouns[i].resetData();
         }
-        UIGame40Root.GetInstance().ShowLotteryAnim(target);
+        UIGame40Root.Instance().ShowLotteryAnim(target);
         gameObject.SetActive(false);
     }
 
 	void clanEnd()
 	{
-		UIGame40Root.GetInstance().dealEnding();
+		UIGame40Root.Instance().dealEnding();
 	}
 
 

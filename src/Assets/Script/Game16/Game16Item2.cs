@@ -27,15 +27,15 @@ public class Game16Item2 : MonoBehaviour, IJoyBtn
 
     public void AllCoinTime(oneRoom a)
     {
-        WriteAllCoinData.setText(this.oddsT[2], UIGame40Root.shareInstance().getOddType(0x2BD, 9).odds);
-        WriteAllCoinData.setText(this.oddsT[3], UIGame40Root.shareInstance().getOddType(0x2BE, 9).odds);
-        WriteAllCoinData.setText(this.oddsT[0], UIGame40Root.shareInstance().getOddType(0x2BF, 9).odds);
-        WriteAllCoinData.setText(this.oddsT[1], UIGame40Root.shareInstance().getOddType(0x2C0, 9).odds);
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[2], UIGame40Root.Instance().GetBetOdds(0x2BD, 9).odds);
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[3], UIGame40Root.Instance().GetBetOdds(0x2BE, 9).odds);
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[0], UIGame40Root.Instance().GetBetOdds(0x2BF, 9).odds);
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[1], UIGame40Root.Instance().GetBetOdds(0x2C0, 9).odds);
     }
 
     public void back()
     {
-        UIGame40Root.shareInstance().hideAllBtnUp();
+        UIGame40Root.Instance().hideAllBtnUp();
         this.betType = 0;
         this.btnClear();
     }
@@ -84,10 +84,10 @@ public class Game16Item2 : MonoBehaviour, IJoyBtn
 
     public void JoyToGGL(oneRoom a)
     {
-        WriteAllCoinData.setText(this.oddsT[2], UIGame40Root.shareInstance().getOddType(0x2BD, 9).odds);
-        WriteAllCoinData.setText(this.oddsT[3], UIGame40Root.shareInstance().getOddType(0x2BE, 9).odds);
-        WriteAllCoinData.setText(this.oddsT[0], UIGame40Root.shareInstance().getOddType(0x2BF, 9).odds);
-        WriteAllCoinData.setText(this.oddsT[1], UIGame40Root.shareInstance().getOddType(0x2C0, 9).odds);
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[2], UIGame40Root.Instance().GetBetOdds(0x2BD, 9).odds);
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[3], UIGame40Root.Instance().GetBetOdds(0x2BE, 9).odds);
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[0], UIGame40Root.Instance().GetBetOdds(0x2BF, 9).odds);
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[1], UIGame40Root.Instance().GetBetOdds(0x2C0, 9).odds);
     }
 
     private void OnDisable()
@@ -130,7 +130,7 @@ public class Game16Item2 : MonoBehaviour, IJoyBtn
 
     public void resetBtn()
     {
-        UIGame40Root.shareInstance().hideAllBtnUp();
+        UIGame40Root.Instance().hideAllBtnUp();
         this.betType = 0;
         this.btnClear();
     }
@@ -149,7 +149,7 @@ public class Game16Item2 : MonoBehaviour, IJoyBtn
                 {
                     this.typeLast = -1;
                     this.toogleType[type].transform.Find("Image").gameObject.SetActive(false);
-                    UIGame40Root.shareInstance().hideAllBtnUp();
+                    UIGame40Root.Instance().hideAllBtnUp();
                     this.betType = 0;
                     this.odds = 0f;
                 }
@@ -158,9 +158,9 @@ public class Game16Item2 : MonoBehaviour, IJoyBtn
                     this.toogleType[type].transform.Find("Image").gameObject.SetActive(true);
                     this.curBtn = this.toogleType[type].gameObject;
                     this.odds = float.Parse(this.oddsT[type].text.Substring(0, this.oddsT[type].text.Length));
-                    UIGame40Root.shareInstance().showAllBtnUp();
-                    UIGame40Root.shareInstance().showTip(this.curItemId);
-                    UIGame40Root.shareInstance().refreshOddTxt();
+                    UIGame40Root.Instance().showAllBtnUp();
+                    UIGame40Root.Instance().InitFuncBtnData(this.curItemId);
+                    UIGame40Root.Instance().refreshOddTxt();
                     switch (type)
                     {
                         case 0:
@@ -203,7 +203,7 @@ public class Game16Item2 : MonoBehaviour, IJoyBtn
                 {
                     this.typeLast = -1;
                     this.toogleType[type].transform.Find("Image").gameObject.SetActive(false);
-                    UIGame40Root.shareInstance().hideAllBtnUp();
+                    UIGame40Root.Instance().hideAllBtnUp();
                     this.betType = 0;
                     this.odds = 0f;
                 }
@@ -212,9 +212,9 @@ public class Game16Item2 : MonoBehaviour, IJoyBtn
                     this.toogleType[type].transform.Find("Image").gameObject.SetActive(true);
                     this.curBtn = this.toogleType[type].gameObject;
                     this.odds = float.Parse(this.oddsT[type].text.Substring(0, this.oddsT[type].text.Length));
-                    UIGame40Root.shareInstance().showAllBtnUp();
-                    UIGame40Root.shareInstance().showTip(this.curItemId);
-                    UIGame40Root.shareInstance().refreshOddTxt();
+                    UIGame40Root.Instance().showAllBtnUp();
+                    UIGame40Root.Instance().InitFuncBtnData(this.curItemId);
+                    UIGame40Root.Instance().refreshOddTxt();
                     switch (type)
                     {
                         case 0:

@@ -28,14 +28,14 @@ public class Game16Item3 : MonoBehaviour, IJoyBtn
 
     public void resetBtn()
     {
-        UIGame40Root.shareInstance().hideAllBtnUp();
+        UIGame40Root.Instance().hideAllBtnUp();
         this.betType = 0;
         this.btnClear();
     }
 
     public void back()
     {
-        UIGame40Root.shareInstance().hideAllBtnUp();
+        UIGame40Root.Instance().hideAllBtnUp();
         this.betType = 0;
         this.btnClear();
     }
@@ -118,7 +118,7 @@ public class Game16Item3 : MonoBehaviour, IJoyBtn
                 {
                     this.typeLast = -1;
                     this.toogleType[type].transform.Find("Image").gameObject.SetActive(false);
-                    UIGame40Root.shareInstance().hideAllBtnUp();
+                    UIGame40Root.Instance().hideAllBtnUp();
                     this.betType = 0;
                     this.odds = 0f;
                 }
@@ -129,9 +129,9 @@ public class Game16Item3 : MonoBehaviour, IJoyBtn
                     this.curBtn = this.toogleType[type].gameObject;
                     this.betType = 0x259 + this.typeLast;
                     this.odds = float.Parse(this.oddsT[type].text.Substring(0, this.oddsT[type].text.Length));
-                    UIGame40Root.shareInstance().showAllBtnUp();
-                    UIGame40Root.shareInstance().showTip(this.curItemId);
-                    UIGame40Root.shareInstance().refreshOddTxt();
+                    UIGame40Root.Instance().showAllBtnUp();
+                    UIGame40Root.Instance().InitFuncBtnData(this.curItemId);
+                    UIGame40Root.Instance().refreshOddTxt();
                 }
             }
             else
@@ -158,18 +158,18 @@ public class Game16Item3 : MonoBehaviour, IJoyBtn
 
     public void AllCoinTime(oneRoom a)
     {
-        int num = UIGame40Root.shareInstance().getOddType(0x259, 8).odds;
-        WriteAllCoinData.setText(this.oddsT[0], num);
-        num = UIGame40Root.shareInstance().getOddType(0x25a, 8).odds;
-        WriteAllCoinData.setText(this.oddsT[1], num);
+        int num = UIGame40Root.Instance().GetBetOdds(0x259, 8).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[0], num);
+        num = UIGame40Root.Instance().GetBetOdds(0x25a, 8).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[1], num);
     }
 
     public void JoyToGGL(oneRoom a)
     {
-        int num = UIGame40Root.shareInstance().getOddType(0x259, 8).odds;
-        WriteAllCoinData.setText(this.oddsT[0], num);
-        num = UIGame40Root.shareInstance().getOddType(0x25a, 8).odds;
-        WriteAllCoinData.setText(this.oddsT[1], num);
+        int num = UIGame40Root.Instance().GetBetOdds(0x259, 8).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[0], num);
+        num = UIGame40Root.Instance().GetBetOdds(0x25a, 8).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[1], num);
     }
 
     private void Start()
@@ -186,7 +186,7 @@ public class Game16Item3 : MonoBehaviour, IJoyBtn
                 {
                     this.typeLast = -1;
                     this.toogleType[type].transform.Find("Image").gameObject.SetActive(false);
-                    UIGame40Root.shareInstance().hideAllBtnUp();
+                    UIGame40Root.Instance().hideAllBtnUp();
                     this.betType = 0;
                     this.odds = 0f;
                 }
@@ -197,9 +197,9 @@ public class Game16Item3 : MonoBehaviour, IJoyBtn
                     this.curBtn = this.toogleType[type].gameObject;
                     this.betType = 0x259 + this.typeLast;
                     this.odds = float.Parse(this.oddsT[type].text.Substring(0, this.oddsT[type].text.Length));
-                    UIGame40Root.shareInstance().showAllBtnUp();
-                    UIGame40Root.shareInstance().showTip(this.curItemId);
-                    UIGame40Root.shareInstance().refreshOddTxt();
+                    UIGame40Root.Instance().showAllBtnUp();
+                    UIGame40Root.Instance().InitFuncBtnData(this.curItemId);
+                    UIGame40Root.Instance().refreshOddTxt();
                 }
             }
             else

@@ -66,7 +66,7 @@ public class Game16Item4 : MonoBehaviour, IJoyBtn
                     this.toogleType[type].transform.Find("Image").gameObject.SetActive(false);
                     this.betType = 0;
                     this.odds = 0f;
-                    UIGame40Root.shareInstance().hideAllBtnUp();
+                    UIGame40Root.Instance().hideAllBtnUp();
                 }
                 else
                 {
@@ -75,9 +75,9 @@ public class Game16Item4 : MonoBehaviour, IJoyBtn
                     this.curBtn = this.toogleType[type].gameObject;
                     this.betType = (this.itemId * 2) + (0x385 + this.typeLast);
                     this.odds = float.Parse(this.oddsT[type].text.Substring(0, this.oddsT[type].text.Length));
-                    UIGame40Root.shareInstance().showAllBtnUp();
-                    UIGame40Root.shareInstance().showTip(this.curItemId);
-                    UIGame40Root.shareInstance().refreshOddTxt();
+                    UIGame40Root.Instance().showAllBtnUp();
+                    UIGame40Root.Instance().InitFuncBtnData(this.curItemId);
+                    UIGame40Root.Instance().refreshOddTxt();
                 }
             }
             else
@@ -104,10 +104,10 @@ public class Game16Item4 : MonoBehaviour, IJoyBtn
     public void getHome(List<roomOdds> a, int i)
     {
         this.itemId = i;
-        int num = UIGame40Root.shareInstance().getOddType((i * 2) + 0x385, 11).odds;
-        WriteAllCoinData.setText(this.oddsT[0], num);
-        num = UIGame40Root.shareInstance().getOddType((i * 2) + 0x386, 11).odds;
-        WriteAllCoinData.setText(this.oddsT[1], num);
+        int num = UIGame40Root.Instance().GetBetOdds((i * 2) + 0x385, 11).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[0], num);
+        num = UIGame40Root.Instance().GetBetOdds((i * 2) + 0x386, 11).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[1], num);
     }
 
     public float getOdds()
@@ -127,15 +127,15 @@ public class Game16Item4 : MonoBehaviour, IJoyBtn
     public void JoyToScene(List<roomOdds> a, int i)
     {
         this.itemId = i;
-        int num = UIGame40Root.shareInstance().getOddType((i * 2) + 0x385, 11).odds;
-        WriteAllCoinData.setText(this.oddsT[0], num);
-        num = UIGame40Root.shareInstance().getOddType((i * 2) + 0x386, 11).odds;
-        WriteAllCoinData.setText(this.oddsT[1], num);
+        int num = UIGame40Root.Instance().GetBetOdds((i * 2) + 0x385, 11).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[0], num);
+        num = UIGame40Root.Instance().GetBetOdds((i * 2) + 0x386, 11).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[1], num);
     }
 
     public void resetBtn()
     {
-        UIGame40Root.shareInstance().hideAllBtnUp();
+        UIGame40Root.Instance().hideAllBtnUp();
         this.betType = 0;
         this.JoyReset();
     }
@@ -179,7 +179,7 @@ public class Game16Item4 : MonoBehaviour, IJoyBtn
 
     public void back()
     {
-        UIGame40Root.shareInstance().hideAllBtnUp();
+        UIGame40Root.Instance().hideAllBtnUp();
         this.betType = 0;
         this.JoyReset();
     }
@@ -200,7 +200,7 @@ public class Game16Item4 : MonoBehaviour, IJoyBtn
                     this.toogleType[type].transform.Find("Image").gameObject.SetActive(false);
                     this.betType = 0;
                     this.odds = 0f;
-                    UIGame40Root.shareInstance().hideAllBtnUp();
+                    UIGame40Root.Instance().hideAllBtnUp();
                 }
                 else
                 {
@@ -209,9 +209,9 @@ public class Game16Item4 : MonoBehaviour, IJoyBtn
                     this.curBtn = this.toogleType[type].gameObject;
                     this.betType = (this.itemId * 2) + (0x385 + this.typeLast);
                     this.odds = float.Parse(this.oddsT[type].text.Substring(0, this.oddsT[type].text.Length));
-                    UIGame40Root.shareInstance().showAllBtnUp();
-                    UIGame40Root.shareInstance().showTip(this.curItemId);
-                    UIGame40Root.shareInstance().refreshOddTxt();
+                    UIGame40Root.Instance().showAllBtnUp();
+                    UIGame40Root.Instance().InitFuncBtnData(this.curItemId);
+                    UIGame40Root.Instance().refreshOddTxt();
                 }
             }
             else

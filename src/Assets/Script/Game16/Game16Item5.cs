@@ -70,7 +70,7 @@ public class Game16Item5 : MonoBehaviour, IJoyBtn
                     this.toogleType[type].transform.Find("Image").gameObject.SetActive(false);
                     this.betType = 0;
                     this.odds = 0f;
-                    UIGame40Root.shareInstance().hideAllBtnUp();
+                    UIGame40Root.Instance().hideAllBtnUp();
                 }
                 else
                 {
@@ -79,9 +79,9 @@ public class Game16Item5 : MonoBehaviour, IJoyBtn
                     this.curBtn = this.toogleType[type].gameObject;
                     this.betType = (this.itemId * 3) + (0x3e9 + this.typeLast);
                     this.odds = float.Parse(this.oddsT[type].text.Substring(0, this.oddsT[type].text.Length));
-                    UIGame40Root.shareInstance().showAllBtnUp();
-                    UIGame40Root.shareInstance().showTip(this.curItemId);
-                    UIGame40Root.shareInstance().refreshOddTxt();
+                    UIGame40Root.Instance().showAllBtnUp();
+                    UIGame40Root.Instance().InitFuncBtnData(this.curItemId);
+                    UIGame40Root.Instance().refreshOddTxt();
                 }
             }
             else
@@ -103,12 +103,12 @@ public class Game16Item5 : MonoBehaviour, IJoyBtn
     public void getHome(List<roomOdds> a, int i)
     {
         this.itemId = i;
-        int num = UIGame40Root.shareInstance().getOddType((i * 3) + 0x3e9, 12).odds;
-        WriteAllCoinData.setText(this.oddsT[0], num);
-        num = UIGame40Root.shareInstance().getOddType((i * 3) + 0x3ea, 12).odds;
-        WriteAllCoinData.setText(this.oddsT[1], num);
-        num = UIGame40Root.shareInstance().getOddType((i * 3) + 0x3eb, 12).odds;
-        WriteAllCoinData.setText(this.oddsT[2], num);
+        int num = UIGame40Root.Instance().GetBetOdds((i * 3) + 0x3e9, 12).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[0], num);
+        num = UIGame40Root.Instance().GetBetOdds((i * 3) + 0x3ea, 12).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[1], num);
+        num = UIGame40Root.Instance().GetBetOdds((i * 3) + 0x3eb, 12).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[2], num);
     }
 
     public float getOdds()
@@ -123,12 +123,12 @@ public class Game16Item5 : MonoBehaviour, IJoyBtn
     public void JoyToScene(List<roomOdds> a, int b)
     {
         this.itemId = b;
-        int num = UIGame40Root.shareInstance().getOddType((b * 3) + 0x3e9, 12).odds;
-        WriteAllCoinData.setText(this.oddsT[0], num);
-        num = UIGame40Root.shareInstance().getOddType((b * 3) + 0x3ea, 12).odds;
-        WriteAllCoinData.setText(this.oddsT[1], num);
-        num = UIGame40Root.shareInstance().getOddType((b * 3) + 0x3eb, 12).odds;
-        WriteAllCoinData.setText(this.oddsT[2], num);
+        int num = UIGame40Root.Instance().GetBetOdds((b * 3) + 0x3e9, 12).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[0], num);
+        num = UIGame40Root.Instance().GetBetOdds((b * 3) + 0x3ea, 12).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[1], num);
+        num = UIGame40Root.Instance().GetBetOdds((b * 3) + 0x3eb, 12).odds;
+        WriteAllCoinData.SetStringToTextShow(this.oddsT[2], num);
     }
 
     public void JoyReset()
@@ -176,14 +176,14 @@ public class Game16Item5 : MonoBehaviour, IJoyBtn
 
     public void back()
     {
-        UIGame40Root.shareInstance().hideAllBtnUp();
+        UIGame40Root.Instance().hideAllBtnUp();
         this.betType = 0;
         this.JoyReset();
     }
 
     public void resetBtn()
     {
-        UIGame40Root.shareInstance().hideAllBtnUp();
+        UIGame40Root.Instance().hideAllBtnUp();
         this.betType = 0;
         this.JoyReset();
     }
@@ -204,7 +204,7 @@ public class Game16Item5 : MonoBehaviour, IJoyBtn
                     this.toogleType[type].transform.Find("Image").gameObject.SetActive(false);
                     this.betType = 0;
                     this.odds = 0f;
-                    UIGame40Root.shareInstance().hideAllBtnUp();
+                    UIGame40Root.Instance().hideAllBtnUp();
                 }
                 else
                 {
@@ -213,9 +213,9 @@ public class Game16Item5 : MonoBehaviour, IJoyBtn
                     this.curBtn = this.toogleType[type].gameObject;
                     this.betType = (this.itemId * 3) + (0x3e9 + this.typeLast);
                     this.odds = float.Parse(this.oddsT[type].text.Substring(0, this.oddsT[type].text.Length));
-                    UIGame40Root.shareInstance().showAllBtnUp();
-                    UIGame40Root.shareInstance().showTip(this.curItemId);
-                    UIGame40Root.shareInstance().refreshOddTxt();
+                    UIGame40Root.Instance().showAllBtnUp();
+                    UIGame40Root.Instance().InitFuncBtnData(this.curItemId);
+                    UIGame40Root.Instance().refreshOddTxt();
                 }
             }
             else

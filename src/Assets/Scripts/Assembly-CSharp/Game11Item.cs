@@ -49,14 +49,14 @@ public class Game11Item : MonoBehaviour
 	public oneBet CreateBet()
 	{
 		oneBet oneBet = new oneBet();
-		oneBet.countryType = UIGame40Root.hjm().curCountryId;
-		if (UIGame40Root.hjm().curGameId < 4)
+		oneBet.countryType = UIGame40Root.Instance().curCountryId;
+		if (UIGame40Root.Instance().curGameId < 4)
 		{
-			oneBet.roomType = UIGame40Root.hjm().speace4D;
+			oneBet.roomType = UIGame40Root.Instance().speace4D;
 		}
 		else
 		{
-			oneBet.roomType = UIGame40Root.hjm().curGameId;
+			oneBet.roomType = UIGame40Root.Instance().curGameId;
 		}
 		oneBet.betType = GetBetType();
 		oneBet.betNumber = "0";
@@ -111,8 +111,8 @@ public class Game11Item : MonoBehaviour
 			discN = num * discN;
 			subtoN = num - discN;
 		}
-		txtSubtotal.text = mp.bdr((int)subtoN);
-		txtDiscount.text = mp.bdr((int)discN);
+		txtSubtotal.text = NumberFormat.CoinFormat((int)subtoN);
+		txtDiscount.text = NumberFormat.CoinFormat((int)discN);
 		if (typeLast < 0 || bet == 0)
 		{
 			base.transform.Find("TextDis").GetComponent<Text>().enabled = false;
@@ -149,11 +149,11 @@ public class Game11Item : MonoBehaviour
 				curBet = curBet.Substring(0, curBet.Length - 1);
 			}
 		}
-		else if (curBet == string.Empty && digit != 0 && curBet.Length < UIGame40Root.hjm().betCount)
+		else if (curBet == string.Empty && digit != 0 && curBet.Length < UIGame40Root.Instance().betCount)
 		{
 			curBet += digit;
 		}
-		else if (curBet != string.Empty && curBet.Length < UIGame40Root.hjm().betCount)
+		else if (curBet != string.Empty && curBet.Length < UIGame40Root.Instance().betCount)
 		{
 			curBet += digit;
 		}
@@ -248,11 +248,11 @@ public class Game11Item : MonoBehaviour
 			base.transform.Find("TextType").gameObject.SetActive(show);
 			if (GetBetType() == 701 || GetBetType() == 703)
 			{
-				WriteAllCoinData.gmd(txtOdds[0].transform.parent.GetComponent<Text>(), (int)(oddsN * 10000f));
+				WriteAllCoinData.SetStringToTextShow(txtOdds[0].transform.parent.GetComponent<Text>(), (int)(oddsN * 10000f));
 			}
 			else
 			{
-				WriteAllCoinData.gmd(txtOdds[0].transform.parent.GetComponent<Text>(), (int)(oddsO * 10000f));
+				WriteAllCoinData.SetStringToTextShow(txtOdds[0].transform.parent.GetComponent<Text>(), (int)(oddsO * 10000f));
 			}
 			int num = ((GetBetType() > 0) ? GetBetType() : 0);
 			base.transform.Find("TextType").GetComponent<Text>().text = GetTypeName(num - 701);
@@ -335,16 +335,16 @@ public class Game11Item : MonoBehaviour
 	{
 		StopCoroutine("LoopFlash");
 		payBet.transform.Find("TextS").gameObject.SetActive(false);
-		UIGame40Root.hjm().hjx();
-		UIGame40Root.hjm().hjr(curItemId);
+		UIGame40Root.Instance().NormalBtuuton();
+		UIGame40Root.Instance().InitFuncBtnData(curItemId);
 		if (button != null && button.name == "ButtonBet")
 		{
-			UIGame40Root.hjm().hjo();
+			UIGame40Root.Instance().SelectBetBtnCB();
 			button.Find("ImageBg").gameObject.SetActive(true);
 			button.Find("Texth").gameObject.SetActive(false);
 			return;
 		}
-		UIGame40Root.hjm().hjp();
+		UIGame40Root.Instance().SelectChipBtnCB();
 		payBet.transform.Find("ImageBg").gameObject.SetActive(false);
 		if (curBet == string.Empty)
 		{
@@ -358,16 +358,16 @@ public class Game11Item : MonoBehaviour
 		switch (type)
 		{
 		case 0:
-			result = LMMonoSingleton<LocManager>.GetInstance().bum(o.KEY_GAMETYPE_Big);
+			result = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAMETYPE_Big);
 			break;
 		case 1:
-			result = LMMonoSingleton<LocManager>.GetInstance().bum(o.KEY_GAMETYPE_Small);
+			result = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAMETYPE_Small);
 			break;
 		case 2:
-			result = LMMonoSingleton<LocManager>.GetInstance().bum(o.KEY_GAMETYPE_ODD);
+			result = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAMETYPE_ODD);
 			break;
 		case 3:
-			result = LMMonoSingleton<LocManager>.GetInstance().bum(o.KEY_GAMETYPE_Even);
+			result = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAMETYPE_Even);
 			break;
 		}
 		return result;
@@ -389,7 +389,7 @@ public class Game11Item : MonoBehaviour
 
 	private void FocusButton(Transform button)
 	{
-		UIGame40Root.hjm().btnData = UIGame40Root.b.bet;
+		UIGame40Root.Instance().btnData = UIGame40Root.numBet.bet;
 		SelectButton(button);
 		curBtn = button.gameObject;
 		if (curBet != string.Empty)
@@ -414,12 +414,12 @@ public class Game11Item : MonoBehaviour
 				if (odds[i].betType == 703)
 				{
 					oddsN = (float)odds[i].odds / 10000f;
-					WriteAllCoinData.gmd(txtOdds[0], odds[i].odds);
+					WriteAllCoinData.SetStringToTextShow(txtOdds[0], odds[i].odds);
 				}
 				else if (odds[i].betType == 704)
 				{
 					oddsO = (float)odds[i].odds / 10000f;
-					WriteAllCoinData.gmd(txtOdds[1], odds[i].odds);
+					WriteAllCoinData.SetStringToTextShow(txtOdds[1], odds[i].odds);
 				}
 			}
 		}
@@ -430,12 +430,12 @@ public class Game11Item : MonoBehaviour
 				if (odds[j].betType == 701)
 				{
 					oddsN = (float)odds[j].odds / 10000f;
-					WriteAllCoinData.gmd(txtOdds[0], odds[j].odds);
+					WriteAllCoinData.SetStringToTextShow(txtOdds[0], odds[j].odds);
 				}
 				else if (odds[j].betType == 702)
 				{
 					oddsO = (float)odds[j].odds / 10000f;
-					WriteAllCoinData.gmd(txtOdds[1], odds[j].odds);
+					WriteAllCoinData.SetStringToTextShow(txtOdds[1], odds[j].odds);
 				}
 			}
 		}

@@ -119,14 +119,14 @@ public class Game4DDCOMBINATIONS : GameIDManager {
         returnBtn.gameObject.SetActive(true);
         if (typeLast == -1 || curBetNum == string.Empty)
         {
-            UIGame40Root.GetInstance().ErrorCB(tips);
+            UIGame40Root.Instance().MessageError(tips);
             return;
         }
         else
         {
             if (int.Parse(curBetNum) * multiple < minCoin || int.Parse(curBetNum) * multiple > maxCoin)
             {
-                UIGame40Root.GetInstance().ErrorCB(tips);
+                UIGame40Root.Instance().MessageError(tips);
                 return;
             }
         }
@@ -151,7 +151,7 @@ public class Game4DDCOMBINATIONS : GameIDManager {
         openUp = true;
     }
 
-    public override void SetRoomType(int iType)
+    public override void setRoomType(int iType)
     {
         curRoomType = iType;
     }
@@ -191,9 +191,9 @@ public class Game4DDCOMBINATIONS : GameIDManager {
         allMoney.transform.SetParent(mContent.transform);
         allMoney.SetActive(true);
         allMoney.transform.localPosition = new Vector2(529, -myNumsBet.Count * 80 - 60);
-        allMoney.transform.Find("TextBet").GetComponent<Text>().text = MathUtility.ParseCoin(long.Parse(curBetNum) * multiple * myNumsBet.Count);
-        allMoney.transform.Find("TextDis").GetComponent<Text>().text = MathUtility.ParseCoin((long)(long.Parse(curBetNum) * multiple * ((float)curRoomList.disc.disc_2d / 10000)) * myNumsBet.Count);
-        allMoney.transform.Find("TextSub").GetComponent<Text>().text = MathUtility.ParseCoin((long)(int.Parse(curBetNum) * (multiple) * (1 - (float)curRoomList.disc.disc_2d / 10000) * myNumsBet.Count));
+        allMoney.transform.Find("TextBet").GetComponent<Text>().text = NumberFormat.CoinFormat(long.Parse(curBetNum) * multiple * myNumsBet.Count);
+        allMoney.transform.Find("TextDis").GetComponent<Text>().text = NumberFormat.CoinFormat((long)(long.Parse(curBetNum) * multiple * ((float)curRoomList.disc.disc_2d / 10000)) * myNumsBet.Count);
+        allMoney.transform.Find("TextSub").GetComponent<Text>().text = NumberFormat.CoinFormat((long)(int.Parse(curBetNum) * (multiple) * (1 - (float)curRoomList.disc.disc_2d / 10000) * myNumsBet.Count));
 
     }
     public override void SetRoomListInfo(LotteryProto.oneRoom iNum)
@@ -240,9 +240,9 @@ public class Game4DDCOMBINATIONS : GameIDManager {
         allMoney.transform.SetParent(mContent.transform);
         allMoney.SetActive(true);
         allMoney.transform.localPosition = new Vector2(571.5f, -myNumsBet.Count * 163 - 80);
-        allMoney.transform.Find("TextBet").GetComponent<Text>().text = MathUtility.ParseCoin(long.Parse(curBetNum) * multiple * myNumsBet.Count);
-        allMoney.transform.Find("TextDis").GetComponent<Text>().text = MathUtility.ParseCoin((long)(long.Parse(curBetNum) * multiple * ((float)curRoomList.disc.disc_2d / 10000)) * myNumsBet.Count);
-        allMoney.transform.Find("TextSub").GetComponent<Text>().text = MathUtility.ParseCoin((long)(int.Parse(curBetNum) * (multiple) * (1 - (float)curRoomList.disc.disc_2d / 10000) * myNumsBet.Count));
+        allMoney.transform.Find("TextBet").GetComponent<Text>().text = NumberFormat.CoinFormat(long.Parse(curBetNum) * multiple * myNumsBet.Count);
+        allMoney.transform.Find("TextDis").GetComponent<Text>().text = NumberFormat.CoinFormat((long)(long.Parse(curBetNum) * multiple * ((float)curRoomList.disc.disc_2d / 10000)) * myNumsBet.Count);
+        allMoney.transform.Find("TextSub").GetComponent<Text>().text = NumberFormat.CoinFormat((long)(int.Parse(curBetNum) * (multiple) * (1 - (float)curRoomList.disc.disc_2d / 10000) * myNumsBet.Count));
 
     }
 
@@ -264,7 +264,7 @@ public class Game4DDCOMBINATIONS : GameIDManager {
         {
             curBetNum += index;
         }
-        else if (curBetNum != string.Empty && curBetNum.Length < UIGame40Root.GetInstance().betCount)
+        else if (curBetNum != string.Empty && curBetNum.Length < UIGame40Root.Instance().betCount)
         {
             curBetNum += index;
         }
@@ -324,7 +324,7 @@ public class Game4DDCOMBINATIONS : GameIDManager {
                 {
                     yLoc = i * -163 - 82;
                 }
-                item.GetComponent<Game4Item>().InitItem(i, curBetNum, num, typeLast, curRoomList);
+                item.GetComponent<Game4Item>().workDataInit(i, curBetNum, num, typeLast, curRoomList);
                 item.GetComponent<RectTransform>().anchoredPosition = new Vector2(iAji, yLoc);
             }
 
@@ -354,7 +354,7 @@ public class Game4DDCOMBINATIONS : GameIDManager {
 
     private void OnBetNum()
     {
-        UIGame40Root.GetInstance().btnData = UIGame40Root.BetSpeaceButton.bet;
+        UIGame40Root.Instance().btnData = UIGame40Root.numBet.bet;
         OnBetNum(betNums.transform);
         if (curBetNum != string.Empty)
         {
@@ -431,14 +431,14 @@ public class Game4DDCOMBINATIONS : GameIDManager {
 
     public override void OnConfirmBet()
     {
-        GameObject msgBox = GameUtility.ShowUI(GameUtility.MessageBoxPath(), false);
+        GameObject msgBox = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
         Debug.Log("没有不合法的 押注");
         if (msgBox != null)
         {
             UIMessageBoxPage page = msgBox.GetComponent<UIMessageBoxPage>();
             if (page != null)
             {
-                page.ShowMessage(enMessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.GetInstance().sendText, OnMessageBox);
+                page.ShowBoxContent(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.Instance().sendText, OnMessageBox);
             }
         }
     }
@@ -489,8 +489,8 @@ public class Game4DDCOMBINATIONS : GameIDManager {
 
     private void OnEnable()
     {
-        btnConbet = UIGame40Root.GetInstance().ButtonConbet.gameObject;
-        btnConbetS = UIGame40Root.GetInstance().ButtonConbetS.gameObject;
+        btnConbet = UIGame40Root.Instance().ButtonConbet.gameObject;
+        btnConbetS = UIGame40Root.Instance().ButtonConbetS.gameObject;
 
         for (int i = 0; i < toogleType.Length; i++)
         {
@@ -527,11 +527,11 @@ public class Game4DDCOMBINATIONS : GameIDManager {
 
         if (PlayerPrefs.GetInt("Screen") == 1)
         {
-            returnBtn = UIGame40Root.GetInstance().btnReturnScend;
+            returnBtn = UIGame40Root.Instance().btnReturnScend;
         }
         else
         {
-            returnBtn = UIGame40Root.GetInstance().btnReturnScendS;
+            returnBtn = UIGame40Root.Instance().btnReturnScendS;
         }
         returnBtn.onClick.AddListener(MainPage);
         mainPage.SetActive(true);
@@ -555,10 +555,10 @@ public class Game4DDCOMBINATIONS : GameIDManager {
         }
     }
 
-    private void OnMessageBox(enMessageBoxResult eResult)
+    private void OnMessageBox(MessageButtonType eResult)
     {
-        GameUtility.HideUI(GameUtility.MessageBoxPath());
-        if (eResult == enMessageBoxResult.OK)
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
+        if (eResult == MessageButtonType.OK)
         {
             Debug.Log("向服务器发送 赌注信息");
             UpdateMsgToHttp();
@@ -664,16 +664,16 @@ public class Game4DDCOMBINATIONS : GameIDManager {
         StopCoroutine("LoopFlash");
         betNums.transform.Find("TextS").gameObject.SetActive(false);
         //点击前先让其他下注恢复成正常
-        UIGame40Root.GetInstance().NormalBtuuton();
+        UIGame40Root.Instance().NormalBtuuton();
         if (obj != null && obj.name == "ButtonBet")
         {
-            UIGame40Root.GetInstance().SelectBetBtnCB();
+            UIGame40Root.Instance().SelectBetBtnCB();
             obj.Find("ImageBg").gameObject.SetActive(true);
             obj.Find("Texth").gameObject.SetActive(false);
         }
         else
         {
-            UIGame40Root.GetInstance().SelectChipBtnCB();
+            UIGame40Root.Instance().SelectChipBtnCB();
             betNums.transform.Find("ImageBg").gameObject.SetActive(false);
             if (curBetNum == string.Empty)
             {
@@ -683,17 +683,17 @@ public class Game4DDCOMBINATIONS : GameIDManager {
     }
     private void UpdateMsgToHttp()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayOneShot(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Audionames.BANDERADuQ_UICLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         LotteryProto.CS_SUBS_SEND_BET sendBets = new LotteryProto.CS_SUBS_SEND_BET();
         onebtes.Clear();
 
         for (int i = 0; i < myNumsBet.Count; i++)
         {
             LotteryProto.oneBet bets = new LotteryProto.oneBet();
-            bets.countryType = UIGame40Root.GetInstance().curCountryId;
-            bets.roomType = UIGame40Root.GetInstance().speace4D;
+            bets.countryType = UIGame40Root.Instance().curCountryId;
+            bets.roomType = UIGame40Root.Instance().speace4D;
             int type = typeLast == 0 ? 3 : (typeLast == 1 ? 4 : 5);
-            bets.betType = UIGame40Root.GetInstance().speace4D == 2 ? type + 20 : type;
+            bets.betType = UIGame40Root.Instance().speace4D == 2 ? type + 20 : type;
             bets.betNumber = int.Parse(myNumsBet[i]) < 10 ? "0" + myNumsBet[i] : myNumsBet[i];
             bets.betJetton = long.Parse(curBetNum) * multiple;
             onebtes.Add(bets);
@@ -703,7 +703,7 @@ public class Game4DDCOMBINATIONS : GameIDManager {
 
         string tempData = JsonUtility.ToJson(sendBets);
 
-        GameUtility.ShowUI(GameUtility.WaitingPath, false);
-        GameUtility.SendServiceMsg(NetCommand.CMD_GAME_MESSAGE, "40", 1, tempData);
+        UIManager.OpenUI(UIManager.WaitingUI, false);
+        JokerPokerHandle.Send("40", 1, tempData);
     }
 }

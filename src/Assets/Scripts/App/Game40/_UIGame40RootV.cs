@@ -78,12 +78,12 @@ public class UIGame40RootV : MonoBehaviour
     {
         imageMask.GetComponent<Button>().onClick.AddListener(OnListener);
 
-        LMMonoSingleton<GameManager>.GetInstance().CheckFunciton(enFunc.enFunc_Lottery);
+        LMMonoSingleton<GameManager>.GetInstance().SetNextFunc(enFunc.enFunc_Lottery);
         speace4D = PlayerPrefs.GetInt("Special4D");
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener((int)GlobalEventID.NetWorkDisConncInfo, NetWorkDis);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener((int)GlobalEventID.LOTTERY_MessageNotify, MessageNotify);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener((int)GlobalEventID.EVENT_NETWORK_RECV_CMD, EndRecvMessage);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Game40Reconnect, NetWorkDis);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Game40Message, MessageNotify);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Game40Revert, EndRecvMessage);
 
         SetGameStatus();
         
@@ -108,27 +108,27 @@ public class UIGame40RootV : MonoBehaviour
     {
         LotteryProto.CS_SUBS_SEND_BET k = new LotteryProto.CS_SUBS_SEND_BET();
         string json = JsonUtility.ToJson(k);
-        UIHelper.ShowTipsPage(UIHelper.GAME_WaittingPage, false);
+        UIManager.OpenUI(UIManager.WaitingUI, false);
 
-        UIHelper.ShowGameMessage(enGAME_MESSAGE.CMD_GAME_MESSAGE, "40", 1, json);
+        JokerPokerHandle.Send("40", 1, json);
     }
 
     private void SetGameStatus()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body roomInfoBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomInfo();
+        ClientProto.SC_CMD_ROOM_ENTER_body roomInfoBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (roomInfoBody == null)
         {
             return;
         }
         if (roomInfoBody.isReconnect)
         {
-            GameObject preb = UIHelper.ShowTipsPage(UIHelper.GetTitlePage(), false);
+            GameObject preb = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (preb != null)
             {
                 UITipsPage page = preb.GetComponent<UITipsPage>();
                 if (page != null)
                 {
-                    page.SetMessages(LMMonoSingleton<LocManager>.GetInstance().GetLocalText(Loc.KEY_GAME4_REVERT_OVER), 1f);
+                    page.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1f);
                 }
             }
         }
@@ -137,7 +137,7 @@ public class UIGame40RootV : MonoBehaviour
         gameStatus = JsonUtility.FromJson<LotteryProto.SC_SUBS_GAME_STATUS>(info.fixRoomPrivate);
         mLogicSeq = gameStatus.logicSeq;
         curCountryId = gameStatus.countryType;
-        myCoin.text = NumberHelper.FormatCoin(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
+        myCoin.text = NumberFormat.CoinFormat(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
         myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
 
 
@@ -154,20 +154,20 @@ public class UIGame40RootV : MonoBehaviour
 
         for (int i = 0; i < allGame.Count; ++i)
         {
-            allGame[i].GetComponent<GameIDManager>().SetCounId(gameStatus.countryType, gameStatus.gameUniqueId
+            allGame[i].GetComponent<GameIDManager>().initCtry(gameStatus.countryType, gameStatus.gameUniqueId
                 , gameStatus.dateStr);
             for (int j = 0; j < gameStatus.roomLists.Length; ++j)
             {
                 if (allGame[i].GetComponent<GameIDManager>().curRoomType == gameStatus.roomLists[j].roomType)
                 {
-                    allGame[i].GetComponent<GameIDManager>().SetGameStatus(gameStatus.roomLists[j]);
+                    allGame[i].GetComponent<GameIDManager>().SetRoomListInfo(gameStatus.roomLists[j]);
                     if (gameStatus.roomLists[j].roomType == 10
                         || gameStatus.roomLists[j].roomType == 8
                         || gameStatus.roomLists[j].roomType == 9
                         || gameStatus.roomLists[j].roomType == 11
                         || gameStatus.roomLists[j].roomType == 12)
                     {
-                        allGame[0].GetComponent<GameIDManager>().SetGameStatus(gameStatus.roomLists[j]);
+                        allGame[0].GetComponent<GameIDManager>().SetRoomListInfo(gameStatus.roomLists[j]);
                     }
                     break;
                 }
@@ -194,7 +194,7 @@ public class UIGame40RootV : MonoBehaviour
             gameItem.SetActive(false);
             if (gameItem.GetComponent<GameIDManager>() != null)
             {
-                gameItem.GetComponent<GameIDManager>().SetCurRoomType(record[i]);
+                gameItem.GetComponent<GameIDManager>().setRoomType(record[i]);
             }
         }
 
@@ -276,12 +276,12 @@ public class UIGame40RootV : MonoBehaviour
     public void SetAllBetValue()
     {
         Debug.Log("提交 所有押注");
-        allGame[currentItem].GetComponent<GameIDManager>().GetAllBetValue();
+        allGame[currentItem].GetComponent<GameIDManager>().OnConfirmBet();
     }
 
     public void SetSelectedNumImg(int a)
     {
-        allGame[currentItem].GetComponent<GameIDManager>().SetSelectNumImg(a);
+        allGame[currentItem].GetComponent<GameIDManager>().OnSelectType(a);
     }
 
     public void SetDoubleBet(bool isDouble)
@@ -291,7 +291,7 @@ public class UIGame40RootV : MonoBehaviour
 
     public void ClearAllBet()
     {
-        allGame[currentItem].GetComponent<GameIDManager>().ClearAllBet();
+        allGame[currentItem].GetComponent<GameIDManager>().OnCancelBet();
     }
 
     public void ChangeQuicklyBetButton()
@@ -307,18 +307,18 @@ public class UIGame40RootV : MonoBehaviour
     void OnListener()
     {
         imageMask.SetActive(false);
-        allGame[currentItem].GetComponent<GameIDManager>().OnMaskClose();
+        allGame[currentItem].GetComponent<GameIDManager>().CloseKeysEvent();
     }
 
     public void GotoKyes(int a)
     {
         if ( btnData == UIGame40RootV.BtnData.num )
         {
-            allGame[currentItem].GetComponent<GameIDManager>().OnBtnClick(a);
+            allGame[currentItem].GetComponent<GameIDManager>().OnClickNum(a);
         }
         else
         {
-            allGame[currentItem].GetComponent<GameIDManager>().OnBetClick(a);
+            allGame[currentItem].GetComponent<GameIDManager>().OnClickNum(a);
         }
     }
 
@@ -350,7 +350,7 @@ public class UIGame40RootV : MonoBehaviour
 
     void EndRecvMessage(int eventId, object param)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body roomInfoBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomInfo();
+        ClientProto.SC_CMD_ROOM_ENTER_body roomInfoBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (roomInfoBody == null)
         {
             return;
@@ -375,9 +375,9 @@ public class UIGame40RootV : MonoBehaviour
     private void OnDestroy()
     {
 
-        if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveListener((int)GlobalEventID.NetWorkDisConncInfo, NetWorkDis);
-        if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveListener((int)GlobalEventID.LOTTERY_MessageNotify, MessageNotify);
-        if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveListener((int)GlobalEventID.EVENT_NETWORK_RECV_CMD, EndRecvMessage);
+        if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game40Reconnect, NetWorkDis);
+        if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game40Message, MessageNotify);
+        if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game40Revert, EndRecvMessage);
 
         imageMask.GetComponent<Button>().onClick.RemoveListener(OnListener);
     }
@@ -391,20 +391,20 @@ public class UIGame40RootV : MonoBehaviour
         System.Random rand = new System.Random(rndSeed);
         rndSeed = rand.Next(0, 9);
 
-        allGame[currentItem].GetComponent<GameIDManager>().SetSelectedColokNum(rndSeed);
+        allGame[currentItem].GetComponent<GameIDManager>().RandomSelectNumber(rndSeed);
     }
 
     void MessageNotify(int eventId, object param)
     {
-        FBProtoTool.FBPTResult result = (FBProtoTool.FBPTResult)param;
+        LotteryGamePacket result = (LotteryGamePacket)param;
         bool isNeedRevert = false;
         UnityEngine.Debug.Log("显示当前的CMD" + result.cmd);
         switch (result.cmd)
         {
-            case (int)CMD_GAME.SC_SUBS_SEND_BET:
-                isNeedRevert = ProcessNeedRevertGame(result.SC_SUBS_SEND_BET.logicSeq);
+            case 1:
+                isNeedRevert = ProcessNeedRevertGame(result.sendBet.logicSeq);
                 break;
-            case (int)CMD_GAME.SC_SUBS_ROOM_BACKLOBBY:
+            case 12:
                 break;
         }
         if (isNeedRevert)
@@ -414,11 +414,11 @@ public class UIGame40RootV : MonoBehaviour
 
         switch (result.cmd)
         {
-            case (int)CMD_GAME.SC_SUBS_SEND_BET:
-                ShowPurchaseOrder(result.SC_SUBS_SEND_BET);
+            case 1:
+                ShowPurchaseOrder(result.sendBet);
                 break;
-            case (int)CMD_GAME.SC_SUBS_ROOM_BACKLOBBY:
-                BackRoom(result.SC_SUBS_ROOM_BACKLOBBY);
+            case 12:
+                BackRoom(result.backLobby);
                 break;
         }
     }
@@ -430,8 +430,8 @@ public class UIGame40RootV : MonoBehaviour
         {
             Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + mLogicSeq);
             mLogicSeq = -1;
-            NetworkHelper.SetRevertTime(Time.realtimeSinceStartup + 2f);
-            NetworkHelper.RevertGame();
+            __GameNetManager.SetGetHeartTime(Time.realtimeSinceStartup + 2f);
+            __GameNetManager.SendReconnectConfirm();
             return true;
         }
         mLogicSeq = logicSeq;
@@ -442,33 +442,33 @@ public class UIGame40RootV : MonoBehaviour
     {
         if (betInfo.isOk)
         {
-            allGame[currentItem].GetComponent<GameIDManager>().OnPageChange();
-            GameObject preb = UIHelper.ShowUI(UIHelper.GAME_LotteryDetailsPage, UILayer.Top);
+            allGame[currentItem].GetComponent<GameIDManager>().ClearPage();
+            GameObject preb = UIManager.OpenUI(UIManager.LotteryDetailsUI, false);
             if (preb != null)
             {
                 UILotteryDetailsPage page = preb.GetComponent<UILotteryDetailsPage>();
                 if (page != null)
                 {
-                    page.SetBetInfo(betInfo);
+                    page.UpdateBetPage(betInfo);
                 }
             }
         }
         else
         {
             Debug.LogError("当前接收的错误信息为：" + betInfo.error);
-            UIGame40Root.instance().ShowTips(betInfo.error);
+            UIGame40RootV.instance().ShowTips(betInfo.error);
         }
     }
 
     public void ShowTips(string tip)
     {
-        GameObject preb = UIHelper.ShowTipsPage(UIHelper.GetTitlePage(), false);
+        GameObject preb = UIManager.OpenUI(UIManager.GetTipsUI(), false);
         if (preb != null)
         {
             UITipsPage page = preb.GetComponent<UITipsPage>();
             if (page != null)
             {
-                page.SetMessages(tip, 1f);
+                page.OpenTipsPage(tip, 1f);
             }
         }
     }
@@ -489,12 +489,12 @@ public class UIGame40RootV : MonoBehaviour
         {
             if (Backinfo.jetton > -999999999)
             {
-                LMMonoSingleton<LoginManager>.GetInstance().UpdateCoin(Backinfo.jetton);
+                LMMonoSingleton<LoginManager>.GetInstance().setAllCoin(Backinfo.jetton);
             }
-            if (StateManager.GetCurStateName() == "CStateGame")
+            if (__StateStack._NowStateScriptName() == "CStateGame")
             {
 
-                StateManager.SwitchState("CStateHome", false);
+                __StateStack.SwitchState("CStateHome", false);
 
                 LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
                 if (!string.IsNullOrEmpty(Backinfo.reason) && Backinfo.reason != "0")
@@ -502,7 +502,7 @@ public class UIGame40RootV : MonoBehaviour
                     int reason = 0;
                     if (int.TryParse(Backinfo.reason, out reason))
                     {
-                        LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetLocalText((Loc)reason));
+                        LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)reason));
                     }
                     else
                     {
@@ -522,7 +522,7 @@ public class UIGame40RootV : MonoBehaviour
     private void LeftHanderUp()
     {
         allGame[currentItem].SetActive(false);
-        allGame[currentItem].GetComponent<GameIDManager>().OnPageChange();
+        allGame[currentItem].GetComponent<GameIDManager>().ClearPage();
         OnKeyboardClose();
         smallGamePage.gameObject.SetActive(true);
         gamePage.SetActive(false);
@@ -537,11 +537,11 @@ public class UIGame40RootV : MonoBehaviour
             if (currentItem == 0)
             {
                 imgMask.gameObject.SetActive(true);
-                keysObj.GetComponent<UIGame40Keys>().SetQuicklyBetMask(true);
+                keysObj.GetComponent<UIGame40Keys>().CloseBet(true);
             }
             else
             {
-                keysObj.GetComponent<UIGame40Keys>().SetQuicklyBetMask(false);
+                keysObj.GetComponent<UIGame40Keys>().CloseBet(false);
             }
         }
     }
@@ -554,11 +554,11 @@ public class UIGame40RootV : MonoBehaviour
             if (currentItem == 0)
             {
                 imgMask.gameObject.SetActive(true);
-                keysObj.GetComponent<UIGame40Keys>().SetQuicklyBetMask(true);
+                keysObj.GetComponent<UIGame40Keys>().CloseBet(true);
             }
             else
             {
-                keysObj.GetComponent<UIGame40Keys>().SetQuicklyBetMask(false);
+                keysObj.GetComponent<UIGame40Keys>().CloseBet(false);
             }
         }
     }
@@ -602,7 +602,7 @@ public class UIGame40RootV : MonoBehaviour
             if (this.curGameId != this.record[dropDown.value] || this.curGameId == speace4D)
             {
                 allGame[currentItem].SetActive(false);
-                allGame[currentItem].GetComponent<GameIDManager>().OnPageChange();
+                allGame[currentItem].GetComponent<GameIDManager>().ClearPage();
                 OnKeyboardClose();
             }
 
@@ -616,9 +616,9 @@ public class UIGame40RootV : MonoBehaviour
     {
         LotteryProto.CS_SUBS_SEND_BET k = new LotteryProto.CS_SUBS_SEND_BET();
         string json = JsonUtility.ToJson(k);
-        UIHelper.ShowTipsPage(UIHelper.GAME_WaittingPage, false);
+        UIManager.OpenUI(UIManager.WaitingUI, false);
 
-        UIHelper.ShowGameMessage(enGAME_MESSAGE.CMD_GAME_MESSAGE, "40", 1, json);
+        JokerPokerHandle.Send("40", 1, json);
     }
 
     public double GetDiscountValue(int num, int type, int isMiuns = 1)

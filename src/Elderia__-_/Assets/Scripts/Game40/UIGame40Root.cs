@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 
 
-public class UIGame40Root : MonoBehaviour
+public partial class UIGame40Root : MonoBehaviour
 {
     [HideInInspector]
     public enum keys
@@ -271,25 +271,25 @@ public class UIGame40Root : MonoBehaviour
 
     private void SendSendBetMessage()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AUDIOCLIP_ID.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
         //发送押注消息
         LotteryProto.CS_SUBS_SEND_BET data = new LotteryProto.CS_SUBS_SEND_BET();
         string js = JsonUtility.ToJson(data);
-        UI2DMgr.OpenWin2D(UI2DMgr.LOADING_VIEW, false);
-        UI2DMgr.SendMessage(CMD.CMD_GAME_MESSAGE, "40", 1, js);
+        UIManager.OpenUI(UIManager.WaitingUI, false);
+        JokerPokerHandle.Send("40", 1, js);
     }
 
 
     public void ReCountAllConfirm()
     {
         imageMaskS.gameObject.SetActive(true);
-        allGame[currentItem].GetComponent<GameIDManager>().MyReCountAll();
+        allGame[currentItem].GetComponent<GameIDManager>().OnResetPage();
     }
     public void ClickSelectItem(int num)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AUDIOCLIP_ID.Lottery_CLICK));
-        allGame[currentItem].GetComponent<GameIDManager>().EnabledSelectItem(num);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        allGame[currentItem].GetComponent<GameIDManager>().OnSelectType(num);
     }
 
 
@@ -328,14 +328,14 @@ public class UIGame40Root : MonoBehaviour
 
     public void ClearKeys()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AUDIOCLIP_ID.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         keysObj.GetComponent<UIGame40Keys>().ClearNumber();
         keysObjS.GetComponent<UIGame40Keys>().ClearNumber();
     }
 
     public void OnClickRandom()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AUDIOCLIP_ID.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         imageMask.gameObject.SetActive(true);
         imageMaskS.gameObject.SetActive(true);
         byte[] seedBytes = Guid.NewGuid().ToByteArray();
@@ -347,9 +347,9 @@ public class UIGame40Root : MonoBehaviour
 
     public void ConfirmAllBet()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AUDIOCLIP_ID.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         Debug.Log("提交 所有押注：" + Time.realtimeSinceStartup);
-        allGame[currentItem].GetComponent<GameIDManager>().SubmitAllBet();
+        allGame[currentItem].GetComponent<GameIDManager>().OnConfirmBet();
     }
 
     List<int> record = new List<int>();
@@ -470,9 +470,9 @@ public class UIGame40Root : MonoBehaviour
         Text textNum = obj.transform.Find("TextNum").GetComponent<Text>();
         Text textDis = obj.transform.Find("TextDis").GetComponent<Text>();
         Text textSubtotal = obj.transform.Find("TextSubtotal").GetComponent<Text>();
-        textNum.text = MyUtility.FormatCurrency(total);
-        textDis.text = MyUtility.FormatCurrency(total - actual);
-        textSubtotal.text = MyUtility.FormatCurrency(actual);
+        textNum.text = NumberFormat.CoinFormat(total);
+        textDis.text = NumberFormat.CoinFormat(total - actual);
+        textSubtotal.text = NumberFormat.CoinFormat(actual);
         SetFontSize(textNum, total);
         SetFontSize(textDis, total);
         SetFontSize(textSubtotal, total);
@@ -517,6 +517,8 @@ public class UIGame40Root : MonoBehaviour
 
         refershCoin.onClick.RemoveListener(RequestCoin);
         refershCoinS.onClick.RemoveListener(RequestCoin);
+        ButtonConbet.onClick.RemoveListener(ConfirmAllBet);
+        ButtonConbetS.onClick.RemoveListener(ConfirmAllBet);
     }
 
     void OnProcessBackLobby(LotteryProto.SC_SUBS_ROOM_BACKLOBBY data)
@@ -529,18 +531,18 @@ public class UIGame40Root : MonoBehaviour
         {
             if (data.jetton > -999999999)
             {
-                LMMonoSingleton<LoginManager>.GetInstance().UpdateCoin(data.jetton);
+                LMMonoSingleton<LoginManager>.GetInstance().setAllCoin(data.jetton);
             }
-            if (AppEngine.GetCurStateName() == "CStateGame")
+            if (__StateStack._NowStateScriptName() == "CStateGame")
             {
-                AppEngine.ChangeState("CStateHome", false);
+                __StateStack.SwitchState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
                 if (!string.IsNullOrEmpty(data.reason) && data.reason != "0")
                 {
                     int num = 0;
                     if (int.TryParse(data.reason, out num))
                     {
-                        LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetString((LocalizationKey)num));
+                        LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)num));
                     }
                     else
                     {
@@ -549,7 +551,7 @@ public class UIGame40Root : MonoBehaviour
                 }
                 Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason() + ":");
             }
-            LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetGameAudioClipByKey(GAMEAUDIO_ID.SevenPoker_GAME_OUT));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         }
     }
     
@@ -564,21 +566,21 @@ public class UIGame40Root : MonoBehaviour
         }
 
         Debug.Log("接收到押注信息,开始等待三秒显示转盘：" + Time.realtimeSinceStartup);
-        UI2DMgr.CloseWin2D(UI2DMgr.LOADING_VIEW);
+        UIManager.CloseUI(UIManager.WaitingUI);
         if (value.isOk)
         {
             rotary.SetActive(true);
-            rotary.GetComponent<UISpriteAnimation>().PlaybackInfinite(true);
+            rotary.GetComponent<UISpriteAnimation>().Play();
             rotaryS.SetActive(true);
-            rotaryS.GetComponent<UISpriteAnimation>().PlaybackInfinite(true);
+            rotaryS.GetComponent<UISpriteAnimation>().Play();
 
             imageMask.gameObject.SetActive(true);
             imageMaskS.gameObject.SetActive(true);
             ShowKeysEvent();
             StartCoroutine(OpenNext(value));
 
-            myCoin.text = MyUtility.FormatCurrency(value.totalJetton);
-            myCoinS.text = MyUtility.FormatCurrency(value.totalJetton);
+            myCoin.text = NumberFormat.CoinFormat(value.totalJetton);
+            myCoinS.text = NumberFormat.CoinFormat(value.totalJetton);
         }
         else
         {
@@ -594,8 +596,8 @@ public class UIGame40Root : MonoBehaviour
         {
             Debug.LogError("ProcessNeedRevertGame:" + iSeq + ":" + mLogicSeq);
             mLogicSeq = -1;
-            RevertTimer.SetTime(Time.realtimeSinceStartup + 2f);
-            RevertTimer.Start();
+            __GameNetManager.SetGetHeartTime(Time.realtimeSinceStartup + 2f);
+            __GameNetManager.SendReconnectConfirm();
             return true;
         }
         mLogicSeq = iSeq;
@@ -604,8 +606,8 @@ public class UIGame40Root : MonoBehaviour
 
     private void RevertGame()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body reenterdata = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomData();
-        UI2DMgr.CloseWin2D(UI2DMgr.LOADING_VIEW);
+        ClientProto.SC_CMD_ROOM_ENTER_body reenterdata = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        UIManager.CloseUI(UIManager.WaitingUI);
         if (reenterdata != null)
         {
             record.Clear();
@@ -614,13 +616,13 @@ public class UIGame40Root : MonoBehaviour
             oneAndTwo = false;
             if (reenterdata.isReconnect)
             {
-                GameObject windlg = UI2DMgr.OpenWin2D(UI2DMgr.DefaultParent(), false);
+                GameObject windlg = UIManager.OpenUI(UIManager.GetTipsUI(), false);
                 if (windlg != null)
                 {
                     UITipsPage retip = windlg.GetComponent<UITipsPage>();
                     if (retip != null)
                     {
-                        retip.ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetString(LocalizationKey.KEY_GAME4_REVERT_OVER), 1);
+                        retip.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1);
                     }
                 }
             }
@@ -662,8 +664,8 @@ public class UIGame40Root : MonoBehaviour
 
             mLogicSeq = gameStatus.logicSeq;
             curCountryId = gameStatus.countryType;
-            myCoin.text = MyUtility.FormatCurrency(reenterdata.memberlist[0].jetton);
-            myCoinS.text = MyUtility.FormatCurrency(reenterdata.memberlist[0].jetton);
+            myCoin.text = NumberFormat.CoinFormat(reenterdata.memberlist[0].jetton);
+            myCoinS.text = NumberFormat.CoinFormat(reenterdata.memberlist[0].jetton);
             myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
             myNameS.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
 
@@ -679,7 +681,7 @@ public class UIGame40Root : MonoBehaviour
             {
                 icon = Int32.Parse(icons);
             }
-            Sprite sprite = UI2DMgr.GetHeadSprite(icon);
+            Sprite sprite = UIUtility.GetHeadSprite(icon);
             if (sprite != null)
             {
                 myHead.sprite = sprite;
@@ -722,19 +724,19 @@ public class UIGame40Root : MonoBehaviour
             {
                 if (PlayerPrefs.GetInt("Screen") == 1)
                 {
-                    allGame[j].GetComponent<GameIDManager>().Init(gameStatus.countryType, gameStatus.gameUniqueId, gameStatus.dateStr);
+                    allGame[j].GetComponent<GameIDManager>().initCtry(gameStatus.countryType, gameStatus.gameUniqueId, gameStatus.dateStr);
                 }
 
                 for (int i = 0; i < gameStatus.roomLists.Length; i++)
                 {
                     if (allGame[j].GetComponent<GameIDManager>().curRoomType == gameStatus.roomLists[i].roomType)
                     {
-                        allGame[j].GetComponent<GameIDManager>().init(gameStatus.roomLists[i]);
+                        allGame[j].GetComponent<GameIDManager>().SetRoomListInfo(gameStatus.roomLists[i]);
                         //40合并
                         if (gameStatus.roomLists[i].roomType == 10 || gameStatus.roomLists[i].roomType == 8 || gameStatus.roomLists[i].roomType == 9
                             || gameStatus.roomLists[i].roomType == 11 || gameStatus.roomLists[i].roomType == 12)
                         {
-                            allGame[0].GetComponent<GameIDManager>().init(gameStatus.roomLists[i]);
+                            allGame[0].GetComponent<GameIDManager>().SetRoomListInfo(gameStatus.roomLists[i]);
                             quickBet.Add(gameStatus.roomLists[i].roomType);
                         }
 
@@ -768,9 +770,9 @@ public class UIGame40Root : MonoBehaviour
 
     private void RefreshBalance(LotteryProto.SC_SUBS_REFRESH_BALANCE value)
     {
-        UI2DMgr.CloseWin2D(UI2DMgr.COINS_REFRESH);
-        myCoin.text = MyUtility.FormatCurrency(value.allPacketJetton);
-        myCoinS.text = MyUtility.FormatCurrency(value.allPacketJetton);
+        UIManager.CloseUI(UIManager.WaitingUI);
+        myCoin.text = NumberFormat.CoinFormat(value.allPacketJetton);
+        myCoinS.text = NumberFormat.CoinFormat(value.allPacketJetton);
     }
 
     private void OnRevertGame(int iSeq, object oData)
@@ -780,7 +782,7 @@ public class UIGame40Root : MonoBehaviour
 
     private void MonoBehInit_OnDestroy(int iSeq, object oData)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body reenterdata = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomData();
+        ClientProto.SC_CMD_ROOM_ENTER_body reenterdata = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (reenterdata == null)
         {
             return;
@@ -800,13 +802,13 @@ public class UIGame40Root : MonoBehaviour
     /// <param name="content"></param>
     public void MessageError(string content)
     {
-        GameObject go = UI2DMgr.OpenWin2D(UI2DMgr.DefaultParent(), false);
+        GameObject go = UIManager.OpenUI(UIManager.GetTipsUI(), false);
         if (go != null)
         {
             UITipsPage retip = go.GetComponent<UITipsPage>();
             if (retip != null)
             {
-                retip.ShowTipsPage(content, 1);
+                retip.OpenTipsPage(content, 1);
             }
         }
     }
@@ -933,7 +935,7 @@ public class UIGame40Root : MonoBehaviour
                 if (curGameId != record[dropDown.value] || curGameId == speace4D)
                 {
                     allGame[currentItem].SetActive(false);
-                    allGame[currentItem].GetComponent<GameIDManager>().Del();
+                    allGame[currentItem].GetComponent<GameIDManager>().ClearPage();
                     ShowKeysEvent();
                 }
 
@@ -959,7 +961,7 @@ public class UIGame40Root : MonoBehaviour
                 if (curGameId != record[dropDownS.value] || curGameId == speace4D)
                 {
                     allGame[currentItem].SetActive(false);
-                    allGame[currentItem].GetComponent<GameIDManager>().Del();
+                    allGame[currentItem].GetComponent<GameIDManager>().ClearPage();
                     ShowKeysEvent();
                 }
 
@@ -994,7 +996,7 @@ public class UIGame40Root : MonoBehaviour
 
             if (gameItem.GetComponent<GameIDManager>() != null)
             {
-                gameItem.GetComponent<GameIDManager>().SetGameId((record[i] <= 2) ? speace4D : record[i]);
+                gameItem.GetComponent<GameIDManager>().setRoomType((record[i] <= 2) ? speace4D : record[i]);
             }
         }
     }
@@ -1019,7 +1021,7 @@ public class UIGame40Root : MonoBehaviour
 
             if (gameItem.GetComponent<GameIDManager>() != null)
             {
-                gameItem.GetComponent<GameIDManager>().SetGameId((record[i] <= 2) ? speace4D : record[i]);
+                gameItem.GetComponent<GameIDManager>().setRoomType((record[i] <= 2) ? speace4D : record[i]);
             }
         }
     }
@@ -1029,10 +1031,10 @@ public class UIGame40Root : MonoBehaviour
     /// </summary>
     private void OnBack()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AUDIOCLIP_ID.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
         allGame[currentItem].SetActive(false);
-        allGame[currentItem].GetComponent<GameIDManager>().Del();
+        allGame[currentItem].GetComponent<GameIDManager>().ClearPage();
         keyData = keys.down;
         keysObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(keysObj.GetComponent<RectTransform>().anchoredPosition.x, -195);
         keysObjS.GetComponent<RectTransform>().anchoredPosition = new Vector2(keysObj.GetComponent<RectTransform>().anchoredPosition.x, -251);
@@ -1047,16 +1049,16 @@ public class UIGame40Root : MonoBehaviour
 
     public void MyStart()
     {
-        String text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationTextKey.KEY_SENDBETTITLE_);
+        String text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SENDBETTITLE_);
         sendText = text.Replace("{CM}", ",");
-        LMMonoSingleton<SoundManager>.GetInstance().PlayLoop(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AUDIOCLIP_ID.Lottery_LOST_BG), true);
+        LMMonoSingleton<SoundManager>.GetInstance().ChangeBGM("Lottery_LOST_BG");
 
         imageMask.GetComponent<Button>().onClick.AddListener(ShowKeysClick);
         imageMaskS.GetComponent<Button>().onClick.AddListener(ReturnBtnConfirmOn);
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(6, new Anonymous(OnRevertGame));
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(9, new Anonymous(OnProcess));
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(14, new Anonymous(MonoBehInit_OnDestroy));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Game40Revert, OnRevertGame);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Game40Message, OnProcess);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Game40Reconnect, MonoBehInit_OnDestroy);
         btnReturnScend.gameObject.SetActive(false);
         btnReturnScendS.gameObject.SetActive(false);
         RevertGame();
@@ -1064,26 +1066,26 @@ public class UIGame40Root : MonoBehaviour
 
     public void MinusOrPlus(int num)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AUDIOCLIP_ID.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if ((int)btnData == 0)
         {
-            allGame[currentItem].GetComponent<GameIDManager>().MyMinusClick(num);
+            allGame[currentItem].GetComponent<GameIDManager>().OnClickNum(num);
 
         }
         else
         {
-            allGame[currentItem].GetComponent<GameIDManager>().MyPlusClick(num);
+            allGame[currentItem].GetComponent<GameIDManager>().OnClickNum(num);
         }
     }
 
     public void OnEnabledSelectPlayType(bool flag)
     {
-        allGame[currentItem].GetComponent<GameIDManager>().OnEnabledSelectPlayType(flag);
+        allGame[currentItem].GetComponent<GameIDManager>().OnShowPage(flag);
     }
 
     public void CancelSelect()
     {
-        allGame[currentItem].GetComponent<GameIDManager>().CancelSelect();
+        allGame[currentItem].GetComponent<GameIDManager>().OnCancelBet();
     }
 
 
@@ -1099,16 +1101,18 @@ public class UIGame40Root : MonoBehaviour
 
         refershCoin.onClick.AddListener(RequestCoin);
         refershCoinS.onClick.AddListener(RequestCoin);
+        ButtonConbet.onClick.AddListener(ConfirmAllBet);
+        ButtonConbetS.onClick.AddListener(ConfirmAllBet);
     }
 
 
     public void RequestCoin()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AUDIOCLIP_ID.Lottery_CLICK));
-        UI2DMgr.OpenWin2D(UI2DMgr.COINS_REFRESH, false);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.OpenUI(UIManager.WaitingUI, false);
         LotteryProto.SC_SUBS_REFRESH_BALANCE js = new LotteryProto.SC_SUBS_REFRESH_BALANCE();
         string jstr = JsonUtility.ToJson(js);
-        UI2DMgr.SendMessage(CMD.CMD_GAME_MESSAGE, "40", 14, jstr);
+        JokerPokerHandle.Send("40", 14, jstr);
     }
 
     void OnClickCloseVideo()
@@ -1188,9 +1192,9 @@ public class UIGame40Root : MonoBehaviour
     {
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(6, new Anonymous(OnRevertGame));
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(9, new Anonymous(OnProcess));
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(14, new Anonymous(MonoBehInit_OnDestroy));
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game40Revert, OnRevertGame);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game40Message, OnProcess);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game40Reconnect, MonoBehInit_OnDestroy);
         }
 
         imageMask.GetComponent<Button>().onClick.RemoveListener(ShowKeysClick);
@@ -1209,9 +1213,9 @@ public class UIGame40Root : MonoBehaviour
         rotary.GetComponent<UISpriteAnimation>().Stop();
         rotaryS.SetActive(false);
         rotaryS.GetComponent<UISpriteAnimation>().Stop();
-        allGame[currentItem].GetComponent<GameIDManager>().Del();
+        allGame[currentItem].GetComponent<GameIDManager>().ClearPage();
 
-        GameObject winBetDetail = UI2DMgr.OpenWin2DInLayer(UI2DMgr.LOTTER21_OLD_BET, WinLayer.Popup);
+        GameObject winBetDetail = UIManager.OpenUI(UIManager.LotteryDetailsUI, false);
         if (winBetDetail != null)
         {
             UILotteryDetailsPage betDetailsPage = winBetDetail.GetComponent<UILotteryDetailsPage>();

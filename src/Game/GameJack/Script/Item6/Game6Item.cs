@@ -45,10 +45,10 @@ public class Game6Item : MonoBehaviour
     }
     void OnBetClick()
     {
-        UIGame40Root.instance.btnData = UIGame40Root.B.bet;
-        UIGame40Root.instance.InitBtnPos();
-        UIGame40Root.instance.SetBtnPos();
-        UIGame40Root.instance.InitFuncBtnData(curItemId);
+        UIGame40Root.Instance().btnData = UIGame40Root.numBet.bet;
+        UIGame40Root.Instance().NormalBtuuton();
+        UIGame40Root.Instance().SelectBetBtnCB();
+        UIGame40Root.Instance().InitFuncBtnData(curItemId);
         payBet.transform.Find("ImageBg").gameObject.SetActive(true);
         payBet.transform.Find("Texth").gameObject.SetActive(false);
 
@@ -82,7 +82,7 @@ public class Game6Item : MonoBehaviour
     public void SetOdds(int pa)
     {
 
-        WriteAllCoinData.changeCoin(txtOdds, pa);
+        WriteAllCoinData.SetStringToTextShow(txtOdds, pa);
         txtOdds.GetComponent<Text>().enabled = true;
         txtOdds.transform.Find("Texth").gameObject.SetActive(false);
     }
@@ -122,8 +122,8 @@ public class Game6Item : MonoBehaviour
     }
     void RefreshNumsText(float dis, int num)
     {
-        txtSubtotal.text = mp.bdr((int) (num * multiple - (num * multiple * (dis / 10000))));
-        txtDiscount.text = mp.bdr((int) (num * multiple * (dis / 10000)));
+        txtSubtotal.text = NumberFormat.CoinFormat((int) (num * multiple - (num * multiple * (dis / 10000))));
+        txtDiscount.text = NumberFormat.CoinFormat((int) (num * multiple * (dis / 10000)));
         if (num == 0)
         {
             transform.Find("TextDis").GetComponent<Text>().enabled = false;
@@ -182,21 +182,21 @@ public class Game6Item : MonoBehaviour
     }
     public void ShowOdds(int paf)
     {
-        WriteAllCoinData.changeCoin(txtOdds, paf);
+        WriteAllCoinData.SetStringToTextShow(txtOdds, paf);
         txtOdds.GetComponent<Text>().enabled = true;
         txtOdds.transform.Find("Texth").gameObject.SetActive(false);
     }
     public LotteryProto.oneBet OnBetGetNoCoinData()
     {
         LotteryProto.oneBet ob = new LotteryProto.oneBet();
-        ob.countryType = UIGame40Root.instance.curCountryId;
-        if (UIGame40Root.instance.curGameId >= 4)
+        ob.countryType = UIGame40Root.Instance().curCountryId;
+        if (UIGame40Root.Instance().curGameId >= 4)
         {
-            ob.roomType = UIGame40Root.instance.curGameId;
+            ob.roomType = UIGame40Root.Instance().curGameId;
         }
         else
         {
-            ob.roomType = UIGame40Root.instance.speace4D;
+            ob.roomType = UIGame40Root.Instance().speace4D;
         }
         ob.betType = 201;
         ob.betNumber = curItemId.ToString();
@@ -220,14 +220,14 @@ public class Game6Item : MonoBehaviour
     public LotteryProto.oneBet GetNoCoinData()
     {
         LotteryProto.oneBet ob = new LotteryProto.oneBet();
-        ob.countryType = UIGame40Root.instance.curCountryId;
-        if (UIGame40Root.instance.curGameId >= 4)
+        ob.countryType = UIGame40Root.Instance().curCountryId;
+        if (UIGame40Root.Instance().curGameId >= 4)
         {
-            ob.roomType = UIGame40Root.instance.curGameId;
+            ob.roomType = UIGame40Root.Instance().curGameId;
         }
         else
         {
-            ob.roomType = UIGame40Root.instance.speace4D;
+            ob.roomType = UIGame40Root.Instance().speace4D;
         }
         ob.betType = 201;
         ob.betNumber = curItemId.ToString();
@@ -270,14 +270,14 @@ public class Game6Item : MonoBehaviour
         {
             if (curBet == string.Empty)
             {
-                if (pag != 0 && curBet.Length < UIGame40Root.instance.betCount)
+                if (pag != 0 && curBet.Length < UIGame40Root.Instance().betCount)
                 {
                     curBet += pag;
                 }
             }
             else
             {
-                if (curBet.Length < UIGame40Root.instance.betCount)
+                if (curBet.Length < UIGame40Root.Instance().betCount)
                 {
                     curBet += pag;
                 }

@@ -4,6 +4,8 @@ public enum enFunc
     enFunc_Default,
     /// <summary>Back to the room list of the number game the player leaves.</summary>
     enFunc_NumbergamePage,
+    /// <summary>The 4D lottery table.</summary>
+    enFunc_Lottery,
 }
 
 public partial class GameManager

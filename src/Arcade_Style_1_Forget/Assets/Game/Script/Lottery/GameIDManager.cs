@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 
@@ -35,7 +34,7 @@ public class GameIDManager : MonoBehaviour
     public virtual void clickDeleteImg(int a) { }
     public virtual void initCtry(int ctry, string playerId, string dTime)
     {
-        this.ctry.text = WriteAllCoinData.moneyToString(ctry);
+        this.ctry.text = WriteAllCoinData.TurnType(ctry);
         pId.text = playerId;
         dTimee.text = dTime;
 
@@ -57,10 +56,27 @@ public class GameIDManager : MonoBehaviour
     public virtual void showLosDataPlane() { }
     public virtual void initCtrys(int ctry, string playerId, string dTime)
     {
-        this.ctry.text = WriteAllCoinData.moneyToString(ctry);
+        this.ctry.text = WriteAllCoinData.TurnType(ctry);
         pId.text = playerId;
         dTimee.text = dTime;
         dTimee.GetComponent<RectTransform>().anchoredPosition = new Vector2(-50, 0);
     }
     public virtual void reconnectshowid() { }
+
+    // A game page's part that the table and its keypad call: its room's odds, the keypad's digits (number or stake,
+    // as UIGame40Root.btnData says), choosing, the mask, double, random, clearing, confirming.
+    public virtual void SetRoomListInfo(LotteryProto.oneRoom room) { }
+    public virtual void OnClickNum(int index) { }
+    public virtual void OnClickChip(int index) { }
+    public virtual void OnSelectType(int index) { }
+    public virtual void OnShowPage(bool isShow) { }
+    public virtual void OnChangeSpeace(int index) { }
+    public virtual void SetDoubleBet(bool isDouble) { }
+    public virtual void RandomSelectNumber(int num) { }
+    public virtual void CloseKeysEvent() { }
+    public virtual void ShowKeysEvent() { }
+    public virtual void OnCancelBet() { }
+    public virtual void OnConfirmBet() { }
+    public virtual void OnResetPage() { }
+    public virtual void ClearPage() { }
 }

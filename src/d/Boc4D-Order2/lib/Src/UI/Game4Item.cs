@@ -101,15 +101,15 @@ public class Game4Item : MonoBehaviour {
 
         switch (type) {
             case 0:
-                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().Get(LocalKeys.KEY_GAMETYPE_FRONT);//"前二";
+                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAMETYPE_FRONT);//"前二";
                 modeOdds += 3;
                 break;
             case 1:
-                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().Get(LocalKeys.KEY_GAMETYPE_MIDDLE1);//"中二";
+                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAMETYPE_MIDDLE1);//"中二";
                 modeOdds += 4;
                 break;
             case 2:
-                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().Get(LocalKeys.KEY_GAMETYPE_REAR); //"后二";
+                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAMETYPE_REAR); //"后二";
                 modeOdds += 5;
                 break;
             default:
@@ -205,15 +205,15 @@ public class Game4Item : MonoBehaviour {
 
         switch (type) {
             case 0:
-                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().Get(LocalKeys.KEY_GAMETYPE_FRONT);//"前二";
+                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAMETYPE_FRONT);//"前二";
                 modeOdds += 3;
                 break;
             case 1:
-                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().Get(LocalKeys.KEY_GAMETYPE_MIDDLE1);//"中二";
+                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAMETYPE_MIDDLE1);//"中二";
                 modeOdds += 4;
                 break;
             case 2:
-                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().Get(LocalKeys.KEY_GAMETYPE_REAR); //"后二";
+                txtType.transform.Find("TYPEM").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAMETYPE_REAR); //"后二";
                 modeOdds += 5;
                 break;
             default:
@@ -277,9 +277,9 @@ public class Game4Item : MonoBehaviour {
 
                 WriteAllCoinData.SetStringToTextShow(txtOdds, oneCullentRoomData.odds[i].odds);//正常赔率(已换算)
 
-                txtDiscount.text = HelperUtils.GetMoneyStrWithComma((long)(long.Parse(curBet) * oneCullentRoomData.multiple * (oneCullentRoomData.disc.disc_2d / 10000f)));
+                txtDiscount.text = NumberFormat.CoinFormat((long)(long.Parse(curBet) * oneCullentRoomData.multiple * (oneCullentRoomData.disc.disc_2d / 10000f)));
 
-                txtSubtotal.text = HelperUtils.GetMoneyStrWithComma((long)(long.Parse(curBet) * oneCullentRoomData.multiple * (1f - oneCullentRoomData.disc.disc_2d / 10000f)));
+                txtSubtotal.text = NumberFormat.CoinFormat((long)(long.Parse(curBet) * oneCullentRoomData.multiple * (1f - oneCullentRoomData.disc.disc_2d / 10000f)));
                 break;
             }
         }

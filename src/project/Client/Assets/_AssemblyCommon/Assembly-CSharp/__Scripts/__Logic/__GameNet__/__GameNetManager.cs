@@ -321,9 +321,9 @@ public static partial class __GameNetManager
             {
                 seq = UIGame30Root.GetInstance().mHeartBeatLogicSeq;
             }
-            else if (UIGame40Root.GetInstance() != null)
+            else if (UIGame40Root.Instance() != null)
             {
-                seq = UIGame40Root.GetInstance().mHeartBeatLogicSeq;
+                seq = UIGame40Root.Instance().MyGetCurLogicSeq();
             }
             else if (RootForIxlaRio.GetInstance() != null)
             {

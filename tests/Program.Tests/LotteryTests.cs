@@ -1,0 +1,242 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>The 4D lottery (game 40) against the stand-in server: the room page (currency, draws), the table's
+    /// games (dropdown, list), the 2D kombinasi and quick bet pages with the keypad, confirming to the receipt, a bet
+    /// above the wallet, the draw rolling to its number and paying, the portrait layout and leaving. The draws wait
+    /// (LotteryDrawSeconds) until a test lets one happen.</summary>
+    public class LotteryTests : GameTest
+    {
+        const string Live = "UIRoot/UILotteryLiveInit/";
+        const string Table = "UIRoot/UIGame40Root/";
+        const string Combi = Table + "gameMiddle/2(Clone)/";
+        const string Quick = Table + "gameMiddle/14(Clone)/";
+        const string Keys = Table + "keysObj/";
+        const string Receipt = "UIRoot/UILotteryDetailsPage/";
+
+        public LotteryTests()
+        {
+            Server.LotteryDrawSeconds = 1e9;
+        }
+
+        /// <summary>Logs in, opens the lottery from the lobby, picks the currency (1 or 2) and enters the draw of the
+        /// country button (0-3).</summary>
+        static string EnterDraw(long coins, int currency, int country)
+        {
+            string account = LogInNewAccount(coins);
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/40");
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/40");
+            StepUntil(() => TextAt(Live + "lp/mDrawButtons/3/Text") == "INDONESIA");
+            UnityPlayer.Click(Live + "cn" + currency);
+            UnityPlayer.Click(Live + "lp/mDrawButtons/" + country);
+            StepUntil(() => UnityPlayer.Find(Table) != null && TextAt(Table + "smallGamePage/mGameButtons/0/Text") == "4D/3D/2D");
+            return account;
+        }
+
+        /// <summary>Moves the table's dropdown to the option (a tap moves it one on).</summary>
+        static void ChooseGame(int option)
+        {
+            Dropdown dropDown = UnityPlayer.Find(Table + "dropDown").GetComponent<Dropdown>();
+            while (dropDown.value != option)
+            {
+                UnityPlayer.Click(Table + "dropDown");
+                UnityPlayer.Step(0.1f);
+            }
+        }
+
+        static bool Shown(string path) => UnityPlayer.Find(path) != null && UnityPlayer.Find(path).activeInHierarchy;
+
+        static void Key(string keys)
+        {
+            foreach (char k in keys)
+            {
+                UnityPlayer.Click(Keys + (k == '<' ? "mBackButton" : "mNumberButtons/" + k));
+            }
+        }
+
+        /// <summary>On the 2D kombinasi page: rear 2D, big, even, the stake keyed, generated.</summary>
+        static void GenerateRearBigEven(string stake)
+        {
+            ChooseGame(3);
+            UnityPlayer.Click(Combi + "toogleType/2");
+            UnityPlayer.Click(Combi + "bigSmall/1");
+            UnityPlayer.Click(Combi + "oddEvent/1");
+            UnityPlayer.Click(Combi + "betNums");
+            Key(stake);
+            UnityPlayer.Click(Combi + "Generate");
+            UnityPlayer.Step(0.1f);
+        }
+
+        static void ConfirmAll()
+        {
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
+        }
+
+        [Fact]
+        public void EntersADrawWithTheChosenCurrencyAndChoosesItsGames()
+        {
+            string account = EnterDraw(100000, 1, 3);
+            Assert.Equal("4014", Server.Accounts.Find(account).InRoomId);
+            Assert.Equal("100,000", TextAt(Table + "myCoin"));
+            Dropdown dropDown = UnityPlayer.Find(Table + "dropDown").GetComponent<Dropdown>();
+            Assert.Equal(new[] { "QUICK BET", "4D/3D/2D", "4D/3D/2D KOMBINASI", "2D KOMBINASI", "TENGAH TEPI", "DASAR", "SILANG HOMO", "KEMBANG KEMPIS" },
+                dropDown.options.Select(o => o.text).ToArray());
+
+            ChooseGame(3);
+            Assert.True(Shown(Combi + "Generate"));
+            ChooseGame(0);
+            Assert.False(Shown(Combi + "Generate"));
+            Assert.True(Shown(Quick + "mBetButton"));
+            Assert.Equal("1.95", TextAt(Quick + "mDasar/oddsT/0"));
+
+            // the list of the draw's games opens one of them
+            UnityPlayer.Click(Table + "smallGamePage/mGameButtons/2");
+            Assert.Equal(5, dropDown.value);
+            Assert.False(Shown(Table + "smallGamePage/mGameButtons/2"));
+        }
+
+        [Fact]
+        public void KombinasiGeneratesFilteredRowsRemovesRowsAndConfirmsToTheReceipt()
+        {
+            string account = EnterDraw(100000, 2, 1);
+            ChooseGame(3);
+            UnityPlayer.Click(Combi + "toogleType/2");
+            UnityPlayer.Click(Combi + "betNums");
+            Key("123<<0");
+            Assert.Equal("10", TextAt(Combi + "betNums/TextNum"));
+            UnityPlayer.Click(Combi + "bigSmall/1");
+            UnityPlayer.Click(Combi + "oddEvent/1");
+            UnityPlayer.Click(Combi + "Generate");
+            UnityPlayer.Step(0.1f);
+            // 50, 52 ... 98: 25 rows, each 10 at 70 with 29% off
+            Assert.Equal("50", TextAt(Combi + "objItem/0/numsBtn/2/TextNum") + TextAt(Combi + "objItem/0/numsBtn/3/TextNum"));
+            Assert.Equal("Rear", TextAt(Combi + "objItem/0/txtType/TYPEM"));
+            Assert.Equal("70", TextAt(Combi + "objItem/0/txtOdds"));
+            Assert.Equal("250", TextAt(Combi + "mContent/allMoney/TextBet"));
+
+            UnityPlayer.Click(Combi + "objItem/0/btnClear");
+            UnityPlayer.Step(0.1f);
+            Assert.Equal("52", TextAt(Combi + "objItem/0/numsBtn/2/TextNum") + TextAt(Combi + "objItem/0/numsBtn/3/TextNum"));
+            Assert.Equal("240", TextAt(Combi + "mContent/allMoney/TextBet"));
+
+            ConfirmAll();
+            StepUntil(() => Shown(Receipt + "mContent/Item23"), 20f);
+            Assert.Null(UnityPlayer.Find(Receipt + "mContent/Item24"));
+            Assert.Equal("52", TextAt(Receipt + "mContent/Item0/TextNum"));
+            Assert.Equal("10", TextAt(Receipt + "mContent/Item0/TextBet"));
+            Assert.Equal("3", TextAt(Receipt + "mContent/Item0/TextDis"));
+            Assert.Equal("7", TextAt(Receipt + "mContent/Item0/TextSubtotal"));
+            Assert.Equal("240", TextAt(Receipt + "mTotal/TextNum"));
+            Assert.Equal("72", TextAt(Receipt + "mTotal/TextDis"));
+            Assert.Equal("168", TextAt(Receipt + "mTotal/TextSubtotal"));
+            Assert.Equal(24, Server.LotteryBetsOf(account).Count);
+            Assert.Contains("5:98:10", Server.LotteryBetsOf(account));
+            Assert.Equal(100000 - 168, Server.CoinOf(account));
+            StepUntil(() => TextAt(Table + "myCoin") == "99,832");
+            UnityPlayer.Click(Receipt + "mOkButton");
+            UnityPlayer.Step(0.1f);
+            Assert.Null(UnityPlayer.Find(Receipt));
+        }
+
+        [Fact]
+        public void QuickBetKeypadDoublesClearsAndABetAboveTheWalletIsRefused()
+        {
+            string account = EnterDraw(100000, 1, 2);
+            ChooseGame(1);
+            ChooseGame(0);
+            // DASAR big and KEMBANG KEMPIS front rising, a stake of 4 thousand, doubled
+            UnityPlayer.Click(Quick + "mDasar/toogleType/0");
+            UnityPlayer.Click(Quick + "mKembangKempis/0/toogleType/0");
+            Key("4");
+            UnityPlayer.Click(Keys + "mDoubleButton");
+            Assert.Equal("8", TextAt(Quick + "mBetButton/TextNum"));
+            Assert.Equal("16,000", TextAt(Quick + "mTotal/TextNum"));
+            Assert.Equal("320", TextAt(Quick + "mTotal/TextDis"));
+            UnityPlayer.Click(Keys + "mClearButton");
+            Assert.False(Shown(Quick + "mBetButton/TextNum"));
+            Assert.False(Shown(Quick + "mTotal"));
+
+            // nothing chosen: the page says so
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            Assert.Equal("Choose a bet and key in the stake.", TextAt("UIRoot/UITipsPage/mContentText"));
+
+            UnityPlayer.Click(Quick + "mDasar/toogleType/0");
+            Key("99999");
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => TextAt("UIRoot/UITipsPage/mContentText") == "Not enough coins for these bets.");
+            Assert.Empty(Server.LotteryBetsOf(account));
+            Assert.Equal(100000, Server.CoinOf(account));
+
+            Key("<<<<");
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Shown(Receipt + "mContent/Item0"));
+            Assert.Equal("DASAR", TextAt(Receipt + "mContent/Item0/TextGame"));
+            Assert.Equal(new[] { "703:0:9000" }, Server.LotteryBetsOf(account));
+        }
+
+        [Fact]
+        public void TheDrawRollsToItsNumberAndPaysTheWinningBets()
+        {
+            string account = EnterDraw(100000, 2, 0);
+            GenerateRearBigEven("10");
+            ConfirmAll();
+            StepUntil(() => Shown(Receipt + "mContent/Item0"), 20f);
+            UnityPlayer.Click(Receipt + "mOkButton");
+            long before = Server.CoinOf(account);
+
+            Server.LotteryNextNumber = 1250;
+            Server.LotteryDrawSeconds = 0;
+            StepUntil(() => Shown(Table + "mLastAmount"));
+            Server.LotteryDrawSeconds = 1e9;
+            UnityPlayer.Step(1f);
+            Assert.False(Shown(Table + "mDrawWinText"));
+            StepUntil(() => TextAt(Table + "mDrawNumberText") == "1250");
+            Assert.False(Shown(Table + "mLastAmount"));
+            // 50 on the rear two at 70: 700
+            Assert.Equal("700", TextAt(Table + "mDrawWinText"));
+            Assert.Equal(before + 700, Server.CoinOf(account));
+            Assert.Equal(NumberFormat(before + 700), TextAt(Table + "myCoin"));
+            Assert.Empty(Server.LotteryBetsOf(account));
+        }
+
+        static string NumberFormat(long coin) => global::NumberFormat.CoinFormat(coin);
+
+        [Fact]
+        public void PortraitUsesTheVerticalPagesAndBackLeavesForTheLobby()
+        {
+            LMMonoSingleton<GameManager>.GetInstance().SetLandscape(false);
+            try
+            {
+                string account = EnterDraw(50000, 2, 1);
+                Assert.Equal("50,000", TextAt(Table + "myCoinS"));
+                Assert.Equal("MALAYSIA", UnityPlayer.Find(Table).transform.Find("gamePageS/GameM/TitleData/TextPool").GetComponent<Text>().text);
+                UnityPlayer.Click(Table + "dropDownS");
+                UnityPlayer.Step(0.1f);
+                UnityPlayer.Click(Table + "dropDownS");
+                UnityPlayer.Step(0.1f);
+                UnityPlayer.Click(Table + "dropDownS");
+                UnityPlayer.Step(0.1f);
+                Assert.True(Shown(Table + "gameMiddleS/2(Clone)/Generate"));
+                Assert.False(Shown(Combi + "Generate"));
+
+                UnityPlayer.Click(Table + "btnBackS");
+                Assert.True(Shown(Table + "smallGamePageS/mBackButton"));
+                UnityPlayer.Click(Table + "smallGamePageS/mBackButton");
+                StepUntil(() => UnityPlayer.Find(Table) == null);
+                Assert.True(Shown("UIRoot/UILobby/mPlayerInfo/mChipsText"));
+                Assert.Equal("", Server.Accounts.Find(account).InRoomId);
+            }
+            finally
+            {
+                LMMonoSingleton<GameManager>.GetInstance().SetLandscape(true);
+            }
+        }
+    }
+}
