@@ -146,6 +146,53 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void FourDRowsTakeNumbersAndStakesFromTheKeypad()
+        {
+            const string Rows = Table + "gameMiddle/0(Clone)/mRows/";
+            string account = EnterDraw(100000, 2, 3);
+            ChooseGame(1);
+            UnityPlayer.Click(Rows + "0/ButtonNum");
+            Key("12345");
+            UnityPlayer.Click(Rows + "0/ButtonBet");
+            Key("3");
+            UnityPlayer.Click(Keys + "mDoubleButton");
+            Assert.Equal("1234", TextAt(Rows + "0/ButtonNum/TextNum"));
+            Assert.Equal("6", TextAt(Rows + "0/ButtonBet/TextNum"));
+            Assert.Equal("4D", TextAt(Rows + "0/TextType"));
+            Assert.Equal("2", TextAt(Rows + "0/TextSubtotal"));
+
+            UnityPlayer.Click(Rows + "1/ButtonNum");
+            Key("567");
+            UnityPlayer.Click(Rows + "1/ButtonBet");
+            Key("10");
+            UnityPlayer.Click(Rows + "2/ButtonNum");
+            UnityPlayer.Click(Keys + "mRandomButton");
+            Assert.Matches("^[0-9]{4}$", TextAt(Rows + "2/ButtonNum/TextNum"));
+            Key("<<");
+            string twoD = TextAt(Rows + "2/ButtonNum/TextNum");
+            UnityPlayer.Click(Rows + "2/ButtonBet");
+            Key("20");
+            UnityPlayer.Click(Rows + "3/ButtonNum");
+            Key("9");
+            Assert.Equal("3D", TextAt(Rows + "1/TextType"));
+            Assert.Equal("2D", TextAt(Rows + "2/TextType"));
+            Assert.Equal("", TextAt(Rows + "3/TextType"));
+            Assert.Equal("36", TextAt(Table + "gameMiddle/0(Clone)/mTotal/TextNum"));
+            Assert.Equal("20", TextAt(Table + "gameMiddle/0(Clone)/mTotal/TextSubtotal"));
+
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Shown(Receipt + "mContent/Item2"));
+            Assert.Null(UnityPlayer.Find(Receipt + "mContent/Item3"));
+            Assert.Equal("16", TextAt(Receipt + "mTotal/TextDis"));
+            Assert.Equal(new[] { "1:1234:6", "2:567:10", "5:" + twoD + ":20" }, Server.LotteryBetsOf(account));
+            UnityPlayer.Click(Receipt + "mOkButton");
+
+            UnityPlayer.Click(Keys + "mClearButton");
+            Assert.Equal("", TextAt(Rows + "0/ButtonNum/TextNum") ?? "");
+            Assert.False(Shown(Table + "gameMiddle/0(Clone)/mTotal"));
+        }
+
+        [Fact]
         public void QuickBetKeypadDoublesClearsAndABetAboveTheWalletIsRefused()
         {
             string account = EnterDraw(100000, 1, 2);
