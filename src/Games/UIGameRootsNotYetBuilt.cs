@@ -3,5 +3,3 @@
 // heartbeat at the members that file has.
 public class UIGame6Root : UIGameRoot<UIGame6Root> { }
 
-public class UIGame40Root : UIGameRoot<UIGame40Root> { }
-

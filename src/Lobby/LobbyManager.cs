@@ -40,6 +40,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         InitGame14();
         InitGame4();
         InitGame21();
+        InitGame40();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

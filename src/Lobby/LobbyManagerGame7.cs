@@ -72,6 +72,7 @@ public partial class LobbyManager
             OnEnterGame14Room(reply.body);
             OnEnterGame4Room(reply.body);
             OnEnterGame21Room(reply.body);
+            OnEnterGame40Room(reply.body);
             return;
         }
         if (UIGame7Root.Instance != null)

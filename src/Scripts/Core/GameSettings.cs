@@ -67,6 +67,9 @@ public enum EventType
     Game4GameMessage = 71,
     Game4History = 72,
     BirdsPartyGameMessage = 160,
+    Game40Revert = 120,
+    Game40Message = 121,
+    Game40Reconnect = 122,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

@@ -6,6 +6,8 @@ public enum enFunc
     enFunc_NumbergamePage,
     /// <summary>Back to Birds Party's place in the slot room the player leaves.</summary>
     enFunc_BirdParty,
+    /// <summary>The 4D lottery table.</summary>
+    enFunc_Lottery,
 }
 
 public partial class GameManager
