@@ -7,8 +7,6 @@ using UnityEngine.UI;
 using ClientProto;
 using System.Collections;
 using System.Collections.Generic;
-using Sapi;
-using com.cmd.ct;
 using Poker7Proto;
 
 public class UIRoomSevenPage : MonoBehaviour
@@ -62,7 +60,7 @@ public class UIRoomSevenPage : MonoBehaviour
     private List<RoomInfo> mRoomCatchLst = null;   //短时间内的列表缓存，当从小到大或者从大到小排序时再使用
     private List<RoomInfo> mRoomAllLst = null;     //一级缓存
     private int HideTypeButton = 2;
-    int mGameId = GameId.SevenPoker;
+    int mGameId = int.Parse(Poker7Cmd.GameId);
     private bool isSortRefreash = false;
     private List<string> historyStrLst = null;
     #endregion
@@ -100,16 +98,16 @@ public class UIRoomSevenPage : MonoBehaviour
 				return;
 			}
 		}
-		GameObject go = UIManager.InstantiateUIPrefab (UIManager.GetUIRoot (), false);         
+		GameObject go = UIManager.OpenUI (UIManager.GetMessageBoxUI (), false);         
 		if (go) {
 			UIMessageBoxPage page = go.GetComponent<UIMessageBoxPage> ();
 			if (page != null) {
-				page.Init (enMessageBoxType.enMessageBoxType_OK, 
-					LMMonoSingleton<LocManager>.GetInstance().GetString (LocKey.KEY_GAME6_LOBBY_BOX_TITLE), 
+				page.ShowBoxContent (MessageBoxType.enMessageBoxType_OK, 
+					LMMonoSingleton<LocManager>.GetInstance().GetText (LocKey.KEY_GAME6_LOBBY_BOX_TITLE), 
 					msg, 
-					delegate(enButtonType obj) {
-						if (obj == enButtonType.enButtonTypeOk) {
-							UIManager.DestroyUIPrefab (UIManager.GetUIRoot ());
+					delegate(MessageButtonType obj) {
+						if (obj == MessageButtonType.OK) {
+							UIManager.CloseUI (UIManager.GetMessageBoxUI ());
 						}
 					});
 			}
@@ -138,14 +136,14 @@ public class UIRoomSevenPage : MonoBehaviour
         RegButtonEvent();
         UpdateUILangugage();
         historyStrLst = new List<string>() {
-            LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_MROYAL),  LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_MROYALF),  
-            LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_ROYAL),   LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_ROYALF),   
-            LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_5K),      LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_5Kf),      
-            LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_mSTR),     LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_mSTRF),     
-            LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_STR),      LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_STRf),      
-            LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_m4K),      LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_m4Kf),      
-            LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_4K),       LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_4Kf),       
-            LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_HISTORY_FUL)       
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_MROYAL),  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_MROYALF),  
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_ROYAL),   LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_ROYALF),   
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_5K),      LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_5Kf),      
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_mSTR),     LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_mSTRF),     
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_STR),      LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_STRf),      
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_m4K),      LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_m4Kf),      
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_4K),       LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_4Kf),       
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_FUL)       
         };
         if (!LoginManager.IsVerticalMode)
         {
@@ -156,9 +154,9 @@ public class UIRoomSevenPage : MonoBehaviour
         }
     }
 
-    void OnNoticeClicked(enButtonType obj)
+    void OnNoticeClicked(MessageButtonType obj)
     {
-        UIManager.DestroyUIPrefab (UIManager.GetUIRoot ());
+        UIManager.CloseUI (UIManager.GetMessageBoxUI ());
     }
 
     private void SortAllRoomState()
@@ -300,7 +298,7 @@ public class UIRoomSevenPage : MonoBehaviour
 
     private void OnSortClicked(Button currentBtn)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(ESoundIndex.EGameD);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         UpdateLocalSortButton(currentBtn.name);
     }
 
@@ -340,17 +338,17 @@ public class UIRoomSevenPage : MonoBehaviour
     void OnRoomClassBtnClicked(Button button,int typeIndex)
     {
         CurRoomIndex = typeIndex;
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(ESoundIndex.EGameD);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         Select_RoomType(button.name);
         LMMonoSingleton<LobbyManager>.GetInstance().subscribeRefreshRoom(mGameId.ToString(), typeIndex + 2);
     }
 
     void OnCashierBtnClicked()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(ESoundIndex.EGameD);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID||Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            GameObject go = UIManager.InstantiateUIPrefab(UIManager.GetUIBankRoot(), false);
+            GameObject go = UIManager.OpenUI(UIManager.GetBankPageResPath(), false);
             if (go)
             {
                 if (LoginManager.IsBankRequireRule)
@@ -374,7 +372,7 @@ public class UIRoomSevenPage : MonoBehaviour
         }
         else
         {
-            GameObject go = UIManager.InstantiateUIPrefab(UIManager.GetUISettingPageRoot(), false);
+            GameObject go = UIManager.OpenUI(UIManager.BankGartaroUI, false);
             if (go)
             {
                 UIBankGartaroPage page = go.GetComponent<UIBankGartaroPage>();
@@ -400,18 +398,18 @@ public class UIRoomSevenPage : MonoBehaviour
             string msg = string.Empty;
             if(int.TryParse(_RoomList.willShowMessage,out msgKey))
             {
-                msg = LMMonoSingleton<LocManager>.GetInstance().GetMessageByType((ECM_Tips)msgKey);  
+                msg = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)msgKey);  
             }else
             {
                 msg = _RoomList.willShowMessage;
             }
             if(msg!=null && msg!= string.Empty)
             {
-                var go = UIManager.InstantiateUIPrefab(UIManager.GetUIRoot(), false);         
+                var go = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);         
                 if (go!=null) {                     
                     var page = go.GetComponent<UIMessageBoxPage> ();             
                     if (page != null) {                         
-                        page.Init(enMessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetMessageByType(ECM_Tips.KEY_NOTICE_TITLE), msg, OnNoticeClicked);                     
+                        page.ShowBoxContent(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), msg, OnNoticeClicked);                     
                     }                 
                 }
             }
@@ -420,7 +418,7 @@ public class UIRoomSevenPage : MonoBehaviour
         LocalSort();
         Select_RoomType((_RoomList.roomType - 2).ToString());
         //resresh your info
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().DispatchEvent((int)CustomEventType.RefreshMyInfo, null);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.UpdateCoin, null);
     }
 
     void OnRefreshClicked()
@@ -431,25 +429,25 @@ public class UIRoomSevenPage : MonoBehaviour
     void OnHomeClicked()
     {
         Debug.Log("返回主界面");
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(ESoundIndex.EGameD);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)CustomEventType.MsgReady, OnSubscribeRoomRefresh);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game6RoomList, OnSubscribeRoomRefresh);
         }
         if (UILobby.Instance != null)
         {
-            UILobby.Instance.Show();
+            UILobby.Instance.BackLobby();
         }
-        if (UILobbyForVerticalReal.Instance != null)
+        if (LoginManager.IsVerticalMode && UILobby.Instance != null)
         {
-            UILobbyForVerticalReal.Instance.Show();
+            UILobby.Instance.BackLobby();
         }
     }
 
 
     private void Awake()
     {
-        if (LMMonoSingleton<LoginManager>.GetInstance().IsShowBankInSevenpoker())
+        if (LMMonoSingleton<LoginManager>.GetInstance().getIsShowCashier())
         {
             mCashierButton.gameObject.SetActive(true);
         }
@@ -457,7 +455,7 @@ public class UIRoomSevenPage : MonoBehaviour
         {
             mCashierButton.gameObject.SetActive(false);
         }
-        if (LMMonoSingleton<LoginManager>.GetInstance().IsShowBankInAllGame())
+        if (LMMonoSingleton<LoginManager>.GetInstance().getIsShowCashier())
         {
             mCashierButton.gameObject.SetActive(true);
         }
@@ -640,7 +638,7 @@ public class UIRoomSevenPage : MonoBehaviour
         for (int i = 0; i < mSortButton.Length; ++i)
         {
             Text text = mSortButton[i].transform.GetChild(0).GetComponent<Text>();
-            text.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_TITLE_ROOMNUM + i);
+            text.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TITLE_ROOMNUM + i);
             text.GetComponent<RectTransform>().sizeDelta = new Vector2(text.preferredWidth + 30.0f, text.GetComponent<RectTransform>().sizeDelta.y);
         }
     }
@@ -677,8 +675,8 @@ public class UIRoomSevenPage : MonoBehaviour
         Debug.LogError("Destory:" + GlobalEventNotify.GetInstanceWithoutCreate() + ":" + gameObject.name);
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)CustomEventType.MsgReady, OnSubscribeRoomRefresh);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)CustomEventType.ErrorMsgBoxData, OnErrorBox);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game6RoomList, OnSubscribeRoomRefresh);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game6ErrorBox, OnErrorBox);
             
         }
     }
@@ -799,36 +797,42 @@ public class UIRoomSevenPage : MonoBehaviour
         mTableItemObj.transform.parent.GetComponent<RectTransform>().anchorMax = Vector2.one;
     }
 
+    /// <summary>Opened from the lobby with the game's id (the lobby's message to its room pages).</summary>
+    public void Initialize(string gameId)
+    {
+        AddRoomListener(gameId);
+    }
+
     public void AddRoomListener(string gameId,bool requestRoom = true)
     {
         if (requestRoom)
         {
-            CS_SUBS_LOBBY_WORD_7POKER cs = new CS_SUBS_LOBBY_WORD_7POKER();
-            cs.cmd = (int)CM.CT_SUBS_LOBBY_WORD_7POKER;
+            CS_CMD_LOBBY_body cs = new CS_CMD_LOBBY_body { gameid = gameId };
+            cs.roomType = -10;
             string json_str = JsonUtility.ToJson(cs);
-            NetSender.sendCommonData(json_str, false);
+            LMMonoSingleton<LobbyManager>.GetInstance().subscribeRefreshRoom(cs.gameid, cs.roomType);
         }
 
         UpdateUILangugage();
 
         mGameId = int.Parse(gameId);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)CustomEventType.MsgReady, OnSubscribeRoomRefresh);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)CustomEventType.MsgReady, OnSubscribeRoomRefresh);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)CustomEventType.ErrorMsgBoxData, OnErrorBox);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)CustomEventType.ErrorMsgBoxData, OnErrorBox);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game6RoomList, OnSubscribeRoomRefresh);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Game6RoomList, OnSubscribeRoomRefresh);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EventType.Game6ErrorBox, OnErrorBox);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EventType.Game6ErrorBox, OnErrorBox);
 
         if(requestRoom)
             _OnSubscribeRoomRefresh(gameId, -10);
 
-        if (!LMMonoSingleton<LoginManager>.GetInstance().IsShowBankInAllGame() || (!LoginManager.IsSkin6 && !LoginManager.IsBankPage()))
+        if (!LMMonoSingleton<LoginManager>.GetInstance().getIsShowCashier() || (!LoginManager.IsSkin6 && !LoginManager.IsBankRequireRule))
         {
-            GameObject go = UIManager.InstantiateUIPrefab(UIManager.GetUITipPage(), false);
+            GameObject go = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (go)
             {
                 UITipsPage page = go.GetComponent<UITipsPage>();
                 if (page != null)
                 {
-                    page.Init(LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_ENTER_LOBBY), 2.0f);
+                    page.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_ENTER_LOBBY), 2.0f);
                 }
             }
         }

@@ -1,8 +1,6 @@
 // Until their own files come into the build (see the Compile Remove list), these roots stand here with only
 // what __GameNetManager's heartbeat reads of them. Delete each one when its file is built, and point the
 // heartbeat at the members that file has.
-public class UIGame6Root : UIGameRoot<UIGame6Root> { }
-
 public class UIGame40Root : UIGameRoot<UIGame40Root> { }
 
 namespace Game21

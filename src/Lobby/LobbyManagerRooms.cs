@@ -29,6 +29,7 @@ public partial class LobbyManager
     void OnRoomList(JsonWrapper msg)
     {
         LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.RoomListRefresh, msg.Parse<SC_SUBS_QUERY_ROOMLIST>());
+        OnGame6RoomList(msg);
     }
 
     void OnLeaveNumberGameLobby(JsonWrapper msg)

@@ -9,6 +9,7 @@ public class UILobby : MonoBehaviour
     /// (Initialize).</summary>
     static readonly Dictionary<string, string> RoomPages = new Dictionary<string, string>
     {
+        { "6", UIManager.SevenRoomUI },
         { "7", UIManager.RouletteRoomUI },
         { "13", UIManager.RouletteRoomUI },
         { "14", UIManager.Big2RoomUI },

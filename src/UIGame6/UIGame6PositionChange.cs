@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Timers;
 
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Poker7Proto;

@@ -1,7 +1,6 @@
 using System.Timers;
 
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Poker7Proto;
@@ -101,7 +100,7 @@ namespace Game6
 
 					if (AllWin > 0 && !mIsJappyWin)
 					{
-						mGameRoot.ShowAllWin();
+						mGameRoot.ShowSaveButton();
 					}
 
 					mIsDoTing = false;
@@ -111,11 +110,11 @@ namespace Game6
                 {
 					if(AllWin > 0)
 					{
-						if(!mIsJappyWin)mGameRoot.ShowAllWin();
+						if(!mIsJappyWin)mGameRoot.ShowSaveButton();
 					}
 					else
 					{
-						SoundManager.GetInstance().PlayEffectMusic(LocManager.GetInstance().GetText( LocTextKey.SevenPoker_GAME_LOSE));
+						LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_GAME_LOSE);
 					}
 
                     print("not win");
@@ -144,7 +143,7 @@ namespace Game6
             {
                 print("执行1");
                 isDirectWin = false;
-                gameRoot.ShowResultCard(6, resultData.cardList);
+                gameRoot.ShowCard(6, resultData.cardList);
                 mNextToThingTime = Time.time + resultData.cardList.Length * UIGame6Config.TWEEN_SHOWCARD_TIME;
             }
             else if (resultData.cardList != null && resultData.cardList.Length > gameRoot.CurCard.Length)
@@ -152,7 +151,7 @@ namespace Game6
                 print("执行2" + Time.time);
                 mNextToThingTime = Time.time + (resultData.cardList.Length - gameRoot.CurCard.Length) * UIGame6Config.TWEEN_SHOWCARD_TIME;
                 isDirectWin = false;
-                gameRoot.ShowResultCard(6, resultData.cardList);
+                gameRoot.ShowCard(6, resultData.cardList);
             }
 
             if (isDirectWin)

@@ -50,6 +50,7 @@ namespace GameServer
         // Answers a room list request (cmd 40) or leaving a game's room list (cmd 91); false for any other cmd.
         private bool HandleRooms(Connection c, int cmd, JsonObject body, List<JsonObject> replies)
         {
+            if (HandleSevenPokerRooms(c, cmd, body, replies)) return true;
             if (cmd == 40)
             {
                 string gameId = Str(body, "gameid");

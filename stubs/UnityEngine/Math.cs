@@ -112,6 +112,25 @@ namespace UnityEngine
             euler = Wrap(new Vector3(ex, ey, ez));
         }
         public Vector3 eulerAngles { get => euler; set => euler = Wrap(value); }
+        /// <summary>The components, from the Euler angles (Unity's ZXY order).</summary>
+        public float x => Part(0);
+        public float y => Part(1);
+        public float z => Part(2);
+        public float w => Part(3);
+        float Part(int i)
+        {
+            const float half = System.MathF.PI / 360f;
+            float cx = System.MathF.Cos(euler.x * half), sx = System.MathF.Sin(euler.x * half);
+            float cy = System.MathF.Cos(euler.y * half), sy = System.MathF.Sin(euler.y * half);
+            float cz = System.MathF.Cos(euler.z * half), sz = System.MathF.Sin(euler.z * half);
+            switch (i)
+            {
+                case 0: return cy * sx * cz + sy * cx * sz;
+                case 1: return sy * cx * cz - cy * sx * sz;
+                case 2: return cy * cx * sz - sy * sx * cz;
+                default: return cy * cx * cz + sy * sx * sz;
+            }
+        }
         public static Quaternion Euler(Vector3 e) => new Quaternion { euler = Wrap(e) };
         public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
         public static Quaternion AngleAxis(float angle, Vector3 axis) => Euler(axis.normalized * angle);

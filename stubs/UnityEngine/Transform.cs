@@ -59,7 +59,13 @@ namespace UnityEngine
 
         public Transform root { get { var t = this; while (t.parent != null) t = t.parent; return t; } }
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
+        /// <summary>The child at that index; on a placeholder object the missing children up to it are made as
+        /// placeholders named by their index (the prefab would have had them).</summary>
+        public Transform GetChild(int index)
+        {
+            while (gameObject.placeholder && index >= children.Count) Engine.NewPlaceholder(children.Count.ToString(), this);
+            return children[index];
+        }
         public int GetSiblingIndex() => parent == null ? 0 : parent.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {

@@ -149,46 +149,46 @@ namespace Game6
 
             mLogoAsBetButton.onClick.AddListener(HandleBetEvent);
 
-            mCashRefreshButton.onClick.AddListener(UIGame6Root.singleton.HandleCashRefreshEvent);
+            mCashRefreshButton.onClick.AddListener(UIGame6Root.GetInstance().RefreshBalance);
         }
 
         void HandleFullHouseOpenEvent()
         {
-            SoundManager.Instance.PlaySE(LocManager.Instance.GetAudioClip(VoiceType.SevenPoker_CLICK));
-            UIGame6Root.singleton.ShowRuleUI();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
+            UIGame6Root.GetInstance().ShowEditFULPage();
         }
 
         void HandleCoinOutEvent()
         {
-            SoundManager.Instance.PlaySE(LocManager.Instance.GetAudioClip(VoiceType.SevenPoker_CLICK));
-            UIGame6Root.singleton.ChangeGameScene(2);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
+            UIGame6Root.GetInstance().AddJetton(2);
         }
         void HandleConvertEvent()
         {
-            SoundManager.Instance.PlaySE(LocManager.Instance.GetAudioClip(VoiceType.SevenPoker_CHIPS_REDEEM));
-            UIGame6Root.singleton.ChangeGameScene(1);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CHIPS_REDEEM);
+            UIGame6Root.GetInstance().AddJetton(1);
         }
 
         void HandleBetEvent()
         {
-            if (UIGame6Root.singleton.CanBet(5))
+            if (UIGame6Root.GetInstance().SendBet(5))
             {
-                SoundManager.Instance.PlaySE(LocManager.Instance.GetAudioClip(VoiceType.SevenPoker_GAME_BET));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_GAME_BET);
             }
             else
             {
-                UIGame6Root.singleton.ShowErrorInformation(LocManager.Instance.GetText(LocalizeKey.KEY_GAME6_INFO_NOCHIPS));
+                UIGame6Root.GetInstance().ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_NOCHIPS));
             }
         }
         void HandleFlodEvent()
         {
-            if (UIGame6Root.singleton.CanFold(1))
+            if (UIGame6Root.GetInstance().SendBet(1))
             {
-                SoundManager.Instance.PlaySE(LocManager.Instance.GetAudioClip(VoiceType.SevenPoker_GAME_FOLD));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_GAME_FOLD);
             }
             else
             {
-                UIGame6Root.singleton.ShowErrorInformation(LocManager.Instance.GetText(LocalizeKey.KEY_GAME6_INFO_NOCHIPS));
+                UIGame6Root.GetInstance().ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_NOCHIPS));
             }
         }
 
@@ -209,14 +209,14 @@ namespace Game6
 
         public void ShowBFButton()
         {
-            mBetButton.GetComponentInChildren<Text>().text = LocManager.Instance.GetText(LocalizeKey.KEY_GAME6_BUTTON_BET);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_BET);
             ShowBetFoldButton(false, true, true, IsShowFold);
             ChangeBetButtonEvent(true);
         }
 
         public void ShowSaveButton()
         {
-            mBetButton.GetComponentInChildren<Text>().text = LocManager.Instance.GetText(LocalizeKey.KEY_GAME6_BUTTON_SAVE);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_SAVE);
             ShowBetFoldButton(false, false, true, false);
             ChangeBetButtonEvent(false);
         }
@@ -242,23 +242,23 @@ namespace Game6
 
         void HandleSaveEvent()
         {
-            SoundManager.Instance.PlaySE(LocManager.Instance.GetAudioClip(VoiceType.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
             /// 保存牌
-            UIGame6Root.singleton.HandleSaveEvent();
+            UIGame6Root.GetInstance().SendSave();
         }
 
-        public void Init(UIGame6Root.E_GAMERESULT_STATE _type, bool needShowMoney = true)
+        public void Init(UIGame6Root.EGAMESTATE _type, bool needShowMoney = true)
         {
             StopAllTween();
-            mBetButton.gameObject.SetActive(_type == UIGame6Root.E_GAMERESULT_STATE.Watcher ? false : true);
-            mFoldButton.gameObject.SetActive(_type == UIGame6Root.E_GAMERESULT_STATE.Watcher ? false : true);
-            mCoinBtnRoot.SetActive(_type == UIGame6Root.E_GAMERESULT_STATE.Watcher ? false : true);
-            mFullCahRoot.SetActive(_type == UIGame6Root.E_GAMERESULT_STATE.Watcher ? false : true);
+            mBetButton.gameObject.SetActive(_type == UIGame6Root.EGAMESTATE.Watcher ? false : true);
+            mFoldButton.gameObject.SetActive(_type == UIGame6Root.EGAMESTATE.Watcher ? false : true);
+            mCoinBtnRoot.SetActive(_type == UIGame6Root.EGAMESTATE.Watcher ? false : true);
+            mFullCahRoot.SetActive(_type == UIGame6Root.EGAMESTATE.Watcher ? false : true);
             if (needShowMoney)
             {
-                mCashText.gameObject.SetActive(_type == UIGame6Root.E_GAMERESULT_STATE.Watcher ? false : true);
+                mCashText.gameObject.SetActive(_type == UIGame6Root.EGAMESTATE.Watcher ? false : true);
             }
-            mBetButton.GetComponentInChildren<Text>().text = LocManager.Instance.GetText(LocalizeKey.KEY_GAME6_BUTTON_BET);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_BET);
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Game6
 			if (this != null)
 			{
 				GameObject gameObject = base.transform.Find("Root").gameObject;
-				float z = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == UIGame6PositionChange.PositionType.Horizontal ? 0 : 90f;
+				float z = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == UIGame6PositionChange.enPositionType.HorizontalScreen ? 0 : 90f;
 				if (!need_tween)
 				{
 					gameObject.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 0, z);
@@ -57,7 +57,7 @@ namespace Game6
 			if (this != null)
 			{
 				GameObject gameObject = base.transform.Find("Root").gameObject;
-				float z = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == UIGame6PositionChange.PositionType.Horizontal ? 0 : 90f;
+				float z = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == UIGame6PositionChange.enPositionType.HorizontalScreen ? 0 : 90f;
 				if (!need_tween)
 				{
 					gameObject.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 0, z);

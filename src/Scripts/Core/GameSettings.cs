@@ -63,6 +63,12 @@ public enum EventType
     Big2GameMessage = 62,
     Big2RoomExit = 63,
     Big2SitFail = 64,
+    Game6RoomList = 100,
+    Game6ErrorBox = 101,
+    Game6UpdateRoomData = 102,
+    Game6ServerMessage = 103,
+    Game6RoomEnter = 104,
+    Game6RoomHistory = 105,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

@@ -5,6 +5,7 @@ public enum MessageBoxType
 {
     enMessageBoxType_OK,
     enMessageBoxType_OK_CACNEL,
+    enMessageBoxType_OK_NO_CLOSE,
 }
 
 public enum MessageButtonType

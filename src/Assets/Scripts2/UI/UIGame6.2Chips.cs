@@ -124,16 +124,16 @@ namespace Game6
 
         private void SetJappyText(int[] jappyValue)
         {
-            mJappyValueTexts[0].text = jappyValue[10].ToKMBT();
-            mJappyValueTexts[1].text = jappyValue[9].ToKMBT();
-            mJappyValueTexts[2].text = jappyValue[8].ToKMBT();
-            mJappyValueTexts[3].text = jappyValue[7].ToKMBT();
-            mJappyValueTexts[4].text = jappyValue[6].ToKMBT();
-            mJappyValueTexts[5].text = jappyValue[5].ToKMBT();
-            mJappyValueTexts[6].text = jappyValue[4].ToKMBT();
-            mJappyValueTexts[7].text = jappyValue[3].ToKMBT();
-            mJappyValueTexts[8].text = jappyValue[2].ToKMBT();
-            mJappyValueTexts[9].text = jappyValue[1].ToKMBT();
+            mJappyValueTexts[0].text = NumberFormat.CoinFormat(jappyValue[10]);
+            mJappyValueTexts[1].text = NumberFormat.CoinFormat(jappyValue[9]);
+            mJappyValueTexts[2].text = NumberFormat.CoinFormat(jappyValue[8]);
+            mJappyValueTexts[3].text = NumberFormat.CoinFormat(jappyValue[7]);
+            mJappyValueTexts[4].text = NumberFormat.CoinFormat(jappyValue[6]);
+            mJappyValueTexts[5].text = NumberFormat.CoinFormat(jappyValue[5]);
+            mJappyValueTexts[6].text = NumberFormat.CoinFormat(jappyValue[4]);
+            mJappyValueTexts[7].text = NumberFormat.CoinFormat(jappyValue[3]);
+            mJappyValueTexts[8].text = NumberFormat.CoinFormat(jappyValue[2]);
+            mJappyValueTexts[9].text = NumberFormat.CoinFormat(jappyValue[1]);
 
             for (int i = 0; i < mJappyValueTexts.Length; i++)
             {
@@ -253,7 +253,7 @@ namespace Game6
             }
             else if (isAddComma)
             {
-                result = count.ToKMBT();
+                result = NumberFormat.CoinFormat(count);
             }
             else
             {
@@ -482,12 +482,12 @@ namespace Game6
         /// <param name="chipsCount">根據籌碼算總賠率</param>
         public void SetJappyValue(int startType, enJoppyType jappyType, bool needJump, int chipsCount)
         {
-            int[] tmpResult = new int[UIGame6Root.GetInstance().GetBettingScore().Length];
+            int[] tmpResult = new int[UIGame6Root.GetInstance().CurWinGetList.Length];
             var tmpChips = startType == -1 ? 1 : chipsCount * startType;
 
             for (int i = 0; i < tmpResult.Length; i++)
             {
-                tmpResult[i] = UIGame6Root.GetInstance().GetBettingScore()[i] * tmpChips;
+                tmpResult[i] = UIGame6Root.GetInstance().CurWinGetList[i] * tmpChips;
             }
 
             if (needJump)
@@ -743,7 +743,7 @@ namespace Game6
         /// <param name="value"></param>
         public void SetTFBetValue(string value)
         {
-            mTFBetText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KET_GAME6_TEXT_BET);
+            mTFBetText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_BET);
             mTFBetText.GetComponentsInChildren<Text>()[1].text = string.IsNullOrEmpty(value) ? "error" : value + "X";
         }
 
@@ -777,7 +777,7 @@ namespace Game6
             }
             else
             {
-                mCashText.text = $"CASH: {value.ToKMBT()}";
+                mCashText.text = $"CASH: {NumberFormat.CoinFormat(value)}";
             }
         }
 
@@ -907,7 +907,7 @@ namespace Game6
             mJappyTween[(int)4] = null;
 
 
-            LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetSound(SoundKey.SevenPoker_JIPPY_LOOP));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_JIPPY_LOOP);
 
             bool showLast = false;
             for (int i = 0; i <= UIGame6Config.TWEEN_JAPPY_COUNT; i++)
@@ -974,13 +974,13 @@ namespace Game6
                 Color tmpColor = target.color;
                 target.color = Color.red;
                 LetNumberJump(jappyCount, target, true, false, null);
-                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetSound(SoundKey.SevenPoker_JIPPY_WIN));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_JIPPY_WIN);
                 if (soundAction != null)
                 {
                     soundAction();
                 }
             }
-            UIGame6Root.GetInstance().BtnRoundCompleteDirectly();
+            UIGame6Root.GetInstance().ShowSaveButton();
         }
 
         public void SetBonus(int blind, bool need, float startTime)
@@ -1005,7 +1005,7 @@ namespace Game6
         /// <param name="costTime"></param>
         private float OnlyWinTextJump(long targetCount, Text targetText, bool isAddComma = false, bool isAddLeftZero = false, UIGame6Config.CountJumpDelegate onCountJumpEvent = null, float startTime = 0, float costTime = -1)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayLoop(LMMonoSingleton<LocManager>.GetInstance().GetSound(SoundKey.SevenPoker_CHIPS_MOVETO_TABLE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CHIPS_MOVETO_TABLE);
             float allTime = 0;
             long curCount = -1;
             var strs = targetText.text.Split(':');
@@ -1111,7 +1111,7 @@ namespace Game6
                         .OnComplete(() =>
                         {
                             SetTextFormat(targetCount, targetText, isAddComma, isAddLeftZero, strs);
-                            LMMonoSingleton<SoundManager>.GetInstance().StopLoop();
+                            LMMonoSingleton<SoundManager>.GetInstance().StopAllSE();
                         });
 
                     mCountJumpTweenLst.Add(tempTween);

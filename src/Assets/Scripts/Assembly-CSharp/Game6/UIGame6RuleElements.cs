@@ -69,7 +69,7 @@ namespace Game6
 
         private void SetPgAct(bool a, bool b, bool c, bool d)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().Play2DSFX(LMMonoSingleton<LocManager>.GetInstance().GetSound(SoundKey.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
             mPg1.SetActive(a);
             mPg2.SetActive(b);
             mPg3.SetActive(c);
@@ -77,8 +77,8 @@ namespace Game6
 
         private void Close()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().Play2DSFX(LMMonoSingleton<LocManager>.GetInstance().GetSound(SoundKey.SevenPoker_CLICK));
-            UIManager.Hide(UIGame6Config.S_GAME6_RULERPAGE);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
+            UIManager.CloseUI(UIGame6Config.S_GAME6_RULERPAGE);
         }
 
         private void OnDestroy()

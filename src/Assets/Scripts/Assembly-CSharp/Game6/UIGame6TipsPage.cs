@@ -35,7 +35,7 @@ namespace Game6
         {
             if (Time.time - mStartPlayTime > mCloseCD)
             {
-                UIManager.Hide(UIGame6Config.S_GAME6_TIPSPAGE);
+                UIManager.CloseUI(UIGame6Config.S_GAME6_TIPSPAGE);
             }
         }
 

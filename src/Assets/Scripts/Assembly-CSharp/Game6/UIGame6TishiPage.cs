@@ -23,7 +23,7 @@ namespace Game6
         [SerializeField]
         private Text mContentText;
 
-        public MessageBoxCallback mCallback;
+        public MessageBoxEvent mCallback;
 
         private new void Start()
         {
@@ -48,38 +48,38 @@ namespace Game6
 
         private void HandleCloseEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().Play2DSFX(SoundConfig.ClickSound);
-            UIManager.Hide(UIGame6Config.S_GAME6_TISHIPAGE);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
+            UIManager.CloseUI(UIGame6Config.S_GAME6_TISHIPAGE);
         }
 
         private void HandleOkEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().Play2DSFX(SoundConfig.ClickSound);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
             if (mCallback != null)
             {
-                mCallback.Invoke(MessageBoxResult.OK);
+                mCallback.Invoke(MessageButtonType.OK);
             }
         }
 
         private void HandleSingleOkEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().Play2DSFX(SoundConfig.ClickSound);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
             if (mCallback != null)
             {
-                mCallback.Invoke(MessageBoxResult.OK);
+                mCallback.Invoke(MessageButtonType.OK);
             }
         }
 
         private void HandleCancelEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().Play2DSFX(SoundConfig.ClickSound);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
             if (mCallback != null)
             {
-                mCallback.Invoke(MessageBoxResult.CANCEL);
+                mCallback.Invoke(MessageButtonType.CANCEL);
             }
         }
 
-        public void OpenMessageBox(MessageBoxType type, string titleText, string strText, MessageBoxCallback callback)
+        public void OpenMessageBox(MessageBoxType type, string titleText, string strText, MessageBoxEvent callback)
         {
             mCallback = callback;
             mTitleText.text = titleText;
@@ -90,7 +90,7 @@ namespace Game6
                 mCancelButton.gameObject.SetActive(false);
                 mSingleOkButton.gameObject.SetActive(true);
             }
-            else if (type == MessageBoxType.enMessageBoxType_OK_CANCEL)
+            else if (type == MessageBoxType.enMessageBoxType_OK_CACNEL)
             {
                 mOkButton.gameObject.SetActive(true);
                 mCancelButton.gameObject.SetActive(true);

@@ -48,6 +48,7 @@ public class UIGame6Root : MonoBehaviour
     UIGame6UserBar mUserBar;
     [SerializeField]
     UIGame6ResultControl mGameResulet;
+    UIGame6ModuleManager mModuleManager = new UIGame6ModuleManager();
 
     [SerializeField]
     Sprite[] mLYMNumAry;
@@ -102,9 +103,9 @@ public class UIGame6Root : MonoBehaviour
 
     static UIGame6Root _instance;
 
-    const int EVENT_UPDATE_ROOM_DATA = 6;
-    const int EVENT_RECEIVE_SERVER_MSG = 9;
-    const int EVENT_ROOM_ENTER = 14;
+    const EventType EVENT_UPDATE_ROOM_DATA = EventType.Game6UpdateRoomData;
+    const EventType EVENT_RECEIVE_SERVER_MSG = EventType.Game6ServerMessage;
+    const EventType EVENT_ROOM_ENTER = EventType.Game6RoomEnter;
 
     const int SUB_CALL_IN = 1;
     const int SUB_CALL_OUT = 2;
@@ -186,12 +187,12 @@ public class UIGame6Root : MonoBehaviour
     void OnDestroy()
     {
         if(LMMonoSingleton<SoundManager>.GetInstanceWithoutCreate() != null)
-            LMMonoSingleton<SoundManager>.GetInstance().StopSound();
+            LMMonoSingleton<SoundManager>.GetInstance().BGMStop();
         if(LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().removeEventListener(EVENT_UPDATE_ROOM_DATA, OnUpdateRoomData);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().removeEventListener(EVENT_RECEIVE_SERVER_MSG, OnReceiveServerMsg);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().removeEventListener(EVENT_ROOM_ENTER, OnRoomEnterData);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EVENT_UPDATE_ROOM_DATA, OnUpdateRoomData);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EVENT_RECEIVE_SERVER_MSG, OnReceiveServerMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EVENT_ROOM_ENTER, OnRoomEnterData);
         } 
         RemoveBtnListener();
         ClearTextRef();
@@ -215,13 +216,13 @@ public class UIGame6Root : MonoBehaviour
         Screen.autorotateToLandscapeRight = true;
         Screen.autorotateToPortraitUpsideDown = false;
         //音效  
-        string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_BG);
-        LMMonoSingleton<SoundManager>.GetInstance().StartSound(soundname, true);
-        soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_GAME_IN);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().addEventListener(EVENT_UPDATE_ROOM_DATA, OnUpdateRoomData);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().addEventListener(EVENT_RECEIVE_SERVER_MSG, OnReceiveServerMsg);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().addEventListener(EVENT_ROOM_ENTER, OnRoomEnterData);
+        string soundname = ESoundType.SevenPoker_BG.ToString();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(soundname, true);
+        soundname = ESoundType.SevenPoker_GAME_IN.ToString();
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EVENT_UPDATE_ROOM_DATA, OnUpdateRoomData);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EVENT_RECEIVE_SERVER_MSG, OnReceiveServerMsg);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EVENT_ROOM_ENTER, OnRoomEnterData);
         AddBtnListener();
         mGameResulet.mMurniWin = OnMurinWin;
         mGameResulet.mJpWin = OnJippy;
@@ -229,17 +230,17 @@ public class UIGame6Root : MonoBehaviour
         mGameResulet.mOnlyWin = OnlyWin;
         mGameResulet.OnShowCard = showWinCard;
         mGameResulet.mShadowWin = ShadowWin;
-        mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().CanShowPayOption());
+        mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().getIsShowCashier());
 
-        if(LMMonoSingleton<LoginManager>.GetInstance().IsCurrencyWithoutCash())
+        if(LMMonoSingleton<LoginManager>.GetInstance().gChips)
         {
             mCashierButton.gameObject.SetActive(false);
         }
         ReInitWhatHave();
-        LMMonoSingleton<LobbyManager>.GetInstance().GetRoomMsgList().Clear();    // When game in, clear all of the room news
+        LMMonoSingleton<LobbyManager>.GetInstance().GetCachedGameMessages().Clear();    // When game in, clear all of the room news
         
         //Open Tips
-        ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetGameText(Game6LanguageKey.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, CoinToCash.ToString()).Replace(INFO_CHIPS, "1"));
+        ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, CoinToCash.ToString()).Replace(INFO_CHIPS, "1"));
 
         CurGameType = enCurGameType.SPROT;
         OnChangeGameTypeBtnClick();
@@ -304,28 +305,28 @@ public class UIGame6Root : MonoBehaviour
 
     void ExitBtnClick()
     {
-        string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_CLICK);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+        string soundname = ESoundType.SevenPoker_CLICK.ToString();
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         LMMonoSingleton<GameManager>.GetInstance().SetBackFunction(EFunctionType.enFunc_SevenPage);
         LMMonoSingleton<GameManager>.GetInstance().SetBackRoomGameID(CurRoomGameID);
-        OpenMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LanguageKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LanguageKey.KEY_ESCAPE_TABLE), OnExitConfirm);
+        OpenMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), OnExitConfirm);
     }
-    void OnExitConfirm(MessageBoxButtonType type)
+    void OnExitConfirm(MessageButtonType type)
     {
         mModuleManager.CloseModule(UIGame6Config.S_GAME6_TISHIPAGE);
-        if (type == MessageBoxButtonType.Ok)
+        if (type == MessageButtonType.OK)
         {
             LMMonoSingleton<GameManager>.GetInstance().SetBackFunction(EFunctionType.enFunc_SevenPage);
             LMMonoSingleton<GameManager>.GetInstance().SetBackRoomGameID(CurRoomGameID);
             mModuleManager.OpenModule(mModuleManager.mLoadingPage, false);
             string ms = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY() { cmd = 32 });
-            ClientHandler.SendMessage(ms, false);
+            __GameNetManager.SendMsg(ms, false);
         }
     }
     void CashierBtnClick()
     {
-        string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_CLICK);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+        string soundname = ESoundType.SevenPoker_CLICK.ToString();
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         Debug.Log("cashier button click");
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
@@ -359,23 +360,23 @@ public class UIGame6Root : MonoBehaviour
     {
         if (10 - cardType == 0)
         {
-            string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_CARDTYPE_ROYALFLUSH);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+            string soundname = ESoundType.SevenPoker_CARDTYPE_ROYALFLUSH.ToString();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         }
         else if (10 - cardType == 1)
         {
-            string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_CARDTYPE_5OFKIND);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+            string soundname = ESoundType.SevenPoker_CARDTYPE_5OFKIND.ToString();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         }
         else if (10 - cardType == 2)
         {
-            string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_CARDTYPE_STRAIGHTFLUSH);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+            string soundname = ESoundType.SevenPoker_CARDTYPE_STRAIGHTFLUSH.ToString();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         }
         else if (10 - cardType == 3)
         {
-            string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_CARDTYPE_4OFKIND);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+            string soundname = ESoundType.SevenPoker_CARDTYPE_4OFKIND.ToString();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         }
         PlayJoppyEffect((UIGame6Chips.enJoppyType)(10 - cardType));
         mGameChips.SetOnlyWin(coin, cardType);
@@ -398,8 +399,8 @@ public class UIGame6Root : MonoBehaviour
     }
     void WinFull(long coin)
     {
-        string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_FUL_GOLD);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+        string soundname = ESoundType.SevenPoker_FUL_GOLD.ToString();
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         mCardPoker.ShowFulWin();
         mSprotPoker.ShowFulWin();
         mGameChips.SetFullWin(coin);
@@ -421,14 +422,8 @@ public class UIGame6Root : MonoBehaviour
     }
     void SendChangeGameType(int coinToCash, int callInCash, long coin, int type)
     {
-        if (type == 2)
-        {
-            SendCallOut(1);
-        }
-        else
-        {
-            SendCallIn(1);
-        }
+        GameObject gameObj = mModuleManager.OpenModule(UIGame6Config.S_GAME6_CHIPSPAGE, false);
+        gameObj.GetComponent<UIGame6ButChipsPage>().OpenBuyChipPage(coinToCash, callInCash, coin, type);
     }
     #endregion
 
@@ -501,7 +496,7 @@ public class UIGame6Root : MonoBehaviour
         {
             CS_SUBS_SET_FULL kMsg = new CS_SUBS_SET_FULL();
             string msg = JsonUtility.ToJson(kMsg);
-            mModuleManager.SendClientMessage(SCMD.CMD_GAME_MESSAGE, CurRoomGameID, SUB_GET_WIN, msg);
+            mModuleManager.SendClientMessage(CmdType.CMD_GAME_MESSAGE, CurRoomGameID, SUB_GET_WIN, msg);
         }
     }
     #endregion
@@ -512,26 +507,26 @@ public class UIGame6Root : MonoBehaviour
         mModuleManager.OpenModule(mModuleManager.mRefreshPage, false);
         SC_SUBS_REFRESH_BALANCE kMsg = new SC_SUBS_REFRESH_BALANCE();
         string msg = JsonUtility.ToJson(kMsg);
-        mModuleManager.SendClientMessage(SCMD.CMD_GAME_MESSAGE, CurRoomGameID, SUB_REFRESH_BALANCE, msg);
+        mModuleManager.SendClientMessage(CmdType.CMD_GAME_MESSAGE, CurRoomGameID, SUB_REFRESH_BALANCE, msg);
     }
     public void SendSetFul(int card)
     {
         CS_SUBS_SET_FULL kMsg = new CS_SUBS_SET_FULL() { card = card };
         string msg = JsonUtility.ToJson(kMsg);
-        mModuleManager.SendClientMessage(SCMD.CMD_GAME_MESSAGE, CurRoomGameID, SUB_SET_FUL, msg);
+        mModuleManager.SendClientMessage(CmdType.CMD_GAME_MESSAGE, CurRoomGameID, SUB_SET_FUL, msg);
     }
     public void SendCallOut(int count)
     {
         CS_SUBS_CALL_IN kMsg = new CS_SUBS_CALL_IN() { nowCoin = CurJetton, callCoinCount = count };
         string msg = JsonUtility.ToJson(kMsg);
-        mModuleManager.SendClientMessage(SCMD.CMD_GAME_MESSAGE, CurRoomGameID, SUB_CALL_OUT, msg);
+        mModuleManager.SendClientMessage(CmdType.CMD_GAME_MESSAGE, CurRoomGameID, SUB_CALL_OUT, msg);
         print("call out + " + msg);
     }
     public void SendCallIn(int count)
     {
         CS_SUBS_CALL_IN kMsg = new CS_SUBS_CALL_IN() { nowCoin = CurJetton, callCoinCount = count };
         string msg = JsonUtility.ToJson(kMsg);
-        mModuleManager.SendClientMessage(SCMD.CMD_GAME_MESSAGE, CurRoomGameID, SUB_CALL_IN, msg);
+        mModuleManager.SendClientMessage(CmdType.CMD_GAME_MESSAGE, CurRoomGameID, SUB_CALL_IN, msg);
         print("call in + " + msg);
     }
     public bool SendBet(int betType)
@@ -543,7 +538,7 @@ public class UIGame6Root : MonoBehaviour
         print(DateTime.Now.Second + ":" + DateTime.Now.Millisecond + ":-----------------------send bet----------------------------------");
         CS_SUBS_SEND_BET kMsg = new CS_SUBS_SEND_BET() { betType = betType };
         string msg = JsonUtility.ToJson(kMsg);
-        mModuleManager.SendClientMessage(SCMD.CMD_GAME_MESSAGE, CurRoomGameID, SUB_SEND_BET, msg);
+        mModuleManager.SendClientMessage(CmdType.CMD_GAME_MESSAGE, CurRoomGameID, SUB_SEND_BET, msg);
         OnBetSent();
         return true;
     }
@@ -551,7 +546,7 @@ public class UIGame6Root : MonoBehaviour
     {
         CS_SUBS_SEND_BET kMsg = new CS_SUBS_SEND_BET() { betType = betType };
         string msg = JsonUtility.ToJson(kMsg);
-        mModuleManager.SendClientMessage(SCMD.CMD_GAME_MESSAGE, CurRoomGameID, SUB_SEND_BET, msg);
+        mModuleManager.SendClientMessage(CmdType.CMD_GAME_MESSAGE, CurRoomGameID, SUB_SEND_BET, msg);
         OnBetSent();
         return true;
     }
@@ -560,13 +555,13 @@ public class UIGame6Root : MonoBehaviour
         print("----------------------------send save-----------------------------");
         CS_SUBS_SEND_BET kMsg = new CS_SUBS_SEND_BET();
         string msg = JsonUtility.ToJson(kMsg);
-        mModuleManager.SendClientMessage(SCMD.CMD_GAME_MESSAGE, CurRoomGameID, SUB_SAVE, msg);
+        mModuleManager.SendClientMessage(CmdType.CMD_GAME_MESSAGE, CurRoomGameID, SUB_SAVE, msg);
     }
     void OnBetSent()
     {
         mUserBar.HideBFButton();
         CurLogicSeq = CurLogicSeq + 1;
-        ClientHandler.SetLastActiveTime(Time.realtimeSinceStartup);
+        __GameNetManager.SetLastActiveTime(Time.realtimeSinceStartup);
     }
     public void ShowSaveButton()
     {
@@ -588,10 +583,10 @@ public class UIGame6Root : MonoBehaviour
             }
         }
     }
-    void SendTiShi(MessageBoxButtonType opt)
+    void SendTiShi(MessageButtonType opt)
     {
         mModuleManager.CloseModule(UIGame6Config.S_GAME6_TISHIPAGE);
-        if (opt == MessageBoxButtonType.Ok)
+        if (opt == MessageButtonType.OK)
         {
             SendCallOut(1);
         }
@@ -613,7 +608,7 @@ public class UIGame6Root : MonoBehaviour
         }
     }
     void OpenMessageBox(MessageBoxType messageBoxType,
-        string title, string text, MessageBoxCallback callback)
+        string title, string text, MessageBoxEvent callback)
     {
         GameObject gameObj = mModuleManager.OpenModule(UIGame6Config.S_GAME6_TISHIPAGE, false);
         UIGame6TishiPage tp = gameObj.GetComponent<UIGame6TishiPage>();
@@ -639,7 +634,7 @@ public class UIGame6Root : MonoBehaviour
     }
     void OnRoomEnterData(int eventId, object data)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body enterData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterData();
+        ClientProto.SC_CMD_ROOM_ENTER_body enterData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (enterData == null)
         {
             return;
@@ -737,8 +732,8 @@ public class UIGame6Root : MonoBehaviour
         {
             Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + CurLogicSeq);
             CurLogicSeq = -1;
-            ClientHandler.SetLastActiveTime(Time.realtimeSinceStartup + 2f);
-            ClientHandler.Reconnect();
+            __GameNetManager.SetLastActiveTime(Time.realtimeSinceStartup + 2f);
+            __GameNetManager.Reconnect();
             return true;
         }
         CurLogicSeq = logicSeq;
@@ -748,8 +743,8 @@ public class UIGame6Root : MonoBehaviour
     {
         if (kMsg.nowCoin == 0L)
         {
-            string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_CHIPS_TAKEOUT);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+            string soundname = ESoundType.SevenPoker_CHIPS_TAKEOUT.ToString();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         }
         else if (IsStart)
         {
@@ -786,7 +781,7 @@ public class UIGame6Root : MonoBehaviour
             CurCash = kMsg.allPacketJetton;
             mGameChips.SetTFCrditValue(kMsg.totalJetton, true, true, false, 0f, -1f, false);
             mGameChips.SetCash(kMsg.allPacketJetton, false);
-            mGameChips.SetChipsCount((EPoker7GameState)kMsg.mGameState, true, kMsg.betLists);
+            mGameChips.SetChipsCount((enGameState)kMsg.mGameState, true, kMsg.betLists);
             mGameChips.SetChipsPrize(kMsg.murniWinGet);
         }
     }
@@ -818,14 +813,14 @@ public class UIGame6Root : MonoBehaviour
         }
         StopAllEffectCoroutine(true);
         CloseAllGameModule();
-        LMMonoSingleton<SoundManager>.GetInstance().StopAllLoopSfx();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllSE();
         mUserBar.ShowFulButton(false);
         IsStart = false;
         long num = kMsg.nowPlayer.jpWin + kMsg.nowPlayer.murniWin + kMsg.nowPlayer.winJetton + kMsg.nowPlayer.fullWin + kMsg.nowPlayer.shadowWin;
         CurJetton = CurJetton + num;
         IsCountWin = true;
         mGameChips.Init(false);
-        mGameChips.SetChipsCount(EPoker7GameState.enGameState_sendCard_4, false, CurBetList);
+        mGameChips.SetChipsCount(enGameState.enGameState_sendCard_4, false, CurBetList);
         mUserBar.Init(EGAMESTATE.Watcher, false);
         mCardPoker.StopCardAnimator();
         mSprotPoker.StopCardAnimator();
@@ -849,7 +844,7 @@ public class UIGame6Root : MonoBehaviour
         {
             mGameChips.SetValueRed(10 - kMsg.cardType, kMsg.nowPlayer.winJetton);
         }
-        LMMonoSingleton<SoundManager>.GetInstance().StopAllLoopSfx();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllSE();
         PlayWinSound(num);
         EndWinCor = StartCoroutine(PlayEndWinAni(kMsg));
     }
@@ -858,13 +853,13 @@ public class UIGame6Root : MonoBehaviour
         bool isBigWin = winCount > 100000L;
         if (isBigWin)
         {
-            string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_GAME_WIN_BIG);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+            string soundname = ESoundType.SevenPoker_GAME_WIN_BIG.ToString();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         }
         else
         {
-            string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_GAME_WIN);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+            string soundname = ESoundType.SevenPoker_GAME_WIN.ToString();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         }
     }
     IEnumerator PlayEndWinAni(SC_SUBS_COMP_CARDS_RES kMsg)
@@ -940,12 +935,12 @@ public class UIGame6Root : MonoBehaviour
         CurJetton = kMsg.nowPlayer.totalJetton;
         CurGameUniqueID = kMsg.gameUniqueId;
         mGameChips.SetChipsPrize(kMsg.murniWinGet);
-        if (kMsg.gameStatus == EPoker7GameState.enGameState_waitStart_0)
+        if (kMsg.gameStatus == enGameState.enGameState_waitStart_0)
         {
             ClearUp();
             mGameChips.SetTFCrditValue(0L, false, true, false, 0f, -1f, false);
         }
-        else if (kMsg.gameStatus == EPoker7GameState.enGameState_waitBet_1)
+        else if (kMsg.gameStatus == enGameState.enGameState_waitBet_1)
         {
             IsStart = true;
             StartWaitBet();
@@ -962,19 +957,19 @@ public class UIGame6Root : MonoBehaviour
         if (!kMsg.result)
         {
             mModuleManager.CloseModule(mModuleManager.mLoadingPage);
-            GameManager.ShowReasonTip(kMsg.reason, GameManager.ETipType.enType_Tip, string.Empty);
+            GameManager.tran(GameManager.tran(kMsg.reason), GameManager.MsgType.enType_Tip);
         }
         else if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id.CompareTo(kMsg.levelPlayerId) == 0)
         {
             if (kMsg.jetton > -999999999L)
             {
-                LMMonoSingleton<LoginManager>.GetInstance().UpdateCoin(kMsg.jetton);
+                LMMonoSingleton<LoginManager>.GetInstance().setAllCoin(kMsg.jetton);
             }
-            if (StateManager.GetCurStateName() == "CStateGame")
+            if (__StateStack._NowStateScriptName() == "CStateGame")
             {
-                StateManager.ChangeState("CStateHome", false);
+                __StateStack.SwitchState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
-                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.GetReasonText(kMsg.reason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.tran(kMsg.reason));
                 Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason() + ":");
                 if (LoginManager.IsVerticalMode)
                 {
@@ -991,8 +986,8 @@ public class UIGame6Root : MonoBehaviour
                     }
                 }
             }
-            string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(ESoundType.SevenPoker_GAME_OUT);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+            string soundname = ESoundType.SevenPoker_GAME_OUT.ToString();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
         }
     }
     #endregion
@@ -1154,7 +1149,7 @@ public class UIGame6Root : MonoBehaviour
     }
     void ClearUp()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().StopAllLoopSfx();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllSE();
         ClearUpGameData();
         PlayWaitingCardAni(new int[0]);
         mUserBar.ShowCoinButton(false, false, 1);
@@ -1163,7 +1158,7 @@ public class UIGame6Root : MonoBehaviour
     }
     void StartWaitBet()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().StopAllLoopSfx();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllSE();
         ClearUpGameData();
         mGameChips.SetTFCrditValue(CurJetton, false, true, false, 0f, -1f, false);
         mUserBar.SetGameStart();
@@ -1182,7 +1177,7 @@ public class UIGame6Root : MonoBehaviour
         IsCountWin = false;
         mTishiText.gameObject.SetActive(false);
         CurCard = CurPlayerInfo.holeCards;
-        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetGameText(Game6LanguageKey.KEY_GAME6_INFO_ROOM) + " " + CurRoomID;
+        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_ROOM) + " " + CurRoomID;
         mPlayerNameText.text = CurPlayerInfo.playerNickName;
         mUniqueIdText.text = UIGame6Config.GetPeriodeStr(CurGameUniqueID);
         if (CurPlayerInfo.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
@@ -1204,7 +1199,7 @@ public class UIGame6Root : MonoBehaviour
     }
     void ReInitWhatHave()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body enterData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterData();
+        ClientProto.SC_CMD_ROOM_ENTER_body enterData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (enterData == null)
         {
             return;
@@ -1254,7 +1249,7 @@ public class UIGame6Root : MonoBehaviour
         mStopWinButoon.gameObject.SetActive(false);
         mTishiText.gameObject.SetActive(false);
         mViewModeText.gameObject.SetActive(false);
-        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetGameText(Game6LanguageKey.KEY_GAME6_INFO_ROOM) + " " + CurRoomID;
+        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_ROOM) + " " + CurRoomID;
         mPlayerNameText.text = CurPlayerInfo.playerNickName;
         mUniqueIdText.text = UIGame6Config.GetPeriodeStr(CurGameUniqueID);
         if (CurPlayerInfo.playerid != null && CurPlayerInfo.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
@@ -1273,7 +1268,7 @@ public class UIGame6Root : MonoBehaviour
             mGameChips.HideCash();
             mCurGameState = EGAMESTATE.Watcher;
             mViewModeText.gameObject.SetActive(true);
-            ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetGameText(Game6LanguageKey.KEY_GAME6_INFO_PALYING));
+            ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_PALYING));
         }
         mCardPoker.Init(CurPlayerInfo.holeCards, false);
         mSprotPoker.Init(CurPlayerInfo.holeCards, false);
@@ -1281,7 +1276,7 @@ public class UIGame6Root : MonoBehaviour
         mGameChips.SetChipsInfo(roomData.gameStatus);
         mGameChips.SetTFBetValue(CoinToCash.ToString());
         mUserBar.Init(mCurGameState, true);
-        if (roomData.gameStatus.gameStatus == EPoker7GameState.enGameState_waitStart_0)
+        if (roomData.gameStatus.gameStatus == enGameState.enGameState_waitStart_0)
         {
             IsStart = false;
             PlayWaitingCardAni(new int[0]);
@@ -1290,7 +1285,7 @@ public class UIGame6Root : MonoBehaviour
             mUserBar.ShowBetFoldButton(true, false, false, false);
             mUserBar.ShowFulButton(false);
         }
-        else if (roomData.gameStatus.gameStatus == EPoker7GameState.enGameState_waitBet_1)
+        else if (roomData.gameStatus.gameStatus == enGameState.enGameState_waitBet_1)
         {
             IsStart = true;
             mUserBar.ShowCoinButton(false, true, 2);
@@ -1299,23 +1294,23 @@ public class UIGame6Root : MonoBehaviour
             mCardPoker.ShowLogo(true);
             mSprotPoker.ShowLogo(true);
         }
-        else if (roomData.gameStatus.gameStatus == EPoker7GameState.enGameState_CompareCard)
+        else if (roomData.gameStatus.gameStatus == enGameState.enGameState_CompareCard)
         {
             CurCard = roomData.gameStatus.gameResult.cardList;
             CurJetton = roomData.gameStatus.gameResult.nowPlayer.totalJetton;
             mUserBar.ShowCoinButton(false, false, 3);
             SC_SUBS_GAME_STATUS gameStatus = roomData.gameStatus;
-            mGameChips.SetChipsCount(EPoker7GameState.enGameState_waitBet_3, false, gameStatus.nowPlayer.betLists);
+            mGameChips.SetChipsCount(enGameState.enGameState_waitBet_3, false, gameStatus.nowPlayer.betLists);
             mGameChips.SetTFCrditValue(gameStatus.gameResult.nowPlayer.totalJetton, false, true, false, 0f, -1f, false);
             ReceiveAIShowCard(gameStatus.gameResult, true);
         }
-        else if (roomData.gameStatus.gameStatus == EPoker7GameState.enGameState_CompareCard_2)
+        else if (roomData.gameStatus.gameStatus == enGameState.enGameState_CompareCard_2)
         {
             CurCard = roomData.gameStatus.gameResult.cardList;
             CurJetton = roomData.gameStatus.gameResult.nowPlayer.totalJetton;
             mUserBar.ShowCoinButton(false, false, 3);
             SC_SUBS_GAME_STATUS gameStatus = roomData.gameStatus;
-            mGameChips.SetChipsCount(EPoker7GameState.enGameState_waitBet_3, false, gameStatus.nowPlayer.betLists);
+            mGameChips.SetChipsCount(enGameState.enGameState_waitBet_3, false, gameStatus.nowPlayer.betLists);
             mGameChips.SetTFCrditValue(gameStatus.gameResult.nowPlayer.totalJetton, false, true, false, 0f, -1f, false);
             ReceiveAIShowWin(gameStatus.gameResult);
         }
@@ -1328,7 +1323,7 @@ public class UIGame6Root : MonoBehaviour
         }
         if (enterData.isReconnect)
         {
-            ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetGameText(Game6LanguageKey.KEY_GAME6_REVERT_OVER));
+            ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_REVERT_OVER));
             enterData.isReconnect = false;
         }
         if (CurPlayerInfo.playerid == null)
@@ -1392,14 +1387,14 @@ public class UIGame6Root : MonoBehaviour
     {
         if (IsPlayBGEffectSound)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().ResumeSound();
+            LMMonoSingleton<SoundManager>.GetInstance().UnPauseBGM();
         }
         mEffectAudioSource.clip = clip;
         mEffectAudioSource.Play();
     }
     void StopEffectSound()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().StopSound();
+        LMMonoSingleton<SoundManager>.GetInstance().BGMStop();
         mEffectAudioSource.Stop();
         mEffectAudioSource.clip = null;
     }
@@ -1411,7 +1406,7 @@ public class UIGame6Root : MonoBehaviour
             mWinEffectButton.GetComponentsInChildren<Image>()[1].sprite = mWinEffectBGMuteSprite;
             mEffectAudioSource.mute = true;
             if (mEffectAudioSource.isPlaying)
-                LMMonoSingleton<SoundManager>.GetInstance().StopSound();
+                LMMonoSingleton<SoundManager>.GetInstance().BGMStop();
         }
         else
         {
@@ -1419,7 +1414,7 @@ public class UIGame6Root : MonoBehaviour
             mWinEffectButton.GetComponentsInChildren<Image>()[1].sprite = mWinEffectBGPlaySprite;
             mEffectAudioSource.mute = false;
             if (mEffectAudioSource.isPlaying)
-                LMMonoSingleton<SoundManager>.GetInstance().ResumeSound();
+                LMMonoSingleton<SoundManager>.GetInstance().UnPauseBGM();
         }
     }
     void UpdateAudioBtn()
@@ -1430,22 +1425,22 @@ public class UIGame6Root : MonoBehaviour
         {
             if (mEffectAudioSource.isPlaying)
             {
-                if (LMMonoSingleton<SoundManager>.GetInstance().IsBGMute())
+                if (!LMMonoSingleton<SoundManager>.GetInstance().IsBGMPlaying())
                 {
-                    LMMonoSingleton<SoundManager>.GetInstance().ResumeSound();
+                    LMMonoSingleton<SoundManager>.GetInstance().UnPauseBGM();
                 }
             }
             else
             {
-                if (!LMMonoSingleton<SoundManager>.GetInstance().IsBGMute())
+                if (!!LMMonoSingleton<SoundManager>.GetInstance().IsBGMPlaying())
                 {
-                    LMMonoSingleton<SoundManager>.GetInstance().StopSound();
+                    LMMonoSingleton<SoundManager>.GetInstance().BGMStop();
                 }
             }        
         }else{
-            if (!LMMonoSingleton<SoundManager>.GetInstance().IsBGMute())
+            if (!!LMMonoSingleton<SoundManager>.GetInstance().IsBGMPlaying())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().StopSound();
+                LMMonoSingleton<SoundManager>.GetInstance().BGMStop();
             }
         }
     }
@@ -1454,8 +1449,8 @@ public class UIGame6Root : MonoBehaviour
         ESoundType soundType = ESoundType.SevenPoker_GAME_IN;
         while (true)
         {
-            string soundname = LMMonoSingleton<LocManager>.GetInstance().GetSoundType(soundType);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(soundname);
+            string soundname = soundType.ToString();
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(soundname);
             print("cur sound is " + soundname);
             yield return new WaitForSeconds(5f);
             if (soundType == ESoundType.SevenPoker_JIPPY_LOOP)

@@ -75,22 +75,22 @@ namespace Game6
         }
         void HandleSelectEvent(Button btn)
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioEffectInfoByKey(AduioEffectKey.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
             ChangeButtonSelect(mSelectBtn);
             ChangeButtonSelect(btn);
             mSelectBtn = btn;
         }
         void HandleConfirmEvent()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioEffectInfoByKey(AduioEffectKey.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLICK);
             HandleCloseEvent();
-            UIGame6Root.Instance().UpdataInfo(int.Parse( mSelectBtn.name));
+            UIGame6Root.GetInstance().SendSetFul(int.Parse( mSelectBtn.name));
             mSelectBtn = null;
         }
         void HandleCloseEvent()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioEffectInfoByKey(AduioEffectKey.SevenPoker_CLOSE));
-            UIResourceManager.GetInstance().PopView(UIGame6Config.S_GAME6_EDITFULPAGE);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLOSE);
+            UIManager.CloseUI(UIGame6Config.S_GAME6_EDITFULPAGE);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Game6
             mPeriodeText = null;
             if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
             {
-                GlobalEventNotify.GetInstance().RemoveListener((int)CMD.CMD_GAMEHISTORY_POKER7, HandleQueryHistoryEvent);
+                GlobalEventNotify.GetInstance().RemoveEvent(EventType.Game6RoomHistory, HandleQueryHistoryEvent);
             }
         }
         /// <summary>
@@ -59,21 +59,21 @@ namespace Game6
             mLeftRootObj.SetActive(false);
             mRightRootObj.SetActive(false);
             mHistoryIdText.text = historyId.ToString().PadLeft(3, '0');
-            GlobalEventNotify.GetInstance().RemoveListener((int)CMD.CMD_GAMEHISTORY_POKER7,HandleQueryHistoryEvent);
-            GlobalEventNotify.GetInstance().AddListener((int)CMD.CMD_GAMEHISTORY_POKER7, HandleQueryHistoryEvent);
-            var param = new CS_CMD_QUERY_GAMEHISTORY_POKER7()
+            GlobalEventNotify.GetInstance().RemoveEvent(EventType.Game6RoomHistory, HandleQueryHistoryEvent);
+            GlobalEventNotify.GetInstance().AddEvent(EventType.Game6RoomHistory, HandleQueryHistoryEvent);
+            var param = new Poker7Proto.CS_CMD_QUERY_GAMEHISTORY_POKER7()
             {
-                cmd = (int)CMD.CMD_QUERY_GAMEHISTORY_POKER7,
+                cmd = (int)CmdType.CMD_GAME_MESSAGE,
                 gameid = gameId.ToString(),
                 roomid = historyId
             };
             string json = JsonUtility.ToJson(param);
-            NetWorkMsg.OnSendMessage(json);
+            JokerPokerHandle.Send(param.gameid, Poker7Proto.Poker7Cmd.ROOM_HISTORY, json);
         }
         void HandleCloseEvent()
         {
-            SoundManager.GetInstance().PlayEffect(AduioEffectKey.S_SOUND_COMMON_CUIT);
-            UIResourceManager.GetInstance().PopView(UIGame6Config.S_GAME6_HISTORYPAGE);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+            UIManager.CloseUI(UIGame6Config.S_GAME6_HISTORYPAGE);
         }
         void AddButtonListener()
         {
@@ -92,8 +92,8 @@ namespace Game6
         void HandleQueryHistoryEvent(int cmd, object param)
         {
             //下载完成
-            UIResourceManager.GetInstance().PopView(UIResourceManager.S_WAIT_VIEW);
-            RSP_CMD_GAMEHISTORY_POKER7 msg = (RSP_CMD_GAMEHISTORY_POKER7)param;
+            UIManager.CloseUI(UIManager.WaitingUI);
+            Poker7Proto.RSP_CMD_GAMEHISTORY_POKER7 msg = (Poker7Proto.RSP_CMD_GAMEHISTORY_POKER7)param;
             historyItemsLst = new List<HistoryItem>();
             if (msg.msg == null)
             {
@@ -208,17 +208,17 @@ namespace Game6
                 mPeriodeText.text = UIGame6Config.GetPeriodeStr(historyInfo.Periode);
             }
             mPlayerText.text = (historyInfo.PlayerName);
-            mBetText.text = LocManager.GetInstance().GetTextValue(LocalString.KEY_GAME6_HISTORYPAGE_BET) + TransNum.FormatMoney(historyInfo.Bet);
-            mScoreText.text = LocManager.GetInstance().GetTextValue(LocalString.KEY_GAME6_HISTORYPAGE_SCORE) +TransNum.FormatMoney( historyInfo.Score);
-            mDateText.text = LocManager.GetInstance().GetTextValue(LocalString.KEY_GAME6_HISTORYPAGE_DATE) + historyInfo.Date;
+            mBetText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_BET) + NumberFormat.CoinFormat(historyInfo.Bet);
+            mScoreText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_SCORE) +NumberFormat.CoinFormat( historyInfo.Score);
+            mDateText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_DATE) + historyInfo.Date;
             mPlayerText.GetComponent<RectTransform>().sizeDelta = new Vector2(mPlayerText.preferredWidth, mPlayerText.GetComponent<RectTransform>().sizeDelta.y);
             if (historyInfo.Tipe.CompareTo("m4K") != 0 && historyInfo.Tipe.CompareTo("m4Kf") != 0 && historyInfo.Tipe.CompareTo("4K") != 0 && historyInfo.Tipe.CompareTo("4Kf") != 0 && historyInfo.Tipe.CompareTo("FUL") != 0 && historyInfo.Tipe.CompareTo("JP4K") != 0 && historyInfo.Tipe.CompareTo("JP4Kf") != 0)
             {
-                mTypeText.text =LocManager.GetInstance().GetTextValue(LocalString.KEY_GAME6_HISTORYPAGE_TIPE) + "<color=#FF0000FF>" + historyInfo.Tipe + "</color>";
+                mTypeText.text =LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_TIPE) + "<color=#FF0000FF>" + historyInfo.Tipe + "</color>";
             }
             else
             {
-                mTypeText.text = LocManager.GetInstance().GetTextValue(LocalString.KEY_GAME6_HISTORYPAGE_TIPE) + historyInfo.Tipe;
+                mTypeText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_TIPE) + historyInfo.Tipe;
             }
             Array.Sort(historyInfo.KeyCard);
             if (historyInfo.Card != null)
@@ -228,7 +228,7 @@ namespace Game6
                     if (i < historyInfo.Card.Length)
                     {
                         mCardImage[i].gameObject.SetActive(true);
-                        mCardImage[i].sprite = UIGame6Config.GetPokerSprite(historyInfo.Card[i]);
+                        mCardImage[i].sprite = UIGame6Root.GetPokerFormIdx(historyInfo.Card[i]);
                         mCardImage[i].color = SelectIndex(historyInfo.KeyCard, historyInfo.Card[i]) == -1 ? Color.gray : Color.white;
                     }
                     else

@@ -111,7 +111,7 @@ namespace Game6
 
 		private void SetCashText(long a)
 		{
-			mCashText.text = countText + AbstractModel.MoneyFormat(a);
+			mCashText.text = countText + NumberFormat.CoinFormat(a);
 		}
 
 		private void AddTenChips()
@@ -124,11 +124,11 @@ namespace Game6
 			{
 				if (enCurType == ENCurType.CoinOut)
 				{
-					UIGame6Root.GetInstance().RequestCoinOut(_mCurChips / oneCashCoin);
+					UIGame6Root.GetInstance().SendCallOut(_mCurChips / oneCashCoin);
 				}
 				else
 				{
-					UIGame6Root.GetInstance().RequestCoinIn(_mCurChips / oneCashCoin);
+					UIGame6Root.GetInstance().SendCallIn(_mCurChips / oneCashCoin);
 				}
 				HandleCloseEvent();
 			}
@@ -176,19 +176,19 @@ namespace Game6
 
 			if (enCurType == ENCurType.CoinOut)
 			{
-				mTitleText.text = LocManager.GetInstance().GetText(global::c.KEY_GAME6_BUYCHIPS_TITLE_COINOUT);
-				countText = LocManager.GetInstance().GetText(global::c.KEY_GAME6_BUYCHIPS_COIN);
+				mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUYCHIPS_TITLE_COINOUT);
+				countText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUYCHIPS_COIN);
 			}
 			else
 			{
-				mTitleText.text = LocManager.GetInstance().GetText(global::c.KEY_GAME6_BUYCHIPS_TITLE_COININ);
-				countText = LocManager.GetInstance().GetText(global::c.KEY_GAME6_BUYCHIPS_CASH);
+				mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUYCHIPS_TITLE_COININ);
+				countText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUYCHIPS_CASH);
 			}
 
 			SetCashText(c);
 
 			mBuyCountText.text = string.Empty + 0;
-			mRatioText.text = LocManager.GetInstance().GetText(global::c.KEY_GAME6_BUYCHIPS_COIN) + " = " + a + ": 1";
+			mRatioText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUYCHIPS_COIN) + " = " + a + ": 1";
 			this._mCurChips = 0;
 			this._mAllChips = c;
 			this.AllValue = c;
@@ -274,8 +274,8 @@ namespace Game6
 		}
 		private void HandleCloseEvent()
 		{
-			AppMapConst.LoadAssetFromResources(UIGame6Config.S_GAME6_CHIPSPAGE);
-			SoundManager.GetInstance().PlayUIOpenSound(LocManager.GetInstance().GetSoundKey(bh.SevenPoker_CLOSE));
+			UIManager.CloseUI(UIGame6Config.S_GAME6_CHIPSPAGE);
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_CLOSE);
 		}
 	}
 }

@@ -259,7 +259,7 @@ public static partial class __GameNetManager
             
             }else if (UIGame6Root.GetInstance() != null)
             {
-                seq = UIGame6Root.GetInstance().mHeartBeatLogicSeq;
+                seq = UIGame6Root.GetInstance().GetLogicSeq();
             }
             else if (Game7.UIGame7Root.Instance != null)
             {
