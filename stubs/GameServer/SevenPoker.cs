@@ -377,7 +377,7 @@ namespace GameServer
         }
 
         // Rounds with no win to take go on to the next after their pause; players whose connection is gone leave
-        // the watchers (the player keeps the machine to resume it).
+        // the watchers; the player keeps the machine to resume it, unless it has no credits and no round.
         private void SevenTick()
         {
             if (listener == null)
@@ -392,7 +392,12 @@ namespace GameServer
                     foreach (SevenMachine m in sevenMachines.Values)
                     {
                         m.Watchers.RemoveAll(w => w.Loop != null && w.Loop.IsCompleted);
-                        if (m.Player != null && m.Player.Loop != null && m.Player.Loop.IsCompleted) m.Player = null;
+                        if (m.Player != null && m.Player.Loop != null && m.Player.Loop.IsCompleted)
+                        {
+                            // nothing to resume (no credits, no round): the machine is free again
+                            if (m.Credits == 0 && (m.State == 1 || m.State == 3)) SevenLeave(m, m.Player);
+                            m.Player = null;
+                        }
                         if (DateTime.UtcNow >= m.NextRound) SevenNewRound(m, pushes);
                     }
                 Send(pushes);
