@@ -4,12 +4,12 @@
 // jackpots of the big hands at four bets and the big hands of today), entering (cmd 41; the player of the machine
 // entering again resumes it) and leaving (cmd 32: refused while a round is on or credits are left), and the game
 // messages (cmd 9, gameid "6"): 1 call in (cash to credits: callCoinCount steps of callInCoin credits, each credit
-// coinToCash cash), 2 call out (credits back to cash), 3 set FUL (the rank whose full house pays the FUL bonus),
-// 4 a bet (betType 5: one blind; the first bet deals four cards, each next bet one more) or hold (betType 1: no more
-// bets, the rest of the seven cards are dealt), 6 the cards so far, 7 the hand compared with the paytable (best five
-// of seven, the jokers wild), 8 save the win (the win shown to take), 14 take the win into the credits, then 10 the
-// round's end and 9 the next round; 15 the cash as the account has it; 16 a room's last hands. The player's and the
-// watchers' tables get each change, numbered in the machine's sequence (logicSeq).
+// coinToCash cash), 2 call out (credits back to cash, at most all of them), 3 set FUL (the rank whose full house
+// pays the FUL bonus), 4 a bet (betType 5: one blind; the first bet deals four cards, each next bet one more) or
+// hold (betType 1: no more bets, the rest of the seven cards are dealt), 6 the cards so far, 7 the hand compared
+// with the paytable (best five of seven, the jokers wild), 8 save the win (the win shown to take), 14 take the win
+// into the credits, then 10 the round's end and 9 the next round; 15 the cash as the account has it; 16 a room's
+// last hands. The player's and the watchers' tables get each change, numbered in the machine's sequence (logicSeq).
 // Cards: 1-13 diamonds, 17-29 hearts, 33-45 clubs, 49-61 spades (1 the ace ... 13 the king); 65 and 66 the jokers.
 using System;
 using System.Collections.Generic;
@@ -32,7 +32,8 @@ namespace GameServer
         // The machines: id, type (the room list's tabs 2, 3, 4) and blind (credits a bet; a call-in step is one blind).
         private static readonly (string Id, int Type, int Blind)[] SevenMachines =
         {
-            ("601", 2, 10), ("602", 2, 10), ("603", 2, 10), ("611", 3, 50), ("612", 3, 50), ("621", 4, 100),
+            ("601", 2, 10), ("602", 2, 10), ("603", 2, 10), ("604", 2, 10), ("605", 2, 10),
+            ("611", 3, 50), ("612", 3, 50), ("613", 3, 50), ("621", 4, 100),
         };
 
         // Seconds a round's result stays before the next round when there is no win to take.
@@ -229,7 +230,7 @@ namespace GameServer
                     lock (a)
                     {
                         if (between && sub == 1 && credits * SevenCoinToCash <= a.Coin) { a.Coin -= credits * SevenCoinToCash; m.Credits += credits; }
-                        if (between && sub == 2 && credits <= m.Credits) { a.Coin += credits * SevenCoinToCash; m.Credits -= credits; }
+                        if (between && sub == 2) { credits = Math.Min(credits, m.Credits); a.Coin += credits * SevenCoinToCash; m.Credits -= credits; }
                     }
                     // a call-out is not numbered (the table does not check it)
                     SevenPushAll(m, sub, new JsonObject { ["logicSeq"] = sub == 1 ? ++m.Seq : m.Seq, ["nowCoin"] = m.Credits, ["allPacketJetton"] = a.Coin }, pushes);

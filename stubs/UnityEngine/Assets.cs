@@ -76,13 +76,17 @@ namespace UnityEngine
             else asset = Blank(type, name);
             return cache[(path, type)] = asset;
         }
-        /// <summary>A placeholder prefab; it holds the script named like it, if the game has one (a page's prefab holds its page script).</summary>
+        /// <summary>A placeholder prefab; it holds the script named like it, if the game has one (a page's prefab holds its page script):
+        /// the script of that name, else of that name in a namespace, else that name with the "UI" prefix of page scripts.</summary>
         static GameObject Prefab(string name)
         {
             var go = Engine.NewPlaceholder(name, null);
-            var script = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetName().Name == "Assembly-CSharp")
-                .Select(a => a.GetType(name)).FirstOrDefault(t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract);
-            if (script != null) go.AddComponent(script);
+            var game = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => !a.IsDynamic && a.GetName().Name == "Assembly-CSharp");
+            Func<Type, bool> script = t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract;
+            var found = game?.GetType(name);
+            if (game != null && !script(found))
+                found = game.GetTypes().Where(script).FirstOrDefault(t => t.Name == name) ?? game.GetTypes().Where(script).FirstOrDefault(t => t.Name == "UI" + name);
+            if (script(found)) go.AddComponent(found);
             return go;
         }
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using Game6;
+using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,6 +19,8 @@ namespace Program.Tests
         const string Bar = Table + "mUserBar/";
         const string Credits = Table + "mGameChips/mTFCrditText/Value";
         const string Chips = "UIRoot/Game6BuyChipsPage/";
+        // the history page of the portrait lobby (the login chooses it)
+        const string History = "UIRoot/Game6HistoryPageVertical/";
 
         static void OpenRoomList()
         {
@@ -56,7 +59,7 @@ namespace Program.Tests
             string account = LogInNewAccount(100000);
             OpenRoomList();
             string[] shown = UnityPlayer.Find(Rooms + "mItemCatch").GetComponentsInChildren<UIRoomSevenPageItem>().Select(i => i.name).ToArray();
-            Assert.Equal(new[] { "601", "602", "603", "611", "612", "621" }, shown.OrderBy(s => s));
+            Assert.Equal(new[] { "601", "602", "603", "604", "605", "611", "612", "613", "621" }, shown.OrderBy(s => s));
             Assert.Equal("200,000", TextAt(Rooms + "mItemCatch/621/mRoyalText"));
 
             // the room number column, then again the other way
@@ -145,6 +148,112 @@ namespace Program.Tests
             StepUntil(() => TextAt(Credits) == "410", 15f);
             Assert.Null(UnityPlayer.Find(Table + "mCardPoker/mCardImages/0"));
             Assert.Equal(100000 - 200, Server.CoinOf(account));
+        }
+            /// <summary>Cashes every credit out (one step of +1 asks for more than there is: the server gives what there is).</summary>
+        static void CallOutAll()
+        {
+            UnityPlayer.Click(Bar + "mCoinOutButton");
+            StepUntil(() => UnityPlayer.Find(Chips + "mAddOneButton") != null);
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click(Chips + "mAddOneButton");
+            UnityPlayer.Click(Chips + "mConfirmButton");
+            StepUntil(() => TextAt(Credits) == "0");
+        }
+
+        /// <summary>The exit button's confirm box, answered.</summary>
+        static void Exit(bool ok)
+        {
+            UnityPlayer.Click(Table + "mExitButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/Game6TishiPage/mOkButton") != null);
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click("UIRoot/Game6TishiPage/" + (ok ? "mOkButton" : "mCancelButton"));
+        }
+
+        static string CashText() => UnityPlayer.Find(Table + "mGameChips").transform.Find("mCashText").GetComponent<Text>().text;
+
+        [Fact]
+        public void SetsFulRefreshesTheBalanceShowsTheRulesAndTheRoomHistory()
+        {
+            string account = LogInNewAccount(100000);
+            EnterRoom("612");
+            CallIn(2);
+            StepUntil(() => TextAt(Credits) == "100");
+            Assert.Equal("FUL A", TextAt(Table + "mGameChips/mTFFULText"));
+
+            // FUL: the page's buttons are named by rank
+            UnityPlayer.Click(Bar + "mFullHouseBtn");
+            StepUntil(() => UnityPlayer.Find("UIRoot/Game6EditFULPage/mConfirmButton") != null);
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click("UIRoot/Game6EditFULPage/mSelectButton/4");
+            UnityPlayer.Click("UIRoot/Game6EditFULPage/mConfirmButton");
+            StepUntil(() => TextAt(Table + "mGameChips/mTFFULText") == "FUL 4");
+            Assert.Null(UnityPlayer.Find("UIRoot/Game6EditFULPage"));
+
+            // the cash changed elsewhere shows after a refresh
+            Account a = Server.Accounts.Find(account);
+            lock (a) a.Coin += 5000;
+            UnityPlayer.Click(Bar + "mCashRefreshButton");
+            StepUntil(() => CashText() == "CASH: 104,000");
+
+            // the rules' pages
+            UnityPlayer.Click(Table + "mRulerButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/Game6RulesPage/mPage1RightBtn") != null);
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click("UIRoot/Game6RulesPage/mPage1RightBtn");
+            Assert.NotNull(UnityPlayer.Find("UIRoot/Game6RulesPage/mPg2"));
+            Assert.Null(UnityPlayer.Find("UIRoot/Game6RulesPage/mPg1"));
+            UnityPlayer.Click("UIRoot/Game6RulesPage/mCloseButton");
+            UnityPlayer.Step(0.1f);
+            Assert.Null(UnityPlayer.Find("UIRoot/Game6RulesPage"));
+
+            // a hand with nothing, held at once; then out of the room, its history from the room list
+            Server.SevenPokerResultSeconds = 0.2;
+            Server.SevenPokerNextCards = new[] { 2, 20, 37, 55, 7, 25, 42 };
+            UnityPlayer.Click(Bar + "mBetButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null);
+            UnityPlayer.Step(1.5f);
+            UnityPlayer.Click(Bar + "mFoldButton");
+            StepUntil(() => UnityPlayer.Find(Bar + "mCoinOutButton") != null && UnityPlayer.Find(Table + "mCardPoker/mCardImages/0") == null);
+            CallOutAll();
+            Exit(true);
+            StepUntil(() => UnityPlayer.Find(Table) == null && UnityPlayer.Find(Rooms + "mItemCatch/612") != null);
+            UnityPlayer.Click(Rooms + "mItemCatch/612/mHistoryButton");
+            StepUntil(() => TextAt(History + "mPlayerText") == account);
+            Assert.Equal("612", TextAt(History + "mHistoryIdText"));
+            Assert.Equal("Bet: 50", TextAt(History + "mBetText"));
+            Assert.Equal("Score: 0", TextAt(History + "mScoreText"));
+            Assert.Equal("2D", UnityPlayer.Find(History + "mCardImage/0").GetComponent<Image>().sprite.name);
+        }
+
+        [Fact]
+        public void TurnsThePageLeavesWithTheConfirmBoxAndOpensTheCashier()
+        {
+            LogInNewAccount(100000);
+            EnterRoom("621");
+            UnityPlayer.Step(0.1f);
+            Assert.Equal(UIGame6PositionChange.enPositionType.HorizontalScreen, UnityPlayer.Find(Table).GetComponent<UIGame6PositionChange>().CurPositionType);
+
+            // portrait: the table's pages turn their root
+            UnityPlayer.Click(Table + "mChangeButton");
+            Assert.Equal(UIGame6PositionChange.enPositionType.VerticalScreen, UnityPlayer.Find(Table).GetComponent<UIGame6PositionChange>().CurPositionType);
+            Exit(false);
+            Assert.Equal(90f, UnityPlayer.Find("UIRoot/Game6TishiPage/Root").transform.localRotation.eulerAngles.z);
+            UnityPlayer.Click("UIRoot/Game6TishiPage/mCloseButton");
+            UnityPlayer.Step(0.1f);
+            Assert.NotNull(UnityPlayer.Find(Table));
+
+            // the cashier: shown only to accounts the server lets see it (the stand-in server's login lets none: the
+            // button is shown here as for such an account); the bank page over the machine
+            Assert.Null(UnityPlayer.Find(Table + "mCashierButton"));
+            UnityPlayer.Find(Table).transform.Find("mCashierButton").gameObject.SetActive(true);
+            UnityPlayer.Click(Table + "mCashierButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIBankPageForVertical") != null);
+            UIManager.CloseUI(UIManager.GetBankPageResPath());
+
+            Exit(true);
+            StepUntil(() => UnityPlayer.Find(Table) == null);
+            Assert.NotNull(UnityPlayer.Find(Rooms + "mItemCatch/621"));
+            Assert.NotNull(UnityPlayer.Find("UIRoot/UILobby"));
         }
     }
 }
