@@ -41,6 +41,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         InitGame4();
         InitGame21();
         InitGame40();
+        InitGame6();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

@@ -73,6 +73,7 @@ public partial class LobbyManager
             OnEnterGame4Room(reply.body);
             OnEnterGame21Room(reply.body);
             OnEnterGame40Room(reply.body);
+            OnEnterGame6Room(reply.body);
             return;
         }
         if (UIGame7Root.Instance != null)

@@ -10,6 +10,7 @@ public class UILobby : MonoBehaviour
     static readonly Dictionary<string, string> RoomPages = new Dictionary<string, string>
     {
         { "4", UIManager.Game4RoomUI },
+        { "6", UIManager.SevenRoomUI },
         { "7", UIManager.RouletteRoomUI },
         { "13", UIManager.RouletteRoomUI },
         { "14", UIManager.Big2RoomUI },

@@ -43,6 +43,8 @@ public static class UIManager
     public const string LotteryUI = "UI/UILotteryLiveInit";
     public const string Game40TableUI = "UI/UIGame40Root";
     public const string LotteryDetailsUI = "UI/UILotteryDetailsPage";
+    public const string SevenRoomUI = "UI/UIRoomSevenPage";
+    public const string Game6TableUI = "UI/UIGame6Root";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";
