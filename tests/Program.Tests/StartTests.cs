@@ -30,11 +30,12 @@ namespace Program.Tests
             UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
             StepUntil(() => __StateStack._NowStateScriptName() == "CStateHome");
 
+            int reconnects = Requests("7");
             Server.Stop();
             StepUntil(() => UnityPlayer.Find("UIRoot/UILoadingPage") != null);
             Server.Start();
             StepUntil(() => __GameNetManager.State == myConnectStatus.enConnectStatus_Connected && UnityPlayer.Find("UIRoot/UILoadingPage") == null);
-            Assert.Equal(1, Requests("7"));
+            Assert.Equal(reconnects + 1, Requests("7"));
             UnityPlayer.Step(4f);
             Assert.Equal("CStateHome", __StateStack._NowStateScriptName());
 
