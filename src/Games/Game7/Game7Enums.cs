@@ -82,6 +82,8 @@ namespace Game7
 /// <summary>The table types of the rooms of fixed tables (FixRoomInfo.roomtype).</summary>
 public enum RoomType
 {
+    /// <summary>The domino hall's rooms of the smallest stakes.</summary>
+    enRoomType_Smallest = 1,
     enRoomType_24ball = 2,
     enRoomType_36ball = 3,
     enRoomType_50ball = 4,

@@ -81,8 +81,8 @@ public class UIIxlaRioHallPageItem : MonoBehaviour
     }
     private void OnDoubleClick()
     {
-        SoundManager.GetInstance().PlayTableSnd(SOUND_TYPE.BUTTON_CLICK);
-        LobbyManager.GetInstance().LobbyManagerRequestEnterHall(mGameID, mRoomID, -1);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        LobbyManager.GetInstance().RequestRoom(mGameID, mRoomID, -1);
     }
     public void SetRoomInfo(string gameID, UIIxlaRioHallPage.FixRoomInfo mOut)
     {
