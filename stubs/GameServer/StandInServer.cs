@@ -318,6 +318,7 @@ namespace GameServer
                         ["result"] = err.Length == 0, ["errmsg"] = err, ["gameid"] = Str(body, "gameid"),
                         ["roomid"] = Str(body, "roomid"), ["coin"] = a == null ? 0 : a.Coin,
                     }));
+                    if (cmd == 29 && err.Length == 0) DominoSat(c, body, take, replies);
                     break;
                 }
                 case 12: // has the player read the mail: no mail is kept yet

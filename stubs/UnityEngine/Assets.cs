@@ -35,7 +35,11 @@ namespace UnityEngine
     {
         public Color color { get; set; } = Color.white;
         public Material() { }
-        public Material(Material source) { color = source.color; name = source.name; }
+        public Material(Material source) { color = source.color; name = source.name; mainTexture = source.mainTexture; }
+        public Texture mainTexture { get; set; }
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        public void SetFloat(string property, float value) => floats[property] = value;
+        public float GetFloat(string property) => floats.TryGetValue(property, out var v) ? v : 0f;
     }
     public class Font : Object { }
     public class TextAsset : Object

@@ -1,5 +1,6 @@
 // Stand-in for what Unity reads from scenes and prefabs, which are not written here: blank placeholders.
-// A component added to a placeholder object gets each null serialized field filled with a placeholder child
+// A component added to a placeholder object gets each null serialized field (or array field the code starts with blank
+// items, when placeholder-counts.txt names it) filled with a placeholder child
 // named after the field (with that component), a blank asset, a new UnityEvent or a new [Serializable] object.
 // Arrays and lists get DefaultCount items (children "0", "1"... of a child named after the field), or the count in
 // placeholder-counts.txt ("Type.field count" a line).
@@ -73,7 +74,12 @@ namespace UnityEngine
                 for (var t = type; t != null && t.Assembly != typeof(Placeholders).Assembly; t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (!IsSerialized(f) || f.IsInitOnly || f.GetValue(target) != null) continue;
+                        // A field the code starts as an array of blank items is filled too when the counts file names it
+                        // (the prefab's items replace the initializer's, as Unity's serialized values do).
+                        var current = f.GetValue(target);
+                        bool blankArray = current is Array items && items.Cast<object>().All(x => x == null)
+                            && Lookup(counts ??= Read("placeholder-counts.txt"), type, f.Name) != null;
+                        if (!IsSerialized(f) || f.IsInitOnly || (current != null && !blankArray)) continue;
                         var ft = f.FieldType;
                         if (ft.IsArray && ft.GetArrayRank() == 1 && Fillable(ft.GetElementType()))
                         {

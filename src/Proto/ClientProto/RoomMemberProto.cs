@@ -11,6 +11,7 @@ namespace ClientProto
         public string icon;
         public long jetton;
         public int chair;
+        public bool bReady;
     }
 
     /// <summary>A seat taken (the answer to sitting down): the room, the chair and the money taken to the table.</summary>
@@ -21,6 +22,7 @@ namespace ClientProto
         public string errmsg;
         public string roomid;
         public int chair;
+        public bool bReady;
         public long takeInJetton;
     }
 }

@@ -65,6 +65,8 @@ public enum EventType
     Big2SitFail = 64,
     DominoRoomList = 80,
     DominoGameMessage = 81,
+    DominoHistory = 82,
+    DominoJackpot = 83,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

@@ -97,7 +97,7 @@ namespace IxlaRio
         public void CreatePage(List<string> GameMoveList, bool showChat)
         {
 
-            if (!LMMonoSingleton<LoginManager>.GetInstance().bwy())
+            if (!LMMonoSingleton<LoginManager>.GetInstance().getShowChat_game5())
             {
                 showChat = false;
 
@@ -130,7 +130,7 @@ namespace IxlaRio
             mOriginalGameMoveList = GameMoveList;
             SubmitGameMoveData(false);
 
-            List<ChatEmojItem> emojItemData = LMMonoSingleton<LobbyManager>.GetInstance().bko("4");
+            List<ChatEmojItem> emojItemData = LMMonoSingleton<LobbyManager>.GetInstance().GetChatEmojList("4");
 
             for (int i = 0; i < emojItemData.Count; i++)
             {
@@ -145,13 +145,13 @@ namespace IxlaRio
                     if (emotionItemOj != null)
                     {
                         emotionItemOj.mFather = this;
-                        emotionItemOj.oci(emojItemData[i], mEmojItemSprite);
+                        emotionItemOj.SetData(emojItemData[i], mEmojItemSprite);
                     }
                 }
 
             }
 
-            List<ChatCommonItem> shorMsgItemData = LMMonoSingleton<LobbyManager>.GetInstance().bkm("4");
+            List<ChatCommonItem> shorMsgItemData = LMMonoSingleton<LobbyManager>.GetInstance().GetChatCommonList("4");
 
             for (int i = 0; i < shorMsgItemData.Count; i++)
             {
@@ -166,7 +166,7 @@ namespace IxlaRio
                     if (shorMsgItemOj != null)
                     {
                         shorMsgItemOj.mFather = this;
-                        shorMsgItemOj.ock(shorMsgItemData[i]);
+                        shorMsgItemOj.SetData(shorMsgItemData[i]);
                     }
                 }
             }
@@ -190,7 +190,7 @@ namespace IxlaRio
 
         void closeThisPage()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLOSE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
             float width = mRootImage.rectTransform.sizeDelta.x;
             float height = mRootImage.rectTransform.sizeDelta.y;
@@ -199,7 +199,7 @@ namespace IxlaRio
             {
                 mRootImage.rectTransform.DOAnchorPosY(-width, 0.4f).SetEase(Ease.OutQuad).OnComplete(delegate
                 {
-                    UGUIHelper.pan(LMMonoSingleton<UGUIHelper>.GetInstance().paf());
+                    UGUIHelper.CloseWindow(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioChatPagePrefab);
                 });
 
             }
@@ -207,21 +207,21 @@ namespace IxlaRio
             {
                 mRootImage.rectTransform.DOAnchorPosX(-height, 0.25f).SetEase(Ease.OutQuad).OnComplete(delegate
                 {
-                    UGUIHelper.pan(LMMonoSingleton<UGUIHelper>.GetInstance().paf());
+                    UGUIHelper.CloseWindow(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioChatPagePrefab);
                 });
             }
         }
 
         public void OnShorMsgClick(GameObject obj, string textString)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLOSE));
-            UGUIHelper.pan(LMMonoSingleton<UGUIHelper>.GetInstance().paf());
-            LMMonoSingleton<LobbyManager>.GetInstance().bpr(true, textString);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+            UGUIHelper.CloseWindow(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioChatPagePrefab);
+            LMMonoSingleton<LobbyManager>.GetInstance().SendChat(true, textString);
         }
         public void OnEmotionItemClick(GameObject obj, string textString)
         {
-            UGUIHelper.pan(LMMonoSingleton<UGUIHelper>.GetInstance().paf());
-            LMMonoSingleton<LobbyManager>.GetInstance().bpr(false, textString);
+            UGUIHelper.CloseWindow(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioChatPagePrefab);
+            LMMonoSingleton<LobbyManager>.GetInstance().SendChat(false, textString);
         }
 
         public void OnTapBarChatClick(bool isOn)
@@ -235,7 +235,7 @@ namespace IxlaRio
         {
             if (mTapBarChat.isOn)
             {
-                RootForIxlaRio.oll().omp(true);
+                RootForIxlaRio.GetInstance().SetChatPageInitChat(true);
                 mChatTransFather.gameObject.SetActive(true);
                 mGameMoveTransFather.gameObject.SetActive(false);
                 if (!mOnlyChatText.activeSelf)
@@ -246,7 +246,7 @@ namespace IxlaRio
             }
             else
             {
-                RootForIxlaRio.oll().omp(false);
+                RootForIxlaRio.GetInstance().SetChatPageInitChat(false);
                 mChatTransFather.gameObject.SetActive(false);
                 mGameMoveTransFather.gameObject.SetActive(true);
                 mGameMoveScroll.verticalNormalizedPosition = 0;

@@ -61,7 +61,7 @@ namespace IxlaRio
             }
             _curTotalChipsCount += count;
             RefreshChips(_curTotalChipsCount);
-            ShowActionText(vq.NONE);
+            ShowActionText(EnChipOpType.NONE);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace IxlaRio
         /// </summary>
         /// <param name="action"></param>
         /// <param name="count"></param>
-        internal void SetChipsHeap(vq action, long count) {
+        internal void SetChipsHeap(EnChipOpType action, long count) {
             ShowActionText(action);
             _curTotalChipsCount = count;
             RefreshChips(count);
@@ -84,11 +84,11 @@ namespace IxlaRio
                 }
                 else {
                     m_UIChipsRootGo.SetActive(true);
-                    m_UIChipsText.text = mp.bds(count);
+                    m_UIChipsText.text = NumberFormat.CoinFormat(count);
                 }
             }
             Mesh[][] chipsMeshAry = null;
-            int heapCount = _3DCtr.otr(count, out _chipsValAry, out chipsMeshAry);
+            int heapCount = _3DCtr.CalcChipsHeaps(count, out _chipsValAry, out chipsMeshAry);
             if (heapCount <= 0) {
                 _chipsGoLst.ForEach(list => { list.ForEach(chip => { chip.gameObject.SetActive(false); }); });
                 _chipsPstLst.Clear();
@@ -175,7 +175,7 @@ namespace IxlaRio
 
         internal void FlyAllChips(bool isFly, UnityEngine.Vector3[] targets, CallBack callback) {
             if (_curTotalChipsCount <= 0) {
-                ShowActionText(vq.NONE);
+                ShowActionText(EnChipOpType.NONE);
                 Clear();
                 if (callback != null) { callback(false); }
                 return; }
@@ -195,20 +195,20 @@ namespace IxlaRio
             }
         }
 
-        private void ShowActionText(vq action) {
+        private void ShowActionText(EnChipOpType action) {
             if (m_CheckAndFoldShowText != null) {
                 switch (action) {
-                    case vq.MIN_BLIND:
-                    case vq.BIG_BLIND:
+                    case EnChipOpType.MIN_BLIND:
+                    case EnChipOpType.BIG_BLIND:
                         m_CheckAndFoldShowText.text = string.Empty;
                         break;
-                    case vq.CALL:
+                    case EnChipOpType.CALL:
                         m_CheckAndFoldShowText.text = string.Empty;
                         break;
-                    case vq.FOLD:
+                    case EnChipOpType.FOLD:
                         m_CheckAndFoldShowText.text = "FOLD";
                         break;
-                    case vq.CHECK:
+                    case EnChipOpType.CHECK:
                         m_CheckAndFoldShowText.text = "CHECK";
                         break;
                     default:
@@ -302,7 +302,7 @@ namespace IxlaRio
         }
 
         //外部接口：显示筹码堆
-        internal void ShowChipsHeap(vq action, long count) {
+        internal void ShowChipsHeap(EnChipOpType action, long count) {
             ShowActionText(action);
             _curTotalChipsCount = count;
             RefreshChips(count);
@@ -315,7 +315,7 @@ namespace IxlaRio
             }
             _curTotalChipsCount += count;
             RefreshChips(_curTotalChipsCount);
-            ShowActionText(vq.NONE);
+            ShowActionText(EnChipOpType.NONE);
         }
 
 
@@ -327,7 +327,7 @@ namespace IxlaRio
             _flyTargetPst = targets;
             long[] chipsValAry = null;
             Mesh[][] chipsMeshAry = null;
-            int heapCount = _3DCtr.otr(n, out chipsValAry, out chipsMeshAry);
+            int heapCount = _3DCtr.CalcChipsHeaps(n, out chipsValAry, out chipsMeshAry);
             if (isFly) {
                 _callback = callback;
                 if (_flyCor != null) { StopCoroutine(_flyCor); }
@@ -428,7 +428,7 @@ namespace IxlaRio
             GameObject t = null;
             long[] chipsValAry;
             Mesh[][] chipsMeshAry;
-            int num = _3DCtr.otr(count, out chipsValAry, out chipsMeshAry);
+            int num = _3DCtr.CalcChipsHeaps(count, out chipsValAry, out chipsMeshAry);
             BuildChips(chipsMeshAry, _chipsGoForFlyLst);
             RefreshChips(_curTotalChipsCount);
             if (_chipsGoForFlyLst.Count > 0) {
@@ -564,7 +564,7 @@ namespace IxlaRio
             _flyTargetPst = targets;
             long[] chipsValAry = null;
             Mesh[][] chipsMeshAry = null;
-            int heapCount = _3DCtr.otr(n, out chipsValAry, out chipsMeshAry);
+            int heapCount = _3DCtr.CalcChipsHeaps(n, out chipsValAry, out chipsMeshAry);
             if (isFly) {
                 _callback = callback;
                 if (_flyCor != null) { StopCoroutine(_flyCor); }
@@ -580,7 +580,7 @@ namespace IxlaRio
 
         internal void CollectAllChips(bool isFly, Vector3[] targets, CallBack callback) {
             if (_curTotalChipsCount <= 0) {
-                ShowActionText(vq.NONE);
+                ShowActionText(EnChipOpType.NONE);
                 Clear();
                 if (callback != null) { callback(false); }
                 return;

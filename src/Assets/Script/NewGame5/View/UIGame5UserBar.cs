@@ -24,7 +24,7 @@ namespace Game5
             {
                 if (this.mUserBarItemArray[i] != null)
                 {
-                    EventTriggerListener.Get(this.mUserBarItemArray[i].gameObject).onClick -= new EventTriggerListener.PointerEventDelegate(this.OnItemClick);
+                    EventTriggerListener.Get(this.mUserBarItemArray[i].gameObject).onClick -= this.OnItemClick;
                 }
             }
         }
@@ -49,14 +49,14 @@ namespace Game5
             {
                 if (this.mUserBarItemArray[i] != null)
                 {
-                    EventTriggerListener.Get(this.mUserBarItemArray[i].gameObject).onClick += new EventTriggerListener.PointerEventDelegate(this.OnItemClick);
+                    EventTriggerListener.Get(this.mUserBarItemArray[i].gameObject).onClick += this.OnItemClick;
                 }
             }
         }
 
         private void OnItemClick(GameObject value, PointerEventData eventData)
         {
-            SoundManager.GetInstance().PlaySfx(LocManager.GetInstance().GetText(SoundDefine.DOMINO_CLICK));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             UIGame5UserBarItem component = value.GetComponent<UIGame5UserBarItem>();
             if (component != null)
             {
@@ -101,20 +101,20 @@ namespace Game5
                 {
                     UnityEngine.Debug.Log("UnSelcet:" + num);
                     this.mUserBarItemArray[num].Deselect();
-                    UIGame5Root.GetInstance().SetSelectedOperateType(0);
+                    RootForIxlaRio.GetInstance().SendPreSelection(0);
                 }
                 else
                 {
                     this.mUserBarItemArray[num].Select();
                     UnityEngine.Debug.Log("Select:" + num);
-                    UIGame5Root.GetInstance().SetSelectedOperateType(num);
+                    RootForIxlaRio.GetInstance().SendPreSelection(num);
                 }
             }
         }
 
         public void OpenOperate(int value)
         {
-            int painesshows = UIGame5Root.GetInstance().GetSelectedType();
+            int painesshows = RootForIxlaRio.GetInstance().GetPreSelectIndex();
             bool[] array = new bool[8];
             if (value == 0)
             {
@@ -130,11 +130,11 @@ namespace Game5
                 array[5] = true;
                 if (painesshows == 2)
                 {
-                    UIGame5Root.GetInstance().SetSelectedOperateType(1);
+                    RootForIxlaRio.GetInstance().SendPreSelection(1);
                 }
                 if (painesshows == 3)
                 {
-                    UIGame5Root.GetInstance().SetSelectedOperateType(0);
+                    RootForIxlaRio.GetInstance().SendPreSelection(0);
                 }
             }
             else if (value == 2)
@@ -143,19 +143,19 @@ namespace Game5
                 array[6] = true;
                 if (painesshows == 2)
                 {
-                    UIGame5Root.GetInstance().SetSelectedOperateType(1);
+                    RootForIxlaRio.GetInstance().SendPreSelection(1);
                 }
                 if (painesshows == 3)
                 {
-                    UIGame5Root.GetInstance().SetSelectedOperateType(0);
+                    RootForIxlaRio.GetInstance().SendPreSelection(0);
                 }
                 if (painesshows == 4)
                 {
-                    UIGame5Root.GetInstance().SetSelectedOperateType(6);
+                    RootForIxlaRio.GetInstance().SendPreSelection(6);
                 }
                 if (painesshows == 5)
                 {
-                    UIGame5Root.GetInstance().SetSelectedOperateType(0);
+                    RootForIxlaRio.GetInstance().SendPreSelection(0);
                 }
             }
             for (int i = 0; i < this.mUserBarItemArray.Length; i++)
@@ -179,9 +179,9 @@ namespace Game5
                     }
                 }
             }
-            if (UIGame5Root.GetInstance().GetSelectedType() > 0)
+            if (RootForIxlaRio.GetInstance().GetPreSelectIndex() > 0)
             {
-                this.mUserBarItemArray[UIGame5Root.GetInstance().GetSelectedType()].Select();
+                this.mUserBarItemArray[RootForIxlaRio.GetInstance().GetPreSelectIndex()].Select();
             }
             this.mCloseTween = DG.Tweening.ShortcutExtensions.DOLocalMoveY(this.mRootImage.rectTransform, 0f, 0.4f, false).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(delegate
             {
@@ -221,9 +221,9 @@ namespace Game5
 
         public void ClearCallSelection()
         {
-            if (UIGame5Root.GetInstance().GetSelectedType() == 5)
+            if (RootForIxlaRio.GetInstance().GetPreSelectIndex() == 5)
             {
-                UIGame5Root.GetInstance().SetSelectedOperateType(0);
+                RootForIxlaRio.GetInstance().SendPreSelection(0);
                 this.mUserBarItemArray[5].Deselect();
             }
         }

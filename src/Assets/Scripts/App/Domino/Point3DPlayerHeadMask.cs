@@ -69,7 +69,7 @@ namespace IxlaRio
                     {
                         if (mTotalTime - (Time.realtimeSinceStartup - mStartChangeTime) <= 3)
                         {
-                            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_TIME_OUT));
+                            LMMonoSingleton<SoundManager>.GetInstance().SetSEValue("domino_time_out");
                             mIsPlayrLastThreeSound = true;
                         }
                     }

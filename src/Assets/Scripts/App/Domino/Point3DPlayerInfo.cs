@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace IxlaRio
 {
-    internal sealed class Point3DPlayerInfo : MonoBehaviour
+    internal sealed partial class Point3DPlayerInfo : MonoBehaviour
     {
         [SerializeField]
         private Material m_HeadMaterial;              //头像材质
@@ -46,7 +46,7 @@ namespace IxlaRio
 
 
         private int _chairId = -1;
-        private vp _playerMode;
+        private EnPlayerMode _playerMode;
         private ClientProto.RoomMember _playerInfo;
 
         internal void ShowHistoryInfo(DominoProto.hisMemberInfo info)
@@ -92,12 +92,12 @@ namespace IxlaRio
             if (m_ChipText != null)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append(BaseGameUtils.CoinFormat(info.winJetton));
+                sb.Append(NumberFormat.CoinFormat(info.winJetton));
 
                 if (info.feeJetton > 0)
                 {
                     sb.Append("\n");
-                    sb.Append(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
+                    sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
                 }
                 this.m_ChipText.text = sb.ToString();
             }
@@ -113,8 +113,8 @@ namespace IxlaRio
             if (m_SpecialForHisResult != null && info.winJetton > 0)
             {
                 // 根据手牌显示结果
-                string message = Point3DGameManager.ovj(info.handCards);
-                m_SpecialForHisResult.okl(true, message);
+                string message = CardTypeJudgeLogic.GetCardTypeText(info.handCards);
+                m_SpecialForHisResult.ShowResult(true, message);
             }
         }
 
@@ -123,13 +123,13 @@ namespace IxlaRio
             if (m_ChipText != null)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append(BaseGameUtils.CoinFormat(total));
+                sb.Append(NumberFormat.CoinFormat(total));
                 sb.Append("\n");
                 sb.Append("+");
-                sb.Append(BaseGameUtils.CoinFormat(win));
+                sb.Append(NumberFormat.CoinFormat(win));
                 sb.Append("\n");
-                string fee = BaseGameUtils.CoinFormat(feeAmount);
-                sb.Append(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_FEE).Replace("{MONEY}", fee));
+                string fee = NumberFormat.CoinFormat(feeAmount);
+                sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", fee));
                 this.m_ChipText.text = sb.ToString();
             }
         }
@@ -138,13 +138,13 @@ namespace IxlaRio
         {
             if (m_ChipText != null)
             {
-                this.m_ChipText.text = BaseGameUtils.CoinFormat(chip);
+                this.m_ChipText.text = NumberFormat.CoinFormat(chip);
             }
         }
 
         private void OnInviteClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             Debug.Log("邀请好友");
         }
 
@@ -161,14 +161,14 @@ namespace IxlaRio
                 this.m_ChairText.text = (chairId + 1).ToString();
             }
 
-            if (_playerMode == vp.enPlayerMode_Game)
+            if (_playerMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (m_InviteGo != null)
                 {
                     this.m_InviteGo.SetActive(true);
                 }
             }
-            else if (_playerMode == vp.enPlayerMode_Watch && m_SitdownGo != null)
+            else if (_playerMode == EnPlayerMode.enPlayerMode_Watch && m_SitdownGo != null)
             {
                 this.m_SitdownGo.SetActive(true);
             }
@@ -184,7 +184,7 @@ namespace IxlaRio
 
         private Texture GetHeadTexture(string icon)
         {
-            return RootForIxlaRio.oll().olk(icon);
+            return RootForIxlaRio.GetInstance().GetHeadTexture(icon);
         }
 
         internal Vector3 GetDealerPosition()
@@ -245,24 +245,24 @@ namespace IxlaRio
 
         private void ShowPlayerDetail()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
             // 有人信息
-            if (DefForIxlaRio.bau().Equals(LMMonoSingleton<UGUIHelper>.GetInstance().paj().name))
+            if (WindowUIMgr.GetTopPageName().Equals(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioProfilePagePrefab.name))
             {
-                GameObject dingzhigo = DefForIxlaRio.bav();
+                GameObject dingzhigo = UGUIHelper.AttachTo(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioProfilePagePrefab);
                 if (dingzhigo != null)
                 {
                     InfoDetailForIxlaRio ada = dingzhigo.GetComponent<InfoDetailForIxlaRio>();
                     if (ada != null)
                     {
-                        ada.occ();
+                        ada.HideInfo();
                     }
                 }
             }
             else
             {
-                GameObject dingzhigo = UGUIHelper.pam(LMMonoSingleton<UGUIHelper>.GetInstance().paj());
+                GameObject dingzhigo = UGUIHelper.AttachTo(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioProfilePagePrefab);
                 if (dingzhigo != null)
                 {
                     InfoDetailForIxlaRio[] aaa = dingzhigo.GetComponentsInChildren<InfoDetailForIxlaRio>();
@@ -272,7 +272,7 @@ namespace IxlaRio
                         {
                             if (ada != null)
                             {
-                                ada.ocb(_playerInfo);
+                                ada.ShowInfo(_playerInfo);
                             }
                         }
                     }
@@ -280,7 +280,7 @@ namespace IxlaRio
             }
         }
 
-        internal void SetPlayerMode(vp mode)
+        internal void SetPlayerMode(EnPlayerMode mode)
         {
             _playerMode = mode;
             this.SetPlayer(_playerInfo);
@@ -298,32 +298,32 @@ namespace IxlaRio
         private void OnSitdownClick()
         {
             // 判断玩家金币是否足够
-            SC_CMD_ROOM_ENTER_body roomInfo = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            SC_CMD_ROOM_ENTER_body roomInfo = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             FixRoomTexasInfo data = JsonUtility.FromJson<FixRoomTexasInfo>(roomInfo.roomInfo.fixRoomPrivate);
-            long cur = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
+            long cur = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
             if (cur < data.minGold)
             {
-                RootForIxlaRio.oll().ooj(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForIxlaRio.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
             Debug.Log("坐下:" + this._chairId);
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
-            long currentJetton = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+            long currentJetton = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 
-            GameObject takePage = DefForIxlaRio.bax(DefForIxlaRio.bac(), false);
+            GameObject takePage = UIManager.OpenUI(UIManager.TakeCoinUI, false);
             if (takePage != null)
             {
                 UITakeCoinPage ucp = takePage.GetComponent<UITakeCoinPage>();
                 if (ucp != null)
                 {
-                    ucp.cef(currentJetton, data.minGold, data.maxGold, roomInfo.gameid, RootForIxlaRio.oll().oli(), 1, this._chairId, true, 0L);
+                    ucp.OpenTakeCoinPage(currentJetton, data.minGold, data.maxGold, roomInfo.gameid, RootForIxlaRio.GetInstance().GetRoomID(), 1, this._chairId, true, 0L);
                 }
             }
 
 
-            if (int.TryParse(this.gameObject.name, out RootForIxlaRio.oll().mCurSitNum))
+            if (int.TryParse(this.gameObject.name, out RootForIxlaRio.GetInstance().mCurSitNum))
             {
-                print("cur Click is " + RootForIxlaRio.oll().mCurSitNum);
+                print("cur Click is " + RootForIxlaRio.GetInstance().mCurSitNum);
             }
         }
 
@@ -338,7 +338,7 @@ namespace IxlaRio
             else
             {
                 // 玩家
-                if (_playerMode == vp.enPlayerMode_Game)
+                if (_playerMode == EnPlayerMode.enPlayerMode_Game)
                 {
                     this.OnInviteClick();
                 }
@@ -354,7 +354,7 @@ namespace IxlaRio
         {
             if (m_SpecialForHisResult != null)
             {
-                m_SpecialForHisResult.okj();                
+                m_SpecialForHisResult.Hide();                
             }
         }
 
@@ -380,7 +380,7 @@ namespace IxlaRio
 
             if (m_ChipText != null)
             {
-                this.m_ChipText.text = status.bIsSet ? BaseGameUtils.CoinFormat(status.totalJetton) : "-";
+                this.m_ChipText.text = status.bIsSet ? NumberFormat.CoinFormat(status.totalJetton) : "-";
             }
 
             if (status.bIsSet)
@@ -425,14 +425,14 @@ namespace IxlaRio
             }
             else
             {
-                if (_playerMode == vp.enPlayerMode_Game)
+                if (_playerMode == EnPlayerMode.enPlayerMode_Game)
                 {
                     if (m_InviteGo != null)
                     {
                         this.m_InviteGo.SetActive(true);
                     }
                 }
-                else if (_playerMode == vp.enPlayerMode_Watch)
+                else if (_playerMode == EnPlayerMode.enPlayerMode_Watch)
                 {
                     if (m_SitdownGo != null)
                     {

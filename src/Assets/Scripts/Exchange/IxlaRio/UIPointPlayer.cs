@@ -18,7 +18,7 @@ namespace IxlaRio
         [SerializeField] Button mSitdownButton;
         [SerializeField] UIPointTalk mTalk;
         [SerializeField] UIPointPlayerChip mPlayerStartUpChip;
-        [SerializeField] vp mMode;
+        [SerializeField] EnPlayerMode mMode;
         string mRoomID;
         int mChairID = -1;
         string mID = string.Empty;
@@ -40,18 +40,18 @@ namespace IxlaRio
 
         public void bnuh(long chip)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.oik(chip, true);
+                    mUIGame4PlayerPokerGame.DrawGold(chip, true);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oik(chip, true);
+                    mUIGame4PlayerPokerWatch.DrawGold(chip, true);
                 }
             }
         }
@@ -59,27 +59,27 @@ namespace IxlaRio
         {
             if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
             {
-                if (mMode == vp.enPlayerMode_Game)
+                if (mMode == EnPlayerMode.enPlayerMode_Game)
                 {
-                    mUIGame4PlayerPokerGame.ojb(text, duration);
+                    mUIGame4PlayerPokerGame.ShowTips(text, duration);
                 }
             }
         }
 
         public void bnva(int first, int second)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojm(first, second);
+                    mUIGame4PlayerPokerGame.ShowCardPoint(first, second);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojm(first, second);
+                    mUIGame4PlayerPokerWatch.ShowCardPoint(first, second);
                 }
             }
         }
@@ -104,7 +104,7 @@ namespace IxlaRio
 
         public void ogu(bool show, string text, Sprite[] sprites)
         {
-            mTalk.oks(show, text, sprites);
+            mTalk.PlayChatMsg(show, text, sprites);
         }
 
         public void ofx(int state)
@@ -146,7 +146,7 @@ namespace IxlaRio
             if (mSitdownRootObj != null)
             {
                 mSitdownRootObj.gameObject.SetActive(true);
-                if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < RootForIxlaRio.oll().omh() * 2)
+                if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < RootForIxlaRio.GetInstance().GetBlind() * 2)
                 {
                     mSitdownButton.enabled = true;
                 }
@@ -165,7 +165,7 @@ namespace IxlaRio
             {
                 mPokerRootObj.gameObject.SetActive(false);
             }
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mInviteRootObj != null)
                 {
@@ -176,7 +176,7 @@ namespace IxlaRio
                     mSitdownRootObj.gameObject.SetActive(false);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mInviteRootObj != null)
                 {
@@ -193,11 +193,11 @@ namespace IxlaRio
 
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.oim();
+                mUIGame4PlayerPokerWatch.ResetToNotPlaying();
             }
             if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
             {
-                mUIGame4PlayerPokerGame.oim();
+                mUIGame4PlayerPokerGame.ResetToNotPlaying();
             }
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -207,18 +207,18 @@ namespace IxlaRio
 
         public void ogq()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojx();
+                    mUIGame4PlayerPokerGame.PlayAllInEffect();
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojx();
+                    mUIGame4PlayerPokerWatch.PlayAllInEffect();
                 }
             }
         }
@@ -228,7 +228,7 @@ namespace IxlaRio
             return mBetState;
         }
 
-        public void bnvh(UIPointPlayerChip.a chipType)
+        public void bnvh(UIPointPlayerChip.Slot chipType)
         {
             if (mTurnAllChip != 0)
             {
@@ -248,18 +248,18 @@ namespace IxlaRio
         //得到初始筹码
         public void oga(long chip, bool refresh = false)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.oin(chip, mIsPlaying, refresh);
+                    mUIGame4PlayerPokerGame.RefreshCoin(chip, mIsPlaying, refresh);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oin(chip, mIsPlaying, refresh);
+                    mUIGame4PlayerPokerWatch.RefreshCoin(chip, mIsPlaying, refresh);
                 }
             }
         }
@@ -291,18 +291,18 @@ namespace IxlaRio
         {
             if (show)
             {
-                if (mMode == vp.enPlayerMode_Game)
+                if (mMode == EnPlayerMode.enPlayerMode_Game)
                 {
                     if (mUIGame4PlayerPokerGame != null)
                     {
-                        return mUIGame4PlayerPokerGame.ojw(true, target, option);
+                        return mUIGame4PlayerPokerGame.ShowFlyChipTween(true, target, option);
                     }
                 }
-                else if (mMode == vp.enPlayerMode_Watch)
+                else if (mMode == EnPlayerMode.enPlayerMode_Watch)
                 {
                     if (mUIGame4PlayerPokerWatch != null)
                     {
-                        return mUIGame4PlayerPokerWatch.ojw(true, target, option);
+                        return mUIGame4PlayerPokerWatch.ShowFlyChipTween(true, target, option);
                     }
                 }
             }
@@ -310,11 +310,11 @@ namespace IxlaRio
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojw(false, null, false);
+                    mUIGame4PlayerPokerGame.ShowFlyChipTween(false, null, false);
                 }
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojw(false, null, false);
+                    mUIGame4PlayerPokerWatch.ShowFlyChipTween(false, null, false);
                 }
             }
             return null;
@@ -327,18 +327,18 @@ namespace IxlaRio
 
         public long bnvb()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    return mUIGame4PlayerPokerGame.oiz();
+                    return mUIGame4PlayerPokerGame.GetJettonCoin();
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    return mUIGame4PlayerPokerWatch.oiz();
+                    return mUIGame4PlayerPokerWatch.GetJettonCoin();
                 }
             }
             return 0;
@@ -351,13 +351,13 @@ namespace IxlaRio
 
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.oim();
+                mUIGame4PlayerPokerGame.ResetToNotPlaying();
             }
             if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oim();
+                    mUIGame4PlayerPokerWatch.ResetToNotPlaying();
                 }
             }
 
@@ -380,18 +380,18 @@ namespace IxlaRio
 
         public long ogg()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    return mUIGame4PlayerPokerGame.oiz();
+                    return mUIGame4PlayerPokerGame.GetJettonCoin();
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    return mUIGame4PlayerPokerWatch.oiz();
+                    return mUIGame4PlayerPokerWatch.GetJettonCoin();
                 }
             }
             return 0;
@@ -449,18 +449,18 @@ namespace IxlaRio
 
         public UIPointSendCardAnimation oge()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    return mUIGame4PlayerPokerGame.ojn();
+                    return mUIGame4PlayerPokerGame.GetSendCardAnimation();
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    return mUIGame4PlayerPokerWatch.ojn();
+                    return mUIGame4PlayerPokerWatch.GetSendCardAnimation();
                 }
             }
             return null;
@@ -482,7 +482,7 @@ namespace IxlaRio
             UIPointSendCardAnimation sendCard = oge();
             if (sendCard != null)
             {
-                sendCard.odc();
+                sendCard.PlaySendCardAniamtion();
             }
         }
 
@@ -494,7 +494,7 @@ namespace IxlaRio
                 {
                     if (oex())
                     {
-                        mUIGame4PlayerPokerGame.oiu();
+                        mUIGame4PlayerPokerGame.ShowSelfOperate();
                     }
                 }
             }
@@ -512,7 +512,7 @@ namespace IxlaRio
         {
         }
 
-        public void ofl(vp mode, bool visible)
+        public void ofl(EnPlayerMode mode, bool visible)
         {
             ClearPlayerData();
             mMode = mode;
@@ -523,14 +523,14 @@ namespace IxlaRio
         {
             if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
             {
-                if (mMode == vp.enPlayerMode_Game)
+                if (mMode == EnPlayerMode.enPlayerMode_Game)
                 {
-                    mUIGame4PlayerPokerGame.ojb(text, duration);
+                    mUIGame4PlayerPokerGame.ShowTips(text, duration);
                 }
             }
         }
 
-        public void bnvd(ja betType, long chip, bool option = false)
+        public void bnvd(EnBetState betType, long chip, bool option = false)
         {
             bool noPokerShown = true;
             if (mUIGame4PlayerPokerGame != null)
@@ -549,30 +549,30 @@ namespace IxlaRio
             }
             mTurnAllChip += chip;
             mBetState = (int)betType;
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojq(betType, mTurnAllChip, option);
+                    mUIGame4PlayerPokerGame.HistoryJetton(betType, mTurnAllChip, option);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojq(betType, mTurnAllChip, option);
+                    mUIGame4PlayerPokerWatch.HistoryJetton(betType, mTurnAllChip, option);
                 }
             }
         }
 
         public bool bnto()
         {
-            return mMode == vp.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)";
+            return mMode == EnPlayerMode.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)";
         }
 
         public bool oex()
         {
-            return mMode == vp.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)";
+            return mMode == EnPlayerMode.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)";
         }
 
         public int bntp()
@@ -582,14 +582,14 @@ namespace IxlaRio
 
         public void bnvc()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     oew(true);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -601,18 +601,18 @@ namespace IxlaRio
 
         public Transform ofr()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    return mUIGame4PlayerPokerGame.ojv();
+                    return mUIGame4PlayerPokerGame.GetFlyChipTransform();
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    return mUIGame4PlayerPokerWatch.ojv();
+                    return mUIGame4PlayerPokerWatch.GetFlyChipTransform();
                 }
             }
             return null;
@@ -620,18 +620,18 @@ namespace IxlaRio
 
         public void ogr(DominoProto.CmpPlayer player, int[] cards)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojy(player, cards);
+                    mUIGame4PlayerPokerGame.CompareAnimaition(player, cards);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojy(player, cards);
+                    mUIGame4PlayerPokerWatch.CompareAnimaition(player, cards);
                 }
             }
         }
@@ -644,11 +644,11 @@ namespace IxlaRio
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.oju();
+                mUIGame4PlayerPokerGame.StopDispatchCardAnim();
             }
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.oju();
+                mUIGame4PlayerPokerWatch.StopDispatchCardAnim();
             }
         }
 
@@ -657,7 +657,7 @@ namespace IxlaRio
             UIPointSendCardAnimation sendCard = oge();
             if (sendCard != null)
             {
-                sendCard.odd();
+                sendCard.StopSendCardAniamtion();
             }
         }
 
@@ -675,32 +675,32 @@ namespace IxlaRio
 
         public void ogn()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojo();
+                    mUIGame4PlayerPokerGame.ShowCardResult();
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojo();
+                    mUIGame4PlayerPokerWatch.ShowCardResult();
                 }
             }
         }
 
         public void ogh()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     oew(true);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -714,24 +714,24 @@ namespace IxlaRio
             UIPointSendCardAnimation sendCard = oge();
             if (sendCard != null)
             {
-                sendCard.odc();
+                sendCard.PlaySendCardAniamtion();
             }
         }
 
         public void bnvk(DominoProto.PotCmpRes result)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojt(result);
+                    mUIGame4PlayerPokerGame.ShowPotCompare(result);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojt(result);
+                    mUIGame4PlayerPokerWatch.ShowPotCompare(result);
                 }
             }
         }
@@ -743,18 +743,18 @@ namespace IxlaRio
 
         public void bnuv(long chip, bool refresh = false)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.oin(chip, mIsPlaying, refresh);
+                    mUIGame4PlayerPokerGame.RefreshCoin(chip, mIsPlaying, refresh);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oin(chip, mIsPlaying, refresh);
+                    mUIGame4PlayerPokerWatch.RefreshCoin(chip, mIsPlaying, refresh);
                 }
             }
         }
@@ -775,7 +775,7 @@ namespace IxlaRio
             return mID;
         }
 
-        public void ogi(ja betType, long chip, bool option = false)
+        public void ogi(EnBetState betType, long chip, bool option = false)
         {
             bool noPokerShown = true;
             if (mUIGame4PlayerPokerGame != null)
@@ -794,18 +794,18 @@ namespace IxlaRio
             }
             mTurnAllChip += chip;
             mBetState = (int)betType;
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojq(betType, mTurnAllChip, option);
+                    mUIGame4PlayerPokerGame.HistoryJetton(betType, mTurnAllChip, option);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojq(betType, mTurnAllChip, option);
+                    mUIGame4PlayerPokerWatch.HistoryJetton(betType, mTurnAllChip, option);
                 }
             }
 
@@ -815,11 +815,11 @@ namespace IxlaRio
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.oil();
+                mUIGame4PlayerPokerGame.ResetCardPosition();
             }
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.oil();
+                mUIGame4PlayerPokerWatch.ResetCardPosition();
             }
         }
 
@@ -827,7 +827,7 @@ namespace IxlaRio
         public void ofc(int position = -1, int roomCount = -1)
         {
 
-            mCurRoomCount = roomCount == -1 ? RootForIxlaRio.oll().olj() : roomCount;
+            mCurRoomCount = roomCount == -1 ? RootForIxlaRio.GetInstance().GetRoomCount() : roomCount;
             mCurPosition = position;
 
             switch (mCurRoomCount)
@@ -839,7 +839,7 @@ namespace IxlaRio
                     }
                     else
                     {
-                        transform.position = position == -1 ? playerFivePosition.position : RootForIxlaRio.oll().olp(position).transform.position;
+                        transform.position = position == -1 ? playerFivePosition.position : RootForIxlaRio.GetInstance().GetFivePosition(position).transform.position;
 
                     }
                     break;
@@ -850,7 +850,7 @@ namespace IxlaRio
                     }
                     else
                     {
-                        transform.position = position == -1 ? playerSevenPosition.position : RootForIxlaRio.oll().olq(position).transform.position;
+                        transform.position = position == -1 ? playerSevenPosition.position : RootForIxlaRio.GetInstance().GetSevenPosition(position).transform.position;
                     }
                     break;
 
@@ -864,18 +864,18 @@ namespace IxlaRio
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.oii(mCurRoomCount, mIsPlaying);
+                    mUIGame4PlayerPokerGame.RefreshWithRoomCount(mCurRoomCount, mIsPlaying);
                 }
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oii(mCurRoomCount, mIsPlaying);
+                    mUIGame4PlayerPokerWatch.RefreshWithRoomCount(mCurRoomCount, mIsPlaying);
                 }
             }
         }
 
         public void bntx(int position = -1, int roomCount = -1)
         {
-            mCurRoomCount = roomCount == -1 ? RootForIxlaRio.oll().olj() : roomCount;
+            mCurRoomCount = roomCount == -1 ? RootForIxlaRio.GetInstance().GetRoomCount() : roomCount;
             mCurPosition = position;
 
             switch (mCurRoomCount)
@@ -887,7 +887,7 @@ namespace IxlaRio
                     }
                     else
                     {
-                        transform.position = position == -1 ? playerFivePosition.position : RootForIxlaRio.oll().olp(position).transform.position;
+                        transform.position = position == -1 ? playerFivePosition.position : RootForIxlaRio.GetInstance().GetFivePosition(position).transform.position;
                     }
                     break;
                 case 7:
@@ -897,7 +897,7 @@ namespace IxlaRio
                     }
                     else
                     {
-                        transform.position = position == -1 ? playerSevenPosition.position : RootForIxlaRio.oll().olq(position).transform.position;
+                        transform.position = position == -1 ? playerSevenPosition.position : RootForIxlaRio.GetInstance().GetSevenPosition(position).transform.position;
                     }
                     break;
 
@@ -910,35 +910,35 @@ namespace IxlaRio
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.oii(mCurRoomCount, mIsPlaying);
+                    mUIGame4PlayerPokerGame.RefreshWithRoomCount(mCurRoomCount, mIsPlaying);
                 }
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oii(mCurRoomCount, mIsPlaying);
+                    mUIGame4PlayerPokerWatch.RefreshWithRoomCount(mCurRoomCount, mIsPlaying);
                 }
             }
         }
 
         void OnInviteClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             Debug.Log("邀请好友");
         }
 
         public void ofm(long chip)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.oik(chip, true);
+                    mUIGame4PlayerPokerGame.DrawGold(chip, true);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oik(chip, true);
+                    mUIGame4PlayerPokerWatch.DrawGold(chip, true);
                 }
             }
         }
@@ -955,18 +955,18 @@ namespace IxlaRio
 
         public Transform bnum()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    return mUIGame4PlayerPokerGame.ojv();
+                    return mUIGame4PlayerPokerGame.GetFlyChipTransform();
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    return mUIGame4PlayerPokerWatch.ojv();
+                    return mUIGame4PlayerPokerWatch.GetFlyChipTransform();
                 }
             }
             return null;
@@ -987,7 +987,7 @@ namespace IxlaRio
             mIsPlaying = playing;
         }
 
-        public void bnug(vp mode, bool visible)
+        public void bnug(EnPlayerMode mode, bool visible)
         {
             ClearPlayerData();
             mMode = mode;
@@ -996,27 +996,27 @@ namespace IxlaRio
 
         public void bnun(bool show)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.oiy(show);
+                    mUIGame4PlayerPokerGame.SetOperateActive(show);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oiy(show);
+                    mUIGame4PlayerPokerWatch.SetOperateActive(show);
                 }
             }
         }
 
-        public void ogj(UIPointPlayerChip.a chipType, bool option = false)
+        public void ogj(UIPointPlayerChip.Slot chipType, bool option = false)
         {
         }
 
-        public void bnve(UIPointPlayerChip.a chipType, bool option = false)
+        public void bnve(UIPointPlayerChip.Slot chipType, bool option = false)
         {
         }
 
@@ -1034,7 +1034,7 @@ namespace IxlaRio
 
         void OnInviteFriendClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             Debug.Log("邀请好友");
         }
 
@@ -1046,11 +1046,11 @@ namespace IxlaRio
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.oju();
+                mUIGame4PlayerPokerGame.StopDispatchCardAnim();
             }
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.oju();
+                mUIGame4PlayerPokerWatch.StopDispatchCardAnim();
             }
 
         }
@@ -1138,7 +1138,7 @@ namespace IxlaRio
                     mSitdownRootObj.gameObject.SetActive(false);
                 }
 
-                if (mMode == vp.enPlayerMode_Game)
+                if (mMode == EnPlayerMode.enPlayerMode_Game)
                 {
                     if (mUIGame4PlayerPokerWatch != null)
                     {
@@ -1147,11 +1147,11 @@ namespace IxlaRio
                     if (mUIGame4PlayerPokerGame != null)
                     {
                         mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-                        mUIGame4PlayerPokerGame.oiq(member);
+                        mUIGame4PlayerPokerGame.ReInitInfo(member);
                         oew(false);
                     }
                 }
-                else if (mMode == vp.enPlayerMode_Watch)
+                else if (mMode == EnPlayerMode.enPlayerMode_Watch)
                 {
                     if (mUIGame4PlayerPokerGame != null)
                     {
@@ -1160,7 +1160,7 @@ namespace IxlaRio
                     if (mUIGame4PlayerPokerWatch != null)
                     {
                         mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-                        mUIGame4PlayerPokerWatch.oiq(member);
+                        mUIGame4PlayerPokerWatch.ReInitInfo(member);
                     }
                 }
             }
@@ -1178,7 +1178,7 @@ namespace IxlaRio
                 {
                     mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
                 }
-                if (mMode == vp.enPlayerMode_Game)
+                if (mMode == EnPlayerMode.enPlayerMode_Game)
                 {
                     if (mInviteRootObj != null)
                     {
@@ -1189,7 +1189,7 @@ namespace IxlaRio
                         mSitdownRootObj.gameObject.SetActive(false);
                     }
                 }
-                else if (mMode == vp.enPlayerMode_Watch)
+                else if (mMode == EnPlayerMode.enPlayerMode_Watch)
                 {
                     if (mInviteRootObj != null)
                     {
@@ -1229,7 +1229,7 @@ namespace IxlaRio
                 {
                     mSitdownRootObj.gameObject.SetActive(false);
                 }
-                mUIGame4PlayerPokerGame.oip(info, option, refresh);
+                mUIGame4PlayerPokerGame.ReInitInfo(info, option, refresh);
             }
             else
             {
@@ -1245,7 +1245,7 @@ namespace IxlaRio
                 {
                     mSitdownRootObj.gameObject.SetActive(false);
                 }
-                mUIGame4PlayerPokerGame.oio();
+                mUIGame4PlayerPokerGame.ClearPokerHand();
             }
         }
 
@@ -1260,7 +1260,7 @@ namespace IxlaRio
             {
                 mPokerRootObj.gameObject.SetActive(false);
             }
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mInviteRootObj != null)
                 {
@@ -1271,7 +1271,7 @@ namespace IxlaRio
                     mSitdownRootObj.gameObject.SetActive(false);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mInviteRootObj != null)
                 {
@@ -1288,11 +1288,11 @@ namespace IxlaRio
 
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.oim();
+                mUIGame4PlayerPokerWatch.ResetToNotPlaying();
             }
             if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
             {
-                mUIGame4PlayerPokerGame.oim();
+                mUIGame4PlayerPokerGame.ResetToNotPlaying();
             }
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -1302,18 +1302,18 @@ namespace IxlaRio
 
         public void ogp(DominoProto.PotCmpRes result)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojt(result);
+                    mUIGame4PlayerPokerGame.ShowPotCompare(result);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojt(result);
+                    mUIGame4PlayerPokerWatch.ShowPotCompare(result);
                 }
             }
         }
@@ -1342,7 +1342,7 @@ namespace IxlaRio
                 {
                     mSitdownRootObj.gameObject.SetActive(false);
                 }
-                mUIGame4PlayerPokerGame.oip(info, option, refresh);
+                mUIGame4PlayerPokerGame.ReInitInfo(info, option, refresh);
             }
             else
             {
@@ -1358,7 +1358,7 @@ namespace IxlaRio
                 {
                     mSitdownRootObj.gameObject.SetActive(false);
                 }
-                mUIGame4PlayerPokerGame.oio();
+                mUIGame4PlayerPokerGame.ClearPokerHand();
             }
         }
 
@@ -1375,64 +1375,64 @@ namespace IxlaRio
 
         void OnSitdownClick()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             DominoProto.FixRoomTexasInfo roomInfo = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(enterBody.roomInfo.fixRoomPrivate);
 
-            if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < roomInfo.minGold)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < roomInfo.minGold)
             {
-                RootForIxlaRio.oll().ooj(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForIxlaRio.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
             else
             {
                 Debug.Log("坐下:" + mChairID);
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
-                long coin = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
-                GameObject pageObj = mn.bax(mn.bac(), false);
+                long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+                GameObject pageObj = UIManager.OpenUI(UIManager.TakeCoinUI, false);
                 if (pageObj != null)
                 {
                     UITakeCoinPage takeCoinPage = pageObj.GetComponent<UITakeCoinPage>();
                     if (takeCoinPage != null)
                     {
-                        takeCoinPage.cef(coin, roomInfo.minGold, roomInfo.maxGold, enterBody.gameid, mRoomID, 1, mChairID, true, 0);
+                        takeCoinPage.OpenTakeCoinPage(coin, roomInfo.minGold, roomInfo.maxGold, enterBody.gameid, mRoomID, 1, mChairID, true, 0);
                     }
                 }
 
-                if ((int.TryParse(gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForIxlaRio.oll().mCurSitNum)))
+                if ((int.TryParse(gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForIxlaRio.GetInstance().mCurSitNum)))
                 {
-                    print("cur Click is " + RootForIxlaRio.oll().mCurSitNum);
+                    print("cur Click is " + RootForIxlaRio.GetInstance().mCurSitNum);
                 }
             }
         }
 
         void OnSitdownRequest()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             DominoProto.FixRoomTexasInfo roomInfo = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(enterBody.roomInfo.fixRoomPrivate);
 
-            if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < roomInfo.minGold)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < roomInfo.minGold)
             {
-                RootForIxlaRio.oll().ooj(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForIxlaRio.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
             Debug.Log("坐下:" + mChairID);
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 
-            long coin = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
-            GameObject pageObj = mn.bax(mn.bac(), false);
+            long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+            GameObject pageObj = UIManager.OpenUI(UIManager.TakeCoinUI, false);
             if (pageObj != null)
             {
                 UITakeCoinPage takeCoinPage = pageObj.GetComponent<UITakeCoinPage>();
                 if (takeCoinPage != null)
                 {
-                    takeCoinPage.cef(coin, roomInfo.minGold, roomInfo.maxGold, enterBody.gameid, mRoomID, 1, mChairID, true, 0);
+                    takeCoinPage.OpenTakeCoinPage(coin, roomInfo.minGold, roomInfo.maxGold, enterBody.gameid, mRoomID, 1, mChairID, true, 0);
                 }
             }
 
-            if (int.TryParse(gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForIxlaRio.oll().mCurSitNum))
+            if (int.TryParse(gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForIxlaRio.GetInstance().mCurSitNum))
             {
-                print("cur Click is " + RootForIxlaRio.oll().mCurSitNum);
+                print("cur Click is " + RootForIxlaRio.GetInstance().mCurSitNum);
             }
         }
 
@@ -1446,18 +1446,18 @@ namespace IxlaRio
         {
             if (show)
             {
-                if (mMode == vp.enPlayerMode_Game)
+                if (mMode == EnPlayerMode.enPlayerMode_Game)
                 {
                     if (mUIGame4PlayerPokerGame != null)
                     {
-                        return mUIGame4PlayerPokerGame.ojw(true, target, option);
+                        return mUIGame4PlayerPokerGame.ShowFlyChipTween(true, target, option);
                     }
                 }
-                else if (mMode == vp.enPlayerMode_Watch)
+                else if (mMode == EnPlayerMode.enPlayerMode_Watch)
                 {
                     if (mUIGame4PlayerPokerWatch != null)
                     {
-                        return mUIGame4PlayerPokerWatch.ojw(true, target, option);
+                        return mUIGame4PlayerPokerWatch.ShowFlyChipTween(true, target, option);
                     }
                 }
             }
@@ -1465,11 +1465,11 @@ namespace IxlaRio
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojw(false, null, false);
+                    mUIGame4PlayerPokerGame.ShowFlyChipTween(false, null, false);
                 }
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojw(false, null, false);
+                    mUIGame4PlayerPokerWatch.ShowFlyChipTween(false, null, false);
                 }
             }
             return null;
@@ -1480,7 +1480,7 @@ namespace IxlaRio
             if (mSitdownRootObj != null)
             {
                 mSitdownRootObj.gameObject.SetActive(true);
-                if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < RootForIxlaRio.oll().omh() * 2)
+                if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < RootForIxlaRio.GetInstance().GetBlind() * 2)
                 {
                     mSitdownButton.enabled = true;
                 }
@@ -1498,18 +1498,18 @@ namespace IxlaRio
 
         public void ofs(bool show)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.oiy(show);
+                    mUIGame4PlayerPokerGame.SetOperateActive(show);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oiy(show);
+                    mUIGame4PlayerPokerWatch.SetOperateActive(show);
                 }
             }
         }
@@ -1537,7 +1537,7 @@ namespace IxlaRio
                     mSitdownRootObj.gameObject.SetActive(false);
                 }
 
-                if (mMode == vp.enPlayerMode_Game)
+                if (mMode == EnPlayerMode.enPlayerMode_Game)
                 {
                     if (mUIGame4PlayerPokerWatch != null)
                     {
@@ -1546,11 +1546,11 @@ namespace IxlaRio
                     if (mUIGame4PlayerPokerGame != null)
                     {
                         mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-                        mUIGame4PlayerPokerGame.oiq(member);
+                        mUIGame4PlayerPokerGame.ReInitInfo(member);
                         oew(false);
                     }
                 }
-                else if (mMode == vp.enPlayerMode_Watch)
+                else if (mMode == EnPlayerMode.enPlayerMode_Watch)
                 {
                     if (mUIGame4PlayerPokerGame != null)
                     {
@@ -1559,7 +1559,7 @@ namespace IxlaRio
                     if (mUIGame4PlayerPokerWatch != null)
                     {
                         mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-                        mUIGame4PlayerPokerWatch.oiq(member);
+                        mUIGame4PlayerPokerWatch.ReInitInfo(member);
                     }
                 }
             }
@@ -1577,7 +1577,7 @@ namespace IxlaRio
                 {
                     mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
                 }
-                if (mMode == vp.enPlayerMode_Game)
+                if (mMode == EnPlayerMode.enPlayerMode_Game)
                 {
                     if (mInviteRootObj != null)
                     {
@@ -1588,7 +1588,7 @@ namespace IxlaRio
                         mSitdownRootObj.gameObject.SetActive(false);
                     }
                 }
-                else if (mMode == vp.enPlayerMode_Watch)
+                else if (mMode == EnPlayerMode.enPlayerMode_Watch)
                 {
                     if (mInviteRootObj != null)
                     {
@@ -1605,18 +1605,18 @@ namespace IxlaRio
 
         public UIPointSendCardAnimation bnuz()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    return mUIGame4PlayerPokerGame.ojn();
+                    return mUIGame4PlayerPokerGame.GetSendCardAnimation();
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    return mUIGame4PlayerPokerWatch.ojn();
+                    return mUIGame4PlayerPokerWatch.GetSendCardAnimation();
                 }
             }
             return null;
@@ -1639,7 +1639,7 @@ namespace IxlaRio
                 {
                     if (oex())
                     {
-                        mUIGame4PlayerPokerGame.oiu();
+                        mUIGame4PlayerPokerGame.ShowSelfOperate();
                     }
                 }
             }
@@ -1659,17 +1659,17 @@ namespace IxlaRio
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.oil();
+                mUIGame4PlayerPokerGame.ResetCardPosition();
             }
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.oil();
+                mUIGame4PlayerPokerWatch.ResetCardPosition();
             }
         }
 
         public void bnvp(bool show, string text, Sprite[] sprites)
         {
-            mTalk.oks(show, text, sprites);
+            mTalk.PlayChatMsg(show, text, sprites);
         }
 
         public void bnvj()
@@ -1681,7 +1681,7 @@ namespace IxlaRio
             UIPointSendCardAnimation sendCard = oge();
             if (sendCard != null)
             {
-                sendCard.odd();
+                sendCard.StopSendCardAniamtion();
             }
         }
 
@@ -1703,18 +1703,18 @@ namespace IxlaRio
 
         public void ogf(int first, int second)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojm(first, second);
+                    mUIGame4PlayerPokerGame.ShowCardPoint(first, second);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojm(first, second);
+                    mUIGame4PlayerPokerWatch.ShowCardPoint(first, second);
                 }
             }
         }
@@ -1726,36 +1726,36 @@ namespace IxlaRio
 
         public void bnvl()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojx();
+                    mUIGame4PlayerPokerGame.PlayAllInEffect();
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojx();
+                    mUIGame4PlayerPokerWatch.PlayAllInEffect();
                 }
             }
         }
 
         public void bnvm(DominoProto.CmpPlayer player, int[] cards)
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojy(player, cards);
+                    mUIGame4PlayerPokerGame.CompareAnimaition(player, cards);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojy(player, cards);
+                    mUIGame4PlayerPokerWatch.CompareAnimaition(player, cards);
                 }
             }
         }
@@ -1781,7 +1781,7 @@ namespace IxlaRio
         {
         }
 
-        public void ogm(UIPointPlayerChip.a chipType)
+        public void ogm(UIPointPlayerChip.Slot chipType)
         {
             if (mTurnAllChip != 0)
             {
@@ -1799,11 +1799,11 @@ namespace IxlaRio
         {
             if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
             {
-                mUIGame4PlayerPokerGame.okc(oex(), value);
+                mUIGame4PlayerPokerGame.RefreshWatchCard(oex(), value);
             }
             else if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf)
             {
-                mUIGame4PlayerPokerWatch.okc(false, value);
+                mUIGame4PlayerPokerWatch.RefreshWatchCard(false, value);
             }
         }
 
@@ -1811,28 +1811,28 @@ namespace IxlaRio
         {
             if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
             {
-                mUIGame4PlayerPokerGame.okc(oex(), value);
+                mUIGame4PlayerPokerGame.RefreshWatchCard(oex(), value);
             }
             else if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf)
             {
-                mUIGame4PlayerPokerWatch.okc(false, value);
+                mUIGame4PlayerPokerWatch.RefreshWatchCard(false, value);
             }
         }
 
         public void bnvi()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.ojo();
+                    mUIGame4PlayerPokerGame.ShowCardResult();
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.ojo();
+                    mUIGame4PlayerPokerWatch.ShowCardResult();
                 }
             }
 
@@ -1862,13 +1862,13 @@ namespace IxlaRio
             ofi();
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.oim();
+                mUIGame4PlayerPokerGame.ResetToNotPlaying();
             }
             if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oim();
+                    mUIGame4PlayerPokerWatch.ResetToNotPlaying();
                 }
             }
 
@@ -1883,19 +1883,19 @@ namespace IxlaRio
         //广播玩家坐下
         public void bnul()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.oiw(true);
+                    mUIGame4PlayerPokerGame.ShowFold(true);
                     oew(true);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oiw(true);
+                    mUIGame4PlayerPokerWatch.ShowFold(true);
                     oew(true);
                 }
             }
@@ -1903,19 +1903,19 @@ namespace IxlaRio
 
         public void ofq()
         {
-            if (mMode == vp.enPlayerMode_Game)
+            if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    mUIGame4PlayerPokerGame.oiw(true);
+                    mUIGame4PlayerPokerGame.ShowFold(true);
                     oew(true);
                 }
             }
-            else if (mMode == vp.enPlayerMode_Watch)
+            else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    mUIGame4PlayerPokerWatch.oiw(true);
+                    mUIGame4PlayerPokerWatch.ShowFold(true);
                     oew(true);
                 }
             }

@@ -31,17 +31,17 @@ public class InfoDetailForIxlaRio : MonoBehaviour
 	{
 		int num = 0;
 		num = ((member.icon != null && (member.icon == null || member.icon.Length != 0)) ? int.Parse(member.icon) : 0);
-		mHeadIconImage.sprite = OtherUtils.GetSmallHeadIcon(num);
-		if (member.id == LMMonoSingleton<LoginManager>.GetInstance().GetSelfInfos().id)
+		mHeadIconImage.sprite = UIUtility.GetHeadSprite(num);
+		if (member.id == LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id)
 		{
 			mChipsAll.gameObject.SetActive(true);
-			mChipsAll.text = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE) + OtherUtils.ValueConvert(LMMonoSingleton<LoginManager>.GetInstance().GetSelfInfos().coin - member.jetton);
+			mChipsAll.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE) + NumberFormat.CoinFormat(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - member.jetton);
 		}
 		else
 		{
 			mChipsAll.gameObject.SetActive(false);
 		}
-		mChips.text = OtherUtils.ValueConvert(member.jetton);
+		mChips.text = NumberFormat.CoinFormat(member.jetton);
 		mNameText.text = member.name;
 		if (base.gameObject.name.ToLower().EndsWith("v"))
 		{
@@ -68,7 +68,7 @@ public class InfoDetailForIxlaRio : MonoBehaviour
 			mRootImage.rectTransform.DOAnchorPosY(0f - y, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad)
 				.OnComplete(delegate
 				{
-					UGUIHelper.UpdateAllCanvas(LMMonoSingleton<UGUIHelper>.GetInstance().GetMostParentCanvas());
+					UGUIHelper.Close(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioProfilePagePrefab);
 				});
 		}
 		else
@@ -76,14 +76,14 @@ public class InfoDetailForIxlaRio : MonoBehaviour
 			mRootImage.rectTransform.DOAnchorPosX(x, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad)
 				.OnComplete(delegate
 				{
-					UGUIHelper.UpdateAllCanvas(LMMonoSingleton<UGUIHelper>.GetInstance().GetMostParentCanvas());
+					UGUIHelper.Close(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioProfilePagePrefab);
 				});
 		}
 	}
 
 	private void OnClickCloseButton()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayBackGroundMusic(SoundDefine.KClickUi);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
 		HideInfo();
 	}
 

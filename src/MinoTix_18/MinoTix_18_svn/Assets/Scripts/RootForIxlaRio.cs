@@ -3,13 +3,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
-using Proto;
 using DominoProto;
-using LM.Net;
 using DG.Tweening;
 using IxlaRio;
-using RCG;
-using RCG.SCG;
 
 public partial class RootForIxlaRio : MonoBehaviour {
     void Update()
@@ -30,7 +26,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
         {
             if (mCheckCardEndTime > Time.realtimeSinceStartup && mCheckCardEndTime - Time.realtimeSinceStartup - mCountSubTime <= mCountAllTime)
             {
-                string text = (LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME5_CHECK_CARD_TIME));
+                string text = (LocManager.GetInstance().GetText(LocKey.KEY_GAME5_CHECK_CARD_TIME));
                 mCheckCardTimeText.text = (text.Replace(RootForIxlaRio.CHECK_CARD_KEY_TIME, Mathf.Ceil(mCheckCardEndTime - Time.realtimeSinceStartup) + ""));
             }
             else
@@ -50,7 +46,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
         Debug.Log("==== ProcessPreSelection ====");
         if (this.mUserBar != null)
         {
-            this.mUserBar.TurnTime(proctol);
+            this.mUserBar.OnShowUI(proctol);
         }
     }
 
@@ -68,9 +64,9 @@ public partial class RootForIxlaRio : MonoBehaviour {
                 player = GetGamePlayerInfo(playerlist[i].playerid);
                 if (player != null)
                 {
-                    player.SetChipNum(playerlist[i].totalJetton);
+                    player.oga(playerlist[i].totalJetton);
                     //直接显示不等待玩家
-                    m_3DController.ShowExistChips(player.GetChair(), playerlist[i].totalJetton);
+                    m_3DController.SetPlayerChips(player.oey(), playerlist[i].totalJetton);
                 }
             }
         }
@@ -81,7 +77,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
     /// </summary>
     private void OnButtton_BtnHistory()
     {
-        SoundManager.GetInstance().PlayUIAC(LocManager.GetInstance().GetAudioClip(CommonAudioKey.DOMINO_CLICK));
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (mHisdtoryAnimator != null)
         {
             mHisdtoryAnimator.Play("ui_quan", 0, 0);
@@ -93,7 +89,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
             GA.Domino5ResultImageStartLoad();
         }
         this.mOpenHistoryPageTimes++;
-        GameObject page = UGUIHelper.FindObject(LMMonoSingleton<UGUIHelper>.GetInstance().GetPointHistoryPage());
+        GameObject page = UGUIHelper.AttachWindow(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioHistoryPagePrefab);
         GamePrefs.SetBoolValue(GamePrefs.HaveNewHistory, false);
         if (page != null)
         {
@@ -121,28 +117,28 @@ public partial class RootForIxlaRio : MonoBehaviour {
         long maxvalue = 0;
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
-            if (mGamePlayerList[i].IsPlaying() && i != index)
+            if (mGamePlayerList[i].bnuo() && i != index)
             {
-                if (mGamePlayerList[i].GetJetton() > maxvalue)
-                    maxvalue = mGamePlayerList[i].GetJetton();
+                if (mGamePlayerList[i].bnut() > maxvalue)
+                    maxvalue = mGamePlayerList[i].bnut();
             }
         }
-        if (mGamePlayerList[index].GetNeedCheckCard() > 0)
+        if (mGamePlayerList[index].bnvb() > 0)
         {
             if (this.mUserBar != null)
             {
                 //require check cards to continue ...
-                if (mGamePlayerList[index].GetNeedCheckCard() + mGamePlayerList[index].GetJetton() <= maxvalue)
+                if (mGamePlayerList[index].bnvb() + mGamePlayerList[index].bnut() <= maxvalue)
                 {//all-in 跟注
-                    mUserBar.FollowTurnTip(2);
+                    mUserBar.OpenOperate(2);
                 }
-                else if (mGamePlayerList[index].GetJetton() < maxvalue)
+                else if (mGamePlayerList[index].bnut() < maxvalue)
                 {//跟注
-                    mUserBar.FollowTurnTip(1);
+                    mUserBar.OpenOperate(1);
                 }
                 else
                 {//过牌
-                    mUserBar.FollowTurnTip(0);
+                    mUserBar.OpenOperate(0);
                 }
             }
         }
@@ -150,7 +146,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
         {
             if (this.mUserBar != null)
             {
-                this.mUserBar.ClearBtnCheck();
+                this.mUserBar.CloseOperate();
             }
         }
     }
@@ -181,12 +177,12 @@ public partial class RootForIxlaRio : MonoBehaviour {
 
     private void OnButtton_BtnBack()
     {
-        SoundManager.GetInstance().PlayUIAC(LocManager.GetInstance().GetAudioClip(CommonAudioKey.DOMINO_CLICK));
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (mBackAnimator != null)
         {
             mBackAnimator.Play("ui_quan", 0, 0);
         }
-        GameObject page = UGUIHelper.FindObject(LMMonoSingleton<UGUIHelper>.GetInstance().GetPointBackPage());
+        GameObject page = UGUIHelper.AttachWindow(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioConfirmPagePrefab);
         if (page != null)
         {
             UIPointBackPage script = page.GetComponent<UIPointBackPage>();
@@ -243,18 +239,18 @@ public partial class RootForIxlaRio : MonoBehaviour {
 
     private void OnButtton_BtnContectMe()
     {
-        SoundManager.GetInstance().PlayUIAC(LocManager.GetInstance().GetAudioClip(CommonAudioKey.DOMINO_CLICK));
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         if (mChatAnimator != null)
         {
             mChatAnimator.Play("ui_quan", 0, 0);
         }
-        GameObject page = UGUIHelper.FindObject(LMMonoSingleton<UGUIHelper>.GetInstance().GetPointChatPage());
+        GameObject page = UGUIHelper.AttachWindow(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioChatPagePrefab);
         if (page != null)
         {
             UIPointChatPage script = page.GetComponent<UIPointChatPage>();
             if (script != null)
             {
-                script.SendChatPage(moveHistory, mChatPageIsChat);
+                script.CreatePage(moveHistory, mChatPageIsChat);
             }
         }
     }
@@ -291,22 +287,22 @@ public partial class RootForIxlaRio : MonoBehaviour {
             {
                 case (int)DominoProto.EN_PlayerLootCardsType.DOMINO_BIG_GROUP:
                     {
-                        showText += LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME5_WIN_TYPE_BIG_SERIES);
+                        showText += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_BIG_SERIES);
                         break;
                     }
                 case (int)DominoProto.EN_PlayerLootCardsType.DOMINO_TIAN_GONG:
                     {
-                        showText += LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME5_WIN_TYPE_SIX_GOD);
+                        showText += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SIX_GOD);
                         break;
                     }
                 case (int)DominoProto.EN_PlayerLootCardsType.DOMINO_SMALL_GROUP:
                     {
-                        showText += LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
+                        showText += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
                         break;
                     }
                 case (int)DominoProto.EN_PlayerLootCardsType.DOMINO_SHUANG_TIAN:
                     {
-                        showText += LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
+                        showText += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
                         break;
                     }
                 default:
@@ -322,16 +318,16 @@ public partial class RootForIxlaRio : MonoBehaviour {
     }
     private void ShowMoveHistoryGameStart(int index)
     {
-        string text = LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME5_MOVEHISTORY_GAME_START);
+        string text = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_GAME_START);
         text = text.Replace(RootForIxlaRio.MOVEHIS_KEY_GAMENUM, index + "");
         text = text + "\n";
         SetHistoryText(text);
     }
 
-    private void EscaapeGameLeaveMessageBoxCB(MessageBox.EN_BUTTON_STATE buttonState)
+    private void EscaapeGameLeaveMessageBoxCB(MessageButtonType buttonState)
     {
         GamePrefs.SaveData(GamePrefs.GetCurrentData());
-        if (MessageBox.EN_BUTTON_STATE.BUTTON_LEFT == buttonState)
+        if (MessageButtonType.OK == buttonState)
         {
             GameManager.GetInstance().CloseFuncPage(EN_FUNC_TYPE.enFunc_DominoPage);
             GameManager.GetInstance().LeaveGame(mGameID);
@@ -369,7 +365,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
         {
             if (mCheckCardEndTime > Time.realtimeSinceStartup && mCheckCardEndTime - Time.realtimeSinceStartup - mCountSubTime <= mCountAllTime)
             {
-                string text = (LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME5_CHECK_CARD_TIME));
+                string text = (LocManager.GetInstance().GetText(LocKey.KEY_GAME5_CHECK_CARD_TIME));
                 mCheckCardTimeText.text = (text.Replace(RootForIxlaRio.CHECK_CARD_KEY_TIME, Mathf.Ceil(mCheckCardEndTime - Time.realtimeSinceStartup) + ""));
             }
             else
@@ -423,15 +419,15 @@ public partial class RootForIxlaRio : MonoBehaviour {
         string displayInfo = string.Empty;
         if (bShowCheck)
         {
-            displayInfo = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_GAME5_TIPS_NOTE_2);
+            displayInfo = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_2);
         }
         if (callValue > 0)
         {
-            displayInfo = (string.Format((LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_GAME5_TIPS_NOTE_1)), callValue));
+            displayInfo = (string.Format((LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_1)), callValue));
         }
         if (allinVal > 0)
         {
-            displayInfo = (string.Format((LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_GAME5_TIPS_NOTE_0)), allinVal));
+            displayInfo = (string.Format((LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_0)), allinVal));
         }
         return displayInfo;
     }
@@ -449,16 +445,16 @@ public partial class RootForIxlaRio : MonoBehaviour {
         List<int> deskIndex = new List<int>();
         for (int i = this.mZhuangJiaChair + 1; i < this.mGamePlayerList.Count; i++)
         {
-            if (this.mGamePlayerList[i].IsGaming() && !this.mGamePlayerList[i].IsFolded())
+            if (this.mGamePlayerList[i].bnuw() && !this.mGamePlayerList[i].oev())
             {
-                deskIndex.Add(this.mGamePlayerList[i].GetChair());
+                deskIndex.Add(this.mGamePlayerList[i].oey());
             }
         }
         for (int i = 0; i < this.mZhuangJiaChair + 1; i++)
         {
-            if (this.mGamePlayerList[i].IsGaming() && !this.mGamePlayerList[i].IsFolded())
+            if (this.mGamePlayerList[i].bnuw() && !this.mGamePlayerList[i].oev())
             {
-                deskIndex.Add(this.mGamePlayerList[i].GetChair());
+                deskIndex.Add(this.mGamePlayerList[i].oey());
             }
         }
 
@@ -490,7 +486,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
 
         int newWeChips = playerTotalCount - everyCardChipNum;
 
-        m_3DController.SetHiddenChips(deskIndex.ToArray(), bet, cardLocalIndex, cardPerCount, newWeChips, isAllin);
+        m_3DController.DealCards(deskIndex.ToArray(), bet, cardLocalIndex, cardPerCount, newWeChips, isAllin);
     }
 
     public Text GetAllinChipRoot(bool isCapture = false)
@@ -538,7 +534,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
 
     private void InitGame()
     {
-        _instance = this;
+        mInstance = this;
         Screen.orientation = ScreenOrientation.LandscapeLeft;
         Screen.autorotateToPortrait = false;
         Screen.autorotateToLandscapeLeft = true;
@@ -548,7 +544,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
 
     private void ShowMoveHistoryStandUp(string name)
     {
-        string text = LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME5_MOVEHISTORY_STANDUP);
+        string text = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_STANDUP);
         text = text.Replace(RootForIxlaRio.MOVEHIS_KEY_NAME, name);
         SetHistoryText(text);
     }
@@ -566,7 +562,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
         ShowOtherCards();
         if (this.mUserBar != null)
         {
-            this.mUserBar.ClearBtnCheck();
+            this.mUserBar.CloseOperate();
         }
         if (this.mTurnBar != null)
         {
@@ -586,7 +582,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
             {
                 if (proctoBase.AllPlayerCmpRes[i].CharId == meIndex)
                 {
-                    LoginManager.GetInstance().SetYuBaoTotalJetton(proctoBase.AllPlayerCmpRes[i].allPacketJetton);
+                    LoginManager.GetInstance().setAllCoin(proctoBase.AllPlayerCmpRes[i].allPacketJetton);
                 }
             }
         }

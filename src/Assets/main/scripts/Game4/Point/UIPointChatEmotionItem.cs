@@ -23,7 +23,7 @@ namespace IxlaRio
 		{
 			if (mFather != null)
 			{
-				mFather.OnClickPhzEmotionItem(base.gameObject, mSpriteName);
+				mFather.OnEmotionItemClick(base.gameObject, mSpriteName);
 			}
 		}
 

@@ -19,7 +19,7 @@ namespace IxlaRio
 		public void SetData(ChatCommonItem itemData)
 		{
 			mChatCommonItem = itemData;
-			string text = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey((LocKey)mChatCommonItem.mLocID);
+			string text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)mChatCommonItem.mLocID);
 			mItemText.text = text;
 		}
 
@@ -27,7 +27,7 @@ namespace IxlaRio
 		{
 			if (mChatCommonItem != null && mFather != null)
 			{
-				mFather.OnClickPhzShortMsgItem(base.gameObject, mItemText.text);
+				mFather.OnShorMsgClick(base.gameObject, mItemText.text);
 			}
 		}
 

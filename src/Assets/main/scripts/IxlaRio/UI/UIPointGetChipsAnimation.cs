@@ -37,7 +37,7 @@ namespace IxlaRio
 				mInitPos = mRootImage.transform.position;
 			}
 			mRootImage.transform.position = mTargetTrans.position;
-			mChipsText.text = OtherUtils.ValueConvert(chips);
+			mChipsText.text = NumberFormat.CoinFormat(chips);
 			AdapterText();
 			mRootImage.gameObject.SetActive(true);
 			mRootImage.rectTransform.DOMove(mInitPos, 1.5f).SetEase(Ease.OutQuad).OnComplete(delegate

@@ -66,13 +66,13 @@ namespace IxlaRio
         internal void OnPlayerLeave(int chairId, long chips)
         {
             int originalChairId = chairId;
-            SetSendChips(vq.NONE, chairId, chips);
+            SetSendChips(EnChipOpType.NONE, chairId, chips);
             if (!TryGetItemIndex(ref chairId))
                 return;
-            _playerCardByChairId[chairId].oqb(GetMidCardIndex(chairId), m_MidCardTF.position, false);
-            _playerChips[chairId].HoldChips.oqz();
+            _playerCardByChairId[chairId].PutToMid(GetMidCardIndex(chairId), m_MidCardTF.position, false);
+            _playerChips[chairId].HoldChips.Clear();
             _playerInfo[chairId].Init(originalChairId);
-            _playerInfo[chairId].ouh();
+            _playerInfo[chairId].ClearPlayer();
         }
 
         internal void SetPoolCountText(long count)
@@ -93,10 +93,10 @@ namespace IxlaRio
             ResetAllChips();
             for (int i = 0; i < _tableChips.Length; ++i)
             {
-                _tableChips[i].ord(animate, _playerChips[chairId].HoldChips.orf(_CHIPS_HEAP_CLIP_.Length), done =>
+                _tableChips[i].FlyAllChips(animate, _playerChips[chairId].HoldChips.GetFlyTargets(_CHIPS_HEAP_CLIP_.Length), done =>
                 {
-                    _playerChips[chairId].HoldChips.orb(winChips);
-                    _playerInfo[chairId].oue(winChips, change, total);
+                    _playerChips[chairId].HoldChips.AddChips(winChips);
+                    _playerInfo[chairId].SetSettleChip(winChips, change, total);
                     SetPoolCountText(0L);
                 });
             }
@@ -108,7 +108,7 @@ namespace IxlaRio
                 PutAllCardsToMid(false);
             ResetAllChips();
             for (int i = 0; i < _playerInfo.Length; ++i)
-                _playerInfo[i].ouk(false);
+                _playerInfo[i].SetBlackMask(false);
         }
 
         internal void ResetPlayer(int chairId)
@@ -117,10 +117,10 @@ namespace IxlaRio
             if (!TryGetItemIndex(ref chairId))
                 return;
             _playerInfo[chairId].Init(originalChairId);
-            _playerChips[chairId].HoldChips.oqz();
-            _playerChips[chairId].SendChips.oqz();
+            _playerChips[chairId].HoldChips.Clear();
+            _playerChips[chairId].SendChips.Clear();
             int midIndex = GetMidCardIndex(chairId);
-            _playerCardByChairId[chairId].oqb(midIndex, m_MidCardTF.position, false);
+            _playerCardByChairId[chairId].PutToMid(midIndex, m_MidCardTF.position, false);
         }
 
         internal void FoldPlayer(int chairId, bool animate = false)
@@ -128,16 +128,16 @@ namespace IxlaRio
             if (!TryGetItemIndex(ref chairId))
                 return;
             int midIndex = GetMidCardIndex(chairId);
-            _playerCardByChairId[chairId].oqb(midIndex, m_MidCardTF.position, animate);
-            _playerInfo[chairId].ouk(true);
+            _playerCardByChairId[chairId].PutToMid(midIndex, m_MidCardTF.position, animate);
+            _playerInfo[chairId].SetBlackMask(true);
         }
 
         internal void OpenCards(int chairId, int[] cards, bool flag = false)
         {
             if (!TryGetItemIndex(ref chairId))
                 return;
-            _playerCardByChairId[chairId].oqi(0, cards.Length, false);
-            _playerCardByChairId[chairId].oqg(cards, flag);
+            _playerCardByChairId[chairId].FlipCards(0, cards.Length, false);
+            _playerCardByChairId[chairId].SetCards(cards, flag);
         }
 
         internal void PutAllCardsToMid(bool animate)
@@ -148,7 +148,7 @@ namespace IxlaRio
                 for (int i = 0; i < _playerCardByChairId.Length; ++i)
                 {
                     midIndex = GetMidCardIndex(i);
-                    _playerCardByChairId[i].oqb(midIndex, m_MidCardTF.position, animate);
+                    _playerCardByChairId[i].PutToMid(midIndex, m_MidCardTF.position, animate);
                 }
             }
         }
@@ -179,7 +179,7 @@ namespace IxlaRio
             for (int i = 0; i < chairIds.Length; ++i)
             {
                 if (!hasSelf)
-                    hasSelf = chairIds[i] == LMMonoSingleton<LobbyManager>.GetInstance().bkk();
+                    hasSelf = chairIds[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetMeChr();
                 if (!TryGetItemIndex(ref chairIds[i]))
                     chairIds[i] = 0;
             }
@@ -190,7 +190,7 @@ namespace IxlaRio
             {
                 int perPlayer = Mathf.CeilToInt((float) dealtCount / (float) chairIds.Length);
                 for (int i = 0; i < playerCount; ++i)
-                    _playerCardByChairId[chairIds[i]].opz(reveal, startIndex, perPlayer, false, 0f, 0f, false, false);
+                    _playerCardByChairId[chairIds[i]].Deal(reveal, startIndex, perPlayer, false, 0f, 0f, false, false);
                 startIndex += perPlayer;
                 cardCount -= perPlayer;
             }
@@ -201,57 +201,57 @@ namespace IxlaRio
                 for (int i = 0; i < chairIds.Length; ++i)
                 {
                     delay = _CARD_INTERVALS_ * i;
-                    _playerCardByChairId[chairIds[i]].opz(reveal, startIndex, cardCount, true, delay, totalTime, _playerCardByChairId[chairIds[i]] == m_CardItems[0] && selfCards != null && selfCards.Length > 0, hasSelf);
+                    _playerCardByChairId[chairIds[i]].Deal(reveal, startIndex, cardCount, true, delay, totalTime, _playerCardByChairId[chairIds[i]] == m_CardItems[0] && selfCards != null && selfCards.Length > 0, hasSelf);
                 }
             }
 
             for (int i = 0; i < chairIds.Length; ++i)
                 RemoveMidCardIndex(chairIds[i]);
             if (selfCards != null)
-                m_CardItems[0].oqa(selfCards);
+                m_CardItems[0].SetSelfCards(selfCards);
         }
 
-        internal void ShowBetChips(ja betState, int chairId, long chips)
+        internal void ShowBetChips(EnBetState betState, int chairId, long chips)
         {
             SetSendChips(GetChipsType(betState), chairId, chips);
         }
 
-        private vq GetChipsType(ja betState)
+        private EnChipOpType GetChipsType(EnBetState betState)
         {
-            vq type = vq.BIG_BLIND;
+            EnChipOpType type = EnChipOpType.BIG_BLIND;
             switch (betState)
             {
-                case ja.enTPBetState_ALLIN:
-                case ja.enTPBetState_BET:
-                case ja.enTPBetState_RAISE:
-                    type = vq.RIASE;
+                case EnBetState.enTPBetState_ALLIN:
+                case EnBetState.enTPBetState_BET:
+                case EnBetState.enTPBetState_RAISE:
+                    type = EnChipOpType.RIASE;
                     break;
-                case ja.enTPBetState_BIGBLIND:
-                    type = vq.BIG_BLIND;
+                case EnBetState.enTPBetState_BIGBLIND:
+                    type = EnChipOpType.BIG_BLIND;
                     break;
-                case ja.enTPBetState_SMALLBLIND:
-                    type = vq.MIN_BLIND;
+                case EnBetState.enTPBetState_SMALLBLIND:
+                    type = EnChipOpType.MIN_BLIND;
                     break;
-                case ja.enTPBetState_CHECK:
-                    type = vq.CHECK;
+                case EnBetState.enTPBetState_CHECK:
+                    type = EnChipOpType.CHECK;
                     break;
-                case ja.enTPBetState_CALL:
-                    type = vq.CALL;
+                case EnBetState.enTPBetState_CALL:
+                    type = EnChipOpType.CALL;
                     break;
-                case ja.enTPBetState_FOLD:
-                    type = vq.FOLD;
+                case EnBetState.enTPBetState_FOLD:
+                    type = EnChipOpType.FOLD;
                     break;
             }
 
             return type;
         }
 
-        internal void SetSendChips(vq type, int chairId, long chips)
+        internal void SetSendChips(EnChipOpType type, int chairId, long chips)
         {
             if (!TryGetItemIndex(ref chairId))
                 return;
             ClearPlayerChips(chairId);
-            _playerChips[chairId].SendChips.ora(type, chips);
+            _playerChips[chairId].SendChips.SetChipsHeap(type, chips);
         }
 
         private bool IsValidPoolIndex(int poolIndex)
@@ -265,7 +265,7 @@ namespace IxlaRio
         {
             if (!TryGetItemIndex(ref chairId))
                 return;
-            _playerCardByChairId[chairId].oqf(card, flagA, flagB, flagC);
+            _playerCardByChairId[chairId].SetCard(card, flagA, flagB, flagC);
         }
 
         internal Mesh GetCardMesh(int card)
@@ -305,7 +305,7 @@ namespace IxlaRio
                 {
                     _playerCardByChairId[itemIndex] = m_CardItems[slot];
                     _playerCardByChairId[itemIndex].Init(itemIndex, this);
-                    _playerCardByChairId[itemIndex].ops();
+                    _playerCardByChairId[itemIndex].Show();
                     _chair2ItemMap[itemIndex] = itemIndex;
                     _playerInfo[itemIndex] = m_PlayerInfoItems[slot];
                     _playerChips[itemIndex].HoldChips = m_PlayerChipsItems[slot];
@@ -315,10 +315,10 @@ namespace IxlaRio
                 }
                 else
                 {
-                    m_CardItems[slot].opt();
-                    m_PlayerInfoItems[slot].otw();
-                    m_PlayerChipsItems[slot].oqx();
-                    m_SendChipsItems[slot].oqx();
+                    m_CardItems[slot].Hide();
+                    m_PlayerInfoItems[slot].Hide();
+                    m_PlayerChipsItems[slot].Hide();
+                    m_SendChipsItems[slot].Hide();
                 }
             }
 
@@ -352,24 +352,24 @@ namespace IxlaRio
                 {
                     _playerCardByChairId[itemIndex] = m_CardItems[slot];
                     _playerCardByChairId[itemIndex].Init(itemIndex, this);
-                    _playerCardByChairId[itemIndex].opp(itemIndex);
-                    _playerCardByChairId[itemIndex].ops();
+                    _playerCardByChairId[itemIndex].SetChair(itemIndex);
+                    _playerCardByChairId[itemIndex].Show();
                     _chair2ItemMap[itemIndex] = itemIndex;
                     _playerInfo[itemIndex] = m_PlayerInfoItems[slot];
-                    _playerInfo[itemIndex].otx();
+                    _playerInfo[itemIndex].Show();
                     _playerChips[itemIndex].HoldChips = m_PlayerChipsItems[slot];
-                    _playerChips[itemIndex].HoldChips.oqy();
+                    _playerChips[itemIndex].HoldChips.Show();
                     _playerChips[itemIndex].SendChips = m_SendChipsItems[slot];
-                    _playerChips[itemIndex].SendChips.oqy();
+                    _playerChips[itemIndex].SendChips.Show();
                     _playerChips[itemIndex].Init(this);
                     ++itemIndex;
                 }
                 else
                 {
-                    m_CardItems[slot].opt();
-                    m_PlayerInfoItems[slot].otw();
-                    m_PlayerChipsItems[slot].oqx();
-                    m_SendChipsItems[slot].oqx();
+                    m_CardItems[slot].Hide();
+                    m_PlayerInfoItems[slot].Hide();
+                    m_PlayerChipsItems[slot].Hide();
+                    m_SendChipsItems[slot].Hide();
                 }
             }
 
@@ -391,10 +391,10 @@ namespace IxlaRio
             return m_GreenMaterial;
         }
 
-        internal void SetAllPlayerState(vp state)
+        internal void SetAllPlayerState(EnPlayerMode state)
         {
             for (int i = 0; i < _playerInfo.Length; ++i)
-                _playerInfo[i].oty(state);
+                _playerInfo[i].SetPlayerMode(state);
         }
 
         internal void SetRoomMember(ClientProto.RoomMember member)
@@ -405,15 +405,15 @@ namespace IxlaRio
             if (!TryGetItemIndex(ref chairId))
                 return;
             ClearPlayerChips(chairId);
-            _playerChips[chairId].HoldChips.oqz();
-            _playerChips[chairId].HoldChips.ora(vq.NONE, member.jetton);
-            _playerInfo[chairId].otz(member);
+            _playerChips[chairId].HoldChips.Clear();
+            _playerChips[chairId].HoldChips.SetChipsHeap(EnChipOpType.NONE, member.jetton);
+            _playerInfo[chairId].SetPlayer(member);
         }
 
         internal void ClearAllPlayerInfo()
         {
             for (int i = 0; i < m_PlayerInfoItems.Length; ++i)
-                m_PlayerInfoItems[i].oub();
+                m_PlayerInfoItems[i].ClearPlayer();
         }
 
         internal void RotateChairMap(int selfChair)
@@ -444,32 +444,32 @@ namespace IxlaRio
             int chairId = info.iChairId;
             if (!TryGetItemIndex(ref chairId))
                 return;
-            _playerInfo[chairId].oua(info);
+            _playerInfo[chairId].ShowHistoryInfo(info);
             if (info.handCards == null || info.handCards.Length == 0 || info.betState == 1)
-                _playerCardByChairId[chairId].oqb(GetMidCardIndex(chairId), m_MidCardTF.position, false);
+                _playerCardByChairId[chairId].PutToMid(GetMidCardIndex(chairId), m_MidCardTF.position, false);
             else
-                _playerCardByChairId[chairId].oqe(info.handCards, info.handCards.Length);
+                _playerCardByChairId[chairId].ShowHandCards(info.handCards, info.handCards.Length);
         }
 
         internal void HidePlayerPoint(int chairId)
         {
             if (!TryGetItemIndex(ref chairId))
                 return;
-            _playerInfo[chairId].oug();
+            _playerInfo[chairId].HideHistoryResult();
         }
 
         internal void SetChairStatus(int chairId, DominoProto.ChairStatus status)
         {
             if (!TryGetItemIndex(ref chairId))
                 return;
-            _playerInfo[chairId].ouc(status);
+            _playerInfo[chairId].UpdateChairStatus(status);
         }
 
         internal void SetPlayerCards(int chairId, int[] cards, int count)
         {
             if (!TryGetItemIndex(ref chairId))
                 return;
-            _playerCardByChairId[chairId].oqe(cards, count);
+            _playerCardByChairId[chairId].ShowHandCards(cards, count);
         }
 
         internal void RecycleCards()
@@ -477,7 +477,7 @@ namespace IxlaRio
             for (int i = 0; i < _playerCardByChairId.Length; ++i)
             {
                 int midIndex = GetMidCardIndex(i);
-                if (_playerCardByChairId[i].opy(midIndex, m_MidCardTF.position))
+                if (_playerCardByChairId[i].RecycleToMid(midIndex, m_MidCardTF.position))
                     RemoveMidCardIndex(i);
             }
         }
@@ -486,7 +486,7 @@ namespace IxlaRio
         {
             HideFakeCards(_curFakeCardInMidMaxCount);
             for (int i = 0; i < _playerCardByChairId.Length; ++i)
-                _playerCardByChairId[i].opw();
+                _playerCardByChairId[i].HideCards();
         }
 
         internal void ShowAllFakeCards()
@@ -535,32 +535,32 @@ namespace IxlaRio
         {
             ClearAllChips();
             for (int i = 0; i < _playerChips.Length; ++i)
-                _playerChips[i].SendChips.oqz();
+                _playerChips[i].SendChips.Clear();
         }
 
         internal void SendShowLastCard()
         {
             string json = JsonUtility.ToJson(new DominoProto.CS_SUBS_SHOW_LAST_CARD());
-            mn.bbb(il.CMD_GAME_MESSAGE, RootForIxlaRio.oll().mGameID, 16, json);
+            JokerPokerHandle.Send(RootForIxlaRio.GetInstance().mGameID, 16, json);
         }
 
-        internal void OnPlayerBet(ja betState, int chairId, long remainChips, long betChips, bool animate)
+        internal void OnPlayerBet(EnBetState betState, int chairId, long remainChips, long betChips, bool animate)
         {
             if (!TryGetItemIndex(ref chairId))
                 return;
             ClearPlayerChips(chairId);
             if (betChips > 0L)
             {
-                _playerChips[chairId].HoldChips.orc(remainChips, animate, _playerChips[chairId].SendChips.orf(_CHIPS_HEAP_CLIP_.Length), done =>
+                _playerChips[chairId].HoldChips.FlyChips(remainChips, animate, _playerChips[chairId].SendChips.GetFlyTargets(_CHIPS_HEAP_CLIP_.Length), done =>
                 {
-                    _playerInfo[chairId].oud(remainChips);
-                    _playerChips[chairId].SendChips.orb(betChips);
+                    _playerInfo[chairId].SetChip(remainChips);
+                    _playerChips[chairId].SendChips.AddChips(betChips);
                 });
             }
             else
             {
-                _playerChips[chairId].SendChips.ora(GetChipsType(betState), betChips);
-                _playerInfo[chairId].oud(remainChips);
+                _playerChips[chairId].SendChips.SetChipsHeap(GetChipsType(betState), betChips);
+                _playerInfo[chairId].SetChip(remainChips);
             }
         }
 
@@ -569,7 +569,7 @@ namespace IxlaRio
             if (!IsValidPoolIndex(poolIndex))
                 return;
             ClearPlayerChips(poolIndex);
-            _tableChips[poolIndex].ora(vq.NONE, chips);
+            _tableChips[poolIndex].SetChipsHeap(EnChipOpType.NONE, chips);
         }
 
         internal int CalcChipsHeaps(long amount, out long[] heaps, out Mesh[][] heapMeshes)
@@ -660,15 +660,15 @@ namespace IxlaRio
         private void ClearAllChips()
         {
             for (int i = 0; i < _tableChips.Length; ++i)
-                _tableChips[i].orn();
+                _tableChips[i].StopFly();
             for (int i = 0; i < _playerChips.Length; ++i)
                 ClearPlayerChips(i);
         }
 
         private void ClearPlayerChips(int itemIndex)
         {
-            _playerChips[itemIndex].HoldChips.orn();
-            _playerChips[itemIndex].SendChips.orn();
+            _playerChips[itemIndex].HoldChips.StopFly();
+            _playerChips[itemIndex].SendChips.StopFly();
         }
 
         internal void ChipsToPool(int poolIndex, long poolChips, bool animate, Action onComplete)
@@ -679,11 +679,11 @@ namespace IxlaRio
             bool poolUpdated = false;
             for (int i = 0; i < _playerChips.Length; ++i)
             {
-                _playerChips[i].SendChips.ord(animate, _tableChips[poolIndex].orf(_CHIPS_HEAP_CLIP_.Length), done =>
+                _playerChips[i].SendChips.FlyAllChips(animate, _tableChips[poolIndex].GetFlyTargets(_CHIPS_HEAP_CLIP_.Length), done =>
                 {
                     if (done && !poolUpdated)
                     {
-                        _tableChips[poolIndex].orb(poolChips);
+                        _tableChips[poolIndex].AddChips(poolChips);
                         poolUpdated = true;
                         if (onComplete != null)
                             onComplete();
@@ -700,7 +700,7 @@ namespace IxlaRio
                 return;
             if (_dFlyTw != null)
                 _dFlyTw.Kill();
-            Vector3 target = _playerInfo[chairId].ouj();
+            Vector3 target = _playerInfo[chairId].GetDealerPosition();
             if (animate)
                 _dFlyTw = m_DGo.transform.DOMove(target, .5f, false).OnComplete(() =>
                 {
@@ -716,8 +716,8 @@ namespace IxlaRio
         {
             for (int i = 0; i < _tableMaxCapacity; ++i)
             {
-                _playerChips[i].HoldChips.oqz();
-                _playerChips[i].SendChips.oqz();
+                _playerChips[i].HoldChips.Clear();
+                _playerChips[i].SendChips.Clear();
             }
         }
 
@@ -726,16 +726,16 @@ namespace IxlaRio
             if (!TryGetItemIndex(ref chairId))
                 return;
             ClearPlayerChips(chairId);
-            _playerChips[chairId].HoldChips.oqz();
-            _playerChips[chairId].HoldChips.ora(vq.NONE, chips);
-            _playerInfo[chairId].oud(chips);
+            _playerChips[chairId].HoldChips.Clear();
+            _playerChips[chairId].HoldChips.SetChipsHeap(EnChipOpType.NONE, chips);
+            _playerInfo[chairId].SetChip(chips);
         }
 
         internal void ShowPlayerPoint(int chairId, int first, int second)
         {
             if (!TryGetItemIndex(ref chairId))
                 return;
-            _playerInfo[chairId].ouf(first, second);
+            _playerInfo[chairId].ShowPoint(first, second);
         }
 
         private void SetDealerPosition(Vector3 position)
