@@ -10,7 +10,7 @@
 // big series, small series, best first) beats points; points are the first two dominoes' pips mod 10, then the last
 // two's; the pot goes to the best (shared on a tie) less nothing. Also: chat relay (7), the last domino shown (16),
 // the table's past rounds (9), the jackpot (11: a thousandth of each pot), standing up (10) and leaving (19: the
-// table's chips back to the wallet). Empty tables get the server's own player when a player sits alone (it checks
+// table's chips back to the wallet; also when the connection is gone). Empty tables get the server's own player when a player sits alone (it checks
 // or calls). Dominoes are two digits, the pips of their halves: 0 to 66 with the tens digit not above the ones.
 using System;
 using System.Collections.Generic;
@@ -81,7 +81,8 @@ namespace GameServer
             public int Status; // 0 waiting, 1 betting, 2 result
             public int Dealer = -1, Cur = -1, GameNum;
             public long Pot, MaxBet;
-            public DateTime Deadline = DateTime.MaxValue;
+            public DateTime Deadline = DateTime.MaxValue; // of the seat's turn
+            public DateTime WaitFrom = DateTime.MaxValue; // since when two seats wait for a round (or the result shows)
             public List<JsonObject> History = new List<JsonObject>();
         }
 
@@ -243,7 +244,7 @@ namespace GameServer
                     t.Seats[free] = new DominoSeat { Id = "robot" + (free + 1), Name = "Bot " + (free + 1), Icon = ((free + 3) % 10).ToString(), Jetton = 50 * t.Room.MinGold };
                 }
                 DominoPushAll(t, 1, w => DominoSeats(t, chair, true), pushes);
-                if (t.Status == 0 && t.Deadline == DateTime.MaxValue) t.Deadline = DateTime.UtcNow.AddSeconds(DominoStartSeconds);
+                if (t.Status == 0 && t.WaitFrom == DateTime.MaxValue) t.WaitFrom = DateTime.UtcNow;
             }
             Send(pushes);
         }
@@ -279,7 +280,8 @@ namespace GameServer
             List<int> ready = Enumerable.Range(0, t.Seats.Length).Where(i => t.Seats[i] != null && t.Seats[i].Jetton >= t.Room.Blind).ToList();
             if (ready.Count < 2)
             {
-                t.Deadline = DateTime.MaxValue;
+                t.Status = 0;
+                t.WaitFrom = DateTime.MaxValue;
                 return;
             }
             List<int> deck = DominoSet.ToList();
@@ -307,6 +309,7 @@ namespace GameServer
                 }
             }
             t.Status = 1;
+            t.WaitFrom = DateTime.MaxValue;
             t.GameNum++;
             t.Pot = 0;
             t.MaxBet = 0;
@@ -491,7 +494,8 @@ namespace GameServer
             t.History.Insert(0, new JsonObject { ["gameNum"] = t.GameNum, ["players"] = players.DeepClone() });
             DominoPushAll(t, 5, w => (JsonObject)result.DeepClone(), pushes);
             t.Pot = 0;
-            t.Deadline = DateTime.UtcNow.AddSeconds(DominoResultSeconds);
+            t.Deadline = DateTime.MaxValue;
+            t.WaitFrom = DateTime.UtcNow;
         }
 
         private void DominoStand(DominoTable t, int chair, List<(Connection, JsonObject)> pushes)
@@ -507,7 +511,7 @@ namespace GameServer
             if (t.Seats.All(x => x == null || x.Robot))
                 for (int i = 0; i < t.Seats.Length; i++) t.Seats[i] = null;
             DominoPushAll(t, 1, w => DominoSeats(t, chair, false), pushes);
-            if (t.Seats.All(x => x == null)) { t.Status = 0; t.Deadline = DateTime.MaxValue; }
+            if (t.Seats.All(x => x == null)) { t.Status = 0; t.Dealer = -1; t.Deadline = t.WaitFrom = DateTime.MaxValue; }
         }
 
         private JsonObject DominoLeave(DominoTable t, Connection c, int chair, List<(Connection, JsonObject)> pushes)
@@ -535,16 +539,19 @@ namespace GameServer
                 {
                     foreach (DominoTable t in dominoTables.Values)
                     {
-                        if (DateTime.UtcNow < t.Deadline) continue;
-                        if (t.Status == 1 && t.Cur >= 0)
+                        // a player whose connection is gone leaves the table
+                        foreach (Connection gone in t.Watchers.Where(w => w.Loop != null && w.Loop.IsCompleted).ToList())
+                            DominoLeave(t, gone, Array.FindIndex(t.Seats, s => s != null && s.Connection == gone), pushes);
+                        DateTime now = DateTime.UtcNow;
+                        if (t.Status == 1 && t.Cur >= 0 && now >= t.Deadline)
                         {
                             DominoSeat s = t.Seats[t.Cur];
                             bool canCheck = s.TurnBet == t.MaxBet;
                             DominoBet(t, t.Cur, canCheck ? 3 : s.Robot ? 4 : 8, pushes);
                         }
-                        else
+                        else if (t.Status != 1 && t.WaitFrom != DateTime.MaxValue
+                            && now >= t.WaitFrom.AddSeconds(t.Status == 2 ? DominoResultSeconds : DominoStartSeconds))
                         {
-                            t.Status = 0;
                             foreach (DominoSeat s in t.Seats.Where(s => s != null)) s.Playing = false;
                             DominoStart(t, pushes);
                         }

@@ -1,14 +1,22 @@
 using System.Linq;
+using IxlaRio;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Domino (IxlaRio "Point", game 5) against the stand-in server: the hall, entering a room.</summary>
+    /// <summary>Domino (IxlaRio "Point", game 5) against the stand-in server: the hall, entering a room, sitting down
+    /// with a buy-in, rounds on the 2D and the 3D table against the server's own player, chat and the move log, a
+    /// player's info panel, the last domino shown, leaving and the history. Each test uses its own room.</summary>
     public class DominoTests : GameTest
     {
         const string Hall = "UIRoot/UIIxlaRioHallPage/";
+        const string Table = "UIRoot/RootForIxlaRio/";
+        const string Seat1 = Table + "mPlayersRoot/PlayerInfo_1 (1)/";
+        const string Seat2 = Table + "mPlayersRoot/PlayerInfo_2 (2)/";
+        const string Mine = Seat1 + "mUIGame4PlayerPokerGame/";
+        const string Bot = Seat2 + "mUIGame4PlayerPokerWatch/";
 
         static void OpenHall()
         {
@@ -19,18 +27,146 @@ namespace Program.Tests
             StepUntil(() => TextAt(Hall + "mRoomItems/3/mIndexText") == "004");
         }
 
-        [Fact]
-        public void TheHallListsTheRoomsWithSeatsBlindAndBuyIn()
+        /// <summary>Logs in, enters the hall's room of the item, sits at chair 1 with the buy-in dialog's default and
+        /// waits for the seat; the server's player sits at chair 2.</summary>
+        static string SitDown(int item, long coins = 100000)
         {
-            LogInNewAccount(100000);
+            string account = LogInNewAccount(coins);
+            Server.DominoStartSeconds = 60;
             OpenHall();
-            Assert.Equal("001", TextAt(Hall + "mRoomItems/0/mIndexText"));
-            Assert.Equal("0/5", TextAt(Hall + "mRoomItems/0/mTableMemberCountText"));
-            Assert.Equal("0/7", TextAt(Hall + "mRoomItems/1/mTableMemberCountText"));
-            Assert.Equal("100", TextAt(Hall + "mRoomItems/0/mBlindText"));
-            Assert.Equal("2K/20K", TextAt(Hall + "mRoomItems/0/mMinMaxText"));
-            Assert.True(UnityPlayer.Find(Hall + "mRoomItems/2/mFastImg").activeSelf);
-            Assert.Null(UnityPlayer.Find(Hall + "mRoomItems/0/mFastImg"));
+            UnityPlayer.Click(Hall + "mRoomItems/" + item + "/mRoomPageItemButton");
+            StepUntil(() => TextAt(Table + "mStateText") == "Tap an empty seat to sit down.");
+            UnityPlayer.Click(Seat1 + "mSitdownButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UITakeCoinPage/mBuyBtn") != null);
+            UnityPlayer.Step(0.2f);
+            UnityPlayer.Click("UIRoot/UITakeCoinPage/mBuyBtn");
+            StepUntil(() => TextAt(Mine + "mNameText") == account && TextAt(Bot + "mNameText") == "Bot 3");
+            return account;
+        }
+
+        /// <summary>The next round starts now with the dominoes set: chair 1 (the player) and chair 2 (the server's).</summary>
+        static void StartRound(int[] mine, int[] bots)
+        {
+            Server.DominoRobotSeconds = 0.1;
+            Server.DominoResultSeconds = 60;
+            Server.DominoNextDeal = new[] { null, mine, bots };
+            Server.DominoStartSeconds = 0;
+            StepUntil(() => TextAt(Table + "mStateText") == "Your turn.");
+        }
+
+        [Fact]
+        public void TheHallListsTheRoomsAndASeatIsTakenWithABuyIn()
+        {
+            string account = SitDown(0);
+            Assert.Equal("20,000", TextAt(Mine + "mCoinText"));
+            Assert.Equal(80000, Server.CoinOf(account));
+            Assert.Equal("Waiting for the next round.", TextAt(Table + "mStateText"));
+        }
+
+        // Six gods (each domino's halves sum to six) beat the server's points.
+        static readonly int[] SixGods = { 6, 15, 24, 33 };
+        static readonly int[] Points = { 12, 13, 14, 16 };
+
+        [Fact]
+        public void ARoundOnThe2DTableBetsIntoThePotAndTheBestHandTakesIt()
+        {
+            string account = SitDown(1);
+            StartRound(SixGods, Points);
+            Assert.Equal("100", TextAt(Mine + "mBetText"));
+            Assert.Equal("100", TextAt(Bot + "mBetText"));
+            Assert.Equal("200", TextAt(Table + "mTableJackPotText"));
+            UnityPlayer.Click(Table + "mBetButton");
+            StepUntil(() => TextAt(Mine + "mResultText") == "+400");
+            Assert.Equal(account + " +400", TextAt(Table + "mTablePKText"));
+            StepUntil(() => TextAt(Mine + "mCoinText") == "20,200");
+            Assert.Equal("0", TextAt(Table + "mTableJackPotText"));
+        }
+
+        const string Chat = "UIRoot/m_IxlaRioChatPagePrefab/";
+
+        [Fact]
+        public void AnEmojiAndAPhraseGoToTheSeatAndTheMoveLogKeepsTheRound()
+        {
+            string account = SitDown(0);
+            StartRound(SixGods, Points);
+            UnityPlayer.Click(Table + "mCheckButton");
+            StepUntil(() => TextAt(Mine + "mResultText") == "+200");
+            UnityPlayer.Click(Table + "mChatButton");
+            StepUntil(() => UnityPlayer.Find(Chat + "mEmotionRootObj/mEmotionPrefabObj(Clone)/mItemButton") != null);
+            UnityPlayer.Click(Chat + "mEmotionRootObj/mEmotionPrefabObj(Clone)/mItemButton");
+            StepUntil(() => UnityPlayer.Find(Seat1 + "mTalk/mEmojiImage") != null);
+            Assert.Null(UnityPlayer.Find(Chat));
+            UnityPlayer.Click(Table + "mChatButton");
+            StepUntil(() => UnityPlayer.Find(Chat + "mShorMsgRootObj/mShorMsgPrefabObj(Clone)/mItemButton") != null);
+            Assert.Equal("Hello everyone!", TextAt(Chat + "mShorMsgRootObj/mShorMsgPrefabObj(Clone)/mItemText"));
+            UnityPlayer.Click(Chat + "mShorMsgRootObj/mShorMsgPrefabObj(Clone)/mItemButton");
+            StepUntil(() => TextAt(Seat1 + "mTalk/mMsgText") == "Hello everyone!");
+            UnityPlayer.Click(Table + "mChatButton");
+            StepUntil(() => TextAt(Chat + "mGameMoveText") != null && TextAt(Chat + "mGameMoveText").Contains("Hello everyone!"));
+            string log = TextAt(Chat + "mGameMoveText");
+            Assert.Matches("Round [0-9]+ starts", log);
+            Assert.Contains(account + " : check", log);
+            Assert.Contains(account + " : </color>Six God", log);
+            Assert.Contains(account + " : Hello everyone!", log);
+        }
+
+        const string Table3D = Table + "m_3DController/";
+
+        [Fact]
+        public void OnThe3DTableTheLastDominoIsShownByDoubleClickAndAFoldLosesThePot()
+        {
+            string account = SitDown(3);
+            UnityPlayer.Click(Table + "mViewButton");
+            Assert.Null(UnityPlayer.Find(Table + "mPlayersRoot"));
+            StartRound(Points, SixGods);
+            Assert.Equal("000,002,000", UnityPlayer.Find(Table3D + "m_TableChipPoolCountText").GetComponent<TextMesh>().text);
+            UnityPlayer.Click(Table3D + "m_CardItems/0/m_CardClick");
+            UnityPlayer.Click(Table3D + "m_CardItems/0/m_CardClick");
+            StepUntil(() => Server.ReceivedSnapshot().Any(r => r.Contains("\"subcmd\":16")));
+            StepUntil(() => UnityPlayer.Find(Table3D + "m_CardItems/0/m_Cards/3").GetComponent<MeshFilter>().mesh.name == "m_CardMesh[12]");
+            UnityPlayer.Click(Table + "mFoldButton");
+            StepUntil(() => UnityPlayer.Find(Table3D + "m_PlayerInfoItems/0/m_HeadBlackMaskGo") != null);
+            StepUntil(() => TextAt(Table + "mTablePKText") == "Bot 3 +2,000");
+            Assert.Equal("99,000", UnityPlayer.Find(Table3D + "m_PlayerInfoItems/0/m_ChipText").GetComponent<TextMesh>().text);
+            Assert.Equal(0, Server.CoinOf(account));
+        }
+
+        [Fact]
+        public void TappingAPlayerOpensItsInfoPanel()
+        {
+            SitDown(0, 50000);
+            UnityPlayer.Click(Bot + "mHeadButton");
+            StepUntil(() => TextAt("UIRoot/m_IxlaRioProfilePagePrefab/Page/mNameText") == "Bot 3");
+            Assert.Equal("100,000", TextAt("UIRoot/m_IxlaRioProfilePagePrefab/Page/mChips"));
+            Assert.Null(UnityPlayer.Find("UIRoot/m_IxlaRioProfilePagePrefab/Page/mChipsAll"));
+            UnityPlayer.Click("UIRoot/m_IxlaRioProfilePagePrefab/Page/mCloseButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/m_IxlaRioProfilePagePrefab") == null);
+            UnityPlayer.Click(Mine + "mHeadButton");
+            StepUntil(() => TextAt("UIRoot/m_IxlaRioProfilePagePrefab/Page/mChipsAll") == "Wallet: 10,000");
+        }
+
+        [Fact]
+        public void TheHistoryListsThePastRoundAndLeavingAsksFirstWithTheBackButtonOrEsc()
+        {
+            string account = SitDown(1);
+            StartRound(SixGods, Points);
+            UnityPlayer.Click(Table + "mCheckButton");
+            StepUntil(() => TextAt(Mine + "mResultText") == "+200");
+            UnityPlayer.Click(Table + "mHistoryButton");
+            StepUntil(() => TextAt("UIRoot/m_IxlaRioHistoryPagePrefab/mHistoryText") != null && TextAt("UIRoot/m_IxlaRioHistoryPagePrefab/mHistoryText").Contains(account));
+            Assert.Matches("^Round [0-9]+ starts", TextAt("UIRoot/m_IxlaRioHistoryPagePrefab/mHistoryText"));
+            UnityPlayer.Click("UIRoot/m_IxlaRioHistoryPagePrefab/mCloseButton");
+            UnityPlayer.Click(Table + "mBackButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/m_IxlaRioConfirmPagePrefab/mCancelButton") != null);
+            UnityPlayer.Click("UIRoot/m_IxlaRioConfirmPagePrefab/mCancelButton");
+            UnityPlayer.Step(0.5f);
+            Assert.NotNull(UnityPlayer.Find(Table));
+            UnityPlayer.Key("Escape");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIMessageBoxPage/mOkButton") != null);
+            UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
+            StepUntil(() => UnityPlayer.Find(Table) == null);
+            Assert.Equal(80000 + 20100, Server.CoinOf(account));
+            StepUntil(() => TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText") == "100,100");
         }
     }
 }

@@ -82,12 +82,12 @@ namespace IxlaRio
             }
         }
 
+        /// <summary>Shows a domino face up as the seat's last one (the one shown to the table).</summary>
         internal void SetCard(int card, bool flagA, bool flagB, bool flagC)
         {
-            int[] cards = new int[_cards.Length + 1];
-            _cards.CopyTo(cards, 0);
-            cards[_cards.Length] = card;
-            SetCards(cards, flagA);
+            int last = m_Cards.Length - 1;
+            m_Cards[last].gameObject.SetActive(true);
+            m_Cards[last].mesh = _controller.GetCardMesh(card);
         }
 
         internal void ShowHandCards(int[] cards, int count)

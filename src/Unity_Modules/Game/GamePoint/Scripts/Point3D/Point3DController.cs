@@ -421,13 +421,13 @@ namespace IxlaRio
             int itemIndex = 0;
             for (int chair = selfChair; chair < _tableMaxCapacity; ++chair)
             {
-                _chair2ItemMap[itemIndex] = chair;
+                _chair2ItemMap[chair] = itemIndex;
                 ++itemIndex;
             }
 
             for (int chair = 0; chair < selfChair; ++chair)
             {
-                _chair2ItemMap[itemIndex] = chair;
+                _chair2ItemMap[chair] = itemIndex;
                 ++itemIndex;
             }
 
