@@ -42,6 +42,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         InitGame21();
         InitGame40();
         InitGame6();
+        InitGame5();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

@@ -45,6 +45,8 @@ public static class UIManager
     public const string LotteryDetailsUI = "UI/UILotteryDetailsPage";
     public const string SevenRoomUI = "UI/UIRoomSevenPage";
     public const string Game6TableUI = "UI/UIGame6Root";
+    public const string DominoHallUI = "UI/UIIxlaRioHallPage";
+    public const string DominoTableUI = "UI/RootForIxlaRio";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

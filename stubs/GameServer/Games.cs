@@ -88,6 +88,7 @@ namespace GameServer
             if (HandleTexas(c, cmd, msg, replies)) return true;
             if (HandleBirdsParty(c, cmd, msg, replies)) return true;
             if (HandleSevenPoker(c, cmd, msg, replies)) return true;
+            if (HandleDomino(c, cmd, msg, replies)) return true;
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
             bool handled = true;
             lock (rouletteGate)

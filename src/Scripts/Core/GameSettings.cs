@@ -76,6 +76,10 @@ public enum EventType
     Game6ServerMessage = 103,
     Game6RoomEnter = 104,
     Game6RoomHistory = 105,
+    DominoRoomList = 80,
+    DominoGameMessage = 81,
+    DominoHistory = 82,
+    DominoJackpot = 83,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>
