@@ -38,6 +38,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         InitGame7();
         InitGame30();
         InitGame14();
+        InitGame17();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

@@ -12,6 +12,7 @@ public class UILobby : MonoBehaviour
         { "7", UIManager.RouletteRoomUI },
         { "13", UIManager.RouletteRoomUI },
         { "14", UIManager.Big2RoomUI },
+        { "17", UIManager.SlotMachineUI },
         { "25", UIManager.Room25UI },
         { "30", UIManager.JokerRoomUI },
     };

@@ -34,6 +34,8 @@ public static class UIManager
     public const string Game14BuyInUI = "UI/UIGame14BuyIn";
     public const string Game14ProfileUI = "UI/Game14ProfilePage";
     public const string Game14OptionsUI = "UI/UIGame14Options";
+    public const string SlotMachineUI = "UI/UIRoomSlotMachine";
+    public const string RoomDragonNewUI = "UI/UIRoomDragonNewPage";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

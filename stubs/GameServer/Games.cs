@@ -84,6 +84,7 @@ namespace GameServer
         {
             if (HandleJokerPoker(c, cmd, msg, replies)) return true;
             if (HandleBigTwo(c, cmd, msg, replies)) return true;
+            if (HandleFiveDragon(c, cmd, msg, replies)) return true;
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
             bool handled = true;
             lock (rouletteGate)

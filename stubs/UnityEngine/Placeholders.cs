@@ -5,7 +5,8 @@
 // placeholder-counts.txt ("Type.field count" a line).
 // placeholder-state.txt gives a filled field the state its prefab had: "Type.field inactive", "Type.field on" (a
 // Toggle), "Type.field child:NAME:Full.Type.Name" (a child holding that component); a field may have several lines.
-// The state of an array field is that of each of its items.
+// The state of an array field is that of each of its items; "name:A,B,..." names the items in turn and
+// "field:NAME=A,B,..." sets a plain serialized field (string, number, bool) of each item's component in turn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,7 +45,7 @@ namespace UnityEngine
         static int CountFor(Type owner, string field) =>
             int.TryParse(Lookup(counts ??= Read("placeholder-counts.txt"), owner, field), out var n) ? n : DefaultCount;
 
-        static void SetState(object value, Type owner, string field)
+        static void SetState(object value, Type owner, string field, int index = 0)
         {
             var go = value as GameObject ?? (value as Component)?.gameObject;
             foreach (var state in (Lookup(states ??= Read("placeholder-state.txt"), owner, field) ?? "").Split(' '))
@@ -57,6 +58,14 @@ namespace UnityEngine
                     go.transform.Find(parts[1]).gameObject.GetComponent(type);
                 }
                 if (state == "inactive" && go != null) go.SetActive(false);
+                if (state.StartsWith("name:") && go != null && index < state.Split(',').Length) go.name = state.Substring(5).Split(',')[index];
+                if (state.StartsWith("field:") && value != null)
+                {
+                    var parts = state.Substring(6).Split('=');
+                    var values = parts[1].Split(',');
+                    var f = value.GetType().GetField(parts[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    f.SetValue(value, Convert.ChangeType(values[Math.Min(index, values.Length - 1)], f.FieldType));
+                }
             }
         }
 
@@ -82,7 +91,7 @@ namespace UnityEngine
                             var holder = Holder(ft.GetElementType(), host, f.Name);
                             for (int i = 0; i < n; i++) arr.SetValue(Make(ft.GetElementType(), holder != host ? i.ToString() : f.Name + "[" + i + "]", holder, chain), i);
                             f.SetValue(target, arr);
-                            foreach (var item in arr) SetState(item, type, f.Name);
+                            for (int i = 0; i < n; i++) SetState(arr.GetValue(i), type, f.Name, i);
                         }
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]))
                         {

@@ -63,6 +63,7 @@ public enum EventType
     Big2GameMessage = 62,
     Big2RoomExit = 63,
     Big2SitFail = 64,
+    SlotMachineGameListRet = 140,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

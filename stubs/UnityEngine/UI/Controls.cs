@@ -177,7 +177,13 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
-        public RectTransform content { get; set; }
+        RectTransform contentRect;
+        /// <summary>On a placeholder, the prefab's content: its child "Content".</summary>
+        public RectTransform content
+        {
+            get => contentRect ?? (gameObject != null && gameObject.placeholder ? contentRect = (RectTransform)transform.Find("Content") : null);
+            set => contentRect = value;
+        }
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;

@@ -190,7 +190,7 @@ namespace Evrolia
                 //计算目前Tween所在进度，并取出持续飞字符的即时值
                 long jumpValue = (long)Mathf.Floor(value);
                 targetText.text = jumpValue.ToString();
-            }, curValue, (float)willJumpToValue, of.bwp).OnComplete(() => tweenerAction = null);
+            }, curValue, (float)willJumpToValue, MathExtension.BIGNUMBER_ANIMATION_TIME).OnComplete(() => tweenerAction = null);
         }
 #endregion
 
@@ -257,7 +257,7 @@ namespace Evrolia
 
             Tween dotForTween = null;
             dotForTween = DOTween.To((float value) => targetTextItem.text = Mathf.RoundToInt(value).ToString(),
-                                     curCoinsInt, willJumpCoinInt, of.bwp).SetEase(Ease.Linear).OnComplete(() =>
+                                     curCoinsInt, willJumpCoinInt, MathExtension.BIGNUMBER_ANIMATION_TIME).SetEase(Ease.Linear).OnComplete(() =>
             {
                 targetTextItem.text = Mathf.RoundToInt(willJumpCoinInt).ToString();
                 _countJumpTweenLst.Remove(dotForTween);

@@ -280,10 +280,10 @@ namespace Evrolia
             //如果正在前往的那页和当前页面一致，那么强制刷新当前页数据
             else
             {
-                var slotMachine = UIRoomSlotMachine.GetSelf();
+                var slotMachine = UIRoomSlotMachine.GetInstance();
                 if (slotMachine != null)
                 {
-                    slotMachine.ToDragonRoom(index);
+                    slotMachine.SlotMachineGategoryClick(index);
                 }
             }
         }

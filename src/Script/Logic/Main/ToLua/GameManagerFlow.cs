@@ -4,6 +4,14 @@ public enum enFunc
     enFunc_Default,
     /// <summary>Back to the room list of the number game the player leaves.</summary>
     enFunc_NumbergamePage,
+    /// <summary>The slot room and the slot games it opens, to go back to.</summary>
+    enFunc_SlotMachine,
+    enFunc_FiveDragon,
+    enFunc_CashCove,
+    enFunc_SDDeluxe,
+    enFunc_SuperDragon,
+    enFunc_BirdParty,
+    enFunc_NostrumGems,
 }
 
 public partial class GameManager

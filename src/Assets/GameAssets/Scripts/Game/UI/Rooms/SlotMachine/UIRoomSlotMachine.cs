@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using ClientProto;
 using DG.Tweening;
-using Logic;
-using GameCommon;
 using Evrolia;
 
 internal sealed class UIRoomSlotMachine : MonoBehaviour
@@ -72,11 +70,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             {
                 if (_slotGameList.ContainsKey(uimovieItem.name))
                 {
-                    uimovieItem.DisplayGameInfo(_slotGameList[uimovieItem.name]);
+                    uimovieItem.TurnIntoOpenedGame(_slotGameList[uimovieItem.name]);
                 }
                 else
                 {
-                    uimovieItem.Display();
+                    uimovieItem.TurnIntoNotOpenGame();
                 }
             }
         }
@@ -87,11 +85,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             {
                 if (_slotGameList.ContainsKey(uimovieItem.name))
                 {
-                    uimovieItem.DisplayGameInfo(_slotGameList[uimovieItem.name]);
+                    uimovieItem.TurnIntoOpenedGame(_slotGameList[uimovieItem.name]);
                 }
                 else
                 {
-                    uimovieItem.Display();
+                    uimovieItem.TurnIntoNotOpenGame();
                 }
             }
         }
@@ -101,7 +99,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     {
         bool rst = true;
 
-        if (ForceDown(UtilityDefine.FiveDragonGameStr, LocManager.GetInstance().GetString(Logic.KEY.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT_5DRAGON), GetGameInGameList(17.ToString())))
+        if (ForceDown(UtilityDefine.FiveDragonGameStr, LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT_5DRAGON), GetGameInGameList(17.ToString())))
         {
             return false;
         }
@@ -112,7 +110,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _dragonPageGo = Utility.OpenUnit(Utility.ROOM_5_DRAGON, UtilityDefine.FiveDragonGameStr);
+            _dragonPageGo = UIManager.OpenUI(Utility.ROOM_5_DRAGON, false);
         }
 
         return _dragonPageGo != null && _dragonPageGo.activeSelf == rst;
@@ -120,10 +118,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     private void OnEnable()
     {
-        Utility.CloseUnit(Utility.ROOM_TIP);
+        UIManager.CloseUI(UIManager.GetTipsUI());
         _slotGameList.Clear();
         ShowGameListData();
         _nextRequreTime = Time.time;
+        RefreshSlotMachineOnEnable();
     }
 
     private UIRoomSlotMachineItem GetOpenedItem(UIRoomSlotMachineItem itemSM, UtilityDefine.EnGameListId[] gameListId, bool[] isOpen)
@@ -165,12 +164,9 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         HideGameUnitPageImmediate();
 
         ShowGameListData();
-        GameManager.GetInstance().SavePrvFuncEnum(Logic.FunctionID.enFunc_SlotMachine);
+        GameManager.GetInstance().SetNextFunc(enFunc.enFunc_SlotMachine);
 
         _enCurGameStatus = UnitGameStatus.None;
-
-        //  隐藏终端
-        LobbyManager.GetInstance().HideVNCProxy();
 
         _nextRequreTime = Time.time;
     }
@@ -179,13 +175,13 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     {
         MC2S_SoltGameList rsp = (MC2S_SoltGameList)message;
 
-        if (LoginManager.GetInstance().GetLanguageIDList() != null && LoginManager.GetInstance().GetLanguageIDList().Length > 0)
+        if (GameManager.GetInstance().AllpkgNames != null && GameManager.GetInstance().AllpkgNames.Length > 0)
         {
             if (tempCurGameIdFromServer.Count == 0)
             {
-                for (int i = 0; i < LoginManager.GetInstance().GetLanguageIDList().Length; i++)
+                for (int i = 0; i < GameManager.GetInstance().AllpkgNames.Length; i++)
                 {
-                    tempCurGameIdFromServer.Add(LoginManager.GetInstance().GetLanguageIDList()[i].ToString());
+                    tempCurGameIdFromServer.Add(GameManager.GetInstance().AllpkgNames[i].ToString());
                 }
             }
         }
@@ -223,55 +219,55 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     {
         if (_dragonPageGo != null)
         {
-            Utility.CloseUnit(Utility.ROOM_5_DRAGON);
+            UIManager.CloseUI(Utility.ROOM_5_DRAGON);
             _dragonPageGo = null;
         }
 
         if (_cashcovePageGo != null)
         {
-            Utility.CloseUnit(Utility.ROOM_CASH_COVE);
+            UIManager.CloseUI(Utility.ROOM_CASH_COVE);
             _cashcovePageGo = null;
         }
 
         if (_sdDeluxePageGo != null)
         {
-            Utility.CloseUnit(Utility.ROOM_SUPER_DRAGON_DELUXE);
+            UIManager.CloseUI(Utility.ROOM_SUPER_DRAGON_DELUXE);
             _sdDeluxePageGo = null;
         }
         if (_superDragonPageGo != null)
         {
-            Utility.CloseUnit(Utility.ROOM_SUPER_DRAGON);
+            UIManager.CloseUI(Utility.ROOM_SUPER_DRAGON);
             _superDragonPageGo = null;
         }
 
         if (_birdpartyPageGo != null)
         {
-            Utility.CloseUnit(Utility.ROOM_BIRD_PARTY);
+            UIManager.CloseUI(Utility.ROOM_BIRD_PARTY);
             _birdpartyPageGo = null;
         }
         if (_NostrumGemsPageGo != null)
         {
-            Utility.CloseUnit(Utility.ROOM_NOSTRUM_GEMS);
+            UIManager.CloseUI(Utility.ROOM_NOSTRUM_GEMS);
             _NostrumGemsPageGo = null;
         }
 
         if (_pageOpenByGameIDStr != null)
         {
-            Utility.CloseUnit(_pageOpenByGameIDStr);
+            UIManager.CloseUI(_pageOpenByGameIDStr);
             _pageOpenByGameIDStr = null;
         }
     }
 
     internal void BankBtnOnClick()
     {
-        SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClip(EAudioClip.FIVEDRAGON_CLICK));
-        GameObject bankPage = Utility.GetPage(Utility.GetBankRecordPageName(), false);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        GameObject bankPage = UIManager.OpenUI(UIManager.BankRecordUI, false);
         if (bankPage != null)
         {
             UIBankRecordPage bankPageInfo = bankPage.GetComponent<UIBankRecordPage>();
             if (bankPageInfo != null)
             {
-                bankPageInfo.Show(UIBankRecordPageWlClick.FromEnter.Lobby);
+                bankPageInfo.Init(UIBankRecordPageWlClick.RecordSource.Lobby);
             }
         }
     }
@@ -286,7 +282,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     private bool LoadSlotMachineSuperDragon()
     {
         bool rst = true;
-        if (ForceDown(UtilityDefine.EnGameListId.SuperDragon.ToString(), LocManager.GetInstance().GetString(Logic.KEY19.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(19.ToString())))
+        if (ForceDown(UtilityDefine.EnGameListId.SuperDragon.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(19.ToString())))
         {
             return false;
         }
@@ -296,7 +292,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _superDragonPageGo = Utility.OpenUnit(Utility.ROOM_SUPER_DRAGON, UtilityDefine.EnGameListId.SuperDragon.ToString());
+            _superDragonPageGo = UIManager.OpenUI(Utility.ROOM_SUPER_DRAGON, false);
         }
 
         return _superDragonPageGo != null && _superDragonPageGo.activeSelf == rst;
@@ -304,17 +300,17 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     internal void OnCloseButtonClick()
     {
-        SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClip(EAudioClip.FIVEDRAGON_CLICK));
-        if (UILobbyForVerticalReal.GetInstance() != null)
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        if (UILobby.Instance != null)
         {
-            UILobbyForVerticalReal.GetInstance().CloseForceDown();
+            UILobby.Instance.BackLobby();
         }
     }
 
     internal void OpenBankPage()
     {
-        SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClip(EAudioClip.FIVEDRAGON_CLICK));
-        LobbyBankManager.OpenBankPage(false);
+        SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        MathExtension.OpenBankPage(false);
     }
 
     private void Update()
@@ -347,14 +343,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
             if (!string.IsNullOrEmpty(_pageOpenByGameIDStr)) //  老页面先关闭
             {
-                Utility.CloseUnit(_pageOpenByGameIDStr);
+                UIManager.CloseUI(_pageOpenByGameIDStr);
             }
 
-            if (ForceDown(((UtilityDefine.EnGameListId)intGameID).ToString(), LocManager.GetInstance().GetString(Logic.KEY.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(gameIDStr)))
+            if (ForceDown(((UtilityDefine.EnGameListId)intGameID).ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(gameIDStr)))
             {
                 return false;
             }
-            GameObject yeahGob = Utility.OpenUnit(objNameStr, ((UtilityDefine.EnGameListId)intGameID).ToString());
+            GameObject yeahGob = UIManager.OpenUI(objNameStr, false);
             if (yeahGob != null && yeahGob.activeSelf)
             {
                 _pageOpenByGameIDStr = objNameStr;
@@ -368,7 +364,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     private bool LoadSlotMachineSuperDragonDeluxe()
     {
         bool rst = true;
-        if (ForceDown(UtilityDefine.EnGameListId.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetString(Logic.KEY20.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(20.ToString())))
+        if (ForceDown(UtilityDefine.EnGameListId.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(20.ToString())))
         {
             return false;
         }
@@ -378,7 +374,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _sdDeluxePageGo = Utility.OpenUnit(Utility.ROOM_SUPER_DRAGON_DELUXE, UtilityDefine.EnGameListId.SuperDragonDeluxe.ToString());
+            _sdDeluxePageGo = UIManager.OpenUI(Utility.ROOM_SUPER_DRAGON_DELUXE, false);
         }
 
         return _sdDeluxePageGo != null && _sdDeluxePageGo.activeSelf == rst;
@@ -386,8 +382,8 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     private void Start()
     {
-        SoundManager.GetInstance().StopCurAudio();
-        SoundManager.GetInstance().StartAudio(LocManager.GetInstance().GetAudioClip(EAudioClip.FIVEDRAGON_BG_LOBBY), true);
+        SoundManager.GetInstance().BGMStop();
+        SoundManager.GetInstance().PlayBGM(FiveDragonNewSoundID.FIVEDRAGON_BG_LOBBY, true);
 
         if (m_CloseButton != null)
         {
@@ -401,12 +397,12 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         if (m_DragonScroll != null)
         {
             m_DragonScroll.MyStart();
-            m_DragonScroll.InitViewItemNumber(1);
+            m_DragonScroll.ForceMoveToTargetIndex(1);
         }
         if (m_DragonScrollV != null)
         {
             m_DragonScrollV.MyStart();
-            m_DragonScrollV.InitViewItemNumber(1);
+            m_DragonScrollV.ForceMoveToTargetIndex(1);
         }
 
         if (m_BankButton != null)
@@ -490,11 +486,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(EGlobalEvent.SlotMachineGameListRet, MessageReq_SoltGameListHandler);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(EventType.SlotMachineGameListRet, MessageReq_SoltGameListHandler);
         }
         if (SoundManager.GetInstanceWithoutCreate() != null)
         {
-            SoundManager.GetInstanceWithoutCreate().StartAudio(MusicConfig.AudioLobby, true);
+            SoundManager.GetInstanceWithoutCreate().PlayBGM(SoundDefine.BGM_LOGIN, true);
         }
     }
 
@@ -517,14 +513,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         List<GameObject> cashCoveItemList = new List<GameObject>();
         foreach (UIRoomSlotMachineItem item in m_SlotMachineItemArray)
         {
-            if (item.GetID() == gameIdStr)
+            if (item.GetCUrGameId() == gameIdStr)
             {
                 cashCoveItemList.Add(item.gameObject);
             }
         }
         foreach (UIRoomSlotMachineItem item in m_SlotMachineItemArrayV)
         {
-            if (item.GetID() == gameIdStr)
+            if (item.GetCUrGameId() == gameIdStr)
             {
                 cashCoveItemList.Add(item.gameObject);
             }
@@ -541,7 +537,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     {
         bool rst = true;
 
-        if (ForceDown(UtilityDefine.EnGameListId.BirdsParty.ToString(), LocManager.GetInstance().GetString(Logic.KEY.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(21.ToString())))
+        if (ForceDown(UtilityDefine.EnGameListId.BirdsParty.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(21.ToString())))
         {
             return false;
         }
@@ -551,7 +547,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _birdpartyPageGo = Utility.OpenUnit(Utility.ROOM_BIRD_PARTY, UtilityDefine.EnGameListId.BirdsParty.ToString());
+            _birdpartyPageGo = UIManager.OpenUI(Utility.ROOM_BIRD_PARTY, false);
         }
 
         return _birdpartyPageGo != null && _birdpartyPageGo.activeSelf == rst;
@@ -561,7 +557,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     {
         bool rst = true;
 
-        if (ForceDown(UtilityDefine.NostrumGemsGameStr, LocManager.GetInstance().GetString(Logic.KEY.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(25.ToString())))
+        if (ForceDown(UtilityDefine.NostrumGemsGameStr, LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(25.ToString())))
         {
             return false;
         }
@@ -571,7 +567,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _NostrumGemsPageGo = Utility.OpenUnit(Utility.ROOM_NOSTRUM_GEMS, UtilityDefine.EnGameListId.NostrumGems.ToString());
+            _NostrumGemsPageGo = UIManager.OpenUI(Utility.ROOM_NOSTRUM_GEMS, false);
         }
 
         return _NostrumGemsPageGo != null && _NostrumGemsPageGo.activeSelf == rst;
@@ -604,27 +600,27 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
 
         //判断是否执行打开龙的逻辑
-        if (GameManager.GetInstance().GetPrvFuncEnum() == Logic.FunctionID.enFunc_FiveDragon)
+        if (GameManager.GetInstance().GetNextFunc() == enFunc.enFunc_FiveDragon)
         {
             LoadSlotMachineDragon();
         }
-        else if (GameManager.GetInstance().GetPrvFuncEnum() == Logic.FunctionID.enFunc_CashCove)
+        else if (GameManager.GetInstance().GetNextFunc() == enFunc.enFunc_CashCove)
         {
             LoadCashCove();
         }
-        else if (GameManager.GetInstance().GetPrvFuncEnum() == Logic.FunctionID.enFunc_SDDeluxe)
+        else if (GameManager.GetInstance().GetNextFunc() == enFunc.enFunc_SDDeluxe)
         {
             LoadSlotMachineSuperDragonDeluxe();
         }
-        else if (GameManager.GetInstance().GetPrvFuncEnum() == Logic.FunctionID.enFunc_SuperDragon)
+        else if (GameManager.GetInstance().GetNextFunc() == enFunc.enFunc_SuperDragon)
         {
             LoadSlotMachineSuperDragon();
         }
-        else if (GameManager.GetInstance().GetPrvFuncEnum() == Logic.FunctionID.enFunc_BirdParty)
+        else if (GameManager.GetInstance().GetNextFunc() == enFunc.enFunc_BirdParty)
         {
             LoadBirdsParty();
         }
-        else if (GameManager.GetInstance().GetPrvFuncEnum() == Logic.FunctionID.enFunc_NostrumGems)
+        else if (GameManager.GetInstance().GetNextFunc() == enFunc.enFunc_NostrumGems)
         {
             LoadNostrumGems();
         }
@@ -634,25 +630,25 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            GameObject tipsPage = Utility.GetPage(Utility.GetTipsPageName(), false);
+            GameObject tipsPage = UIManager.OpenUI(UIManager.GetTipsUI(), false);
             if (tipsPage != null)
             {
                 UITipsPage uiTipsPageInfo = tipsPage.GetComponent<UITipsPage>();
                 if (uiTipsPageInfo != null)
                 {
-                    string tipsContent = string.Format(LocManager.GetInstance().GetString(KEY.KEY_EVROLIA_OPEN_ROOM_TIPS), _showTipsLeft, _showTipsRight);
-                    uiTipsPageInfo.ShowTip(tipsContent, 2f);
+                    string tipsContent = string.Format(LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), _showTipsLeft, _showTipsRight);
+                    uiTipsPageInfo.OpenTipsPage(tipsContent, 2f);
                 }
             }
         }
 
-        GlobalEventNotify.GetInstance().AddEventListener(EGlobalEvent.SlotMachineGameListRet, MessageReq_SoltGameListHandler);
+        GlobalEventNotify.GetInstance().AddEvent(EventType.SlotMachineGameListRet, MessageReq_SoltGameListHandler);
     }
 
     private bool LoadCashCove()
     {
         bool rst = true;
-        if (ForceDown(UtilityDefine.EnGameListId.CashCove.ToString(), LocManager.GetInstance().GetString(Logic.KEY18.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(18.ToString())))
+        if (ForceDown(UtilityDefine.EnGameListId.CashCove.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT), GetGameInGameList(18.ToString())))
         {
             return false;
         }
@@ -662,7 +658,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _cashcovePageGo = Utility.OpenUnit(Utility.ROOM_CASH_COVE, UtilityDefine.EnGameListId.CashCove.ToString());
+            _cashcovePageGo = UIManager.OpenUI(Utility.ROOM_CASH_COVE, false);
         }
 
         return _cashcovePageGo != null && _cashcovePageGo.activeSelf == rst;
@@ -721,11 +717,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
         for (int i = 0; i < itemSMList.Count; i++)
         {
-            if (itemSMArray[i].GetID() == 17.ToString())
+            if (itemSMArray[i].GetCUrGameId() == 17.ToString())
             {
                 itemSMList[i] = GetOpenedItem(itemSMArray[i], gameListId, isOpened);
             }
-            else if (itemSMArray[i].GetID() == 18.ToString())
+            else if (itemSMArray[i].GetCUrGameId() == 18.ToString())
             {
                 itemSMList[i] = GetOpenedItem(itemSMArray[i], gameIdCashCove, isOpenedCashCove);
             }
