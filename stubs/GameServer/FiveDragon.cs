@@ -1,6 +1,7 @@
 // The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
 // The slot room and Five Dragon (game 17). The slot room's game list (cmd 9 gameid "17" sub-command 21): the slot
 // games 17-21 and 25 with their players (in Five Dragon: the players in its rooms) and Five Dragon's jackpots.
+// The room list (sub-command 20): each room with its player's name (empty: free to play) and the minor and mini jackpots.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,9 +28,22 @@ namespace GameServer
             int sub = Int(msg, "subcmd");
             lock (fiveDragonGate)
             {
-                if (sub == 21) replies.Add(GameMessage(FiveDragonId, 21, SlotGameList()));
+                if (sub == 20) replies.Add(GameMessage(FiveDragonId, 20, FiveDragonRoomList()));
+                else if (sub == 21) replies.Add(GameMessage(FiveDragonId, 21, SlotGameList()));
             }
             return true;
+        }
+
+        // The rooms with their player's name (empty: free) and the minor and mini jackpots.
+        private JsonObject FiveDragonRoomList()
+        {
+            JsonArray rooms = new JsonArray();
+            foreach (GameRoom room in GameRooms.Where(r => r.GameId == FiveDragonId))
+            {
+                fiveDragonPlayers.TryGetValue(room.Id, out Connection player);
+                rooms.Add(new JsonObject { ["roomId"] = int.Parse(room.Id), ["nick"] = player?.Account?.Nick ?? "", ["minor"] = FiveDragonJackpots[2], ["mini"] = FiveDragonJackpots[3] });
+            }
+            return new JsonObject { ["gameId"] = FiveDragonId, ["roomList"] = rooms };
         }
 
         private JsonObject SlotGameList()

@@ -1,7 +1,8 @@
 // The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
 // The room lists of the games (roulette: 24, 36 and 50-ball tables, four rooms each at most; sic bo: one table kind,
 // listed as the roulette room page reads it; Joker poker, game 30, and game 25: five rooms each, listed by JokerPoker.cs;
-// Big Two, game 14: four tables by small stake, the fast ones type 2, listed by BigTwo.cs).
+// Big Two, game 14: four tables by small stake, the fast ones type 2, listed by BigTwo.cs; Five Dragon, game 17: five
+// one-player rooms, the bet a line from BlindMin to BlindMax, listed by FiveDragon.cs).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -40,6 +41,11 @@ namespace GameServer
             new GameRoom { GameId = "14", Id = "1402", Type = 1, BlindMin = 500, BlindMax = 500 },
             new GameRoom { GameId = "14", Id = "1403", Type = 2, BlindMin = 1000, BlindMax = 1000 },
             new GameRoom { GameId = "14", Id = "1404", Type = 2, BlindMin = 5000, BlindMax = 5000 },
+            new GameRoom { GameId = "17", Id = "1701", Type = 1, BlindMin = 10, BlindMax = 100 },
+            new GameRoom { GameId = "17", Id = "1702", Type = 1, BlindMin = 10, BlindMax = 100 },
+            new GameRoom { GameId = "17", Id = "1703", Type = 1, BlindMin = 10, BlindMax = 100 },
+            new GameRoom { GameId = "17", Id = "1704", Type = 1, BlindMin = 10, BlindMax = 100 },
+            new GameRoom { GameId = "17", Id = "1705", Type = 1, BlindMin = 10, BlindMax = 100 },
             new GameRoom { GameId = "25", Id = "2501", Type = 1, BlindMin = 100, BlindMax = 10000 },
             new GameRoom { GameId = "25", Id = "2502", Type = 1, BlindMin = 100, BlindMax = 10000 },
             new GameRoom { GameId = "25", Id = "2503", Type = 1, BlindMin = 100, BlindMax = 10000 },

@@ -76,12 +76,13 @@ namespace UnityEngine
             else asset = Blank(type, name);
             return cache[(path, type)] = asset;
         }
-        /// <summary>A placeholder prefab; it holds the script named like it, if the game has one (a page's prefab holds its page script).</summary>
+        /// <summary>A placeholder prefab; it holds the script named like it (in any namespace), if the game has one (a page's prefab holds its page script).</summary>
         static GameObject Prefab(string name)
         {
             var go = Engine.NewPlaceholder(name, null);
             var script = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetName().Name == "Assembly-CSharp")
-                .Select(a => a.GetType(name)).FirstOrDefault(t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract);
+                .SelectMany(a => a.GetType(name) is Type t ? new[] { t } : a.GetTypes().Where(x => x.Name == name && x.IsClass && !x.IsNested))
+                .FirstOrDefault(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract);
             if (script != null) go.AddComponent(script);
             return go;
         }

@@ -64,6 +64,7 @@ public enum EventType
     Big2RoomExit = 63,
     Big2SitFail = 64,
     SlotMachineGameListRet = 140,
+    DragonRoomList = 141,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

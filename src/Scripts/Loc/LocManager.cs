@@ -8,7 +8,7 @@ using UnityEngine;
 /// Resources/loc-texts.txt beside the game (one key a line: the key, then its EN, TH and IN texts, separated
 /// by tabs; a text left empty falls back to English).
 /// </summary>
-public class LocManager : LMMonoSingleton<LocManager>
+public partial class LocManager : LMMonoSingleton<LocManager>
 {
     static readonly List<LocalizationItem> mLanguages = new List<LocalizationItem>
     {

@@ -1,7 +1,6 @@
 namespace Game17New {
     using UnityEngine;
     using UnityEngine.UI;
-    using FenbeNex;
 
     internal sealed class UIRoomDragonNewPageItem : MonoBehaviour {
         [SerializeField]
@@ -73,8 +72,8 @@ namespace Game17New {
             m_BkgImage.enabled = (num % 2 == 0);
             m_NumText.text = setting.roomId.ToString();
             m_NickNameText.text = setting.nick;
-            m_MinorText.text = UIHelper.KMBTransform(setting.minor);
-            m_MiniText.text = UIHelper.KMBTransform(setting.mini);
+            m_MinorText.text = Game7.UIGame7Config.GetKg(setting.minor);
+            m_MiniText.text = Game7.UIGame7Config.GetKg(setting.mini);
             EnablePlayButton(string.IsNullOrEmpty(setting.nick));
             _roomId = setting.roomId;
             _index = num;
@@ -84,8 +83,8 @@ namespace Game17New {
 
         private void OnClickEnter() {
             Debug.Log("enter room : " + this.name);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().smMessegeIndex(SM_FILE.SevenPoker_CLICK));
-            LMMonoSingleton<LobbyManager>.GetInstance().EnterTargetGame(UIRoomSlotMachine.GameDragonId, _roomId.ToString(), -1);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+            LMMonoSingleton<LobbyManager>.GetInstance().RequestRoom(UIRoomSlotMachine.GameDragonId, _roomId.ToString(), -1);
         }
 
 

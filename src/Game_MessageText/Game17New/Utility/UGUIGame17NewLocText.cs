@@ -48,7 +48,7 @@ namespace Game17New
             DoUpdateText();
         }
 
-        public void mUpdateLocType(LocStyleType val)
+        public void mUpdateLocType(FenbeNex.GameLocType val)
         {
             locID = (int)val;
             DoUpdateText();

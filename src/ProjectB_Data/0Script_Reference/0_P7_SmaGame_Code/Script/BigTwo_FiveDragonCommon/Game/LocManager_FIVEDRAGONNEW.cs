@@ -45,16 +45,16 @@ class LocManager_FIVEDRAGONNEW : LocManagerBase
         return null;
     }
 
-    internal override string GetText(int type, SupportType textidx)
+    internal override string GetText(int type, LocKey textidx)
     {
         int idx = mLanObjectList.FindIndex(x => x.mID == type);
         if (idx != -1)
         {
             switch (textidx)
             {
-                case SupportType.KEY_EN: return mLanObjectList[idx].enValue;
-                case SupportType.KEY_TH: return mLanObjectList[idx].thValue;
-                case SupportType.KEY_IN: return mLanObjectList[idx].inValue;
+                case LocKey.KEY_EN: return mLanObjectList[idx].enValue;
+                case LocKey.KEY_TH: return mLanObjectList[idx].thValue;
+                case LocKey.KEY_IN: return mLanObjectList[idx].inValue;
                 default:
                     break;
             }
