@@ -73,12 +73,6 @@ namespace Game12
     public class UIGame12Root : UIGameLogicRoot<UIGame12Root> { }
 }
 
-namespace Evrolia
-{
-    /// <summary>Five Dragon (game 17).</summary>
-    public class UIGame17Root : UIGameLogicRoot<UIGame17Root> { }
-}
-
 namespace Game18
 {
     public class UIGame18Root : UIGameLogicRoot<UIGame18Root> { }

@@ -70,6 +70,7 @@ public partial class LobbyManager
             OnEnterGame13Room(reply.body);
             OnEnterGame30Room(reply.body);
             OnEnterGame14Room(reply.body);
+            OnEnterGame17Room(reply.body);
             return;
         }
         if (UIGame7Root.Instance != null)

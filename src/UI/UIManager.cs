@@ -36,6 +36,10 @@ public static class UIManager
     public const string Game14OptionsUI = "UI/UIGame14Options";
     public const string SlotMachineUI = "UI/UIRoomSlotMachine";
     public const string RoomDragonNewUI = "UI/UIRoomDragonNewPage";
+    public const string Game17TableUI = "UI/UIGame17NewRoot";
+    public const string Game17RuleUI = "UI/UIGame17NewRulePage";
+    public const string Game17GambleUI = "UI/UIGame17NewGamble";
+    public const string Game17SelectDragonUI = "UI/UIGame17NewChoiceDragonPage";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

@@ -170,6 +170,7 @@ namespace GameServer
             }
             if (JokerSit(c, room, reply, replies)) return;
             if (BigTwoEnter(c, room, reply, replies)) return;
+            if (FiveDragonEnter(c, room, reply, replies)) return;
             RouletteTable old = FindTable(c, out RoulettePlayer player);
             if (old != null && old.Room != room)
             {

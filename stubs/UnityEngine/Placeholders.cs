@@ -1,7 +1,7 @@
 // Stand-in for what Unity reads from scenes and prefabs, which are not written here: blank placeholders.
 // A component added to a placeholder object gets each null serialized field filled with a placeholder child
 // named after the field (with that component), a blank asset, a new UnityEvent or a new [Serializable] object.
-// Arrays and lists get DefaultCount items (children "0", "1"... of a child named after the field), or the count in
+// Arrays and lists (a list left empty by its field's initializer too) get DefaultCount items (children "0", "1"... of a child named after the field), or the count in
 // placeholder-counts.txt ("Type.field count" a line).
 // placeholder-state.txt gives a filled field the state its prefab had: "Type.field inactive", "Type.field on" (a
 // Toggle), "Type.field child:NAME:Full.Type.Name" (a child holding that component); a field may have several lines.
@@ -82,7 +82,9 @@ namespace UnityEngine
                 for (var t = type; t != null && t.Assembly != typeof(Placeholders).Assembly; t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (!IsSerialized(f) || f.IsInitOnly || f.GetValue(target) != null) continue;
+                        if (!IsSerialized(f) || f.IsInitOnly) continue;
+                        var current = f.GetValue(target);
+                        if (current != null && !(current is IList { Count: 0 } && f.FieldType.IsGenericType)) continue;
                         var ft = f.FieldType;
                         if (ft.IsArray && ft.GetArrayRank() == 1 && Fillable(ft.GetElementType()))
                         {

@@ -33,6 +33,7 @@ namespace ClientProto
         public string roomid;
         public bool isReconnect;
         public FixRoomInfo roomInfo;
+        public RoomMember[] memberlist;
     }
 
     [Serializable]

@@ -65,6 +65,8 @@ public enum EventType
     Big2SitFail = 64,
     SlotMachineGameListRet = 140,
     DragonRoomList = 141,
+    Dragon5GameMessage = 142,
+    AppOnFocusChange = 143,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

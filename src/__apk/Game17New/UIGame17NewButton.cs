@@ -6,7 +6,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 namespace Game17New
 {
-    internal sealed class UIGame17NewButton : MonoBehaviour
+    internal sealed partial class UIGame17NewButton : MonoBehaviour
     {
         private Tweener[] _menuTw = new Tweener[2];
 
@@ -190,32 +190,32 @@ namespace Game17New
 
         private void OnRefreshClick()
         {
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
-            UIGame17NewRoot.ixp().jaf();
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
+            UIGame17NewRoot.Instance.OnRequestRefreshBalance();
         }
 
         private void ChangeBet(int step)
         {
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
-            UIGame17NewRoot.ixp().izz(step);
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
+            UIGame17NewRoot.Instance.OnClickChangeBet(step);
         }
 
         private void OnGambleClick()
         {
-            if (UIGame17NewRoot.ixp().ixa())
+            if (UIGame17NewRoot.Instance.IsMyPlayNow)
             {
-                global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
-                UIGame17NewRoot.ixp().jad();
+                global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
+                UIGame17NewRoot.Instance.OpenGamblePage();
             }
         }
 
         private void OnAutoButtonClick()
         {
-            if (!UIGame17NewRoot.ixp().jau())
+            if (!UIGame17NewRoot.Instance.IsInCommonGame())
             {
                 return;
             }
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
             if (onAutoClickCheck != null)
             {
                 if (!onAutoClickCheck())
@@ -224,7 +224,7 @@ namespace Game17New
                 }
                 else
                 {
-                    UIGame17NewRoot.ixp().jai();
+                    UIGame17NewRoot.Instance.StopAutoPlay();
                     SetAutoButton(false, -1);
                 }
             }
@@ -250,13 +250,13 @@ namespace Game17New
 
         private void OnMusicClick()
         {
-            if (global::LMMonoSingleton<global::SoundManager>.GetInstance().cax())
+            if (global::LMMonoSingleton<global::SoundManager>.GetInstance().IsBGMPlaying())
             {
-                global::LMMonoSingleton<global::SoundManager>.GetInstance().caw();
+                global::LMMonoSingleton<global::SoundManager>.GetInstance().PauseBGM();
                 SetMuteImage(true);
                 return;
             }
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().cay();
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().UnPauseBGM();
             SetMuteImage(false);
         }
 
@@ -267,7 +267,7 @@ namespace Game17New
 
         private void OnSpinClick()
         {
-            UIGame17NewRoot.ixp().jar();
+            UIGame17NewRoot.Instance.OnClickStart();
         }
 
         private void SetTurboInteractable(bool interactable)
@@ -278,10 +278,10 @@ namespace Game17New
 
         private void OnSkipAnimationClick()
         {
-            if (UIGame17NewRoot.ixp().ixa())
+            if (UIGame17NewRoot.Instance.IsMyPlayNow)
             {
-                global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
-                UIGame17NewRoot.ixp().jar();
+                global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
+                UIGame17NewRoot.Instance.OnClickStart();
             }
         }
 
@@ -301,7 +301,7 @@ namespace Game17New
 
         private void OnAutoSelectItemClick(int times)
         {
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
             m_AutoSelectRootGoH.SetActive(false);
             m_AutoSelectRootGoV.SetActive(false);
             if (onAutoSelectClick != null)
@@ -312,10 +312,10 @@ namespace Game17New
 
         private void RefreshBankButton()
         {
-            m_BankButtonH.gameObject.SetActive(global::LMMonoSingleton<global::LoginManager>.GetInstance().bww());
-            m_BankButtonH.gameObject.SetActive(!global::LMMonoSingleton<global::LoginManager>.GetInstance().bws());
-            m_BankButtonV.gameObject.SetActive(global::LMMonoSingleton<global::LoginManager>.GetInstance().bww());
-            m_BankButtonV.gameObject.SetActive(!global::LMMonoSingleton<global::LoginManager>.GetInstance().bws());
+            m_BankButtonH.gameObject.SetActive(global::LMMonoSingleton<global::LoginManager>.GetInstance().getIsShowCashier());
+            m_BankButtonH.gameObject.SetActive(!global::LMMonoSingleton<global::LoginManager>.GetInstance().IsVIPMode());
+            m_BankButtonV.gameObject.SetActive(global::LMMonoSingleton<global::LoginManager>.GetInstance().getIsShowCashier());
+            m_BankButtonV.gameObject.SetActive(!global::LMMonoSingleton<global::LoginManager>.GetInstance().IsVIPMode());
         }
 
         private void ToggleBetMenu(bool forceHide = false)
@@ -325,12 +325,12 @@ namespace Game17New
                 m_BetMenuRootH.SetActive(false);
                 return;
             }
-            if (!UIGame17NewRoot.ixp().jat())
+            if (!UIGame17NewRoot.Instance.IsIdleInCommonGame())
             {
                 return;
             }
             m_BetMenuRootH.SetActive(true);
-            string b = FormatBet(UIGame17NewRoot.ixp().ixo());
+            string b = FormatBet(UIGame17NewRoot.Instance.BetCount);
             for (int i = 0; i < _BetMenuButtonsH.Length; i++)
             {
                 _BetMenuButtonsH[i].transform.Find("img_on").gameObject.SetActive(_BetMenuButtonsH[i].gameObject.name == b);
@@ -349,11 +349,11 @@ namespace Game17New
 
         private void OnTurboButtonClick()
         {
-            if (!UIGame17NewRoot.ixp().jav())
+            if (!UIGame17NewRoot.Instance.IsMyPlayNow)
             {
                 return;
             }
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
             if (onTurboClick != null)
             {
                 onTurboClick();
@@ -413,8 +413,8 @@ namespace Game17New
                 m_SpecialForSkipAniButtonV.enabled = canSpin;
                 if (animateStop && isAuto)
                 {
-                    _spinTurnTW[0] = og.isn(m_SpinImgGoLstH[index].transform.Find("icon_stop") as RectTransform, null);
-                    _spinTurnTW[1] = og.isn(m_SpinImgGoLstV[index].transform.Find("icon_stop") as RectTransform, null);
+                    _spinTurnTW[0] = m_SpinImgGoLstH[index].transform.Find("icon_stop").DOLocalRotate(new Vector3(0f, 0f, -360f), 1f, RotateMode.FastBeyond360).SetLoops(-1);
+                    _spinTurnTW[1] = m_SpinImgGoLstV[index].transform.Find("icon_stop").DOLocalRotate(new Vector3(0f, 0f, -360f), 1f, RotateMode.FastBeyond360).SetLoops(-1);
                 }
             }
             catch (Exception ex)
@@ -483,7 +483,7 @@ namespace Game17New
 
         private void OnMenuClick()
         {
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
             ShowMenu(!m_MenuBtnMaskGoH.activeSelf);
         }
 
@@ -504,9 +504,9 @@ namespace Game17New
 
         private void OnBankClick()
         {
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
             ShowMenu(false);
-            og.OpenBankPage(true);
+            MathExtension.OpenBankPage(true);
         }
 
         internal void ToggleAutoSelect(bool forceHide = false)
@@ -523,7 +523,7 @@ namespace Game17New
 
         internal void SetGambleButtonVisible(bool visible)
         {
-            if (UIGame17NewRoot.ixp() != null && !UIGame17NewRoot.ixp().ixk())
+            if (UIGame17NewRoot.Instance != null && !UIGame17NewRoot.Instance.IsOpenGamble)
             {
                 visible = false;
             }
@@ -562,10 +562,10 @@ namespace Game17New
 
         private void OnFreeGameClick()
         {
-            if (UIGame17NewRoot.ixp().ixa())
+            if (UIGame17NewRoot.Instance.IsMyPlayNow)
             {
-                global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
-                UIGame17NewRoot.ixp().jas();
+                global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
+                UIGame17NewRoot.Instance.StartFreeGame();
             }
         }
 
@@ -624,7 +624,7 @@ namespace Game17New
             m_MenuBtnV.onClick.AddListener(new UnityAction(OnMenuClick));
             m_LeaveButtonH.onClick.AddListener(new UnityAction(OnLeaveClick));
             m_LeaveButtonV.onClick.AddListener(new UnityAction(OnLeaveClick));
-            SetMuteImage(!global::LMMonoSingleton<global::SoundManager>.GetInstance().cax());
+            SetMuteImage(!global::LMMonoSingleton<global::SoundManager>.GetInstance().IsBGMPlaying());
             m_MusicButtonH.onClick.AddListener(new UnityAction(OnMusicClick));
             m_MusicButtonV.onClick.AddListener(new UnityAction(OnMusicClick));
             RefreshBankButton();
@@ -675,7 +675,7 @@ namespace Game17New
 
         private void OnBetMenuClick()
         {
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
             ToggleBetMenu(false);
         }
 
@@ -691,9 +691,9 @@ namespace Game17New
 
         private void OnLeaveClick()
         {
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
             ShowMenu(false);
-            UIGame17NewRoot.ixp().jal();
+            UIGame17NewRoot.Instance.OnBackButton();
         }
 
         private void ShowMenu(bool show)
@@ -713,13 +713,13 @@ namespace Game17New
                     TweenExtensions.Kill(_menuTw[0], false);
                 }
                 RectTransform rt = m_MenuRootGoH.transform as RectTransform;
-                _menuTw[0] = TweenSettingsExtensions.OnComplete<Tweener>(og.iso(rt, _menuHide, _menuShow, 0.1f), new TweenCallback(OnMenuShowCompleteH));
+                _menuTw[0] = TweenSettingsExtensions.OnComplete<Tweener>(rt.DOScale(_menuShow, 0.1f), new TweenCallback(OnMenuShowCompleteH));
                 if (_menuTw[1] != null)
                 {
                     TweenExtensions.Kill(_menuTw[1], false);
                 }
                 RectTransform rt2 = m_MenuRootGoV.transform as RectTransform;
-                _menuTw[1] = TweenSettingsExtensions.OnComplete<Tweener>(og.iso(rt2, _menuHide, _menuShow, 0.1f), new TweenCallback(OnMenuShowCompleteV));
+                _menuTw[1] = TweenSettingsExtensions.OnComplete<Tweener>(rt2.DOScale(_menuShow, 0.1f), new TweenCallback(OnMenuShowCompleteV));
                 return;
             }
             else
@@ -735,13 +735,13 @@ namespace Game17New
                     TweenExtensions.Kill(_menuTw[0], false);
                 }
                 RectTransform rt3 = m_MenuRootGoH.transform as RectTransform;
-                _menuTw[0] = TweenSettingsExtensions.OnComplete<Tweener>(og.iso(rt3, _menuShow, _menuHide, 0.1f), new TweenCallback(OnMenuHideCompleteH));
+                _menuTw[0] = TweenSettingsExtensions.OnComplete<Tweener>(rt3.DOScale(_menuHide, 0.1f), new TweenCallback(OnMenuHideCompleteH));
                 if (_menuTw[1] != null)
                 {
                     TweenExtensions.Kill(_menuTw[1], false);
                 }
                 RectTransform rt4 = m_MenuRootGoV.transform as RectTransform;
-                _menuTw[1] = TweenSettingsExtensions.OnComplete<Tweener>(og.iso(rt4, _menuShow, _menuHide, 0.1f), new TweenCallback(OnMenuHideCompleteV));
+                _menuTw[1] = TweenSettingsExtensions.OnComplete<Tweener>(rt4.DOScale(_menuHide, 0.1f), new TweenCallback(OnMenuHideCompleteV));
                 return;
             }
         }
@@ -759,7 +759,7 @@ namespace Game17New
 
         private void OnBetMenuItemClick(int index)
         {
-            UIGame17NewRoot.ixp().jaa(index);
+            UIGame17NewRoot.Instance.RequestChangeBet(index);
         }
 
         private void CreateAutoSelectItems(GameObject prefab, GameObject root, List<GameObject> cache)
@@ -803,9 +803,9 @@ namespace Game17New
 
         private void OnRuleClick()
         {
-            global::LMMonoSingleton<global::SoundManager>.GetInstance().caz<global::be>(global::be.FIVEDRAGON_CLICK);
+            global::LMMonoSingleton<global::SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CLICK);
             ShowMenu(false);
-            UIGame17NewRoot.ixp().jaw();
+            UIGame17NewRoot.Instance.OnClickRule();
         }
     }
 }

@@ -49,35 +49,35 @@ namespace Evrolia
             UISpriteAnimation aniV = null;
             ParticleSystem psV = null;
 
-            if (dragonName.CompareTo(of.bvb[0]) == 0)
+            if (dragonName.CompareTo(DcfManager.UIKeys[0]) == 0)
             {
                 ani = m_DragonWhiteAni;
                 ps = m_DragonFireWhitePS;
                 aniV = m_DragonWhiteAniV;
                 psV = m_DragonFireWhitePSV;
             }
-            else if (dragonName.CompareTo(of.bvb[1]) == 0)
+            else if (dragonName.CompareTo(DcfManager.UIKeys[1]) == 0)
             {
                 ani = m_DragonRedAni;
                 ps = m_DragonFireRedPS;
                 aniV = m_DragonRedAniV;
                 psV = m_DragonFireRedPSV;
             }
-            else if (dragonName.CompareTo(of.bvb[2]) == 0)
+            else if (dragonName.CompareTo(DcfManager.UIKeys[2]) == 0)
             {
                 ani = m_DragonBlackAni;
                 ps = m_DragonFireBlackPS;
                 aniV = m_DragonBlackAniV;
                 psV = m_DragonFireBlackPSV;
             }
-            else if (dragonName.CompareTo(of.bvb[4]) == 0)
+            else if (dragonName.CompareTo(DcfManager.UIKeys[4]) == 0)
             {
                 ani = m_DragonYellowAni;
                 ps = m_DragonFireYellowPS;
                 aniV = m_DragonYellowAniV;
                 psV = m_DragonFireYellowPSV;
             }
-            else if (dragonName.CompareTo(of.bvb[3]) == 0)
+            else if (dragonName.CompareTo(DcfManager.UIKeys[3]) == 0)
             {
                 ani = m_DragonBlueAni;
                 ps = m_DragonFireBluePS;
@@ -203,11 +203,11 @@ namespace Evrolia
 
         private void OnChoiceDragonClick(int index)
         {
-            if (index < 0 || index >= of.bvb.Length)
+            if (index < 0 || index >= DcfManager.UIKeys.Length)
             {
                 return;
             }
-            UIGame17Root.idm().ifw(of.bvb[index]);
+            Game17New.UIGame17NewRoot.Instance.SelectDragon(DcfManager.UIKeys[index]);
         }
 
         internal void ResetPage(int allowTime)
@@ -216,7 +216,7 @@ namespace Evrolia
             SetFreeGameAllowTime(allowTime);
         }
 
-        private void OnWhirlCallback(UIWhirlScp.a state)
+        private void OnWhirlCallback(UIWhirlScp.WhirlDispState state)
         {
             ChangeParticleSystemOrderLayer();
         }
@@ -369,7 +369,7 @@ namespace Evrolia
             if (m_whirlScp)
             {
                 // 設定陀螺轉盤回呼函式.
-                m_whirlScp.mnm(OnWhirlCallback);
+                m_whirlScp.SetChangeDirectionMethod(OnWhirlCallback);
             }
         }
         #endregion

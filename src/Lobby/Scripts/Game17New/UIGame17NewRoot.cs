@@ -15,7 +15,7 @@ namespace Game17New
 			if (null != m_RuleRoot) {
 				m_RuleRoot.SetActive (true);
 			} else {
-				m_RuleRoot = GameUIHelper.OpenUIByPath (GameGlobalInfo.PageId.FiveDragonNew, GameUIHelper.ChildPageId.RulePage, 0);
+				m_RuleRoot = UIManager.OpenUI (UIManager.Game17RuleUI, false);
 			}
 		}
 
@@ -24,7 +24,7 @@ namespace Game17New
 			if (null != m_RuleRoot) {
 				m_RuleRoot.SetActive (true);
 			} else {
-				m_RuleRoot = GameUIHelper.OpenUIByPath (GameGlobalInfo.PageId.FiveDragonNew, GameUIHelper.ChildPageId.RulePage, 0);
+				m_RuleRoot = UIManager.OpenUI (UIManager.Game17RuleUI, false);
 			}
 		}
 
@@ -38,14 +38,12 @@ namespace Game17New
 		// Use this for initialization
 		internal void MyStart ()
 		{
-			SetGameID ("17");
-			LMMonoSingleton<LocManager>.GetInstance ().Init<FiveDragonNewLocalH> ();
-			NetHelper.AddGameIdGetter (GetGameID);
+			GameId = "17";
+			LMMonoSingleton<LocManager>.GetInstance ().Init<LocManager_FIVEDRAGONNEW> ();
 
-			LMMonoSingleton<GameManager>.GetInstance ().SetCurFunc (FuncId.enFunc_FiveDragonNew);
-			LMMonoSingleton<GameManager>.GetInstance ().SetResFolder ("1017");
-			LMMonoSingleton<SoundManager>.GetInstance ().LoadSounds (GameGlobalInfo.PageId.FiveDragonNew, typeof(FiveDragonNewSoundID));
-			LMMonoSingleton<SoundManager>.GetInstance ().PlayBgm<FiveDragonNewSoundID> (FiveDragonNewSoundID.FIVEDRAGON_BG_DRAGON, true);
+			LMMonoSingleton<GameManager>.GetInstance ().SavePrvFuncEnum_Num (((int)UtilityDefine.EnGameListId.FiveDragonNew).ToString ());
+			LMMonoSingleton<SoundManager>.GetInstance ().LoadSounds (SoundDefine.SoundType.BG, typeof(FiveDragonNewSoundID));
+			LMMonoSingleton<SoundManager>.GetInstance ().PlayBGM<FiveDragonNewSoundID> (FiveDragonNewSoundID.FIVEDRAGON_BG_DRAGON, true);
 
 
 			//init Knick param as false
@@ -53,37 +51,37 @@ namespace Game17New
 
 			m_GameButtonScp.MyStart ();
 			m_GameButtonScp.onAutoClickCheck = IsAutoClickCheck;
-			m_GameButtonScp.onTurboClick = onTurboClick;
-			m_GameButtonScp.onAutoSelectClick = OnClickAuto;
+			m_GameButtonScp.onTurboClick = OnClickDoubleBetBtn;
+			m_GameButtonScp.onAutoSelectClick = StartAutoPlay;
 			m_ScrollWhirlScp.MyStart ();
 			m_ScrollWhirlScpV.MyStart ();
 			m_JackpotScp.MyStart ();
 
 			if (null != m_ScrollWhirlScp) {
-				m_ScrollWhirlScp.onScrollStatusChangeEvent += OnNormalWinSockShowStart;
+				m_ScrollWhirlScp.onScrollStatusChangeEvent += OnScrollStateChanged;
 				m_ScrollWhirlScp.onScrollWinEvent += ShowCommonWinScore;
 				m_ScrollWhirlScp.onRedBagFlyEvent += ShowRedBagFly;
 				m_ScrollWhirlScp.onPlayRechargedEvent += ShowRechargedFly;
 				m_ScrollWhirlScp.onPlayScrollAniEvent += PlayPersistentScrollAnimation;
 				m_ScrollWhirlScp.onPlaySound += PlaySound;
 				m_ScrollWhirlScp.onPlayLianhuaEvent += PlayLianhua;
-				m_ScrollWhirlScp.onSetLianhuaValueEvent += SetLianhuaValue;
+				m_ScrollWhirlScp.onSetLianhuaValueEvent += ShowLianhuaChar;
 				m_ScrollWhirlScp.onStopFrameAniEvent += StopFrameAni;
 			}
 			if(null!=m_ScrollWhirlScpV)
 				m_ScrollWhirlScpV.onPlayScrollAniEvent += PlayPersistentScrollAnimationV;
 
-			LMMonoSingleton<LobbyManager>.GetInstance ().GetUpdateGameMsgList ().Clear ();
+			LMMonoSingleton<LobbyManager>.GetInstance ().GetCachedGameMessages ().Clear ();
 			//添加对服务器发来的各种消息的侦听
-			LMMonoSingleton<GlobalEventNotify>.GetInstance ().AddEventListener (GlobalEventNotify._enEventObserver_NotifyServerNetworkCmd, OnRecvServerSendingNetworkMessage);
-			LMMonoSingleton<GlobalEventNotify>.GetInstance ().AddEventListener (GlobalEventNotify._enEventObserver_AppOnFocusChange, OneventAppOnFocusChange);
+			LMMonoSingleton<GlobalEventNotify>.GetInstance ().AddEvent (EventType.Dragon5GameMessage, OnRecvServerSendingNetworkMessage);
+			LMMonoSingleton<GlobalEventNotify>.GetInstance ().AddEvent (EventType.AppOnFocusChange, OneventAppOnFocusChange);
 
-			OnRestoreMsgReform ();
+			ReloadGameInfo ();
 			SubUpdateMoneyListener ();
 
-			m_GameTextScp.ShowHelpMsg ("");
+			m_GameTextScp.SetHistoryText("");
 			if(null!=m_WhrilScp)
-				m_WhrilScp.AddReconnectLinsterner (NetReConnectCallBack);
+				m_WhrilScp.AddReconnectLinsterner (OnReconnect);
 		}
 
 		internal float TotalBet
@@ -118,25 +116,25 @@ namespace Game17New
 		internal void ResetBet()
 		{
 			SetBetIndex (0);
-			m_GameButtonScp.SetBetEnable (true);
-			bool canAuto = CanAutoPlay ();
-			m_GameButtonScp.RefreshButtonState (canAuto, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+			m_GameButtonScp.EnableBetButtons ();
+			bool canAuto = IsInCommonGame ();
+			m_GameButtonScp.RefreshButtons(canAuto, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 		}
 
 		void ChangeBet(int iBetIndex)
 		{
 			SetBetIndex (iBetIndex);
 			RefreshBet (true);
-			m_GameButtonScp.RefreshButtonState (_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+			m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 		}
 
 		internal void BackToLobby()
 		{
-			GameUIHelper.SetGameRunning (GameUIHelper.s_CurGameId, false);
+			LMMonoSingleton<LobbyManager>.GetInstance ().setCurrentGame (null);
 			ClientProto.CS_CMD_ROOM_BACKLOBBY csData = new ClientProto.CS_CMD_ROOM_BACKLOBBY ();
-			csData.cmd = (int)ClientProto.CS_BehaviorID.CS_CMD_ROOM_BACKLOBBY;
+			csData.cmd = 32;
 			string jsonStringFormat = JsonUtility.ToJson (csData);
-			NetHelper.SendJson (jsonStringFormat, false);
+			__GameNetManager.SendMsg (jsonStringFormat);
 		}
 
 		internal float TotalBetScore
@@ -246,17 +244,17 @@ namespace Game17New
 					m_LianhuaCharV.gameObject.SetActive (false);
 				}
 			}
-			m_GameTextScp.ShowLianhuaValue (iValue);
+			m_GameTextScp.SetIconFlowWin(iValue);
 		}
 
 		void RestoreTurnOverDragonScene(string jsonScene)
 		{
 			Dragons5Proto.TurnOverDragon_Scene scene = JsonUtility.FromJson<Dragons5Proto.TurnOverDragon_Scene> (jsonScene);
 			_lCurTotalWin = scene.totalWin;
-			m_GameTextScp.SetWinScore (0L);
+			m_GameTextScp.SetTotalWin(0L);
 			if (null != scene.haveTurnOver) {
 				for (int i = 0; i < scene.haveTurnOver.Length; i++) {
-					m_JackpotScp.RestoreTurnedDragon (scene.haveTurnOver[i].posX, scene.haveTurnOver.Length, scene.haveTurnOver[i].Dragon);
+					m_JackpotScp.SetTurnOverDragon (scene.haveTurnOver[i].posX, scene.haveTurnOver.Length, scene.haveTurnOver[i].Dragon);
 				}
 			}
 		}
@@ -266,13 +264,13 @@ namespace Game17New
 			Dragons5Proto.FreeGame_Scene scene = JsonUtility.FromJson<Dragons5Proto.FreeGame_Scene> (jsonScene);
 			_lCurTotalWin = scene.totalWin;
 			_lFreeGameTotalWin = scene.totalWin;
-			m_GameTextScp.ShowFreeTimes (scene.curFreeTimes, scene.TotalFreeTimes);
-			m_GameTextScp.ShowSelectDragonTimes (scene.rmaindSelectDragonTimes);
+			m_GameTextScp.SetFreeTimes(scene.curFreeTimes, scene.TotalFreeTimes);
+			m_GameTextScp.SetRemainingSelectTimes(scene.rmaindSelectDragonTimes);
 			_iFreeTimes = scene.TotalFreeTimes - scene.curFreeTimes;
 			_iFreeGameAllowTimes = scene.rmaindSelectDragonTimes;
-			SetSelectDragonName (scene.selectDragonName);
+			SetSelectWildName (scene.selectDragonName);
 			if (scene.curFreeTimes - scene.TotalFreeTimes <= 0) {
-				SetGameStatus (GameState.enGameState_In_CommonGame);
+				SetGameState(GameState.enGameState_In_CommonGame);
 			}
 		}
 
@@ -304,7 +302,7 @@ namespace Game17New
 			}
 
 			if (Input.GetKeyDown (KeyCode.Escape)) {
-				OnClickExit ();
+				OnBackButton ();
 			}
 		}
 
@@ -321,7 +319,7 @@ namespace Game17New
 		{
 			if (null != m_GambleRoot) {
 
-				GameUIHelper.CloseUIByPath (GameGlobalInfo.PageId.FiveDragonNew, GameUIHelper.ChildPageId.ExtraPage, 1);//Gamble page
+				UIManager.CloseUI (UIManager.Game17GambleUI);//Gamble page
 
 				m_GambleRoot = null;
 				m_GambleScp = null;
@@ -421,7 +419,7 @@ namespace Game17New
 				Dragons5Proto.CS_SUBS_GAME_JACKPOT_TURNOVER_DRAGON critical = new Dragons5Proto.CS_SUBS_GAME_JACKPOT_TURNOVER_DRAGON();
 				string jsonStringFormat = JsonUtility.ToJson (critical);
 				int commAction = (int)Dragons5Proto.ActionType.GAME_OPT_CR;
-				GameUIHelper.SendGameCmd (GameCmdId.CMD_GAME_MESSAGE, GetGameRoomId (), commAction, jsonStringFormat);
+				JokerPokerHandle.Send (GameId, commAction, jsonStringFormat);
 				IncreaseCmdSequence ();
 			}
 		}
@@ -443,9 +441,9 @@ namespace Game17New
 				if (null != m_FreeLianhuaRootV)
 					m_FreeLianhuaRootV.SetActive (true);
 				if (null != m_FrameAniScp)
-					m_FrameAniScp.SetFreeMode (true);
+					m_FrameAniScp.ShowLianhua (true);
 				if (null != m_FrameAniScpV)
-					m_FrameAniScpV.SetFreeMode (true);
+					m_FrameAniScpV.ShowLianhua (true);
 				if (null != m_FreeMuliteRoot)
 					m_FreeMuliteRoot.SetActive (true);
 				if (null != m_FreeMuliteRootV)
@@ -460,14 +458,14 @@ namespace Game17New
 		internal void ResetToCommonGame()
 		{
 			StopGameCoroutines ();
-			SetGameStatus (GameState.enGameState_In_CommonGame);
+			SetGameState(GameState.enGameState_In_CommonGame);
 		}
 
 		void MsgUpdateCoinPoolFun(long lGrand, long lMajor, long lMinor, long lMini, bool bForce = false)
 		{
 			_fUpdateJackpotPoolTime = Time.time + Game17NewConfig.JackpotPoolUpdateInterval;
 			m_GameTextScp.UpdateJackpotPool (lGrand, lMajor, lMinor, lMini, false);
-			m_GameTextScp.UpdateJackpotPoolV (lGrand, lMajor, lMinor, lMini, false);
+			m_GameTextScp.UpdateJackpotPool(lGrand, lMajor, lMinor, lMini, false);
 		}
 
 		void OnIdle()
@@ -488,31 +486,31 @@ namespace Game17New
 
 		internal void OnClickStart()
 		{
-			if (m_ScrollWhirlScp.GetScrollStatus () == UIGame17NewScrollWhirlScp.EScrollingStatus.Idle && GetLocalGameStatus () == GameState.enGameState_In_CommonGame) {
+			if (m_ScrollWhirlScp.GetState() == UIGame17NewScrollWhirlScp.ScrollState.Idle && GetGameState() == GameState.enGameState_In_CommonGame) {
 				if (StartGame ()) {
-					m_GameButtonScp.RefreshButtonState (false, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+					m_GameButtonScp.RefreshButtons(false, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 				}
-			} else if (m_ScrollWhirlScp.GetScrollStatus () == UIGame17NewScrollWhirlScp.EScrollingStatus.Scrolling) {
+			} else if (m_ScrollWhirlScp.GetState() == UIGame17NewScrollWhirlScp.ScrollState.Scrolling) {
 
 				if (null != m_ScrollWhirlScp)
-					m_ScrollWhirlScp.SpeedUpStop ();
+					m_ScrollWhirlScp.StopScroll ();
 				if(null!=m_ScrollWhirlScpV)
-					m_ScrollWhirlScpV.SpeedUpStop ();
+					m_ScrollWhirlScpV.StopScroll ();
 
 				if (IsSmallGame ()) {
-					DoSpecialStop ();
+					StopFrameAni ();
 				}
 
-			} else if (m_ScrollWhirlScp.GetScrollStatus () == UIGame17NewScrollWhirlScp.EScrollingStatus.ScrollEnd) {
+			} else if (m_ScrollWhirlScp.GetState() == UIGame17NewScrollWhirlScp.ScrollState.ScrollEnd) {
 				if (null != m_ScrollWhirlScp)
-					m_ScrollWhirlScp.FastStop ();
+					m_ScrollWhirlScp.SkipScrollEnd ();
 				if(null!=m_ScrollWhirlScpV)
-					m_ScrollWhirlScpV.FastStop ();
-			} else if (m_ScrollWhirlScp.GetScrollStatus () == UIGame17NewScrollWhirlScp.EScrollingStatus.Settlement) {
+					m_ScrollWhirlScpV.SkipScrollEnd ();
+			} else if (m_ScrollWhirlScp.GetState() == UIGame17NewScrollWhirlScp.ScrollState.Settlement) {
 				if (null != m_FrameAniScp)
-					m_FrameAniScp.StopAni ();
+					m_FrameAniScp.StopAll();
 				if(null!=m_FrameAniScpV)
-					m_FrameAniScpV.StopAni ();
+					m_FrameAniScpV.StopAll();
 				if (null != m_ScrollWhirlScp)
 					m_ScrollWhirlScp.SkipSettlement ();
 				if(null!=m_ScrollWhirlScpV)
@@ -550,12 +548,11 @@ namespace Game17New
 				m_ScrollWhirlScp.ResetScroll ();
 			if (null != m_ScrollWhirlScpV)
 				m_ScrollWhirlScpV.ResetScroll ();
-			if (null != m_SelectDragonPage)
-				m_SelectDragonPage.Close ();
+			HideSelectDragonPage ();
 			if (null != m_FrameAniScp)
-				m_FrameAniScp.StopAni ();
+				m_FrameAniScp.StopAll();
 			if (null != m_FrameAniScpV)
-				m_FrameAniScpV.StopAni ();
+				m_FrameAniScpV.StopAll();
 		}
 
 		internal void SelectDragon(string sDragonName)
@@ -567,7 +564,7 @@ namespace Game17New
 			jsonObj.SelectWildName = sDragonName;
 			string jsonStringFormat = JsonUtility.ToJson (jsonObj);
 			int commAction = 6;
-			GameUIHelper.SendGameCmd (GameCmdId.CMD_GAME_MESSAGE, GetGameRoomId (), commAction, jsonStringFormat);
+			JokerPokerHandle.Send (GameId, commAction, jsonStringFormat);
 			IncreaseCmdSequence ();
 		}
 
@@ -580,7 +577,7 @@ namespace Game17New
 			jsonObj.SelectWildName = sDragonName;
 			string jsonStringFormat = JsonUtility.ToJson (jsonObj);
 			int commAction = 6;
-			GameUIHelper.SendGameCmd (GameCmdId.CMD_GAME_MESSAGE, GetGameRoomId (), commAction, jsonStringFormat);
+			JokerPokerHandle.Send (GameId, commAction, jsonStringFormat);
 			IncreaseCmdSequence ();
 		}
 
@@ -603,7 +600,7 @@ namespace Game17New
 			if (false == _bIsMyPlayNow) {
 				return false;
 			}
-			if (GetLocalGameStatus () == GameState.enGameState_Init || GetLocalGameStatus () == GameState.enGameState_In_CommonGame) {
+			if (GetGameState() == GameState.enGameState_Init || GetGameState() == GameState.enGameState_In_CommonGame) {
 				bRet = true;
 			}
 
@@ -631,16 +628,16 @@ namespace Game17New
 				return false;
 			}
 
-			if (false == m_PlayerInfoScp.HasEnoughCoin(Convert.ToInt64(_iBetCount * _iLineCount * GetBetBoxAward ()))) {
+			if (false == m_PlayerInfoScp.HasEnoughCoin(Convert.ToInt64(_iBetCount * _iLineCount * RoomType))) {
 				if (_bIsAuto) {
-					doPauseAutoOpt ();
+					StopAutoPlay ();
 				}
 				ShowTips (LMMonoSingleton<LocManager>.GetInstance ().GetText (LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
 				return false;
 			}
 
 
-			m_GameButtonScp.RefreshButtonState (false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+			m_GameButtonScp.RefreshButtons(false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 			if (_bIsAuto) {
 				if (_iAutoTimes <= 0) {
 					_iAutoTimes = 0;
@@ -657,7 +654,7 @@ namespace Game17New
 			string jsonStringFormat = JsonUtility.ToJson (jsonObj);
 
 			int commAction = (int)Dragons5Proto.ActionType.GAME_OPT_START;
-			GameUIHelper.SendGameCmd (GameCmdId.CMD_GAME_MESSAGE, GetGameRoomId (), commAction, jsonStringFormat);
+			JokerPokerHandle.Send (GameId, commAction, jsonStringFormat);
 			IncreaseCmdSequence ();
 
 			_fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + Game17NewConfig.RequestInterval;
@@ -667,10 +664,10 @@ namespace Game17New
 
 		void ixuKickToHome()
 		{
-			if (LobbyStateMachine.GetCurStateName () == "CStateGame") {
-				LobbyStateMachine.LobbyKickState ("CStateHome", false);
+			if (__StateStack._NowStateScriptName() == "CStateGame") {
+				__StateStack.SwitchState("CStateHome", false);
 
-				LMMonoSingleton<LobbyManager>.GetInstance ().ShowKickMsg (GameManager.GetKickReasonText (_sKnickReason));
+				GameManager.tran(GameManager.tran(_sKnickReason), GameManager.MsgType.enType_Tip);
 			}
 		}
 
@@ -687,27 +684,27 @@ namespace Game17New
 			_iFreeTimes = msg.curTotalFreeTimes - msg.curUseFreeTimes;
 			long lAddWin = msg.iTotalWinScore - _lCurTotalWin;
 			_lCurTotalWin = msg.iTotalWinScore;
-			SetGameStatus (GameState.enGameState_In_SmallGame);
+			SetGameState(GameState.enGameState_In_SmallGame);
 
 			MsgUpdateCoinPoolFun (msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
-			m_GameTextScp.ShowTotalBet (Convert.ToInt64 (_iBetCount * _iLineCount));
-			m_GameTextScp.ShowLineNum (msg.PayLineNum);
-			m_GameTextScp.ShowFreeTimes (msg.curUseFreeTimes, msg.curTotalFreeTimes);
+			m_GameTextScp.SetTotalBet(Convert.ToInt64 (_iBetCount * _iLineCount));
+			m_GameTextScp.SetPayLineNum(msg.PayLineNum);
+			m_GameTextScp.SetFreeTimes(msg.curUseFreeTimes, msg.curTotalFreeTimes);
 			_iFreeGameAllowTimes = msg.rmaindSelectDragonTimes;
 
 			if (msg.RedEnvelopeTimes > 1) {
-				SetLianhuaValue (msg.RedEnvelopeTimes, '+');
+				ShowLianhuaChar (msg.RedEnvelopeTimes, '+');
 			}
 			if (null != m_FreeLianhuaRoot)
 				m_FreeLianhuaRoot.SetActive (false);
 			if (null != m_FreeLianhuaRootV)
 				m_FreeLianhuaRootV.SetActive (false);
 
-			m_ScrollWhirlScp.SetResultBlocks (ConvertLineBlock (msg.iLineBolck), msg.RedEnvelopeTimes > 1);
+			m_ScrollWhirlScp.SetSymbols (ToSymbolGrid (msg.iLineBolck), msg.RedEnvelopeTimes > 1);
 			m_ScrollWhirlScp.SetWinLines (msg.winPayLineInfo, _lCurTotalWin, lAddWin);
 			m_ScrollWhirlScp.StartScroll (msg.timestamp, _bIsTurbo);
 			if (null != m_ScrollWhirlScpV) {
-				m_ScrollWhirlScpV.SetResultBlocks (ConvertLineBlock (msg.iLineBolck), msg.RedEnvelopeTimes > 1);
+				m_ScrollWhirlScpV.SetSymbols (ToSymbolGrid (msg.iLineBolck), msg.RedEnvelopeTimes > 1);
 				m_ScrollWhirlScpV.SetWinLines (msg.winPayLineInfo, _lCurTotalWin, lAddWin);
 				m_ScrollWhirlScpV.StartScroll (msg.timestamp, _bIsTurbo);
 			}
@@ -731,7 +728,7 @@ namespace Game17New
 					helpMsg.Append ("Win total : ").Append ((lineInfo.winScore * lineInfo.SelectMultiplier * GetLineBet ()).ToString ()).Append ("\n");
 					helpMsg.Append ("......................................\n");
 				}
-				m_GameTextScp.ShowHelpMsg (helpMsg.ToString ());
+				m_GameTextScp.SetHistoryText(helpMsg.ToString ());
 			}
 		}
 
@@ -750,7 +747,7 @@ namespace Game17New
 			string jsonStringFormat = JsonUtility.ToJson (jsonOBJ);
 
 			int commAction = (int)Dragons5Proto.ActionType.GAME_OPT_JACKPOT_TURNOVER_DRAGON;
-			GameUIHelper.SendGameCmd (GameCmdId.CMD_GAME_MESSAGE, GetGameRoomId (), commAction, jsonStringFormat);
+			JokerPokerHandle.Send (GameId, commAction, jsonStringFormat);
 			IncreaseCmdSequence ();
 
 			return true;
@@ -770,29 +767,28 @@ namespace Game17New
 
 		void ReleaseAll()
 		{
-			NetHelper.RemoveGameIdGetter (GetGameID);
 			if (LMMonoSingleton<LocManager>.HasInstance ()) {
-				LMMonoSingleton<LocManager>.GetInstance ().UnInit<FiveDragonNewLocalH> ();
+				LMMonoSingleton<LocManager>.GetInstance ().UnInit<LocManager_FIVEDRAGONNEW> ();
 			}
 			if (null != m_WhrilScp)
-				m_WhrilScp.RemoveReconnectLinsterner (NetReConnectCallBack);
-			if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate ()) {
-				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate ().RemoveEventListener (GlobalEventNotify._enEventObserver_NotifyServerNetworkCmd, OnRecvServerSendingNetworkMessage);
-				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate ().RemoveEventListener (GlobalEventNotify._enEventObserver_AppOnFocusChange, OneventAppOnFocusChange);
+				m_WhrilScp.RemoveReconnectLinsterner (OnReconnect);
+			if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate () != null) {
+				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate ().RemoveEvent (EventType.Dragon5GameMessage, OnRecvServerSendingNetworkMessage);
+				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate ().RemoveEvent (EventType.AppOnFocusChange, OneventAppOnFocusChange);
 			}
 
 			_gTuichuBox = null;
 			_instance = null;
 
 			if (null != m_ScrollWhirlScp) {
-				m_ScrollWhirlScp.onScrollStatusChangeEvent -= OnNormalWinSockShowStart;
+				m_ScrollWhirlScp.onScrollStatusChangeEvent -= OnScrollStateChanged;
 				m_ScrollWhirlScp.onScrollWinEvent -= ShowCommonWinScore;
 				m_ScrollWhirlScp.onRedBagFlyEvent -= ShowRedBagFly;
 				m_ScrollWhirlScp.onPlayRechargedEvent -= ShowRechargedFly;
 				m_ScrollWhirlScp.onPlayScrollAniEvent -= PlayPersistentScrollAnimation;
 				m_ScrollWhirlScp.onPlaySound -= PlaySound;
 				m_ScrollWhirlScp.onPlayLianhuaEvent -= PlayLianhua;
-				m_ScrollWhirlScp.onSetLianhuaValueEvent -= SetLianhuaValue;
+				m_ScrollWhirlScp.onSetLianhuaValueEvent -= ShowLianhuaChar;
 				m_ScrollWhirlScp.onStopFrameAniEvent -= StopFrameAni;
 			}
 			if (null != m_ScrollWhirlScpV)
@@ -806,11 +802,11 @@ namespace Game17New
 			if (null != m_GambleRoot) {
 				m_GambleRoot.SetActive (true);
 			} else {
-				m_GambleRoot = GameUIHelper.OpenUIByPath (GameGlobalInfo.PageId.FiveDragonNew, GameUIHelper.ChildPageId.ExtraPage, 1);//openGamble Page
+				m_GambleRoot = UIManager.OpenUI (UIManager.Game17GambleUI, false);//openGamble Page
 				if (null != m_GambleRoot) {
 					m_GambleScp = m_GambleRoot.GetComponent<UIGame17NewGamble> ();
 					m_GambleScp.InitGamble ();
-					m_GambleScp.SetCanPlay (_bIsMyPlayNow);
+					m_GambleScp.SetIsPlaying(_bIsMyPlayNow);
 				}
 			}
 		}

@@ -144,7 +144,7 @@ namespace Game17New
                 return;
             }
 
-            UIGame17NewRoot.Instance.OnPushChoiceDragonButton(DcfManager.UIKeys[index]);
+            UIGame17NewRoot.Instance.SelectDragon(DcfManager.UIKeys[index]);
         }
         #endregion ボタン押下時の挙動
 

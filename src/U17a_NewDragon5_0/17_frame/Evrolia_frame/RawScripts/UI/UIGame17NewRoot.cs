@@ -35,33 +35,23 @@ namespace Game17New
                 m_SelectDragonRoot.SetActive(true);
                 return true;
             }
-            m_SelectDragonRoot = UIManager.LoadPage(GameDefine.GameType.FiveDragonNew, UIManager.PageType.ExtraPage, 0);
+            m_SelectDragonRoot = UIManager.OpenUI(UIManager.Game17SelectDragonUI, false);
             if (m_SelectDragonRoot != null)
             {
                 m_SelectDragonPage = m_SelectDragonRoot.GetComponent<UIGame17NewChoiceDragonPage>();
                 if (m_SelectDragonPage != null)
                 {
-                    m_SelectDragonPage.SetFreeGameTimes(_iFreeGameAllowTimes);
+                    m_SelectDragonPage.SetDragonSelectOpening(_iFreeGameAllowTimes);
                     return true;
                 }
             }
             return false;
         }
 
-        internal void PlaySoundEffect(SoundType sound, bool stop)
-        {
-            if (stop)
-            {
-                LMMonoSingleton<SoundManager>.GetInstance().StopSE(sound);
-                return;
-            }
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(sound);
-        }
-
         internal void StopAutoPlay()
         {
             SetAutoTimes(0);
-            m_GameButtonScp.SetButtonsInteractable(true);
+            m_GameButtonScp.EnableBetButtons();
             bool canPlay = IsInCommonGame();
             m_GameButtonScp.RefreshButtons(canPlay, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
         }
@@ -74,7 +64,7 @@ namespace Game17New
             int num = -1;
             if (int.TryParse(value, out num) && 0 <= num && num <= 4)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlaySE(SoundType.FIVEDRAGON_GAMBLE_WIN);
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySE(FiveDragonNewSoundID.FIVEDRAGON_GAMBLE_WIN);
             }
         }
 
@@ -86,7 +76,7 @@ namespace Game17New
             }
             if (state != GameState.enGameState_In_GAMBLE)
             {
-                HideGamblePage();
+                CloseGamblePage();
             }
             if (state != GameState.enGameState_In_SmallGame)
             {
@@ -99,7 +89,7 @@ namespace Game17New
                     m_FreeLianhuaRootV.SetActive(false);
                 }
             }
-            m_GameButtonScp.ShowGambleButtons(false);
+            m_GameButtonScp.SetGambleButtonVisible(false);
             m_MainGameRoot.SetActive(false);
             if (m_MainGameRootV != null)
             {
@@ -121,7 +111,7 @@ namespace Game17New
             {
                 case GameState.enGameState_Init:
                 case GameState.enGameState_In_CommonGame:
-                    LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(SoundType.FIVEDRAGON_BG_DRAGON);
+                    LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(FiveDragonNewSoundID.FIVEDRAGON_BG_DRAGON);
                     m_MainGameRoot.SetActive(true);
                     m_MainGameRoot.transform.parent.gameObject.SetActive(true);
                     if (m_MainGameRootV != null)
@@ -132,7 +122,7 @@ namespace Game17New
                     m_GameButtonScp.SetMainGameMode(true);
                     break;
                 case GameState.enGameState_In_SmallGame:
-                    LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(SoundType.FIVEDRAGON_BG_FREEGAME);
+                    LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(FiveDragonNewSoundID.FIVEDRAGON_BG_FREEGAME);
                     m_FreeGameRoot.SetActive(true);
                     m_FreeGameRoot.transform.parent.gameObject.SetActive(true);
                     if (m_FreeGameRootV != null)
@@ -152,17 +142,17 @@ namespace Game17New
                     }
                     if (ShowSelectDragonPage())
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(SoundType.FIVEDRAGON_BG_CHOOSEDRAGON);
+                        LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(FiveDragonNewSoundID.FIVEDRAGON_BG_CHOOSEDRAGON);
                     }
                     break;
                 case GameState.enGameState_In_TURNOVER_DRAGON:
-                    LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(SoundType.FIVEDRAGON_BG_GAMBLE);
+                    LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(FiveDragonNewSoundID.FIVEDRAGON_BG_GAMBLE);
                     m_JackpotRoot.SetActive(true);
                     m_JackpotScp.Show();
                     break;
                 case GameState.enGameState_In_GAMBLE:
-                    LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(SoundType.FIVEDRAGON_BG_DRAGON);
-                    ShowGamblePage();
+                    LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(FiveDragonNewSoundID.FIVEDRAGON_BG_DRAGON);
+                    OpenGamblePage();
                     break;
                 default:
                     break;
@@ -171,23 +161,23 @@ namespace Game17New
 
         internal void OnBackButton()
         {
-            if (IsPlaying() && GetGameState() == GameState.enGameState_In_SmallGame)
+            if (IsMyPlayNow && GetGameState() == GameState.enGameState_In_SmallGame)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetGameText(Game17LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
                 return;
             }
             if (_gTuichuBox != null)
             {
-                UIManager.ClosePage(UIManager.GetMessageBoxPageName());
+                UIManager.CloseUI(UIManager.GetMessageBoxUI());
                 _gTuichuBox = null;
             }
             else
             {
-                _gTuichuBox = UIManager.OpenPage(UIManager.GetMessageBoxPageName(), false);
+                _gTuichuBox = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
                 UIMessageBoxPage messageBox = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if (messageBox != null)
                 {
-                    messageBox.Show(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), new MessageBoxCallback(OnExitMessageBox));
+                    messageBox.ShowBoxContent(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), OnExitMessageBox);
                 }
             }
         }
@@ -256,13 +246,13 @@ namespace Game17New
                 Dragons5Proto.CS_SUBS_GAMBLE_SELECT request = new Dragons5Proto.CS_SUBS_GAMBLE_SELECT();
                 string json = JsonUtility.ToJson(request);
                 int subCommand = 14;
-                UIManager.SendGameMessage(NetCommand.CMD_GAME_MESSAGE, GetRoomId(), subCommand, json);
+                JokerPokerHandle.Send (GameId, subCommand, json);
             }
         }
 
         private void OnSelectDragonFinished()
         {
-            ChangeGameState(GameState.enGameState_In_SmallGame);
+            SetGameState(GameState.enGameState_In_SmallGame);
             SetAutoPlay(false);
         }
 
@@ -352,7 +342,7 @@ namespace Game17New
 
         internal void OnSpinFinished()
         {
-            m_GameButtonScp.SetButtonsInteractable(true);
+            m_GameButtonScp.EnableBetButtons();
             m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
             if (_iAutoTimes > 0)
             {
@@ -378,13 +368,13 @@ namespace Game17New
             {
                 return false;
             }
-            if (!m_PlayerInfoScp.HasEnoughCoin(Convert.ToInt64(_iBetCount * _iLineCount * GetCoinRate())))
+            if (!m_PlayerInfoScp.HasEnoughCoin(Convert.ToInt64(_iBetCount * _iLineCount * RoomType)))
             {
                 if (_bIsAuto)
                 {
                     StopAutoPlay();
                 }
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetGameText(Game17LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 return false;
             }
             m_GameButtonScp.RefreshButtons(false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
@@ -408,9 +398,9 @@ namespace Game17New
             };
             string json = JsonUtility.ToJson(request);
             int subCommand = 1;
-            UIManager.SendGameMessage(NetCommand.CMD_GAME_MESSAGE, GetRoomId(), subCommand, json);
-            StartWaitingResponse();
-            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + GameUtility.ResendTimeout;
+            JokerPokerHandle.Send (GameId, subCommand, json);
+            IncreaseCmdSequence();
+            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + Game17NewConfig.RequestInterval;
             return true;
         }
 
@@ -462,18 +452,18 @@ namespace Game17New
 
         private void OnSelectDragon(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_SELECT_DRAGON message)
         {
-            ClearWinEffects();
-            ChangeGameState(GameState.enGameState_In_Select_Dragons);
+            ClearFrameAni();
+            SetGameState(GameState.enGameState_In_Select_Dragons);
             if (m_SelectDragonPage != null)
             {
-                m_SelectDragonPage.ShowSelectResult(message.SelectWildName, new Action(OnSelectDragonFinished));
+                m_SelectDragonPage.SetDragonSelectProduce(message.SelectWildName, new Action(OnSelectDragonFinished));
             }
             m_GameTextScp.SetPayLineNum(message.PayLineNum);
             m_GameTextScp.SetRemainingSelectTimes(message.rmaindSelectDragonTimes);
-            m_GameTextScp.SetBet(message.iBet / 10f, _iLineCount);
-            SetJackpotScores(message.GrandScore, message.MajorScore, message.MinorScore, message.MiniScore, false);
+            m_GameTextScp.SetBetAndLine(message.iBet / 10f, _iLineCount);
+            MsgUpdateCoinPoolFun(message.GrandScore, message.MajorScore, message.MinorScore, message.MiniScore, false);
             m_GameTextScp.SetFreeTimes(message.curFreeTimes, message.curTotalFreeTimes);
-            m_GameTextScp.SetTotalWin(GameUtility.ToLongScore(_lFreeGameTotalWin / GetCoinRate()));
+            m_GameTextScp.SetTotalWin(Dragons5Utt.HHPoXiao5(_lFreeGameTotalWin / RoomType));
             SetSelectWildName(message.SelectWildName);
             _iFreeGameAllowTimes = message.rmaindSelectDragonTimes;
             _bOpenGamble = message.bOpenGamble;
@@ -485,15 +475,15 @@ namespace Game17New
             DoAutoSpin(false);
         }
 
-        private void OnExitMessageBox(MessageBoxResult result)
+        private void OnExitMessageBox(MessageButtonType result)
         {
-            if (result == MessageBoxResult.OK)
+            if (result == MessageButtonType.OK)
             {
-                ExitGame();
+                BackToLobby();
             }
             else
             {
-                UIManager.ClosePage(UIManager.GetMessageBoxPageName());
+                UIManager.CloseUI(UIManager.GetMessageBoxUI());
                 _gTuichuBox = null;
             }
         }
@@ -505,7 +495,7 @@ namespace Game17New
             {
                 m_GambleScp.SetCardHistory(scene.cardColorHistory);
                 m_GambleScp.SetShowCard(scene.haveShowCard);
-                long amount = GameUtility.ToLongScore(scene.GambleAmount / GetCoinRate());
+                long amount = Dragons5Utt.HHPoXiao5(scene.GambleAmount / RoomType);
                 m_GambleScp.SetGambleAmount(amount);
                 m_GambleScp.SetQuadrupleAmount(amount * 4L);
                 m_GambleScp.SetDoubleAmount(amount * 2L);
@@ -516,13 +506,13 @@ namespace Game17New
 
         internal void BackToCommonGame()
         {
-            ClearWinEffects();
-            ChangeGameState(GameState.enGameState_In_CommonGame);
+            ClearFrameAni();
+            SetGameState(GameState.enGameState_In_CommonGame);
         }
 
         internal void OnSpinComplete()
         {
-            m_GameButtonScp.SetButtonsInteractable(true);
+            m_GameButtonScp.EnableBetButtons();
             m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
             if (_iAutoTimes > 0)
             {
@@ -540,7 +530,7 @@ namespace Game17New
             {
                 m_FrameAniScpV.PlayRedBag(positions);
             }
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(SoundType.FIVEDRAGON_WIN_REDBAG_FREEGAME);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE(FiveDragonNewSoundID.FIVEDRAGON_WIN_REDBAG_FREEGAME);
         }
 
         internal void SetMyPlayNow(bool isMyPlay)
@@ -605,7 +595,7 @@ namespace Game17New
         internal bool IsIdleInCommonGame()
         {
             bool result = false;
-            if (!IsPlaying())
+            if (!IsMyPlayNow)
             {
                 return false;
             }
@@ -648,7 +638,7 @@ namespace Game17New
             {
                 return;
             }
-            if (_curGameStatus == GameState.enGameState_In_SmallGame || !CanChangeBet())
+            if (_curGameStatus == GameState.enGameState_In_SmallGame || !IsIdleInCommonGame())
             {
                 m_GameButtonScp.RefreshBetButtons();
                 return;
@@ -656,8 +646,8 @@ namespace Game17New
             Dragons5Proto.CS_SUBS_BROAD_CHANGE_BET request = new Dragons5Proto.CS_SUBS_BROAD_CHANGE_BET { bet = _iBetAray[betIndex] };
             string json = JsonUtility.ToJson(request);
             int subCommand = 10;
-            UIManager.SendGameMessage(NetCommand.CMD_GAME_MESSAGE, GetRoomId(), subCommand, json);
-            StartWaitingResponse();
+            JokerPokerHandle.Send (GameId, subCommand, json);
+            IncreaseCmdSequence();
         }
 
         private void StartAutoPlay(int times)
@@ -682,15 +672,15 @@ namespace Game17New
                 m_GameButtonScp.RefreshBetButtons();
                 return;
             }
-            if (!CanChangeBet())
+            if (!IsIdleInCommonGame())
             {
                 m_GameButtonScp.RefreshBetButtons();
                 return;
             }
             Dragons5Proto.CS_SUBS_BROAD_CHANGE_BET changeBet = new Dragons5Proto.CS_SUBS_BROAD_CHANGE_BET();
             changeBet.bet = _iBetAray[betIndex];
-            UIManager.SendGameMessage(NetCommand.CMD_GAME_MESSAGE, GetRoomId(), 10, JsonUtility.ToJson(changeBet));
-            StartWaitingResponse();
+            JokerPokerHandle.Send (GameId, 10, JsonUtility.ToJson(changeBet));
+            IncreaseCmdSequence();
         }
 
         private void OnEnable()
@@ -708,15 +698,15 @@ namespace Game17New
             {
                 _lLastServerTimestamp = result.timestamp;
             }
-            ClearWinEffects();
+            ClearFrameAni();
             _iBetCount = result.iBet / 10f;
             _iLineCount = result.iLineCnt;
             _lCurTotalWin = result.iTotalWinScore;
             m_GameTextScp.SetTotalWin(0L);
-            ChangeGameState(GameState.enGameState_In_CommonGame);
-            SetJackpotScores(result.GrandScore, result.MajorScore, result.MinorScore, result.MiniScore, true);
+            SetGameState(GameState.enGameState_In_CommonGame);
+            MsgUpdateCoinPoolFun(result.GrandScore, result.MajorScore, result.MinorScore, result.MiniScore, true);
             m_GameTextScp.SetTotalBet(Convert.ToInt64(_iBetCount * _iLineCount));
-            m_PlayerInfoScp.SetBetAmount(Convert.ToInt64(_iBetCount * _iLineCount * GetCoinRate()));
+            m_PlayerInfoScp.SetBetAmount(Convert.ToInt64(_iBetCount * _iLineCount * RoomType));
             string[,] symbols = ToSymbolGrid(result.iLineBolck);
             m_ScrollWhirlScp.SetSymbols(symbols, false);
             m_ScrollWhirlScp.SetWinLines(result.winPayLineInfo, _lCurTotalWin, _lCurTotalWin);
@@ -735,7 +725,7 @@ namespace Game17New
             }
             m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
             m_GameTextScp.SetPeriod(result.periode.ToString());
-            m_GameTextScp.SetPeriodV(result.periode.ToString());
+            m_GameTextScp.SetPeriod(result.periode.ToString());
             _bOpenGamble = result.bOpenGamble;
             if (result.winPayLineInfo != null)
             {
@@ -746,9 +736,9 @@ namespace Game17New
                     history = history + "Periode : " + result.periode.ToString() + "\n";
                     history = history + "Line : " + winLine.iLineNum.ToString() + "\n";
                     history = history + "combination : " + winLine.WinSymbol.ToString() + "\n";
-                    history = history + "Bet amount : " + GetBetAmount().ToString() + "\n";
+                    history = history + "Bet amount : " + GetLineBet().ToString() + "\n";
                     history = history + "Odds : " + (winLine.winScore * winLine.SelectMultiplier).ToString() + "\n";
-                    history = history + "Win total : " + (winLine.winScore * winLine.SelectMultiplier * GetBetAmount()).ToString() + "\n";
+                    history = history + "Win total : " + (winLine.winScore * winLine.SelectMultiplier * GetLineBet()).ToString() + "\n";
                     history += "......................................\n";
                 }
                 m_GameTextScp.SetHistoryText(history);
@@ -757,10 +747,10 @@ namespace Game17New
 
         private void ReturnToHome()
         {
-            if (StateManager.GetCurrentStateName() == "CStateGame")
+            if (__StateStack._NowStateScriptName() == "CStateGame")
             {
-                StateManager.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().ShowKickMessage(GameManager.GetKickReasonText(_sKnickReason));
+                __StateStack.SwitchState("CStateHome", false);
+                GameManager.tran(GameManager.tran(_sKnickReason), GameManager.MsgType.enType_Tip);
             }
         }
 
@@ -775,15 +765,15 @@ namespace Game17New
             {
                 _lLastServerTimestamp = message.timestamp;
             }
-            ClearWinEffects();
+            ClearFrameAni();
             _iBetCount = message.iBet / 10f;
             _iLineCount = message.iLineCnt;
             _lCurTotalWin = message.iTotalWinScore;
             m_GameTextScp.SetTotalWin(0L);
-            ChangeGameState(GameState.enGameState_In_CommonGame);
-            SetJackpotScores(message.GrandScore, message.MajorScore, message.MinorScore, message.MiniScore, true);
+            SetGameState(GameState.enGameState_In_CommonGame);
+            MsgUpdateCoinPoolFun(message.GrandScore, message.MajorScore, message.MinorScore, message.MiniScore, true);
             m_GameTextScp.SetTotalBet(Convert.ToInt64(_iBetCount * _iLineCount));
-            m_PlayerInfoScp.SetBetAmount(Convert.ToInt64(_iBetCount * _iLineCount * GetCoinRate()));
+            m_PlayerInfoScp.SetBetAmount(Convert.ToInt64(_iBetCount * _iLineCount * RoomType));
             string[,] grid = ToSymbolGrid(message.iLineBolck);
             m_ScrollWhirlScp.SetSymbols(grid, false);
             m_ScrollWhirlScp.SetWinLines(message.winPayLineInfo, _lCurTotalWin, _lCurTotalWin);
@@ -803,7 +793,7 @@ namespace Game17New
             m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
             string period = message.periode.ToString();
             m_GameTextScp.SetPeriod(period);
-            m_GameTextScp.SetPeriodV(period);
+            m_GameTextScp.SetPeriod(period);
             _bOpenGamble = message.bOpenGamble;
             if (message.winPayLineInfo == null)
             {
@@ -816,9 +806,9 @@ namespace Game17New
                 text = text + "Periode : " + period + "\n";
                 text = text + "Line : " + payLine.iLineNum.ToString() + "\n";
                 text = text + "combination : " + payLine.WinSymbol.ToString() + "\n";
-                text = text + "Bet amount : " + GetBetAmount().ToString() + "\n";
+                text = text + "Bet amount : " + GetLineBet().ToString() + "\n";
                 text = text + "Odds : " + odds.ToString() + "\n";
-                text = text + "Win total : " + (odds * GetBetAmount()).ToString() + "\n";
+                text = text + "Win total : " + (odds * GetLineBet()).ToString() + "\n";
                 text += "......................................\n";
             }
             m_GameTextScp.SetHistoryText(text);
@@ -832,19 +822,19 @@ namespace Game17New
             }
             if (_lGambleAmount <= 0L)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetGameText(Game17LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 return;
             }
             Dragons5Proto.CS_SUBS_GAMBLE_SELECT request = new Dragons5Proto.CS_SUBS_GAMBLE_SELECT { selectNextCardSuit = (int)suit };
             string json = JsonUtility.ToJson(request);
             int subCommand = 13;
-            UIManager.SendGameMessage(NetCommand.CMD_GAME_MESSAGE, GetRoomId(), subCommand, json);
-            StartWaitingResponse();
+            JokerPokerHandle.Send (GameId, subCommand, json);
+            IncreaseCmdSequence();
         }
 
         private void OnSelectDragonDone()
         {
-            ChangeGameState(GameState.enGameState_In_SmallGame);
+            SetGameState(GameState.enGameState_In_SmallGame);
             SetAutoPlay(false);
         }
 
@@ -853,8 +843,8 @@ namespace Game17New
             Dragons5Proto.CS_SUBS_SET_AUTO_TIMES request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string json = JsonUtility.ToJson(request);
             int subCommand = 3;
-            UIManager.SendGameMessage(NetCommand.CMD_GAME_MESSAGE, GetRoomId(), subCommand, json);
-            StartWaitingResponse();
+            JokerPokerHandle.Send (GameId, subCommand, json);
+            IncreaseCmdSequence();
         }
 
         internal int LineCount
@@ -865,15 +855,15 @@ namespace Game17New
             }
         }
 
-        private void OnExitConfirm(MessageBoxResult result)
+        private void OnExitConfirm(MessageButtonType result)
         {
-            if (result != MessageBoxResult.OK)
+            if (result != MessageButtonType.OK)
             {
-                UIManager.ClosePage(UIManager.GetMessageBoxPageName());
+                UIManager.CloseUI(UIManager.GetMessageBoxUI());
                 _gTuichuBox = null;
                 return;
             }
-            ExitGame();
+            BackToLobby();
         }
     }
 }

@@ -38,22 +38,22 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
                         {
                             varibles.BroadGameMessage.winPayLineInfo = null;//大游戏不中...删除大游戏处理
                         }
-                        m_PlayerInfoScp.SetBalance(Convert.ToInt64(_iBetCount * _iLineCount * RoomType));
+                        m_PlayerInfoScp.SetBetAmount(Convert.ToInt64(_iBetCount * _iLineCount * RoomType));
                         m_PlayerInfoScp.SetWin(varibles.BroadGameMessage.iTotalWinScore);
-                        m_PlayerInfoScp.SetPlayerBetForGame(varibles.BroadGameMessage.curJetton);
+                        m_PlayerInfoScp.SetCoin(varibles.BroadGameMessage.curJetton);
                     }
                     break;
                 case PT_SUB.SUBS_GAME_SMALLGAME_START:
                     {
                         varibles.SmallGameMessage = JsonUtility.FromJson<SC_SUBS_GAME_SMALLGAME_START>(message.body.privatedata);
                         varibles.SmallGameMessage.winPayLineInfo = null;
-                        m_GameTextScp.SetLeftWinFreeCount(Dragons5Utt.HHPoXiao5(varibles.SmallGameMessage.iTotalWinScore / RoomType));
+                        m_GameTextScp.SetTotalWin(Dragons5Utt.HHPoXiao5(varibles.SmallGameMessage.iTotalWinScore / RoomType));
                         if (varibles.SmallGameMessage.curUseFreeTimes - varibles.SmallGameMessage.curTotalFreeTimes == 0
                             && varibles.SmallGameMessage.rmaindSelectDragonTimes < 1)
                         {
                             varibles.SmallGameMessage = null;
                             parseMessage = false;
-                            SetGameStatus(EnGameState.enGameState_In_CommonGame);
+                            SetGameState(GameState.enGameState_In_CommonGame);
                             break;
                         }
                         else
@@ -74,7 +74,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
                     break;
                 case PT_SUB.SUBS_GAME_JACKPOT_TURNOVER_DRAGON:
                     {
-                        if (_curPlayerStatus == EnPlayerState.enPlayerState_TurnOver_Dragon)
+                        if (_curPlayerStatus == PlayerState.enPlayerState_TurnOver_Dragon)
                         {
                             varibles.JackpotTrunoverDragon = JsonUtility.FromJson<SC_SUBS_GAME_JACKPOT_TURNOVER_DRAGON>(message.body.privatedata);
                         }
@@ -149,7 +149,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     /// </summary>
     private void OnReconnectRoom(int eventId, object param)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body enterMessage = LMMonoSingleton<LobbyManager>.GetInstance().GetPreEnterRoomBody();
+        ClientProto.SC_CMD_ROOM_ENTER_body enterMessage = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 
         if (enterMessage == null)
         {
@@ -164,7 +164,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
                 return;
             }
         }
-        OnSendReceverLastCommand();
+        OnRequestRefreshBalance();
     }
 
     /// <summary>
@@ -172,7 +172,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     /// </summary>
     private void LoginInitRoomFavorite(int eventId, object param)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body enterMessage = LMMonoSingleton<LobbyManager>.GetInstance().GetPreEnterRoomBody();
+        ClientProto.SC_CMD_ROOM_ENTER_body enterMessage = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 
         if (enterMessage == null)
         {
@@ -187,7 +187,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
                 return;
             }
         }
-        OnSendReceverLastCommand();
+        OnRequestRefreshBalance();
     }
 
     /// <summary>
@@ -197,19 +197,19 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     private void OnBroadChangeBet(SC_SUBS_BROAD_CHANGE_BET betMessage)
     {
         var soundMgr = LMMonoSingleton<SoundManager>.GetInstance();
-        soundMgr.StopEffect<EN_SOUND>(EN_SOUND.FIVEDRAGON_CREDIT_CHANGE);
+        soundMgr.StopSE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_CREDIT_CHANGE);
 
         this._iBetCount = (float)betMessage.bet / 10;
         m_GameTextScp.SetBetAndLine(this._iBetCount, this._iLineCount);
-        m_GameTextScp.SetPlayerCoinAboutBet(Convert.ToInt64(this._iBetCount * this._iLineCount));
+        m_GameTextScp.SetTotalBet(Convert.ToInt64(this._iBetCount * this._iLineCount));
 
-        m_GameButtonScp.SetBetList();
+        m_GameButtonScp.RefreshBetButtons();
     }
     /// <summary>
     /// 小游戏选牌按钮事件
     /// </summary>
     /// <param name="_enSuit"></param>
-    internal void OnWOSXuanpai(enSuit _enSuit)
+    internal void OnWOSXuanpai(CardSuit _enSuit)
     {
         if (!_bIsMyPlayNow)
         {
@@ -217,7 +217,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         }
         if (this._lGambleAmount <= 0)
         {
-            this.ShowTipsText(LMMonoSingleton<LocManager>.GetInstance().GetText(Game17TextKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+            this.ShowTipsText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
             return;
         }
 
@@ -228,8 +228,8 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         string param = JsonUtility.ToJson(message);
 
         int subCmd = 13;
-        GameHelper.SendGameMessage(UProto.ClientCMD.CMD_GAME_MESSAGE, this.GameId, subCmd, param);
-        SetReserveGameFlag();
+        JokerPokerHandle.Send (GameId, subCmd, param);
+        IncreaseCmdSequence();
     }
 
     /// <summary>
@@ -296,56 +296,46 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         set { _curGameSequence = value; }
     }
 
-    internal float BetCount
-    {
-        get { return _iBetCount; }
-    }
-
     internal double RoomType
     {
         get { return _roomType; }
     }
 
-    internal EnGameState CurGameStatus
+    internal GameState CurGameStatus
     {
         get { return _curGameStatus; }
-    }
-
-    internal long LastServerTimestamp
-    {
-        get { return _lLastServerTimestamp; }
     }
 
     internal void GetoutRoom()
     {
         if (!_bIsAutoPasume && _iAutoTimes != 0)
         {
-            OnRequestAutoPasume();//暂停自动游戏
-            m_GameButtonScp.SetUI_ChangeAuto(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes);
+            PauseAuto();//暂停自动游戏
+            m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
         }
         else 
         {
-            m_GameButtonScp.SetUI_ReversibleToBasicForSetAuto(false);
+            m_GameButtonScp.ToggleAutoSelect(true);
         }
     }
 
     private void ChangeGameUIAboutSetAutoTimes(Dragons5Proto.SC_SUBS_SET_AUTO_TIMES message)
     {
         SetAutoTimes(message.autoTimes);
-        m_GameButtonScp.SetUI_ChangeAuto(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes,true);
-        m_GameButtonScp.SetUI_ReversibleToBasicForSetAuto(true);
+        m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
+        m_GameButtonScp.ToggleAutoSelect(true);
         ResumeGameDataOnEnterDealScene(true);
     }
 
     /// <summary>
     /// 播放帧动画
     /// </summary>
-    internal bool TryPlayFrameAni(int aniIndex, UIGame17NewFrameAnimation.EnAniType aniType)
+    internal bool TryPlayFrameAni(int aniIndex, UIGame17NewFrameAnimation.AnimationType aniType)
     {
         bool played = false;
         if (m_FrameAniScp != null)
         {
-            played = m_FrameAniScp.TryPlayAni(aniIndex, aniType);
+            played = m_FrameAniScp.PlayAnimation(aniIndex, aniType);
         }
         return played;
     }
@@ -359,12 +349,12 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         Dragons5Proto.Gamble_Scene gambleScene = JsonUtility.FromJson<Dragons5Proto.Gamble_Scene>(param);
         if (m_GambleScp != null)
         {
-            m_GambleScp.SetCardColorHistory(gambleScene.cardColorHistory);
-            m_GambleScp.SetHaveShowCard(gambleScene.haveShowCard);
+            m_GambleScp.SetCardHistory(gambleScene.cardColorHistory);
+            m_GambleScp.SetShowCard(gambleScene.haveShowCard);
             long gambleAmount = Dragons5Utt.HHPoXiao5(gambleScene.GambleAmount / RoomType);
             m_GambleScp.SetGambleAmount(gambleAmount);
-            m_GambleScp.SetSuitWinAmount(gambleAmount * 4);
-            m_GambleScp.SetColorWinAmount(gambleAmount * 2);
+            m_GambleScp.SetQuadrupleAmount(gambleAmount * 4);
+            m_GambleScp.SetDoubleAmount(gambleAmount * 2);
         }
         m_PlayerInfoScp.SetWin(gambleScene.GambleAmount);
         _lGambleAmount = gambleScene.GambleAmount;
@@ -422,37 +412,37 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     /// </summary>
     private void OnPlayerMessageLevel(Dragons5Proto.SC_SUBS_LEAVE messageModel)
     {
-        if (messageModel.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetLoginData().id) != 0)
+        if (messageModel.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
         {
-            SetPlayerStatus(EnPlayerState.enPlayerState_Init, string.Empty);
-            m_GameTextScp.SetLeftWinFreeCount(0);
-            m_GameTextScp.SetPlayerCoinAboutBet(0);
-            SetPlayCountIcon(true);
+            SetPlayerStatus(PlayerState.enPlayerState_Init, string.Empty);
+            m_GameTextScp.SetTotalWin(0);
+            m_GameTextScp.SetTotalBet(0);
+            setCurPlayerWork(true);
             return;
         }
-        GameHelper.DestoryUi(GameHelper.GetMessageBoxUrl());
+        UIManager.CloseUI(UIManager.GetMessageBoxUI());
         _gTuichuBox = null;
 
-        GameHelper.DestoryUi(GameHelper.GameLoadingUrl);
+        UIManager.CloseUI(UIManager.WaitingUI);
 
         if (messageModel.result)
         {
             //刷新玩家筹码
             if (messageModel.jetton > -999999999L)
             {
-                LMMonoSingleton<LoginManager>.GetInstance().SubtractJetton(messageModel.jetton);
+                LMMonoSingleton<LoginManager>.GetInstance().setAllCoin(messageModel.jetton);
             }
             _sKnickReason = messageModel.reason;
 
-            if (m_ScrollWhirlScp.GetScrollRunState() != UIGame17NewScrollWhirlScp.EnScrollRunState.Idle
-                && (GetCurGameStatus() == EnGameState.enGameState_In_CommonGame
-                    || GetCurGameStatus() == EnGameState.enGameState_In_SmallGame))
+            if (m_ScrollWhirlScp.GetState() != UIGame17NewScrollWhirlScp.ScrollState.Idle
+                && (GetGameState() == GameState.enGameState_In_CommonGame
+                    || GetGameState() == GameState.enGameState_In_SmallGame))
             {
                 _bKnickFromServerForGetoutAfterScroll = true;
             }
             else if (messageModel.bMustOut)
             {
-                OnExitGame();
+                LMMonoSingleton<LobbyManager>.GetInstance().OnGame17Left();
             }
             else
             {
@@ -461,7 +451,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         }
         else
         {
-            GameManager.ExceptionResponseReasonTip(messageModel.reason, GameManager.EnTipType.enType_Tip, string.Empty);
+            GameManager.tran(GameManager.tran(messageModel.reason), GameManager.MsgType.enType_Tip);
         }
     }
 
@@ -470,26 +460,26 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     /// </summary>
     internal void GetoutRoomEx()
     {
-        if (this.IsMyPlay && GetCurGameStatus() == EnGameState.enGameState_In_SmallGame)
+        if (this.IsMyPlay && GetGameState() == GameState.enGameState_In_SmallGame)
         {
-            this.ShowTipsText(LMMonoSingleton<LocManager>.GetInstance().GetText(Game17TextKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));//退出限制
+            this.ShowTipsText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));//退出限制
             return;
         }
         if (_gTuichuBox != null)
         {
-            GameHelper.DestoryUi(GameHelper.GetMessageBoxUrl());
+            UIManager.CloseUI(UIManager.GetMessageBoxUI());
             _gTuichuBox = null;
         }
         else
         {
-            _gTuichuBox = GameHelper.CreateUI(GameHelper.GetMessageBoxUrl(), false);
+            _gTuichuBox = UIManager.OpenUI(UIManager.GetMessageBoxUI(), false);
             UIMessageBoxPage script = _gTuichuBox.GetComponent<UIMessageBoxPage>();
             if (script != null)
             {
-                script.ShowBox(EnMessageBoxType.enMessageBoxType_OK_CACNEL,
-                               LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_NOTICE_TITLE),
-                               LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_BACKPAGE_BACK_MAKESURE),
-                                OnRequestExitRoom);
+                script.ShowBoxContent(MessageBoxType.enMessageBoxType_OK_CACNEL,
+                               LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                               LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
+                                OnExitConfirm);
             }
         }
 
@@ -501,7 +491,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     private void OnClickDoubleBetBtn()
     {
         _bIsTurbo = !_bIsTurbo;
-        m_GameButtonScp.SetUI_ChangeAuto(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes);
+        m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
     }
 
     /// <summary>
@@ -510,8 +500,8 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     private void OnResponseSetAutoTimes(Dragons5Proto.SC_SUBS_SET_AUTO_TIMES param)
     {
         SetAutoTimes(param.autoTimes);
-        m_GameButtonScp.SetUI_ChangeAuto(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
-        m_GameButtonScp.SetUI_ReversibleToBasicForSetAuto(true);
+        m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
+        m_GameButtonScp.ToggleAutoSelect(true);
         ResumeGameDataOnEnterDealScene(true);
     }
 
@@ -520,14 +510,14 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     /// </summary>
     private void ReloadGameInfo()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body enterMessage = LMMonoSingleton<LobbyManager>.GetInstance().GetPreEnterRoomBody();
+        ClientProto.SC_CMD_ROOM_ENTER_body enterMessage = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 
         if (enterMessage == null)
         {
             return;
         }
 
-        ClearPreTableResource();
+        StopGameCoroutines();
 
         ClientProto.FixRoomInfo roomInfo1 = enterMessage.roomInfo;
         if (null == roomInfo1)
@@ -565,54 +555,54 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         if (enterMessage.memberlist.Length > 0)//设置桌上数据
         {
             m_PlayerInfoScp.SetPlayerInfo(enterMessage.memberlist[0].icon, enterMessage.memberlist[0].jetton, enterMessage.memberlist[0].name);
-            if (enterMessage.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetLoginData().id) != 0)//非本人
+            if (enterMessage.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)//非本人
             {
                 this._bIsMyPlayNow = false;
             }
         }
-        SetPlayCountIcon(this._bIsMyPlayNow);
+        setCurPlayerWork(this._bIsMyPlayNow);
 
-        SetupLevelJackpotValue(roomInfo.GrandScore, roomInfo.MajorScore, roomInfo.MinorScore, roomInfo.MiniScore, false);
-        m_GameTextScp.SetRoomNoUUID(roomInfo.gameUniqueId.ToString());
+        MsgUpdateCoinPoolFun(roomInfo.GrandScore, roomInfo.MajorScore, roomInfo.MinorScore, roomInfo.MiniScore, false);
         m_GameTextScp.SetRecordSerial(roomInfo.gameUniqueId.ToString());
-        m_GameTextScp.SetRoomNO(roomInfo1.roomId);
+        m_GameTextScp.SetRecordSerial(roomInfo.gameUniqueId.ToString());
+        m_GameTextScp.SetRoomNO(roomInfo1.roomid);
 
         Int64 curBet = Convert.ToInt64(this._iBetCount * this._iLineCount);
-        m_GameTextScp.SetPlayerCoinAboutBet(curBet);
-        m_GameTextScp.SetTotalBetApply(curBet);
-        m_GameTextScp.SetLeftWinFreeCount(0);
-        m_GameTextScp.SetLastWin(0);
+        m_GameTextScp.SetTotalBet(curBet);
+        m_GameTextScp.SetTotalBet(curBet);
+        m_GameTextScp.SetTotalWin(0);
+        m_GameTextScp.SetTotalWin(0);
 
-        SetGameStatus(roomInfo.gameStatus);
+        SetGameState((GameState)roomInfo.gameStatus);
 
         m_GameButtonScp.OnDisableAllButton(false);
-        m_GameButtonScp.SetUI_ReversibleToBasicForSetAuto(true);
+        m_GameButtonScp.ToggleAutoSelect(true);
 
-        m_GameButtonScp.SetUI_ChangeAuto(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes);
-        m_GameButtonScp.SetBetList();//初始化赔率
+        m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+        m_GameButtonScp.RefreshBetButtons();//初始化赔率
 
         int[] betAry = new int[roomInfo.betArry.Length];
         for (int idx = 0; idx < roomInfo.betArry.Length; idx++)
         {
             betAry[idx] = roomInfo.betArry[idx] * roomInfo.lineCnt;
         }
-        m_GameButtonScp.SetBetPriceArray(betAry);
-        m_GameTextScp.SetPlayerWinLineCount(roomInfo.lineCnt);
+        m_GameButtonScp.InitBetMenu(betAry);
+        m_GameTextScp.SetPayLineNum(roomInfo.lineCnt);
         m_GameTextScp.SetBetAndLine(this._iBetCount, this._iLineCount);
 
         m_JackpotScp.SetBakGamePlusData();
-        SetPlayerStatus((EnPlayerState)roomInfo.playerState, roomInfo.sceneInfo);
-        SetWinPayLineForBroadForceError(roomInfo.lastSubMessage);
+        SetPlayerStatus((PlayerState)roomInfo.playerState, roomInfo.sceneInfo);
+        HandleMessageRevce(roomInfo.lastSubMessage);
 
-        GameObject tipObj = GameHelper.CreateUI(GameHelper.GetTipUrl(), false);
+        GameObject tipObj = UIManager.OpenUI(UIManager.GetTipsUI(), false);
 
         if (tipObj != null)
         {
             UITipsPage tipScp = tipObj.GetComponent<UITipsPage>();
             if (tipScp != null)
             {
-                string tipStr = String.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(Game17TextKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomType);
-                tipScp.TipShow(tipStr, 2f);
+                string tipStr = String.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomType);
+                tipScp.OpenTipsPage(tipStr, 2f);
             }
         }
     }
@@ -627,13 +617,13 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         {
             return;
         }
-        if (_curGameStatus == EnGameState.enGameState_In_SmallGame)
+        if (_curGameStatus == GameState.enGameState_In_SmallGame)
         {
-            m_GameButtonScp.SetBetList();
+            m_GameButtonScp.RefreshBetButtons();
             return;
         }
 
-        if (!IsCanGetOut())//动画状态
+        if (!IsIdleInCommonGame())//动画状态
         {
             return;
         }
@@ -661,8 +651,8 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         string param = JsonUtility.ToJson(message);
 
         int subCmd = 10;
-        GameHelper.SendGameMessage(UProto.ClientCMD.CMD_GAME_MESSAGE, this.GameId, subCmd, param);
-        SetReserveGameFlag();
+        JokerPokerHandle.Send (GameId, subCmd, param);
+        IncreaseCmdSequence();
     }
     /// <summary>
     /// 请求setAuto200次
@@ -677,42 +667,42 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         string param = JsonUtility.ToJson(message);
 
         int subCmd = 12;
-        GameHelper.SendGameMessage(UProto.ClientCMD.CMD_GAME_MESSAGE, this.GameId, subCmd, param);
-        SetReserveGameFlag();
+        JokerPokerHandle.Send (GameId, subCmd, param);
+        IncreaseCmdSequence();
     }
 
     /// <summary>
     /// 滚动状态改变
     /// </summary>
-    private void OnWhirlStatusChanged(UIGame17NewScrollWhirlScp.EnScrollRunState whirlStatus)
+    private void OnWhirlStatusChanged(UIGame17NewScrollWhirlScp.ScrollState whirlStatus)
     {
 
-        if (whirlStatus == UIGame17NewScrollWhirlScp.EnScrollRunState.Idle)
+        if (whirlStatus == UIGame17NewScrollWhirlScp.ScrollState.Idle)
         {
             _bIsWhirlingNow = false;
         }
-        else if (whirlStatus == UIGame17NewScrollWhirlScp.EnScrollRunState.Scrolling)
+        else if (whirlStatus == UIGame17NewScrollWhirlScp.ScrollState.Scrolling)
         {
             _bIsWhirlingNow = true;
         }
-        else if (whirlStatus == UIGame17NewScrollWhirlScp.EnScrollRunState.ScrollEnd)
+        else if (whirlStatus == UIGame17NewScrollWhirlScp.ScrollState.ScrollEnd)
         {
             _bIsWhirlingNow = true;
         }
-        else if (whirlStatus == UIGame17NewScrollWhirlScp.EnScrollRunState.Settlement)
+        else if (whirlStatus == UIGame17NewScrollWhirlScp.ScrollState.Settlement)
         {
             _bIsWhirlingNow = true;
         }
 
         if (_bIsWhirlingNow || !_bIsMyPlayNow)
         {
-            m_GameButtonScp.SetWheelDisable();
+            m_GameButtonScp.DisableSpin();
         }
         else
         {
-            m_GameButtonScp.SetWheelEnable();
+            m_GameButtonScp.EnableSpin();
         }
-        m_GameButtonScp.SetUI_ChangeAuto(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes);
+        m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
     }
 
     /// <summary>
@@ -724,7 +714,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         string param = JsonUtility.ToJson(message);
 
         int subCmd = 19;
-        GameHelper.SendGameMessage(UProto.ClientCMD.CMD_GAME_MESSAGE, this.GameId, subCmd, param);
+        JokerPokerHandle.Send (GameId, subCmd, param);
     }
 
     /// <summary>
@@ -734,21 +724,8 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     {
         if (m_RuleRoot != null)
         {
-            GameHelper.DestoryGameUi(GameDefine.EnGameType.FiveDragonNew, GameHelper.EnUiPage.RulePage, 0);
+            UIManager.CloseUI(UIManager.Game17RuleUI);
             m_RuleRoot = null;
-        }
-    }
-
-    /// <summary>
-    /// 关闭比倍界面
-    /// </summary>
-    internal void CloseGamblePage()
-    {
-        if (m_GambleRoot != null)
-        {
-            GameHelper.DestoryGameUi(GameDefine.EnGameType.FiveDragonNew, GameHelper.EnUiPage.ExtraPage, 1);
-            m_GambleRoot = null;
-            m_GambleScp = null;
         }
     }
 
@@ -761,7 +738,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         string param = JsonUtility.ToJson(message);
 
         int subCmd = 18;
-        GameHelper.SendGameMessage(UProto.ClientCMD.CMD_GAME_MESSAGE, this.GameId, subCmd, param);
+        JokerPokerHandle.Send (GameId, subCmd, param);
     }
 
     /// <summary>
@@ -787,7 +764,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     private void OnClickShowVideo()
     {
         _bIsTurbo = !_bIsTurbo;
-        m_GameButtonScp.SetUI_ChangeAuto(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes);
+        m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
     }
 
     /// <summary>
@@ -796,14 +773,14 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     /// <param name="text"></param>
     internal void ShowTips(string text)
     {
-        GameObject  tipObj = GameHelper.CreateUI(GameHelper.GetTipUrl(), false);
+        GameObject  tipObj = UIManager.OpenUI(UIManager.GetTipsUI(), false);
 
         if (tipObj != null)
         {
             UITipsPage tipScp = tipObj.GetComponent<UITipsPage>();
             if (tipScp != null)
             {
-                tipScp.TipShow(text, 1f);
+                tipScp.OpenTipsPage(text, 1f);
             }
         }
     }
@@ -814,14 +791,14 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     /// <param name="text"></param>
     internal void ShowTipsText(string text)
     {
-        GameObject tipObj = GameHelper.CreateUI(GameHelper.GetTipUrl(), false);
+        GameObject tipObj = UIManager.OpenUI(UIManager.GetTipsUI(), false);
 
         if (tipObj != null)
         {
             UITipsPage tipScp = tipObj.GetComponent<UITipsPage>();
             if (tipScp != null)
             {
-                tipScp.TipShow(text, 1f);
+                tipScp.OpenTipsPage(text, 1f);
             }
         }
     }
@@ -877,7 +854,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     {
         Dragons5Proto.TurnOverDragon_Scene turnOverScene = JsonUtility.FromJson<Dragons5Proto.TurnOverDragon_Scene>(param);
         _lCurTotalWin = turnOverScene.totalWin;
-        m_GameTextScp.SetLastWin(0);
+        m_GameTextScp.SetTotalWin(0);
         if (turnOverScene.haveTurnOver != null)
         {
             for (int idx = 0; idx < turnOverScene.haveTurnOver.Length; idx++)
@@ -905,15 +882,15 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     /// <summary>
     /// 播放或停止音效
     /// </summary>
-    internal void PlaySoundEffect(EN_SOUND sound, bool play)
+    internal void PlaySoundEffect(FiveDragonNewSoundID sound, bool play)
     {
         if (play)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<EN_SOUND>(sound);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySE<FiveDragonNewSoundID>(sound);
         }
         else
         {
-            LMMonoSingleton<SoundManager>.GetInstance().StopEffect<EN_SOUND>(sound);
+            LMMonoSingleton<SoundManager>.GetInstance().StopSE<FiveDragonNewSoundID>(sound);
         }
     }
 
@@ -927,7 +904,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
             StopCoroutine(_jackpotTriggerCor);
         }
 
-        _jackpotTriggerCor = StartCoroutine(JackpotTriggerDeal(animate_over));
+        _jackpotTriggerCor = StartCoroutine(jackpotTriggerCor(animate_over));
     }
 
     /// <summary>
@@ -975,8 +952,8 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         {
             UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + iseq + ":" + GetCurGameSequence());//重设状态值后向当前发包
             CurGameSequence = -1;
-            ReConnectController.ResetResendMessage(UnityEngine.Time.realtimeSinceStartup + 2);
-            ReConnectController.ReSendHallMessage();
+            _fLocalResendOrRecetStartTime = UnityEngine.Time.realtimeSinceStartup + 2;
+            OnRequestRefreshBalance();
             return true;
         }
         CurGameSequence = iseq;
@@ -998,8 +975,8 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         {
             UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + iseq + ":" + GetCurGameSequence());
             CurGameSequence = -1;
-            ReConnectController.ResetResendMessage(UnityEngine.Time.realtimeSinceStartup + 2);
-            ReConnectController.ReSendHallMessage();
+            _fLocalResendOrRecetStartTime = UnityEngine.Time.realtimeSinceStartup + 2;
+            OnRequestRefreshBalance();
             return true;
         }
         CurGameSequence = iseq;
@@ -1016,7 +993,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
 
         if (m_PlayerInfoScp != null)
         {
-            m_PlayerInfoScp.SetPlayerInfoVisibility(_bIsMyPlayNow);
+            m_PlayerInfoScp.SetIsPlaying(_bIsMyPlayNow);
         }
 
         if (m_PlayerHaveMainGameBetRoot != null)
@@ -1046,20 +1023,20 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         }
         if (m_GambleScp != null)
         {
-            m_GambleScp.ChangeCastPoint(_bIsMyPlayNow);
+            m_GambleScp.SetIsPlaying(_bIsMyPlayNow);
         }
 
         if (m_GameButtonScp != null)
         {
             if (isMyPlay)
             {
-                m_GameButtonScp.SetWheelEnable();
+                m_GameButtonScp.EnableSpin();
             }
             else
             {
-                m_GameButtonScp.SetWheelDisable();
+                m_GameButtonScp.DisableSpin();
             }
-            m_GameButtonScp.SetBetChange(isMyPlay);
+            m_GameButtonScp.SetPlayerMode(isMyPlay);
         }
     }
 
@@ -1068,7 +1045,7 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
     /// </summary>
     /// <param name="gameStatus"></param>
     /// <param name="param"></param>
-    private void SetPlayerStatus(EnPlayerState gameStatus, string param)
+    private void SetPlayerStatus(PlayerState gameStatus, string param)
     {
         if (! m_PlayerInfoScp)
         {
@@ -1077,48 +1054,48 @@ internal sealed partial class UIGame17NewRoot : MonoBehaviour
         this._curPlayerStatus = gameStatus;
         switch (gameStatus)
         {
-            case EnPlayerState.enPlayerState_None:
-            case EnPlayerState.enPlayerState_Init:
+            case PlayerState.enPlayerState_None:
+            case PlayerState.enPlayerState_Init:
                 {
                     m_PlayerInfoScp.SetPlayerLeaveStatus();
-                    SetGameStatus(EnGameState.enGameState_In_CommonGame);
+                    SetGameState(GameState.enGameState_In_CommonGame);
                 }
                 break;
-            case EnPlayerState.enPlayerState_Sit:
+            case PlayerState.enPlayerState_Sit:
                 {
                     m_PlayerInfoScp.SetPlayerReadyStatus(false);
-                    SetGameStatus(EnGameState.enGameState_In_CommonGame);
+                    SetGameState(GameState.enGameState_In_CommonGame);
                 }
                 break;
-            case EnPlayerState.enPlayerState_Playing_CommonGame_Show:
+            case PlayerState.enPlayerState_Playing_CommonGame_Show:
                 {
                     m_PlayerInfoScp.SetPlayerReadyStatus(false);
-                    SetGameStatus(EnGameState.enGameState_In_CommonGame);
-                    InitShowScene(param);
+                    SetGameState(GameState.enGameState_In_CommonGame);
+                    OnCommonGameScene(param);
                 }
                 break;
-            case EnPlayerState.enPlayerState_Playing_Small_Game_Show:
+            case PlayerState.enPlayerState_Playing_Small_Game_Show:
                 {
                     m_PlayerInfoScp.SetPlayerReadyStatus(false);
-                    SetGameStatus(EnGameState.enGameState_In_SmallGame);
-                    InitSmallGameTableScene(param);
+                    SetGameState(GameState.enGameState_In_SmallGame);
+                    RestoreFreeGameScene(param);
                 }
                 break;
-            case EnPlayerState.enPlayerState_TurnOver_Dragon:
+            case PlayerState.enPlayerState_TurnOver_Dragon:
                 {
                     m_PlayerInfoScp.SetPlayerReadyStatus(false);
-                    SetGameStatus(EnGameState.enGameState_In_TURNOVER_DRAGON);
-                    InitTurnOverTableScene(param);
+                    SetGameState(GameState.enGameState_In_TURNOVER_DRAGON);
+                    InitTurnOverScene(param);
                 }
                 break;
-            case EnPlayerState.enPlayerState_Gamble:
+            case PlayerState.enPlayerState_Gamble:
                 {
                     m_PlayerInfoScp.SetPlayerReadyStatus(false);
-                    SetGameStatus(EnGameState.enGameState_In_GAMBLE);
+                    SetGameState(GameState.enGameState_In_GAMBLE);
                     InitGambleTableScene(param);
                 }
                 break;
-            case EnPlayerState.enPlayerState_OffLine:
+            case PlayerState.enPlayerState_OffLine:
                 {
                     m_PlayerInfoScp.SetPlayerLeaveStatus();
                 }

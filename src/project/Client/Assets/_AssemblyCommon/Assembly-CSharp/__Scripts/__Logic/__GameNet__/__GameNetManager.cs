@@ -293,9 +293,9 @@ public static partial class __GameNetManager
             {
                 seq = UIGame14Root.GetInstance().mHeartBeatLogicSeq;
             }
-			else if (Evrolia.UIGame17Root.Instance != null)
+			else if (Game17New.UIGame17NewRoot.Instance != null)
             {
-                seq = Evrolia.UIGame17Root.Instance.LogicSeq;
+                seq = Game17New.UIGame17NewRoot.Instance.GetCurGameSequence();
             }
             else if (Game18.UIGame18Root.Instance != null)
             {
