@@ -26,3 +26,12 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>The renderer of a particle system: its place in the drawing order (nothing is drawn).</summary>
+    public class ParticleSystemRenderer : Component
+    {
+        public int sortingOrder { get; set; }
+    }
+}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using Game17New;
 
 namespace Evrolia
 {
@@ -228,18 +229,18 @@ namespace Evrolia
         {
             if (ani != null)
             {
-                ani.cdf(true);
-                yield return new WaitForSeconds(of.bwt);
+                ani.StartPlaying(true);
+                yield return new WaitForSeconds(Game17NewConfig.DragonAniTime);
                 
                 if (ps != null)
                 {
                     if (playSound == true)
                     {
-                        SoundManager.GetInstance().cbb(LocManager.GetInstance().bux(bf.FIVEDRAGON_FREEGAME_FIRE));
+                        SoundManager.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_FREEGAME_FIRE);
                     }
                     ps.gameObject.SetActive(true);
                     ps.Play();
-                    yield return new WaitForSeconds(of.bwu);
+                    yield return new WaitForSeconds(Game17NewConfig.DragonFireTime);
                     if (m_DragonCanvas != null)
                     {
                         m_DragonCanvas.gameObject.SetActive(false);
@@ -248,7 +249,7 @@ namespace Evrolia
                     {
                         m_DragonCanvasV.gameObject.SetActive(false);
                     }
-                    yield return new WaitForSeconds(of.bwu);
+                    yield return new WaitForSeconds(Game17NewConfig.DragonFireTime);
                     ps.gameObject.SetActive(false);
                 }
             }
@@ -287,53 +288,53 @@ namespace Evrolia
             // WhiteDragon
             if (m_DragonFireWhitePS != null)
             {
-                of.hyd(m_DragonFireWhitePS, m_DragonCanvas);
+                m_DragonFireWhitePS.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvas.sortingOrder + 1;
             }
             if (m_DragonFireWhitePSV != null)
             {
-                of.hyd(m_DragonFireWhitePSV, m_DragonCanvasV);
+                m_DragonFireWhitePSV.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvasV.sortingOrder + 1;
             }
 
             // RedDragon
             if (m_DragonFireRedPS != null)
             {
-                of.hyd(m_DragonFireRedPS, m_DragonCanvas);
+                m_DragonFireRedPS.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvas.sortingOrder + 1;
             }
             if (m_DragonFireRedPSV != null)
             {
-                of.hyd(m_DragonFireRedPSV, m_DragonCanvasV);
+                m_DragonFireRedPSV.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvasV.sortingOrder + 1;
             }
 
             // BlackDragon
             if (m_DragonFireBlackPS != null)
             {
-                of.hyd(m_DragonFireBlackPS, m_DragonCanvas);
+                m_DragonFireBlackPS.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvas.sortingOrder + 1;
             }
             if (m_DragonFireBlackPSV != null)
             {
-                of.hyd(m_DragonFireBlackPSV, m_DragonCanvasV);
+                m_DragonFireBlackPSV.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvasV.sortingOrder + 1;
             }
 
 
             // BlueDragon
             if (m_DragonFireBluePS != null)
             {
-                of.hyd(m_DragonFireBluePS, m_DragonCanvas);
+                m_DragonFireBluePS.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvas.sortingOrder + 1;
             }
             if (m_DragonFireBluePSV != null)
             {
-                of.hyd(m_DragonFireBluePSV, m_DragonCanvasV);
+                m_DragonFireBluePSV.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvasV.sortingOrder + 1;
             }
 
 
             // YellowDragon
             if (m_DragonFireYellowPS != null)
             {
-                of.hyd(m_DragonFireYellowPS, m_DragonCanvas);
+                m_DragonFireYellowPS.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvas.sortingOrder + 1;
             }
             if (m_DragonFireYellowPSV != null)
             {
-                of.hyd(m_DragonFireYellowPSV, m_DragonCanvasV);
+                m_DragonFireYellowPSV.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvasV.sortingOrder + 1;
             }
         }
 
