@@ -43,6 +43,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         InitGame40();
         InitGame6();
         InitGame5();
+        InitGame17();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

@@ -75,6 +75,7 @@ public partial class LobbyManager
             OnEnterGame40Room(reply.body);
             OnEnterGame6Room(reply.body);
             OnEnterGame5Room(reply.body);
+            OnEnterGame17Room(reply.body);
             return;
         }
         if (UIGame7Root.Instance != null)

@@ -47,6 +47,12 @@ public static class UIManager
     public const string Game6TableUI = "UI/UIGame6Root";
     public const string DominoHallUI = "UI/UIIxlaRioHallPage";
     public const string DominoTableUI = "UI/RootForIxlaRio";
+    public const string SlotMachineUI = "UI/UIRoomSlotMachine";
+    public const string RoomDragonNewUI = "UI/UIRoomDragonNewPage";
+    public const string Game17TableUI = "UI/UIGame17NewRoot";
+    public const string Game17RuleUI = "UI/UIGame17NewRulePage";
+    public const string Game17GambleUI = "UI/UIGame17NewGamble";
+    public const string Game17SelectDragonUI = "UI/UIGame17NewChoiceDragonPage";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

@@ -86,7 +86,7 @@ namespace UnityEngine
         {
             var go = Engine.NewPlaceholder(name, null);
             var game = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => !a.IsDynamic && a.GetName().Name == "Assembly-CSharp");
-            Func<Type, bool> script = t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract;
+            Func<Type, bool> script = t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsNested;
             var found = game?.GetType(name);
             if (game != null && !script(found))
                 found = game.GetTypes().Where(script).FirstOrDefault(t => t.Name == name) ?? game.GetTypes().Where(script).FirstOrDefault(t => t.Name == "UI" + name);

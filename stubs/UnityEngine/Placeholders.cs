@@ -2,12 +2,14 @@
 // A component added to a placeholder object gets each null serialized field (or array field the code starts with blank
 // items, when placeholder-counts.txt names it) filled with a placeholder child
 // named after the field (with that component), a blank asset, a new UnityEvent or a new [Serializable] object.
-// Arrays and lists get DefaultCount items (children "0", "1"... of a child named after the field), or the count in
+// Arrays and lists (a list left empty by its field's initializer too) get DefaultCount items (children "0", "1"... of a child named after the field), or the count in
 // placeholder-counts.txt ("Type.field count" a line).
 // placeholder-state.txt gives a filled field the state its prefab had: "Type.field inactive", "Type.field on" (a
 // Toggle), "Type.field child:NAME:Full.Type.Name" (a child holding that component); a field may have several lines.
 // "component:Full.Type.Name" (the object itself holds that component). The state of an array field is that of each
-// of its items; "Type.field[2] ..." is the state of its item 2 alone (after the field's own).
+// of its items; "Type.field[2] ..." is the state of its item 2 alone (after the field's own); "name:A,B,..." names
+// the items in turn and "field:NAME=A,B,..." sets a plain serialized field (string, number, bool) of each item's
+// component in turn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -46,7 +48,7 @@ namespace UnityEngine
         static int CountFor(Type owner, string field) =>
             int.TryParse(Lookup(counts ??= Read("placeholder-counts.txt"), owner, field), out var n) ? n : DefaultCount;
 
-        static void SetState(object value, Type owner, string field)
+        static void SetState(object value, Type owner, string field, int index = 0)
         {
             var go = value as GameObject ?? (value as Component)?.gameObject;
             foreach (var state in (Lookup(states ??= Read("placeholder-state.txt"), owner, field) ?? "").Split(' '))
@@ -64,6 +66,14 @@ namespace UnityEngine
                     var name = state.Substring("component:".Length);
                     go.GetComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).First(t => t != null));
                 }
+                if (state.StartsWith("name:") && go != null && index < state.Split(',').Length) go.name = state.Substring(5).Split(',')[index];
+                if (state.StartsWith("field:") && value != null)
+                {
+                    var parts = state.Substring(6).Split('=');
+                    var values = parts[1].Split(',');
+                    var f = value.GetType().GetField(parts[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    f.SetValue(value, Convert.ChangeType(values[Math.Min(index, values.Length - 1)], f.FieldType));
+                }
             }
         }
 
@@ -80,12 +90,13 @@ namespace UnityEngine
                 for (var t = type; t != null && t.Assembly != typeof(Placeholders).Assembly; t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        // A field the code starts as an array of blank items is filled too when the counts file names it
-                        // (the prefab's items replace the initializer's, as Unity's serialized values do).
+                        // A field the code starts as an array of blank items, or as an empty list, is filled too (the
+                        // prefab's items replace the initializer's, as Unity's serialized values do).
                         var current = f.GetValue(target);
                         bool blankArray = current is Array items && items.Cast<object>().All(x => x == null)
                             && Lookup(counts ??= Read("placeholder-counts.txt"), type, f.Name) != null;
-                        if (!IsSerialized(f) || f.IsInitOnly || (current != null && !blankArray)) continue;
+                        bool emptyList = current is IList { Count: 0 } && f.FieldType.IsGenericType;
+                        if (!IsSerialized(f) || f.IsInitOnly || (current != null && !blankArray && !emptyList)) continue;
                         var ft = f.FieldType;
                         if (ft.IsArray && ft.GetArrayRank() == 1 && Fillable(ft.GetElementType()))
                         {
@@ -94,7 +105,7 @@ namespace UnityEngine
                             var holder = Holder(ft.GetElementType(), host, f.Name);
                             for (int i = 0; i < n; i++) arr.SetValue(Make(ft.GetElementType(), holder != host ? i.ToString() : f.Name + "[" + i + "]", holder, chain), i);
                             f.SetValue(target, arr);
-                            foreach (var item in arr) SetState(item, type, f.Name);
+                            for (int i = 0; i < n; i++) SetState(arr.GetValue(i), type, f.Name, i);
                             for (int i = 0; i < n; i++) SetState(arr.GetValue(i), type, f.Name + "[" + i + "]");
                         }
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]))

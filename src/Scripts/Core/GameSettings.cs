@@ -80,6 +80,10 @@ public enum EventType
     DominoGameMessage = 81,
     DominoHistory = 82,
     DominoJackpot = 83,
+    SlotMachineGameListRet = 140,
+    DragonRoomList = 141,
+    Dragon5GameMessage = 142,
+    AppOnFocusChange = 143,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>

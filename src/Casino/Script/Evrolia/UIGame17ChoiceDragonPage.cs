@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using Game17New;
 
 namespace Evrolia
 {
@@ -49,35 +50,35 @@ namespace Evrolia
             UISpriteAnimation aniV = null;
             ParticleSystem psV = null;
 
-            if (dragonName.CompareTo(of.bvb[0]) == 0)
+            if (dragonName.CompareTo(DcfManager.UIKeys[0]) == 0)
             {
                 ani = m_DragonWhiteAni;
                 ps = m_DragonFireWhitePS;
                 aniV = m_DragonWhiteAniV;
                 psV = m_DragonFireWhitePSV;
             }
-            else if (dragonName.CompareTo(of.bvb[1]) == 0)
+            else if (dragonName.CompareTo(DcfManager.UIKeys[1]) == 0)
             {
                 ani = m_DragonRedAni;
                 ps = m_DragonFireRedPS;
                 aniV = m_DragonRedAniV;
                 psV = m_DragonFireRedPSV;
             }
-            else if (dragonName.CompareTo(of.bvb[2]) == 0)
+            else if (dragonName.CompareTo(DcfManager.UIKeys[2]) == 0)
             {
                 ani = m_DragonBlackAni;
                 ps = m_DragonFireBlackPS;
                 aniV = m_DragonBlackAniV;
                 psV = m_DragonFireBlackPSV;
             }
-            else if (dragonName.CompareTo(of.bvb[4]) == 0)
+            else if (dragonName.CompareTo(DcfManager.UIKeys[4]) == 0)
             {
                 ani = m_DragonYellowAni;
                 ps = m_DragonFireYellowPS;
                 aniV = m_DragonYellowAniV;
                 psV = m_DragonFireYellowPSV;
             }
-            else if (dragonName.CompareTo(of.bvb[3]) == 0)
+            else if (dragonName.CompareTo(DcfManager.UIKeys[3]) == 0)
             {
                 ani = m_DragonBlueAni;
                 ps = m_DragonFireBluePS;
@@ -203,11 +204,11 @@ namespace Evrolia
 
         private void OnChoiceDragonClick(int index)
         {
-            if (index < 0 || index >= of.bvb.Length)
+            if (index < 0 || index >= DcfManager.UIKeys.Length)
             {
                 return;
             }
-            UIGame17Root.idm().ifw(of.bvb[index]);
+            Game17New.UIGame17NewRoot.Instance.SelectDragon(DcfManager.UIKeys[index]);
         }
 
         internal void ResetPage(int allowTime)
@@ -216,7 +217,7 @@ namespace Evrolia
             SetFreeGameAllowTime(allowTime);
         }
 
-        private void OnWhirlCallback(UIWhirlScp.a state)
+        private void OnWhirlCallback(UIWhirlScp.WhirlDispState state)
         {
             ChangeParticleSystemOrderLayer();
         }
@@ -228,18 +229,18 @@ namespace Evrolia
         {
             if (ani != null)
             {
-                ani.cdf(true);
-                yield return new WaitForSeconds(of.bwt);
+                ani.StartPlaying(true);
+                yield return new WaitForSeconds(Game17NewConfig.DragonAniTime);
                 
                 if (ps != null)
                 {
                     if (playSound == true)
                     {
-                        SoundManager.GetInstance().cbb(LocManager.GetInstance().bux(bf.FIVEDRAGON_FREEGAME_FIRE));
+                        SoundManager.GetInstance().PlaySE<FiveDragonNewSoundID>(FiveDragonNewSoundID.FIVEDRAGON_FREEGAME_FIRE);
                     }
                     ps.gameObject.SetActive(true);
                     ps.Play();
-                    yield return new WaitForSeconds(of.bwu);
+                    yield return new WaitForSeconds(Game17NewConfig.DragonFireTime);
                     if (m_DragonCanvas != null)
                     {
                         m_DragonCanvas.gameObject.SetActive(false);
@@ -248,7 +249,7 @@ namespace Evrolia
                     {
                         m_DragonCanvasV.gameObject.SetActive(false);
                     }
-                    yield return new WaitForSeconds(of.bwu);
+                    yield return new WaitForSeconds(Game17NewConfig.DragonFireTime);
                     ps.gameObject.SetActive(false);
                 }
             }
@@ -287,53 +288,53 @@ namespace Evrolia
             // WhiteDragon
             if (m_DragonFireWhitePS != null)
             {
-                of.hyd(m_DragonFireWhitePS, m_DragonCanvas);
+                m_DragonFireWhitePS.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvas.sortingOrder + 1;
             }
             if (m_DragonFireWhitePSV != null)
             {
-                of.hyd(m_DragonFireWhitePSV, m_DragonCanvasV);
+                m_DragonFireWhitePSV.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvasV.sortingOrder + 1;
             }
 
             // RedDragon
             if (m_DragonFireRedPS != null)
             {
-                of.hyd(m_DragonFireRedPS, m_DragonCanvas);
+                m_DragonFireRedPS.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvas.sortingOrder + 1;
             }
             if (m_DragonFireRedPSV != null)
             {
-                of.hyd(m_DragonFireRedPSV, m_DragonCanvasV);
+                m_DragonFireRedPSV.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvasV.sortingOrder + 1;
             }
 
             // BlackDragon
             if (m_DragonFireBlackPS != null)
             {
-                of.hyd(m_DragonFireBlackPS, m_DragonCanvas);
+                m_DragonFireBlackPS.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvas.sortingOrder + 1;
             }
             if (m_DragonFireBlackPSV != null)
             {
-                of.hyd(m_DragonFireBlackPSV, m_DragonCanvasV);
+                m_DragonFireBlackPSV.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvasV.sortingOrder + 1;
             }
 
 
             // BlueDragon
             if (m_DragonFireBluePS != null)
             {
-                of.hyd(m_DragonFireBluePS, m_DragonCanvas);
+                m_DragonFireBluePS.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvas.sortingOrder + 1;
             }
             if (m_DragonFireBluePSV != null)
             {
-                of.hyd(m_DragonFireBluePSV, m_DragonCanvasV);
+                m_DragonFireBluePSV.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvasV.sortingOrder + 1;
             }
 
 
             // YellowDragon
             if (m_DragonFireYellowPS != null)
             {
-                of.hyd(m_DragonFireYellowPS, m_DragonCanvas);
+                m_DragonFireYellowPS.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvas.sortingOrder + 1;
             }
             if (m_DragonFireYellowPSV != null)
             {
-                of.hyd(m_DragonFireYellowPSV, m_DragonCanvasV);
+                m_DragonFireYellowPSV.GetComponent<ParticleSystemRenderer>().sortingOrder = m_DragonCanvasV.sortingOrder + 1;
             }
         }
 
@@ -369,7 +370,7 @@ namespace Evrolia
             if (m_whirlScp)
             {
                 // 設定陀螺轉盤回呼函式.
-                m_whirlScp.mnm(OnWhirlCallback);
+                m_whirlScp.SetChangeDirectionMethod(OnWhirlCallback);
             }
         }
         #endregion

@@ -4,10 +4,16 @@ public enum enFunc
     enFunc_Default,
     /// <summary>Back to the room list of the number game the player leaves.</summary>
     enFunc_NumbergamePage,
-    /// <summary>Back to Birds Party's place in the slot room the player leaves.</summary>
-    enFunc_BirdParty,
     /// <summary>The 4D lottery table.</summary>
     enFunc_Lottery,
+    /// <summary>The slot room and the slot games it opens, to go back to (Birds Party: its place in the slot room).</summary>
+    enFunc_SlotMachine,
+    enFunc_FiveDragon,
+    enFunc_CashCove,
+    enFunc_SDDeluxe,
+    enFunc_SuperDragon,
+    enFunc_BirdParty,
+    enFunc_NostrumGems,
 }
 
 public partial class GameManager
