@@ -55,7 +55,7 @@ namespace Program.Tests
             UnityPlayer.Click(Carousel + "17");
             UnityPlayer.Step(0.5f);
             UnityPlayer.Click(Carousel + "17");
-            Assert.Equal("Five Dragon is not open yet.", TextAt("UIRoot/UITipsPage/mContentText"));
+            Assert.NotNull(UnityPlayer.Find("UIRoot/UIRoomSlotMachine"));
 
             LMMonoSingleton<LobbyManager>.GetInstance().setCurrentGame("7");
             UnityPlayer.Click(Carousel + "17");

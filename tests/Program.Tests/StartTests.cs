@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using Firebase.Messaging;
 using UnityEngine;
 using Xunit;
@@ -56,9 +57,14 @@ namespace Program.Tests
         [Fact]
         public void AnnouncementShowsTheTextTheServerServes()
         {
+            int served = 0;
+            Server.Log = line => { if (line == "GET /server.dat") Interlocked.Increment(ref served); };
             Server.Announcement = "Maintenance tonight at 02:00";
             Boot.Instance().CreateImageCacheSystem();
-            StepUntil(() => TextAt("UIRoot/UIAnnouncementPage/mContentText") == "Maintenance tonight at 02:00");
+            // both of the boot's addresses answer, and each answer opens the page: close it after the second
+            StepUntil(() => served == 2 && TextAt("UIRoot/UIAnnouncementPage/mContentText") == "Maintenance tonight at 02:00");
+            Server.Log = null;
+            for (int i = 0; i < 10; i++) { UnityPlayer.Step(0.1f); Thread.Sleep(20); }
             UnityPlayer.Click("UIRoot/UIAnnouncementPage/mCloseButton");
             UnityPlayer.Step(0.1f);
             Assert.Null(UnityPlayer.Find("UIRoot/UIAnnouncementPage"));
