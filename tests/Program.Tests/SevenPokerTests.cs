@@ -255,5 +255,56 @@ namespace Program.Tests
             Assert.NotNull(UnityPlayer.Find(Rooms + "mItemCatch/621"));
             Assert.NotNull(UnityPlayer.Find("UIRoot/UILobby"));
         }
+            /// <summary>One bet on the set cards, held at once, the win saved and taken; the credits after it.</summary>
+        static void PlayHeldHand(int[] cards, string creditsAfter)
+        {
+            Server.SevenPokerNextCards = cards;
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click(Bar + "mBetButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null);
+            UnityPlayer.Step(1.5f);
+            UnityPlayer.Click(Bar + "mFoldButton");
+            StepUntil(() => TextAt(Bar + "mBetButton") == "SAVE", 15f);
+            UnityPlayer.Click(Bar + "mBetButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mStopWinButoon") != null);
+            UnityPlayer.Click(Table + "mStopWinButoon");
+            StepUntil(() => TextAt(Credits) == creditsAfter, 15f);
+        }
+
+        [Fact]
+        public void PaysTheFulBonusOnTheFulRankAndFiveOfAKindWithTheJokers()
+        {
+            LogInNewAccount(100000);
+            EnterRoom("604");
+            CallIn(5);
+            StepUntil(() => TextAt(Credits) == "50");
+            // a full house of aces, the FUL rank: 10 times the bet and the FUL bonus of 20 times
+            PlayHeldHand(new[] { 1, 17, 33, 13, 29, 2, 19 }, (50 - 10 + 100 + 200).ToString());
+            // three threes and the two jokers: five of a kind, 200 times the bet
+            PlayHeldHand(new[] { 65, 66, 3, 19, 35, 8, 40 }, (340 - 10 + 2000).ToString("#,0"));
+        }
+
+        [Fact]
+        public void RefusesToSellMoreChipsThanTheCashAndToLeaveWithCreditsLeft()
+        {
+            string account = LogInNewAccount(150);
+            EnterRoom("605");
+            CallIn(1);
+            StepUntil(() => TextAt(Credits) == "10");
+            Assert.Equal(50, Server.CoinOf(account));
+
+            // another step would cost 100 cash: nothing moves
+            CallIn(1);
+            StepUntil(() => Requests("9") >= 2 && UnityPlayer.Find(Chips) == null);
+            UnityPlayer.Step(1f);
+            Assert.Equal("10", TextAt(Credits));
+            Assert.Equal(50, Server.CoinOf(account));
+
+            // leaving with credits: the server says why and the machine stays (once the room list's tip has gone)
+            StepUntil(() => UnityPlayer.Find("UIRoot/UITipsPage") == null);
+            Exit(true);
+            StepUntil(() => TextAt("UIRoot/UITipsPage/mContentText") == "The game is not over yet or There are still chips not taken out");
+            Assert.NotNull(UnityPlayer.Find(Table));
+        }
     }
 }
