@@ -36,10 +36,12 @@ namespace Program.Tests
             OpenRoomList();
             UnityPlayer.Click(Rooms + "mItemCatch/" + roomId + "/mEnterButton");
             StepUntil(() => TextAt(Table + "mRoomIdText") == "ROOM " + roomId);
+            UnityPlayer.Step(0.1f);
         }
 
-        /// <summary>Buys chips in with the chips page: that many steps of +1 (one blind of credits each).</summary>
-        static void CallIn(int steps)
+        /// <summary>Buys chips in with the chips page: that many steps of +1 (one blind of credits each); the credits
+        /// after it.</summary>
+        static void CallIn(int steps, string creditsAfter)
         {
             UnityPlayer.Click(Bar + "mConvertButton");
             StepUntil(() => UnityPlayer.Find(Chips + "mAddOneButton") != null);
@@ -49,6 +51,7 @@ namespace Program.Tests
                 UnityPlayer.Click(Chips + "mAddOneButton");
             }
             UnityPlayer.Click(Chips + "mConfirmButton");
+            StepUntil(() => TextAt(Credits) == creditsAfter);
         }
 
         static float RowY(string roomId) => UnityPlayer.Find(Rooms + "mItemCatch/" + roomId).transform.localPosition.y;
@@ -118,34 +121,55 @@ namespace Program.Tests
             StepUntil(() => TextAt(Credits) == "100");
             Assert.Equal(99000, Server.CoinOf(account));
         }
-            static string CardAt(int place) => UnityPlayer.Find(Table + "mCardPoker/mCardImages/" + place).GetComponent<Image>().sprite.name;
+
+        static string CardAt(int place) => UnityPlayer.Find(Table + "mCardPoker/mCardImages/" + place).GetComponent<Image>().sprite.name;
+
+        /// <summary>The first bet on the set cards (their first four are dealt).</summary>
+        static void Bet(int[] cards)
+        {
+            Server.SevenPokerNextCards = cards;
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click(Bar + "mBetButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null && CardAt(3) == Sprite(cards[3]));
+        }
+
+        /// <summary>Hold: no more bets, the other three cards are dealt and the hand compared.</summary>
+        static void Hold(int[] cards)
+        {
+            UnityPlayer.Step(1.5f);
+            UnityPlayer.Click(Bar + "mFoldButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/6") != null && CardAt(6) == Sprite(cards[6]));
+        }
+
+        /// <summary>The result shown, the win saved, shown to take and taken: the credits after it.</summary>
+        static void TakeWin(string creditsAfter)
+        {
+            StepUntil(() => TextAt(Bar + "mBetButton") == "SAVE", 15f);
+            UnityPlayer.Click(Bar + "mBetButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mStopWinButoon") != null);
+            UnityPlayer.Click(Table + "mStopWinButoon");
+            StepUntil(() => TextAt(Credits) == creditsAfter, 15f);
+        }
+
+        static string Sprite(int card) => UIGame6Root.GetPokerFormIdx(card)?.name ?? "Joker";
 
         [Fact]
         public void BetsHoldsDealsShowsTheResultAndTakesTheWin()
         {
             string account = LogInNewAccount(100000);
             EnterRoom("601");
-            CallIn(2);
-            StepUntil(() => TextAt(Credits) == "20");
+            CallIn(2, "20");
             // four aces in the first four cards, then 2D 3H 4C
-            Server.SevenPokerNextCards = new[] { 1, 17, 33, 49, 2, 19, 36 };
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click(Bar + "mBetButton");
-            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null && CardAt(3) == "1S");
+            int[] cards = { 1, 17, 33, 49, 2, 19, 36 };
+            Bet(cards);
+            Assert.Equal("1D", CardAt(0));
             Assert.Null(UnityPlayer.Find(Table + "mCardPoker/mCardImages/4"));
             StepUntil(() => TextAt(Credits) == "10");
 
-            // hold: the other three cards are dealt and the hand compared (four of a kind: 40 times the bet)
-            UnityPlayer.Step(1.5f);
-            UnityPlayer.Click(Bar + "mFoldButton");
-            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/6") != null && CardAt(6) == "4C");
-            StepUntil(() => TextAt(Bar + "mBetButton") == "SAVE", 15f);
-
-            // save: the win is shown to take; taking it puts it in the credits and the next round waits for a bet
-            UnityPlayer.Click(Bar + "mBetButton");
-            StepUntil(() => UnityPlayer.Find(Table + "mStopWinButoon") != null);
-            UnityPlayer.Click(Table + "mStopWinButoon");
-            StepUntil(() => TextAt(Credits) == "410", 15f);
+            // four of a kind: 40 times the bet; the next round waits for a bet
+            Hold(cards);
+            Assert.Equal("4C", CardAt(6));
+            TakeWin("410");
             Assert.Null(UnityPlayer.Find(Table + "mCardPoker/mCardImages/0"));
             Assert.Equal(100000 - 200, Server.CoinOf(account));
         }
@@ -176,8 +200,7 @@ namespace Program.Tests
         {
             string account = LogInNewAccount(100000);
             EnterRoom("612");
-            CallIn(2);
-            StepUntil(() => TextAt(Credits) == "100");
+            CallIn(2, "100");
             Assert.Equal("FUL A", TextAt(Table + "mGameChips/mTFFULText"));
 
             // FUL: the page's buttons are named by rank
@@ -208,11 +231,9 @@ namespace Program.Tests
 
             // a hand with nothing, held at once; then out of the room, its history from the room list
             Server.SevenPokerResultSeconds = 0.2;
-            Server.SevenPokerNextCards = new[] { 2, 20, 37, 55, 7, 25, 42 };
-            UnityPlayer.Click(Bar + "mBetButton");
-            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null);
-            UnityPlayer.Step(1.5f);
-            UnityPlayer.Click(Bar + "mFoldButton");
+            int[] cards = { 2, 20, 37, 55, 7, 25, 42 };
+            Bet(cards);
+            Hold(cards);
             StepUntil(() => UnityPlayer.Find(Bar + "mCoinOutButton") != null && UnityPlayer.Find(Table + "mCardPoker/mCardImages/0") == null);
             CallOutAll();
             Exit(true);
@@ -255,33 +276,22 @@ namespace Program.Tests
             Assert.NotNull(UnityPlayer.Find(Rooms + "mItemCatch/621"));
             Assert.NotNull(UnityPlayer.Find("UIRoot/UILobby"));
         }
-            /// <summary>One bet on the set cards, held at once, the win saved and taken; the credits after it.</summary>
-        static void PlayHeldHand(int[] cards, string creditsAfter)
-        {
-            Server.SevenPokerNextCards = cards;
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click(Bar + "mBetButton");
-            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null);
-            UnityPlayer.Step(1.5f);
-            UnityPlayer.Click(Bar + "mFoldButton");
-            StepUntil(() => TextAt(Bar + "mBetButton") == "SAVE", 15f);
-            UnityPlayer.Click(Bar + "mBetButton");
-            StepUntil(() => UnityPlayer.Find(Table + "mStopWinButoon") != null);
-            UnityPlayer.Click(Table + "mStopWinButoon");
-            StepUntil(() => TextAt(Credits) == creditsAfter, 15f);
-        }
-
-        [Fact]
+            [Fact]
         public void PaysTheFulBonusOnTheFulRankAndFiveOfAKindWithTheJokers()
         {
             LogInNewAccount(100000);
             EnterRoom("604");
-            CallIn(5);
-            StepUntil(() => TextAt(Credits) == "50");
+            CallIn(5, "50");
             // a full house of aces, the FUL rank: 10 times the bet and the FUL bonus of 20 times
-            PlayHeldHand(new[] { 1, 17, 33, 13, 29, 2, 19 }, (50 - 10 + 100 + 200).ToString());
+            int[] fullHouse = { 1, 17, 33, 13, 29, 2, 19 };
+            Bet(fullHouse);
+            Hold(fullHouse);
+            TakeWin((50 - 10 + 100 + 200).ToString());
             // three threes and the two jokers: five of a kind, 200 times the bet
-            PlayHeldHand(new[] { 65, 66, 3, 19, 35, 8, 40 }, (340 - 10 + 2000).ToString("#,0"));
+            int[] fiveOfAKind = { 65, 66, 3, 19, 35, 8, 40 };
+            Bet(fiveOfAKind);
+            Hold(fiveOfAKind);
+            TakeWin((340 - 10 + 2000).ToString("#,0"));
         }
 
         [Fact]
@@ -289,12 +299,11 @@ namespace Program.Tests
         {
             string account = LogInNewAccount(150);
             EnterRoom("605");
-            CallIn(1);
-            StepUntil(() => TextAt(Credits) == "10");
+            CallIn(1, "10");
             Assert.Equal(50, Server.CoinOf(account));
 
             // another step would cost 100 cash: nothing moves
-            CallIn(1);
+            CallIn(1, "10");
             StepUntil(() => Requests("9") >= 2 && UnityPlayer.Find(Chips) == null);
             UnityPlayer.Step(1f);
             Assert.Equal("10", TextAt(Credits));
