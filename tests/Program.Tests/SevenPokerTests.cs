@@ -158,20 +158,20 @@ namespace Program.Tests
         {
             string account = LogInNewAccount(100000);
             EnterRoom("601");
-            CallIn(2, "20");
+            CallIn(1, "10");
             // four aces in the first four cards, then 2D 3H 4C
             int[] cards = { 1, 17, 33, 49, 2, 19, 36 };
             Bet(cards);
             Assert.Equal("1D", CardAt(0));
             Assert.Null(UnityPlayer.Find(Table + "mCardPoker/mCardImages/4"));
-            StepUntil(() => TextAt(Credits) == "10");
+            StepUntil(() => TextAt(Credits) == "0");
 
-            // four of a kind: 40 times the bet; the next round waits for a bet
+            // held with no credits left: four of a kind, 40 times the bet; the next round waits for a bet
             Hold(cards);
             Assert.Equal("4C", CardAt(6));
-            TakeWin("410");
+            TakeWin("400");
             Assert.Null(UnityPlayer.Find(Table + "mCardPoker/mCardImages/0"));
-            Assert.Equal(100000 - 200, Server.CoinOf(account));
+            Assert.Equal(100000 - 100, Server.CoinOf(account));
         }
             /// <summary>Cashes every credit out (one step of +1 asks for more than there is: the server gives what there is).</summary>
         static void CallOutAll()

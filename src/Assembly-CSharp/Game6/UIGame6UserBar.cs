@@ -182,7 +182,7 @@ namespace Game6
         }
         void HandleFlodEvent()
         {
-            if (UIGame6Root.GetInstance().SendBet(1))
+            if (UIGame6Root.GetInstance().SendBetWithoutCheck(1))
             {
                 LMMonoSingleton<SoundManager>.GetInstance().PlaySE(ESoundType.SevenPoker_GAME_FOLD);
             }
