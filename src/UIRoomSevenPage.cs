@@ -807,10 +807,10 @@ public class UIRoomSevenPage : MonoBehaviour
     {
         if (requestRoom)
         {
-            CS_CMD_LOBBY_body cs = new CS_CMD_LOBBY_body { gameid = gameId };
-            cs.roomType = -10;
+            CS_SUBS_LOBBY_WORD_7POKER cs = new CS_SUBS_LOBBY_WORD_7POKER();
+            cs.cmd = (int)Poker7Cmd.CT_SUBS_LOBBY_WORD_7POKER;
             string json_str = JsonUtility.ToJson(cs);
-            LMMonoSingleton<LobbyManager>.GetInstance().subscribeRefreshRoom(cs.gameid, cs.roomType);
+            __GameNetManager.SendMsg(json_str, false);
         }
 
         UpdateUILangugage();

@@ -10,6 +10,8 @@
 // with the paytable (best five of seven, the jokers wild), 8 save the win (the win shown to take), 14 take the win
 // into the credits, then 10 the round's end and 9 the next round; 15 the cash as the account has it; 16 a room's
 // last hands. The player's and the watchers' tables get each change, numbered in the machine's sequence (logicSeq).
+// Subscribing to the seven-poker lobby (cmd 47) brings the room list again (of the type last asked for) each time a
+// machine's player changes.
 // Cards: 1-13 diamonds, 17-29 hearts, 33-45 clubs, 49-61 spades (1 the ace ... 13 the king); 65 and 66 the jokers.
 using System;
 using System.Collections.Generic;
@@ -44,6 +46,8 @@ namespace GameServer
         private readonly object sevenGate = new object();
         private readonly Random sevenRandom = new Random();
         private readonly Dictionary<string, SevenMachine> sevenMachines = new Dictionary<string, SevenMachine>();
+        // The lobby's subscribers, with the room type each asked for last.
+        private readonly Dictionary<Connection, int> sevenSubscribers = new Dictionary<Connection, int>();
         private Timer sevenTimer;
 
         private class SevenMachine
@@ -76,10 +80,12 @@ namespace GameServer
             lock (sevenGate)
             {
                 SevenMachine m = sevenMachines.Values.FirstOrDefault(x => x.Player == c || x.Watchers.Contains(c));
-                if (cmd == 41 && Str(body, "gameid") == SevenPokerId)
-                    SevenEnter(c, Str(body, "roomid"), replies);
+                if (cmd == 47)
+                    sevenSubscribers[c] = sevenSubscribers.TryGetValue(c, out int type) ? type : -10;
+                else if (cmd == 41 && Str(body, "gameid") == SevenPokerId)
+                    SevenEnter(c, Str(body, "roomid"), replies, pushes);
                 else if (cmd == 32 && m != null)
-                    replies.Add(GameMessage(SevenPokerId, 13, SevenLeave(m, c)));
+                    replies.Add(GameMessage(SevenPokerId, 13, SevenLeave(m, c, pushes)));
                 else if (cmd == 9 && Str(msg, "gameid") == SevenPokerId)
                 {
                     JsonObject data = null;
@@ -102,29 +108,44 @@ namespace GameServer
         private bool HandleSevenPokerRooms(Connection c, int cmd, JsonObject body, List<JsonObject> replies)
         {
             if (cmd != 40 || Str(body, "gameid") != SevenPokerId) return false;
-            int type = Int(body, "roomType");
-            JsonArray rooms = new JsonArray();
             lock (sevenGate)
             {
-                foreach (var r in SevenMachines.Where(r => type < 2 || r.Type == type))
-                {
-                    SevenMachine m = SevenGet(r.Id);
-                    long top = (long)r.Blind * SevenMaxBets;
-                    rooms.Add(new JsonObject
-                    {
-                        ["roomId"] = int.Parse(r.Id), ["nowName"] = m.Account == null ? "" : Display(m.Account),
-                        ["royal"] = top * SevenPaytable[10], ["k5"] = top * SevenPaytable[9], ["str"] = top * SevenPaytable[8], ["k4"] = top * SevenPaytable[7],
-                        ["hisToday"] = new JsonArray(m.Today.Skip(7).Reverse().Select(n => (JsonNode)n).ToArray()),
-                        ["hisYesterday"] = new JsonArray(0, 0, 0, 0),
-                    });
-                }
+                if (sevenSubscribers.ContainsKey(c)) sevenSubscribers[c] = Int(body, "roomType");
+                replies.Add(SevenRoomList(Int(body, "roomType")));
             }
-            replies.Add(new JsonObject
+            return true;
+        }
+
+        // The room list of a type (below 2: all the machines, as type 2).
+        private JsonObject SevenRoomList(int type)
+        {
+            JsonArray rooms = new JsonArray();
+            foreach (var r in SevenMachines.Where(r => type < 2 || r.Type == type))
+            {
+                SevenMachine m = SevenGet(r.Id);
+                long top = (long)r.Blind * SevenMaxBets;
+                rooms.Add(new JsonObject
+                {
+                    ["roomId"] = int.Parse(r.Id), ["nowName"] = m.Account == null ? "" : Display(m.Account),
+                    ["royal"] = top * SevenPaytable[10], ["k5"] = top * SevenPaytable[9], ["str"] = top * SevenPaytable[8], ["k4"] = top * SevenPaytable[7],
+                    ["hisToday"] = new JsonArray(m.Today.Skip(7).Reverse().Select(n => (JsonNode)n).ToArray()),
+                    ["hisYesterday"] = new JsonArray(0, 0, 0, 0),
+                });
+            }
+            return new JsonObject
             {
                 ["cmd"] = 40, ["gameid"] = SevenPokerId, ["willShowMessage"] = "", ["roomType"] = type < 2 ? 2 : type,
                 ["roomTypeList"] = new JsonArray(2, 3, 4), ["roomList"] = rooms,
-            });
-            return true;
+            };
+        }
+
+        // A machine's player changed: the lobby's subscribers get the room list again.
+        private void SevenPushRoomList(List<(Connection, JsonObject)> pushes)
+        {
+            foreach (Connection gone in sevenSubscribers.Keys.Where(s => s.Loop != null && s.Loop.IsCompleted).ToList())
+                sevenSubscribers.Remove(gone);
+            foreach (KeyValuePair<Connection, int> s in sevenSubscribers)
+                pushes.Add((s.Key, SevenRoomList(s.Value)));
         }
 
         private SevenMachine SevenGet(string id)
@@ -138,7 +159,7 @@ namespace GameServer
         }
 
         // Entering a machine: a free one is played by the one entering, its player resumes it, others watch.
-        private void SevenEnter(Connection c, string roomId, List<JsonObject> replies)
+        private void SevenEnter(Connection c, string roomId, List<JsonObject> replies, List<(Connection, JsonObject)> pushes)
         {
             Account a = c.Account;
             bool known = SevenMachines.Any(r => r.Id == roomId);
@@ -155,6 +176,7 @@ namespace GameServer
                 {
                     m.Account = a;
                     m.State = m.Credits >= m.Blind ? 3 : 1;
+                    SevenPushRoomList(pushes);
                 }
                 bool player = m.Account == a;
                 reply["isReconnect"] = player ? resumed : m.Watchers.Contains(c);
@@ -197,7 +219,7 @@ namespace GameServer
         }
 
         // Leaving: the player only between rounds and with no credits left; the machine is then free.
-        private JsonObject SevenLeave(SevenMachine m, Connection c)
+        private JsonObject SevenLeave(SevenMachine m, Connection c, List<(Connection, JsonObject)> pushes)
         {
             Account a = c.Account;
             if (m.Player == c)
@@ -209,6 +231,7 @@ namespace GameServer
                 m.Cards.Clear();
                 m.Bets.Clear();
                 m.State = 1;
+                SevenPushRoomList(pushes);
             }
             m.Watchers.Remove(c);
             lock (a)
@@ -396,7 +419,7 @@ namespace GameServer
                         if (m.Player != null && m.Player.Loop != null && m.Player.Loop.IsCompleted)
                         {
                             // nothing to resume (no credits, no round): the machine is free again
-                            if (m.Credits == 0 && (m.State == 1 || m.State == 3)) SevenLeave(m, m.Player);
+                            if (m.Credits == 0 && (m.State == 1 || m.State == 3)) SevenLeave(m, m.Player, pushes);
                             m.Player = null;
                         }
                         if (DateTime.UtcNow >= m.NextRound) SevenNewRound(m, pushes);

@@ -84,6 +84,8 @@ namespace Program.Tests
             StepUntil(() => TextAt(Table + "mRoomIdText") == "ROOM 602");
             Assert.Equal(account, TextAt(Table + "mPlayerNameText"));
             Assert.Equal("0", TextAt(Credits));
+            // the page subscribed to the lobby: the list under the machine shows its new player
+            StepUntil(() => TextAt(Rooms + "mItemCatch/602/mNameText") == account);
         }
 
         [Fact]

@@ -10,6 +10,10 @@ namespace Poker7Proto
     {
         public const string GameId = "6";
 
+        /// <summary>The cmd (not a game message) subscribing to the seven-poker lobby: the server sends the room list
+        /// again (cmd 40) each time a machine's player changes.</summary>
+        public const int CT_SUBS_LOBBY_WORD_7POKER = 47;
+
         /// <summary>Cash to credits (the reply: SC_SUBS_CALL_IN).</summary>
         public const int CALL_IN = 1;
         /// <summary>Credits back to cash (the reply: SC_SUBS_CALL_IN).</summary>
@@ -260,6 +264,13 @@ namespace Poker7Proto
         public int[] cardList;
         public int[] ShowKeyCard;
         public long time;
+    }
+
+    /// <summary>Subscribing to the seven-poker lobby.</summary>
+    [Serializable]
+    public class CS_SUBS_LOBBY_WORD_7POKER
+    {
+        public int cmd;
     }
 
     /// <summary>Asking for a room's history.</summary>
