@@ -317,5 +317,57 @@ namespace Program.Tests
             StepUntil(() => TextAt("UIRoot/UITipsPage/mContentText") == "The game is not over yet or There are still chips not taken out");
             Assert.NotNull(UnityPlayer.Find(Table));
         }
+            /// <summary>Another player's client: a plain WebSocket logged in to the stand-in server, sending what the
+        /// table would send (what it gets back is read and dropped).</summary>
+        sealed class OtherClient : System.IDisposable
+        {
+            readonly System.Net.WebSockets.ClientWebSocket mSocket = new System.Net.WebSockets.ClientWebSocket();
+
+            public OtherClient(string account)
+            {
+                mSocket.ConnectAsync(new System.Uri("ws://127.0.0.1:" + Server.Port + "/"), default).Wait();
+                System.Threading.Tasks.Task.Run(async () =>
+                {
+                    byte[] buffer = new byte[65536];
+                    while (mSocket.State == System.Net.WebSockets.WebSocketState.Open)
+                        await mSocket.ReceiveAsync(buffer, default);
+                });
+                Send("{\"cmd\":1,\"body\":{\"account\":\"" + account + "\",\"password\":\"pw\",\"version\":218}}");
+            }
+
+            public void Send(string json) =>
+                mSocket.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+
+            public void Game(int subCmd, string data) =>
+                Send("{\"cmd\":9,\"gameid\":\"6\",\"subcmd\":" + subCmd + ",\"data\":\"" + data.Replace("\"", "\\\"") + "\"}");
+
+            public void Dispose() => mSocket.Dispose();
+        }
+
+        [Fact]
+        public void WatchesAMachineAnotherPlayerPlays()
+        {
+            string other = "player" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+            Server.AddAccount(other, "pw", 100000);
+            using (OtherClient client = new OtherClient(other))
+            {
+                client.Send("{\"cmd\":41,\"body\":{\"gameid\":\"6\",\"roomid\":\"613\"}}");
+                client.Game(1, "{\"callCoinCount\":2}");
+                StepUntil(() => Server.CoinOf(other) == 99000);
+
+                LogInNewAccount(100000);
+                EnterRoom("613");
+                Assert.Equal(other, TextAt(Table + "mPlayerNameText"));
+                Assert.NotNull(UnityPlayer.Find(Table + "mViewModeText"));
+                Assert.Null(UnityPlayer.Find(Bar + "mBetButton"));
+
+                // the player's bet and deal show on the watcher's machine
+                int[] cards = { 5, 21, 37, 53, 6, 22, 38 };
+                Server.SevenPokerNextCards = cards;
+                client.Game(4, "{\"betType\":5}");
+                StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null && CardAt(3) == Sprite(cards[3]));
+                Assert.Equal("50", TextAt(Credits));
+            }
+        }
     }
 }
