@@ -36,10 +36,12 @@ namespace Program.Tests
             OpenRoomList();
             UnityPlayer.Click(Rooms + "mItemCatch/" + roomId + "/mEnterButton");
             StepUntil(() => TextAt(Table + "mRoomIdText") == "ROOM " + roomId);
+            UnityPlayer.Step(0.1f);
         }
 
-        /// <summary>Buys chips in with the chips page: that many steps of +1 (one blind of credits each).</summary>
-        static void CallIn(int steps)
+        /// <summary>Buys chips in with the chips page: that many steps of +1 (one blind of credits each); the credits
+        /// after it.</summary>
+        static void CallIn(int steps, string creditsAfter)
         {
             UnityPlayer.Click(Bar + "mConvertButton");
             StepUntil(() => UnityPlayer.Find(Chips + "mAddOneButton") != null);
@@ -49,6 +51,7 @@ namespace Program.Tests
                 UnityPlayer.Click(Chips + "mAddOneButton");
             }
             UnityPlayer.Click(Chips + "mConfirmButton");
+            StepUntil(() => TextAt(Credits) == creditsAfter);
         }
 
         static float RowY(string roomId) => UnityPlayer.Find(Rooms + "mItemCatch/" + roomId).transform.localPosition.y;
@@ -81,6 +84,8 @@ namespace Program.Tests
             StepUntil(() => TextAt(Table + "mRoomIdText") == "ROOM 602");
             Assert.Equal(account, TextAt(Table + "mPlayerNameText"));
             Assert.Equal("0", TextAt(Credits));
+            // the page subscribed to the lobby: the list under the machine shows its new player
+            StepUntil(() => TextAt(Rooms + "mItemCatch/602/mNameText") == account);
         }
 
         [Fact]
@@ -118,36 +123,57 @@ namespace Program.Tests
             StepUntil(() => TextAt(Credits) == "100");
             Assert.Equal(99000, Server.CoinOf(account));
         }
-            static string CardAt(int place) => UnityPlayer.Find(Table + "mCardPoker/mCardImages/" + place).GetComponent<Image>().sprite.name;
+
+        static string CardAt(int place) => UnityPlayer.Find(Table + "mCardPoker/mCardImages/" + place).GetComponent<Image>().sprite.name;
+
+        /// <summary>The first bet on the set cards (their first four are dealt).</summary>
+        static void Bet(int[] cards)
+        {
+            Server.SevenPokerNextCards = cards;
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click(Bar + "mBetButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null && CardAt(3) == Sprite(cards[3]));
+        }
+
+        /// <summary>Hold: no more bets, the other three cards are dealt and the hand compared.</summary>
+        static void Hold(int[] cards)
+        {
+            UnityPlayer.Step(1.5f);
+            UnityPlayer.Click(Bar + "mFoldButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/6") != null && CardAt(6) == Sprite(cards[6]));
+        }
+
+        /// <summary>The result shown, the win saved, shown to take and taken: the credits after it.</summary>
+        static void TakeWin(string creditsAfter)
+        {
+            StepUntil(() => TextAt(Bar + "mBetButton") == "SAVE", 15f);
+            UnityPlayer.Click(Bar + "mBetButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mStopWinButoon") != null);
+            UnityPlayer.Click(Table + "mStopWinButoon");
+            StepUntil(() => TextAt(Credits) == creditsAfter, 15f);
+        }
+
+        static string Sprite(int card) => UIGame6Root.GetPokerFormIdx(card)?.name ?? "Joker";
 
         [Fact]
         public void BetsHoldsDealsShowsTheResultAndTakesTheWin()
         {
             string account = LogInNewAccount(100000);
             EnterRoom("601");
-            CallIn(2);
-            StepUntil(() => TextAt(Credits) == "20");
+            CallIn(1, "10");
             // four aces in the first four cards, then 2D 3H 4C
-            Server.SevenPokerNextCards = new[] { 1, 17, 33, 49, 2, 19, 36 };
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click(Bar + "mBetButton");
-            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null && CardAt(3) == "1S");
+            int[] cards = { 1, 17, 33, 49, 2, 19, 36 };
+            Bet(cards);
+            Assert.Equal("1D", CardAt(0));
             Assert.Null(UnityPlayer.Find(Table + "mCardPoker/mCardImages/4"));
-            StepUntil(() => TextAt(Credits) == "10");
+            StepUntil(() => TextAt(Credits) == "0");
 
-            // hold: the other three cards are dealt and the hand compared (four of a kind: 40 times the bet)
-            UnityPlayer.Step(1.5f);
-            UnityPlayer.Click(Bar + "mFoldButton");
-            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/6") != null && CardAt(6) == "4C");
-            StepUntil(() => TextAt(Bar + "mBetButton") == "SAVE", 15f);
-
-            // save: the win is shown to take; taking it puts it in the credits and the next round waits for a bet
-            UnityPlayer.Click(Bar + "mBetButton");
-            StepUntil(() => UnityPlayer.Find(Table + "mStopWinButoon") != null);
-            UnityPlayer.Click(Table + "mStopWinButoon");
-            StepUntil(() => TextAt(Credits) == "410", 15f);
+            // held with no credits left: four of a kind, 40 times the bet; the next round waits for a bet
+            Hold(cards);
+            Assert.Equal("4C", CardAt(6));
+            TakeWin("400");
             Assert.Null(UnityPlayer.Find(Table + "mCardPoker/mCardImages/0"));
-            Assert.Equal(100000 - 200, Server.CoinOf(account));
+            Assert.Equal(100000 - 100, Server.CoinOf(account));
         }
             /// <summary>Cashes every credit out (one step of +1 asks for more than there is: the server gives what there is).</summary>
         static void CallOutAll()
@@ -176,8 +202,7 @@ namespace Program.Tests
         {
             string account = LogInNewAccount(100000);
             EnterRoom("612");
-            CallIn(2);
-            StepUntil(() => TextAt(Credits) == "100");
+            CallIn(2, "100");
             Assert.Equal("FUL A", TextAt(Table + "mGameChips/mTFFULText"));
 
             // FUL: the page's buttons are named by rank
@@ -208,11 +233,9 @@ namespace Program.Tests
 
             // a hand with nothing, held at once; then out of the room, its history from the room list
             Server.SevenPokerResultSeconds = 0.2;
-            Server.SevenPokerNextCards = new[] { 2, 20, 37, 55, 7, 25, 42 };
-            UnityPlayer.Click(Bar + "mBetButton");
-            StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null);
-            UnityPlayer.Step(1.5f);
-            UnityPlayer.Click(Bar + "mFoldButton");
+            int[] cards = { 2, 20, 37, 55, 7, 25, 42 };
+            Bet(cards);
+            Hold(cards);
             StepUntil(() => UnityPlayer.Find(Bar + "mCoinOutButton") != null && UnityPlayer.Find(Table + "mCardPoker/mCardImages/0") == null);
             CallOutAll();
             Exit(true);
@@ -254,6 +277,97 @@ namespace Program.Tests
             StepUntil(() => UnityPlayer.Find(Table) == null);
             Assert.NotNull(UnityPlayer.Find(Rooms + "mItemCatch/621"));
             Assert.NotNull(UnityPlayer.Find("UIRoot/UILobby"));
+        }
+            [Fact]
+        public void PaysTheFulBonusOnTheFulRankAndFiveOfAKindWithTheJokers()
+        {
+            LogInNewAccount(100000);
+            EnterRoom("604");
+            CallIn(5, "50");
+            // a full house of aces, the FUL rank: 10 times the bet and the FUL bonus of 20 times
+            int[] fullHouse = { 1, 17, 33, 13, 29, 2, 19 };
+            Bet(fullHouse);
+            Hold(fullHouse);
+            TakeWin((50 - 10 + 100 + 200).ToString());
+            // three threes and the two jokers: five of a kind, 200 times the bet
+            int[] fiveOfAKind = { 65, 66, 3, 19, 35, 8, 40 };
+            Bet(fiveOfAKind);
+            Hold(fiveOfAKind);
+            TakeWin((340 - 10 + 2000).ToString("#,0"));
+        }
+
+        [Fact]
+        public void RefusesToSellMoreChipsThanTheCashAndToLeaveWithCreditsLeft()
+        {
+            string account = LogInNewAccount(150);
+            EnterRoom("605");
+            CallIn(1, "10");
+            Assert.Equal(50, Server.CoinOf(account));
+
+            // another step would cost 100 cash: nothing moves
+            CallIn(1, "10");
+            StepUntil(() => Requests("9") >= 2 && UnityPlayer.Find(Chips) == null);
+            UnityPlayer.Step(1f);
+            Assert.Equal("10", TextAt(Credits));
+            Assert.Equal(50, Server.CoinOf(account));
+
+            // leaving with credits: the server says why and the machine stays (once the room list's tip has gone)
+            StepUntil(() => UnityPlayer.Find("UIRoot/UITipsPage") == null);
+            Exit(true);
+            StepUntil(() => TextAt("UIRoot/UITipsPage/mContentText") == "The game is not over yet or There are still chips not taken out");
+            Assert.NotNull(UnityPlayer.Find(Table));
+        }
+            /// <summary>Another player's client: a plain WebSocket logged in to the stand-in server, sending what the
+        /// table would send (what it gets back is read and dropped).</summary>
+        sealed class OtherClient : System.IDisposable
+        {
+            readonly System.Net.WebSockets.ClientWebSocket mSocket = new System.Net.WebSockets.ClientWebSocket();
+
+            public OtherClient(string account)
+            {
+                mSocket.ConnectAsync(new System.Uri("ws://127.0.0.1:" + Server.Port + "/"), default).Wait();
+                System.Threading.Tasks.Task.Run(async () =>
+                {
+                    byte[] buffer = new byte[65536];
+                    while (mSocket.State == System.Net.WebSockets.WebSocketState.Open)
+                        await mSocket.ReceiveAsync(buffer, default);
+                });
+                Send("{\"cmd\":1,\"body\":{\"account\":\"" + account + "\",\"password\":\"pw\",\"version\":218}}");
+            }
+
+            public void Send(string json) =>
+                mSocket.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+
+            public void Game(int subCmd, string data) =>
+                Send("{\"cmd\":9,\"gameid\":\"6\",\"subcmd\":" + subCmd + ",\"data\":\"" + data.Replace("\"", "\\\"") + "\"}");
+
+            public void Dispose() => mSocket.Dispose();
+        }
+
+        [Fact]
+        public void WatchesAMachineAnotherPlayerPlays()
+        {
+            string other = "player" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+            Server.AddAccount(other, "pw", 100000);
+            using (OtherClient client = new OtherClient(other))
+            {
+                client.Send("{\"cmd\":41,\"body\":{\"gameid\":\"6\",\"roomid\":\"613\"}}");
+                client.Game(1, "{\"callCoinCount\":2}");
+                StepUntil(() => Server.CoinOf(other) == 99000);
+
+                LogInNewAccount(100000);
+                EnterRoom("613");
+                Assert.Equal(other, TextAt(Table + "mPlayerNameText"));
+                Assert.NotNull(UnityPlayer.Find(Table + "mViewModeText"));
+                Assert.Null(UnityPlayer.Find(Bar + "mBetButton"));
+
+                // the player's bet and deal show on the watcher's machine
+                int[] cards = { 5, 21, 37, 53, 6, 22, 38 };
+                Server.SevenPokerNextCards = cards;
+                client.Game(4, "{\"betType\":5}");
+                StepUntil(() => UnityPlayer.Find(Table + "mCardPoker/mCardImages/3") != null && CardAt(3) == Sprite(cards[3]));
+                Assert.Equal("50", TextAt(Credits));
+            }
         }
     }
 }
