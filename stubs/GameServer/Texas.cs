@@ -76,6 +76,7 @@ namespace GameServer
         private class TexasHand
         {
             public int Id, Button, Time;
+            public bool Showdown;
             public int[] Board;
             public List<(int chair, string id, string name, string icon, int[] hole, long win, int bet, bool played)> Seats =
                 new List<(int, string, string, string, int[], long, int, bool)>();
@@ -380,7 +381,8 @@ namespace GameServer
             int winType = 0;
             foreach (TexasSeat s in new[] { winner }.Concat(showdown ? inHand.Where(s => s != winner) : new TexasSeat[0]))
             {
-                (int type, int[] key) = TexasKind(s.Hole.Concat(t.Board).ToArray());
+                // without a showdown no hole card is shown: the hand is named from the board alone
+                (int type, int[] key) = TexasKind((showdown ? s.Hole : new int[0]).Concat(t.Board).ToArray());
                 if (s == winner) { keyCards = key; winType = type; }
                 cmp.Add(new JsonObject
                 {
@@ -388,7 +390,7 @@ namespace GameServer
                     ["holeCards"] = TexasCards(showdown ? s.Hole : new int[0]), ["winJetton"] = s == winner ? pot : 0,
                 });
             }
-            TexasHand hand = new TexasHand { Id = t.HandId, Button = t.Button, Board = t.Board.ToArray(), Time = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+            TexasHand hand = new TexasHand { Id = t.HandId, Button = t.Button, Showdown = showdown, Board = t.Board.ToArray(), Time = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
             for (int i = 0; i < t.Seats.Length; i++)
             {
                 TexasSeat s = t.Seats[i];
@@ -416,9 +418,11 @@ namespace GameServer
         }
 
         // The kind of the best hand in the cards (1 high card, 2 pair, 3 two pair, 4 three of a kind, 5 straight,
-        // 6 flush, 7 full house, 8 four of a kind, 9 straight flush, 10 royal flush) and the cards that make it.
+        // 6 flush, 7 full house, 8 four of a kind, 9 straight flush, 10 royal flush; 0 no cards) and the cards that
+        // make it.
         private static (int type, int[] key) TexasKind(int[] cards)
         {
+            if (cards.Length == 0) return (0, new int[0]);
             int Rank(int c) => c % 16 == 1 ? 14 : c % 16;
             int[] Straight(IEnumerable<int> cs)
             {
@@ -468,7 +472,9 @@ namespace GameServer
                 t.Seats[chair] = null;
                 if (t.Seats.All(x => x == null || x.Robot))
                 {
+                    // no player left: the table starts afresh (the server's players go, the button with them)
                     t.Seats = new TexasSeat[t.Seats.Length];
+                    t.Button = -1;
                     t.State = 0;
                     TexasTurn(t, -1);
                     t.NextHand = DateTime.MaxValue;
@@ -557,7 +563,8 @@ namespace GameServer
             foreach (Connection w in t.Watchers) pushes.Add((w, GameMessage(TexasId, 1, TexasStatus(t, w))));
         }
 
-        // The hands of the room the player is in, as the player saw them (oldest first, the last 20).
+        // The hands of the room the player is in, as the player saw them (oldest first, the last 20): the player's own
+        // cards, and the others' shown at a showdown.
         private JsonArray TexasHistory(Connection c)
         {
             Account a = c.Account;
@@ -572,7 +579,7 @@ namespace GameServer
                 {
                     mem.Add(new JsonObject
                     {
-                        ["iChairId"] = s.chair, ["name"] = s.name, ["icon"] = s.icon, ["handCards"] = TexasCards(s.id == a.Id || s.bet != TexasFold ? s.hole : new int[0]),
+                        ["iChairId"] = s.chair, ["name"] = s.name, ["icon"] = s.icon, ["handCards"] = TexasCards(s.id == a.Id || (h.Showdown && s.bet != TexasFold) ? s.hole : new int[0]),
                         ["winJetton"] = s.win, ["feeJetton"] = 0, ["betState"] = s.bet == TexasFold ? 1 : 0, ["bIsSet"] = true, ["bIsPlay"] = s.played,
                     });
                 }

@@ -224,6 +224,8 @@ namespace Program.Tests
             Assert.Equal(account, TextAt("UIRoot/UIHistoryPage/mGame4PlayerAray/0/mUIGame4PlayerPokerGame/mNickName"));
             Assert.Equal("Bot 2", TextAt("UIRoot/UIHistoryPage/mGame4PlayerAray/1/mUIGame4PlayerPokerGame/mNickName"));
             Assert.Equal("1", TextAt("UIRoot/UIHistoryPage/mTableNum/0"));
+            // the hand was won without a showdown: the winner's cards stay hidden
+            Assert.Null(UnityPlayer.Find("UIRoot/UIHistoryPage/mGame4PlayerAray/1/mUIGame4PlayerPokerGame/mUnOpenPokerArray/0"));
             UnityPlayer.Click("UIRoot/UIHistoryPage/mBackButton");
             UnityPlayer.Step(0.1f);
             Assert.Null(UnityPlayer.Find("UIRoot/UIHistoryPage"));
