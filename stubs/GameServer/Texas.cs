@@ -10,8 +10,8 @@
 // flop, turn and river are shown; the hand ends when one player is left or at the showdown, where the pot goes to a
 // player still in by the stand-in's draw (TexasNextWinner sets it). The winner's hand is named (high card ... royal
 // flush) from its cards. Every change goes to everyone at the table as 1 (the table, each with its own cards), the
-// end as 4 (the result); a refused request gets 7 with the reason. Each room keeps its hands (cmd 49: the room the
-// player is in, as each player saw them). The jackpot's multipliers ride with the room's info.
+// end as 4 (the result); a refused request gets 7 with the reason. Each room keeps its hands (cmd 49: those the
+// player sat in at the room the player is in, as the player saw them). The jackpot's multipliers ride with the room's info.
 // Cards: 1-13 diamonds, 17-29 hearts, 33-45 clubs, 49-61 spades (1 the ace, 2-13 two to king).
 using System;
 using System.Collections.Generic;
@@ -70,6 +70,7 @@ namespace GameServer
             public int LastChair = -1, LastBet;
             public long LastJetton;
             public DateTime Deadline = DateTime.MaxValue, TurnStart, NextHand = DateTime.MaxValue;
+            public DateTime? Ended; // the last hand's end: the next starts TexasResultSeconds later
         }
 
         // A hand of a room's history: its seats as they ended.
@@ -412,7 +413,7 @@ namespace GameServer
             foreach (TexasSeat s in t.Seats.Where(s => s != null)) { s.Playing = false; s.Bet = 0; s.HandBet = 0; s.Acted = false; }
             for (int i = 0; i < t.Seats.Length; i++)
                 if (t.Seats[i] != null && t.Seats[i].Robot && t.Seats[i].Jetton < TexasBigBlindOf(t.Room)) t.Seats[i].Jetton = 100 * TexasBigBlindOf(t.Room);
-            t.NextHand = DateTime.UtcNow.AddSeconds(TexasResultSeconds);
+            t.Ended = DateTime.UtcNow;
             t.Seq++;
             foreach (Connection w in t.Watchers) pushes.Add((w, GameMessage(TexasId, 4, result.DeepClone().AsObject())));
         }
@@ -476,6 +477,7 @@ namespace GameServer
                     t.Seats = new TexasSeat[t.Seats.Length];
                     t.Button = -1;
                     t.State = 0;
+                    t.Ended = null;
                     TexasTurn(t, -1);
                     t.NextHand = DateTime.MaxValue;
                 }
@@ -501,9 +503,10 @@ namespace GameServer
                     {
                         foreach (Connection gone in t.Watchers.Where(w => w.Loop != null && w.Loop.IsCompleted).ToList())
                             TexasLeave(t, gone, Array.FindIndex(t.Seats, s => s != null && s.Connection == gone), pushes);
-                        if (t.State == 0 && DateTime.UtcNow >= t.NextHand)
+                        if (t.State == 0 && (DateTime.UtcNow >= t.NextHand || (t.Ended != null && DateTime.UtcNow >= t.Ended.Value.AddSeconds(TexasResultSeconds))))
                         {
                             t.NextHand = DateTime.MaxValue;
+                            t.Ended = null;
                             if (t.Seats.Count(s => s != null && s.Jetton >= TexasBigBlindOf(t.Room)) >= 2)
                             {
                                 TexasStart(t);
@@ -563,17 +566,18 @@ namespace GameServer
             foreach (Connection w in t.Watchers) pushes.Add((w, GameMessage(TexasId, 1, TexasStatus(t, w))));
         }
 
-        // The hands of the room the player is in, as the player saw them (oldest first, the last 20): the player's own
-        // cards, and the others' shown at a showdown.
+        // The hands the player sat in at the room the player is in, as the player saw them (oldest first, the last 20):
+        // the player's own cards, and the others' shown at a showdown.
         private JsonArray TexasHistory(Connection c)
         {
             Account a = c.Account;
             JsonArray hands = new JsonArray();
             if (a == null || a.InGameId != TexasId || !texasHistory.TryGetValue(a.InRoomId, out List<TexasHand> list)) return hands;
             GameRoom room = GameRooms.First(r => r.GameId == TexasId && r.Id == a.InRoomId);
-            foreach (TexasHand h in list.Skip(Math.Max(0, list.Count - 20)))
+            List<TexasHand> mine = list.Where(h => h.Seats.Any(s => s.id == a.Id)).ToList();
+            foreach (TexasHand h in mine.Skip(Math.Max(0, mine.Count - 20)))
             {
-                int self = h.Seats.Where(s => s.id == a.Id).Select(s => s.chair).DefaultIfEmpty(0).First();
+                int self = h.Seats.First(s => s.id == a.Id).chair;
                 JsonArray mem = new JsonArray();
                 foreach (var s in h.Seats)
                 {

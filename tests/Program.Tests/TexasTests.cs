@@ -215,10 +215,24 @@ namespace Program.Tests
             WaitMyTurn(0);
             UnityPlayer.Click(Table + "mFoldButton");
             StepUntil(() => UnityPlayer.Find(Table + "mResultPage") != null);
+            // a second hand, folded too
+            Server.TexasResultSeconds = 0.2;
+            StepUntil(() => UnityPlayer.Find(Table + "mResultPage") == null);
+            WaitMyTurn(0);
+            UnityPlayer.Click(Table + "mFoldButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mResultPage") != null);
 
             UnityPlayer.Click(Table + "mHistoryButton");
             StepUntil(() => UnityPlayer.Find("UIRoot/UIHistoryPage/mLeftRoot") != null);
-            Assert.StartsWith("Hand ID: 402-", TextAt("UIRoot/UIHistoryPage/mGameUniqueId"));
+            // the player's two hands at the table, the last first
+            Assert.NotNull(UnityPlayer.Find("UIRoot/UIHistoryPage/mHistoryPageItemArray/1"));
+            Assert.Null(UnityPlayer.Find("UIRoot/UIHistoryPage/mHistoryPageItemArray/2"));
+            string last = TextAt("UIRoot/UIHistoryPage/mGameUniqueId");
+            Assert.StartsWith("Hand ID: 402-", last);
+            UnityPlayer.Click("UIRoot/UIHistoryPage/mHistoryPageItemArray/1");
+            Assert.Equal("Hand ID: 402-" + (int.Parse(last.Split('-')[1]) - 1), TextAt("UIRoot/UIHistoryPage/mGameUniqueId"));
+            UnityPlayer.Click("UIRoot/UIHistoryPage/mHistoryPageItemArray/0");
+            Assert.Equal(last, TextAt("UIRoot/UIHistoryPage/mGameUniqueId"));
             Assert.Equal("Table Small 402", TextAt("UIRoot/UIHistoryPage/mRoomInfoIDText"));
             Assert.Equal("100/200", TextAt("UIRoot/UIHistoryPage/mRoomInfoValueText"));
             Assert.Equal(account, TextAt("UIRoot/UIHistoryPage/mGame4PlayerAray/0/mUIGame4PlayerPokerGame/mNickName"));

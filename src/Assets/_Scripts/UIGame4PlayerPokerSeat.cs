@@ -54,18 +54,6 @@ public partial class UIGame4PlayerPoker
         return mTargetTransform;
     }
 
-    /// <summary>The seat in the hand again: its head no longer grey.</summary>
-    public void SetCurrentState()
-    {
-        HandUp(false);
-    }
-
-    /// <summary>A bet's mark and chips (betType: TexaspokerProto.enTPBetState).</summary>
-    public void SetBetSymbol(int betType, int chip)
-    {
-        PlayBet((TexaspokerProto.enTPBetState)betType, chip);
-    }
-
     /// <summary>Stops looking at the hand after a while: its cards back face down.</summary>
     public void CancelLook(float fTime)
     {

@@ -1005,14 +1005,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetBetSymbol(betType, Chip);
+				mUIGame4PlayerPokerGame.PlayBet((TexaspokerProto.enTPBetState)betType, Chip);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetBetSymbol(betType, Chip);
+				mUIGame4PlayerPokerWatch.PlayBet((TexaspokerProto.enTPBetState)betType, Chip);
 			}
 		}
 	}
@@ -1289,14 +1289,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetCurrentState();
+				mUIGame4PlayerPokerGame.SetShowMyTurn();
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetCurrentState();
+				mUIGame4PlayerPokerWatch.SetShowMyTurn();
 			}
 		}
 	}
@@ -1306,14 +1306,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetCurrentState();
+				mUIGame4PlayerPokerGame.SetShowMyTurn();
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetCurrentState();
+				mUIGame4PlayerPokerWatch.SetShowMyTurn();
 			}
 		}
 	}
@@ -1364,14 +1364,14 @@ public class UIGame4Player : MonoBehaviour
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.SetBetSymbol(betType, Chip);
+				mUIGame4PlayerPokerGame.PlayBet((TexaspokerProto.enTPBetState)betType, Chip);
 			}
 		}
 		else if (mMode == en_UIGame4PlayerMode.enPlayerMode_Watch)
 		{
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.SetBetSymbol(betType, Chip);
+				mUIGame4PlayerPokerWatch.PlayBet((TexaspokerProto.enTPBetState)betType, Chip);
 			}
 		}
 	}
