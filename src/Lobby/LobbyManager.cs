@@ -39,6 +39,9 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         InitGame30();
         InitGame14();
         InitGame4();
+        InitGame21();
+        InitGame40();
+        InitGame6();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

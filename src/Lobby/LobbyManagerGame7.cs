@@ -71,6 +71,9 @@ public partial class LobbyManager
             OnEnterGame30Room(reply.body);
             OnEnterGame14Room(reply.body);
             OnEnterGame4Room(reply.body);
+            OnEnterGame21Room(reply.body);
+            OnEnterGame40Room(reply.body);
+            OnEnterGame6Room(reply.body);
             return;
         }
         if (UIGame7Root.Instance != null)

@@ -10,11 +10,13 @@ public class UILobby : MonoBehaviour
     static readonly Dictionary<string, string> RoomPages = new Dictionary<string, string>
     {
         { "4", UIManager.Game4RoomUI },
+        { "6", UIManager.SevenRoomUI },
         { "7", UIManager.RouletteRoomUI },
         { "13", UIManager.RouletteRoomUI },
         { "14", UIManager.Big2RoomUI },
         { "25", UIManager.Room25UI },
         { "30", UIManager.JokerRoomUI },
+        { "40", UIManager.LotteryUI },
     };
 
     [SerializeField]
@@ -96,6 +98,7 @@ public class UILobby : MonoBehaviour
 
     public void PlayGame(string gameId)
     {
+        if (gameId == LobbyManager.Game21Id) { LMMonoSingleton<LobbyManager>.GetInstance().EnterGame21(); return; } // until the slot room opens it
         string page;
         if (RoomPages.TryGetValue(gameId, out page))
         {

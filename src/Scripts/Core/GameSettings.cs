@@ -66,6 +66,16 @@ public enum EventType
     Game4RoomList = 70,
     Game4GameMessage = 71,
     Game4History = 72,
+    BirdsPartyGameMessage = 160,
+    Game40Revert = 120,
+    Game40Message = 121,
+    Game40Reconnect = 122,
+    Game6RoomList = 100,
+    Game6ErrorBox = 101,
+    Game6UpdateRoomData = 102,
+    Game6ServerMessage = 103,
+    Game6RoomEnter = 104,
+    Game6RoomHistory = 105,
 }
 
 /// <summary>Sends an event to the pages that listen for it; a listener gets the event's number and its data.</summary>
