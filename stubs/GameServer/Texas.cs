@@ -67,9 +67,7 @@ namespace GameServer
             public List<int> Board = new List<int>();
             public int[] Drawn = new int[0]; // the hand's five board cards, shown street by street
             public long Pot, CurrentBet, MinRaise;
-            public int LastChair = -1, LastBet;
-            public long LastJetton;
-            public DateTime Deadline = DateTime.MaxValue, TurnStart, NextHand = DateTime.MaxValue;
+            public DateTime Deadline = DateTime.MaxValue, NextHand = DateTime.MaxValue;
             public DateTime? Ended; // the last hand's end: the next starts TexasResultSeconds later
         }
 
@@ -238,7 +236,6 @@ namespace GameServer
             t.Seats[bbChair].Bet = TexasBigBlind;
             t.CurrentBet = bb;
             t.MinRaise = bb;
-            t.LastChair = bbChair; t.LastBet = TexasBigBlind; t.LastJetton = bb;
             TexasTurn(t, TexasNextChair(t, bbChair, s => s.In && s.Jetton > 0));
         }
 
@@ -264,8 +261,7 @@ namespace GameServer
         private void TexasTurn(TexasTable t, int chair)
         {
             t.Cur = chair;
-            t.TurnStart = DateTime.UtcNow;
-            t.Deadline = chair < 0 ? DateTime.MaxValue : t.TurnStart.AddSeconds(t.Seats[chair].Robot ? TexasRobotSeconds : TexasTurnSeconds);
+            t.Deadline = chair < 0 ? DateTime.MaxValue : DateTime.UtcNow.AddSeconds(t.Seats[chair].Robot ? TexasRobotSeconds : TexasTurnSeconds);
         }
 
         // A bet of the chair whose turn it is; null when taken, else why not.
@@ -306,7 +302,6 @@ namespace GameServer
             }
             s.Bet = bet == TexasCall && s.Jetton == 0 ? TexasAllIn : bet;
             s.Acted = true;
-            t.LastChair = chair; t.LastBet = s.Bet; t.LastJetton = s.TurnBet;
             TexasAdvance(t, pushes);
             return null;
         }
@@ -376,7 +371,6 @@ namespace GameServer
             foreach (TexasSeat s in t.Seats.Where(s => s != null && s.Playing)) { t.Pot += s.TurnBet; s.TurnBet = 0; }
             long pot = t.Pot;
             winner.Jetton += pot;
-            int winChair = Array.IndexOf(t.Seats, winner);
             JsonArray cmp = new JsonArray();
             int[] keyCards = null;
             int winType = 0;
@@ -403,9 +397,9 @@ namespace GameServer
             {
                 ["potRes"] = new JsonObject
                 {
-                    ["CmpPlayerList"] = cmp, ["ShowKeyCard"] = TexasCards(keyCards), ["winNoticeType"] = winType, ["potJetton"] = pot,
+                    ["CmpPlayerList"] = cmp, ["ShowKeyCard"] = TexasCards(keyCards), ["winNoticeType"] = winType,
                 },
-                ["winChair"] = winChair, ["winName"] = winner.Name, ["members"] = TexasMembers(t), ["publicCards"] = TexasCards(t.Board.ToArray()),
+                ["winName"] = winner.Name, ["members"] = TexasMembers(t), ["publicCards"] = TexasCards(t.Board.ToArray()),
             };
             t.State = 0;
             t.Pot = 0;
@@ -491,7 +485,12 @@ namespace GameServer
         {
             if (listener == null)
             {
-                texasTimer?.Dispose();
+                // the server stopped: the tables wait; entering one after a restart starts the timer again
+                lock (texasGate)
+                {
+                    texasTimer?.Dispose();
+                    texasTimer = null;
+                }
                 return;
             }
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
@@ -550,12 +549,12 @@ namespace GameServer
             int remain = t.Cur < 0 ? 0 : (int)Math.Ceiling(Math.Max(0, (t.Deadline - DateTime.UtcNow).TotalSeconds));
             return new JsonObject
             {
-                ["roomId"] = t.Room.Id, ["state"] = t.State, ["handId"] = t.HandId, ["maxPlayer"] = t.Seats.Length, ["members"] = TexasMembers(t),
+                ["state"] = t.State, ["handId"] = t.HandId, ["maxPlayer"] = t.Seats.Length, ["members"] = TexasMembers(t),
                 ["button"] = t.Button, ["curChair"] = t.Cur, ["turnSeconds"] = (int)Math.Ceiling(TexasTurnSeconds), ["turnRemain"] = remain,
                 ["pot"] = t.Pot + t.Seats.Where(s => s != null).Sum(s => s.TurnBet), ["publicCards"] = TexasCards(t.Board),
                 ["myChair"] = mine, ["myCards"] = TexasCards(me != null && me.Playing ? me.Hole : new int[0]),
                 ["toCall"] = me == null ? 0 : Math.Min(me.Jetton, Math.Max(0, t.CurrentBet - me.TurnBet)), ["minRaise"] = t.MinRaise,
-                ["lastChair"] = t.LastChair, ["lastBetState"] = t.LastBet, ["lastJetton"] = t.LastJetton, ["seq"] = t.Seq,
+                ["seq"] = t.Seq,
             };
         }
 

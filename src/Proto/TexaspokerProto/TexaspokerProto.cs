@@ -89,11 +89,10 @@ namespace TexaspokerProto
     }
 
     /// <summary>The table: its seats, the dealer's chair (button), the pot, the board, whose turn it is with its time,
-    /// what the player may call and raise, the hand's number, the player's own chair and hole cards, and the last bet made.</summary>
+    /// what the player may call and raise, the hand's number, and the player's own chair and hole cards.</summary>
     [Serializable]
     public class SC_SUBS_TABLE_STATUS
     {
-        public string roomId;
         public int state;
         public int handId;
         public int maxPlayer;
@@ -108,9 +107,6 @@ namespace TexaspokerProto
         public int[] myCards;
         public long toCall;
         public long minRaise;
-        public int lastChair;
-        public enTPBetState lastBetState;
-        public long lastJetton;
         public int seq;
     }
 
@@ -133,14 +129,12 @@ namespace TexaspokerProto
         public CmpPlayer[] CmpPlayerList;
         public int[] ShowKeyCard;
         public int winNoticeType;
-        public long potJetton;
     }
 
     [Serializable]
     public class SC_SUBS_GAME_RESULT
     {
         public PotCmpRes potRes;
-        public int winChair;
         public string winName;
         public TexasMember[] members;
         public int[] publicCards;
