@@ -74,6 +74,8 @@ public partial class LobbyManager
             OnEnterGame21Room(reply.body);
             OnEnterGame40Room(reply.body);
             OnEnterGame6Room(reply.body);
+            OnEnterGame5Room(reply.body);
+            OnEnterGame17Room(reply.body);
             return;
         }
         if (UIGame7Root.Instance != null)

@@ -88,6 +88,8 @@ namespace GameServer
             if (HandleTexas(c, cmd, msg, replies)) return true;
             if (HandleBirdsParty(c, cmd, msg, replies)) return true;
             if (HandleSevenPoker(c, cmd, msg, replies)) return true;
+            if (HandleDomino(c, cmd, msg, replies)) return true;
+            if (HandleFiveDragon(c, cmd, msg, replies)) return true;
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
             bool handled = true;
             lock (rouletteGate)
@@ -174,6 +176,7 @@ namespace GameServer
             if (JokerSit(c, room, reply, replies)) return;
             if (BigTwoEnter(c, room, reply, replies)) return;
             if (TexasEnter(c, room, reply, replies)) return;
+            if (FiveDragonEnter(c, room, reply, replies)) return;
             RouletteTable old = FindTable(c, out RoulettePlayer player);
             if (old != null && old.Room != room)
             {

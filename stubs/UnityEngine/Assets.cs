@@ -35,7 +35,11 @@ namespace UnityEngine
     {
         public Color color { get; set; } = Color.white;
         public Material() { }
-        public Material(Material source) { color = source.color; name = source.name; }
+        public Material(Material source) { color = source.color; name = source.name; mainTexture = source.mainTexture; }
+        public Texture mainTexture { get; set; }
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        public void SetFloat(string property, float value) => floats[property] = value;
+        public float GetFloat(string property) => floats.TryGetValue(property, out var v) ? v : 0f;
     }
     public class Font : Object { }
     public class TextAsset : Object
@@ -82,7 +86,7 @@ namespace UnityEngine
         {
             var go = Engine.NewPlaceholder(name, null);
             var game = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => !a.IsDynamic && a.GetName().Name == "Assembly-CSharp");
-            Func<Type, bool> script = t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract;
+            Func<Type, bool> script = t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsNested;
             var found = game?.GetType(name);
             if (game != null && !script(found))
                 found = game.GetTypes().Where(script).FirstOrDefault(t => t.Name == name) ?? game.GetTypes().Where(script).FirstOrDefault(t => t.Name == "UI" + name);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>On a page made for both screens: enabled, the page turns with the screen (its portrait layout shows on a
 /// portrait screen). The page enables it in portrait mode; the turning itself is the engine's.</summary>
-public class UIWhirlScp : MonoBehaviour
+public partial class UIWhirlScp : MonoBehaviour
 {
     public enum WhirlDirection
     {
@@ -28,6 +28,7 @@ public class UIWhirlScp : MonoBehaviour
 
     void Update()
     {
+        UpdateDispState();
         if (mWhirlListeners != null && ScreenDirection() != mDirection)
         {
             mDirection = ScreenDirection();
