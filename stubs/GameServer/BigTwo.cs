@@ -329,6 +329,7 @@ namespace GameServer
             if (listener == null)
             {
                 bigTwoTimer?.Dispose();
+                bigTwoTimer = null;
                 return;
             }
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
