@@ -36,6 +36,14 @@ public static class UIManager
     public const string Game14OptionsUI = "UI/UIGame14Options";
     public const string DominoHallUI = "UI/UIIxlaRioHallPage";
     public const string DominoTableUI = "UI/RootForIxlaRio";
+    public const string UIGame5WinJackpotPage = "UI/UIGame5WinJackpotPage";
+    public const string UIGame5WinJackpotAutoClosePage = UIGame5WinJackpotPage;
+    public const string Game5RulesUI = "UI/UIGame5RulesPage";
+
+    public static string GetUIGame5RulesPage()
+    {
+        return Game5RulesUI;
+    }
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";

@@ -9,7 +9,7 @@
 // bets are even, the dominoes are compared (5): a hand type as CardTypeJudgeLogic reads it (six gods, twin series,
 // big series, small series, best first) beats points; points are the first two dominoes' pips mod 10, then the last
 // two's; the pot goes to the best (shared on a tie) less nothing. Also: chat relay (7), the last domino shown (16),
-// the table's past rounds (9), the jackpot (11: a thousandth of each pot), standing up (10) and leaving (19: the
+// the table's past rounds (9), the jackpot (11: a thousandth of each pot; a winner with six gods takes a hundredth of it), standing up (10) and leaving (19: the
 // table's chips back to the wallet; also when the connection is gone). Empty tables get the server's own player when a player sits alone (it checks
 // or calls). Dominoes are two digits, the pips of their halves: 0 to 66 with the tens digit not above the ones.
 using System;
@@ -482,12 +482,15 @@ namespace GameServer
             foreach (int i in Enumerable.Range(0, t.Seats.Length).Where(i => t.Seats[i] != null && t.Seats[i].Playing))
             {
                 DominoSeat s = t.Seats[i];
+                long jackpot = !s.Folded && winners.Contains(i) && DominoRank(s.Hand) / 100 == 5 ? DominoJackpot / 100 : 0;
+                DominoJackpot -= jackpot;
+                s.Jetton += jackpot;
                 long wallet = s.Account == null ? 0 : s.Account.Coin;
                 players.Add(new JsonObject
                 {
                     ["CharId"] = i, ["playerid"] = s.Id, ["name"] = s.Name, ["winType"] = s.Folded ? 1 : DominoWinType(s.Hand),
                     ["handCards"] = new JsonArray((s.Folded ? new int[0] : s.Hand).Select(x => (JsonNode)x).ToArray()),
-                    ["totalJetton"] = s.Jetton, ["allPacketJetton"] = wallet + s.Jetton,
+                    ["totalJetton"] = s.Jetton, ["allPacketJetton"] = wallet + s.Jetton, ["jackpotJetton"] = jackpot,
                 });
             }
             JsonObject result = new JsonObject { ["GameResult"] = pots, ["AllPlayerCmpRes"] = players };

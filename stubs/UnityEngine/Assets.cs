@@ -80,12 +80,14 @@ namespace UnityEngine
             else asset = Blank(type, name);
             return cache[(path, type)] = asset;
         }
-        /// <summary>A placeholder prefab; it holds the script named like it, if the game has one (a page's prefab holds its page script).</summary>
+        /// <summary>A placeholder prefab; it holds the script named like it (in a namespace if no global one), if the game has
+        /// one (a page's prefab holds its page script).</summary>
         static GameObject Prefab(string name)
         {
             var go = Engine.NewPlaceholder(name, null);
             var script = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetName().Name == "Assembly-CSharp")
-                .Select(a => a.GetType(name)).FirstOrDefault(t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract);
+                .Select(a => a.GetType(name) ?? a.GetTypes().FirstOrDefault(t => t.Name == name && t.Namespace != null))
+                .FirstOrDefault(t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract);
             if (script != null) go.AddComponent(script);
             return go;
         }

@@ -6,7 +6,8 @@
 // placeholder-counts.txt ("Type.field count" a line).
 // placeholder-state.txt gives a filled field the state its prefab had: "Type.field inactive", "Type.field on" (a
 // Toggle), "Type.field child:NAME:Full.Type.Name" (a child holding that component); a field may have several lines.
-// The state of an array field is that of each of its items.
+// The state of an array field is that of each of its items; "Type.field[i] state" is the state of item i alone, and
+// "name:NAME" gives an object the name it had in the prefab; "none" leaves a field empty, as the prefab had it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,6 +59,7 @@ namespace UnityEngine
                     go.transform.Find(parts[1]).gameObject.GetComponent(type);
                 }
                 if (state == "inactive" && go != null) go.SetActive(false);
+                if (state.StartsWith("name:") && go != null) go.name = state.Substring(5);
             }
         }
 
@@ -89,6 +91,7 @@ namespace UnityEngine
                             for (int i = 0; i < n; i++) arr.SetValue(Make(ft.GetElementType(), holder != host ? i.ToString() : f.Name + "[" + i + "]", holder, chain), i);
                             f.SetValue(target, arr);
                             foreach (var item in arr) SetState(item, type, f.Name);
+                            for (int i = 0; i < n; i++) SetState(arr.GetValue(i), type, f.Name + "[" + i + "]");
                         }
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]))
                         {
@@ -98,7 +101,7 @@ namespace UnityEngine
                             for (int i = 0; i < n; i++) list.Add(Make(ft.GetGenericArguments()[0], holder != host ? i.ToString() : f.Name + "[" + i + "]", holder, chain));
                             f.SetValue(target, list);
                         }
-                        else if (Fillable(ft))
+                        else if (Fillable(ft) && !(Lookup(states ??= Read("placeholder-state.txt"), type, f.Name) ?? "").Split(' ').Contains("none"))
                         {
                             var value = Make(ft, f.Name, host, chain);
                             f.SetValue(target, value);

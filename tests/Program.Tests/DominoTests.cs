@@ -63,15 +63,17 @@ namespace Program.Tests
             Assert.Equal("Waiting for the next round.", TextAt(Table + "mStateText"));
         }
 
-        // Six gods (each domino's halves sum to six) beat the server's points.
+        // Six gods (each domino's halves sum to six; they win a part of the jackpot) and a twin series (doubles) beat
+        // the server's points.
         static readonly int[] SixGods = { 6, 15, 24, 33 };
+        static readonly int[] Twins = { 11, 22, 44, 55 };
         static readonly int[] Points = { 12, 13, 14, 16 };
 
         [Fact]
         public void ARoundOnThe2DTableBetsIntoThePotAndTheBestHandTakesIt()
         {
             string account = SitDown(1);
-            StartRound(SixGods, Points);
+            StartRound(Twins, Points);
             Assert.Equal("100", TextAt(Mine + "mBetText"));
             Assert.Equal("100", TextAt(Bot + "mBetText"));
             Assert.Equal("200", TextAt(Table + "mTableJackPotText"));
@@ -88,7 +90,7 @@ namespace Program.Tests
         public void AnEmojiAndAPhraseGoToTheSeatAndTheMoveLogKeepsTheRound()
         {
             string account = SitDown(0);
-            StartRound(SixGods, Points);
+            StartRound(Twins, Points);
             UnityPlayer.Click(Table + "mCheckButton");
             StepUntil(() => TextAt(Mine + "mResultText") == "+200");
             UnityPlayer.Click(Table + "mChatButton");
@@ -106,7 +108,7 @@ namespace Program.Tests
             string log = TextAt(Chat + "mGameMoveText");
             Assert.Matches("Round [0-9]+ starts", log);
             Assert.Contains(account + " : check", log);
-            Assert.Contains(account + " : </color>Six God", log);
+            Assert.Contains(account + " : </color>Twin Series", log);
             Assert.Contains(account + " : Hello everyone!", log);
         }
 
@@ -135,12 +137,14 @@ namespace Program.Tests
         public void TappingAPlayerOpensItsInfoPanel()
         {
             SitDown(0, 50000);
-            UnityPlayer.Click(Bot + "mHeadButton");
+            UnityPlayer.Click(Table + "mViewButton");
+            UnityPlayer.Click(Table3D + "m_PlayerInfoItems/1/m_ClickInUIRootGo");
             StepUntil(() => TextAt("UIRoot/m_IxlaRioProfilePagePrefab/Page/mNameText") == "Bot 3");
             Assert.Equal("100,000", TextAt("UIRoot/m_IxlaRioProfilePagePrefab/Page/mChips"));
             Assert.Null(UnityPlayer.Find("UIRoot/m_IxlaRioProfilePagePrefab/Page/mChipsAll"));
             UnityPlayer.Click("UIRoot/m_IxlaRioProfilePagePrefab/Page/mCloseButton");
             StepUntil(() => UnityPlayer.Find("UIRoot/m_IxlaRioProfilePagePrefab") == null);
+            UnityPlayer.Click(Table + "mViewButton");
             UnityPlayer.Click(Mine + "mHeadButton");
             StepUntil(() => TextAt("UIRoot/m_IxlaRioProfilePagePrefab/Page/mChipsAll") == "Wallet: 10,000");
         }
@@ -149,7 +153,7 @@ namespace Program.Tests
         public void TheHistoryListsThePastRoundAndLeavingAsksFirstWithTheBackButtonOrEsc()
         {
             string account = SitDown(1);
-            StartRound(SixGods, Points);
+            StartRound(Twins, Points);
             UnityPlayer.Click(Table + "mCheckButton");
             StepUntil(() => TextAt(Mine + "mResultText") == "+200");
             UnityPlayer.Click(Table + "mHistoryButton");
@@ -167,6 +171,83 @@ namespace Program.Tests
             StepUntil(() => UnityPlayer.Find(Table) == null);
             Assert.Equal(80000 + 20100, Server.CoinOf(account));
             StepUntil(() => TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText") == "100,100");
+        }
+
+        // Game5 pieces (issue 11): the sit-down alert, the action bar's move chosen ahead, the rules, a jackpot win.
+
+        [Fact]
+        public void SittingDownWithLessThanTheMinimumShowsTheAlert()
+        {
+            LogInNewAccount(1500);
+            OpenHall();
+            UnityPlayer.Click(Hall + "mRoomItems/0/mRoomPageItemButton");
+            StepUntil(() => TextAt(Table + "mStateText") == "Tap an empty seat to sit down.");
+            UnityPlayer.Click(Seat1 + "mSitdownButton");
+            StepUntil(() => TextAt("UIRoot/UITipsPage/mContentText") == "Not enough coins to sit down at this table.");
+            Assert.Null(UnityPlayer.Find("UIRoot/UITakeCoinPage"));
+        }
+
+        const string Bar = Table + "mUserBar/mUserBarItemArray/";
+
+        [Fact]
+        public void AMoveChosenAheadOnTheActionBarIsTakenAtThePlayersTurn()
+        {
+            string account = SitDown(0);
+            int bets = Server.ReceivedSnapshot().Count(r => r.Contains("\"subcmd\":4"));
+            Server.DominoRobotSeconds = 2;
+            Server.DominoResultSeconds = 60;
+            Server.DominoNextDeal = new[] { null, Twins, Points };
+            Server.DominoStartSeconds = 0;
+            StepUntil(() => UnityPlayer.Find(Bar + "CheckButton") != null && UnityPlayer.Find(Bar + "CallButton") == null);
+            Assert.NotNull(UnityPlayer.Find(Bar + "FoldButton"));
+            Assert.Null(UnityPlayer.Find(Bar + "AllInButton"));
+            UnityPlayer.Click(Bar + "CheckButton");
+            StepUntil(() => UnityPlayer.Find(Bar + "CheckButton").GetComponent<Game5.UIGame5UserBarItem>().IsSelect());
+            StepUntil(() => TextAt(Mine + "mResultText") == "+200", 20f);
+            Assert.Equal(bets, Server.ReceivedSnapshot().Count(r => r.Contains("\"subcmd\":4")));
+            Assert.Contains(Server.ReceivedSnapshot(), r => r.Contains("\"subcmd\":6") && r.Contains("\\u0022index\\u0022:3"));
+        }
+
+        const string Rules = "UIRoot/UIGame5RulesPage/";
+
+        [Fact]
+        public void TheRulesTurnThroughFourPages()
+        {
+            SitDown(1);
+            UnityPlayer.Click(Table + "mRuleButton");
+            StepUntil(() => UnityPlayer.Find(Rules + "mPg1") != null);
+            UnityPlayer.Step(0.1f);
+            Assert.Null(UnityPlayer.Find(Rules + "mPg2"));
+            UnityPlayer.Click(Rules + "mPage1RightBtn");
+            Assert.NotNull(UnityPlayer.Find(Rules + "mPg2"));
+            Assert.Null(UnityPlayer.Find(Rules + "mPg1"));
+            UnityPlayer.Click(Rules + "mPage2RightBtn");
+            UnityPlayer.Click(Rules + "mPage3RightBtn");
+            Assert.NotNull(UnityPlayer.Find(Rules + "mPg4"));
+            UnityPlayer.Click(Rules + "mPage4LeftBtn");
+            Assert.NotNull(UnityPlayer.Find(Rules + "mPg3"));
+            UnityPlayer.Click(Rules + "mCloseButton");
+            StepUntil(() => UnityPlayer.Find(Rules) == null);
+        }
+
+        const string Jackpot = "UIRoot/UIGame5WinJackpotPage/";
+
+        [Fact]
+        public void SixGodsWinAPartOfTheJackpotThatCountsUpAndClosesOnTap()
+        {
+            SitDown(2);
+            long part = Server.DominoJackpot / 100;
+            StartRound(SixGods, Points);
+            UnityPlayer.Click(Table + "mCheckButton");
+            StepUntil(() => UnityPlayer.Find(Jackpot + "mContentText") != null);
+            UnityPlayer.Step(1f);
+            long shown = long.Parse(TextAt(Jackpot + "mContentText"));
+            Assert.InRange(shown, 1, part - 1);
+            UnityPlayer.Click(Jackpot + "mCloseMask");
+            Assert.Equal(part, long.Parse(TextAt(Jackpot + "mContentText")));
+            UnityPlayer.Click(Jackpot + "mCloseMask");
+            StepUntil(() => UnityPlayer.Find(Jackpot) == null);
+            StepUntil(() => TextAt(Mine + "mCoinText") == NumberFormat.CoinFormat(100000 - 500 + 1000 + part));
         }
     }
 }

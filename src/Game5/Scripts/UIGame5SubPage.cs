@@ -62,7 +62,7 @@ namespace Game5
 
         void Page1RightBtnOnClick()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClip(bp.DOMINO_CLICK));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             ActiveBasedOnPageNumber(false, true, false, false);
             if (mAnotherRulePageForVertical != null)
             {
@@ -72,7 +72,7 @@ namespace Game5
 
         void Page2LeftBtnOnClick()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClip(bp.DOMINO_CLICK));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             ActiveBasedOnPageNumber(true, false, false, false);
             if (mAnotherRulePageForVertical != null)
             {
@@ -82,7 +82,7 @@ namespace Game5
 
         void Page2RightBtnOnClick()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClip(bp.DOMINO_CLICK));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             ActiveBasedOnPageNumber(false, false, true, false);
             if (mAnotherRulePageForVertical != null)
             {
@@ -92,7 +92,7 @@ namespace Game5
 
         void Page3LeftBtnOnClick()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClip(bp.DOMINO_CLICK));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             ActiveBasedOnPageNumber(false, true, false, false);
             if (mAnotherRulePageForVertical != null)
             {
@@ -102,7 +102,7 @@ namespace Game5
         void Page3RighteBtnOnClick()
         {
 
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClip(bp.DOMINO_CLICK));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             ActiveBasedOnPageNumber(false, false, false, true);
             if (mAnotherRulePageForVertical != null)
             {
@@ -113,7 +113,7 @@ namespace Game5
         {
 
 
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClip(bp.DOMINO_CLICK));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             UIManager.CloseUI(UIManager.GetUIGame5RulesPage());
 
         }
@@ -127,7 +127,7 @@ namespace Game5
         }
         void Page4LeftBtnOnClick()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClip(bp.DOMINO_CLICK));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             ActiveBasedOnPageNumber(false, false, true, false);
             if (mAnotherRulePageForVertical != null)
             {

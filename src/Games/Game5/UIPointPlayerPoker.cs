@@ -256,5 +256,77 @@ namespace IxlaRio
             mMember = null;
             ResetToNotPlaying();
         }
+
+        /// <summary>Dominoes dealt to the seat: shown face up when open, else as backs.</summary>
+        public void DispatchNewCard(int[] cards, bool isOpen)
+        {
+            if (isOpen)
+            {
+                ShowCards(cards);
+                return;
+            }
+            for (int i = 0; i < mCardImages.Length; i++)
+            {
+                mCardImages[i].gameObject.SetActive(i < cards.Length);
+            }
+        }
+
+        /// <summary>The player's own dominoes, with the dealing effect unless direct.</summary>
+        public void DispatchCurrCards(int[] cards, bool direct, float delayTime, bool onlyShowDispatchEffect)
+        {
+            if (!direct && mSendCardAnimation != null)
+            {
+                mSendCardAnimation.PlaySendCardAniamtion();
+            }
+            if (!onlyShowDispatchEffect)
+            {
+                ShowCards(cards);
+            }
+        }
+
+        /// <summary>The bet's chips go (to the pot, or back to the seat).</summary>
+        public void FlyChip(UIPointPlayerChip.Slot slot, bool now)
+        {
+            mBetText.text = string.Empty;
+        }
+
+        /// <summary>The domino at eleid lights up (the one the point is counted from).</summary>
+        public void HighLightItem(float timeCount, int eleid, bool isSelf, bool isGame)
+        {
+            if (eleid >= 0 && eleid < mCardImages.Length)
+            {
+                mCardImages[eleid].color = Color.yellow;
+            }
+        }
+
+        /// <summary>The seat's place in the result (1: the winner).</summary>
+        public void ShowResultByPosition(bool isSelf, int position)
+        {
+            mWinEffectObj.SetActive(position == 1);
+        }
+
+        public void RefreshWatchCard(int index)
+        {
+            RefreshWatchCard(false, index);
+        }
+
+        /// <summary>The seat gave up the round.</summary>
+        public void GiveUp()
+        {
+            ShowFold(true);
+            ShowCards(new int[0]);
+        }
+
+        public void ShowWinEffect()
+        {
+            mWinEffectObj.SetActive(true);
+        }
+
+        /// <summary>The round's settlement of the seat: money after, won, fee.</summary>
+        public void ShowSettleResult(long total, long win, long fee)
+        {
+            RefreshCoin(total, false, true);
+            mResultText.text = win > 0 ? "+" + NumberFormat.CoinFormat(win) : string.Empty;
+        }
     }
 }

@@ -184,7 +184,8 @@ namespace DominoProto
         public int seconds;
     }
 
-    /// <summary>A seat's dominoes compared: its chair, id, dominoes, hand type (EN_PlayerLootCardsType), money after.</summary>
+    /// <summary>A seat's dominoes compared: its chair, id, dominoes, hand type (EN_PlayerLootCardsType), money after,
+    /// and the jackpot it won (six gods win a part of it).</summary>
     [Serializable]
     public class CmpPlayer
     {
@@ -195,6 +196,7 @@ namespace DominoProto
         public int winType;
         public long totalJetton;
         public long allPacketJetton;
+        public long jackpotJetton;
     }
 
     /// <summary>A pot's result: the winner's chair and id, and what it won.</summary>

@@ -3,6 +3,7 @@ namespace Game5
     using ClientProto;
     using DG.Tweening;
     using DominoProto;
+    using IxlaRio;
     using System.Collections.Generic;
     using UnityEngine;
     using UnityEngine.Events;
@@ -14,9 +15,9 @@ namespace Game5
         private string mID = string.Empty;
         private string mName = string.Empty;
         [SerializeField]
-        private UIGame5PlayerPoker mUIGame4PlayerPokerGame;
+        private UIPointPlayerPoker mUIGame4PlayerPokerGame;
         [SerializeField]
-        private UIGame5PlayerPoker mUIGame4PlayerPokerWatch;
+        private UIPointPlayerPoker mUIGame4PlayerPokerWatch;
         [SerializeField]
         private GameObject mPokerRootObj;
         [SerializeField]
@@ -28,9 +29,9 @@ namespace Game5
         [SerializeField]
         private Button mSitdownButton;
         [SerializeField]
-        private UIGame5Talk mTalk;
+        private UIPointTalk mTalk;
         [SerializeField]
-        private UIGame5PlayerChip mPlayerStartUpChip;
+        private UIPointPlayerChip mPlayerStartUpChip;
         [SerializeField]
         private EnPlayerMode mMode;
         private string mRoomID;
@@ -138,7 +139,7 @@ namespace Game5
             }
         }
 
-        public void FlyChip(UIGame5PlayerChip.Slot slot)
+        public void FlyChip(UIPointPlayerChip.Slot slot)
         {
             if (this.mTurnAllChip != 0L)
             {
@@ -146,7 +147,7 @@ namespace Game5
             }
         }
 
-        public void FlyChip(UIGame5PlayerChip.Slot slot, bool now = false)
+        public void FlyChip(UIPointPlayerChip.Slot slot, bool now = false)
         {
             if (!this.mIsPlaying)
             {
@@ -295,18 +296,18 @@ namespace Game5
             return null;
         }
 
-        public UIGame5SendCardAnimation GetMyUIGame4SendCardAnimation()
+        public UIPointSendCardAnimation GetMyUIGame4SendCardAnimation()
         {
             if (this.mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (this.mUIGame4PlayerPokerGame != null)
                 {
-                    return this.mUIGame4PlayerPokerGame.GetUIGame5SendCardAnimation();
+                    return this.mUIGame4PlayerPokerGame.GetSendCardAnimation();
                 }
             }
             else if ((this.mMode == EnPlayerMode.enPlayerMode_Watch) && (this.mUIGame4PlayerPokerWatch != null))
             {
-                return this.mUIGame4PlayerPokerWatch.GetUIGame5SendCardAnimation();
+                return this.mUIGame4PlayerPokerWatch.GetSendCardAnimation();
             }
             return null;
         }
@@ -388,7 +389,7 @@ namespace Game5
 
         public void InitRoomInfo(int chairID = -1, int gameCount = -1)
         {
-            this.mCurRoomCount = (gameCount != -1) ? gameCount : UIGame5Root.GetInstance().GetCurGameCounts();
+            this.mCurRoomCount = (gameCount != -1) ? gameCount : RootForIxlaRio.GetInstance().GetRoomCount();
             this.mCurPosition = chairID;
             switch (this.mCurRoomCount)
             {
@@ -399,7 +400,7 @@ namespace Game5
                     }
                     else
                     {
-                        base.transform.position = (chairID == -1) ? this.playerFivePosition.position : UIGame5Root.GetInstance().GetAnchor5PositionByChairID(chairID).transform.position;
+                        base.transform.position = (chairID == -1) ? this.playerFivePosition.position : RootForIxlaRio.GetInstance().GetFivePosition(chairID).transform.position;
                     }
                     break;
 
@@ -410,7 +411,7 @@ namespace Game5
                     }
                     else
                     {
-                        base.transform.position = (chairID == -1) ? this.playerSevenPosition.position : UIGame5Root.GetInstance().GetAnchor7PositionByChairID(chairID).transform.position;
+                        base.transform.position = (chairID == -1) ? this.playerSevenPosition.position : RootForIxlaRio.GetInstance().GetSevenPosition(chairID).transform.position;
                     }
                     break;
 
@@ -473,35 +474,35 @@ namespace Game5
 
         private void OnInviteBtnClick()
         {
-            SoundManager.GetInstance().PlaySoundasyn(LocManager.GetInstance().GetAudioByKey(AudioKey.DOMINO_CLICK));
+            SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             Debug.Log("邀请好友");
         }
 
         private void OnSitdownBtnClick()
         {
-            SC_CMD_ROOM_ENTER_body data = LobbyManager.GetInstance().GetRoomEnterData();
+            SC_CMD_ROOM_ENTER_body data = LobbyManager.GetInstance().GetRoomEnterBody();
             FixRoomTexasInfo info = JsonUtility.FromJson<FixRoomTexasInfo>(data.roomInfo.fixRoomPrivate);
-            if (LoginManager.GetInstance().GetLocalPlayer().coin < info.minGold)
+            if (LoginManager.GetInstance().GetAccountBaseInfo().coin < info.minGold)
             {
-                UIGame5Root.GetInstance().ShowSystemTimeAlertWindow(LocManager.GetInstance().GetTextValue(GameString.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForIxlaRio.GetInstance().ShowTips(LocManager.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
             }
             else
             {
                 Debug.Log("坐下:" + this.mChairID);
-                SoundManager.GetInstance().PlaySoundasyn(LocManager.GetInstance().GetAudioByKey(AudioKey.DOMINO_CLICK));
-                long coin = LoginManager.GetInstance().GetLocalPlayer().coin;
-                GameObject obj3 = UIMgr.GetWinodwObj(UIMgr.GetTakeCoinOrder(), false);
+                SoundManager.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+                long coin = LoginManager.GetInstance().GetAccountBaseInfo().coin;
+                GameObject obj3 = UIManager.OpenUI(UIManager.TakeCoinUI, false);
                 if (obj3 != null)
                 {
                     UITakeCoinPage component = obj3.GetComponent<UITakeCoinPage>();
                     if (component != null)
                     {
-                        component.InitTakeCoin(coin, info.minGold, info.maxGold, data.gameid, this.mRoomID, 1, this.mChairID, true, 0L);
+                        component.OpenTakeCoinPage(coin, info.minGold, info.maxGold, data.gameid, this.mRoomID, 1, this.mChairID, true, 0L);
                     }
                 }
-                if (int.TryParse(base.gameObject.name.Split(new char[] { ' ' })[1].Replace("(", string.Empty).Replace(")", string.Empty), out UIGame5Root.GetInstance().mCurSitNum))
+                if (int.TryParse(base.gameObject.name.Split(new char[] { ' ' })[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForIxlaRio.GetInstance().mCurSitNum))
                 {
-                    MonoBehaviour.print("cur Click is " + UIGame5Root.GetInstance().mCurSitNum);
+                    MonoBehaviour.print("cur Click is " + RootForIxlaRio.GetInstance().mCurSitNum);
                 }
             }
         }
@@ -706,7 +707,7 @@ namespace Game5
             if (this.mSitdownRootObj != null)
             {
                 this.mSitdownRootObj.gameObject.SetActive(true);
-                if (LoginManager.GetInstance().GetLocalPlayer().coin < (UIGame5Root.GetInstance().GetBaseBet() * 2))
+                if (LoginManager.GetInstance().GetAccountBaseInfo().coin < (RootForIxlaRio.GetInstance().GetBlind() * 2))
                 {
                     this.mSitdownButton.enabled = true;
                     this.mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
@@ -958,7 +959,7 @@ namespace Game5
 
         public void SendCardAllPlayerCard()
         {
-            UIGame5SendCardAnimation sendCardAnimation = this.GetMyUIGame4SendCardAnimation();
+            UIPointSendCardAnimation sendCardAnimation = this.GetMyUIGame4SendCardAnimation();
             if (sendCardAnimation != null)
             {
                 sendCardAnimation.PlaySendCardAniamtion();
@@ -967,7 +968,7 @@ namespace Game5
 
         public void StopSendCardAnimation()
         {
-            UIGame5SendCardAnimation sendCardAnimation = this.GetMyUIGame4SendCardAnimation();
+            UIPointSendCardAnimation sendCardAnimation = this.GetMyUIGame4SendCardAnimation();
             if (sendCardAnimation != null)
             {
                 sendCardAnimation.StopSendCardAniamtion();
@@ -1018,7 +1019,7 @@ namespace Game5
                 bool flag = false;
                 for (int i = this.mCurPosition; (i < this.mCurRoomCount) && !flag; i++)
                 {
-                    list.Add((this.mCurRoomCount == 5) ? UIGame5Root.GetInstance().GetAnchor5PositionByChairID(i).transform : UIGame5Root.GetInstance().GetAnchor7PositionByChairID(i).transform);
+                    list.Add((this.mCurRoomCount == 5) ? RootForIxlaRio.GetInstance().GetFivePosition(i).transform : RootForIxlaRio.GetInstance().GetSevenPosition(i).transform);
                     if (list[list.Count - 1].position == ((this.mCurRoomCount == 5) ? this.playerFivePosition.position : this.playerSevenPosition.position))
                     {
                         flag = true;
@@ -1026,7 +1027,7 @@ namespace Game5
                 }
                 for (int j = 0; (j < this.mCurPosition) && !flag; j++)
                 {
-                    list.Add((this.mCurRoomCount == 5) ? UIGame5Root.GetInstance().GetAnchor5PositionByChairID(j).transform : UIGame5Root.GetInstance().GetAnchor7PositionByChairID(j).transform);
+                    list.Add((this.mCurRoomCount == 5) ? RootForIxlaRio.GetInstance().GetFivePosition(j).transform : RootForIxlaRio.GetInstance().GetSevenPosition(j).transform);
                     if (list[list.Count - 1].position == ((this.mCurRoomCount == 5) ? this.playerFivePosition.position : this.playerSevenPosition.position))
                     {
                         flag = true;

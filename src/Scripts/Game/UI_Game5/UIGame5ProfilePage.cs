@@ -34,12 +34,12 @@ namespace Game5
             {
                 tempNum = int.Parse(roomMemberData.icon);
             }
-            mHeadIconImage.sprite = UIHelper.GetHeadIconSpriteByIdx(tempNum);
+            mHeadIconImage.sprite = UIUtility.GetHeadSprite(tempNum);
 
-            if(roomMemberData.id == LMMonoSingleton<LoginManager>.GetInstance().getLocalUser().id)
+            if(roomMemberData.id == LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id)
             {
                 mChipsAll.transform.parent.gameObject.SetActive(true);
-                mChipsAll.text = Tools.getMoneyString(LMMonoSingleton<LoginManager>.GetInstance().getLocalUser().coin - roomMemberData.jetton);
+                mChipsAll.text = NumberFormat.CoinFormat(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - roomMemberData.jetton);
                 SetRectChange(mChipsAll);
             }
             else
@@ -47,7 +47,7 @@ namespace Game5
                 mChipsAll.transform.parent.gameObject.SetActive(false);
             }
 
-            mChips.text = Tools.getMoneyString(roomMemberData.jetton);
+            mChips.text = NumberFormat.CoinFormat(roomMemberData.jetton);
             SetRectChange(mChips);
             mNameText.text = roomMemberData.name;
 
@@ -69,12 +69,12 @@ namespace Game5
             {
                 tempNum = int.Parse(roomMemberData.icon);
             }
-            mHeadIconImage.sprite = UIHelper.GetHeadIconSpriteByIdx(tempNum);
+            mHeadIconImage.sprite = UIUtility.GetHeadSprite(tempNum);
 
-            if (roomMemberData.id == LMMonoSingleton<LoginManager>.GetInstance().getLocalUser().id)
+            if (roomMemberData.id == LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id)
             {
                 mChipsAll.transform.parent.gameObject.SetActive(true);
-                mChipsAll.text = Tools.getMoneyString(LMMonoSingleton<LoginManager>.GetInstance().getLocalUser().coin - roomMemberData.jetton);
+                mChipsAll.text = NumberFormat.CoinFormat(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - roomMemberData.jetton);
                 SetRectChange(mChipsAll);
             }
             else
@@ -82,7 +82,7 @@ namespace Game5
                 mChipsAll.transform.parent.gameObject.SetActive(false);
             }
 
-            mChips.text = Tools.getMoneyString(roomMemberData.jetton);
+            mChips.text = NumberFormat.CoinFormat(roomMemberData.jetton);
             SetRectChange(mChips);
             mNameText.text = roomMemberData.name;
 
@@ -96,7 +96,7 @@ namespace Game5
         public void hide()
         {
             mRootImage.rectTransform.DOLocalMoveX(718f, .3f).SetEase(Ease.OutQuad).OnComplete(()=> {
-                UIHelper.HideWindow(UIHelper.PROFILE_PAGE);
+                IxlaRio.UGUIHelper.Close(LMMonoSingleton<IxlaRio.UGUIHelper>.GetInstance().IxlaRioProfilePagePrefab);
             });
         }
         //设置文本 的宽度
@@ -120,7 +120,7 @@ namespace Game5
         }
         private void OnCloseButton()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().playSoundEff(LMMonoSingleton<LocManager>.GetInstance().getString(Loc.DOMINO_CLOSE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
             hide();
         }
         void OnEnable()

@@ -24,6 +24,8 @@ public partial class RootForIxlaRio : MonoBehaviour
     public const string CHECK_CARD_KEY_TIME = "{TIME}";
     public const string MOVEHIS_KEY_GAMENUM = "{NUM}";
     public const string MOVEHIS_KEY_NAME = "{NAME}";
+    /// <summary>Seconds the jackpot win shows (its count-up takes two less).</summary>
+    public const float JACKPOT_SHOW_TIME = 5f;
 
     /// <summary>Which of the 3D table's seven places are used by a table of each size (row: seats; 1: used).</summary>
     public static int[,] mSetOpenSet = new int[8, 7]
@@ -47,6 +49,7 @@ public partial class RootForIxlaRio : MonoBehaviour
     [SerializeField] private Button mHistoryButton;
     [SerializeField] private Button mChatButton;
     [SerializeField] private Button mViewButton;
+    [SerializeField] private Button mRuleButton;
     [SerializeField] private Button mFoldButton;
     [SerializeField] private Button mCheckButton;
     [SerializeField] private Button mCallButton;
@@ -169,6 +172,7 @@ public partial class RootForIxlaRio : MonoBehaviour
         mHistoryButton.onClick.AddListener(OnButtton_BtnHistory);
         mChatButton.onClick.AddListener(OnButtton_BtnContectMe);
         mViewButton.onClick.AddListener(OnButtton_BtnView);
+        mRuleButton.onClick.AddListener(OnButtton_BtnRule);
         mFoldButton.onClick.AddListener(OnButtton_BtnFold);
         mCheckButton.onClick.AddListener(OnButtton_BtnCheck);
         mCallButton.onClick.AddListener(OnButtton_BtnCall);
@@ -182,6 +186,7 @@ public partial class RootForIxlaRio : MonoBehaviour
         mHistoryButton.onClick.RemoveListener(OnButtton_BtnHistory);
         mChatButton.onClick.RemoveListener(OnButtton_BtnContectMe);
         mViewButton.onClick.RemoveListener(OnButtton_BtnView);
+        mRuleButton.onClick.RemoveListener(OnButtton_BtnRule);
         mFoldButton.onClick.RemoveListener(OnButtton_BtnFold);
         mCheckButton.onClick.RemoveListener(OnButtton_BtnCheck);
         mCallButton.onClick.RemoveListener(OnButtton_BtnCall);
@@ -537,6 +542,13 @@ public partial class RootForIxlaRio : MonoBehaviour
         m_3DController.SetAllPlayerState(show3D ? EnPlayerMode.enPlayerMode_Game : EnPlayerMode.enPlayerMode_Watch);
     }
 
+    /// <summary>The rules (four pages).</summary>
+    private void OnButtton_BtnRule()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.OpenUI(UIManager.GetUIGame5RulesPage(), false);
+    }
+
     private void OnButtton_BtnFold()
     {
         SendBet(EnBetState.enTPBetState_FOLD, 0);
@@ -610,6 +622,10 @@ public partial class RootForIxlaRio : MonoBehaviour
                     m_3DController.OpenCards(cmp.CharId, cmp.handCards);
                 }
                 MoveHistoryPlayerResult(cmp.name, cmp.handCards, cmp.winType);
+                if (cmp.CharId == mMyChair && cmp.jackpotJetton > 0)
+                {
+                    UIManager.OpenUI(UIManager.UIGame5WinJackpotPage, false).GetComponent<UIGame5WinJackpotPage>().ShowJackpot((int)cmp.jackpotJetton, JACKPOT_SHOW_TIME);
+                }
             }
         }
         mTablePKGo.SetActive(true);
