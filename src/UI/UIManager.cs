@@ -39,6 +39,7 @@ public static class UIManager
     public const string UIGame5WinJackpotPage = "UI/UIGame5WinJackpotPage";
     public const string UIGame5WinJackpotAutoClosePage = UIGame5WinJackpotPage;
     public const string Game5RulesUI = "UI/UIGame5RulesPage";
+    public const string Game5ProfileUI = "UI/UIGame5ProfilePage";
 
     public static string GetUIGame5RulesPage()
     {

@@ -7,7 +7,8 @@
 // placeholder-state.txt gives a filled field the state its prefab had: "Type.field inactive", "Type.field on" (a
 // Toggle), "Type.field child:NAME:Full.Type.Name" (a child holding that component); a field may have several lines.
 // The state of an array field is that of each of its items; "Type.field[i] state" is the state of item i alone, and
-// "name:NAME" gives an object the name it had in the prefab; "none" leaves a field empty, as the prefab had it.
+// "name:NAME" gives an object the name it had in the prefab, "parent:NAME" puts it under a child NAME of its holder
+// (its group in the prefab); "none" leaves a field empty, as the prefab had it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -60,6 +61,7 @@ namespace UnityEngine
                 }
                 if (state == "inactive" && go != null) go.SetActive(false);
                 if (state.StartsWith("name:") && go != null) go.name = state.Substring(5);
+                if (state.StartsWith("parent:") && go != null) go.transform.SetParent(Child(go.transform.parent.gameObject, state.Substring(7)).transform, false);
             }
         }
 

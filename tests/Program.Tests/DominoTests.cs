@@ -133,8 +133,10 @@ namespace Program.Tests
             Assert.Equal(0, Server.CoinOf(account));
         }
 
+        const string Profile = "UIRoot/UIGame5ProfilePage/";
+
         [Fact]
-        public void TappingAPlayerOpensItsInfoPanel()
+        public void TappingAPlayerOpensItsInfoPanelOnThe3DTableAndItsProfileOnThe2DTable()
         {
             SitDown(0, 50000);
             UnityPlayer.Click(Table + "mViewButton");
@@ -146,7 +148,13 @@ namespace Program.Tests
             StepUntil(() => UnityPlayer.Find("UIRoot/m_IxlaRioProfilePagePrefab") == null);
             UnityPlayer.Click(Table + "mViewButton");
             UnityPlayer.Click(Mine + "mHeadButton");
-            StepUntil(() => TextAt("UIRoot/m_IxlaRioProfilePagePrefab/Page/mChipsAll") == "Wallet: 10,000");
+            StepUntil(() => TextAt(Profile + "AllChipsGroup/mChipsAll") == "10,000");
+            Assert.Equal("20,000", TextAt(Profile + "ChipsGroup/mChips"));
+            UnityPlayer.Click(Profile + "mCloseButton");
+            StepUntil(() => UnityPlayer.Find(Profile) == null);
+            UnityPlayer.Click(Bot + "mHeadButton");
+            StepUntil(() => TextAt(Profile + "mNameText") == "Bot 3");
+            Assert.Null(UnityPlayer.Find(Profile + "AllChipsGroup"));
         }
 
         [Fact]
@@ -159,6 +167,9 @@ namespace Program.Tests
             UnityPlayer.Click(Table + "mHistoryButton");
             StepUntil(() => TextAt("UIRoot/m_IxlaRioHistoryPagePrefab/mHistoryText") != null && TextAt("UIRoot/m_IxlaRioHistoryPagePrefab/mHistoryText").Contains(account));
             Assert.Matches("^Round [0-9]+ starts", TextAt("UIRoot/m_IxlaRioHistoryPagePrefab/mHistoryText"));
+            Assert.Equal(new[] { "1:1", "2:2", "4:4", "5:5" }, Enumerable.Range(0, 4).Select(i => TextAt("UIRoot/m_IxlaRioHistoryPagePrefab/mResultItems/0/mPokerArray/" + i)));
+            Assert.Equal(new[] { "1:2", "1:3", "1:4", "1:6" }, Enumerable.Range(0, 4).Select(i => TextAt("UIRoot/m_IxlaRioHistoryPagePrefab/mResultItems/1/mPokerArray/" + i)));
+            Assert.Null(UnityPlayer.Find("UIRoot/m_IxlaRioHistoryPagePrefab/mResultItems/2"));
             UnityPlayer.Click("UIRoot/m_IxlaRioHistoryPagePrefab/mCloseButton");
             UnityPlayer.Click(Table + "mBackButton");
             StepUntil(() => UnityPlayer.Find("UIRoot/m_IxlaRioConfirmPagePrefab/mCancelButton") != null);

@@ -4,15 +4,21 @@ using UnityEngine.UI;
 namespace IxlaRio
 {
     /// <summary>The domino table's past rounds, asked for each time the page opens: each round's number and its
-    /// seats' dominoes, hand types and money after, newest first.</summary>
+    /// seats' dominoes, hand types and money after, newest first; the last round's dominoes also as result items
+    /// (one a seat that showed them).</summary>
     public class UIPointHistoryPage : MonoBehaviour
     {
         [SerializeField] private Text mHistoryText;
         [SerializeField] private Button mCloseButton;
+        [SerializeField] private Game5.UIGame5ResultItem[] mResultItems;
 
         public void SendHistoryPage()
         {
             mHistoryText.text = string.Empty;
+            foreach (Game5.UIGame5ResultItem item in mResultItems)
+            {
+                item.gameObject.SetActive(false);
+            }
             GlobalEventNotify.GetInstance().RemoveEvent(EventType.DominoHistory, OnHistory);
             GlobalEventNotify.GetInstance().AddEvent(EventType.DominoHistory, OnHistory);
             JokerPokerHandle.Send(RootForIxlaRio.GetInstance().mGameID, (int)DominoProto.CMDDomino.HISTORY, JsonUtility.ToJson(new DominoProto.CS_SUBS_HISTORY()));
@@ -35,6 +41,18 @@ namespace IxlaRio
                 }
             }
             mHistoryText.text = text;
+            if (history.rounds.Length == 0)
+            {
+                return;
+            }
+            int shown = 0;
+            foreach (DominoProto.CmpPlayer player in history.rounds[0].players)
+            {
+                if (player.handCards != null && player.handCards.Length > 0 && shown < mResultItems.Length)
+                {
+                    mResultItems[shown++].setData(player.handCards, player.winType);
+                }
+            }
         }
 
         private void OnEnable()

@@ -49,7 +49,7 @@ namespace IxlaRio
             }
         }
 
-        /// <summary>The player's info panel (the profile page of the table).</summary>
+        /// <summary>The player's profile (its money at the table; for the player, the wallet less those chips).</summary>
         private void OnHeadClick()
         {
             if (mMember == null)
@@ -57,11 +57,7 @@ namespace IxlaRio
                 return;
             }
             LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
-            GameObject page = UGUIHelper.AttachTo(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioProfilePagePrefab);
-            foreach (InfoDetailForIxlaRio info in page.GetComponentsInChildren<InfoDetailForIxlaRio>())
-            {
-                info.ShowInfo(mMember);
-            }
+            UIManager.OpenUI(UIManager.Game5ProfileUI, false).GetComponent<Game5.UIGame5ProfilePage>().setData(mMember);
         }
 
         public string GetUID()

@@ -96,7 +96,7 @@ namespace Game5
         public void hide()
         {
             mRootImage.rectTransform.DOLocalMoveX(718f, .3f).SetEase(Ease.OutQuad).OnComplete(()=> {
-                IxlaRio.UGUIHelper.Close(LMMonoSingleton<IxlaRio.UGUIHelper>.GetInstance().IxlaRioProfilePagePrefab);
+                UIManager.CloseUI(UIManager.Game5ProfileUI);
             });
         }
         //设置文本 的宽度
