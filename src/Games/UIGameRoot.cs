@@ -56,9 +56,6 @@ public class UIGameLogicRoot<T> : UIGameRoot<T> where T : UIGameRoot<T>
     }
 }
 
-/// <summary>Texas hold'em (game 4).</summary>
-public class UIGame4Root : UIGameRoot<UIGame4Root> { }
-
 /// <summary>Bandar Dadu rooms (games 8 to 11).</summary>
 public class UIGame8Root : UIGameRoot<UIGame8Root> { }
 public class UIGame9Root : UIGameRoot<UIGame9Root> { }
@@ -71,12 +68,6 @@ public class UIGame25Root : UIGameRoot<UIGame25Root> { }
 namespace Game12
 {
     public class UIGame12Root : UIGameLogicRoot<UIGame12Root> { }
-}
-
-namespace Evrolia
-{
-    /// <summary>Five Dragon (game 17).</summary>
-    public class UIGame17Root : UIGameLogicRoot<UIGame17Root> { }
 }
 
 namespace Game18

@@ -70,7 +70,12 @@ public partial class LobbyManager
             OnEnterGame13Room(reply.body);
             OnEnterGame30Room(reply.body);
             OnEnterGame14Room(reply.body);
+            OnEnterGame4Room(reply.body);
+            OnEnterGame21Room(reply.body);
+            OnEnterGame40Room(reply.body);
+            OnEnterGame6Room(reply.body);
             OnEnterGame5Room(reply.body);
+            OnEnterGame17Room(reply.body);
             return;
         }
         if (UIGame7Root.Instance != null)

@@ -34,17 +34,29 @@ public static class UIManager
     public const string Game14BuyInUI = "UI/UIGame14BuyIn";
     public const string Game14ProfileUI = "UI/Game14ProfilePage";
     public const string Game14OptionsUI = "UI/UIGame14Options";
+    public const string Game4RoomUI = "UI/UIRoomPage";
+    public const string Game4TableUI = "UI/UIGame4Root";
+    public const string Game4HistoryUI = "UI/UIHistoryPage";
+    public const string Game4JackpotUI = "UI/UIGame4JackpotPage";
+    public const string Game4ProfileUI = "UI/UIGame4ProfilePage";
+    public const string Game21TableUI = "UI/UIGame21Root";
+    public const string LotteryUI = "UI/UILotteryLiveInit";
+    public const string Game40TableUI = "UI/UIGame40Root";
+    public const string LotteryDetailsUI = "UI/UILotteryDetailsPage";
+    public const string SevenRoomUI = "UI/UIRoomSevenPage";
+    public const string Game6TableUI = "UI/UIGame6Root";
     public const string DominoHallUI = "UI/UIIxlaRioHallPage";
     public const string DominoTableUI = "UI/RootForIxlaRio";
     public const string UIGame5WinJackpotPage = "UI/UIGame5WinJackpotPage";
     public const string UIGame5WinJackpotAutoClosePage = UIGame5WinJackpotPage;
     public const string Game5RulesUI = "UI/UIGame5RulesPage";
     public const string Game5ProfileUI = "UI/UIGame5ProfilePage";
-
-    public static string GetUIGame5RulesPage()
-    {
-        return Game5RulesUI;
-    }
+    public const string SlotMachineUI = "UI/UIRoomSlotMachine";
+    public const string RoomDragonNewUI = "UI/UIRoomDragonNewPage";
+    public const string Game17TableUI = "UI/UIGame17NewRoot";
+    public const string Game17RuleUI = "UI/UIGame17NewRulePage";
+    public const string Game17GambleUI = "UI/UIGame17NewGamble";
+    public const string Game17SelectDragonUI = "UI/UIGame17NewChoiceDragonPage";
     public const string Game8RuleUI = "UI/UIGame8Rule";
     public const string Game10RuleUI = "UI/UIGame10Rule";
     public const string BankUI = "UI/UIBankPage";
@@ -61,6 +73,11 @@ public static class UIManager
 
     static readonly List<KeyValuePair<string, GameObject>> mOpenPages = new List<KeyValuePair<string, GameObject>>();
     static GameObject mUIRoot;
+
+    public static string GetUIGame5RulesPage()
+    {
+        return Game5RulesUI;
+    }
 
     public static string GetTipsUI()
     {

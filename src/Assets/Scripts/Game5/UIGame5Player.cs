@@ -481,7 +481,7 @@ namespace Game5
         private void OnSitdownBtnClick()
         {
             SC_CMD_ROOM_ENTER_body data = LobbyManager.GetInstance().GetRoomEnterBody();
-            FixRoomTexasInfo info = JsonUtility.FromJson<FixRoomTexasInfo>(data.roomInfo.fixRoomPrivate);
+            DominoProto.FixRoomTexasInfo info = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(data.roomInfo.fixRoomPrivate);
             if (LoginManager.GetInstance().GetAccountBaseInfo().coin < info.minGold)
             {
                 RootForIxlaRio.GetInstance().ShowTips(LocManager.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));

@@ -299,7 +299,7 @@ namespace IxlaRio
         {
             // 判断玩家金币是否足够
             SC_CMD_ROOM_ENTER_body roomInfo = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
-            FixRoomTexasInfo data = JsonUtility.FromJson<FixRoomTexasInfo>(roomInfo.roomInfo.fixRoomPrivate);
+            DominoProto.FixRoomTexasInfo data = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(roomInfo.roomInfo.fixRoomPrivate);
             long cur = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
             if (cur < data.minGold)
             {
