@@ -10,8 +10,8 @@
 // flop, turn and river are shown; the hand ends when one player is left or at the showdown, where the pot goes to a
 // player still in by the stand-in's draw (TexasNextWinner sets it). The winner's hand is named (high card ... royal
 // flush) from its cards. Every change goes to everyone at the table as 1 (the table, each with its own cards), the
-// end as 4 (the result); a refused request gets 7 with the reason. Each room keeps its hands (cmd 49: the room the
-// player is in, as each player saw them). The jackpot's multipliers ride with the room's info.
+// end as 4 (the result); a refused request gets 7 with the reason. Each room keeps its hands (cmd 49: those the
+// player sat in at the room the player is in, as the player saw them). The jackpot's multipliers ride with the room's info.
 // Cards: 1-13 diamonds, 17-29 hearts, 33-45 clubs, 49-61 spades (1 the ace, 2-13 two to king).
 using System;
 using System.Collections.Generic;
@@ -67,15 +67,15 @@ namespace GameServer
             public List<int> Board = new List<int>();
             public int[] Drawn = new int[0]; // the hand's five board cards, shown street by street
             public long Pot, CurrentBet, MinRaise;
-            public int LastChair = -1, LastBet;
-            public long LastJetton;
-            public DateTime Deadline = DateTime.MaxValue, TurnStart, NextHand = DateTime.MaxValue;
+            public DateTime Deadline = DateTime.MaxValue, NextHand = DateTime.MaxValue;
+            public DateTime? Ended; // the last hand's end: the next starts TexasResultSeconds later
         }
 
         // A hand of a room's history: its seats as they ended.
         private class TexasHand
         {
             public int Id, Button, Time;
+            public bool Showdown;
             public int[] Board;
             public List<(int chair, string id, string name, string icon, int[] hole, long win, int bet, bool played)> Seats =
                 new List<(int, string, string, string, int[], long, int, bool)>();
@@ -236,7 +236,6 @@ namespace GameServer
             t.Seats[bbChair].Bet = TexasBigBlind;
             t.CurrentBet = bb;
             t.MinRaise = bb;
-            t.LastChair = bbChair; t.LastBet = TexasBigBlind; t.LastJetton = bb;
             TexasTurn(t, TexasNextChair(t, bbChair, s => s.In && s.Jetton > 0));
         }
 
@@ -262,8 +261,7 @@ namespace GameServer
         private void TexasTurn(TexasTable t, int chair)
         {
             t.Cur = chair;
-            t.TurnStart = DateTime.UtcNow;
-            t.Deadline = chair < 0 ? DateTime.MaxValue : t.TurnStart.AddSeconds(t.Seats[chair].Robot ? TexasRobotSeconds : TexasTurnSeconds);
+            t.Deadline = chair < 0 ? DateTime.MaxValue : DateTime.UtcNow.AddSeconds(t.Seats[chair].Robot ? TexasRobotSeconds : TexasTurnSeconds);
         }
 
         // A bet of the chair whose turn it is; null when taken, else why not.
@@ -304,7 +302,6 @@ namespace GameServer
             }
             s.Bet = bet == TexasCall && s.Jetton == 0 ? TexasAllIn : bet;
             s.Acted = true;
-            t.LastChair = chair; t.LastBet = s.Bet; t.LastJetton = s.TurnBet;
             TexasAdvance(t, pushes);
             return null;
         }
@@ -374,13 +371,13 @@ namespace GameServer
             foreach (TexasSeat s in t.Seats.Where(s => s != null && s.Playing)) { t.Pot += s.TurnBet; s.TurnBet = 0; }
             long pot = t.Pot;
             winner.Jetton += pot;
-            int winChair = Array.IndexOf(t.Seats, winner);
             JsonArray cmp = new JsonArray();
             int[] keyCards = null;
             int winType = 0;
             foreach (TexasSeat s in new[] { winner }.Concat(showdown ? inHand.Where(s => s != winner) : new TexasSeat[0]))
             {
-                (int type, int[] key) = TexasKind(s.Hole.Concat(t.Board).ToArray());
+                // without a showdown no hole card is shown: the hand is named from the board alone
+                (int type, int[] key) = TexasKind((showdown ? s.Hole : new int[0]).Concat(t.Board).ToArray());
                 if (s == winner) { keyCards = key; winType = type; }
                 cmp.Add(new JsonObject
                 {
@@ -388,7 +385,7 @@ namespace GameServer
                     ["holeCards"] = TexasCards(showdown ? s.Hole : new int[0]), ["winJetton"] = s == winner ? pot : 0,
                 });
             }
-            TexasHand hand = new TexasHand { Id = t.HandId, Button = t.Button, Board = t.Board.ToArray(), Time = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+            TexasHand hand = new TexasHand { Id = t.HandId, Button = t.Button, Showdown = showdown, Board = t.Board.ToArray(), Time = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
             for (int i = 0; i < t.Seats.Length; i++)
             {
                 TexasSeat s = t.Seats[i];
@@ -400,9 +397,9 @@ namespace GameServer
             {
                 ["potRes"] = new JsonObject
                 {
-                    ["CmpPlayerList"] = cmp, ["ShowKeyCard"] = TexasCards(keyCards), ["winNoticeType"] = winType, ["potJetton"] = pot,
+                    ["CmpPlayerList"] = cmp, ["ShowKeyCard"] = TexasCards(keyCards), ["winNoticeType"] = winType,
                 },
-                ["winChair"] = winChair, ["winName"] = winner.Name, ["members"] = TexasMembers(t), ["publicCards"] = TexasCards(t.Board.ToArray()),
+                ["winName"] = winner.Name, ["members"] = TexasMembers(t), ["publicCards"] = TexasCards(t.Board.ToArray()),
             };
             t.State = 0;
             t.Pot = 0;
@@ -410,15 +407,17 @@ namespace GameServer
             foreach (TexasSeat s in t.Seats.Where(s => s != null)) { s.Playing = false; s.Bet = 0; s.HandBet = 0; s.Acted = false; }
             for (int i = 0; i < t.Seats.Length; i++)
                 if (t.Seats[i] != null && t.Seats[i].Robot && t.Seats[i].Jetton < TexasBigBlindOf(t.Room)) t.Seats[i].Jetton = 100 * TexasBigBlindOf(t.Room);
-            t.NextHand = DateTime.UtcNow.AddSeconds(TexasResultSeconds);
+            t.Ended = DateTime.UtcNow;
             t.Seq++;
             foreach (Connection w in t.Watchers) pushes.Add((w, GameMessage(TexasId, 4, result.DeepClone().AsObject())));
         }
 
         // The kind of the best hand in the cards (1 high card, 2 pair, 3 two pair, 4 three of a kind, 5 straight,
-        // 6 flush, 7 full house, 8 four of a kind, 9 straight flush, 10 royal flush) and the cards that make it.
+        // 6 flush, 7 full house, 8 four of a kind, 9 straight flush, 10 royal flush; 0 no cards) and the cards that
+        // make it.
         private static (int type, int[] key) TexasKind(int[] cards)
         {
+            if (cards.Length == 0) return (0, new int[0]);
             int Rank(int c) => c % 16 == 1 ? 14 : c % 16;
             int[] Straight(IEnumerable<int> cs)
             {
@@ -468,8 +467,11 @@ namespace GameServer
                 t.Seats[chair] = null;
                 if (t.Seats.All(x => x == null || x.Robot))
                 {
+                    // no player left: the table starts afresh (the server's players go, the button with them)
                     t.Seats = new TexasSeat[t.Seats.Length];
+                    t.Button = -1;
                     t.State = 0;
+                    t.Ended = null;
                     TexasTurn(t, -1);
                     t.NextHand = DateTime.MaxValue;
                 }
@@ -483,7 +485,12 @@ namespace GameServer
         {
             if (listener == null)
             {
-                texasTimer?.Dispose();
+                // the server stopped: the tables wait; entering one after a restart starts the timer again
+                lock (texasGate)
+                {
+                    texasTimer?.Dispose();
+                    texasTimer = null;
+                }
                 return;
             }
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
@@ -495,9 +502,10 @@ namespace GameServer
                     {
                         foreach (Connection gone in t.Watchers.Where(w => w.Loop != null && w.Loop.IsCompleted).ToList())
                             TexasLeave(t, gone, Array.FindIndex(t.Seats, s => s != null && s.Connection == gone), pushes);
-                        if (t.State == 0 && DateTime.UtcNow >= t.NextHand)
+                        if (t.State == 0 && (DateTime.UtcNow >= t.NextHand || (t.Ended != null && DateTime.UtcNow >= t.Ended.Value.AddSeconds(TexasResultSeconds))))
                         {
                             t.NextHand = DateTime.MaxValue;
+                            t.Ended = null;
                             if (t.Seats.Count(s => s != null && s.Jetton >= TexasBigBlindOf(t.Room)) >= 2)
                             {
                                 TexasStart(t);
@@ -541,12 +549,12 @@ namespace GameServer
             int remain = t.Cur < 0 ? 0 : (int)Math.Ceiling(Math.Max(0, (t.Deadline - DateTime.UtcNow).TotalSeconds));
             return new JsonObject
             {
-                ["roomId"] = t.Room.Id, ["state"] = t.State, ["handId"] = t.HandId, ["maxPlayer"] = t.Seats.Length, ["members"] = TexasMembers(t),
+                ["state"] = t.State, ["handId"] = t.HandId, ["maxPlayer"] = t.Seats.Length, ["members"] = TexasMembers(t),
                 ["button"] = t.Button, ["curChair"] = t.Cur, ["turnSeconds"] = (int)Math.Ceiling(TexasTurnSeconds), ["turnRemain"] = remain,
                 ["pot"] = t.Pot + t.Seats.Where(s => s != null).Sum(s => s.TurnBet), ["publicCards"] = TexasCards(t.Board),
                 ["myChair"] = mine, ["myCards"] = TexasCards(me != null && me.Playing ? me.Hole : new int[0]),
                 ["toCall"] = me == null ? 0 : Math.Min(me.Jetton, Math.Max(0, t.CurrentBet - me.TurnBet)), ["minRaise"] = t.MinRaise,
-                ["lastChair"] = t.LastChair, ["lastBetState"] = t.LastBet, ["lastJetton"] = t.LastJetton, ["seq"] = t.Seq,
+                ["seq"] = t.Seq,
             };
         }
 
@@ -557,22 +565,24 @@ namespace GameServer
             foreach (Connection w in t.Watchers) pushes.Add((w, GameMessage(TexasId, 1, TexasStatus(t, w))));
         }
 
-        // The hands of the room the player is in, as the player saw them (oldest first, the last 20).
+        // The hands the player sat in at the room the player is in, as the player saw them (oldest first, the last 20):
+        // the player's own cards, and the others' shown at a showdown.
         private JsonArray TexasHistory(Connection c)
         {
             Account a = c.Account;
             JsonArray hands = new JsonArray();
             if (a == null || a.InGameId != TexasId || !texasHistory.TryGetValue(a.InRoomId, out List<TexasHand> list)) return hands;
             GameRoom room = GameRooms.First(r => r.GameId == TexasId && r.Id == a.InRoomId);
-            foreach (TexasHand h in list.Skip(Math.Max(0, list.Count - 20)))
+            List<TexasHand> mine = list.Where(h => h.Seats.Any(s => s.id == a.Id)).ToList();
+            foreach (TexasHand h in mine.Skip(Math.Max(0, mine.Count - 20)))
             {
-                int self = h.Seats.Where(s => s.id == a.Id).Select(s => s.chair).DefaultIfEmpty(0).First();
+                int self = h.Seats.First(s => s.id == a.Id).chair;
                 JsonArray mem = new JsonArray();
                 foreach (var s in h.Seats)
                 {
                     mem.Add(new JsonObject
                     {
-                        ["iChairId"] = s.chair, ["name"] = s.name, ["icon"] = s.icon, ["handCards"] = TexasCards(s.id == a.Id || s.bet != TexasFold ? s.hole : new int[0]),
+                        ["iChairId"] = s.chair, ["name"] = s.name, ["icon"] = s.icon, ["handCards"] = TexasCards(s.id == a.Id || (h.Showdown && s.bet != TexasFold) ? s.hole : new int[0]),
                         ["winJetton"] = s.win, ["feeJetton"] = 0, ["betState"] = s.bet == TexasFold ? 1 : 0, ["bIsSet"] = true, ["bIsPlay"] = s.played,
                     });
                 }
