@@ -59,6 +59,8 @@ namespace Program.Tests
         {
             string account = SitDown(0);
             Assert.Equal("20,000", TextAt(Mine + "mCoinText"));
+            Assert.Equal("m_HuanpiTableDomino5", UnityPlayer.Find(Table + "mTableImage").GetComponent<Image>().sprite.name);
+            Assert.Equal("m_HuanpiBgDomino", UnityPlayer.Find(Table + "mBgImage").GetComponent<Image>().sprite.name);
             Assert.Equal(80000, Server.CoinOf(account));
             Assert.Equal("Waiting for the next round.", TextAt(Table + "mStateText"));
         }
@@ -74,6 +76,7 @@ namespace Program.Tests
         {
             string account = SitDown(1);
             StartRound(Twins, Points);
+            Assert.Equal("m_HuanpiTableDomino7", UnityPlayer.Find(Table + "mTableImage").GetComponent<Image>().sprite.name);
             Assert.Equal("100", TextAt(Mine + "mBetText"));
             Assert.Equal("100", TextAt(Bot + "mBetText"));
             Assert.Equal("200", TextAt(Table + "mTableJackPotText"));

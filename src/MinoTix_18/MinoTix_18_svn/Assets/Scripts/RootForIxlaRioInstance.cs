@@ -56,6 +56,8 @@ public partial class RootForIxlaRio : MonoBehaviour
     [SerializeField] private Button mBetButton;
     [SerializeField] private Button mAllInButton;
     [SerializeField] private GameObject mOperateRoot;
+    [SerializeField] private Image mBgImage;
+    [SerializeField] private Image mTableImage;
     [SerializeField] private Text mTableJackPotText;
     [SerializeField] private Text mJackpotText;
     [SerializeField] private Text mCheckCardTimeText;
@@ -194,8 +196,8 @@ public partial class RootForIxlaRio : MonoBehaviour
         mAllInButton.onClick.RemoveListener(OnButtton_BtnAllIn);
     }
 
-    /// <summary>The table of the room just entered: its seats (5 or 7) on both tables, all empty until the server
-    /// sends them; the 2D table shows first.</summary>
+    /// <summary>The table of the room just entered: the re-skin's background and table (of 5 or 7 seats), its seats on
+    /// both tables, all empty until the server sends them; the 2D table shows first.</summary>
     public void MyStart()
     {
         ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
@@ -206,6 +208,9 @@ public partial class RootForIxlaRio : MonoBehaviour
         mIsSitDown = false;
         LMMonoSingleton<LobbyManager>.GetInstance().SetMeChr(-1);
         m_3DController.Init(mRoomInfo.maxPlayer);
+        Sprite[] skin = LMMonoSingleton<Boot>.GetInstance().GetHuanpiSpriteObj(DominoGame.GameId);
+        mBgImage.sprite = skin[(int)Boot.subIndex.bgImg];
+        mTableImage.sprite = skin[mRoomInfo.maxPlayer == 7 ? (int)Boot.subIndex.table1Img : (int)Boot.subIndex.table0Img];
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
             mGamePlayerList[i].bnug(EnPlayerMode.enPlayerMode_Watch, i < mRoomInfo.maxPlayer);
