@@ -47,6 +47,10 @@ public static class UIManager
     public const string Game6TableUI = "UI/UIGame6Root";
     public const string DominoHallUI = "UI/UIIxlaRioHallPage";
     public const string DominoTableUI = "UI/RootForIxlaRio";
+    public const string UIGame5WinJackpotPage = "UI/UIGame5WinJackpotPage";
+    public const string UIGame5WinJackpotAutoClosePage = UIGame5WinJackpotPage;
+    public const string Game5RulesUI = "UI/UIGame5RulesPage";
+    public const string Game5ProfileUI = "UI/UIGame5ProfilePage";
     public const string SlotMachineUI = "UI/UIRoomSlotMachine";
     public const string RoomDragonNewUI = "UI/UIRoomDragonNewPage";
     public const string Game17TableUI = "UI/UIGame17NewRoot";
@@ -69,6 +73,11 @@ public static class UIManager
 
     static readonly List<KeyValuePair<string, GameObject>> mOpenPages = new List<KeyValuePair<string, GameObject>>();
     static GameObject mUIRoot;
+
+    public static string GetUIGame5RulesPage()
+    {
+        return Game5RulesUI;
+    }
 
     public static string GetTipsUI()
     {

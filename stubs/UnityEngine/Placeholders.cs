@@ -9,7 +9,8 @@
 // "component:Full.Type.Name" (the object itself holds that component). The state of an array field is that of each
 // of its items; "Type.field[2] ..." is the state of its item 2 alone (after the field's own); "name:A,B,..." names
 // the items in turn and "field:NAME=A,B,..." sets a plain serialized field (string, number, bool) of each item's
-// component in turn.
+// component in turn; "parent:NAME" puts the object under a child NAME of its holder (its group in the prefab), and
+// "none" leaves a field empty, as the prefab had it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -67,6 +68,7 @@ namespace UnityEngine
                     go.GetComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).First(t => t != null));
                 }
                 if (state.StartsWith("name:") && go != null && index < state.Split(',').Length) go.name = state.Substring(5).Split(',')[index];
+                if (state.StartsWith("parent:") && go != null) go.transform.SetParent(Child(go.transform.parent.gameObject, state.Substring(7)).transform, false);
                 if (state.StartsWith("field:") && value != null)
                 {
                     var parts = state.Substring(6).Split('=');
@@ -116,7 +118,7 @@ namespace UnityEngine
                             for (int i = 0; i < n; i++) list.Add(Make(ft.GetGenericArguments()[0], holder != host ? i.ToString() : f.Name + "[" + i + "]", holder, chain));
                             f.SetValue(target, list);
                         }
-                        else if (Fillable(ft))
+                        else if (Fillable(ft) && !(Lookup(states ??= Read("placeholder-state.txt"), type, f.Name) ?? "").Split(' ').Contains("none"))
                         {
                             var value = Make(ft, f.Name, host, chain);
                             f.SetValue(target, value);

@@ -24,6 +24,8 @@ public partial class RootForIxlaRio : MonoBehaviour
     public const string CHECK_CARD_KEY_TIME = "{TIME}";
     public const string MOVEHIS_KEY_GAMENUM = "{NUM}";
     public const string MOVEHIS_KEY_NAME = "{NAME}";
+    /// <summary>Seconds the jackpot win shows (its count-up takes two less).</summary>
+    public const float JACKPOT_SHOW_TIME = 5f;
 
     /// <summary>Which of the 3D table's seven places are used by a table of each size (row: seats; 1: used).</summary>
     public static int[,] mSetOpenSet = new int[8, 7]
@@ -47,12 +49,15 @@ public partial class RootForIxlaRio : MonoBehaviour
     [SerializeField] private Button mHistoryButton;
     [SerializeField] private Button mChatButton;
     [SerializeField] private Button mViewButton;
+    [SerializeField] private Button mRuleButton;
     [SerializeField] private Button mFoldButton;
     [SerializeField] private Button mCheckButton;
     [SerializeField] private Button mCallButton;
     [SerializeField] private Button mBetButton;
     [SerializeField] private Button mAllInButton;
     [SerializeField] private GameObject mOperateRoot;
+    [SerializeField] private Image mBgImage;
+    [SerializeField] private Image mTableImage;
     [SerializeField] private Text mTableJackPotText;
     [SerializeField] private Text mJackpotText;
     [SerializeField] private Text mCheckCardTimeText;
@@ -169,6 +174,7 @@ public partial class RootForIxlaRio : MonoBehaviour
         mHistoryButton.onClick.AddListener(OnButtton_BtnHistory);
         mChatButton.onClick.AddListener(OnButtton_BtnContectMe);
         mViewButton.onClick.AddListener(OnButtton_BtnView);
+        mRuleButton.onClick.AddListener(OnButtton_BtnRule);
         mFoldButton.onClick.AddListener(OnButtton_BtnFold);
         mCheckButton.onClick.AddListener(OnButtton_BtnCheck);
         mCallButton.onClick.AddListener(OnButtton_BtnCall);
@@ -182,6 +188,7 @@ public partial class RootForIxlaRio : MonoBehaviour
         mHistoryButton.onClick.RemoveListener(OnButtton_BtnHistory);
         mChatButton.onClick.RemoveListener(OnButtton_BtnContectMe);
         mViewButton.onClick.RemoveListener(OnButtton_BtnView);
+        mRuleButton.onClick.RemoveListener(OnButtton_BtnRule);
         mFoldButton.onClick.RemoveListener(OnButtton_BtnFold);
         mCheckButton.onClick.RemoveListener(OnButtton_BtnCheck);
         mCallButton.onClick.RemoveListener(OnButtton_BtnCall);
@@ -189,8 +196,8 @@ public partial class RootForIxlaRio : MonoBehaviour
         mAllInButton.onClick.RemoveListener(OnButtton_BtnAllIn);
     }
 
-    /// <summary>The table of the room just entered: its seats (5 or 7) on both tables, all empty until the server
-    /// sends them; the 2D table shows first.</summary>
+    /// <summary>The table of the room just entered: the re-skin's background and table (of 5 or 7 seats), its seats on
+    /// both tables, all empty until the server sends them; the 2D table shows first.</summary>
     public void MyStart()
     {
         ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
@@ -201,6 +208,9 @@ public partial class RootForIxlaRio : MonoBehaviour
         mIsSitDown = false;
         LMMonoSingleton<LobbyManager>.GetInstance().SetMeChr(-1);
         m_3DController.Init(mRoomInfo.maxPlayer);
+        Sprite[] skin = LMMonoSingleton<Boot>.GetInstance().GetHuanpiSpriteObj(DominoGame.GameId);
+        mBgImage.sprite = skin[(int)Boot.subIndex.bgImg];
+        mTableImage.sprite = skin[mRoomInfo.maxPlayer == 7 ? (int)Boot.subIndex.table1Img : (int)Boot.subIndex.table0Img];
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
             mGamePlayerList[i].bnug(EnPlayerMode.enPlayerMode_Watch, i < mRoomInfo.maxPlayer);
@@ -537,6 +547,13 @@ public partial class RootForIxlaRio : MonoBehaviour
         m_3DController.SetAllPlayerState(show3D ? EnPlayerMode.enPlayerMode_Game : EnPlayerMode.enPlayerMode_Watch);
     }
 
+    /// <summary>The rules (four pages).</summary>
+    private void OnButtton_BtnRule()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
+        UIManager.OpenUI(UIManager.GetUIGame5RulesPage(), false);
+    }
+
     private void OnButtton_BtnFold()
     {
         SendBet(EnBetState.enTPBetState_FOLD, 0);
@@ -610,6 +627,10 @@ public partial class RootForIxlaRio : MonoBehaviour
                     m_3DController.OpenCards(cmp.CharId, cmp.handCards);
                 }
                 MoveHistoryPlayerResult(cmp.name, cmp.handCards, cmp.winType);
+                if (cmp.CharId == mMyChair && cmp.jackpotJetton > 0)
+                {
+                    UIManager.OpenUI(UIManager.UIGame5WinJackpotPage, false).GetComponent<UIGame5WinJackpotPage>().ShowJackpot((int)cmp.jackpotJetton, JACKPOT_SHOW_TIME);
+                }
             }
         }
         mTablePKGo.SetActive(true);
