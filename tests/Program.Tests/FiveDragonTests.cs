@@ -1,4 +1,8 @@
+using System;
 using System.Linq;
+using System.Net.WebSockets;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -245,6 +249,70 @@ namespace Program.Tests
             StepUntil(() => UnityPlayer.Find(Table) == null);
             StepUntil(() => TextAt(Rooms + "m_RoomItems/3/m_PlayBtnText") == "PLAY");
             Assert.NotNull(UnityPlayer.Find("UIRoot/UIRoomSlotMachine"));
+        }
+
+        /// <summary>Another player's client: logged in and seated in a room (by the server's protocol, no pages).</summary>
+        static ClientWebSocket OtherPlayerIn(string roomId, string account)
+        {
+            Server.AddAccount(account, "pw", 5000);
+            ClientWebSocket socket = new ClientWebSocket();
+            socket.ConnectAsync(new Uri("ws://127.0.0.1:" + Server.Port + "/"), CancellationToken.None).Wait(5000);
+            SendRaw(socket, "{\"cmd\":1,\"body\":{\"account\":\"" + account + "\",\"password\":\"pw\",\"version\":999}}");
+            SendRaw(socket, "{\"cmd\":41,\"body\":{\"gameid\":\"17\",\"roomid\":\"" + roomId + "\"}}");
+            for (int i = 0; i < 50 && !Server.ReceivedSnapshot().Any(r => r.Contains("\"roomid\":\"" + roomId + "\"") && r.Contains("\"cmd\":41")); i++)
+                Thread.Sleep(20);
+            Thread.Sleep(100);
+            return socket;
+        }
+
+        static void SendRaw(ClientWebSocket socket, string text)
+        {
+            socket.SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(text)), WebSocketMessageType.Text, true, CancellationToken.None).Wait(5000);
+        }
+
+        /// <summary>A room in play lists its player and VIEW; entering it watches: no spin for the watcher, and the
+        /// player's spins show on the watcher's reels.</summary>
+        [Fact]
+        public void ViewWatchesAnotherPlayersRoom()
+        {
+            string other = "fd" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (ClientWebSocket socket = OtherPlayerIn("1705", other))
+            {
+                LogInNewAccount(1000);
+                OpenSlotRoom();
+                OpenRoomList();
+                Assert.Equal("VIEW", TextAt(Rooms + "m_RoomItems/4/m_PlayBtnText"));
+                Assert.Equal(other, TextAt(Rooms + "m_RoomItems/4/m_NickNameText"));
+                UnityPlayer.Click(Rooms + "m_RoomItems/4/m_PlayButton");
+                StepUntil(() => TextAt(Table + "m_PlayerInfoScp/m_StatusText") == "VIEW");
+                Assert.Equal(other, TextAt(Table + "m_PlayerInfoScp/m_NameText"));
+                Assert.False(UnityPlayer.Find(Buttons + "m_SpinButtonH").GetComponent<Button>().enabled);
+
+                Server.FiveDragonNextReels = ThreeAces;
+                SendRaw(socket, "{\"cmd\":9,\"gameid\":\"17\",\"subcmd\":1,\"data\":\"{\\\"LineCount\\\":25,\\\"iBet\\\":10}\"}");
+                StepSlowlyUntil(() => Cell(6) == "Ace" && TextAt(Table + "m_GameTextScp/m_WinText") == "10");
+                Assert.Equal(4985, Server.CoinOf(other));
+            }
+        }
+
+        /// <summary>The wild stands in for the ace on a line; a spin the wallet cannot pay is refused with a tip, and
+        /// no request goes.</summary>
+        [Fact]
+        public void WildStandsInAndAShortWalletRefusesTheSpin()
+        {
+            string account = EnterTable(2, 30);
+            int[] wildLine = (int[])ThreeAces.Clone();
+            wildLine[6] = 9;
+            Spin(wildLine);
+            Assert.Equal("Wild", Cell(6));
+            Assert.Equal("10", TextAt(Table + "m_GameTextScp/m_WinText"));
+            Assert.Equal(15, Server.CoinOf(account));
+
+            int spins = Server.ReceivedSnapshot().Count(r => r.Contains("\"gameid\":\"17\",\"subcmd\":1,"));
+            UnityPlayer.Click(Buttons + "m_SpinButtonH");
+            StepUntil(() => TextAt("UIRoot/UITipsPage/mContentText") == "Not enough coins for this bet.");
+            Assert.Equal(spins, Server.ReceivedSnapshot().Count(r => r.Contains("\"gameid\":\"17\",\"subcmd\":1,")));
+            Assert.Equal(15, Server.CoinOf(account));
         }
     }
 }
