@@ -120,8 +120,11 @@ namespace GameServer
                 {
                     t.Player = c;
                     t.Seq = 0;
+                    t.Bet = FiveDragonBets[0];
                     t.LastWin = 0;
                     t.Gamble = -1;
+                    t.SelectDragon = false;
+                    t.FreeTotal = t.FreeUsed = 0;
                     lock (c.Account) { c.Account.InGameId = room.GameId; c.Account.InRoomId = room.Id; }
                 }
                 else if (t.Player != c) t.Watchers.Add(c);

@@ -109,6 +109,15 @@ namespace Program.Tests
             string account = LogInNewAccount(coins);
             OpenSlotRoom();
             OpenRoomList();
+            // a player of an earlier test may still hold the room until the server sees the connection close
+            StepUntil(() =>
+            {
+                if (TextAt(Rooms + "m_RoomItems/" + item + "/m_PlayBtnText") == "PLAY") return true;
+                UnityPlayer.Find(Rooms).SetActive(false);
+                UnityPlayer.Find("UIRoot/UIRoomDragonNewPage").SetActive(true);
+                Thread.Sleep(50);
+                return false;
+            });
             UnityPlayer.Click(Rooms + "m_RoomItems/" + item + "/m_PlayButton");
             StepUntil(() => TextAt(Table + "m_PlayerInfoScp/m_StatusText") == "PLAY");
             return account;
