@@ -60,6 +60,13 @@ namespace Program.Tests
             UnityPlayer.Click(Pages + "m_LeftPageButton");
             UnityPlayer.Click(Pages + "m_LeftPageButton");
             Assert.Equal(0, CurrentPage());
+
+            // a touch on the current page opens its game by id: Birds Party (21), the fifth game
+            UnityPlayer.Click(Pages + "Content/4/m_TouchButton");
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click(Pages + "Content/4/m_TouchButton");
+            Assert.NotNull(UnityPlayer.Find("UIRoot/UIRoomBirdsPartyPage"));
+            Assert.Null(UnityPlayer.Find(Slots + "m_GameListRoot"));
         }
     
         /// <summary>Five Dragon's page in the slot room opens its room list (free rooms to play); back returns to
