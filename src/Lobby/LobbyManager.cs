@@ -38,6 +38,11 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         InitGame7();
         InitGame30();
         InitGame14();
+        InitGame4();
+        InitGame21();
+        InitGame40();
+        InitGame6();
+        InitGame5();
         InitGame17();
     }
 

@@ -82,8 +82,13 @@ namespace GameServer
         // Answers a game request; false for any other cmd.
         private bool HandleGame(Connection c, int cmd, JsonObject msg, List<JsonObject> replies)
         {
+            if (HandleLottery(c, cmd, msg, replies)) return true;
             if (HandleJokerPoker(c, cmd, msg, replies)) return true;
             if (HandleBigTwo(c, cmd, msg, replies)) return true;
+            if (HandleTexas(c, cmd, msg, replies)) return true;
+            if (HandleBirdsParty(c, cmd, msg, replies)) return true;
+            if (HandleSevenPoker(c, cmd, msg, replies)) return true;
+            if (HandleDomino(c, cmd, msg, replies)) return true;
             if (HandleFiveDragon(c, cmd, msg, replies)) return true;
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
             bool handled = true;
@@ -170,6 +175,7 @@ namespace GameServer
             }
             if (JokerSit(c, room, reply, replies)) return;
             if (BigTwoEnter(c, room, reply, replies)) return;
+            if (TexasEnter(c, room, reply, replies)) return;
             if (FiveDragonEnter(c, room, reply, replies)) return;
             RouletteTable old = FindTable(c, out RoulettePlayer player);
             if (old != null && old.Room != room)

@@ -46,7 +46,8 @@ public partial class UIWhirlScp
         }
     }
 
-    private void Update()
+    /// <summary>Called from the page's Update each frame.</summary>
+    private void UpdateDispState()
     {
         WhirlDispState state = Screen.height > Screen.width ? WhirlDispState.Vertical : WhirlDispState.Horizontal;
         if (state != _state)

@@ -35,25 +35,6 @@ namespace Game17New
     }
 }
 
-namespace Dragons5Proto
-{
-    /// <summary>A table message as the room keeps the last one (TableInfo.lastSubMessage): the game, its sub-command
-    /// and the message's JSON.</summary>
-    [Serializable]
-    public class SC_CMD_GAME_MESSAGE
-    {
-        [Serializable]
-        public class Body
-        {
-            public string privatedata;
-        }
-
-        public string gameid;
-        public int subcmd;
-        public Body body;
-    }
-}
-
 namespace ClientProto
 {
     /// <summary>The kinds of table message (GameOptMessage.optType): their sub-commands.</summary>
