@@ -61,12 +61,11 @@ namespace Program.Tests
             UnityPlayer.Click(Pages + "m_LeftPageButton");
             Assert.Equal(0, CurrentPage());
 
-            // a touch on the current page opens its game by id: Birds Party (21), the fifth game
+            // a touch on the current page opens its game by id: Birds Party (21), the fifth game, enters its room
             UnityPlayer.Click(Pages + "Content/4/m_TouchButton");
             UnityPlayer.Step(0.5f);
             UnityPlayer.Click(Pages + "Content/4/m_TouchButton");
-            Assert.NotNull(UnityPlayer.Find("UIRoot/UIRoomBirdsPartyPage"));
-            Assert.Null(UnityPlayer.Find(Slots + "m_GameListRoot"));
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIGame21Root") != null);
         }
     
         /// <summary>Five Dragon's page in the slot room opens its room list (free rooms to play); back returns to

@@ -547,7 +547,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _birdpartyPageGo = UIManager.OpenUI(Utility.ROOM_BIRD_PARTY, false);
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterGame21();
         }
 
         return _birdpartyPageGo != null && _birdpartyPageGo.activeSelf == rst;
