@@ -100,7 +100,6 @@ public class UILobby : MonoBehaviour
 
     public void PlayGame(string gameId)
     {
-        if (gameId == LobbyManager.Game21Id) { LMMonoSingleton<LobbyManager>.GetInstance().EnterGame21(); return; } // until the slot room opens it
         string page;
         if (RoomPages.TryGetValue(gameId, out page))
         {

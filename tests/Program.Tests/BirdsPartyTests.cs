@@ -33,14 +33,21 @@ namespace Program.Tests
 
         static bool Still() => TextAt(Spin + "/mStateText") == "SPIN";
 
-        /// <summary>Logs in and enters Birds Party through the lobby's item 21 (the room-enter request, cmd 41).</summary>
+        const string SlotPages = "UIRoot/UIRoomSlotMachine/m_DragonScroll/";
+
+        /// <summary>Logs in and enters Birds Party from the slot room (lobby item 17), the fifth game's page (the
+        /// room-enter request, cmd 41).</summary>
         static string EnterTable(long coins)
         {
             string account = LogInNewAccount(coins);
             UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/21");
+            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/17");
             UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/21");
+            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/17");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIRoomSlotMachine/m_SlotMachineItemArray/21/m_HaveGameAndShowRoot") != null);
+            UnityPlayer.Click(SlotPages + "Content/4/m_TouchButton");
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click(SlotPages + "Content/4/m_TouchButton");
             StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
             return account;
         }
@@ -158,16 +165,11 @@ namespace Program.Tests
             StepUntil(Still);
         }
 
-        /// <summary>From a slot room's page (room 25's list stands in for the slot room here), in with the call the slot
-        /// room makes, a spin, and out again to that page.</summary>
+        /// <summary>From the slot room in, a spin, and out again to the slot room.</summary>
         [Fact]
         public void LeavesForThePageItCameFrom()
         {
-            string account = LogInNewAccount(10000);
-            UnityPlayer.Find("UIRoot/UILobby").GetComponent<UILobby>().PlayGame("25");
-            StepUntil(() => TextAt("UIRoot/UIRoom25Page/mItems/0/mNoText") == "2501");
-            LMMonoSingleton<LobbyManager>.GetInstance().EnterGame21();
-            StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
+            string account = EnterTable(10000);
             NextSymbols(Quiet);
             UnityPlayer.Click(Spin);
             StepUntil(() => TextAt(Table + "m_PlayerInfoScp/mCoinText") == "9,990");
@@ -177,7 +179,7 @@ namespace Program.Tests
             Assert.Equal("Leave the table and go back to the lobby?", TextAt("UIRoot/UIMessageBoxPage/mContentText"));
             UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
             StepUntil(() => UnityPlayer.Find(Table) == null);
-            Assert.Equal(UIManager.Room25UI, UIManager.GetStackTopUiName());
+            Assert.Equal(UIManager.SlotMachineUI, UIManager.GetStackTopUiName());
             Assert.Null(UnityPlayer.Find("UIRoot/UIMessageBoxPage"));
             Assert.Equal("9,990", TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText"));
             Assert.Equal("", Server.Accounts.Find(account).InGameId);
@@ -195,7 +197,7 @@ namespace Program.Tests
             Server.BirdsPartyIdleSeconds = 0.5;
             try
             {
-                UnityPlayer.Find("UIRoot/UILobby").GetComponent<UILobby>().PlayGame("21");
+                LMMonoSingleton<LobbyManager>.GetInstance().EnterGame21();
                 StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
                 StepUntil(() => UnityPlayer.Find(Table) == null);
                 Assert.Equal("You were idle too long and left the table.", TextAt(Tips));
