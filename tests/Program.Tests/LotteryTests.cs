@@ -80,11 +80,15 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void EntersADrawWithTheChosenCurrencyAndChoosesItsGames()
+        public void EntersADrawWithTheChosenCurrencyRefreshesTheWalletAndChoosesItsGames()
         {
             string account = EnterDraw(100000, 1, 3);
             Assert.Equal("4014", Server.Accounts.Find(account).InRoomId);
             Assert.Equal("100,000", TextAt(Table + "myCoin"));
+            // the wallet changed elsewhere: the refresh button asks for it (sub-command 14)
+            lock (Server.Accounts.Find(account)) Server.Accounts.Find(account).Coin += 2500;
+            UnityPlayer.Click(Table + "refershCoin");
+            StepUntil(() => TextAt(Table + "myCoin") == "102,500");
             Dropdown dropDown = UnityPlayer.Find(Table + "dropDown").GetComponent<Dropdown>();
             Assert.Equal(new[] { "QUICK BET", "4D/3D/2D", "4D/3D/2D KOMBINASI", "2D KOMBINASI", "TENGAH TEPI", "DASAR", "SILANG HOMO", "KEMBANG KEMPIS" },
                 dropDown.options.Select(o => o.text).ToArray());
