@@ -7,8 +7,9 @@
 // settles the room's bets and each player there gets 2: the number, the last one, each bet with what it won, the wallet.
 // A bet wins on the number's digits: 4D the four, 3D the last three, 2D the first (3), middle (4) or last (5) two (mode B:
 // 21-25); of the last two digits as a number: 601 middle (25-74) / 602 edge, 701 big (50-99) / 702 small / 703 odd /
-// 704 even; of the front, middle or rear pair i: 901 + 2i odd and even mixed / 902 + 2i alike, 1001 + 3i rising /
-// 1002 + 3i falling / 1003 + 3i a double. A win pays the stake times the odds (in ten-thousandths).
+// 704 even; 201 (COLOK BEBAS) the digit anywhere in the number; of the front, middle or rear pair i: 901 + 2i odd
+// and even mixed / 902 + 2i alike, 1001 + 3i rising / 1002 + 3i falling / 1003 + 3i a double. A win pays the stake
+// times the odds (in ten-thousandths).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,6 +62,16 @@ namespace GameServer
             public List<LotteryBet> Bets = new List<LotteryBet>();
         }
 
+        // Every room draws at the next tick (then again after LotteryDrawSeconds), with the number given (null: random).
+        public void LotteryDrawNow(int? number)
+        {
+            lock (lotteryGate)
+            {
+                LotteryNextNumber = number;
+                foreach (LotteryRoom room in lotteryRooms.Values) room.LastDraw = DateTime.MinValue;
+            }
+        }
+
         // The bets a player holds for the coming draws (the receipts kept), as "betType:number:stake".
         public List<string> LotteryBetsOf(string account)
         {
@@ -77,6 +88,7 @@ namespace GameServer
             (9, 200, new[] { (701, 19500), (702, 19500), (703, 19500), (704, 19500) }),
             (11, 200, Enumerable.Range(901, 6).Select(t => (t, 19500)).ToArray()),
             (12, 200, Enumerable.Range(1001, 9).Select(t => (t, t % 3 == 0 ? 70000 : 28000)).ToArray()),
+            (4, 200, new[] { (201, 15000) }),
         };
 
         // Discounts of the 4D game (mode A) by kind: 4D, 3D, 2D.
@@ -238,6 +250,7 @@ namespace GameServer
                 case 702: return last2 < 50;
                 case 703: return last2 % 2 == 1;
                 case 704: return last2 % 2 == 0;
+                case 201: return drawn.Contains(bet.Number);
             }
             if (type >= 901 && type <= 906)
             {

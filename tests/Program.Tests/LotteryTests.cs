@@ -8,7 +8,7 @@ namespace Program.Tests
     /// <summary>The 4D lottery (game 40) against the stand-in server: the room page (currency, draws), the table's
     /// games (dropdown, list), the 2D kombinasi and quick bet pages with the keypad, confirming to the receipt, a bet
     /// above the wallet, the draw rolling to its number and paying, the portrait layout and leaving. The draws wait
-    /// (LotteryDrawSeconds) until a test lets one happen.</summary>
+    /// (LotteryDrawSeconds) until a test makes one happen (LotteryDrawNow).</summary>
     public class LotteryTests : GameTest
     {
         const string Live = "UIRoot/UILotteryLiveInit/";
@@ -90,7 +90,7 @@ namespace Program.Tests
             UnityPlayer.Click(Table + "refershCoin");
             StepUntil(() => TextAt(Table + "myCoin") == "102,500");
             Dropdown dropDown = UnityPlayer.Find(Table + "dropDown").GetComponent<Dropdown>();
-            Assert.Equal(new[] { "QUICK BET", "4D/3D/2D", "4D/3D/2D KOMBINASI", "2D KOMBINASI", "TENGAH TEPI", "DASAR", "SILANG HOMO", "KEMBANG KEMPIS" },
+            Assert.Equal(new[] { "QUICK BET", "4D/3D/2D", "4D/3D/2D KOMBINASI", "2D KOMBINASI", "TENGAH TEPI", "DASAR", "SILANG HOMO", "KEMBANG KEMPIS", "COLOK BEBAS" },
                 dropDown.options.Select(o => o.text).ToArray());
 
             ChooseGame(3);
@@ -197,6 +197,32 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ColokBebasRowsTakeTheirStakesFromTheKeypad()
+        {
+            const string Rows = Table + "gameMiddle/4(Clone)/mRows/";
+            string account = EnterDraw(100000, 1, 0);
+            ChooseGame(8);
+            Assert.Equal("7", TextAt(Rows + "7/numsBtn"));
+            Assert.Equal("1.5", TextAt(Rows + "7/txtOdds"));
+            UnityPlayer.Click(Rows + "7/payBet");
+            Key("3");
+            UnityPlayer.Click(Rows + "2/payBet");
+            Key("15<");
+            Assert.Equal("3", TextAt(Rows + "7/payBet/TextNum"));
+            Assert.Equal("60", TextAt(Rows + "7/txtDiscount"));
+            Assert.Equal("2,940", TextAt(Rows + "7/txtSubtotal"));
+            Assert.Equal("1", TextAt(Rows + "2/payBet/TextNum"));
+            Assert.Equal("4,000", TextAt(Table + "gameMiddle/4(Clone)/mTotal/TextNum"));
+            Assert.Equal("3,920", TextAt(Table + "gameMiddle/4(Clone)/mTotal/TextSubtotal"));
+
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Shown(Receipt + "mContent/Item1"));
+            Assert.Equal("COLOK BEBAS", TextAt(Receipt + "mContent/Item0/TextGame"));
+            Assert.Equal(new[] { "201:2:1000", "201:7:3000" }, Server.LotteryBetsOf(account).OrderBy(b => b).ToArray());
+            Assert.Equal(100000 - 3920, Server.CoinOf(account));
+        }
+
+        [Fact]
         public void QuickBetKeypadDoublesClearsAndABetAboveTheWalletIsRefused()
         {
             string account = EnterDraw(100000, 1, 2);
@@ -242,10 +268,8 @@ namespace Program.Tests
             UnityPlayer.Click(Receipt + "mOkButton");
             long before = Server.CoinOf(account);
 
-            Server.LotteryNextNumber = 1250;
-            Server.LotteryDrawSeconds = 0;
+            Server.LotteryDrawNow(1250);
             StepUntil(() => Shown(Table + "mLastAmount"));
-            Server.LotteryDrawSeconds = 1e9;
             UnityPlayer.Step(1f);
             Assert.False(Shown(Table + "mDrawWinText"));
             StepUntil(() => TextAt(Table + "mDrawNumberText") == "1250");
