@@ -223,6 +223,29 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void DasarRowsTakeBigSmallOddEvenAndTheirStakes()
+        {
+            const string Rows = Table + "gameMiddle/9(Clone)/mRows/";
+            string account = EnterDraw(100000, 1, 1);
+            ChooseGame(5);
+            Assert.Equal("1.95", TextAt(Rows + "1/txtOdds/0"));
+            UnityPlayer.Click(Rows + "1/toogleType/0");
+            UnityPlayer.Click(Rows + "1/payBet");
+            Key("2");
+            Assert.Equal("2", TextAt(Rows + "1/payBet/TextNum"));
+            Assert.Equal("40", TextAt(Rows + "1/txtDiscount"));
+            Assert.Equal("1,960", TextAt(Rows + "1/txtSubtotal"));
+            UnityPlayer.Click(Rows + "0/toogleType/1");
+            UnityPlayer.Click(Rows + "0/payBet");
+            Key("1");
+            Assert.Equal("3,000", TextAt(Table + "gameMiddle/9(Clone)/mTotal/TextNum"));
+
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Shown(Receipt + "mContent/Item1"));
+            Assert.Equal(new[] { "701:0:2000", "704:0:1000" }, Server.LotteryBetsOf(account).OrderBy(b => b).ToArray());
+        }
+
+        [Fact]
         public void QuickBetKeypadDoublesClearsAndABetAboveTheWalletIsRefused()
         {
             string account = EnterDraw(100000, 1, 2);
