@@ -72,15 +72,6 @@ public class GameDasar : GameIDManager
 
     public override void OnConfirmBet()
     {
-        List<oneBet> bets = CollectBets();
-        if (bets.Count == 0)
-        {
-            UIGame40Root.Instance().MessageError(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOTTERY_NO_BET));
-            return;
-        }
-        CS_SUBS_SEND_BET send = new CS_SUBS_SEND_BET();
-        send.betLists = bets.ToArray();
-        UIManager.OpenUI(UIManager.WaitingUI, false);
-        JokerPokerHandle.Send("40", 1, JsonUtility.ToJson(send));
+        UIGame40Root.Instance().SendBets(CollectBets());
     }
 }

@@ -107,4 +107,18 @@ public partial class UIGame40Root
         int index = record.IndexOf(roomType <= 2 ? speace4D : roomType);
         return index < 0 ? string.Empty : options[index];
     }
+
+    /// <summary>Sends a page's bets (sub-command 1); without any, says what is missing.</summary>
+    public void SendBets(System.Collections.Generic.List<LotteryProto.oneBet> bets)
+    {
+        if (bets.Count == 0)
+        {
+            MessageError(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOTTERY_NO_BET));
+            return;
+        }
+        LotteryProto.CS_SUBS_SEND_BET send = new LotteryProto.CS_SUBS_SEND_BET();
+        send.betLists = bets.ToArray();
+        UIManager.OpenUI(UIManager.WaitingUI, false);
+        JokerPokerHandle.Send("40", 1, JsonUtility.ToJson(send));
+    }
 }
