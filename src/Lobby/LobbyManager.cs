@@ -38,7 +38,12 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         InitGame7();
         InitGame30();
         InitGame14();
+        InitGame4();
+        InitGame21();
         InitGame40();
+        InitGame6();
+        InitGame5();
+        InitGame17();
     }
 
     /// <summary>The rooms open for quick seat in the game asked about (mInquiringGameId).</summary>

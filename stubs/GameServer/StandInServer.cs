@@ -224,6 +224,7 @@ namespace GameServer
                     break;
                 }
                 case 8: // revert game
+                    BirdsPartyRevert(c, replies);
                     replies.Add(Message(8, new JsonObject { ["result"] = true }));
                     break;
                 case 10: // change display name: 3 to 12 characters
@@ -309,6 +310,7 @@ namespace GameServer
                 case 88: // enter a room with coins taken to the table
                 case 89: // add chips at the table
                 {
+                    if (cmd == 29 && TexasSit(c, body, replies)) break;
                     Account a = c.Account;
                     long take = Long(body, "takeInJetton");
                     string err = a == null ? "not logged in" : take <= 0 ? "nothing to take in" : take > a.Coin ? "not enough coins" : "";
@@ -318,6 +320,7 @@ namespace GameServer
                         ["result"] = err.Length == 0, ["errmsg"] = err, ["gameid"] = Str(body, "gameid"),
                         ["roomid"] = Str(body, "roomid"), ["coin"] = a == null ? 0 : a.Coin,
                     }));
+                    if (cmd == 29 && err.Length == 0) DominoSat(c, body, take, replies);
                     break;
                 }
                 case 12: // has the player read the mail: no mail is kept yet

@@ -6,6 +6,14 @@ public enum enFunc
     enFunc_NumbergamePage,
     /// <summary>The 4D lottery table.</summary>
     enFunc_Lottery,
+    /// <summary>The slot room and the slot games it opens, to go back to (Birds Party: its place in the slot room).</summary>
+    enFunc_SlotMachine,
+    enFunc_FiveDragon,
+    enFunc_CashCove,
+    enFunc_SDDeluxe,
+    enFunc_SuperDragon,
+    enFunc_BirdParty,
+    enFunc_NostrumGems,
 }
 
 public partial class GameManager
