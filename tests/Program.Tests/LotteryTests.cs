@@ -246,6 +246,33 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void FourDKombinasiBetsEveryOrderOfTheDigits()
+        {
+            const string Page = Table + "gameMiddle/1(Clone)/";
+            string account = EnterDraw(100000, 2, 2);
+            ChooseGame(2);
+            UnityPlayer.Click(Page + "mRows/0/ButtonNum");
+            Key("1123");
+            UnityPlayer.Click(Page + "mRows/0/ButtonBet");
+            Key("10");
+            UnityPlayer.Click(Page + "mRows/1/ButtonNum");
+            Key("122");
+            UnityPlayer.Click(Page + "mRows/1/ButtonBet");
+            Key("10");
+            // 12 orders of 1123 and 3 of 122, 10 each: 4D costs 3 after its discount, 3D 4
+            Assert.Equal("36", TextAt(Page + "mRows/0/TextSubtotal"));
+            Assert.Equal("12", TextAt(Page + "mRows/1/TextSubtotal"));
+            Assert.Equal("150", TextAt(Page + "mTotal/TextNum"));
+
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Shown(Receipt + "mContent/Item14"));
+            Assert.Equal(15, Server.LotteryBetsOf(account).Count);
+            Assert.Contains("1:3211:10", Server.LotteryBetsOf(account));
+            Assert.Contains("2:221:10", Server.LotteryBetsOf(account));
+            Assert.Equal(100000 - 48, Server.CoinOf(account));
+        }
+
+        [Fact]
         public void QuickBetKeypadDoublesClearsAndABetAboveTheWalletIsRefused()
         {
             string account = EnterDraw(100000, 1, 2);

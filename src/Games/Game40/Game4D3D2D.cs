@@ -16,9 +16,9 @@ public class Game4D3D2D : GameIDManager
     /// <summary>The totals: TextNum, TextDis, TextSubtotal.</summary>
     [SerializeField] private GameObject mTotal;
 
-    private oneRoom mRoom = new oneRoom();
-    private string[] mNumbers = new string[0];
-    private string[] mStakes = new string[0];
+    protected oneRoom mRoom = new oneRoom();
+    protected string[] mNumbers = new string[0];
+    protected string[] mStakes = new string[0];
     private int mCurRow;
 
     /// <summary>The rows' numbers and stakes, empty, once the page knows its rows.</summary>
@@ -147,20 +147,22 @@ public class Game4D3D2D : GameIDManager
     }
 
     /// <summary>The kind of bet of a number: 1 4D, 2 3D, 5 2D (in mode B 21, 22, 25); 0 for none.</summary>
-    private int BetType(string number)
+    protected int BetType(string number)
     {
         int type = number.Length == 4 ? 1 : number.Length == 3 ? 2 : number.Length == 2 ? 5 : 0;
         return type != 0 && UIGame40Root.Instance().speace4D == 2 ? type + 20 : type;
     }
 
-    private oneBet RowBet(int row)
+    /// <summary>The bets of a row: its number at its stake; none while the row is not filled.</summary>
+    protected virtual List<oneBet> RowBets(int row)
     {
+        List<oneBet> bets = new List<oneBet>();
         int type = BetType(mNumbers[row]);
-        if (type == 0 || mStakes[row] == string.Empty)
+        if (type != 0 && mStakes[row] != string.Empty)
         {
-            return null;
+            bets.Add(UIGame40Root.Instance().MathParams(mRoom, mNumbers[row], mStakes[row], type));
         }
-        return UIGame40Root.Instance().MathParams(mRoom, mNumbers[row], mStakes[row], type);
+        return bets;
     }
 
     private List<oneBet> CollectBets()
@@ -168,11 +170,7 @@ public class Game4D3D2D : GameIDManager
         List<oneBet> bets = new List<oneBet>();
         for (int i = 0; i < mRows.Length; i++)
         {
-            oneBet bet = RowBet(i);
-            if (bet != null)
-            {
-                bets.Add(bet);
-            }
+            bets.AddRange(RowBets(i));
         }
         return bets;
     }
@@ -186,8 +184,13 @@ public class Game4D3D2D : GameIDManager
             row.Find("ButtonBet/TextNum").GetComponent<Text>().text = mStakes[i];
             int type = BetType(mNumbers[i]) % 20;
             row.Find("TextType").GetComponent<Text>().text = type == 0 ? string.Empty : type == 1 ? "4D" : type == 2 ? "3D" : "2D";
-            oneBet bet = RowBet(i);
-            row.Find("TextSubtotal").GetComponent<Text>().text = bet == null ? string.Empty : NumberFormat.CoinFormat(bet.betActualJetton);
+            List<oneBet> bets = RowBets(i);
+            long cost = 0;
+            foreach (oneBet bet in bets)
+            {
+                cost += bet.betActualJetton;
+            }
+            row.Find("TextSubtotal").GetComponent<Text>().text = bets.Count == 0 ? string.Empty : NumberFormat.CoinFormat(cost);
         }
         UIGame40Root.Instance().ShowBetTotal(mTotal, CollectBets());
     }
