@@ -7,9 +7,10 @@
 // settles the room's bets and each player there gets 2: the number, the last one, each bet with what it won, the wallet.
 // A bet wins on the number's digits: 4D the four, 3D the last three, 2D the first (3), middle (4) or last (5) two (mode B:
 // 21-25); of the last two digits as a number: 601 middle (25-74) / 602 edge, 701 big (50-99) / 702 small / 703 odd /
-// 704 even; 201 (COLOK BEBAS) the digit anywhere in the number; of the front, middle or rear pair i: 901 + 2i odd
-// and even mixed / 902 + 2i alike, 1001 + 3i rising / 1002 + 3i falling / 1003 + 3i a double. A win pays the stake
-// times the odds (in ten-thousandths).
+// 704 even; 501-512 (SHIO) the animal of the last two (1-100, 00 is 100, counted round the twelve); of the last
+// digit (50-50): 801 big (5-9) / 802 small / 803 odd / 804 even; 201 (COLOK BEBAS) the digit anywhere in the number;
+// of the front, middle or rear pair i: 901 + 2i odd and even mixed / 902 + 2i alike, 1001 + 3i rising / 1002 + 3i
+// falling / 1003 + 3i a double. A win pays the stake times the odds (in ten-thousandths).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,6 +90,8 @@ namespace GameServer
             (11, 200, Enumerable.Range(901, 6).Select(t => (t, 19500)).ToArray()),
             (12, 200, Enumerable.Range(1001, 9).Select(t => (t, t % 3 == 0 ? 70000 : 28000)).ToArray()),
             (4, 200, new[] { (201, 15000) }),
+            (7, 200, Enumerable.Range(501, 12).Select(t => (t, 95000)).ToArray()),
+            (10, 200, new[] { (801, 19000), (802, 19000), (803, 19000), (804, 19000) }),
         };
 
         // Discounts of the 4D game (mode A) by kind: 4D, 3D, 2D.
@@ -251,7 +254,13 @@ namespace GameServer
                 case 703: return last2 % 2 == 1;
                 case 704: return last2 % 2 == 0;
                 case 201: return drawn.Contains(bet.Number);
+                case 801: return drawn[3] >= '5';
+                case 802: return drawn[3] < '5';
+                case 803: return (drawn[3] - '0') % 2 == 1;
+                case 804: return (drawn[3] - '0') % 2 == 0;
             }
+            if (type >= 501 && type <= 512)
+                return ((last2 == 0 ? 100 : last2) - 1) % 12 == type - 501;
             if (type >= 901 && type <= 906)
             {
                 int pair = (type - 901) / 2;

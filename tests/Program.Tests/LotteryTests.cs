@@ -90,7 +90,7 @@ namespace Program.Tests
             UnityPlayer.Click(Table + "refershCoin");
             StepUntil(() => TextAt(Table + "myCoin") == "102,500");
             Dropdown dropDown = UnityPlayer.Find(Table + "dropDown").GetComponent<Dropdown>();
-            Assert.Equal(new[] { "QUICK BET", "4D/3D/2D", "4D/3D/2D KOMBINASI", "2D KOMBINASI", "TENGAH TEPI", "DASAR", "SILANG HOMO", "KEMBANG KEMPIS", "COLOK BEBAS" },
+            Assert.Equal(new[] { "QUICK BET", "4D/3D/2D", "4D/3D/2D KOMBINASI", "2D KOMBINASI", "TENGAH TEPI", "DASAR", "SILANG HOMO", "KEMBANG KEMPIS", "COLOK BEBAS", "SHIO", "50-50" },
                 dropDown.options.Select(o => o.text).ToArray());
 
             ChooseGame(3);
@@ -270,6 +270,41 @@ namespace Program.Tests
             Assert.Contains("1:3211:10", Server.LotteryBetsOf(account));
             Assert.Contains("2:221:10", Server.LotteryBetsOf(account));
             Assert.Equal(100000 - 48, Server.CoinOf(account));
+        }
+
+        [Fact]
+        public void ShioAndFiftyFiftyRowsAreChosenAtOneStake()
+        {
+            const string Shio = Table + "gameMiddle/7(Clone)/";
+            const string Fifty = Table + "gameMiddle/10(Clone)/";
+            string account = EnterDraw(100000, 1, 3);
+            ChooseGame(9);
+            Assert.Equal("9.5", TextAt(Shio + "mRows/6/TextOdds"));
+            Assert.Equal("animalSprite[6]", UnityPlayer.Find(Shio + "mRows/6/ImageAnimal").GetComponent<Image>().sprite.name);
+            UnityPlayer.Click(Shio + "mRows/0");
+            UnityPlayer.Click(Shio + "mRows/6");
+            UnityPlayer.Click(Shio + "mRows/3");
+            UnityPlayer.Click(Shio + "mRows/3");
+            Assert.False(Shown(Shio + "mRows/3/Image"));
+            Key("2");
+            UnityPlayer.Click(Keys + "mDoubleButton");
+            Assert.Equal("4", TextAt(Shio + "mBetButton/TextNum"));
+            Assert.Equal("8,000", TextAt(Shio + "mTotal/TextNum"));
+            Assert.Equal("160", TextAt(Shio + "mTotal/TextDis"));
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Shown(Receipt + "mContent/Item1"));
+            Assert.Equal("SHIO", TextAt(Receipt + "mContent/Item0/TextGame"));
+            UnityPlayer.Click(Receipt + "mOkButton");
+
+            ChooseGame(10);
+            Assert.True(Shown(Fifty + "mRows/3"));
+            Assert.False(Shown(Fifty + "mRows/4"));
+            Assert.Equal("1.9", TextAt(Fifty + "mRows/1/TextOdds"));
+            UnityPlayer.Click(Fifty + "mRows/1");
+            Key("5");
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Server.LotteryBetsOf(account).Count == 3);
+            Assert.Equal(new[] { "501:1:4000", "507:7:4000", "802:2:5000" }, Server.LotteryBetsOf(account).OrderBy(b => b).ToArray());
         }
 
         [Fact]
