@@ -132,31 +132,13 @@ public class Game16QuickBet : GameIDManager
 
     public override void OnClickNum(int index)
     {
-        if (index == -1)
-        {
-            if (mStake != string.Empty)
-            {
-                mStake = mStake.Substring(0, mStake.Length - 1);
-            }
-        }
-        else if ((mStake != string.Empty || index != 0) && mStake.Length < UIGame40Root.Instance().betCount)
-        {
-            mStake += index;
-        }
+        mStake = UIGame40Root.Instance().KeyStake(mStake, index);
         ShowStake();
     }
 
     public override void SetDoubleBet(bool isDouble)
     {
-        if (mStake == string.Empty)
-        {
-            return;
-        }
-        string doubled = (long.Parse(mStake) * 2).ToString();
-        if (doubled.Length <= UIGame40Root.Instance().betCount)
-        {
-            mStake = doubled;
-        }
+        mStake = UIGame40Root.Instance().DoubleStake(mStake);
         ShowStake();
     }
 

@@ -80,30 +80,17 @@ public class Game4D3D2D : GameIDManager
 
     public override void OnClickNum(int index)
     {
-        bool isStake = UIGame40Root.Instance().btnData == UIGame40Root.numBet.bet;
-        string value = isStake ? mStakes[mCurRow] : mNumbers[mCurRow];
-        if (index == -1)
+        if (UIGame40Root.Instance().btnData == UIGame40Root.numBet.bet)
         {
-            if (value != string.Empty)
-            {
-                value = value.Substring(0, value.Length - 1);
-            }
+            mStakes[mCurRow] = UIGame40Root.Instance().KeyStake(mStakes[mCurRow], index);
         }
-        else if (isStake && (value != string.Empty || index != 0) && value.Length < UIGame40Root.Instance().betCount)
+        else if (index == -1)
         {
-            value += index;
+            mNumbers[mCurRow] = mNumbers[mCurRow] == string.Empty ? string.Empty : mNumbers[mCurRow].Substring(0, mNumbers[mCurRow].Length - 1);
         }
-        else if (!isStake && value.Length < 4)
+        else if (mNumbers[mCurRow].Length < 4)
         {
-            value += index;
-        }
-        if (isStake)
-        {
-            mStakes[mCurRow] = value;
-        }
-        else
-        {
-            mNumbers[mCurRow] = value;
+            mNumbers[mCurRow] += index;
         }
         ShowRows();
     }
@@ -117,15 +104,7 @@ public class Game4D3D2D : GameIDManager
 
     public override void SetDoubleBet(bool isDouble)
     {
-        if (mStakes[mCurRow] == string.Empty)
-        {
-            return;
-        }
-        string doubled = (long.Parse(mStakes[mCurRow]) * 2).ToString();
-        if (doubled.Length <= UIGame40Root.Instance().betCount)
-        {
-            mStakes[mCurRow] = doubled;
-        }
+        mStakes[mCurRow] = UIGame40Root.Instance().DoubleStake(mStakes[mCurRow]);
         ShowRows();
     }
 

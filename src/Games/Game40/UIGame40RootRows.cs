@@ -121,4 +121,25 @@ public partial class UIGame40Root
         UIManager.OpenUI(UIManager.WaitingUI, false);
         JokerPokerHandle.Send("40", 1, JsonUtility.ToJson(send));
     }
+
+    /// <summary>A stake keyed on: a digit added (no leading 0, at most betCount digits), -1 the last one taken off.</summary>
+    public string KeyStake(string stake, int digit)
+    {
+        if (digit == -1)
+        {
+            return stake == string.Empty ? stake : stake.Substring(0, stake.Length - 1);
+        }
+        return (stake != string.Empty || digit != 0) && stake.Length < betCount ? stake + digit : stake;
+    }
+
+    /// <summary>The stake doubled, while it keeps to betCount digits.</summary>
+    public string DoubleStake(string stake)
+    {
+        if (stake == string.Empty)
+        {
+            return stake;
+        }
+        string doubled = (long.Parse(stake) * 2).ToString();
+        return doubled.Length <= betCount ? doubled : stake;
+    }
 }
