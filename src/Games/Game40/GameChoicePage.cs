@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A lottery page of choices at one stake: SHIO (game 7: the twelve animals of the last two digits, bet kinds
-/// 501-512) and 50-50 (game 10: big, small, odd, even of the last digit, 801-804); a game's kinds of bet are its
-/// number less two hundreds on. Each row (its Button) is chosen or not and shows its odds (TextOdds) and, on SHIO, its
+/// 501-512), TENGAH TEPI (8: 601, 602), 50-50 (10: big, small, odd, even of the last digit, 801-804), SILANG HOMO
+/// (11: 901-906) and KEMBANG KEMPIS (12: 1001-1009); a game's kinds of bet are its number less two hundreds on. Each row (its Button) is chosen or not and shows its odds (TextOdds) and, on SHIO, its
 /// animal (ImageAnimal); the stake's button takes the keypad's digits, double doubles it; the totals below; clear
 /// empties the page; confirming sends a bet for each row chosen.
 /// </summary>
