@@ -8,7 +8,7 @@ namespace Program.Tests
     /// <summary>The 4D lottery (game 40) against the stand-in server: the room page (currency, draws), the table's
     /// games (dropdown, list), the 2D kombinasi and quick bet pages with the keypad, confirming to the receipt, a bet
     /// above the wallet, the draw rolling to its number and paying, the portrait layout and leaving. The draws wait
-    /// (LotteryDrawSeconds) until a test lets one happen.</summary>
+    /// (LotteryDrawSeconds) until a test makes one happen (LotteryDrawNow).</summary>
     public class LotteryTests : GameTest
     {
         const string Live = "UIRoot/UILotteryLiveInit/";
@@ -80,13 +80,17 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void EntersADrawWithTheChosenCurrencyAndChoosesItsGames()
+        public void EntersADrawWithTheChosenCurrencyRefreshesTheWalletAndChoosesItsGames()
         {
             string account = EnterDraw(100000, 1, 3);
             Assert.Equal("4014", Server.Accounts.Find(account).InRoomId);
             Assert.Equal("100,000", TextAt(Table + "myCoin"));
+            // the wallet changed elsewhere: the refresh button asks for it (sub-command 14)
+            lock (Server.Accounts.Find(account)) Server.Accounts.Find(account).Coin += 2500;
+            UnityPlayer.Click(Table + "refershCoin");
+            StepUntil(() => TextAt(Table + "myCoin") == "102,500");
             Dropdown dropDown = UnityPlayer.Find(Table + "dropDown").GetComponent<Dropdown>();
-            Assert.Equal(new[] { "QUICK BET", "4D/3D/2D", "4D/3D/2D KOMBINASI", "2D KOMBINASI", "TENGAH TEPI", "DASAR", "SILANG HOMO", "KEMBANG KEMPIS" },
+            Assert.Equal(new[] { "QUICK BET", "4D/3D/2D", "4D/3D/2D KOMBINASI", "2D KOMBINASI", "TENGAH TEPI", "DASAR", "SILANG HOMO", "KEMBANG KEMPIS", "COLOK BEBAS", "SHIO", "50-50" },
                 dropDown.options.Select(o => o.text).ToArray());
 
             ChooseGame(3);
@@ -193,6 +197,117 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ColokBebasRowsTakeTheirStakesFromTheKeypad()
+        {
+            const string Rows = Table + "gameMiddle/4(Clone)/mRows/";
+            string account = EnterDraw(100000, 1, 0);
+            ChooseGame(8);
+            Assert.Equal("7", TextAt(Rows + "7/numsBtn"));
+            Assert.Equal("1.5", TextAt(Rows + "7/txtOdds"));
+            UnityPlayer.Click(Rows + "7/payBet");
+            Key("3");
+            UnityPlayer.Click(Rows + "2/payBet");
+            Key("15<");
+            Assert.Equal("3", TextAt(Rows + "7/payBet/TextNum"));
+            Assert.Equal("60", TextAt(Rows + "7/txtDiscount"));
+            Assert.Equal("2,940", TextAt(Rows + "7/txtSubtotal"));
+            Assert.Equal("1", TextAt(Rows + "2/payBet/TextNum"));
+            Assert.Equal("4,000", TextAt(Table + "gameMiddle/4(Clone)/mTotal/TextNum"));
+            Assert.Equal("3,920", TextAt(Table + "gameMiddle/4(Clone)/mTotal/TextSubtotal"));
+
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Shown(Receipt + "mContent/Item1"));
+            Assert.Equal("COLOK BEBAS", TextAt(Receipt + "mContent/Item0/TextGame"));
+            Assert.Equal(new[] { "201:2:1000", "201:7:3000" }, Server.LotteryBetsOf(account).OrderBy(b => b).ToArray());
+            Assert.Equal(100000 - 3920, Server.CoinOf(account));
+        }
+
+        [Fact]
+        public void DasarRowsTakeBigSmallOddEvenAndTheirStakes()
+        {
+            const string Rows = Table + "gameMiddle/9(Clone)/mRows/";
+            string account = EnterDraw(100000, 1, 1);
+            ChooseGame(5);
+            Assert.Equal("1.95", TextAt(Rows + "1/txtOdds/0"));
+            UnityPlayer.Click(Rows + "1/toogleType/0");
+            UnityPlayer.Click(Rows + "1/payBet");
+            Key("2");
+            Assert.Equal("2", TextAt(Rows + "1/payBet/TextNum"));
+            Assert.Equal("40", TextAt(Rows + "1/txtDiscount"));
+            Assert.Equal("1,960", TextAt(Rows + "1/txtSubtotal"));
+            UnityPlayer.Click(Rows + "0/toogleType/1");
+            UnityPlayer.Click(Rows + "0/payBet");
+            Key("1");
+            Assert.Equal("3,000", TextAt(Table + "gameMiddle/9(Clone)/mTotal/TextNum"));
+
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Shown(Receipt + "mContent/Item1"));
+            Assert.Equal(new[] { "701:0:2000", "704:0:1000" }, Server.LotteryBetsOf(account).OrderBy(b => b).ToArray());
+        }
+
+        [Fact]
+        public void FourDKombinasiBetsEveryOrderOfTheDigits()
+        {
+            const string Page = Table + "gameMiddle/1(Clone)/";
+            string account = EnterDraw(100000, 2, 2);
+            ChooseGame(2);
+            UnityPlayer.Click(Page + "mRows/0/ButtonNum");
+            Key("1123");
+            UnityPlayer.Click(Page + "mRows/0/ButtonBet");
+            Key("10");
+            UnityPlayer.Click(Page + "mRows/1/ButtonNum");
+            Key("122");
+            UnityPlayer.Click(Page + "mRows/1/ButtonBet");
+            Key("10");
+            // 12 orders of 1123 and 3 of 122, 10 each: 4D costs 3 after its discount, 3D 4
+            Assert.Equal("36", TextAt(Page + "mRows/0/TextSubtotal"));
+            Assert.Equal("12", TextAt(Page + "mRows/1/TextSubtotal"));
+            Assert.Equal("150", TextAt(Page + "mTotal/TextNum"));
+
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Shown(Receipt + "mContent/Item14"));
+            Assert.Equal(15, Server.LotteryBetsOf(account).Count);
+            Assert.Contains("1:3211:10", Server.LotteryBetsOf(account));
+            Assert.Contains("2:221:10", Server.LotteryBetsOf(account));
+            Assert.Equal(100000 - 48, Server.CoinOf(account));
+        }
+
+        [Fact]
+        public void ShioAndFiftyFiftyRowsAreChosenAtOneStake()
+        {
+            const string Shio = Table + "gameMiddle/7(Clone)/";
+            const string Fifty = Table + "gameMiddle/10(Clone)/";
+            string account = EnterDraw(100000, 1, 3);
+            ChooseGame(9);
+            Assert.Equal("9.5", TextAt(Shio + "mRows/6/TextOdds"));
+            Assert.Equal("animalSprite[6]", UnityPlayer.Find(Shio + "mRows/6/ImageAnimal").GetComponent<Image>().sprite.name);
+            UnityPlayer.Click(Shio + "mRows/0");
+            UnityPlayer.Click(Shio + "mRows/6");
+            UnityPlayer.Click(Shio + "mRows/3");
+            UnityPlayer.Click(Shio + "mRows/3");
+            Assert.False(Shown(Shio + "mRows/3/Image"));
+            Key("2");
+            UnityPlayer.Click(Keys + "mDoubleButton");
+            Assert.Equal("4", TextAt(Shio + "mBetButton/TextNum"));
+            Assert.Equal("8,000", TextAt(Shio + "mTotal/TextNum"));
+            Assert.Equal("160", TextAt(Shio + "mTotal/TextDis"));
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Shown(Receipt + "mContent/Item1"));
+            Assert.Equal("SHIO", TextAt(Receipt + "mContent/Item0/TextGame"));
+            UnityPlayer.Click(Receipt + "mOkButton");
+
+            ChooseGame(10);
+            Assert.True(Shown(Fifty + "mRows/3"));
+            Assert.False(Shown(Fifty + "mRows/4"));
+            Assert.Equal("1.9", TextAt(Fifty + "mRows/1/TextOdds"));
+            UnityPlayer.Click(Fifty + "mRows/1");
+            Key("5");
+            UnityPlayer.Click(Keys + "mConfirmButton");
+            StepUntil(() => Server.LotteryBetsOf(account).Count == 3);
+            Assert.Equal(new[] { "501:1:4000", "507:7:4000", "802:2:5000" }, Server.LotteryBetsOf(account).OrderBy(b => b).ToArray());
+        }
+
+        [Fact]
         public void QuickBetKeypadDoublesClearsAndABetAboveTheWalletIsRefused()
         {
             string account = EnterDraw(100000, 1, 2);
@@ -238,10 +353,8 @@ namespace Program.Tests
             UnityPlayer.Click(Receipt + "mOkButton");
             long before = Server.CoinOf(account);
 
-            Server.LotteryNextNumber = 1250;
-            Server.LotteryDrawSeconds = 0;
+            Server.LotteryDrawNow(1250);
             StepUntil(() => Shown(Table + "mLastAmount"));
-            Server.LotteryDrawSeconds = 1e9;
             UnityPlayer.Step(1f);
             Assert.False(Shown(Table + "mDrawWinText"));
             StepUntil(() => TextAt(Table + "mDrawNumberText") == "1250");

@@ -132,31 +132,13 @@ public class Game16QuickBet : GameIDManager
 
     public override void OnClickNum(int index)
     {
-        if (index == -1)
-        {
-            if (mStake != string.Empty)
-            {
-                mStake = mStake.Substring(0, mStake.Length - 1);
-            }
-        }
-        else if ((mStake != string.Empty || index != 0) && mStake.Length < UIGame40Root.Instance().betCount)
-        {
-            mStake += index;
-        }
+        mStake = UIGame40Root.Instance().KeyStake(mStake, index);
         ShowStake();
     }
 
     public override void SetDoubleBet(bool isDouble)
     {
-        if (mStake == string.Empty)
-        {
-            return;
-        }
-        string doubled = (long.Parse(mStake) * 2).ToString();
-        if (doubled.Length <= UIGame40Root.Instance().betCount)
-        {
-            mStake = doubled;
-        }
+        mStake = UIGame40Root.Instance().DoubleStake(mStake);
         ShowStake();
     }
 
@@ -186,18 +168,8 @@ public class Game16QuickBet : GameIDManager
         ShowStake();
     }
 
-    /// <summary>Sends the bets; without a stake or a choice, says so.</summary>
     public override void OnConfirmBet()
     {
-        List<oneBet> bets = CollectBets();
-        if (bets.Count == 0)
-        {
-            UIGame40Root.Instance().MessageError(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOTTERY_NO_BET));
-            return;
-        }
-        CS_SUBS_SEND_BET send = new CS_SUBS_SEND_BET();
-        send.betLists = bets.ToArray();
-        UIManager.OpenUI(UIManager.WaitingUI, false);
-        JokerPokerHandle.Send("40", 1, JsonUtility.ToJson(send));
+        UIGame40Root.Instance().SendBets(CollectBets());
     }
 }

@@ -16,9 +16,9 @@ public class Game4D3D2D : GameIDManager
     /// <summary>The totals: TextNum, TextDis, TextSubtotal.</summary>
     [SerializeField] private GameObject mTotal;
 
-    private oneRoom mRoom = new oneRoom();
-    private string[] mNumbers = new string[0];
-    private string[] mStakes = new string[0];
+    protected oneRoom mRoom = new oneRoom();
+    protected string[] mNumbers = new string[0];
+    protected string[] mStakes = new string[0];
     private int mCurRow;
 
     /// <summary>The rows' numbers and stakes, empty, once the page knows its rows.</summary>
@@ -80,30 +80,17 @@ public class Game4D3D2D : GameIDManager
 
     public override void OnClickNum(int index)
     {
-        bool isStake = UIGame40Root.Instance().btnData == UIGame40Root.numBet.bet;
-        string value = isStake ? mStakes[mCurRow] : mNumbers[mCurRow];
-        if (index == -1)
+        if (UIGame40Root.Instance().btnData == UIGame40Root.numBet.bet)
         {
-            if (value != string.Empty)
-            {
-                value = value.Substring(0, value.Length - 1);
-            }
+            mStakes[mCurRow] = UIGame40Root.Instance().KeyStake(mStakes[mCurRow], index);
         }
-        else if (isStake && (value != string.Empty || index != 0) && value.Length < UIGame40Root.Instance().betCount)
+        else if (index == -1)
         {
-            value += index;
+            mNumbers[mCurRow] = mNumbers[mCurRow] == string.Empty ? string.Empty : mNumbers[mCurRow].Substring(0, mNumbers[mCurRow].Length - 1);
         }
-        else if (!isStake && value.Length < 4)
+        else if (mNumbers[mCurRow].Length < 4)
         {
-            value += index;
-        }
-        if (isStake)
-        {
-            mStakes[mCurRow] = value;
-        }
-        else
-        {
-            mNumbers[mCurRow] = value;
+            mNumbers[mCurRow] += index;
         }
         ShowRows();
     }
@@ -117,15 +104,7 @@ public class Game4D3D2D : GameIDManager
 
     public override void SetDoubleBet(bool isDouble)
     {
-        if (mStakes[mCurRow] == string.Empty)
-        {
-            return;
-        }
-        string doubled = (long.Parse(mStakes[mCurRow]) * 2).ToString();
-        if (doubled.Length <= UIGame40Root.Instance().betCount)
-        {
-            mStakes[mCurRow] = doubled;
-        }
+        mStakes[mCurRow] = UIGame40Root.Instance().DoubleStake(mStakes[mCurRow]);
         ShowRows();
     }
 
@@ -147,20 +126,22 @@ public class Game4D3D2D : GameIDManager
     }
 
     /// <summary>The kind of bet of a number: 1 4D, 2 3D, 5 2D (in mode B 21, 22, 25); 0 for none.</summary>
-    private int BetType(string number)
+    protected int BetType(string number)
     {
         int type = number.Length == 4 ? 1 : number.Length == 3 ? 2 : number.Length == 2 ? 5 : 0;
         return type != 0 && UIGame40Root.Instance().speace4D == 2 ? type + 20 : type;
     }
 
-    private oneBet RowBet(int row)
+    /// <summary>The bets of a row: its number at its stake; none while the row is not filled.</summary>
+    protected virtual List<oneBet> RowBets(int row)
     {
+        List<oneBet> bets = new List<oneBet>();
         int type = BetType(mNumbers[row]);
-        if (type == 0 || mStakes[row] == string.Empty)
+        if (type != 0 && mStakes[row] != string.Empty)
         {
-            return null;
+            bets.Add(UIGame40Root.Instance().MathParams(mRoom, mNumbers[row], mStakes[row], type));
         }
-        return UIGame40Root.Instance().MathParams(mRoom, mNumbers[row], mStakes[row], type);
+        return bets;
     }
 
     private List<oneBet> CollectBets()
@@ -168,11 +149,7 @@ public class Game4D3D2D : GameIDManager
         List<oneBet> bets = new List<oneBet>();
         for (int i = 0; i < mRows.Length; i++)
         {
-            oneBet bet = RowBet(i);
-            if (bet != null)
-            {
-                bets.Add(bet);
-            }
+            bets.AddRange(RowBets(i));
         }
         return bets;
     }
@@ -186,23 +163,19 @@ public class Game4D3D2D : GameIDManager
             row.Find("ButtonBet/TextNum").GetComponent<Text>().text = mStakes[i];
             int type = BetType(mNumbers[i]) % 20;
             row.Find("TextType").GetComponent<Text>().text = type == 0 ? string.Empty : type == 1 ? "4D" : type == 2 ? "3D" : "2D";
-            oneBet bet = RowBet(i);
-            row.Find("TextSubtotal").GetComponent<Text>().text = bet == null ? string.Empty : NumberFormat.CoinFormat(bet.betActualJetton);
+            List<oneBet> bets = RowBets(i);
+            long cost = 0;
+            foreach (oneBet bet in bets)
+            {
+                cost += bet.betActualJetton;
+            }
+            row.Find("TextSubtotal").GetComponent<Text>().text = bets.Count == 0 ? string.Empty : NumberFormat.CoinFormat(cost);
         }
         UIGame40Root.Instance().ShowBetTotal(mTotal, CollectBets());
     }
 
     public override void OnConfirmBet()
     {
-        List<oneBet> bets = CollectBets();
-        if (bets.Count == 0)
-        {
-            UIGame40Root.Instance().MessageError(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOTTERY_NO_BET));
-            return;
-        }
-        CS_SUBS_SEND_BET send = new CS_SUBS_SEND_BET();
-        send.betLists = bets.ToArray();
-        UIManager.OpenUI(UIManager.WaitingUI, false);
-        JokerPokerHandle.Send("40", 1, JsonUtility.ToJson(send));
+        UIGame40Root.Instance().SendBets(CollectBets());
     }
 }
