@@ -68,9 +68,7 @@ namespace GameServer
         private bool HandleBigTwo(Connection c, int cmd, JsonObject msg, List<JsonObject> replies)
         {
             if (cmd != 9 || Str(msg, "gameid") != BigTwoId) return false;
-            JsonObject data = null;
-            try { data = JsonNode.Parse(Str(msg, "data")) as JsonObject; } catch (Exception) { }
-            data = data ?? new JsonObject();
+            JsonObject data = GameData(msg);
             int sub = Int(msg, "subcmd");
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
             lock (bigTwoGate)

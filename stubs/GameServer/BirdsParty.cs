@@ -62,12 +62,11 @@ namespace GameServer
                     replies.Add(BirdsSendOut(p, ""));
                 else if (cmd == 9 && Str(msg, "gameid") == BirdsPartyId && p != null)
                 {
-                    JsonObject data = null;
-                    try { data = JsonNode.Parse(Str(msg, "data")) as JsonObject; } catch (Exception) { }
+                    JsonObject data = GameData(msg);
                     p.Connection = c;
                     p.LastActive = DateTime.UtcNow;
                     p.Seq++;
-                    replies.Add(BirdsMessage(p, Int(msg, "subcmd"), data ?? new JsonObject()));
+                    replies.Add(BirdsMessage(p, Int(msg, "subcmd"), data));
                 }
                 else
                     return false;

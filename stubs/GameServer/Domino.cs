@@ -95,9 +95,7 @@ namespace GameServer
                 return true;
             }
             if (cmd != 9 || Str(msg, "gameid") != DominoId) return false;
-            JsonObject data = null;
-            try { data = JsonNode.Parse(Str(msg, "data")) as JsonObject; } catch (Exception) { }
-            data = data ?? new JsonObject();
+            JsonObject data = GameData(msg);
             int sub = Int(msg, "subcmd");
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
             lock (dominoGate)
@@ -533,6 +531,7 @@ namespace GameServer
             if (listener == null)
             {
                 dominoTimer?.Dispose();
+                dominoTimer = null;
                 return;
             }
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();

@@ -89,9 +89,7 @@ namespace GameServer
                     return true;
                 }
                 if (cmd != 9 || Str(msg, "gameid") != FiveDragonId) return false;
-                JsonObject data = null;
-                try { data = JsonNode.Parse(Str(msg, "data")) as JsonObject; } catch (Exception) { }
-                data = data ?? new JsonObject();
+                JsonObject data = GameData(msg);
                 int sub = Int(msg, "subcmd");
                 if (sub == 20) replies.Add(GameMessage(FiveDragonId, 20, FiveDragonRoomList()));
                 else if (sub == 21) replies.Add(GameMessage(FiveDragonId, 21, SlotGameList()));

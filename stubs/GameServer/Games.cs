@@ -100,10 +100,9 @@ namespace GameServer
                     LeaveRouletteRoom(c, replies);
                 else if (cmd == 9 && (Str(msg, "gameid") == "7" || Str(msg, "gameid") == SicBoId))
                 {
-                    JsonObject data = null;
-                    try { data = JsonNode.Parse(Str(msg, "data")) as JsonObject; } catch (Exception) { }
-                    if (Str(msg, "gameid") == SicBoId) SicBoMessage(c, Int(msg, "subcmd"), data ?? new JsonObject(), replies, pushes);
-                    else RouletteMessage(c, Int(msg, "subcmd"), data ?? new JsonObject(), replies, pushes);
+                    JsonObject data = GameData(msg);
+                    if (Str(msg, "gameid") == SicBoId) SicBoMessage(c, Int(msg, "subcmd"), data, replies, pushes);
+                    else RouletteMessage(c, Int(msg, "subcmd"), data, replies, pushes);
                 }
                 else
                     handled = false;
@@ -120,6 +119,12 @@ namespace GameServer
                 foreach (RouletteTable t in rouletteTables.Values) t.Timer.Dispose();
                 rouletteTables.Clear();
             }
+        }
+
+        // A game message's data (the JSON text it carries), empty when it has none.
+        private static JsonObject GameData(JsonObject msg)
+        {
+            try { return JsonNode.Parse(Str(msg, "data")) as JsonObject ?? new JsonObject(); } catch (Exception) { return new JsonObject(); }
         }
 
         private static JsonObject GameMessage(string gameId, int subCmd, JsonObject data) =>

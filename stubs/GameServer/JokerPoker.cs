@@ -66,9 +66,7 @@ namespace GameServer
                     return true;
                 }
                 if (cmd != 9 || (gameId != JokerId && gameId != "25")) return false;
-                JsonObject data = null;
-                try { data = JsonNode.Parse(Str(msg, "data")) as JsonObject; } catch (Exception) { }
-                data = data ?? new JsonObject();
+                JsonObject data = GameData(msg);
                 int sub = Int(msg, "subcmd");
                 if (sub == 20) replies.Add(GameMessage(gameId, 20, JokerRoomList(gameId)));
                 else if (sub == 21) replies.Add(GameMessage(gameId, 21, JokerRoomHistory(gameId, Int(data, "roomId").ToString())));

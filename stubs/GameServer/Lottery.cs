@@ -117,9 +117,7 @@ namespace GameServer
                     replies.Add(Message(41, LotteryEnter(c, Str(body, "roomid"))));
                     return true;
                 }
-                JsonObject data = null;
-                try { data = JsonNode.Parse(Str(msg, "data")) as JsonObject; } catch (Exception) { }
-                data = data ?? new JsonObject();
+                JsonObject data = GameData(msg);
                 LotteryRoom room = lotteryRooms.Values.FirstOrDefault(r => r.Players.Any(p => p.Connection == c));
                 LotteryPlayer player = room?.Players.First(p => p.Connection == c);
                 int sub = Int(msg, "subcmd");

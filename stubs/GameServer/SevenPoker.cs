@@ -88,9 +88,7 @@ namespace GameServer
                     replies.Add(GameMessage(SevenPokerId, 13, SevenLeave(m, c, pushes)));
                 else if (cmd == 9 && Str(msg, "gameid") == SevenPokerId)
                 {
-                    JsonObject data = null;
-                    try { data = JsonNode.Parse(Str(msg, "data")) as JsonObject; } catch (Exception) { }
-                    data = data ?? new JsonObject();
+                    JsonObject data = GameData(msg);
                     int sub = Int(msg, "subcmd");
                     if (sub == 16)
                         replies.Add(GameMessage(SevenPokerId, 16, SevenHistory(Int(data, "roomid").ToString())));
@@ -407,6 +405,7 @@ namespace GameServer
             if (listener == null)
             {
                 sevenTimer?.Dispose();
+                sevenTimer = null;
                 return;
             }
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();

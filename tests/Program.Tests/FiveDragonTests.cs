@@ -182,9 +182,12 @@ namespace Program.Tests
         public void AutoSpinsUntilStopped()
         {
             EnterTable(3, 100000);
+            // two plain spins (a random draw could win free games, which stop the auto spins)
+            Server.FiveDragonNextReels = Nothing;
             UnityPlayer.Click(Buttons + "m_AutoButtonH");
             UnityPlayer.Click(Buttons + "m_AutoSelectRootGoH/m_AutoSelectItemPrefabH(Clone)#4");
             StepUntil(() => TextAt(Buttons + "m_AutoTimesTxtH") == "49");
+            Server.FiveDragonNextReels = Nothing;
             StepSlowlyUntil(() => TextAt(Buttons + "m_AutoTimesTxtH") == "48");
             UnityPlayer.Click(Buttons + "m_AutoButtonH");
             Assert.Null(UnityPlayer.Find(Buttons + "m_AutoTimesTxtH"));
