@@ -190,8 +190,9 @@ namespace Program.Tests
         {
             string account = EnterTable(5);
             UnityPlayer.Click(Spin);
-            StepUntil(() => UnityPlayer.Find(Table) == null);
-            Assert.Equal("Not enough coins.", TextAt(Tips));
+            string tip = null; // the tip shows for a second: kept while the table goes
+            StepUntil(() => { tip = TextAt(Tips) ?? tip; return UnityPlayer.Find(Table) == null; });
+            Assert.Equal("Not enough coins.", tip);
             Assert.Equal(5, Server.CoinOf(account));
 
             Server.BirdsPartyIdleSeconds = 0.5;
@@ -199,8 +200,9 @@ namespace Program.Tests
             {
                 LMMonoSingleton<LobbyManager>.GetInstance().EnterGame21();
                 StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
-                StepUntil(() => UnityPlayer.Find(Table) == null);
-                Assert.Equal("You were idle too long and left the table.", TextAt(Tips));
+                tip = null;
+                StepUntil(() => { tip = TextAt(Tips) ?? tip; return UnityPlayer.Find(Table) == null; });
+                Assert.Equal("You were idle too long and left the table.", tip);
             }
             finally
             {
