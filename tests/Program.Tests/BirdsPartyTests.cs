@@ -189,19 +189,22 @@ namespace Program.Tests
         public void SendsOutForASpinBeyondTheMoneyAndWhenIdle()
         {
             string account = EnterTable(5);
+            // the room's tip goes first: a tip opened while another shows keeps the other's start time
+            StepUntil(() => UnityPlayer.Find("UIRoot/UITipsPage") == null);
             UnityPlayer.Click(Spin);
-            string tip = null; // the tip shows for a second: kept while the table goes
-            StepUntil(() => { tip = TextAt(Tips) ?? tip; return UnityPlayer.Find(Table) == null; });
+            string tip = null;
+            StepUntil(() => { tip = TextAt(Tips) ?? tip; return UnityPlayer.Find(Table) == null && tip != null; });
             Assert.Equal("Not enough coins.", tip);
             Assert.Equal(5, Server.CoinOf(account));
 
-            Server.BirdsPartyIdleSeconds = 0.5;
             try
             {
                 LMMonoSingleton<LobbyManager>.GetInstance().EnterGame21();
                 StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
+                StepUntil(() => UnityPlayer.Find("UIRoot/UITipsPage") == null);
+                Server.BirdsPartyIdleSeconds = 0.5;
                 tip = null;
-                StepUntil(() => { tip = TextAt(Tips) ?? tip; return UnityPlayer.Find(Table) == null; });
+                StepUntil(() => { tip = TextAt(Tips) ?? tip; return UnityPlayer.Find(Table) == null && tip != null; });
                 Assert.Equal("You were idle too long and left the table.", tip);
             }
             finally
