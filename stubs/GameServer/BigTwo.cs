@@ -14,7 +14,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading;
 
 namespace GameServer
 {
@@ -36,7 +35,7 @@ namespace GameServer
         private readonly object bigTwoGate = new object();
         private readonly Random bigTwoRandom = new Random();
         private readonly Dictionary<string, BigTwoTable> bigTwoTables = new Dictionary<string, BigTwoTable>();
-        private Timer bigTwoTimer;
+        private GameClock bigTwoClock;
 
         private class BigTwoSeat
         {
@@ -131,7 +130,7 @@ namespace GameServer
             if (room.GameId != BigTwoId) return false;
             lock (bigTwoGate)
             {
-                if (bigTwoTimer == null) bigTwoTimer = new Timer(_ => BigTwoTick(), null, 100, 100);
+                (bigTwoClock ??= new GameClock(this, "big two", BigTwoMove)).Start();
                 foreach (BigTwoTable other in bigTwoTables.Values.Where(x => x.Room != room && x.Watchers.Contains(c)).ToList())
                     BigTwoLeave(other, c, Array.FindIndex(other.Seats, s => s != null && s.Connection == c), new List<(Connection, JsonObject)>());
                 if (!bigTwoTables.TryGetValue(room.Id, out BigTwoTable t)) bigTwoTables[room.Id] = t = new BigTwoTable { Room = room };
@@ -320,23 +319,6 @@ namespace GameServer
             if (a == null) return new JsonObject { ["result"] = true, ["reason"] = "", ["coin"] = 0 };
             lock (a) { if (a.InGameId == BigTwoId) { a.InGameId = ""; a.InRoomId = ""; } }
             return new JsonObject { ["result"] = true, ["reason"] = "", ["coin"] = a.Coin };
-        }
-
-        private void BigTwoTick()
-        {
-            if (listener == null)
-            {
-                bigTwoTimer?.Dispose();
-                bigTwoTimer = null;
-                return;
-            }
-            List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
-            try
-            {
-                BigTwoMove(pushes);
-                Send(pushes);
-            }
-            catch (Exception e) { Log?.Invoke("big two: " + e.Message); }
         }
 
         // The turns that are due: the server's players play, a player out of time passes (or, leading, plays its

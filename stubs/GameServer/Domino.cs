@@ -16,7 +16,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading;
 
 namespace GameServer
 {
@@ -58,7 +57,7 @@ namespace GameServer
         private readonly object dominoGate = new object();
         private readonly Random dominoRandom = new Random();
         private readonly Dictionary<string, DominoTable> dominoTables = new Dictionary<string, DominoTable>();
-        private Timer dominoTimer;
+        private GameClock dominoClock;
 
         private class DominoSeat
         {
@@ -191,7 +190,7 @@ namespace GameServer
             List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
             if (err.Length == 0)
             {
-                if (dominoTimer == null) dominoTimer = new Timer(_ => DominoTick(), null, 100, 100);
+                (dominoClock ??= new GameClock(this, "domino", DominoMove)).Start();
                 if (!dominoTables.TryGetValue(room.Id, out DominoTable t))
                     dominoTables[room.Id] = t = new DominoTable { Room = room, Seats = new DominoSeat[room.Seats] };
                 reply["isReconnect"] = t.Watchers.Contains(c);
@@ -526,42 +525,30 @@ namespace GameServer
             return new JsonObject { ["result"] = true, ["coin"] = a.Coin };
         }
 
-        private void DominoTick()
+        private void DominoMove(List<(Connection, JsonObject)> pushes)
         {
-            if (listener == null)
+            lock (dominoGate)
             {
-                dominoTimer?.Dispose();
-                dominoTimer = null;
-                return;
-            }
-            List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
-            try
-            {
-                lock (dominoGate)
+                foreach (DominoTable t in dominoTables.Values)
                 {
-                    foreach (DominoTable t in dominoTables.Values)
+                    // a player whose connection is gone leaves the table
+                    foreach (Connection gone in t.Watchers.Where(w => w.Loop != null && w.Loop.IsCompleted).ToList())
+                        DominoLeave(t, gone, Array.FindIndex(t.Seats, s => s != null && s.Connection == gone), pushes);
+                    DateTime now = DateTime.UtcNow;
+                    if (t.Status == 1 && t.Cur >= 0 && now >= t.Deadline)
                     {
-                        // a player whose connection is gone leaves the table
-                        foreach (Connection gone in t.Watchers.Where(w => w.Loop != null && w.Loop.IsCompleted).ToList())
-                            DominoLeave(t, gone, Array.FindIndex(t.Seats, s => s != null && s.Connection == gone), pushes);
-                        DateTime now = DateTime.UtcNow;
-                        if (t.Status == 1 && t.Cur >= 0 && now >= t.Deadline)
-                        {
-                            DominoSeat s = t.Seats[t.Cur];
-                            bool canCheck = s.TurnBet == t.MaxBet;
-                            DominoBet(t, t.Cur, canCheck ? 3 : s.Robot ? 4 : 8, pushes);
-                        }
-                        else if (t.Status != 1 && t.WaitFrom != DateTime.MaxValue
-                            && now >= t.WaitFrom.AddSeconds(t.Status == 2 ? DominoResultSeconds : DominoStartSeconds))
-                        {
-                            foreach (DominoSeat s in t.Seats.Where(s => s != null)) s.Playing = false;
-                            DominoStart(t, pushes);
-                        }
+                        DominoSeat s = t.Seats[t.Cur];
+                        bool canCheck = s.TurnBet == t.MaxBet;
+                        DominoBet(t, t.Cur, canCheck ? 3 : s.Robot ? 4 : 8, pushes);
+                    }
+                    else if (t.Status != 1 && t.WaitFrom != DateTime.MaxValue
+                        && now >= t.WaitFrom.AddSeconds(t.Status == 2 ? DominoResultSeconds : DominoStartSeconds))
+                    {
+                        foreach (DominoSeat s in t.Seats.Where(s => s != null)) s.Playing = false;
+                        DominoStart(t, pushes);
                     }
                 }
-                Send(pushes);
             }
-            catch (Exception e) { Log?.Invoke("domino: " + e.Message); }
         }
     }
 }

@@ -127,6 +127,49 @@ namespace GameServer
             try { return JsonNode.Parse(Str(msg, "data")) as JsonObject ?? new JsonObject(); } catch (Exception) { return new JsonObject(); }
         }
 
+        // A table game's clock: every 100 ms while the server listens it runs the game's step, which adds, under the
+        // game's own lock, what is to be pushed; that is sent after. It stops with the server; entering a table after
+        // a restart starts it again.
+        private sealed class GameClock
+        {
+            private readonly StandInServer server;
+            private readonly string game;
+            private readonly Action<List<(Connection, JsonObject)>> step;
+            private Timer timer;
+
+            public GameClock(StandInServer server, string game, Action<List<(Connection, JsonObject)>> step)
+            {
+                this.server = server;
+                this.game = game;
+                this.step = step;
+            }
+
+            public void Start()
+            {
+                lock (this) if (timer == null) timer = new Timer(_ => Tick(), null, 100, 100);
+            }
+
+            private void Tick()
+            {
+                if (server.listener == null)
+                {
+                    lock (this)
+                    {
+                        timer?.Dispose();
+                        timer = null;
+                    }
+                    return;
+                }
+                List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
+                try
+                {
+                    step(pushes);
+                    server.Send(pushes);
+                }
+                catch (Exception e) { server.Log?.Invoke(game + ": " + e.Message); }
+            }
+        }
+
         private static JsonObject GameMessage(string gameId, int subCmd, JsonObject data) =>
             new JsonObject { ["cmd"] = 9, ["gameid"] = gameId, ["subcmd"] = subCmd, ["data"] = data.ToJsonString() };
 

@@ -17,7 +17,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading;
 
 namespace GameServer
 {
@@ -48,7 +47,7 @@ namespace GameServer
         private readonly Dictionary<string, SevenMachine> sevenMachines = new Dictionary<string, SevenMachine>();
         // The lobby's subscribers, with the room type each asked for last.
         private readonly Dictionary<Connection, int> sevenSubscribers = new Dictionary<Connection, int>();
-        private Timer sevenTimer;
+        private GameClock sevenClock;
 
         private class SevenMachine
         {
@@ -165,7 +164,7 @@ namespace GameServer
             JsonObject reply = new JsonObject { ["result"] = err.Length == 0, ["errmsg"] = err, ["gameid"] = SevenPokerId, ["roomid"] = roomId, ["isReconnect"] = false };
             if (err.Length == 0)
             {
-                if (sevenTimer == null) sevenTimer = new Timer(_ => SevenTick(), null, 100, 100);
+                (sevenClock ??= new GameClock(this, "seven poker", SevenMove)).Start();
                 foreach (SevenMachine other in sevenMachines.Values.Where(x => x.Id != roomId && x.Watchers.Contains(c)).ToList())
                     other.Watchers.Remove(c);
                 SevenMachine m = SevenGet(roomId);
@@ -400,32 +399,20 @@ namespace GameServer
 
         // Rounds with no win to take go on to the next after their pause; players whose connection is gone leave
         // the watchers; the player keeps the machine to resume it, unless it has no credits and no round.
-        private void SevenTick()
+        private void SevenMove(List<(Connection, JsonObject)> pushes)
         {
-            if (listener == null)
-            {
-                sevenTimer?.Dispose();
-                sevenTimer = null;
-                return;
-            }
-            List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
-            try
-            {
-                lock (sevenGate)
-                    foreach (SevenMachine m in sevenMachines.Values)
+            lock (sevenGate)
+                foreach (SevenMachine m in sevenMachines.Values)
+                {
+                    m.Watchers.RemoveAll(w => w.Loop != null && w.Loop.IsCompleted);
+                    if (m.Player != null && m.Player.Loop != null && m.Player.Loop.IsCompleted)
                     {
-                        m.Watchers.RemoveAll(w => w.Loop != null && w.Loop.IsCompleted);
-                        if (m.Player != null && m.Player.Loop != null && m.Player.Loop.IsCompleted)
-                        {
-                            // nothing to resume (no credits, no round): the machine is free again
-                            if (m.Credits == 0 && (m.State == 1 || m.State == 3)) SevenLeave(m, m.Player, pushes);
-                            m.Player = null;
-                        }
-                        if (DateTime.UtcNow >= m.NextRound) SevenNewRound(m, pushes);
+                        // nothing to resume (no credits, no round): the machine is free again
+                        if (m.Credits == 0 && (m.State == 1 || m.State == 3)) SevenLeave(m, m.Player, pushes);
+                        m.Player = null;
                     }
-                Send(pushes);
-            }
-            catch (Exception e) { Log?.Invoke("seven poker: " + e.Message); }
+                    if (DateTime.UtcNow >= m.NextRound) SevenNewRound(m, pushes);
+                }
         }
 
         // The best five of the seven cards (the jokers 65 and 66 stand for any card): the card type, the cards that

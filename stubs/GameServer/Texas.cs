@@ -17,7 +17,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading;
 
 namespace GameServer
 {
@@ -41,7 +40,7 @@ namespace GameServer
         private readonly Random texasRandom = new Random();
         private readonly Dictionary<string, TexasTable> texasTables = new Dictionary<string, TexasTable>();
         private readonly Dictionary<string, List<TexasHand>> texasHistory = new Dictionary<string, List<TexasHand>>();
-        private Timer texasTimer;
+        private GameClock texasClock;
 
         private class TexasSeat
         {
@@ -143,7 +142,7 @@ namespace GameServer
             if (room.GameId != TexasId) return false;
             lock (texasGate)
             {
-                if (texasTimer == null) texasTimer = new Timer(_ => TexasTick(), null, 100, 100);
+                (texasClock ??= new GameClock(this, "texas", TexasMove)).Start();
                 foreach (TexasTable other in texasTables.Values.Where(x => x.Room != room && x.Watchers.Contains(c)).ToList())
                     TexasLeave(other, c, Array.FindIndex(other.Seats, s => s != null && s.Connection == c), new List<(Connection, JsonObject)>());
                 if (!texasTables.TryGetValue(room.Id, out TexasTable t))
@@ -479,49 +478,33 @@ namespace GameServer
             return new JsonObject { ["result"] = true, ["reason"] = "", ["coin"] = a.Coin };
         }
 
-        private void TexasTick()
+        private void TexasMove(List<(Connection, JsonObject)> pushes)
         {
-            if (listener == null)
+            lock (texasGate)
             {
-                // the server stopped: the tables wait; entering one after a restart starts the timer again
-                lock (texasGate)
+                foreach (TexasTable t in texasTables.Values)
                 {
-                    texasTimer?.Dispose();
-                    texasTimer = null;
-                }
-                return;
-            }
-            List<(Connection, JsonObject)> pushes = new List<(Connection, JsonObject)>();
-            try
-            {
-                lock (texasGate)
-                {
-                    foreach (TexasTable t in texasTables.Values)
+                    foreach (Connection gone in t.Watchers.Where(w => w.Loop != null && w.Loop.IsCompleted).ToList())
+                        TexasLeave(t, gone, Array.FindIndex(t.Seats, s => s != null && s.Connection == gone), pushes);
+                    if (t.State == 0 && (DateTime.UtcNow >= t.NextHand || (t.Ended != null && DateTime.UtcNow >= t.Ended.Value.AddSeconds(TexasResultSeconds))))
                     {
-                        foreach (Connection gone in t.Watchers.Where(w => w.Loop != null && w.Loop.IsCompleted).ToList())
-                            TexasLeave(t, gone, Array.FindIndex(t.Seats, s => s != null && s.Connection == gone), pushes);
-                        if (t.State == 0 && (DateTime.UtcNow >= t.NextHand || (t.Ended != null && DateTime.UtcNow >= t.Ended.Value.AddSeconds(TexasResultSeconds))))
+                        t.NextHand = DateTime.MaxValue;
+                        t.Ended = null;
+                        if (t.Seats.Count(s => s != null && s.Jetton >= TexasBigBlindOf(t.Room)) >= 2)
                         {
-                            t.NextHand = DateTime.MaxValue;
-                            t.Ended = null;
-                            if (t.Seats.Count(s => s != null && s.Jetton >= TexasBigBlindOf(t.Room)) >= 2)
-                            {
-                                TexasStart(t);
-                                TexasPushAll(t, pushes);
-                            }
-                        }
-                        else if (t.State == 1 && t.Cur >= 0 && DateTime.UtcNow >= t.Deadline)
-                        {
-                            // the server's player calls or checks; a player out of time checks or folds
-                            TexasSeat s = t.Seats[t.Cur];
-                            bool owes = t.CurrentBet > s.TurnBet;
-                            TexasAct(t, t.Cur, owes ? (s.Robot ? TexasCall : TexasFold) : TexasCheck, 0, pushes);
+                            TexasStart(t);
+                            TexasPushAll(t, pushes);
                         }
                     }
+                    else if (t.State == 1 && t.Cur >= 0 && DateTime.UtcNow >= t.Deadline)
+                    {
+                        // the server's player calls or checks; a player out of time checks or folds
+                        TexasSeat s = t.Seats[t.Cur];
+                        bool owes = t.CurrentBet > s.TurnBet;
+                        TexasAct(t, t.Cur, owes ? (s.Robot ? TexasCall : TexasFold) : TexasCheck, 0, pushes);
+                    }
                 }
-                Send(pushes);
             }
-            catch (Exception e) { Log?.Invoke("texas: " + e.Message); }
         }
 
         private JsonArray TexasMembers(TexasTable t)
