@@ -47,7 +47,7 @@ namespace Program.Tests
         {
             // the chair is free once the last test's player, gone, has left it
             StepUntil(() => UnityPlayer.Find(Me + "mSitdownRootObj") != null);
-            UnityPlayer.Click(Me + "mSitdownButton");
+            UnityPlayer.Click(Me + "mSitdownRootObj/mSitdownButton");
             UnityPlayer.Step(0.1f);
             UnityPlayer.Click(TakeCoin + "mBuyBtn");
             StepUntil(() => TextAt(Me + "mUIGame4PlayerPokerGame/mNickName") == account);
@@ -77,7 +77,7 @@ namespace Program.Tests
             Assert.Equal("Blind:50/100", TextAt(Table + "mRoomText"));
             StepUntil(() => UnityPlayer.Find(Me + "mSitdownRootObj") != null);
 
-            UnityPlayer.Click(Me + "mSitdownButton");
+            UnityPlayer.Click(Me + "mSitdownRootObj/mSitdownButton");
             UnityPlayer.Step(0.1f);
             Assert.Equal("Min/Max: 2,000/20,000", TextAt(TakeCoin + "mMinMaxText"));
             Assert.Equal("20,000", TextAt(TakeCoin + "mTakeMoneyText"));
@@ -96,7 +96,7 @@ namespace Program.Tests
         {
             string account = LogInNewAccount(1500);
             EnterRoom(0);
-            UnityPlayer.Click(Me + "mSitdownButton");
+            UnityPlayer.Click(Me + "mSitdownRootObj/mSitdownButton");
             UnityPlayer.Step(0.1f);
             Assert.Equal("You do not have enough coins to sit at this table.", TextAt(Tips));
             Assert.Null(UnityPlayer.Find("UIRoot/UITakeCoinPage"));
@@ -185,13 +185,13 @@ namespace Program.Tests
             string account = LogInNewAccount(100000);
             EnterRoom(0);
             // watching: the free seats offer to sit down
-            Assert.NotNull(UnityPlayer.Find(Table + "mPlayers/4/mSitdownRootObj"));
-            Assert.Null(UnityPlayer.Find(Table + "mPlayers/4/mInviteRootObj"));
+            Assert.NotNull(UnityPlayer.Find(Table + "mPlayers/4/mSitdownRootObj/mSitdownButton"));
+            Assert.Null(UnityPlayer.Find(Table + "mPlayers/4/mInviteRootObj/mInviteButton"));
             SitDown(account);
-            // seated: the free seats invite
-            Assert.NotNull(UnityPlayer.Find(Table + "mPlayers/4/mInviteRootObj"));
-            Assert.Null(UnityPlayer.Find(Table + "mPlayers/4/mSitdownRootObj"));
-            UnityPlayer.Click(Table + "mPlayers/4/mInviteButton");
+            // seated: the free seats invite, and no sit-down button is left to press
+            Assert.NotNull(UnityPlayer.Find(Table + "mPlayers/4/mInviteRootObj/mInviteButton"));
+            Assert.Null(UnityPlayer.Find(Table + "mPlayers/4/mSitdownRootObj/mSitdownButton"));
+            UnityPlayer.Click(Table + "mPlayers/4/mInviteRootObj/mInviteButton");
 
             UnityPlayer.Click(Bot + "mUIGame4PlayerPokerGame/mHeadButton");
             StepUntil(() => UnityPlayer.Find("UIRoot/UIGame4ProfilePage") != null);
