@@ -8,10 +8,11 @@
 // two random cards each and the board are drawn; each turn has a time limit (out of time: check, or fold); bets (3: fold, check, call, raise by at least the
 // last raise, all-in) move chips to the pot; a street ends when everyone in has acted and matched the bet, then the
 // flop, turn and river are shown; the hand ends when one player is left or at the showdown, where the pot goes to a
-// player still in by the stand-in's draw (TexasNextWinner sets it). The winner's hand is named (high card ... royal
-// flush) from its cards. Every change goes to everyone at the table as 1 (the table, each with its own cards), the
-// end as 4 (the result); a refused request gets 7 with the reason. Each room keeps its hands (cmd 49: those the
-// player sat in at the room the player is in, as the player saw them). The jackpot's multipliers ride with the room's info.
+// player still in by the stand-in's draw (TexasNextWinner sets it), the part of the biggest bet no one matched back to
+// its player first. The winner's hand is named (high card ... royal flush) from its cards. Every change goes to everyone at the table as 1
+// (the table, each with its own cards), the end as 4 (the result); a refused request gets 7 with the reason. Each room
+// keeps its hands (cmd 49: those the player sat in at the room the player is in, as the player saw them). The
+// jackpot's multipliers ride with the room's info.
 // Cards: 1-13 diamonds, 17-29 hearts, 33-45 clubs, 49-61 spades (1 the ace, 2-13 two to king).
 using System;
 using System.Collections.Generic;
@@ -366,6 +367,10 @@ namespace GameServer
                     ? t.Seats[chosen.Value] : inHand[texasRandom.Next(inHand.Count)];
             }
             foreach (TexasSeat s in t.Seats.Where(s => s != null && s.Playing)) { t.Pot += s.TurnBet; s.TurnBet = 0; }
+            // the part of the biggest bet that no one matched goes back to its player
+            List<TexasSeat> bets = t.Seats.Where(s => s != null && s.Playing).OrderByDescending(s => s.HandBet).ToList();
+            long uncalled = bets[0].HandBet - bets[1].HandBet;
+            bets[0].Jetton += uncalled; bets[0].HandBet -= uncalled; t.Pot -= uncalled;
             long pot = t.Pot;
             winner.Jetton += pot;
             JsonArray cmp = new JsonArray();

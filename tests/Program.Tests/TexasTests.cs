@@ -6,9 +6,10 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>Texas hold'em (game 4) against the stand-in server: the room list, sitting down with a buy-in, a hand
-    /// against the server's own player (check, call, raise, fold; the pot, the result), the showdown, a player's
-    /// profile, the hand history, the jackpot's page and leaving. The player sits at chair 0 and the server's player
-    /// at chair 1; with two players the button (the player, on the table's first hand) posts the small blind.</summary>
+    /// against the server's own player (check, call, raise, fold; the pot, the result), the showdown, an all-in's
+    /// uncalled part, a player's profile, the hand history, the jackpot's page, and leaving. The player
+    /// sits at chair 0 and the server's player at chair 1; with two players the button (the player, on the table's
+    /// first hand) posts the small blind.</summary>
     public class TexasTests : GameTest
     {
         const string Rooms = "UIRoot/UIRoomPage/";
@@ -54,6 +55,10 @@ namespace Program.Tests
         }
 
         static string Chips(string seat) => TextAt(seat + "mUIGame4PlayerPokerGame/mChipsText");
+
+        /// <summary>Whether the seat shows a turn's clock or a bet's mark.</summary>
+        static bool Marked(string seat) => UnityPlayer.Find(seat + "mUIGame4PlayerPokerGame/mTimeCutdown") != null
+            || UnityPlayer.Find(seat + "mUIGame4PlayerPokerGame/mPlayerChip") != null;
 
         static int BoardCards() => Enumerable.Range(0, 5).Count(i => UnityPlayer.Find(Table + "mPublicCards/" + i) != null);
 
@@ -175,8 +180,34 @@ namespace Program.Tests
             Server.TexasTurnSeconds = 0.3;
             SitDown(account);
             StepUntil(() => UnityPlayer.Find(Table + "mResultPage") != null);
-            Assert.Equal("Bot 2 wins 3,000", TextAt(Table + "mWinText"));
+            // the big blind's 1,000 that no one called goes back
+            Assert.Equal("Bot 2 wins 2,000", TextAt(Table + "mWinText"));
             Assert.Equal("99,000", Chips(Me));
+            Assert.False(Marked(Me));
+            Assert.False(Marked(Bot));
+        }
+
+        [Fact]
+        public void AnAllInAgainstAShorterStackGetsTheUncalledPartBack()
+        {
+            string account = LogInNewAccount(100000);
+            EnterRoom(0);
+            SitDown(account);
+            // the player's 20,000 against the server's player's 10,000, which wins at the showdown
+            WaitMyTurn(0);
+            Server.TexasNextWinner = 1;
+            UnityPlayer.Click(Table + "mAllInButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mResultPage") != null);
+            Assert.Equal("Bot 2 wins 20,000", TextAt(Table + "mWinText"));
+            Assert.Equal("10,000", Chips(Me));
+            Assert.Equal("20,000", Chips(Bot));
+            Assert.False(Marked(Me));
+            Assert.False(Marked(Bot));
+            // the hand history: each won or lost the 10,000 that was called
+            UnityPlayer.Click(Table + "mHistoryButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIHistoryPage/mLeftRoot") != null);
+            Assert.Equal("-10,000", TextAt("UIRoot/UIHistoryPage/mGame4PlayerAray/0/mUIGame4PlayerPokerGame/mChipsText"));
+            Assert.Equal("10,000", TextAt("UIRoot/UIHistoryPage/mGame4PlayerAray/1/mUIGame4PlayerPokerGame/mChipsText"));
         }
 
         [Fact]
