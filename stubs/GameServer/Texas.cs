@@ -9,7 +9,8 @@
 // last raise, all-in) move chips to the pot; a street ends when everyone in has acted and matched the bet, then the
 // flop, turn and river are shown; the hand ends when one player is left or at the showdown, where the pot goes to a
 // player still in by the stand-in's draw (TexasNextWinner sets it), the part of the biggest bet no one matched back to
-// its player first. The winner's hand is named (high card ... royal flush) from its cards. Every change goes to everyone at the table as 1
+// its player first; a thousandth of each pot goes to the room's jackpot (TexasJackpots), sent with the table. The
+// winner's hand is named (high card ... royal flush) from its cards. Every change goes to everyone at the table as 1
 // (the table, each with its own cards), the end as 4 (the result); a refused request gets 7 with the reason. Each room
 // keeps its hands (cmd 49: those the player sat in at the room the player is in, as the player saw them). The
 // jackpot's multipliers ride with the room's info.
@@ -36,6 +37,8 @@ namespace GameServer
         public bool TexasRobots { get; set; } = true;
         // The chair the next showdown's pot goes to (if still in), used once; null: a random player still in.
         public int? TexasNextWinner { get; set; }
+        // Each Texas room's jackpot by room id: 1,000,000 when the room is first entered, a thousandth of each pot added.
+        public Dictionary<string, long> TexasJackpots { get; } = new Dictionary<string, long>();
 
         private readonly object texasGate = new object();
         private readonly Random texasRandom = new Random();
@@ -148,6 +151,7 @@ namespace GameServer
                     TexasLeave(other, c, Array.FindIndex(other.Seats, s => s != null && s.Connection == c), new List<(Connection, JsonObject)>());
                 if (!texasTables.TryGetValue(room.Id, out TexasTable t))
                     texasTables[room.Id] = t = new TexasTable { Room = room, Seats = new TexasSeat[TexasMax(room)], MinRaise = TexasBigBlindOf(room) };
+                TexasJackpots.TryAdd(room.Id, 1000000);
                 reply["isReconnect"] = t.Watchers.Contains(c);
                 if (!t.Watchers.Contains(c)) t.Watchers.Add(c);
                 lock (c.Account) { c.Account.InGameId = room.GameId; c.Account.InRoomId = room.Id; }
@@ -373,6 +377,7 @@ namespace GameServer
             bets[0].Jetton += uncalled; bets[0].HandBet -= uncalled; t.Pot -= uncalled;
             long pot = t.Pot;
             winner.Jetton += pot;
+            TexasJackpots[t.Room.Id] += pot / 1000;
             JsonArray cmp = new JsonArray();
             int[] keyCards = null;
             int winType = 0;
@@ -540,7 +545,7 @@ namespace GameServer
                 ["pot"] = t.Pot + t.Seats.Where(s => s != null).Sum(s => s.TurnBet), ["publicCards"] = TexasCards(t.Board),
                 ["myChair"] = mine, ["myCards"] = TexasCards(me != null && me.Playing ? me.Hole : new int[0]),
                 ["toCall"] = me == null ? 0 : Math.Min(me.Jetton, Math.Max(0, t.CurrentBet - me.TurnBet)), ["minRaise"] = t.MinRaise,
-                ["seq"] = t.Seq,
+                ["seq"] = t.Seq, ["JackPot"] = TexasJackpots[t.Room.Id],
             };
         }
 

@@ -7,7 +7,7 @@ namespace Program.Tests
 {
     /// <summary>Texas hold'em (game 4) against the stand-in server: the room list, sitting down with a buy-in, a hand
     /// against the server's own player (check, call, raise, fold; the pot, the result), the showdown, an all-in's
-    /// uncalled part, a player's profile, the hand history, the jackpot's page, and leaving. The player
+    /// uncalled part, a player's profile, the hand history, the room's jackpot and its page, and leaving. The player
     /// sits at chair 0 and the server's player at chair 1; with two players the button (the player, on the table's
     /// first hand) posts the small blind.</summary>
     public class TexasTests : GameTest
@@ -59,6 +59,11 @@ namespace Program.Tests
         /// <summary>Whether the seat shows a turn's clock or a bet's mark.</summary>
         static bool Marked(string seat) => UnityPlayer.Find(seat + "mUIGame4PlayerPokerGame/mTimeCutdown") != null
             || UnityPlayer.Find(seat + "mUIGame4PlayerPokerGame/mPlayerChip") != null;
+
+        /// <summary>The jackpot the table shows, nine digits: of each digit's two texts, the one rolled into place.</summary>
+        static string Jackpot() => string.Concat(Enumerable.Range(0, 9).Reverse().Select(i => new[] { "mCenterText/", "mOtherText/" }
+            .Select(list => UnityPlayer.Find(Table + "mJackpot/" + list + i).GetComponent<Text>())
+            .FirstOrDefault(text => text.rectTransform.anchoredPosition.y == 0)?.text));
 
         static int BoardCards() => Enumerable.Range(0, 5).Count(i => UnityPlayer.Find(Table + "mPublicCards/" + i) != null);
 
@@ -208,6 +213,22 @@ namespace Program.Tests
             StepUntil(() => UnityPlayer.Find("UIRoot/UIHistoryPage/mLeftRoot") != null);
             Assert.Equal("-10,000", TextAt("UIRoot/UIHistoryPage/mGame4PlayerAray/0/mUIGame4PlayerPokerGame/mChipsText"));
             Assert.Equal("10,000", TextAt("UIRoot/UIHistoryPage/mGame4PlayerAray/1/mUIGame4PlayerPokerGame/mChipsText"));
+        }
+
+        [Fact]
+        public void TheTableShowsTheRoomsJackpotRollingUpAsHandsArePlayed()
+        {
+            string account = LogInNewAccount(100000);
+            EnterRoom(3);
+            long jackpot = Server.TexasJackpots["404"];
+            StepUntil(() => Jackpot() == jackpot.ToString("D9"));
+            Server.TexasResultSeconds = 0.2;
+            SitDown(account);
+            // the player folds the small blind: a thousandth of the pot of 2,000 goes to the jackpot, shown with the next hand
+            WaitMyTurn(0);
+            UnityPlayer.Click(Table + "mFoldButton");
+            StepUntil(() => Jackpot() == (jackpot + 2).ToString("D9"));
+            Assert.Equal(jackpot + 2, Server.TexasJackpots["404"]);
         }
 
         [Fact]

@@ -89,7 +89,8 @@ namespace TexaspokerProto
     }
 
     /// <summary>The table: its seats, the dealer's chair (button), the pot, the board, whose turn it is with its time,
-    /// what the player may call and raise, the hand's number, and the player's own chair and hole cards.</summary>
+    /// what the player may call and raise, the hand's number, the player's own chair and hole cards, and the room's
+    /// jackpot.</summary>
     [Serializable]
     public class SC_SUBS_TABLE_STATUS
     {
@@ -108,6 +109,7 @@ namespace TexaspokerProto
         public long toCall;
         public long minRaise;
         public int seq;
+        public long JackPot;
     }
 
     /// <summary>A player of the showdown: the chair, the best five cards and their kind (1 high card ... 10 royal
