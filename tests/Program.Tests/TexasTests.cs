@@ -6,9 +6,10 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>Texas hold'em (game 4) against the stand-in server: the room list, sitting down with a buy-in, a hand
-    /// against the server's own player (check, call, raise, fold; the pot, the result), the showdown, a player's
-    /// profile, the hand history, the jackpot's page and leaving. The player sits at chair 0 and the server's player
-    /// at chair 1; with two players the button (the player, on the table's first hand) posts the small blind.</summary>
+    /// against the server's own player (check, call, raise, fold; the pot, the result), the showdown, an all-in's
+    /// uncalled part, a player's profile, the hand history, the room's jackpot and its page, and leaving. The player
+    /// sits at chair 0 and the server's player at chair 1; with two players the button (the player, on the table's
+    /// first hand) posts the small blind.</summary>
     public class TexasTests : GameTest
     {
         const string Rooms = "UIRoot/UIRoomPage/";
@@ -47,13 +48,22 @@ namespace Program.Tests
         {
             // the chair is free once the last test's player, gone, has left it
             StepUntil(() => UnityPlayer.Find(Me + "mSitdownRootObj") != null);
-            UnityPlayer.Click(Me + "mSitdownButton");
+            UnityPlayer.Click(Me + "mSitdownRootObj/mSitdownButton");
             UnityPlayer.Step(0.1f);
             UnityPlayer.Click(TakeCoin + "mBuyBtn");
             StepUntil(() => TextAt(Me + "mUIGame4PlayerPokerGame/mNickName") == account);
         }
 
         static string Chips(string seat) => TextAt(seat + "mUIGame4PlayerPokerGame/mChipsText");
+
+        /// <summary>Whether the seat shows a turn's clock or a bet's mark.</summary>
+        static bool Marked(string seat) => UnityPlayer.Find(seat + "mUIGame4PlayerPokerGame/mTimeCutdown") != null
+            || UnityPlayer.Find(seat + "mUIGame4PlayerPokerGame/mPlayerChip") != null;
+
+        /// <summary>The jackpot the table shows, nine digits: of each digit's two texts, the one rolled into place.</summary>
+        static string Jackpot() => string.Concat(Enumerable.Range(0, 9).Reverse().Select(i => new[] { "mCenterText/", "mOtherText/" }
+            .Select(list => UnityPlayer.Find(Table + "mJackpot/" + list + i).GetComponent<Text>())
+            .FirstOrDefault(text => text.rectTransform.anchoredPosition.y == 0)?.text));
 
         static int BoardCards() => Enumerable.Range(0, 5).Count(i => UnityPlayer.Find(Table + "mPublicCards/" + i) != null);
 
@@ -77,7 +87,7 @@ namespace Program.Tests
             Assert.Equal("Blind:50/100", TextAt(Table + "mRoomText"));
             StepUntil(() => UnityPlayer.Find(Me + "mSitdownRootObj") != null);
 
-            UnityPlayer.Click(Me + "mSitdownButton");
+            UnityPlayer.Click(Me + "mSitdownRootObj/mSitdownButton");
             UnityPlayer.Step(0.1f);
             Assert.Equal("Min/Max: 2,000/20,000", TextAt(TakeCoin + "mMinMaxText"));
             Assert.Equal("20,000", TextAt(TakeCoin + "mTakeMoneyText"));
@@ -96,7 +106,7 @@ namespace Program.Tests
         {
             string account = LogInNewAccount(1500);
             EnterRoom(0);
-            UnityPlayer.Click(Me + "mSitdownButton");
+            UnityPlayer.Click(Me + "mSitdownRootObj/mSitdownButton");
             UnityPlayer.Step(0.1f);
             Assert.Equal("You do not have enough coins to sit at this table.", TextAt(Tips));
             Assert.Null(UnityPlayer.Find("UIRoot/UITakeCoinPage"));
@@ -175,8 +185,50 @@ namespace Program.Tests
             Server.TexasTurnSeconds = 0.3;
             SitDown(account);
             StepUntil(() => UnityPlayer.Find(Table + "mResultPage") != null);
-            Assert.Equal("Bot 2 wins 3,000", TextAt(Table + "mWinText"));
+            // the big blind's 1,000 that no one called goes back
+            Assert.Equal("Bot 2 wins 2,000", TextAt(Table + "mWinText"));
             Assert.Equal("99,000", Chips(Me));
+            Assert.False(Marked(Me));
+            Assert.False(Marked(Bot));
+        }
+
+        [Fact]
+        public void AnAllInAgainstAShorterStackGetsTheUncalledPartBack()
+        {
+            string account = LogInNewAccount(100000);
+            EnterRoom(0);
+            SitDown(account);
+            // the player's 20,000 against the server's player's 10,000, which wins at the showdown
+            WaitMyTurn(0);
+            Server.TexasNextWinner = 1;
+            UnityPlayer.Click(Table + "mAllInButton");
+            StepUntil(() => UnityPlayer.Find(Table + "mResultPage") != null);
+            Assert.Equal("Bot 2 wins 20,000", TextAt(Table + "mWinText"));
+            Assert.Equal("10,000", Chips(Me));
+            Assert.Equal("20,000", Chips(Bot));
+            Assert.False(Marked(Me));
+            Assert.False(Marked(Bot));
+            // the hand history: each won or lost the 10,000 that was called
+            UnityPlayer.Click(Table + "mHistoryButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIHistoryPage/mLeftRoot") != null);
+            Assert.Equal("-10,000", TextAt("UIRoot/UIHistoryPage/mGame4PlayerAray/0/mUIGame4PlayerPokerGame/mChipsText"));
+            Assert.Equal("10,000", TextAt("UIRoot/UIHistoryPage/mGame4PlayerAray/1/mUIGame4PlayerPokerGame/mChipsText"));
+        }
+
+        [Fact]
+        public void TheTableShowsTheRoomsJackpotRollingUpAsHandsArePlayed()
+        {
+            string account = LogInNewAccount(100000);
+            EnterRoom(3);
+            long jackpot = Server.TexasJackpots["404"];
+            StepUntil(() => Jackpot() == jackpot.ToString("D9"));
+            Server.TexasResultSeconds = 0.2;
+            SitDown(account);
+            // the player folds the small blind: a thousandth of the pot of 2,000 goes to the jackpot, shown with the next hand
+            WaitMyTurn(0);
+            UnityPlayer.Click(Table + "mFoldButton");
+            StepUntil(() => Jackpot() == (jackpot + 2).ToString("D9"));
+            Assert.Equal(jackpot + 2, Server.TexasJackpots["404"]);
         }
 
         [Fact]
@@ -185,13 +237,13 @@ namespace Program.Tests
             string account = LogInNewAccount(100000);
             EnterRoom(0);
             // watching: the free seats offer to sit down
-            Assert.NotNull(UnityPlayer.Find(Table + "mPlayers/4/mSitdownRootObj"));
-            Assert.Null(UnityPlayer.Find(Table + "mPlayers/4/mInviteRootObj"));
+            Assert.NotNull(UnityPlayer.Find(Table + "mPlayers/4/mSitdownRootObj/mSitdownButton"));
+            Assert.Null(UnityPlayer.Find(Table + "mPlayers/4/mInviteRootObj/mInviteButton"));
             SitDown(account);
-            // seated: the free seats invite
-            Assert.NotNull(UnityPlayer.Find(Table + "mPlayers/4/mInviteRootObj"));
-            Assert.Null(UnityPlayer.Find(Table + "mPlayers/4/mSitdownRootObj"));
-            UnityPlayer.Click(Table + "mPlayers/4/mInviteButton");
+            // seated: the free seats invite, and no sit-down button is left to press
+            Assert.NotNull(UnityPlayer.Find(Table + "mPlayers/4/mInviteRootObj/mInviteButton"));
+            Assert.Null(UnityPlayer.Find(Table + "mPlayers/4/mSitdownRootObj/mSitdownButton"));
+            UnityPlayer.Click(Table + "mPlayers/4/mInviteRootObj/mInviteButton");
 
             UnityPlayer.Click(Bot + "mUIGame4PlayerPokerGame/mHeadButton");
             StepUntil(() => UnityPlayer.Find("UIRoot/UIGame4ProfilePage") != null);
