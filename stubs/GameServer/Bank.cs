@@ -145,9 +145,9 @@ namespace GameServer
         {
             if (a.BankAccNumber.Length == 0) return "register a bank account first";
             if (amount <= 0) return "the amount must be more than 0";
-            if (amount > a.Coin) return "you do not have that many coins";
             BankRecord last = a.BankRecords.LastOrDefault(r => r.IsDeposit);
             if (last != null && last.Amount == amount && last.Date == date && (DateTime.Now - last.Time).TotalSeconds < 60) return "";
+            if (amount > a.Coin) return "you do not have that many coins";
             a.Coin -= amount;
             a.BankCoin += amount;
             a.BankRecords.Add(new BankRecord { Time = DateTime.Now, IsDeposit = true, Amount = amount, Date = date });

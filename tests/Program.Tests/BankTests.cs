@@ -35,10 +35,10 @@ namespace Program.Tests
             UnityPlayer.Click(Bank + "m_AnnounceYesButtonH");
         }
 
-        /// <summary>Types an amount on the page's number pad (the pad of the amount button).</summary>
-        static void EnterAmount(string page, string digits)
+        /// <summary>Taps an amount button of the page and types the amount on the page's number pad.</summary>
+        static void EnterAmount(string page, string button, string digits)
         {
-            UnityPlayer.Click(page.TrimEnd('/'));
+            UnityPlayer.Click(page + button);
             foreach (char digit in digits) UnityPlayer.Click(page + "mInputNumPage/mNumberButton/" + digit);
             UnityPlayer.Click(page + "mInputNumPage/mOkBtn");
         }
@@ -103,20 +103,19 @@ namespace Program.Tests
         [Fact]
         public void DepositAnAmountWithADateMovesWalletCoinsIntoTheBank()
         {
-            Account a = LogInWithBank(5000, 0);
+            Account a = LogInWithBank(30000, 0);
             OpenCashier();
             StepUntil(() => TextAt(Bank + "m_DepositTransToAccountNumberH") == "8800112233");
             Assert.Equal("BCA", TextAt(Bank + "m_DepositYourBankNameH"));
             Assert.Equal(DateTime.Today, UnityPlayer.Find(Bank + "mDepositDateH").GetComponent<SpringGUI.DatePicker>().GetDateTime());
 
-            UnityPlayer.Find(Bank + "mDepositDateH").GetComponent<SpringGUI.DatePicker>().onDateSelected(DateTime.Today.AddDays(-1));
-            // The number pad writes both layouts' amount; the placeholder page hangs both amount texts on one button, so set them.
-            UnityPlayer.Find(Bank + "m_DepositAmountH").GetComponent<Text>().text = "1,200";
-            UnityPlayer.Find(Bank + "m_DepositAmountV").GetComponent<Text>().text = "1,200";
+            EnterAmount(Bank, "DepositAmountButtonH", "25000");
+            Assert.Equal("25,000", TextAt(Bank + "DepositAmountButtonH/m_DepositAmountH"));
             UnityPlayer.Click(Bank + "m_DepositSubmitH");
             StepUntil(() => TextAt(Box + "mContentText") == "Your deposit is done.");
-            Assert.Equal((3800L, 1200L, 1), (a.Coin, a.BankCoin, a.BankRecords.Count));
-            StepUntil(() => TextAt(Bank + "m_HistoryItemContentH/m_HistoryItemTemplateH(Clone)/amount") == "1,200");
+            Assert.Equal((5000L, 25000L, 1), (a.Coin, a.BankCoin, a.BankRecords.Count));
+            Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), a.BankRecords[0].Date);
+            StepUntil(() => TextAt(Bank + "m_HistoryItemContentH/m_HistoryItemTemplateH(Clone)/amount") == "25,000");
             Assert.Equal("Deposit", TextAt(Bank + "m_HistoryItemContentH/m_HistoryItemTemplateH(Clone)/depositWithdraw"));
         }
 
@@ -129,10 +128,10 @@ namespace Program.Tests
             UnityPlayer.Click(Bank + "m_BankTapArrayH/1");
             StepUntil(() => TextAt(Bank + "m_WithdrawBalanceH") == "500");
 
-            EnterAmount(Bank, "600");
+            EnterAmount(Bank, "WithdrawAmountButtonH", "600");
             UnityPlayer.Click(Bank + "m_WithdrawSubmitH");
             Assert.Equal("Withdrawal amount > Balance", TextAt(Tip));
-            EnterAmount(Bank, "400");
+            EnterAmount(Bank, "WithdrawAmountButtonH", "400");
             UnityPlayer.Click(Bank + "m_WithdrawSubmitH");
             Assert.Equal("Please wait", TextAt(Box + "mTitleText"));
             UnityPlayer.Click(Box + "mOkButton");
@@ -146,7 +145,7 @@ namespace Program.Tests
             PlayerPrefs.DeleteKey("TIME_CLICL_WITHDRAW");
             UnityPlayer.Click(Bank + "m_BankTapArrayH/1");
             StepUntil(() => TextAt(Bank + "m_WithdrawBalanceH") == "100");
-            EnterAmount(Bank, "50");
+            EnterAmount(Bank, "WithdrawAmountButtonH", "50");
             UnityPlayer.Click(Bank + "m_WithdrawSubmitH");
             StepUntil(() => TextAt(Box + "mContentText") == "one withdrawal a minute: please wait");
             Assert.Equal((1400L, 100L), (a.Coin, a.BankCoin));
@@ -194,7 +193,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheLiveAppsCashierOnlyWithdraws()
+        public void TheLiveAppsCashierWithdrawsAndShowsItsHistoryTab()
         {
             string appId = Environment.GetEnvironmentVariable("UNITY_APP_IDENTIFIER");
             try
@@ -210,13 +209,19 @@ namespace Program.Tests
                 UnityPlayer.Click("UIRoot/UILobby/mBankButton");
                 StepUntil(() => TextAt(Cashier + "mWithdrawBalance") == "300");
                 Assert.Null(UnityPlayer.Find("UIRoot/UIBankPageForVertical"));
-                EnterAmount(Cashier, "200");
+                EnterAmount(Cashier, "WithdrawAmountButton", "200");
                 UnityPlayer.Click(Cashier + "mWithdrawSubmit");
                 StepUntil(() => TextAt(Box + "mContentText") == "Your withdrawal is done.");
                 Assert.Equal((1200L, 100L), (a.Coin, a.BankCoin));
-                StepUntil(() => TextAt(Cashier + "mWithdrawBalanceV") == "100");
+                StepUntil(() => UnityPlayer.Find(Cashier + "mHistoryPage") != null); // the page turns to its history tab
+                Assert.Equal("200", TextAt(Cashier + "mHistoryItemContent/mHistoryItemTemplate(Clone)/amount"));
 
                 UnityPlayer.Click(Box + "mOkButton");
+                UnityPlayer.Click(Cashier + "mBankTapArray/1");
+                StepUntil(() => TextAt(Cashier + "mWithdrawBalanceV") == "100");
+                Assert.Null(UnityPlayer.Find(Cashier + "mHistoryPage"));
+                UnityPlayer.Click(Cashier + "mBankTapArray/2");
+                StepUntil(() => UnityPlayer.Find(Cashier + "mHistoryPage") != null);
                 UnityPlayer.Click(Cashier + "mBackButton");
                 UnityPlayer.Step(0.1f);
                 Assert.Equal("1,200", TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText"));

@@ -617,7 +617,7 @@ public class UIBankPage : MonoBehaviour
         }
         if (strErrorRemind == null)
         {
-            LMMonoSingleton<LobbyManager>.GetInstance().RequestDeposit(StringToLongAtoi(mDepositAmount.text), ConvertDepositDateFormat(mDepositDate.Date.ToString("yyyy-MM-dd")));
+            LMMonoSingleton<LobbyManager>.GetInstance().RequestDeposit(StringToLongAtoi(mDepositAmount.text), ConvertDepositDateFormat(mDepositDate.Date.ToShortDateString()));
         }
         else
         {

@@ -1027,8 +1027,8 @@ public class UIBankPageForVertical : MonoBehaviour
         }
         if (tErrTip == null)
         {
-            LMMonoSingleton<LobbyManager>.GetInstance().RequestDeposit(caplitBalance(m_DepositAmountH.text), handleDepositDate(mDepositDateH.GetDateTime().ToString("yyyy-MM-dd")));
-            LMMonoSingleton<LobbyManager>.GetInstance().RequestDeposit(caplitBalance(m_DepositAmountV.text), handleDepositDate(mDepositDateV.GetDateTime().ToString("yyyy-MM-dd")));
+            LMMonoSingleton<LobbyManager>.GetInstance().RequestDeposit(caplitBalance(m_DepositAmountH.text), handleDepositDate(mDepositDateH.GetDateTime().ToShortDateString()));
+            LMMonoSingleton<LobbyManager>.GetInstance().RequestDeposit(caplitBalance(m_DepositAmountV.text), handleDepositDate(mDepositDateV.GetDateTime().ToShortDateString()));
         }
         else
         {
