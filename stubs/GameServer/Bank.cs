@@ -17,7 +17,7 @@ namespace GameServer
         // The bank's own account, that deposits are transferred to.
         private static readonly (string name, string number, string holder) HouseBank = ("BCA", "8800112233", "Program Casino");
 
-        // The record type of the lobby's bank records (a number game's records, 88, are not kept here).
+        // The record type of the lobby's bank records; any other (a number game's, 88) lists the roulette and sic bo rounds.
         private const int LobbyRecords = 67;
 
         private string bankRules;
@@ -40,6 +40,11 @@ namespace GameServer
                     : Message(cmd, new JsonObject { ["result"] = false, ["errmsg"] = "not logged in" }));
                 return true;
             }
+            if (cmd == 30 && Int(body, "type") != LobbyRecords)
+            {
+                lock (rouletteGate) replies.Add(Message(30, NumberGameRecords(a.Id, Str(body, "date"))));
+                return true;
+            }
             lock (a)
             {
                 switch (cmd)
@@ -58,8 +63,7 @@ namespace GameServer
                     case 30: // the records of a day (empty: every day)
                     {
                         string day = Str(body, "date");
-                        IEnumerable<BankRecord> records = Int(body, "type") == LobbyRecords ? a.BankRecords : new List<BankRecord>();
-                        replies.Add(Message(30, Records(day, records.Where(r => r.Time.ToString("yyyy-MM-dd") == day || day.Length == 0))));
+                        replies.Add(Message(30, Records(day, a.BankRecords.Where(r => r.Time.ToString("yyyy-MM-dd") == day || day.Length == 0))));
                         break;
                     }
                     case 98: replies.Add(Message(98, new JsonObject { ["result"] = true, ["errmsg"] = "", ["content"] = BankRules })); break;
@@ -107,13 +111,30 @@ namespace GameServer
         {
             JsonArray trans = new JsonArray();
             foreach (BankRecord r in records.Reverse())
-                trans.Add(new JsonObject
-                {
-                    ["time"] = r.Time.ToString("yyyy-MM-dd HH:mm:ss"), ["ket"] = r.IsDeposit ? "Deposit" : "Withdraw",
-                    ["nominal"] = r.Amount.ToString("#,0", CultureInfo.InvariantCulture), ["status"] = "Done",
-                });
+                trans.Add(Row(r.Time.ToString("yyyy-MM-dd HH:mm:ss"), r.IsDeposit ? "Deposit" : "Withdraw", r.Amount, "Done"));
             return new JsonObject { ["date"] = day, ["trans"] = trans };
         }
+
+        // The number games' records (88) from the account's roulette and sic bo rounds, newest first: with no day, a row a
+        // day (its rounds and what they won or lost together); with a day, each round of it. Lock rouletteGate.
+        private JsonObject NumberGameRecords(string id, string day)
+        {
+            List<RouletteHistory> rounds = rouletteHistory.TryGetValue(id, out List<RouletteHistory> h) ? h : new List<RouletteHistory>();
+            JsonArray trans = new JsonArray();
+            if (day.Length == 0)
+                foreach (IGrouping<string, RouletteHistory> d in rounds.GroupBy(r => r.Time.ToString("yyyy-MM-dd")).Reverse())
+                    trans.Add(Row(d.Key, "Rounds: " + d.Count(), d.Sum(r => r.WinLose), "Done"));
+            else
+                foreach (RouletteHistory r in rounds.Where(r => r.Time.ToString("yyyy-MM-dd") == day).Reverse())
+                    trans.Add(Row(r.Time.ToString("yyyy-MM-dd HH:mm:ss"), (r.GameId == SicBoId ? "Sic Bo " : "Roulette ") + r.Periode, r.WinLose, r.WinLose > 0 ? "WIN" : "BET"));
+            return new JsonObject { ["date"] = day, ["trans"] = trans };
+        }
+
+        // A row of the records: when, what, how much and its state.
+        private static JsonObject Row(string time, string ket, long amount, string status) => new JsonObject
+        {
+            ["time"] = time, ["ket"] = ket, ["nominal"] = amount.ToString("#,0", CultureInfo.InvariantCulture), ["status"] = status,
+        };
 
         // A deposit's bonus: 1 % of it.
         private static long Bonus(long amount) => amount / 100;

@@ -71,6 +71,7 @@ namespace GameServer
         {
             public int Id;
             public string GameId = "7";
+            public DateTime Time = DateTime.Now; // when the round was settled (server time)
             public int Periode;
             public int RoomType;
             public int Ball;

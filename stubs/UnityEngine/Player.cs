@@ -77,7 +77,7 @@ namespace UnityEngine
         public static void Click(string path)
         {
             var go = Need(path);
-            var data = new PointerEventData(EventSystem.current) { pointerPress = go, position = Vector2.zero };
+            var data = new PointerEventData(EventSystem.current) { pointerPress = go, pointerEnter = go, position = Vector2.zero };
             foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
             foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
             foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
@@ -95,7 +95,7 @@ namespace UnityEngine
         public static void Release(string path)
         {
             var go = Need(path);
-            var data = new PointerEventData(EventSystem.current) { pointerPress = go, position = Vector2.zero };
+            var data = new PointerEventData(EventSystem.current) { pointerPress = go, pointerEnter = go, position = Vector2.zero };
             foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
             foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
         }

@@ -1,8 +1,6 @@
 using System;
 using GameServer;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Program.Tests
@@ -152,26 +150,42 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TappingARecordsDayShowsTheRecordsOfThatDay()
+        public void AfterARouletteRoundTheRoomsRecordsListItsDayAndATapOnTheDayShowsTheRound()
         {
-            Account a = LogInWithBank(1000, 0);
-            lock (a)
-            {
-                a.BankRecords.Add(new BankRecord { Time = new DateTime(2026, 11, 30, 9, 0, 0), IsDeposit = true, Amount = 700 });
-                a.BankRecords.Add(new BankRecord { Time = new DateTime(2026, 12, 1, 10, 0, 0), IsDeposit = false, Amount = 200 });
-                a.BankRecords.Add(new BankRecord { Time = new DateTime(2026, 12, 1, 18, 30, 0), IsDeposit = true, Amount = 50 });
-            }
+            const string Room = "UIRoot/UIRoomCasinoRoulettePage/", Table = "UIRoot/UIGame7Root/", Info = Table + "mTextInfoScp/";
             const string Records = "UIRoot/UIBankRecordPage/mItemContent/mItemTemplate(Clone)";
-            UIManager.OpenUI(UIManager.BankRecordUI, false).GetComponent<UIBankRecordPage>().Init(UIBankRecordPageWlClick.RecordSource.Lobby);
-            StepUntil(() => UnityPlayer.Find(Records + "#2") != null);
-            Assert.Equal("2026-12-01 18:30:00", TextAt(Records + "#0/time"));
+            (Server.RouletteBetSeconds, Server.RouletteStopSeconds, Server.RouletteDealSeconds, Server.RouletteNextBall) = (6, 0.3, 0.3, 1);
+            try
+            {
+                LogInNewAccount(100000);
+                UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/7");
+                UnityPlayer.Step(0.5f);
+                UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/7");
+                StepUntil(() => UnityPlayer.Find(Room + "mTable36Item") != null);
+                UnityPlayer.Click(Room + "mTable36Item/mButton");
+                UnityPlayer.Click(Room + "mTable1Btn");
+                StepUntil(() => TextAt(Info + "mDaojishiInfoTextH") == "Place your bets" && int.TryParse(TextAt(Info + "mDaojishiNumTextH"), out int left) && left >= 3, 100f);
+                string round = TextAt(Info + "mPeriodeTextH");
+                UnityPlayer.Click(Table + "mTableChipsScp/mTableChipsItem36/mTableNumberChipsBtnHorizontal/4");
+                StepUntil(() => TextAt(Info + "mTotalChipsTextH") == "100");
+                UnityPlayer.Click(Table + "mTableButtonsScp/mConfirmButtonH");
+                StepUntil(() => UnityPlayer.Find(Table + "mResultScp") != null, 100f);
+                UnityPlayer.Click(Table + "mTableButtonsScp/mLeaveButton");
+                UnityPlayer.Click(Table + "mBoxInfoScp/mButtonOk");
+                StepUntil(() => UnityPlayer.Find(Room + "mTransformBtn") != null);
 
-            GameObject day = UnityPlayer.Find(Records + "#2/day"); // the Player's tap leaves pointerEnter unset: a touch sets it
-            day.GetComponent<UIBankRecordPageWlClick>().OnPointerClick(new PointerEventData(EventSystem.current) { pointerEnter = day });
-            StepUntil(() => TextAt("UIRoot/UIBankRecordPage/mDayText") == "2026-11-30");
-            UnityPlayer.Step(0.1f);
-            Assert.Equal("700", TextAt(Records + "/amount"));
-            Assert.Null(UnityPlayer.Find(Records + "#1"));
+                UnityPlayer.Click(Room + "mTransformBtn");
+                string today = DateTime.Today.ToString("yyyy-MM-dd");
+                StepUntil(() => TextAt(Records + "/time") == today);
+                Assert.Equal(("Rounds: 1", "-100"), (TextAt(Records + "/depositWithdraw"), TextAt(Records + "/amount")));
+                UnityPlayer.Click(Records + "/day");
+                StepUntil(() => TextAt("UIRoot/UIBankRecordPage/mDayText") == today && TextAt(Records + "/status") == "BET");
+                Assert.Equal(("Roulette " + round, "-100"), (TextAt(Records + "/depositWithdraw"), TextAt(Records + "/amount")));
+            }
+            finally
+            {
+                (Server.RouletteBetSeconds, Server.RouletteStopSeconds, Server.RouletteDealSeconds, Server.RouletteNextBall) = (20, 1, 3, null);
+            }
         }
 
         [Fact]
