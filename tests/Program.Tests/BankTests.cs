@@ -1,8 +1,6 @@
 using System;
 using GameServer;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Program.Tests
@@ -35,10 +33,10 @@ namespace Program.Tests
             UnityPlayer.Click(Bank + "m_AnnounceYesButtonH");
         }
 
-        /// <summary>Types an amount on the page's number pad (the pad of the amount button).</summary>
-        static void EnterAmount(string page, string digits)
+        /// <summary>Taps an amount button of the page and types the amount on the page's number pad.</summary>
+        static void EnterAmount(string page, string button, string digits)
         {
-            UnityPlayer.Click(page.TrimEnd('/'));
+            UnityPlayer.Click(page + button);
             foreach (char digit in digits) UnityPlayer.Click(page + "mInputNumPage/mNumberButton/" + digit);
             UnityPlayer.Click(page + "mInputNumPage/mOkBtn");
         }
@@ -103,20 +101,19 @@ namespace Program.Tests
         [Fact]
         public void DepositAnAmountWithADateMovesWalletCoinsIntoTheBank()
         {
-            Account a = LogInWithBank(5000, 0);
+            Account a = LogInWithBank(30000, 0);
             OpenCashier();
             StepUntil(() => TextAt(Bank + "m_DepositTransToAccountNumberH") == "8800112233");
             Assert.Equal("BCA", TextAt(Bank + "m_DepositYourBankNameH"));
             Assert.Equal(DateTime.Today, UnityPlayer.Find(Bank + "mDepositDateH").GetComponent<SpringGUI.DatePicker>().GetDateTime());
 
-            UnityPlayer.Find(Bank + "mDepositDateH").GetComponent<SpringGUI.DatePicker>().onDateSelected(DateTime.Today.AddDays(-1));
-            // The number pad writes both layouts' amount; the placeholder page hangs both amount texts on one button, so set them.
-            UnityPlayer.Find(Bank + "m_DepositAmountH").GetComponent<Text>().text = "1,200";
-            UnityPlayer.Find(Bank + "m_DepositAmountV").GetComponent<Text>().text = "1,200";
+            EnterAmount(Bank, "DepositAmountButtonH", "25000");
+            Assert.Equal("25,000", TextAt(Bank + "DepositAmountButtonH/m_DepositAmountH"));
             UnityPlayer.Click(Bank + "m_DepositSubmitH");
             StepUntil(() => TextAt(Box + "mContentText") == "Your deposit is done.");
-            Assert.Equal((3800L, 1200L, 1), (a.Coin, a.BankCoin, a.BankRecords.Count));
-            StepUntil(() => TextAt(Bank + "m_HistoryItemContentH/m_HistoryItemTemplateH(Clone)/amount") == "1,200");
+            Assert.Equal((5000L, 25000L, 1), (a.Coin, a.BankCoin, a.BankRecords.Count));
+            Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), a.BankRecords[0].Date);
+            StepUntil(() => TextAt(Bank + "m_HistoryItemContentH/m_HistoryItemTemplateH(Clone)/amount") == "25,000");
             Assert.Equal("Deposit", TextAt(Bank + "m_HistoryItemContentH/m_HistoryItemTemplateH(Clone)/depositWithdraw"));
         }
 
@@ -129,10 +126,10 @@ namespace Program.Tests
             UnityPlayer.Click(Bank + "m_BankTapArrayH/1");
             StepUntil(() => TextAt(Bank + "m_WithdrawBalanceH") == "500");
 
-            EnterAmount(Bank, "600");
+            EnterAmount(Bank, "WithdrawAmountButtonH", "600");
             UnityPlayer.Click(Bank + "m_WithdrawSubmitH");
             Assert.Equal("Withdrawal amount > Balance", TextAt(Tip));
-            EnterAmount(Bank, "400");
+            EnterAmount(Bank, "WithdrawAmountButtonH", "400");
             UnityPlayer.Click(Bank + "m_WithdrawSubmitH");
             Assert.Equal("Please wait", TextAt(Box + "mTitleText"));
             UnityPlayer.Click(Box + "mOkButton");
@@ -146,33 +143,49 @@ namespace Program.Tests
             PlayerPrefs.DeleteKey("TIME_CLICL_WITHDRAW");
             UnityPlayer.Click(Bank + "m_BankTapArrayH/1");
             StepUntil(() => TextAt(Bank + "m_WithdrawBalanceH") == "100");
-            EnterAmount(Bank, "50");
+            EnterAmount(Bank, "WithdrawAmountButtonH", "50");
             UnityPlayer.Click(Bank + "m_WithdrawSubmitH");
             StepUntil(() => TextAt(Box + "mContentText") == "one withdrawal a minute: please wait");
             Assert.Equal((1400L, 100L), (a.Coin, a.BankCoin));
         }
 
         [Fact]
-        public void TappingARecordsDayShowsTheRecordsOfThatDay()
+        public void AfterARouletteRoundTheRoomsRecordsListItsDayAndATapOnTheDayShowsTheRound()
         {
-            Account a = LogInWithBank(1000, 0);
-            lock (a)
-            {
-                a.BankRecords.Add(new BankRecord { Time = new DateTime(2026, 11, 30, 9, 0, 0), IsDeposit = true, Amount = 700 });
-                a.BankRecords.Add(new BankRecord { Time = new DateTime(2026, 12, 1, 10, 0, 0), IsDeposit = false, Amount = 200 });
-                a.BankRecords.Add(new BankRecord { Time = new DateTime(2026, 12, 1, 18, 30, 0), IsDeposit = true, Amount = 50 });
-            }
+            const string Room = "UIRoot/UIRoomCasinoRoulettePage/", Table = "UIRoot/UIGame7Root/", Info = Table + "mTextInfoScp/";
             const string Records = "UIRoot/UIBankRecordPage/mItemContent/mItemTemplate(Clone)";
-            UIManager.OpenUI(UIManager.BankRecordUI, false).GetComponent<UIBankRecordPage>().Init(UIBankRecordPageWlClick.RecordSource.Lobby);
-            StepUntil(() => UnityPlayer.Find(Records + "#2") != null);
-            Assert.Equal("2026-12-01 18:30:00", TextAt(Records + "#0/time"));
+            (Server.RouletteBetSeconds, Server.RouletteStopSeconds, Server.RouletteDealSeconds, Server.RouletteNextBall) = (6, 0.3, 0.3, 1);
+            try
+            {
+                LogInNewAccount(100000);
+                UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/7");
+                UnityPlayer.Step(0.5f);
+                UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/7");
+                StepUntil(() => UnityPlayer.Find(Room + "mTable36Item") != null);
+                UnityPlayer.Click(Room + "mTable36Item/mButton");
+                UnityPlayer.Click(Room + "mTable1Btn");
+                StepUntil(() => TextAt(Info + "mDaojishiInfoTextH") == "Place your bets" && int.TryParse(TextAt(Info + "mDaojishiNumTextH"), out int left) && left >= 3, 100f);
+                string round = TextAt(Info + "mPeriodeTextH");
+                UnityPlayer.Click(Table + "mTableChipsScp/mTableChipsItem36/mTableNumberChipsBtnHorizontal/4");
+                StepUntil(() => TextAt(Info + "mTotalChipsTextH") == "100");
+                UnityPlayer.Click(Table + "mTableButtonsScp/mConfirmButtonH");
+                StepUntil(() => UnityPlayer.Find(Table + "mResultScp") != null, 100f);
+                UnityPlayer.Click(Table + "mTableButtonsScp/mLeaveButton");
+                UnityPlayer.Click(Table + "mBoxInfoScp/mButtonOk");
+                StepUntil(() => UnityPlayer.Find(Room + "mTransformBtn") != null);
 
-            GameObject day = UnityPlayer.Find(Records + "#2/day"); // the Player's tap leaves pointerEnter unset: a touch sets it
-            day.GetComponent<UIBankRecordPageWlClick>().OnPointerClick(new PointerEventData(EventSystem.current) { pointerEnter = day });
-            StepUntil(() => TextAt("UIRoot/UIBankRecordPage/mDayText") == "2026-11-30");
-            UnityPlayer.Step(0.1f);
-            Assert.Equal("700", TextAt(Records + "/amount"));
-            Assert.Null(UnityPlayer.Find(Records + "#1"));
+                UnityPlayer.Click(Room + "mTransformBtn");
+                string today = DateTime.Today.ToString("yyyy-MM-dd");
+                StepUntil(() => TextAt(Records + "/time") == today);
+                Assert.Equal(("Rounds: 1", "-100"), (TextAt(Records + "/depositWithdraw"), TextAt(Records + "/amount")));
+                UnityPlayer.Click(Records + "/day");
+                StepUntil(() => TextAt("UIRoot/UIBankRecordPage/mDayText") == today && TextAt(Records + "/status") == "BET");
+                Assert.Equal(("Roulette " + round, "-100"), (TextAt(Records + "/depositWithdraw"), TextAt(Records + "/amount")));
+            }
+            finally
+            {
+                (Server.RouletteBetSeconds, Server.RouletteStopSeconds, Server.RouletteDealSeconds, Server.RouletteNextBall) = (20, 1, 3, null);
+            }
         }
 
         [Fact]
@@ -194,7 +207,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheLiveAppsCashierOnlyWithdraws()
+        public void TheLiveAppsCashierWithdrawsAndShowsItsHistoryTab()
         {
             string appId = Environment.GetEnvironmentVariable("UNITY_APP_IDENTIFIER");
             try
@@ -210,13 +223,19 @@ namespace Program.Tests
                 UnityPlayer.Click("UIRoot/UILobby/mBankButton");
                 StepUntil(() => TextAt(Cashier + "mWithdrawBalance") == "300");
                 Assert.Null(UnityPlayer.Find("UIRoot/UIBankPageForVertical"));
-                EnterAmount(Cashier, "200");
+                EnterAmount(Cashier, "WithdrawAmountButton", "200");
                 UnityPlayer.Click(Cashier + "mWithdrawSubmit");
                 StepUntil(() => TextAt(Box + "mContentText") == "Your withdrawal is done.");
                 Assert.Equal((1200L, 100L), (a.Coin, a.BankCoin));
-                StepUntil(() => TextAt(Cashier + "mWithdrawBalanceV") == "100");
+                StepUntil(() => UnityPlayer.Find(Cashier + "mHistoryPage") != null); // the page turns to its history tab
+                Assert.Equal("200", TextAt(Cashier + "mHistoryItemContent/mHistoryItemTemplate(Clone)/amount"));
 
                 UnityPlayer.Click(Box + "mOkButton");
+                UnityPlayer.Click(Cashier + "mBankTapArray/1");
+                StepUntil(() => TextAt(Cashier + "mWithdrawBalanceV") == "100");
+                Assert.Null(UnityPlayer.Find(Cashier + "mHistoryPage"));
+                UnityPlayer.Click(Cashier + "mBankTapArray/2");
+                StepUntil(() => UnityPlayer.Find(Cashier + "mHistoryPage") != null);
                 UnityPlayer.Click(Cashier + "mBackButton");
                 UnityPlayer.Step(0.1f);
                 Assert.Equal("1,200", TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText"));
