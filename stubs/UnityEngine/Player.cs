@@ -127,7 +127,9 @@ namespace UnityEngine
                 if (c is InputField f) shows.Add("[" + f.text + "]");
                 else if (c is Text t && !string.IsNullOrEmpty(t.text) && !(go.GetComponentInParent<InputField>() is InputField)) shows.Add("\"" + t.text + "\"");
                 else if (c is Toggle tg) shows.Add(tg.isOn ? "(x)" : "( )");
+                else if (c is TextMesh tm && !string.IsNullOrEmpty(tm.text)) shows.Add("\"" + tm.text + "\"");
                 else if (c is Image im && im.sprite != null) shows.Add("<" + im.sprite.name + ">");
+                else if (c is MeshFilter mf && mf.mesh != null) shows.Add("<" + mf.mesh.name + ">");
                 else if (c is Button) shows.Add("[button]");
             }
             sb.Append(path);
