@@ -90,6 +90,10 @@ namespace IxlaRio
         public void RefreshCoin(long coin, bool isPlaying, bool now)
         {
             mCoin = coin;
+            if (mMember != null)
+            {
+                mMember.jetton = coin;
+            }
             mCoinText.text = NumberFormat.CoinFormat(coin);
         }
 

@@ -136,6 +136,10 @@ namespace IxlaRio
 
         internal void SetChip(long chip)
         {
+            if (_playerInfo != null)
+            {
+                _playerInfo.jetton = chip;
+            }
             if (m_ChipText != null)
             {
                 this.m_ChipText.text = NumberFormat.CoinFormat(chip);
