@@ -13,6 +13,7 @@ namespace Program.Tests
     {
         const string Hall = "UIRoot/UIIxlaRioHallPage/";
         const string Table = "UIRoot/RootForIxlaRio/";
+        const string Operate = Table + "mOperateRoot/";
         const string Seat1 = Table + "mPlayersRoot/PlayerInfo_1 (1)/";
         const string Seat2 = Table + "mPlayersRoot/PlayerInfo_2 (2)/";
         const string Mine = Seat1 + "mUIGame4PlayerPokerGame/";
@@ -44,15 +45,18 @@ namespace Program.Tests
             return account;
         }
 
-        /// <summary>The next round starts now with the dominoes set: chair 1 (the player) and chair 2 (the server's).</summary>
+        /// <summary>The next round starts now with the dominoes set: chair 1 (the player) and chair 2 (the server's); its
+        /// result stays up.</summary>
         static void StartRound(int[] mine, int[] bots)
         {
             Server.DominoRobotSeconds = 0.1;
-            Server.DominoResultSeconds = 60;
             Server.DominoNextDeal = new[] { null, mine, bots };
-            Server.DominoStartSeconds = 0;
+            Server.DominoStartSeconds = Server.DominoResultSeconds = 0;
             StepUntil(() => TextAt(Table + "mStateText") == "Your turn.");
+            Server.DominoResultSeconds = 60;
         }
+
+        static bool OnScreen(string path, string shows) => UnityPlayer.ScreenText().Split('\n').Contains(path + "  \"" + shows + "\"");
 
         [Fact]
         public void TheHallListsTheRoomsAndASeatIsTakenWithABuyIn()
@@ -72,29 +76,46 @@ namespace Program.Tests
         static readonly int[] Points = { 12, 13, 14, 16 };
 
         [Fact]
-        public void ARoundOnThe2DTableBetsIntoThePotAndTheBestHandTakesIt()
+        public void TwoRoundsOnThe2DTableABetAndAFoldLoseThePotAndTheNextRoundStartsClear()
         {
-            string account = SitDown(1);
-            StartRound(Twins, Points);
+            SitDown(1);
+            UnityPlayer.Click(Mine + "mHeadButton");
+            StepUntil(() => TextAt(Profile + "AllChipsGroup/mChipsAll") == "80,000");
+            UnityPlayer.Click(Profile + "mCloseButton");
+            StartRound(Points, Twins);
             Assert.Equal("m_HuanpiTableDomino7", UnityPlayer.Find(Table + "mTableImage").GetComponent<Image>().sprite.name);
             Assert.Equal("100", TextAt(Mine + "mBetText"));
             Assert.Equal("100", TextAt(Bot + "mBetText"));
             Assert.Equal("200", TextAt(Table + "mTableJackPotText"));
-            UnityPlayer.Click(Table + "mBetButton");
-            StepUntil(() => TextAt(Mine + "mResultText") == "+400");
-            Assert.Equal(account + " +400", TextAt(Table + "mTablePKText"));
-            StepUntil(() => TextAt(Mine + "mCoinText") == "20,200");
+            UnityPlayer.Click(Operate + "mBetButton");
+            StepUntil(() => TextAt(Bot + "mResultText") == "+400");
+            Assert.Equal("Bot 3 +400", TextAt(Table + "mTablePKText"));
+            StepUntil(() => TextAt(Bot + "mCoinText") == "100,200");
+            Assert.Equal("19,800", TextAt(Mine + "mCoinText"));
             Assert.Equal("0", TextAt(Table + "mTableJackPotText"));
+            StartRound(Points, Twins);
+            Assert.Equal("", TextAt(Bot + "mResultText"));
+            Assert.Null(UnityPlayer.Find(Bot + "mCardImages/0"));
+            Assert.Equal("19,750", TextAt(Mine + "mCoinText"));
+            Assert.Equal("150", TextAt(Table + "mTableJackPotText"));
+            UnityPlayer.Click(Operate + "mFoldButton");
+            StepUntil(() => TextAt(Table + "mTablePKText") == "Bot 3 +150");
+            StepUntil(() => TextAt(Bot + "mCoinText") == "100,250");
+            Assert.Equal("19,750", TextAt(Mine + "mCoinText"));
+            Assert.Equal("0", TextAt(Table + "mTableJackPotText"));
+            UnityPlayer.Click(Mine + "mHeadButton");
+            StepUntil(() => TextAt(Profile + "AllChipsGroup/mChipsAll") == "80,000");
+            Assert.Equal("19,750", TextAt(Profile + "ChipsGroup/mChips"));
         }
 
-        const string Chat = "UIRoot/m_IxlaRioChatPagePrefab/";
+        const string Chat = "UIRoot/m_IxlaRioChatPagePrefab/Page/";
 
         [Fact]
         public void AnEmojiAndAPhraseGoToTheSeatAndTheMoveLogKeepsTheRound()
         {
             string account = SitDown(0);
             StartRound(Twins, Points);
-            UnityPlayer.Click(Table + "mCheckButton");
+            UnityPlayer.Click(Operate + "mCheckButton");
             StepUntil(() => TextAt(Mine + "mResultText") == "+200");
             UnityPlayer.Click(Table + "mChatButton");
             StepUntil(() => UnityPlayer.Find(Chat + "mEmotionRootObj/mEmotionPrefabObj(Clone)/mItemButton") != null);
@@ -113,46 +134,70 @@ namespace Program.Tests
             Assert.Contains(account + " : check", log);
             Assert.Contains(account + " : </color>Twin Series", log);
             Assert.Contains(account + " : Hello everyone!", log);
+            UnityPlayer.Click(Chat + "mTapBarChat");
+            Assert.NotNull(UnityPlayer.Find(Chat + "mGameMoveTransFather"));
+            Assert.Null(UnityPlayer.Find(Chat + "mChatTransFather"));
+            UnityPlayer.Click(Chat + "mTapBarChat");
+            Assert.NotNull(UnityPlayer.Find(Chat + "mChatTransFather"));
+            Assert.Null(UnityPlayer.Find(Chat + "mGameMoveTransFather"));
         }
 
         const string Table3D = Table + "m_3DController/";
 
         [Fact]
-        public void OnThe3DTableTheLastDominoIsShownByDoubleClickAndAFoldLosesThePot()
+        public void OnThe3DTableABetTakesThePotTheLastDominoIsShownByDoubleClickAndAFoldLosesThePot()
         {
             string account = SitDown(3);
             UnityPlayer.Click(Table + "mViewButton");
             Assert.Null(UnityPlayer.Find(Table + "mPlayersRoot"));
-            StartRound(Points, SixGods);
-            Assert.Equal("000,002,000", UnityPlayer.Find(Table3D + "m_TableChipPoolCountText").GetComponent<TextMesh>().text);
+            StartRound(Twins, Points);
+            Assert.True(OnScreen(Table3D + "m_TableChipPoolCountText", "000,002,000"));
+            Assert.True(OnScreen(Table3D + "m_PlayerInfoItems/0/m_ChipText", "99,000"));
+            Assert.True(OnScreen(Table3D + "m_SendChipsItems/0/m_UIChipsRootGo/m_UIChipsText", "1,000"));
+            StepUntil(() => OnScreen(Table3D + "m_SendChipsItems/1/m_UIChipsRootGo/m_UIChipsText", "1,000"));
+            Assert.True(OnScreen(Table3D + "m_PlayerInfoItems/1/m_ChipText", "999,000"));
+            UnityPlayer.Click(Operate + "mBetButton");
+            StepUntil(() => OnScreen(Table3D + "m_PoolChipsItems/0/m_UIChipsRootGo/m_UIChipsText", "4,000"));
+            Assert.Null(UnityPlayer.Find(Table3D + "m_SendChipsItems/1/m_UIChipsRootGo"));
+            StepUntil(() => OnScreen(Table3D + "m_PlayerChipsItems/0/m_UIChipsRootGo/m_UIChipsText", "102,000"));
+            Assert.True(OnScreen(Table3D + "m_TableChipPoolCountText", "000,000,000"));
+            Assert.Null(UnityPlayer.Find(Table3D + "m_PoolChipsItems/0/m_UIChipsRootGo"));
+            StepUntil(() => OnScreen(Table3D + "m_PlayerInfoItems/0/m_ChipText", "102,000"));
+            Assert.True(OnScreen(Table3D + "m_PlayerInfoItems/1/m_ChipText", "998,000"));
+            StartRound(Points, Twins);
+            Assert.True(OnScreen(Table3D + "m_TableChipPoolCountText", "000,001,500"));
             UnityPlayer.Click(Table3D + "m_CardItems/0/m_CardClick");
             UnityPlayer.Click(Table3D + "m_CardItems/0/m_CardClick");
             StepUntil(() => Server.ReceivedSnapshot().Any(r => r.Contains("\"subcmd\":16")));
             StepUntil(() => UnityPlayer.Find(Table3D + "m_CardItems/0/m_Cards/3").GetComponent<MeshFilter>().mesh.name == "m_CardMesh[12]");
-            UnityPlayer.Click(Table + "mFoldButton");
+            UnityPlayer.Click(Operate + "mFoldButton");
             StepUntil(() => UnityPlayer.Find(Table3D + "m_PlayerInfoItems/0/m_HeadBlackMaskGo") != null);
-            StepUntil(() => TextAt(Table + "mTablePKText") == "Bot 3 +2,000");
-            Assert.Equal("99,000", UnityPlayer.Find(Table3D + "m_PlayerInfoItems/0/m_ChipText").GetComponent<TextMesh>().text);
+            StepUntil(() => TextAt(Table + "mTablePKText") == "Bot 3 +1,500");
+            StepUntil(() => OnScreen(Table3D + "m_PlayerInfoItems/1/m_ChipText", "998,500"));
+            Assert.True(OnScreen(Table3D + "m_PlayerInfoItems/0/m_ChipText", "101,500"));
             Assert.Equal(0, Server.CoinOf(account));
         }
 
         const string Profile = "UIRoot/UIGame5ProfilePage/";
 
         [Fact]
-        public void TappingAPlayerOpensItsInfoPanelOnThe3DTableAndItsProfileOnThe2DTable()
+        public void AfterARoundTappingAPlayerOpensItsInfoPanelOnThe3DTableAndItsProfileOnThe2DTable()
         {
             SitDown(0, 50000);
+            StartRound(Twins, Points);
+            UnityPlayer.Click(Operate + "mCheckButton");
+            StepUntil(() => TextAt(Mine + "mCoinText") == "20,100");
             UnityPlayer.Click(Table + "mViewButton");
             UnityPlayer.Click(Table3D + "m_PlayerInfoItems/1/m_ClickInUIRootGo");
             StepUntil(() => TextAt("UIRoot/m_IxlaRioProfilePagePrefab/Page/mNameText") == "Bot 3");
-            Assert.Equal("100,000", TextAt("UIRoot/m_IxlaRioProfilePagePrefab/Page/mChips"));
+            Assert.Equal("99,900", TextAt("UIRoot/m_IxlaRioProfilePagePrefab/Page/mChips"));
             Assert.Null(UnityPlayer.Find("UIRoot/m_IxlaRioProfilePagePrefab/Page/mChipsAll"));
             UnityPlayer.Click("UIRoot/m_IxlaRioProfilePagePrefab/Page/mCloseButton");
             StepUntil(() => UnityPlayer.Find("UIRoot/m_IxlaRioProfilePagePrefab") == null);
             UnityPlayer.Click(Table + "mViewButton");
             UnityPlayer.Click(Mine + "mHeadButton");
-            StepUntil(() => TextAt(Profile + "AllChipsGroup/mChipsAll") == "10,000");
-            Assert.Equal("20,000", TextAt(Profile + "ChipsGroup/mChips"));
+            StepUntil(() => TextAt(Profile + "AllChipsGroup/mChipsAll") == "30,000");
+            Assert.Equal("20,100", TextAt(Profile + "ChipsGroup/mChips"));
             UnityPlayer.Click(Profile + "mCloseButton");
             StepUntil(() => UnityPlayer.Find(Profile) == null);
             UnityPlayer.Click(Bot + "mHeadButton");
@@ -165,7 +210,7 @@ namespace Program.Tests
         {
             string account = SitDown(1);
             StartRound(Twins, Points);
-            UnityPlayer.Click(Table + "mCheckButton");
+            UnityPlayer.Click(Operate + "mCheckButton");
             StepUntil(() => TextAt(Mine + "mResultText") == "+200");
             UnityPlayer.Click(Table + "mHistoryButton");
             StepUntil(() => TextAt("UIRoot/m_IxlaRioHistoryPagePrefab/mHistoryText") != null && TextAt("UIRoot/m_IxlaRioHistoryPagePrefab/mHistoryText").Contains(account));
@@ -252,7 +297,7 @@ namespace Program.Tests
             SitDown(2);
             long part = Server.DominoJackpot / 100;
             StartRound(SixGods, Points);
-            UnityPlayer.Click(Table + "mCheckButton");
+            UnityPlayer.Click(Operate + "mCheckButton");
             StepUntil(() => UnityPlayer.Find(Jackpot + "mContentText") != null);
             UnityPlayer.Step(1f);
             long shown = long.Parse(TextAt(Jackpot + "mContentText"));

@@ -247,7 +247,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
         GameObject page = UGUIHelper.AttachWindow(LMMonoSingleton<UGUIHelper>.GetInstance().IxlaRioChatPagePrefab);
         if (page != null)
         {
-            UIPointChatPage script = page.GetComponent<UIPointChatPage>();
+            UIPointChatPage script = page.GetComponentInChildren<UIPointChatPage>();
             if (script != null)
             {
                 script.CreatePage(moveHistory, mChatPageIsChat);

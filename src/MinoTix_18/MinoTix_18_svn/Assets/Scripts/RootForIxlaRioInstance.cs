@@ -403,15 +403,18 @@ public partial class RootForIxlaRio : MonoBehaviour
             player.bnuk(info.isPlaying);
             player.bntn(false);
             player.ofu();
+            player.bnuf();
             if (!info.isPlaying)
             {
                 continue;
             }
             chairs.Add(info.iChairId);
             player.oga(info.totalJetton);
+            m_3DController.SetPlayerChips(info.iChairId, info.totalJetton);
             if (info.turnJetton > 0)
             {
                 player.bnvd((EnBetState)info.betState, info.turnJetton);
+                m_3DController.ShowBetChips((EnBetState)info.betState, info.iChairId, info.turnJetton);
             }
             player.ogk();
         }
@@ -467,7 +470,7 @@ public partial class RootForIxlaRio : MonoBehaviour
             player.bnvd(state, bet.chip);
         }
         player.oga(bet.remain);
-        m_3DController.OnPlayerBet(state, bet.chair, bet.remain, bet.chip, true);
+        m_3DController.OnPlayerBet(state, bet.chair, bet.remain, bet.chip, m_3DController.gameObject.activeInHierarchy);
         if (bet.chip > 0)
         {
             Text potText = GetAllinChipRoot(true);
@@ -634,6 +637,12 @@ public partial class RootForIxlaRio : MonoBehaviour
             }
         }
         mTablePKGo.SetActive(true);
+        bool shown = m_3DController.gameObject.activeInHierarchy;
+        m_3DController.ChipsToPool(0, mAllGameChip, shown, null);
+        if (!shown)
+        {
+            m_3DController.SetPoolChips(0, mAllGameChip);
+        }
         yield return new WaitForSeconds(1f);
         if (result.GameResult != null)
         {
@@ -646,14 +655,14 @@ public partial class RootForIxlaRio : MonoBehaviour
                     SetHistoryText(winner.ogw() + " : +" + NumberFormat.CoinFormat(pot.winJetton));
                 }
                 long total = winner == null ? 0 : winner.bnvb() + pot.winJetton;
-                m_3DController.PoolToWinner(pot.winChair, pot.winJetton, pot.winJetton, total, true);
+                m_3DController.PoolToWinner(pot.winChair, pot.winJetton, pot.winJetton, total, shown);
                 mTablePKText.text = winner == null ? string.Empty : winner.ogw() + " +" + NumberFormat.CoinFormat(pot.winJetton);
             }
         }
-        SetResultFinalJetton(result.AllPlayerCmpRes);
         mAllGameChip = 0;
         mTableJackPotText.text = NumberFormat.CoinFormat(0);
         yield return new WaitForSeconds(2f);
+        SetResultFinalJetton(result.AllPlayerCmpRes);
         TablePKGo_Hide();
         SetDestoryChip(0);
         pkCoroutine = null;

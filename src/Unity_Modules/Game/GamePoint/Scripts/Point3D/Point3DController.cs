@@ -93,10 +93,12 @@ namespace IxlaRio
             ResetAllChips();
             for (int i = 0; i < _tableChips.Length; ++i)
             {
+                if (_tableChips[i].GetTotalChips() <= 0L)
+                    continue;
                 _tableChips[i].FlyAllChips(animate, _playerChips[chairId].HoldChips.GetFlyTargets(_CHIPS_HEAP_CLIP_.Length), done =>
                 {
                     _playerChips[chairId].HoldChips.AddChips(winChips);
-                    _playerInfo[chairId].SetSettleChip(winChips, change, total);
+                    _playerInfo[chairId].SetSettleChip(total, change, 0L);
                     SetPoolCountText(0L);
                 });
             }
