@@ -318,7 +318,7 @@ namespace GameServer
                     replies.Add(Message(cmd, new JsonObject
                     {
                         ["result"] = err.Length == 0, ["errmsg"] = err, ["gameid"] = Str(body, "gameid"),
-                        ["roomid"] = Str(body, "roomid"), ["coin"] = a == null ? 0 : a.Coin + (cmd == 29 && err.Length == 0 ? take : 0), // a seat's coin: the wallet and the table's chips
+                        ["roomid"] = Str(body, "roomid"), ["coin"] = a == null ? 0 : a.Coin + (cmd == 29 && err.Length == 0 && dominoTables.Values.Any(t => t.Watchers.Contains(c)) ? take : 0), // at a domino table: the wallet and the table's chips
                     }));
                     if (cmd == 29 && err.Length == 0) DominoSat(c, body, take, replies);
                     break;
