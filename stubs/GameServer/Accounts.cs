@@ -17,6 +17,7 @@ namespace GameServer
         public string Email = "";
         public string Phone = "";
         public string Token; // null until the account logs in
+        public bool ShowCashier; // whether the login shows the player the cashier (on for demo and registered accounts)
         public string InGameId = "", InRoomId = ""; // the room the player sits in, if any
         public List<string> Mail = new List<string>(); // mails the player sent: title, a newline, the text
         // The bank (lock the account): the player's bank account (empty until registered), the coins kept in the bank,

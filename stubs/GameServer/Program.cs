@@ -20,6 +20,7 @@ namespace GameServer
             StandInServer server = new StandInServer(port);
             server.Log = line => Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + line);
             server.AddAccount("demo", "demo123", 100000);
+            server.Accounts.Find("demo").ShowCashier = true;
             server.Start();
             Console.WriteLine("stand-in game server listening on 127.0.0.1:" + server.Port);
 

@@ -190,6 +190,7 @@ namespace GameServer
                         ok = true;
                         reply["result"] = true;
                         data["id"] = a.Id; data["token"] = a.Token; data["name"] = a.Nick; data["coin"] = a.Coin; data["icon"] = a.Icon;
+                        reply["isShowCashier"] = a.ShowCashier;
                     }
                     replies.Add(Message(1, reply));
                     if (ok)
@@ -207,7 +208,7 @@ namespace GameServer
                 {
                     string name = Str(body, "account");
                     bool ok = Accounts.TryAdd(name, Str(body, "password"), 100000, out Account a);
-                    if (ok) { a.Email = Str(body, "email"); a.Phone = Str(body, "phone"); a.Language = Int(body, "language"); }
+                    if (ok) { a.Email = Str(body, "email"); a.Phone = Str(body, "phone"); a.Language = Int(body, "language"); a.ShowCashier = true; }
                     string err = ok ? "" : string.IsNullOrEmpty(name) || string.IsNullOrEmpty(Str(body, "password"))
                         ? "account and password must not be empty" : "account already exists";
                     replies.Add(Message(2, new JsonObject { ["result"] = ok, ["errmsg"] = err }));

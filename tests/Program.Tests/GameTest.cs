@@ -51,14 +51,21 @@ namespace Program.Tests
             if (!condition()) throw new TimeoutException("condition not met within " + seconds + " s of player time");
         }
 
-        /// <summary>Logs a new account in through the login page and waits for the lobby's player bar.</summary>
-        protected static string LogInNewAccount(long coins)
+        /// <summary>Logs a new account in through the login page and waits for the lobby's player bar (an account
+        /// shown the cashier gets the login's notice first: it is closed).</summary>
+        protected static string LogInNewAccount(long coins, bool cashier = false)
         {
             var account = "player" + Guid.NewGuid().ToString("N").Substring(0, 6);
             Server.AddAccount(account, "pw", coins);
+            Server.Accounts.Find(account).ShowCashier = cashier;
             UnityPlayer.Type("UIRoot/UILoginPage/mUserNameInputField", account);
             UnityPlayer.Type("UIRoot/UILoginPage/mPasswordInputField", "pw");
             UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
+            if (cashier)
+            {
+                StepUntil(() => UnityPlayer.Find("UIRoot/UIAnnouncementPage/mCloseButton") != null);
+                UnityPlayer.Click("UIRoot/UIAnnouncementPage/mCloseButton");
+            }
             StepUntil(() => !string.IsNullOrEmpty(TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText")));
             return account;
         }

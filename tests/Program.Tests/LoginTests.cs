@@ -70,6 +70,10 @@ namespace Program.Tests
             UnityPlayer.Type(Page + "mRegisterPage/mAccountInputField", "rookie");
             UnityPlayer.Type(Page + "mRegisterPage/mPasswordInputField", "pw2");
             UnityPlayer.Click(Page + "mRegisterPage/mRegisterButton");
+            // a registered account is shown the cashier: the login's notice comes first and leads on to the lobby
+            StepUntilOpen("UIRoot/UIAnnouncementPage/mCloseButton");
+            Assert.Null(UnityPlayer.Find("UIRoot/UILobby"));
+            UnityPlayer.Click("UIRoot/UIAnnouncementPage/mCloseButton");
             StepUntilOpen("UIRoot/UIInputNamePage");
             Assert.Equal(100000, Server.CoinOf("rookie"));
             Assert.Contains(Server.ReceivedSnapshot(), r => r.Contains("\"account\":\"rookie\",\"password\":\"pw2\",\"version\":218"));

@@ -84,6 +84,7 @@ namespace Program.Tests
             StepUntil(() => TextAt(Table + "mRoomIdText") == "ROOM 602");
             Assert.Equal(account, TextAt(Table + "mPlayerNameText"));
             Assert.Equal("0", TextAt(Credits));
+            Assert.Null(UnityPlayer.Find(Table + "mCashierButton")); // the login shows this account no cashier
             // the page subscribed to the lobby: the list under the machine shows its new player
             StepUntil(() => TextAt(Rooms + "mItemCatch/602/mNameText") == account);
         }
@@ -220,10 +221,11 @@ namespace Program.Tests
             UnityPlayer.Click(Bar + "mCashRefreshButton");
             StepUntil(() => CashText() == "CASH: 104,000");
 
-            // the rules' pages
+            // the rules' pages: the first alone, then the second
             UnityPlayer.Click(Table + "mRulerButton");
             StepUntil(() => UnityPlayer.Find("UIRoot/Game6RulesPage/mPage1RightBtn") != null);
             UnityPlayer.Step(0.1f);
+            Assert.Null(UnityPlayer.Find("UIRoot/Game6RulesPage/mPg2") ?? UnityPlayer.Find("UIRoot/Game6RulesPage/mPg3"));
             UnityPlayer.Click("UIRoot/Game6RulesPage/mPage1RightBtn");
             Assert.NotNull(UnityPlayer.Find("UIRoot/Game6RulesPage/mPg2"));
             Assert.Null(UnityPlayer.Find("UIRoot/Game6RulesPage/mPg1"));
@@ -251,7 +253,7 @@ namespace Program.Tests
         [Fact]
         public void TurnsThePageLeavesWithTheConfirmBoxAndOpensTheCashier()
         {
-            LogInNewAccount(100000);
+            LogInNewAccount(100000, true);
             EnterRoom("621");
             UnityPlayer.Step(0.1f);
             Assert.Equal(UIGame6PositionChange.enPositionType.HorizontalScreen, UnityPlayer.Find(Table).GetComponent<UIGame6PositionChange>().CurPositionType);
@@ -265,10 +267,7 @@ namespace Program.Tests
             UnityPlayer.Step(0.1f);
             Assert.NotNull(UnityPlayer.Find(Table));
 
-            // the cashier: shown only to accounts the server lets see it (the stand-in server's login lets none: the
-            // button is shown here as for such an account); the bank page over the machine
-            Assert.Null(UnityPlayer.Find(Table + "mCashierButton"));
-            UnityPlayer.Find(Table).transform.Find("mCashierButton").gameObject.SetActive(true);
+            // the cashier (the login shows it to this account): the bank page over the machine
             UnityPlayer.Click(Table + "mCashierButton");
             StepUntil(() => UnityPlayer.Find("UIRoot/UIBankPageForVertical") != null);
             UIManager.CloseUI(UIManager.GetBankPageResPath());

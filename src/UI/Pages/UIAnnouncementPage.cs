@@ -14,8 +14,10 @@ public class UIAnnouncementPage : MonoBehaviour
         mCloseButton.onClick.AddListener(() => UIManager.CloseUI(UIManager.AnnouncementUI));
     }
 
+    /// <summary>The login's notice (no text: the server's own) leads on to the lobby when closed.</summary>
     public void SetMessageBox(string text)
     {
         mContentText.text = text;
+        if (text == null) mCloseButton.onClick.AddListener(LMMonoSingleton<LoginManager>.GetInstance().GotoLobby);
     }
 }
