@@ -135,17 +135,29 @@ namespace Program.Tests
             StepUntil(() => TextAt(Table + "textMoney") == NumberFormat.CoinFormat(1000000 - 500 - 10000 + amount));
         }
 
+        /// <summary>From the lobby's slot room (item 17) to its sixth game's page, game 25: a touch, and again on the
+        /// current page, opens the room-25 list; back and a touch open it again.</summary>
         [Fact]
         public void Room25ListEntersARoom()
         {
             string account = LogInNewAccount(5000);
-            UnityPlayer.Find("UIRoot/UILobby").GetComponent<UILobby>().PlayGame("25");
+            const string Slots = "UIRoot/UIRoomSlotMachine/", Touch = Slots + "m_DragonScroll/Content/5/m_TouchButton";
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/17");
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/17");
+            StepUntil(() => UnityPlayer.Find(Slots + "m_SlotMachineItemArray/25/m_HaveGameAndShowRoot") != null);
+            UnityPlayer.Click(Touch);
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click(Touch);
             const string Page = "UIRoot/UIRoom25Page/";
             StepUntil(() => TextAt(Page + "mItems/0/mNoText") == "2501");
             Assert.Equal("2505", TextAt(Page + "mItems/4/mNoText"));
             UnityPlayer.Click(Page + "mItems/0/mJoinButton");
             StepUntil(() => Server.Accounts.Find(account).InRoomId == "2501");
-            UnityPlayer.Find("UIRoot/UILobby").GetComponent<UILobby>().PlayGame("25");
+            UnityPlayer.Click(Page + "mBackButton");
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click(Touch);
             StepUntil(() => TextAt(Page + "mItems/0/mNameText") == account);
             Assert.NotNull(UnityPlayer.Find(Page + "mItems/0/mViewButton"));
             Assert.NotNull(UnityPlayer.Find(Page + "mItems/0/mJoinButton/Image"));

@@ -26,7 +26,7 @@ public static class ConStant
 {
     public static readonly string[] PkgBaseNames = { "com.psnwer.nsp" };
     public static readonly string[] PkgBaseNames_s = new string[0];
-    public static readonly string[][] allPkgNames = { new[] { "4", "5", "6", "7", "13", "14", "17", "21", "30", "40" } };
+    public static readonly string[][] allPkgNames = { new[] { "4", "5", "6", "7", "13", "14", "17", "21", "25", "30", "40" } };
 }
 
 public static class ConStant2

@@ -38,6 +38,12 @@ public class UIRoom25Page : MonoBehaviour
         mBackButton.onClick.AddListener(() => UIManager.CloseUI(UIManager.Room25UI));
     }
 
+    /// <summary>Opened by the slot room, with no game id: game 25's rooms.</summary>
+    private void Start()
+    {
+        if (mGameId.Length == 0) Initialize("25");
+    }
+
     private void OnDestroy()
     {
         GlobalEventNotify.GetInstance().RemoveEvent(EventType.JokerRoomList, OnRooms);
