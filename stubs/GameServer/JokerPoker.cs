@@ -19,7 +19,7 @@ namespace GameServer
         private const string JokerId = "30";
         private const int Joker = 66;
 
-        // Seconds between the jackpot pushes, and of no request before a player is sent out.
+        // Seconds between the jackpot pushes, and of no play (a request but the jackpot query) before a player is sent out.
         public double JokerJackpotSeconds { get; set; } = 10;
         public double JokerIdleSeconds { get; set; } = 600;
 
@@ -72,7 +72,7 @@ namespace GameServer
                 else if (sub == 21) replies.Add(GameMessage(gameId, 21, JokerRoomHistory(gameId, Int(data, "roomId").ToString())));
                 else if (seated)
                 {
-                    seat.LastRequest = DateTime.UtcNow;
+                    if (sub != 16) seat.LastRequest = DateTime.UtcNow; // the jackpot query is no play
                     JsonObject reply = JokerTable(seat, sub, data);
                     if (reply != null)
                     {

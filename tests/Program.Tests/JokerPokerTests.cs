@@ -176,9 +176,13 @@ namespace Program.Tests
             Assert.Equal("CStateHome", __StateStack._NowStateScriptName());
             StepUntil(() => UnityPlayer.Find(Rooms + "mRoomItems/3/mJoinButton") != null);
 
-            Server.JokerIdleSeconds = 1;
+            // the table's jackpot query (every 10 s) is no play: it does not keep the player in
+            Server.JokerIdleSeconds = 5;
             UnityPlayer.Click(Rooms + "mRoomItems/3/mJoinButton");
             StepUntil(() => UnityPlayer.Find(Table) != null);
+            System.Func<int> queries = () => Server.ReceivedSnapshot().Count(r => r.Contains("\"subcmd\":16"));
+            int before = queries();
+            StepUntil(() => queries() > before && UnityPlayer.Find(Table) != null, 20f);
             StepUntil(() => UnityPlayer.Find(Table) == null, 30f);
             Assert.Equal("", Server.Accounts.Find(account).InRoomId);
             StepUntil(() => UnityPlayer.ScreenText().Contains("You left the table after a long time without play."));
