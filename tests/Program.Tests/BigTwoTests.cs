@@ -149,6 +149,7 @@ namespace Program.Tests
             SitDown(0);
             StepUntil(() => TextAt(Table + "mStateText") == "Press READY to play.");
             Assert.Equal(0, Server.CoinOf(account));
+            Assert.Contains(Server.ReceivedSnapshot(), r => r.Contains("\"subcmd\":5,") && r.Contains("roomid\\u0022:\\u00221401"));
             Assert.Equal(NumberFormat.CoinFormat(100000), TextAt(Table + "mMoneyText"));
 
             UnityPlayer.Click(Table + "mReadyButton");

@@ -589,6 +589,7 @@ namespace Game14
         {
             SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             FixRoomInfo mRoomInfo = enterBody.roomInfo;
+            mRoomId = int.Parse(mRoomInfo.roomid);
             Big2Proto.FixRoomBig2Info fiveFlowerFixRoomInfo = JsonUtility.FromJson<Big2Proto.FixRoomBig2Info>(mRoomInfo.fixRoomPrivate);
             mCurMoney = LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin;
             Debug.Log("当前我的钱为++++++++++++++" + mCurMoney);
