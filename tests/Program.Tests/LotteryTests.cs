@@ -129,11 +129,14 @@ namespace Program.Tests
             UnityPlayer.Step(0.1f);
             Assert.Equal("52", TextAt(Combi + "objItem/0/numsBtn/2/TextNum") + TextAt(Combi + "objItem/0/numsBtn/3/TextNum"));
             Assert.Equal("240", TextAt(Combi + "mContent/allMoney/TextBet"));
+            Assert.Equal("72", TextAt(Combi + "mContent/allMoney/TextDis"));
+            Assert.Equal("168", TextAt(Combi + "mContent/allMoney/TextSub"));
 
             ConfirmAll();
             StepUntil(() => Shown(Receipt + "mContent/Item23"), 20f);
             Assert.Null(UnityPlayer.Find(Receipt + "mContent/Item24"));
             Assert.Equal("52", TextAt(Receipt + "mContent/Item0/TextNum"));
+            Assert.Equal("2D KOMBINASI", TextAt(Receipt + "mContent/Item0/TextGame"));
             Assert.Equal("10", TextAt(Receipt + "mContent/Item0/TextBet"));
             Assert.Equal("3", TextAt(Receipt + "mContent/Item0/TextDis"));
             Assert.Equal("7", TextAt(Receipt + "mContent/Item0/TextSubtotal"));
@@ -153,17 +156,18 @@ namespace Program.Tests
         public void FourDRowsTakeNumbersAndStakesFromTheKeypad()
         {
             const string Rows = Table + "gameMiddle/0(Clone)/mRows/";
-            string account = EnterDraw(100000, 2, 3);
+            string account = EnterDraw(100000, 1, 3);
             ChooseGame(1);
             UnityPlayer.Click(Rows + "0/ButtonNum");
             Key("12345");
             UnityPlayer.Click(Rows + "0/ButtonBet");
-            Key("3");
+            Key("5");
             UnityPlayer.Click(Keys + "mDoubleButton");
             Assert.Equal("1234", TextAt(Rows + "0/ButtonNum/TextNum"));
-            Assert.Equal("6", TextAt(Rows + "0/ButtonBet/TextNum"));
+            Assert.Equal("10", TextAt(Rows + "0/ButtonBet/TextNum"));
             Assert.Equal("4D", TextAt(Rows + "0/TextType"));
-            Assert.Equal("2", TextAt(Rows + "0/TextSubtotal"));
+            // 10,000 with 66% off: 3,400, in whole coins as the server counts it
+            Assert.Equal("3,400", TextAt(Rows + "0/TextSubtotal"));
 
             UnityPlayer.Click(Rows + "1/ButtonNum");
             Key("567");
@@ -181,14 +185,16 @@ namespace Program.Tests
             Assert.Equal("3D", TextAt(Rows + "1/TextType"));
             Assert.Equal("2D", TextAt(Rows + "2/TextType"));
             Assert.Equal("", TextAt(Rows + "3/TextType"));
-            Assert.Equal("36", TextAt(Table + "gameMiddle/0(Clone)/mTotal/TextNum"));
-            Assert.Equal("20", TextAt(Table + "gameMiddle/0(Clone)/mTotal/TextSubtotal"));
+            Assert.Equal("40,000", TextAt(Table + "gameMiddle/0(Clone)/mTotal/TextNum"));
+            Assert.Equal("21,700", TextAt(Table + "gameMiddle/0(Clone)/mTotal/TextSubtotal"));
 
             UnityPlayer.Click(Keys + "mConfirmButton");
             StepUntil(() => Shown(Receipt + "mContent/Item2"));
             Assert.Null(UnityPlayer.Find(Receipt + "mContent/Item3"));
-            Assert.Equal("16", TextAt(Receipt + "mTotal/TextDis"));
-            Assert.Equal(new[] { "1:1234:6", "2:567:10", "5:" + twoD + ":20" }, Server.LotteryBetsOf(account));
+            Assert.Equal("18,300", TextAt(Receipt + "mTotal/TextDis"));
+            Assert.Equal("21,700", TextAt(Receipt + "mTotal/TextSubtotal"));
+            Assert.Equal("4D/3D/2D", TextAt(Receipt + "mContent/Item0/TextGame"));
+            Assert.Equal(new[] { "1:1234:10000", "2:567:10000", "5:" + twoD + ":20000" }, Server.LotteryBetsOf(account));
             UnityPlayer.Click(Receipt + "mOkButton");
 
             UnityPlayer.Click(Keys + "mClearButton");
@@ -209,8 +215,8 @@ namespace Program.Tests
             UnityPlayer.Click(Rows + "2/payBet");
             Key("15<");
             Assert.Equal("3", TextAt(Rows + "7/payBet/TextNum"));
-            Assert.Equal("60", TextAt(Rows + "7/txtDiscount"));
-            Assert.Equal("2,940", TextAt(Rows + "7/txtSubtotal"));
+            Assert.Equal("60", TextAt(Rows + "7/TextDis"));
+            Assert.Equal("2,940", TextAt(Rows + "7/TextSubtotal"));
             Assert.Equal("1", TextAt(Rows + "2/payBet/TextNum"));
             Assert.Equal("4,000", TextAt(Table + "gameMiddle/4(Clone)/mTotal/TextNum"));
             Assert.Equal("3,920", TextAt(Table + "gameMiddle/4(Clone)/mTotal/TextSubtotal"));
@@ -218,6 +224,7 @@ namespace Program.Tests
             UnityPlayer.Click(Keys + "mConfirmButton");
             StepUntil(() => Shown(Receipt + "mContent/Item1"));
             Assert.Equal("COLOK BEBAS", TextAt(Receipt + "mContent/Item0/TextGame"));
+            Assert.DoesNotContain(Rows + "7/TextDis  \"60\"", UnityPlayer.ScreenText());
             Assert.Equal(new[] { "201:2:1000", "201:7:3000" }, Server.LotteryBetsOf(account).OrderBy(b => b).ToArray());
             Assert.Equal(100000 - 3920, Server.CoinOf(account));
         }
@@ -233,8 +240,8 @@ namespace Program.Tests
             UnityPlayer.Click(Rows + "1/payBet");
             Key("2");
             Assert.Equal("2", TextAt(Rows + "1/payBet/TextNum"));
-            Assert.Equal("40", TextAt(Rows + "1/txtDiscount"));
-            Assert.Equal("1,960", TextAt(Rows + "1/txtSubtotal"));
+            Assert.Equal("40", TextAt(Rows + "1/TextDis"));
+            Assert.Equal("1,960", TextAt(Rows + "1/TextSubtotal"));
             UnityPlayer.Click(Rows + "0/toogleType/1");
             UnityPlayer.Click(Rows + "0/payBet");
             Key("1");
@@ -243,6 +250,7 @@ namespace Program.Tests
             UnityPlayer.Click(Keys + "mConfirmButton");
             StepUntil(() => Shown(Receipt + "mContent/Item1"));
             Assert.Equal(new[] { "701:0:2000", "704:0:1000" }, Server.LotteryBetsOf(account).OrderBy(b => b).ToArray());
+            Assert.DoesNotContain(Rows + "1/TextDis  \"40\"", UnityPlayer.ScreenText());
         }
 
         [Fact]
@@ -267,6 +275,7 @@ namespace Program.Tests
             UnityPlayer.Click(Keys + "mConfirmButton");
             StepUntil(() => Shown(Receipt + "mContent/Item14"));
             Assert.Equal(15, Server.LotteryBetsOf(account).Count);
+            Assert.Equal("4D/3D/2D KOMBINASI", TextAt(Receipt + "mContent/Item0/TextGame"));
             Assert.Contains("1:3211:10", Server.LotteryBetsOf(account));
             Assert.Contains("2:221:10", Server.LotteryBetsOf(account));
             Assert.Equal(100000 - 48, Server.CoinOf(account));

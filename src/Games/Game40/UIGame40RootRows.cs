@@ -101,10 +101,11 @@ public partial class UIGame40Root
         mDrawNumberText.text = number.ToString().PadLeft(4, '0');
     }
 
-    /// <summary>A game's name as the dropdown lists it (the 4D games, roomType 1 and 2, by the draw's mode).</summary>
+    /// <summary>A game's name as the dropdown lists it (the 4D games, roomType 1 and 2, by the page on show when it is
+    /// one of them, else by the draw's mode).</summary>
     public string GetGameName(int roomType)
     {
-        int index = record.IndexOf(roomType <= 2 ? speace4D : roomType);
+        int index = roomType <= 2 && record[currentItem] == speace4D ? currentItem : record.IndexOf(roomType <= 2 ? speace4D : roomType);
         return index < 0 ? string.Empty : options[index];
     }
 

@@ -192,8 +192,8 @@ public class Game4DDCOMBINATIONS : GameIDManager {
         allMoney.SetActive(true);
         allMoney.transform.localPosition = new Vector2(529, -myNumsBet.Count * 80 - 60);
         allMoney.transform.Find("TextBet").GetComponent<Text>().text = NumberFormat.CoinFormat(long.Parse(curBetNum) * multiple * myNumsBet.Count);
-        allMoney.transform.Find("TextDis").GetComponent<Text>().text = NumberFormat.CoinFormat((long)(long.Parse(curBetNum) * multiple * ((float)curRoomList.disc.disc_2d / 10000)) * myNumsBet.Count);
-        allMoney.transform.Find("TextSub").GetComponent<Text>().text = NumberFormat.CoinFormat((long)(int.Parse(curBetNum) * (multiple) * (1 - (float)curRoomList.disc.disc_2d / 10000) * myNumsBet.Count));
+        allMoney.transform.Find("TextDis").GetComponent<Text>().text = NumberFormat.CoinFormat((long.Parse(curBetNum) * multiple - long.Parse(curBetNum) * multiple * (10000 - curRoomList.disc.disc_2d) / 10000) * myNumsBet.Count);
+        allMoney.transform.Find("TextSub").GetComponent<Text>().text = NumberFormat.CoinFormat(long.Parse(curBetNum) * multiple * (10000 - curRoomList.disc.disc_2d) / 10000 * myNumsBet.Count);
 
     }
     public override void SetRoomListInfo(LotteryProto.oneRoom iNum)
@@ -241,8 +241,8 @@ public class Game4DDCOMBINATIONS : GameIDManager {
         allMoney.SetActive(true);
         allMoney.transform.localPosition = new Vector2(571.5f, -myNumsBet.Count * 163 - 80);
         allMoney.transform.Find("TextBet").GetComponent<Text>().text = NumberFormat.CoinFormat(long.Parse(curBetNum) * multiple * myNumsBet.Count);
-        allMoney.transform.Find("TextDis").GetComponent<Text>().text = NumberFormat.CoinFormat((long)(long.Parse(curBetNum) * multiple * ((float)curRoomList.disc.disc_2d / 10000)) * myNumsBet.Count);
-        allMoney.transform.Find("TextSub").GetComponent<Text>().text = NumberFormat.CoinFormat((long)(int.Parse(curBetNum) * (multiple) * (1 - (float)curRoomList.disc.disc_2d / 10000) * myNumsBet.Count));
+        allMoney.transform.Find("TextDis").GetComponent<Text>().text = NumberFormat.CoinFormat((long.Parse(curBetNum) * multiple - long.Parse(curBetNum) * multiple * (10000 - curRoomList.disc.disc_2d) / 10000) * myNumsBet.Count);
+        allMoney.transform.Find("TextSub").GetComponent<Text>().text = NumberFormat.CoinFormat(long.Parse(curBetNum) * multiple * (10000 - curRoomList.disc.disc_2d) / 10000 * myNumsBet.Count);
 
     }
 

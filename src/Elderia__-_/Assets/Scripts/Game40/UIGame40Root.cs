@@ -263,7 +263,7 @@ public partial class UIGame40Root : MonoBehaviour
         oneBet.betJetton = Int64.Parse(jb) * oneRoom.multiple;//实际钱数(算上倍率)
         oneBet.betType_2 = type_2;
 
-        float k = Int32.Parse(jb) * oneRoom.multiple - Int32.Parse(jb) * oneRoom.multiple * (dis / 10000f);
+        long k = Int64.Parse(jb) * oneRoom.multiple * (10000 - dis) / 10000;
         oneBet.betActualJetton = (long)k;
         Debug.Log("当前传入服务器真实的钱数为：" + k);
         return oneBet;
