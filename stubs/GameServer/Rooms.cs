@@ -1,6 +1,6 @@
 // The plain stand-in game server for Program (not the real one), listening on 127.0.0.1 only.
 // The room lists of the games (roulette: 24, 36 and 50-ball tables, four rooms each at most; sic bo: one table kind,
-// listed as the roulette room page reads it; Joker poker, game 30, and game 25: five rooms each, listed by JokerPoker.cs;
+// type 1, without balls; Joker poker, game 30, and game 25: five rooms each, listed by JokerPoker.cs;
 // Big Two, game 14: four tables by small stake, the fast ones type 2, listed by BigTwo.cs; Texas, game 4: four tables
 // by small and big blind, listed by Texas.cs; Five Dragon, game 17: five one-player rooms, the bet a line from
 // BlindMin to BlindMax, listed by FiveDragon.cs).
@@ -31,8 +31,8 @@ namespace GameServer
             new GameRoom { GameId = "7", Id = "712", Type = 3, Balls = 36, BlindMin = 500, BlindMax = 20000 },
             new GameRoom { GameId = "7", Id = "713", Type = 3, Balls = 36, BlindMin = 2000, BlindMax = 100000 },
             new GameRoom { GameId = "7", Id = "721", Type = 4, Balls = 50, BlindMin = 200, BlindMax = 20000 },
-            new GameRoom { GameId = "13", Id = "1301", Type = 2, Balls = 24, BlindMin = 100, BlindMax = 5000 },
-            new GameRoom { GameId = "13", Id = "1302", Type = 2, Balls = 24, BlindMin = 1000, BlindMax = 50000 },
+            new GameRoom { GameId = "13", Id = "1301", Type = 1, BlindMin = 100, BlindMax = 5000 },
+            new GameRoom { GameId = "13", Id = "1302", Type = 1, BlindMin = 1000, BlindMax = 50000 },
             new GameRoom { GameId = "30", Id = "3001", Type = 1, BlindMin = 100, BlindMax = 5000 },
             new GameRoom { GameId = "30", Id = "3002", Type = 1, BlindMin = 500, BlindMax = 25000 },
             new GameRoom { GameId = "30", Id = "3003", Type = 1, BlindMin = 1000, BlindMax = 50000 },

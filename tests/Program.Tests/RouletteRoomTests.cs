@@ -20,6 +20,7 @@ namespace Program.Tests
             Assert.Equal("100-100k", TextAt(Room + "mTable36Item/mLimitText"));
             Assert.Equal("36", TextAt(Room + "mTable36Item/mBallsText"));
             Assert.Equal("50", TextAt(Room + "mTable50Item/mBallsText"));
+            Assert.Null(UnityPlayer.Find(Room + "mButtonRoot/mTable1Btn"));
 
             UnityPlayer.Click(Room + "mTable36Item/mButton");
             Assert.Equal("36-ball roulette", TextAt(Room + "mTitleText"));
@@ -31,7 +32,7 @@ namespace Program.Tests
             UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/7");
             StepUntil(() => UnityPlayer.Find(Room + "mTable36Item") != null);
             UnityPlayer.Click(Room + "mTable36Item/mButton");
-            UnityPlayer.Click(Room + "mTable2Btn");
+            UnityPlayer.Click(Room + "mButtonRoot/mTable2Btn");
             StepUntil(() => Server.ReceivedSnapshot().Any(r => r.Contains("\"cmd\":41,") && r.Contains("\"roomid\":\"712\"")));
         }
     }

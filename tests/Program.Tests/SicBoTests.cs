@@ -61,8 +61,10 @@ namespace Program.Tests
             UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/13");
             StepUntil(() => UnityPlayer.Find(Room + "mTable24Item") != null);
             Assert.Equal("100-50k", TextAt(Room + "mTable24Item/mLimitText"));
+            Assert.Equal("", TextAt(Room + "mTable24Item/mBallsText"));
             UnityPlayer.Click(Room + "mTable24Item/mButton");
-            UnityPlayer.Click(Room + "mTable1Btn");
+            Assert.Equal("Sic Bo", TextAt(Room + "mTitleText"));
+            UnityPlayer.Click(Room + "mButtonRoot/mTable1Btn");
             StepUntil(() => UnityPlayer.Find(Table) != null);
             Assert.Equal("Sic Bo", TextAt(Info + "mTitleText"));
             Assert.Equal("100-5k", TextAt(Info + "mLimitInfoText"));

@@ -174,7 +174,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
         foreach (oneRoom tempRoom in enData.roomList)
         {
-            if (tempRoom.roomType == 2)
+            if (tempRoom.roomType == 2 || GameID == "13")
             {
                 UIRoomCasinoRoulettePageItem.TableData temp = new UIRoomCasinoRoulettePageItem.TableData()
                 {
@@ -426,8 +426,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         switch (type)
         {
             case enTableType.T24:
-                mTitleText.text = (LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24));
-                mTitleTextV.text = (LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24));
+                mTitleText.text = (LocManager.GetInstance().GetText(GameID == "13" ? LocKey.KEY_GAME13_TITLE : LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24));
+                mTitleTextV.text = (LocManager.GetInstance().GetText(GameID == "13" ? LocKey.KEY_GAME13_TITLE : LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24));
                 mPlayerNumText.text = CurTable24AllPlayerCount + string.Empty;
                 mPlayerNumTextV.text = CurTable24AllPlayerCount + string.Empty;
                 break;

@@ -3,7 +3,8 @@ using Game7;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>A roulette table kind on the room page: its limits, its players and its ball count; a tap picks it.</summary>
+/// <summary>A roulette table kind on the room page: its limits, its players and its ball count (none for sic bo's
+/// table, listed as the first kind); a tap picks it.</summary>
 public class UIRoomCasinoRoulettePageItem : MonoBehaviour
 {
     /// <summary>One room of the table kind: its limits as text, its players, its id and balls.</summary>
@@ -43,7 +44,7 @@ public class UIRoomCasinoRoulettePageItem : MonoBehaviour
     {
         mLimitText.text = limits;
         mPlayerCountText.text = playerCount.ToString();
-        mBallsText.text = balls.ToString();
-        mTableType = balls == 24 ? enTableType.T24 : balls == 36 ? enTableType.T36 : enTableType.T50;
+        mBallsText.text = balls > 0 ? balls.ToString() : string.Empty;
+        mTableType = balls == 36 ? enTableType.T36 : balls == 50 ? enTableType.T50 : enTableType.T24;
     }
 }
