@@ -214,6 +214,8 @@ namespace Program.Tests
             StepSlowlyUntil(() => TextAt(Table + "m_GameTextScp/m_FreeTimesText") == "5/5", 120f);
             StepSlowlyUntil(() => UnityPlayer.Find(Table + "m_MainGameRoot") != null && UnityPlayer.Find(Buttons + "m_FreeGameButtonH") == null);
             Assert.True(Server.CoinOf(account) >= before + 10);
+            Assert.Equal("", TextAt(Table + "m_GameTextScp/m_FreeTimesText"));
+            Assert.Equal("", TextAt(Table + "m_GameTextScp/m_SelectTimesText"));
         }
 
         /// <summary>Gamble: the last win at stake; a right colour doubles it, collect takes it to the wallet; a wrong

@@ -27,7 +27,14 @@ namespace Game17New
         {
             SetTotalWin(0L);
             SetIconFlowWin(0);
+            ClearFreeTimes();
+        }
+
+        /// <summary>No free games: their count and the dragon choices left go.</summary>
+        internal void ClearFreeTimes()
+        {
             m_FreeTimesText.text = string.Empty;
+            m_SelectTimesText.text = string.Empty;
         }
 
         internal void SetBetAndLine(float bet, int lines)

@@ -494,6 +494,7 @@ namespace Game17New
             yield return new WaitForSeconds(Game17NewConfig.StageDelay);
             _freeGameWinCor = null;
             PlayLianhua(false);
+            m_GameTextScp.ClearFreeTimes();
             SetGameState(GameState.enGameState_In_CommonGame);
             m_GameButtonScp.RefreshButtons(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
             m_GameButtonScp.SetGambleButtonVisible(_lFreeGameTotalWin > 0 && CanOpenGamble());
