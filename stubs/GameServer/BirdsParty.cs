@@ -167,7 +167,7 @@ namespace GameServer
                 lock (a) a.Coin += win;
                 if (free >= 3) { p.FreeTotal = BirdsFreeSpins; p.FreeUsed = 0; p.FreeWin = 0; p.FreeWon = 1; }
                 result["iBet"] = p.Bet; result["periode"] = (birdsRound++).ToString(); result["curJetton"] = a.Coin;
-                result["iTotalWinScore"] = win; result["bHaveSmallGame"] = free >= 3; result["freeGameOverride"] = p.FreeWon;
+                result["iTotalWinScore"] = win; result["bHaveSmallGame"] = free >= 3; result["freeGameOverride"] = 1; // the main game pays x1
                 result["lastStage"] = lastStage;
                 return BirdsKeep(p, 1, result);
             }

@@ -69,6 +69,7 @@ namespace Program.Tests
             StepUntil(Still);
             Assert.Equal("2 1 2 1", TextAt(Table + "m_MidSpriteScp/mColumns/1"));
             Assert.Equal("30", TextAt(Ui + "mTotalWinText"));
+            Assert.Equal("x1", TextAt(Ui + "mOverrideText"));
             Assert.Equal("10,020", TextAt(Table + "m_PlayerInfoScp/mCoinText"));
             Assert.Equal(10020, Server.CoinOf(account));
         }
