@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>Birds Party (game 21): entering its room (cmd 41, the slot room's request) opens the table in the game
 /// state (on coming back to an open table, the table takes the room again: GameRoomRevert); the table's messages
 /// (spin, free spin, bet, balance, leaving) go to it as BirdsPartyGameMessage events; back out, the page the player
-/// came from comes back on top.</summary>
+/// came from comes back on top (the slot room with its game list again).</summary>
 public partial class LobbyManager
 {
     public const string Game21Id = "21";
@@ -79,6 +79,10 @@ public partial class LobbyManager
         if (!string.IsNullOrEmpty(from) && GameObject.Find("UIRoot/" + System.IO.Path.GetFileName(from)) != null)
         {
             UIManager.OpenUI(from, false);
+        }
+        if (UIRoomSlotMachine.GetInstance() != null)
+        {
+            UIRoomSlotMachine.GetInstance().RefreshSlotMachineEnter();
         }
         SetBackReason(reason);
         OnGame7Left(new RouletteProto.SC_SUBS_ROOM_BACKLOBBY { result = true });

@@ -166,7 +166,7 @@ namespace Program.Tests
             StepUntil(Still);
         }
 
-        /// <summary>From the slot room in, a spin, and out again to the slot room.</summary>
+        /// <summary>From the slot room in, a spin, and out again to the slot room; a double tap there enters once.</summary>
         [Fact]
         public void LeavesForThePageItCameFrom()
         {
@@ -181,9 +181,16 @@ namespace Program.Tests
             UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
             StepUntil(() => UnityPlayer.Find(Table) == null);
             Assert.Equal(UIManager.SlotMachineUI, UIManager.GetStackTopUiName());
+            Assert.NotNull(UnityPlayer.Find("UIRoot/UIRoomSlotMachine/m_GameListRoot"));
             Assert.Null(UnityPlayer.Find("UIRoot/UIMessageBoxPage"));
             Assert.Equal("9,990", TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText"));
             Assert.Equal("", Server.Accounts.Find(account).InGameId);
+
+            int enters = Requests("41");
+            UnityPlayer.Click(SlotPages + "Content/4/m_TouchButton");
+            UnityPlayer.Click(SlotPages + "Content/4/m_TouchButton");
+            StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
+            Assert.Equal(enters + 1, Requests("41"));
         }
 
         [Fact]

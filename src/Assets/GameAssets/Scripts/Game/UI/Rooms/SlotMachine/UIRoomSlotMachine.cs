@@ -547,6 +547,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
+            _birdpartyPageGo = UIManager.OpenUI(UIManager.WaitingUI, false);
             LMMonoSingleton<LobbyManager>.GetInstance().EnterGame21();
         }
 
