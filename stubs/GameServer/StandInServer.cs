@@ -77,7 +77,7 @@ namespace GameServer
             }
         }
 
-        // Stops listening and closes every connection (close frame, then the socket).
+        // Stops listening first (a client's reconnect is refused), then closes every connection (close frame, then the socket).
         public void Stop()
         {
             HttpListener old;
@@ -90,9 +90,9 @@ namespace GameServer
                 connections.Clear();
             }
             if (old == null) return;
+            try { old.Close(); } catch (Exception) { }
             StopGames();
             Task.WaitAll(Array.ConvertAll(open, c => Task.Run(c.Close)));
-            try { old.Close(); } catch (Exception) { }
         }
 
         private async Task AcceptLoop(HttpListener l)

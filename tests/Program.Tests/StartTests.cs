@@ -40,8 +40,14 @@ namespace Program.Tests
             UnityPlayer.Step(4f);
             Assert.Equal("CStateHome", __StateStack._NowStateScriptName());
 
-            Server.Stop();
+            // stopped as Ctrl+C stops it, the client running on (another player's client is slow to answer the close):
+            // the client's tries are refused, not accepted and then dropped
+            using var other = new System.Net.WebSockets.ClientWebSocket();
+            other.ConnectAsync(new System.Uri("ws://127.0.0.1:" + Server.Port + "/"), default).Wait();
+            Thread.Sleep(200);
+            System.Threading.Tasks.Task stopping = System.Threading.Tasks.Task.Run(Server.Stop);
             StepUntil(() => __StateStack._NowStateScriptName() == "CStateLogin", 15f);
+            stopping.Wait();
             StepUntil(() => UnityPlayer.Find("UIRoot/UIMessageBoxPage") != null);
             Assert.Equal("Connection to the server was lost. Please log in again.", TextAt("UIRoot/UIMessageBoxPage/mContentText"));
         }
