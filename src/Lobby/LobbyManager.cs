@@ -186,12 +186,11 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         LMMonoSingleton<LoginManager>.GetInstance().Init();
     }
 
-    /// <summary>Back into the room the server says the player is still in.</summary>
+    /// <summary>Into the room the server says the player is still in (or quick seat picked), asked for as the room
+    /// pages ask: the answer opens the game's table.</summary>
     public void EnterGame(string gameId, string roomId, long buyIn)
     {
         Debug.Log("enter game " + gameId + " room " + roomId);
-        mCurrentGame = gameId;
-        mCurrentRoom = roomId;
-        __StateStack.SwitchState("CStateGame", false);
+        RequestRoom(gameId, roomId, buyIn);
     }
 }

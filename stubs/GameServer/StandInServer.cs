@@ -272,17 +272,17 @@ namespace GameServer
                     replies.Add(Message(15, new JsonObject { ["gameid"] = Str(body, "gameid"), ["jackpotGroupList"] = groups }));
                     break;
                 }
-                case 16: // quick seat: the kinds of room open in a game
+                case 16: // quick seat: the kinds of Texas table open
                 {
                     JsonArray rooms = new JsonArray();
-                    foreach (Room r in Rooms) rooms.Add(new JsonObject { ["roomType"] = r.Type, ["maxPlayer"] = r.MaxPlayer, ["isFast"] = r.IsFast });
+                    foreach (GameRoom r in GameRooms.Where(r => r.GameId == TexasId)) rooms.Add(new JsonObject { ["roomType"] = r.Type, ["maxPlayer"] = TexasMax(r), ["isFast"] = r.Type == 4 });
                     replies.Add(Message(16, new JsonObject { ["gameid"] = Str(body, "gameid"), ["openThings"] = rooms }));
                     break;
                 }
-                case 17: // quick seat: the first room that fits the level, size and speed asked for
+                case 17: // quick seat: the first Texas table that fits the level, size and speed asked for
                 {
                     bool fast = body["isFast"] is JsonValue v && v.TryGetValue(out bool b) && b;
-                    Room room = Rooms.FirstOrDefault(r => r.Type == Int(body, "roomType") && r.MaxPlayer == Int(body, "maxPlayer") && r.IsFast == fast);
+                    GameRoom room = GameRooms.FirstOrDefault(r => r.GameId == TexasId && r.Type == Int(body, "roomType") && TexasMax(r) == Int(body, "maxPlayer") && (r.Type == 4) == fast);
                     replies.Add(Message(17, new JsonObject
                     {
                         ["result"] = room != null, ["errmsg"] = room == null ? "no room fits" : "",
@@ -326,9 +326,12 @@ namespace GameServer
                 case 12: // has the player read the mail: no mail is kept yet
                     replies.Add(Message(12, new JsonObject { ["isRead"] = true }));
                     break;
-                case 46: // query current fixed room
-                    replies.Add(Message(46, new JsonObject { ["isInRoom"] = false, ["gameid"] = Str(body, "gameid"), ["roomid"] = "" }));
+                case 46: // query current fixed room: the room the account is still in, if any
+                {
+                    Account a = c.Account;
+                    replies.Add(Message(46, new JsonObject { ["isInRoom"] = a != null && a.InRoomId.Length > 0, ["gameid"] = a?.InGameId ?? "", ["roomid"] = a?.InRoomId ?? "" }));
                     break;
+                }
                 case 83: // ad url
                     replies.Add(new JsonObject { ["cmd"] = 83, ["isShow"] = true, ["url"] = BaseUrl + "ad.html" });
                     break;
@@ -347,15 +350,6 @@ namespace GameServer
             return replies;
         }
 
-        // A room of the quick-seat table: level (roomType), seats, speed.
-        private class Room
-        {
-            public string Id;
-            public int Type;
-            public int MaxPlayer;
-            public bool IsFast;
-        }
-
         // The chips each store pack gives, by the last part of its product id.
         private static readonly Dictionary<string, long> StorePacks = new Dictionary<string, long>
         {
@@ -363,15 +357,7 @@ namespace GameServer
             ["100000gold"] = 1400000, ["200000gold"] = 3000000, ["500000gold"] = 8000000,
         };
 
-        private static readonly Room[] Rooms =
-        {
-            new Room { Id = "101", Type = 2, MaxPlayer = 5, IsFast = false },
-            new Room { Id = "102", Type = 2, MaxPlayer = 9, IsFast = true },
-            new Room { Id = "201", Type = 3, MaxPlayer = 5, IsFast = true },
-            new Room { Id = "301", Type = 4, MaxPlayer = 9, IsFast = false },
-        };
-
-        // A jackpot win, recorded by the games (none yet): game, kind of win (1-4), when, who, how much, where.
+        // A jackpot win, recorded by the games (domino's six gods): game, kind of win (1-4), when, who, how much, where.
         public class JackpotWin
         {
             public string GameId;

@@ -185,6 +185,27 @@ namespace Program.Tests
             Assert.Equal("", Server.Accounts.Find(account).InGameId);
         }
 
+        /// <summary>The connection lost at the table (the server stopped): the server keeps the player in the room, and
+        /// the next login enters the table again.</summary>
+        [Fact]
+        public void TheLoginAfterALostConnectionEntersTheTableAgain()
+        {
+            string account = EnterTable(10000);
+            Server.Stop();
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIMessageBoxPage/mOkButton") != null, 15f);
+            Assert.Null(UnityPlayer.Find(Table));
+            Server.Start();
+            UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
+            UnityPlayer.Type("UIRoot/UILoginPage/mUserNameInputField", account);
+            UnityPlayer.Type("UIRoot/UILoginPage/mPasswordInputField", "pw");
+            // the first tap connects again, the second logs in
+            UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
+            StepUntil(() => __GameNetManager.State == myConnectStatus.enConnectStatus_Connected && UnityPlayer.Find("UIRoot/UILoadingPage") == null);
+            UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
+            StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
+            Assert.Equal("21", LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame());
+        }
+
         [Fact]
         public void SendsOutForASpinBeyondTheMoneyAndWhenIdle()
         {

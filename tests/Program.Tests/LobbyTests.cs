@@ -12,7 +12,7 @@ namespace Program.Tests
 
         public LobbyTests()
         {
-            Account = LogInNewAccount(2500);
+            Account = LogInNewAccount(5000);
         }
 
         string Account { get; }
@@ -20,7 +20,7 @@ namespace Program.Tests
         [Fact]
         public void ProfileChangesNameAvatarAndPasswordAndThePlayerBarShowsThem()
         {
-            Assert.Equal("2,500", TextAt(Bar + "mChipsText"));
+            Assert.Equal("5,000", TextAt(Bar + "mChipsText"));
             UnityPlayer.Click(Bar + "mHeadButton");
             UnityPlayer.Click(Profile + "mEditButton");
             UnityPlayer.Type(Profile + "mNameInputField", "Ace");
@@ -129,18 +129,29 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void QuickSeatByLevelPlayersAndSpeedEntersAFittingRoom()
+        public void QuickSeatByLevelPlayersAndSpeedOpensAFittingTexasTableToSitAt()
         {
             const string Seat = "UIRoot/UIQuickSeatPage/";
+            const string Me = "UIRoot/UIGame4Root/mPlayers/0/";
             UnityPlayer.Click("UIRoot/UILobby/mQuickSeatButton");
             StepUntil(() => LMMonoSingleton<LobbyManager>.GetInstance().mQuickSeatInfo != null);
-            UnityPlayer.Click(Seat + "mTableLimitTapBar/1");
+            // the third level is the fast table of five seats; the first, nine seats
+            UnityPlayer.Click(Seat + "mTableLimitTapBar/2");
             Assert.NotNull(UnityPlayer.Find(Seat + "mPlayerLimitTapBar/3"));
             Assert.Null(UnityPlayer.Find(Seat + "mPlayerLimitTapBar/7"));
+            UnityPlayer.Click(Seat + "mTableLimitTapBar/0");
+            Assert.Null(UnityPlayer.Find(Seat + "mPlayerLimitTapBar/3"));
             UnityPlayer.Click(Seat + "mSearchBtn");
-            StepUntil(() => LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame() == "4");
-            Assert.Contains(Server.ReceivedSnapshot(), r => r.StartsWith("{\"cmd\":17,\"body\":{\"gameid\":\"4\"") && r.Contains("\"roomType\":3,\"maxPlayer\":5,\"isFast\":true}"));
-            Assert.Equal("CStateGame", __StateStack._NowStateScriptName());
+            StepUntil(() => TextAt("UIRoot/UIGame4Root/mRoomText") == "Blind:100/200");
+            Assert.Contains(Server.ReceivedSnapshot(), r => r.StartsWith("{\"cmd\":17,\"body\":{\"gameid\":\"4\"") && r.Contains("\"roomType\":2,\"maxPlayer\":9,\"isFast\":false}"));
+            Assert.Equal("4", LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame());
+
+            StepUntil(() => UnityPlayer.Find(Me + "mSitdownRootObj") != null);
+            UnityPlayer.Click(Me + "mSitdownButton");
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click("UIRoot/UITakeCoinPage/mBuyBtn");
+            StepUntil(() => TextAt(Me + "mUIGame4PlayerPokerGame/mNickName") == Account);
+            Assert.Equal(0, Server.CoinOf(Account));
         }
 
         [Fact]
