@@ -481,6 +481,7 @@ namespace GameServer
                 DominoSeat s = t.Seats[i];
                 long jackpot = !s.Folded && winners.Contains(i) && DominoRank(s.Hand) / 100 == 5 ? DominoJackpot / 100 : 0;
                 DominoJackpot -= jackpot;
+                if (jackpot > 0) lock (JackpotWins) JackpotWins.Add(new JackpotWin { GameId = DominoId, Type = 1, Date = DateTime.Now.ToString("yyyy-MM-dd"), Name = s.Name, Win = jackpot, RoomId = int.Parse(t.Room.Id) });
                 s.Jetton += jackpot;
                 long wallet = s.Account == null ? 0 : s.Account.Coin;
                 players.Add(new JsonObject

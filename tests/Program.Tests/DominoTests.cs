@@ -247,9 +247,9 @@ namespace Program.Tests
         const string Jackpot = "UIRoot/UIGame5WinJackpotPage/";
 
         [Fact]
-        public void SixGodsWinAPartOfTheJackpotThatCountsUpAndClosesOnTap()
+        public void SixGodsWinAPartOfTheJackpotThatCountsUpAndClosesOnTapAndIsListedInTheLobby()
         {
-            SitDown(2);
+            string account = SitDown(2);
             long part = Server.DominoJackpot / 100;
             StartRound(SixGods, Points);
             UnityPlayer.Click(Table + "mCheckButton");
@@ -262,6 +262,18 @@ namespace Program.Tests
             UnityPlayer.Click(Jackpot + "mCloseMask");
             StepUntil(() => UnityPlayer.Find(Jackpot) == null);
             StepUntil(() => TextAt(Mine + "mCoinText") == NumberFormat.CoinFormat(100000 - 500 + 1000 + part));
+
+            // the win is on the lobby's jackpot page, domino's six gods, newest first
+            UnityPlayer.Key("Escape");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIMessageBoxPage/mOkButton") != null);
+            UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UILobby/mJackpotButton") != null);
+            UnityPlayer.Click("UIRoot/UILobby/mJackpotButton");
+            UnityPlayer.Click("UIRoot/UIJackpotPage/mDuominoButton");
+            StepUntil(() => TextAt("UIRoot/UIJackpotPage/mContent/0/name") == account);
+            Assert.Equal("Six God", TextAt("UIRoot/UIJackpotPage/mContent/0/prize"));
+            Assert.Equal(part.ToString(), TextAt("UIRoot/UIJackpotPage/mContent/0/win"));
+            Assert.Equal("3", TextAt("UIRoot/UIJackpotPage/mContent/0/roomId"));
         }
     }
 }
