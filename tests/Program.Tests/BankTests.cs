@@ -163,7 +163,7 @@ namespace Program.Tests
                 UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/7");
                 StepUntil(() => UnityPlayer.Find(Room + "mTable36Item") != null);
                 UnityPlayer.Click(Room + "mTable36Item/mButton");
-                UnityPlayer.Click(Room + "mTable1Btn");
+                UnityPlayer.Click(Room + "mButtonRoot/mTable1Btn");
                 StepUntil(() => TextAt(Info + "mDaojishiInfoTextH") == "Place your bets" && int.TryParse(TextAt(Info + "mDaojishiNumTextH"), out int left) && left >= 3, 100f);
                 string round = TextAt(Info + "mPeriodeTextH");
                 UnityPlayer.Click(Table + "mTableChipsScp/mTableChipsItem36/mTableNumberChipsBtnHorizontal/4");

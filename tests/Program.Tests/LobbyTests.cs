@@ -147,7 +147,7 @@ namespace Program.Tests
             Assert.Equal("4", LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame());
 
             StepUntil(() => UnityPlayer.Find(Me + "mSitdownRootObj") != null);
-            UnityPlayer.Click(Me + "mSitdownButton");
+            UnityPlayer.Click(Me + "mSitdownRootObj/mSitdownButton");
             UnityPlayer.Step(0.1f);
             UnityPlayer.Click("UIRoot/UITakeCoinPage/mBuyBtn");
             StepUntil(() => TextAt(Me + "mUIGame4PlayerPokerGame/mNickName") == Account);
