@@ -54,7 +54,7 @@ public partial class LobbyManager
         UIManager.CloseUI(UIManager.Game14BuyInUI);
         UIManager.CloseUI(UIManager.Game14TableUI);
         __StateStack.SwitchState("CStateHome", false);
-        mCurrentRoom = null;
+        mCurrentGame = mCurrentRoom = null;
         mRoomEnterBody = null;
         LMMonoSingleton<LoginManager>.GetInstance().setAllCoin(left.coin);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.UpdateCoin, null);

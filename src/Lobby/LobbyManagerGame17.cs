@@ -95,7 +95,7 @@ public partial class LobbyManager
         UIManager.CloseUI(UIManager.Game17SelectDragonUI);
         UIManager.CloseUI(UIManager.Game17TableUI);
         __StateStack.SwitchState("CStateHome", false);
-        mCurrentRoom = null;
+        mCurrentGame = mCurrentRoom = null;
         mRoomEnterBody = null;
         LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.UpdateCoin, null);
         GameObject roomList = GameObject.Find("UIRoot/UIRoomDragonNewPage");

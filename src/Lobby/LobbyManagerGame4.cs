@@ -67,7 +67,7 @@ public partial class LobbyManager
         UIManager.CloseUI(UIManager.Game4ProfileUI);
         UIManager.CloseUI(UIManager.Game4TableUI);
         __StateStack.SwitchState("CStateHome", false);
-        mCurrentRoom = null;
+        mCurrentGame = mCurrentRoom = null;
         mRoomEnterBody = null;
         LMMonoSingleton<LoginManager>.GetInstance().setAllCoin(left.coin);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.UpdateCoin, null);

@@ -70,7 +70,7 @@ public partial class LobbyManager
         UIManager.CloseUI(UIManager.LotteryDetailsUI);
         UIManager.CloseUI(UIManager.Game40TableUI);
         UIRoomFivePage.ShowLobby(true);
-        mCurrentRoom = null;
+        mCurrentGame = mCurrentRoom = null;
         mRoomEnterBody = null;
         LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.UpdateCoin, null);
         if (!string.IsNullOrEmpty(mBackReason))

@@ -67,7 +67,7 @@ public partial class LobbyManager
         }
         UIManager.CloseUI(UIManager.DominoTableUI);
         __StateStack.SwitchState("CStateHome", false);
-        mCurrentRoom = null;
+        mCurrentGame = mCurrentRoom = null;
         mRoomEnterBody = null;
         mMeChair = -1;
         LMMonoSingleton<LoginManager>.GetInstance().setAllCoin(left.coin);

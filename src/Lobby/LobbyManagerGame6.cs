@@ -101,7 +101,7 @@ public partial class LobbyManager
             UIManager.CloseUI(page);
         }
         UIManager.CloseUI(UIManager.Game6TableUI);
-        mCurrentRoom = null;
+        mCurrentGame = mCurrentRoom = null;
         mRoomEnterBody = null;
         LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.UpdateCoin, null);
         GameManager gameManager = LMMonoSingleton<GameManager>.GetInstance();

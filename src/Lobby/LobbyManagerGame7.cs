@@ -122,7 +122,8 @@ public partial class LobbyManager
     }
 
     /// <summary>The table has handled its leaving: once in the lobby state, the table page goes and the roulette
-    /// room page, if open, comes back on top; the reason the server gave is shown.</summary>
+    /// room page, if open, comes back on top (the player stays in its game until its home is answered); the reason
+    /// the server gave is shown.</summary>
     void OnGame7Left(SC_SUBS_ROOM_BACKLOBBY left)
     {
         if (left == null || !left.result || __StateStack._NowStateScriptName() != "CStateHome")
@@ -137,6 +138,10 @@ public partial class LobbyManager
         if (GameObject.Find("UIRoot/UIRoomCasinoRoulettePage") != null)
         {
             UIManager.OpenUI(UIManager.RouletteRoomUI, false);
+        }
+        else
+        {
+            mCurrentGame = null;
         }
         if (!string.IsNullOrEmpty(mBackReason))
         {

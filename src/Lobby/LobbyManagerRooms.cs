@@ -34,6 +34,11 @@ public partial class LobbyManager
 
     void OnLeaveNumberGameLobby(JsonWrapper msg)
     {
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.LeaveNumberGameLobby, msg.Parse<SC_SUBS_LEAVE_NUMBERGAME_LOBBY>());
+        SC_SUBS_LEAVE_NUMBERGAME_LOBBY left = msg.Parse<SC_SUBS_LEAVE_NUMBERGAME_LOBBY>();
+        if (left.isOk)
+        {
+            mCurrentGame = mCurrentRoom = null;
+        }
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.LeaveNumberGameLobby, left);
     }
 }

@@ -70,6 +70,22 @@ namespace Program.Tests
             return account;
         }
 
+        /// <summary>Taps the game's carousel item twice (the first tap brings it to the middle, the second opens it).</summary>
+        protected static void OpenFromTheCarousel(string game)
+        {
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/" + game);
+            UnityPlayer.Step(0.5f);
+            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/" + game);
+        }
+
+        /// <summary>Opens the domino hall from the carousel: no other game holds the player.</summary>
+        protected static void OpenTheDominoHall()
+        {
+            OpenFromTheCarousel("5");
+            StepUntil(() => TextAt("UIRoot/UIIxlaRioHallPage/mTitleText") == "Domino");
+        }
+
         protected static string TextAt(string path) => UnityPlayer.Find(path)?.GetComponent<Text>().text;
 
         protected static int Requests(string cmd) => Server.ReceivedSnapshot().Count(r => r.Contains("\"cmd\":" + cmd + ","));

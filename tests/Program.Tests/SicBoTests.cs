@@ -44,6 +44,14 @@ namespace Program.Tests
             return account;
         }
 
+        static string OpenTheRoomPage(long coins)
+        {
+            string account = LogInNewAccount(coins);
+            OpenFromTheCarousel("13");
+            StepUntil(() => UnityPlayer.Find(Room + "mTable24Item") != null);
+            return account;
+        }
+
         static void WaitForBetting()
         {
             StepUntil(() => TextAt(Info + "mDaojishiInfoText") == "Place your bets" && int.TryParse(TextAt(Info + "mDaojishiNumText"), out int left) && left >= 4, 100f);
@@ -54,12 +62,7 @@ namespace Program.Tests
         [Fact]
         public void EntersFromTheLobbyBetsSmallATotalAndATripleAndIsPaidByTheDice()
         {
-            string account = LogInNewAccount(100000);
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/13");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/13");
-            StepUntil(() => UnityPlayer.Find(Room + "mTable24Item") != null);
+            string account = OpenTheRoomPage(100000);
             Assert.Equal("100-50k", TextAt(Room + "mTable24Item/mLimitText"));
             Assert.Equal("", TextAt(Room + "mTable24Item/mBallsText"));
             UnityPlayer.Click(Room + "mTable24Item/mButton");
@@ -168,9 +171,12 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void LeavesTheTableAfterConfirming()
+        public void LeavesTheTableAfterConfirmingAndTheRoomPageForAnotherGame()
         {
-            string account = EnterRoom(5000);
+            string account = OpenTheRoomPage(5000);
+            UnityPlayer.Click(Room + "mTable24Item/mButton");
+            UnityPlayer.Click(Room + "mButtonRoot/mTable1Btn");
+            StepUntil(() => UnityPlayer.Find(Table) != null);
             UnityPlayer.Click(Buttons + "mLeaveButton");
             Assert.Equal("Leave the table?", TextAt(Table + "mBoxInfoScp/mContenText"));
             UnityPlayer.Click(Table + "mBoxInfoScp/mButtonOk");
@@ -178,6 +184,8 @@ namespace Program.Tests
             Assert.Null(UIGame13Root.ffy());
             Assert.Equal(5000, Server.CoinOf(account));
             Assert.Contains(Server.ReceivedSnapshot(), r => r.Contains("\"cmd\":32"));
+            UnityPlayer.Click(Room + "mHomeBtn");
+            OpenTheDominoHall();
         }
     }
 }

@@ -29,10 +29,7 @@ namespace Program.Tests
 
         static void OpenRoomList()
         {
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/4");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/4");
+            OpenFromTheCarousel("4");
             StepUntil(() => TextAt(Rooms + "mRoomItems/3/mIndexText") == "404");
         }
 
@@ -305,7 +302,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void LeavesTheTableBackToTheRoomListWithTheChipsInTheWallet()
+        public void LeavesTheTableBackToTheRoomListWithTheChipsInTheWalletAndIsFreeForAnotherGame()
         {
             string account = LogInNewAccount(100000);
             EnterRoom(2);
@@ -317,6 +314,8 @@ namespace Program.Tests
             Assert.Equal(100000, Server.CoinOf(account));
             StepUntil(() => TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText") == NumberFormat.CoinFormat(100000));
             StepUntil(() => TextAt(Rooms + "mRoomItems/2/mTableMemberCountText") == "0/9");
+            UnityPlayer.Click(Rooms + "mHomeButton");
+            OpenTheDominoHall();
         }
     }
 }
