@@ -19,10 +19,7 @@ namespace Program.Tests
 
         static void OpenRoomList()
         {
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/14");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/14");
+            OpenFromTheCarousel("14");
             StepUntil(() => TextAt(Rooms + "mRoomItems/3/mIndexText") == "1404");
         }
 

@@ -40,10 +40,7 @@ namespace Program.Tests
         static string EnterTable(long coins)
         {
             string account = LogInNewAccount(coins);
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/17");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/17");
+            OpenFromTheCarousel("17");
             StepUntil(() => UnityPlayer.Find("UIRoot/UIRoomSlotMachine/m_SlotMachineItemArray/21/m_HaveGameAndShowRoot") != null);
             UnityPlayer.Click(SlotPages + "Content/4/m_TouchButton");
             UnityPlayer.Step(0.5f);

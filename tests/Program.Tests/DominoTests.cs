@@ -19,22 +19,13 @@ namespace Program.Tests
         const string Mine = Seat1 + "mUIGame4PlayerPokerGame/";
         const string Bot = Seat2 + "mUIGame4PlayerPokerWatch/";
 
-        static void OpenHall()
-        {
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/5");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/5");
-            StepUntil(() => TextAt(Hall + "mRoomItems/3/mIndexText") == "004");
-        }
-
         /// <summary>Logs in, enters the hall's room of the item, sits at chair 1 with the buy-in dialog's default and
         /// waits for the seat; the server's player sits at chair 2.</summary>
         static string SitDown(int item, long coins = 100000)
         {
             string account = LogInNewAccount(coins);
             Server.DominoStartSeconds = 60;
-            OpenHall();
+            OpenTheDominoHall();
             UnityPlayer.Click(Hall + "mRoomItems/" + item + "/mRoomPageItemButton");
             StepUntil(() => TextAt(Table + "mStateText") == "Tap an empty seat to sit down.");
             UnityPlayer.Click(Seat1 + "mSitdownButton");
@@ -238,7 +229,7 @@ namespace Program.Tests
         public void SittingDownWithLessThanTheMinimumShowsTheAlert()
         {
             LogInNewAccount(1500);
-            OpenHall();
+            OpenTheDominoHall();
             UnityPlayer.Click(Hall + "mRoomItems/0/mRoomPageItemButton");
             StepUntil(() => TextAt(Table + "mStateText") == "Tap an empty seat to sit down.");
             UnityPlayer.Click(Seat1 + "mSitdownButton");

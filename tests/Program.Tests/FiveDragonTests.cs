@@ -17,10 +17,7 @@ namespace Program.Tests
 
         static void OpenSlotRoom()
         {
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/17");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/17");
+            OpenFromTheCarousel("17");
             StepUntil(() => TextAt(Slots + "m_SlotMachineItemArray/17/m_TopImgText/m_Text") == Server.FiveDragonJackpots[0].ToString());
         }
 

@@ -79,11 +79,11 @@ namespace Program.Tests
             UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/" + game);
         }
 
-        /// <summary>Opens the domino hall from the carousel: no other game holds the player.</summary>
+        /// <summary>Opens the domino hall from the carousel (no other game holds the player) and waits for its rooms.</summary>
         protected static void OpenTheDominoHall()
         {
             OpenFromTheCarousel("5");
-            StepUntil(() => TextAt("UIRoot/UIIxlaRioHallPage/mTitleText") == "Domino");
+            StepUntil(() => TextAt("UIRoot/UIIxlaRioHallPage/mTitleText") == "Domino" && TextAt("UIRoot/UIIxlaRioHallPage/mRoomItems/3/mIndexText") == "004");
         }
 
         protected static string TextAt(string path) => UnityPlayer.Find(path)?.GetComponent<Text>().text;

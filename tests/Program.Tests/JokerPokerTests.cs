@@ -16,10 +16,7 @@ namespace Program.Tests
         /// <summary>From the lobby's carousel to the room list.</summary>
         static void OpenRoomList()
         {
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/30");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/30");
+            OpenFromTheCarousel("30");
             StepUntil(() => TextAt(Rooms + "mRoomItems/4/mNoText") == "3005");
         }
 
@@ -142,10 +139,7 @@ namespace Program.Tests
         {
             string account = LogInNewAccount(5000);
             const string Slots = "UIRoot/UIRoomSlotMachine/", Touch = Slots + "m_DragonScroll/Content/5/m_TouchButton";
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/17");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/17");
+            OpenFromTheCarousel("17");
             StepUntil(() => UnityPlayer.Find(Slots + "m_SlotMachineItemArray/25/m_HaveGameAndShowRoot") != null);
             UnityPlayer.Click(Touch);
             UnityPlayer.Step(0.5f);

@@ -28,10 +28,7 @@ namespace Program.Tests
         static string EnterDraw(long coins, int currency, int country)
         {
             string account = LogInNewAccount(coins);
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/40");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/40");
+            OpenFromTheCarousel("40");
             StepUntil(() => TextAt(Live + "lp/mDrawButtons/3/Text") == "INDONESIA");
             UnityPlayer.Click(Live + "cn" + currency);
             UnityPlayer.Click(Live + "lp/mDrawButtons/" + country);

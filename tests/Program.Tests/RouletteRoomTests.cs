@@ -12,10 +12,7 @@ namespace Program.Tests
         public void RouletteRoomPageListsTheTablesEntersARoomAndGoesHome()
         {
             LogInNewAccount(3000);
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/7");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/7");
+            OpenFromTheCarousel("7");
             StepUntil(() => UnityPlayer.Find(Room + "mTable36Item") != null);
             Assert.Equal("100-100k", TextAt(Room + "mTable36Item/mLimitText"));
             Assert.Equal("36", TextAt(Room + "mTable36Item/mBallsText"));

@@ -24,10 +24,7 @@ namespace Program.Tests
 
         static void OpenRoomList()
         {
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/6");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/6");
+            OpenFromTheCarousel("6");
             StepUntil(() => UnityPlayer.Find(Rooms + "mItemCatch/621") != null);
         }
 

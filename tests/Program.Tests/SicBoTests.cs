@@ -185,6 +185,7 @@ namespace Program.Tests
             Assert.Equal(5000, Server.CoinOf(account));
             Assert.Contains(Server.ReceivedSnapshot(), r => r.Contains("\"cmd\":32"));
             UnityPlayer.Click(Room + "mHomeBtn");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIRoomCasinoRoulettePage") == null);
             OpenTheDominoHall();
         }
     }
