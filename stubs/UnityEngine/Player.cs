@@ -65,6 +65,7 @@ namespace UnityEngine
         {
             Engine.Reset();
             Time.timeScale = 1;
+            Screen.orientation = ScreenOrientation.LandscapeLeft; // a fresh player starts held as the app starts
             QuitRequested = false;
         }
 

@@ -158,9 +158,7 @@ namespace Program.Tests
             try
             {
                 LogInNewAccount(100000);
-                UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/7");
-                UnityPlayer.Step(0.5f);
-                UnityPlayer.Click("UIRoot/UILobby/mGameLoopView/7");
+                OpenFromTheCarousel("7");
                 StepUntil(() => UnityPlayer.Find(Room + "mTable36Item") != null);
                 UnityPlayer.Click(Room + "mTable36Item/mButton");
                 UnityPlayer.Click(Room + "mButtonRoot/mTable1Btn");
