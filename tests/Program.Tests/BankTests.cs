@@ -158,19 +158,14 @@ namespace Program.Tests
             try
             {
                 LogInNewAccount(100000);
-                OpenFromTheCarousel("7");
-                StepUntil(() => UnityPlayer.Find(Room + "mTable36Item") != null);
-                UnityPlayer.Click(Room + "mTable36Item/mButton");
-                UnityPlayer.Click(Room + "mButtonRoot/mTable1Btn");
+                OpenTheRouletteTable();
                 StepUntil(() => TextAt(Info + "mDaojishiInfoTextH") == "Place your bets" && int.TryParse(TextAt(Info + "mDaojishiNumTextH"), out int left) && left >= 3, 100f);
                 string round = TextAt(Info + "mPeriodeTextH");
                 UnityPlayer.Click(Table + "mTableChipsScp/mTableChipsItem36/mTableNumberChipsBtnHorizontal/4");
                 StepUntil(() => TextAt(Info + "mTotalChipsTextH") == "100");
                 UnityPlayer.Click(Table + "mTableButtonsScp/mConfirmButtonH");
                 StepUntil(() => UnityPlayer.Find(Table + "mResultScp") != null, 100f);
-                UnityPlayer.Click(Table + "mTableButtonsScp/mLeaveButton");
-                UnityPlayer.Click(Table + "mBoxInfoScp/mButtonOk");
-                StepUntil(() => UnityPlayer.Find(Room + "mTransformBtn") != null);
+                LeaveTheRouletteTable();
 
                 UnityPlayer.Click(Room + "mTransformBtn");
                 string today = DateTime.Today.ToString("yyyy-MM-dd");

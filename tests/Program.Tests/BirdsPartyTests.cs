@@ -196,17 +196,7 @@ namespace Program.Tests
         public void TheLoginAfterALostConnectionEntersTheTableAgain()
         {
             string account = EnterTable(10000);
-            Server.Stop();
-            StepUntil(() => UnityPlayer.Find("UIRoot/UIMessageBoxPage/mOkButton") != null, 15f);
-            Assert.Null(UnityPlayer.Find(Table));
-            Server.Start();
-            UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
-            UnityPlayer.Type("UIRoot/UILoginPage/mUserNameInputField", account);
-            UnityPlayer.Type("UIRoot/UILoginPage/mPasswordInputField", "pw");
-            // the first tap connects again, the second logs in
-            UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
-            StepUntil(() => __GameNetManager.State == myConnectStatus.enConnectStatus_Connected && UnityPlayer.Find("UIRoot/UILoadingPage") == null);
-            UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
+            LogInAgainAfterTheServerRestarts(account);
             StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
             Assert.Equal("21", LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame());
         }
@@ -225,7 +215,9 @@ namespace Program.Tests
 
             try
             {
-                LMMonoSingleton<LobbyManager>.GetInstance().EnterGame21();
+                StepUntil(() => UnityPlayer.Find("UIRoot/UIRoomSlotMachine/m_GameListRoot") != null);
+                UnityPlayer.Click(SlotPages + "Content/4/m_TouchButton");
+                UnityPlayer.Click(SlotPages + "Content/4/m_TouchButton");
                 StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
                 StepUntil(() => UnityPlayer.Find("UIRoot/UITipsPage") == null);
                 Server.BirdsPartyIdleSeconds = 0.5;

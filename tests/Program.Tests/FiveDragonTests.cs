@@ -112,12 +112,16 @@ namespace Program.Tests
             string account = LogInNewAccount(coins);
             OpenSlotRoom();
             OpenRoomList();
-            // a player of an earlier test may still hold the room until the server sees the connection close
+            // a player of an earlier test may still hold the room until the server sees the connection close: back, and the list again
             StepUntil(() =>
             {
-                if (TextAt(Rooms + "m_RoomItems/" + item + "/m_PlayBtnText") == "PLAY") return true;
-                UnityPlayer.Find(Rooms).SetActive(false);
-                UnityPlayer.Find("UIRoot/UIRoomDragonNewPage").SetActive(true);
+                string play = TextAt(Rooms + "m_RoomItems/" + item + "/m_PlayBtnText");
+                if (play == "PLAY") return true;
+                if (play != null)
+                {
+                    UnityPlayer.Click(Rooms + "m_BackButton");
+                    UnityPlayer.Click(Pages + "Content/0/m_TouchButton");
+                }
                 Thread.Sleep(50);
                 return false;
             });

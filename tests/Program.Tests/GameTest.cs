@@ -86,6 +86,40 @@ namespace Program.Tests
             StepUntil(() => TextAt("UIRoot/UIIxlaRioHallPage/mTitleText") == "Domino" && TextAt("UIRoot/UIIxlaRioHallPage/mRoomItems/3/mIndexText") == "004");
         }
 
+        /// <summary>From the lobby's carousel to the roulette page, its 36-ball tables and table 1 (room 711).</summary>
+        protected static void OpenTheRouletteTable()
+        {
+            const string Room = "UIRoot/UIRoomCasinoRoulettePage/";
+            OpenFromTheCarousel("7");
+            StepUntil(() => UnityPlayer.Find(Room + "mTable36Item") != null);
+            UnityPlayer.Click(Room + "mTable36Item/mButton");
+            UnityPlayer.Click(Room + "mButtonRoot/mTable1Btn");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIGame7Root") != null);
+        }
+
+        /// <summary>The roulette table's leave and the confirm box's OK: the table closes.</summary>
+        protected static void LeaveTheRouletteTable()
+        {
+            UnityPlayer.Click("UIRoot/UIGame7Root/mTableButtonsScp/mLeaveButton");
+            UnityPlayer.Click("UIRoot/UIGame7Root/mBoxInfoScp/mButtonOk");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIGame7Root") == null);
+        }
+
+        /// <summary>The server stops (the client says the connection is lost) and starts again; the player logs in again.</summary>
+        protected static void LogInAgainAfterTheServerRestarts(string account)
+        {
+            Server.Stop();
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIMessageBoxPage/mOkButton") != null, 15f);
+            Server.Start();
+            UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
+            UnityPlayer.Type("UIRoot/UILoginPage/mUserNameInputField", account);
+            UnityPlayer.Type("UIRoot/UILoginPage/mPasswordInputField", "pw");
+            // the first tap connects again, the second logs in
+            UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
+            StepUntil(() => __GameNetManager.State == myConnectStatus.enConnectStatus_Connected && UnityPlayer.Find("UIRoot/UILoadingPage") == null);
+            UnityPlayer.Click("UIRoot/UILoginPage/mLoginButton");
+        }
+
         protected static string TextAt(string path) => UnityPlayer.Find(path)?.GetComponent<Text>().text;
 
         protected static int Requests(string cmd) => Server.ReceivedSnapshot().Count(r => r.Contains("\"cmd\":" + cmd + ","));

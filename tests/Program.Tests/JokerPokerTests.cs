@@ -20,11 +20,12 @@ namespace Program.Tests
             StepUntil(() => TextAt(Rooms + "mRoomItems/4/mNoText") == "3005");
         }
 
-        /// <summary>Logs in and sits at a room's table.</summary>
-        static string EnterRoom(long coins, string roomId)
+        /// <summary>Logs in and sits at the table of the room list's item (0 is room 3001).</summary>
+        static string EnterRoom(long coins, int item)
         {
             string account = LogInNewAccount(coins);
-            LMMonoSingleton<LobbyManager>.GetInstance().RequestRoom("30", roomId, -1);
+            OpenRoomList();
+            UnityPlayer.Click(Rooms + "mRoomItems/" + item + "/mJoinButton");
             StepUntil(() => UnityPlayer.Find(Table) != null && TextAt(Table + "textMoney") == NumberFormat.CoinFormat(coins));
             return account;
         }
@@ -84,7 +85,7 @@ namespace Program.Tests
         [Fact]
         public void ChoosesABetDealsHoldsCardsAndDrawsToAHandAndItsWin()
         {
-            string account = EnterRoom(100000, "3001");
+            string account = EnterRoom(100000, 0);
             UnityPlayer.Click(Table + "changeOdds");
             UnityPlayer.Click(Table + "oddsContainer/500");
             Assert.Equal("500", TextAt(Table + "TextNum"));
@@ -105,7 +106,7 @@ namespace Program.Tests
         [Fact]
         public void GamblesTheWinDoublesItAndSavesIt()
         {
-            string account = EnterRoom(1000000, "3002");
+            string account = EnterRoom(1000000, 1);
             DealCards(12, 25, 38, 51, 1); // four kings and a two: 20 x 500
             HoldAndDraw(0, 1, 2, 3, 4);
             Assert.Equal("Win 10,000", TextAt(Table + "mWinCoinText"));

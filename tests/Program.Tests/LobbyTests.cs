@@ -50,15 +50,12 @@ namespace Program.Tests
         [Fact]
         public void CarouselOpensTheChosenGameOrSaysAnotherGameIsRunning()
         {
-            const string Carousel = "UIRoot/UILobby/mGameLoopView/";
-            UnityPlayer.Step(0.1f);
-            UnityPlayer.Click(Carousel + "17");
-            UnityPlayer.Step(0.5f);
-            UnityPlayer.Click(Carousel + "17");
+            OpenFromTheCarousel("17");
             Assert.NotNull(UnityPlayer.Find("UIRoot/UIRoomSlotMachine"));
+            UnityPlayer.Click("UIRoot/UIRoomSlotMachine/m_CloseButton");
 
-            LMMonoSingleton<LobbyManager>.GetInstance().setCurrentGame("7");
-            UnityPlayer.Click(Carousel + "17");
+            OpenTheRouletteTable();
+            OpenFromTheCarousel("17");
             Assert.Equal("You are still playing Roulette.", TextAt("UIRoot/UIMessageBoxPage/mContentText"));
         }
 

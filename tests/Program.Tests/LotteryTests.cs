@@ -28,12 +28,17 @@ namespace Program.Tests
         static string EnterDraw(long coins, int currency, int country)
         {
             string account = LogInNewAccount(coins);
+            OpenTheDraw(currency, country);
+            return account;
+        }
+
+        static void OpenTheDraw(int currency, int country)
+        {
             OpenFromTheCarousel("40");
             StepUntil(() => TextAt(Live + "lp/mDrawButtons/3/Text") == "INDONESIA");
             UnityPlayer.Click(Live + "cn" + currency);
             UnityPlayer.Click(Live + "lp/mDrawButtons/" + country);
             StepUntil(() => UnityPlayer.Find(Table) != null && TextAt(Table + "smallGamePage/mGameButtons/0/Text") == "4D/3D/2D");
-            return account;
         }
 
         /// <summary>Moves the table's dropdown to the option (a tap moves it one on).</summary>
@@ -377,32 +382,30 @@ namespace Program.Tests
         [Fact]
         public void PortraitUsesTheVerticalPagesAndBackLeavesForTheLobby()
         {
-            LMMonoSingleton<GameManager>.GetInstance().SetLandscape(false);
-            try
-            {
-                string account = EnterDraw(50000, 2, 1);
-                Assert.Equal("50,000", TextAt(Table + "myCoinS"));
-                Assert.Equal("MALAYSIA", UnityPlayer.Find(Table).transform.Find("gamePageS/GameM/TitleData/TextPool").GetComponent<Text>().text);
-                UnityPlayer.Click(Table + "dropDownS");
-                UnityPlayer.Step(0.1f);
-                UnityPlayer.Click(Table + "dropDownS");
-                UnityPlayer.Step(0.1f);
-                UnityPlayer.Click(Table + "dropDownS");
-                UnityPlayer.Step(0.1f);
-                Assert.True(Shown(Table + "gameMiddleS/2(Clone)/Generate"));
-                Assert.False(Shown(Combi + "Generate"));
+            // a roulette table left as it was held (landscape) leaves the app held in portrait
+            string account = LogInNewAccount(50000);
+            OpenTheRouletteTable();
+            LeaveTheRouletteTable();
+            UnityPlayer.Click("UIRoot/UIRoomCasinoRoulettePage/mHomeBtn");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIRoomCasinoRoulettePage") == null);
+            OpenTheDraw(2, 1);
+            Assert.Equal("50,000", TextAt(Table + "myCoinS"));
+            Assert.Equal("MALAYSIA", UnityPlayer.Find(Table).transform.Find("gamePageS/GameM/TitleData/TextPool").GetComponent<Text>().text);
+            UnityPlayer.Click(Table + "dropDownS");
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click(Table + "dropDownS");
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click(Table + "dropDownS");
+            UnityPlayer.Step(0.1f);
+            Assert.True(Shown(Table + "gameMiddleS/2(Clone)/Generate"));
+            Assert.False(Shown(Combi + "Generate"));
 
-                UnityPlayer.Click(Table + "btnBackS");
-                Assert.True(Shown(Table + "smallGamePageS/mBackButton"));
-                UnityPlayer.Click(Table + "smallGamePageS/mBackButton");
-                StepUntil(() => UnityPlayer.Find(Table) == null);
-                Assert.True(Shown("UIRoot/UILobby/mPlayerInfo/mChipsText"));
-                Assert.Equal("", Server.Accounts.Find(account).InRoomId);
-            }
-            finally
-            {
-                LMMonoSingleton<GameManager>.GetInstance().SetLandscape(true);
-            }
+            UnityPlayer.Click(Table + "btnBackS");
+            Assert.True(Shown(Table + "smallGamePageS/mBackButton"));
+            UnityPlayer.Click(Table + "smallGamePageS/mBackButton");
+            StepUntil(() => UnityPlayer.Find(Table) == null);
+            Assert.True(Shown("UIRoot/UILobby/mPlayerInfo/mChipsText"));
+            Assert.Equal("", Server.Accounts.Find(account).InRoomId);
         }
     }
 }

@@ -33,12 +33,11 @@ namespace Program.Tests
             base.Dispose();
         }
 
-        /// <summary>Logs in and enters the 36-ball room 711 (limits 100 to 10,000; a number takes 2,000 at most).</summary>
-        static string EnterRoom(long coins, string roomId = "711")
+        /// <summary>Logs in and enters the 36-ball room 711 from the lobby (limits 100 to 10,000; a number takes 2,000 at most).</summary>
+        static string EnterRoom(long coins)
         {
             string account = LogInNewAccount(coins);
-            LMMonoSingleton<LobbyManager>.GetInstance().RequestRoom("7", roomId, -1);
-            StepUntil(() => UnityPlayer.Find(Table) != null);
+            OpenTheRouletteTable();
             return account;
         }
 
@@ -194,23 +193,22 @@ namespace Program.Tests
         [Fact]
         public void LeavingWithTheConfirmBoxGoesBackToTheRoulettePageOrTheLobby()
         {
-            EnterRoom(100000);
+            string account = EnterRoom(100000);
+            Assert.Equal("CStateGame", __StateStack._NowStateScriptName());
             UnityPlayer.Click(Buttons + "mLeaveButton");
             Assert.Equal("Leave the table?", TextAt(Table + "mBoxInfoScp/mContenText"));
             UnityPlayer.Click(Table + "mBoxInfoScp/mButtonOk");
             StepUntil(() => UnityPlayer.Find(Table) == null);
-            Assert.Equal(UIManager.LobbyUI, UIManager.GetStackTopUiName());
+            Assert.Equal(UIManager.RouletteRoomUI, UIManager.GetStackTopUiName());
             Assert.Equal("CStateHome", __StateStack._NowStateScriptName());
 
-            UIManager.OpenUI(UIManager.RouletteRoomUI, false);
-            UnityPlayer.Step(0.1f);
-            LMMonoSingleton<LobbyManager>.GetInstance().RequestRoom("7", "711", -1);
+            // a table entered again at the login after a lost connection has no roulette page under it
+            UnityPlayer.Click("UIRoot/UIRoomCasinoRoulettePage/mButtonRoot/mTable1Btn");
             StepUntil(() => UnityPlayer.Find(Table) != null);
-            Assert.Equal("CStateGame", __StateStack._NowStateScriptName());
-            UnityPlayer.Click(Buttons + "mLeaveButton");
-            UnityPlayer.Click(Table + "mBoxInfoScp/mButtonOk");
-            StepUntil(() => UnityPlayer.Find(Table) == null);
-            Assert.Equal(UIManager.RouletteRoomUI, UIManager.GetStackTopUiName());
+            LogInAgainAfterTheServerRestarts(account);
+            StepUntil(() => UnityPlayer.Find(Buttons + "mLeaveButton") != null);
+            LeaveTheRouletteTable();
+            Assert.Equal(UIManager.LobbyUI, UIManager.GetStackTopUiName());
         }
 
         [Fact]
@@ -239,15 +237,14 @@ namespace Program.Tests
         {
             EnterRoom(100000);
             WaitForBetting();
-            var red = UnityPlayer.Find(Chips36 + "mTableExternalBtnHorizontal/0").GetComponent<UIGame7TableChipsPress>();
-            red.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            UnityPlayer.Press(Chips36 + "mTableExternalBtnHorizontal/0");
             Assert.Equal("100", TextAt(Table + "m_FloatingBox/m_MinbetValue"));
             Assert.Equal("10,000", TextAt(Table + "m_FloatingBox/m_MaxbetValue"));
             Assert.Equal("x 1", TextAt(Table + "m_FloatingBox/m_ODDSValue"));
-            red.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+            UnityPlayer.Release(Chips36 + "mTableExternalBtnHorizontal/0");
             Assert.Null(UnityPlayer.Find(Table + "m_FloatingBox"));
 
-            UnityPlayer.Find(Number5).GetComponent<UIGame7TableChipsPress>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            UnityPlayer.Press(Number5);
             Assert.Equal("2,000", TextAt(Table + "m_FloatingBox/m_MaxbetValue"));
             Assert.Equal("x 35", TextAt(Table + "m_FloatingBox/m_ODDSValue"));
         }

@@ -35,11 +35,12 @@ namespace Program.Tests
             base.Dispose();
         }
 
-        /// <summary>Logs in and enters room 1301 (limits 100 to 5,000; a spot paying 10 or more takes 500 at most).</summary>
+        /// <summary>Logs in and enters room 1301 from the lobby (limits 100 to 5,000; a spot paying 10 or more takes 500 at most).</summary>
         static string EnterRoom(long coins)
         {
-            string account = LogInNewAccount(coins);
-            LMMonoSingleton<LobbyManager>.GetInstance().RequestRoom("13", "1301", -1);
+            string account = OpenTheRoomPage(coins);
+            UnityPlayer.Click(Room + "mTable24Item/mButton");
+            UnityPlayer.Click(Room + "mButtonRoot/mTable1Btn");
             StepUntil(() => UnityPlayer.Find(Table) != null);
             return account;
         }
@@ -173,10 +174,7 @@ namespace Program.Tests
         [Fact]
         public void LeavesTheTableAfterConfirmingAndTheRoomPageForAnotherGame()
         {
-            string account = OpenTheRoomPage(5000);
-            UnityPlayer.Click(Room + "mTable24Item/mButton");
-            UnityPlayer.Click(Room + "mButtonRoot/mTable1Btn");
-            StepUntil(() => UnityPlayer.Find(Table) != null);
+            string account = EnterRoom(5000);
             UnityPlayer.Click(Buttons + "mLeaveButton");
             Assert.Equal("Leave the table?", TextAt(Table + "mBoxInfoScp/mContenText"));
             UnityPlayer.Click(Table + "mBoxInfoScp/mButtonOk");
