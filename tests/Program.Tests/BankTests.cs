@@ -166,6 +166,7 @@ namespace Program.Tests
                 UnityPlayer.Click(Table + "mTableButtonsScp/mConfirmButtonH");
                 StepUntil(() => UnityPlayer.Find(Table + "mResultScp") != null, 100f);
                 LeaveTheRouletteTable();
+                StepUntil(() => UnityPlayer.Find(Room + "mTransformBtn") != null);
 
                 UnityPlayer.Click(Room + "mTransformBtn");
                 string today = DateTime.Today.ToString("yyyy-MM-dd");

@@ -196,7 +196,7 @@ namespace Program.Tests
         public void TheLoginAfterALostConnectionEntersTheTableAgain()
         {
             string account = EnterTable(10000);
-            LogInAgainAfterTheServerRestarts(account);
+            LogInAgainAfterTheServerRestarts(account, Table);
             StepUntil(() => TextAt(Ui + "mTableIdText") == "2101");
             Assert.Equal("21", LMMonoSingleton<LobbyManager>.GetInstance().getCurrentGame());
         }

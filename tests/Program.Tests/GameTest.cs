@@ -5,6 +5,7 @@ using Firebase.Messaging;
 using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
+using Xunit;
 
 namespace Program.Tests
 {
@@ -105,11 +106,13 @@ namespace Program.Tests
             StepUntil(() => UnityPlayer.Find("UIRoot/UIGame7Root") == null);
         }
 
-        /// <summary>The server stops (the client says the connection is lost) and starts again; the player logs in again.</summary>
-        protected static void LogInAgainAfterTheServerRestarts(string account)
+        /// <summary>The server stops (the client says the connection is lost and the table closes) and starts again; the
+        /// player logs in again.</summary>
+        protected static void LogInAgainAfterTheServerRestarts(string account, string table)
         {
             Server.Stop();
             StepUntil(() => UnityPlayer.Find("UIRoot/UIMessageBoxPage/mOkButton") != null, 15f);
+            Assert.Null(UnityPlayer.Find(table));
             Server.Start();
             UnityPlayer.Click("UIRoot/UIMessageBoxPage/mOkButton");
             UnityPlayer.Type("UIRoot/UILoginPage/mUserNameInputField", account);

@@ -205,7 +205,7 @@ namespace Program.Tests
             // a table entered again at the login after a lost connection has no roulette page under it
             UnityPlayer.Click("UIRoot/UIRoomCasinoRoulettePage/mButtonRoot/mTable1Btn");
             StepUntil(() => UnityPlayer.Find(Table) != null);
-            LogInAgainAfterTheServerRestarts(account);
+            LogInAgainAfterTheServerRestarts(account, Table);
             StepUntil(() => UnityPlayer.Find(Buttons + "mLeaveButton") != null);
             LeaveTheRouletteTable();
             Assert.Equal(UIManager.LobbyUI, UIManager.GetStackTopUiName());
