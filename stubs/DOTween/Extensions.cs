@@ -40,6 +40,12 @@ namespace DG.Tweening
             return t;
         }
 
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
+            if (t != null) t.target = target;
+            return t;
+        }
+
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null) t.onComplete = action;
@@ -80,6 +86,12 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        /// <summary>Kills the tweens whose target is this component; returns how many.</summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target, complete);
+        }
+
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             return Shortcut(target, () => target.position, v => target.position = v, endValue, duration, Lerps.V3, snapping);

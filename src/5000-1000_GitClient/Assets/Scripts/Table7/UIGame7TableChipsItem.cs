@@ -594,16 +594,11 @@ namespace Game7
                 if (isBlue == false)
                 {
                   
-                    if (ShanShuoTweener1 != null)
+                    if (imgShanShuo != null)
                     {
-                        ShanShuoTweener1.Kill();
+                        imgShanShuo.DOKill();
                     }
                     ShanShuoTweener1 = null;
-
-                    if (ShanShuoTweener2 != null)
-                    {
-                        ShanShuoTweener2.Kill();
-                    }
                     ShanShuoTweener2 = null;
 
                     if (neibu != null)
@@ -662,7 +657,7 @@ namespace Game7
 
                         ShanShuoTweener1 = imgShanShuo.transform.DOScale(new Vector3(1, 1.02f, 1), UIGame7Config.TweenShanShuoTime).SetLoops(-1).SetEase(Ease.OutQuint);
 
-                        ShanShuoTweener2 = DOTween.ToAlpha(() => imgShanShuo.GetComponent<Image>().color, col => imgShanShuo.GetComponent<Image>().color = col, 1, UIGame7Config.TweenShanShuoTime).SetLoops(-1).SetEase(Ease.OutQuint);
+                        ShanShuoTweener2 = DOTween.ToAlpha(() => imgShanShuo.GetComponent<Image>().color, col => imgShanShuo.GetComponent<Image>().color = col, 1, UIGame7Config.TweenShanShuoTime).SetTarget(imgShanShuo).SetLoops(-1).SetEase(Ease.OutQuint);
                     }
                 }
             }
