@@ -428,6 +428,11 @@ public class pu : IPlayer, IPlayerMonoBehaviour, ITextPlayer
 		}
 		else
 		{
+			if (coroutine != null)
+			{
+				mono.StopCoroutine(coroutine);
+				coroutine = null;
+			}
 			Stop();
 		}
 		return play_started;
