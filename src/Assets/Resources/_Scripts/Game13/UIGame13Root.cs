@@ -538,7 +538,7 @@ namespace Game13
                 mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, fga(), true, 1F);
                 mTextInfoScp.SetWinLose(fhb());
 
-                if (result.winBet.Length != 0)
+                if (result.winBet != null && result.winBet.Length != 0)
                 {
                     bool isWinLuck = false;
                     for (int vi = 0; vi < result.winBet.Length; vi++)
