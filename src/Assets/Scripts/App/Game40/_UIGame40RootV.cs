@@ -141,6 +141,9 @@ public class UIGame40RootV : MonoBehaviour
         myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
 
 
+        options.Clear();
+        record.Clear();
+
         AddNum(14);
 
         for (int i = 0; i < gameStatus.roomLists.Length; ++i)
@@ -148,9 +151,12 @@ public class UIGame40RootV : MonoBehaviour
             AddNum(gameStatus.roomLists[i].roomType);
         }
 
-        AddGameType();
+        if (allGame.Count == 0)
+        {
+            AddGameType();
 
-        dropDown.AddOptions(options);
+            dropDown.AddOptions(options);
+        }
 
         for (int i = 0; i < allGame.Count; ++i)
         {
@@ -579,7 +585,7 @@ public class UIGame40RootV : MonoBehaviour
         LotteryProto.roomOdds temp = new LotteryProto.roomOdds();
         for (int i = 0; i < gameStatus.roomLists.Length; ++i)
         {
-            if (this.currentItem == gameStatus.roomLists[i].roomType)
+            if (this.curGameId == gameStatus.roomLists[i].roomType)
             {
                 for (int j = 0; j < gameStatus.roomLists[i].odds.Length; ++j)
                 {
@@ -670,7 +676,7 @@ public class UIGame40RootV : MonoBehaviour
         double value = 0f;
         for (int i = 0; i < gameStatus.roomLists.Length; ++i)
         {
-            if (currentItem == gameStatus.roomLists[i].roomType)
+            if (curGameId == gameStatus.roomLists[i].roomType)
             {
                 for (int j = 0; j < gameStatus.roomLists[i].specailOdds.Length; ++j)
                 {
