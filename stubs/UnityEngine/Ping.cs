@@ -18,5 +18,9 @@ namespace UnityEngine
         public bool isDone => reply.IsCompleted;
         public int time => reply.IsCompletedSuccessfully && reply.Result.Status == System.Net.NetworkInformation.IPStatus.Success
             ? (int)reply.Result.RoundtripTime : -1;
+
+        public void DestroyPing()
+        {
+        }
     }
 }

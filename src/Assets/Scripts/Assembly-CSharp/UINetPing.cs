@@ -35,6 +35,8 @@ public class UINetPing : MonoBehaviour
             {
                 mCurPing = mPing.time;
                 ShowPing(mPing.time);
+                mPing.DestroyPing();
+                mPing = new Ping(mCurIp);
             }
         }
     }
