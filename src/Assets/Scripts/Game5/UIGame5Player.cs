@@ -858,6 +858,7 @@ namespace Game5
                     {
                         this.mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
                         this.mUIGame4PlayerPokerWatch.ReInitInfo(member);
+                        this.IsFold = false;
                     }
                 }
             }
@@ -1038,10 +1039,9 @@ namespace Game5
                     float num3 = this.PLAYER_MOVE_TIME / list.Count;
                     Sequence s = DOTween.Sequence();
                     s.SetId<Sequence>("Move" + this.mCurPosition);
-                    s.Append(base.transform.DOMove(list[1].position, num3, false).SetEase<Tweener>(Ease.Linear));
-                    if (list.Count > 2)
+                    if (list.Count > 1)
                     {
-                        for (int k = 2; k < list.Count; k++)
+                        for (int k = 1; k < list.Count; k++)
                         {
                             int index = k;
                             bool isLast = index == (list.Count - 1);
