@@ -568,6 +568,7 @@ namespace Game7
                 TweenerLst.Add(TempTweener);
                 return TempTweener;
             }
+            target.text = NumberFormat.CoinFormat(endCount);
             return null;
         }
         #endregion
