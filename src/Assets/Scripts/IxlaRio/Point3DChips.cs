@@ -142,6 +142,9 @@ namespace IxlaRio
                     filters[c][f].name = c + "-" + f;
                 }
             }
+            for (int g = meshes.Length; g < filters.Count; g++) {
+                filters[g].ForEach(chip => { if (chip != null) { chip.gameObject.SetActive(false); } });  //隐藏多余的筹码堆
+            }
         }
 
 
