@@ -300,10 +300,15 @@ namespace Program.Tests
             CallIn(1, "10");
             Assert.Equal(50, Server.CoinOf(account));
 
-            // another step would cost 100 cash: nothing moves
-            CallIn(1, "10");
-            StepUntil(() => Requests("9") >= 2 && UnityPlayer.Find(Chips) == null);
-            UnityPlayer.Step(1f);
+            // another step would cost 100 cash: the page adds nothing and nothing moves
+            UnityPlayer.Click(Bar + "mConvertButton");
+            StepUntil(() => UnityPlayer.Find(Chips + "mAddOneButton") != null);
+            UnityPlayer.Step(0.1f);
+            UnityPlayer.Click(Chips + "mAddOneButton");
+            Assert.Equal("0", TextAt(Chips + "mBuyCountText"));
+            Assert.Equal("CASH: 50", TextAt(Chips + "mCashText"));
+            UnityPlayer.Click(Chips + "mCloseButton");
+            StepUntil(() => UnityPlayer.Find(Chips) == null);
             Assert.Equal("10", TextAt(Credits));
             Assert.Equal(50, Server.CoinOf(account));
 

@@ -228,6 +228,10 @@ namespace Game6
 					num = 0 * oneCashCoin;
 					break;
 			}
+			if (isAdd && enCurType == ENCurType.CoinIn && _mAllChips - (long)num * _mCurMultipe < 0)
+			{
+				return;
+			}
 			if (_mCurChips + num > -1)
 			{
 				if (enCurType == ENCurType.CoinIn)
