@@ -160,14 +160,11 @@ namespace GameServer
             return "";
         }
 
-        // A deposit moves coins from the wallet into the bank. The same deposit (amount and date) sent again within
-        // 60 s is taken once: the page for both screens sends its deposit once per screen.
+        // A deposit moves coins from the wallet into the bank.
         private static string Deposit(Account a, long amount, string date)
         {
             if (a.BankAccNumber.Length == 0) return "register a bank account first";
             if (amount <= 0) return "the amount must be more than 0";
-            BankRecord last = a.BankRecords.LastOrDefault(r => r.IsDeposit);
-            if (last != null && last.Amount == amount && last.Date == date && (DateTime.Now - last.Time).TotalSeconds < 60) return "";
             if (amount > a.Coin) return "you do not have that many coins";
             a.Coin -= amount;
             a.BankCoin += amount;

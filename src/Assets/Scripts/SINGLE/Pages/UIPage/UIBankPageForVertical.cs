@@ -1027,8 +1027,7 @@ public class UIBankPageForVertical : MonoBehaviour
         }
         if (tErrTip == null)
         {
-            LMMonoSingleton<LobbyManager>.GetInstance().RequestDeposit(caplitBalance(m_DepositAmountH.text), handleDepositDate(mDepositDateH.GetDateTime().ToShortDateString()));
-            LMMonoSingleton<LobbyManager>.GetInstance().RequestDeposit(caplitBalance(m_DepositAmountV.text), handleDepositDate(mDepositDateV.GetDateTime().ToShortDateString()));
+            LMMonoSingleton<LobbyManager>.GetInstance().RequestDeposit(caplitBalance(m_DepositAmountH.text), handleDepositDate((m_BankRootV.activeSelf ? mDepositDateV : mDepositDateH).GetDateTime().ToShortDateString()));
         }
         else
         {
