@@ -1062,7 +1062,7 @@ namespace Game6
 
                                 nowCurCount = (long)(tempList[0] * 100);
                                 int i = 1;
-                                while (allRate > 0)
+                                while (allRate > 0 && i < tempList.Count)
                                 {
                                     if (tempList[i] - allRate > 0)
                                     {
