@@ -234,7 +234,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
             }
             else
             {
-                space = size.y / m_iConstraintCount / 2;
+                space = size.x / m_iConstraintCount / 2;
                 fixedY = m_fXFixedValue;
             }
             int fromIndex = 1;
@@ -356,7 +356,7 @@ internal sealed class InfiniteLoopViewForMultiline : InfiniteLoopView
             }
             else
             {
-                space = size.y / m_iConstraintCount / 2;
+                space = size.x / m_iConstraintCount / 2;
                 fixedY = m_fXFixedValue;
             }
             int fromIndex = 1;
