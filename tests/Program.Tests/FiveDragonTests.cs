@@ -41,6 +41,7 @@ namespace Program.Tests
         public void SlotRoomListsGamesAndPages()
         {
             LogInNewAccount(100000);
+            Server.FiveDragonJackpots[0] = 876354290; // beyond a float's whole numbers: the top text still ends on it
             OpenSlotRoom();
             Assert.Equal(Server.FiveDragonJackpots[1].ToString(), TextAt(Slots + "m_SlotMachineItemArray/17/m_BotImgText/m_Text"));
             Assert.Equal("0", TextAt(Slots + "m_SlotMachineItemArray/17/m_TotalPlayerText"));

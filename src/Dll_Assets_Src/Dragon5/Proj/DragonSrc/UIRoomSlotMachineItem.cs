@@ -178,6 +178,8 @@ namespace Evrolia
         //飞字符动画
         private void UpdateTextJumpAndFlyEffect(UIGame17ImageNumberText targetText, long willJumpToValue,Tweener tweenerAction)
         {
+            bool isTop = targetText == m_TopImgText;
+            tweenerAction = isTop ? _topTextTweener : _botTextTweener;
             if (tweenerAction != null)
             {
                 tweenerAction.Kill(false);
@@ -185,12 +187,17 @@ namespace Evrolia
             long curValue = 0;
             long.TryParse(targetText.text, out curValue);
 
-            tweenerAction = DOTween.To((float value) =>
+            tweenerAction = DOTween.To(() => curValue, (long value) =>
             {
                 //计算目前Tween所在进度，并取出持续飞字符的即时值
-                long jumpValue = (long)Mathf.Floor(value);
+                long jumpValue = value;
                 targetText.text = jumpValue.ToString();
-            }, curValue, (float)willJumpToValue, MathExtension.BIGNUMBER_ANIMATION_TIME).OnComplete(() => tweenerAction = null);
+            }, willJumpToValue, MathExtension.BIGNUMBER_ANIMATION_TIME).OnComplete(() =>
+            {
+                if (isTop && _topTextTweener == tweenerAction) _topTextTweener = null;
+                else if (!isTop && _botTextTweener == tweenerAction) _botTextTweener = null;
+            });
+            if (isTop) _topTextTweener = tweenerAction; else _botTextTweener = tweenerAction;
         }
 #endregion
 
