@@ -839,7 +839,7 @@ namespace Game21
             m_UIScp.SetCurPeriod(tData.periode);
             m_UIScp.SetCurOverride(tData.freeGameOverride);
             m_PlayerInfoScp.UpdatePlayerCoin(tData.curJetton);
-            m_PlayerInfoScp.UpdateTotalWin(_curBetCount * betCoinBase);
+            m_PlayerInfoScp.UpdatePerWin(_curBetCount * betCoinBase);
             m_MidSpriteScp.SetObject(ChangeDataToArray(tData.allSymbol));
             UpdateDelArrayForLeftBand(tData.delInfo);
 
