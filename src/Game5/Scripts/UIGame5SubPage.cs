@@ -76,7 +76,7 @@ namespace Game5
             ActiveBasedOnPageNumber(true, false, false, false);
             if (mAnotherRulePageForVertical != null)
             {
-                mAnotherRulePageForVertical.ActiveBasedOnPageNumber(false, true, false, false);
+                mAnotherRulePageForVertical.ActiveBasedOnPageNumber(true, false, false, false);
             }
         }
 
@@ -86,7 +86,7 @@ namespace Game5
             ActiveBasedOnPageNumber(false, false, true, false);
             if (mAnotherRulePageForVertical != null)
             {
-                mAnotherRulePageForVertical.ActiveBasedOnPageNumber(false, true, false, false);
+                mAnotherRulePageForVertical.ActiveBasedOnPageNumber(false, false, true, false);
             }
         }
 
@@ -106,7 +106,7 @@ namespace Game5
             ActiveBasedOnPageNumber(false, false, false, true);
             if (mAnotherRulePageForVertical != null)
             {
-                mAnotherRulePageForVertical.ActiveBasedOnPageNumber(false, true, false, false);
+                mAnotherRulePageForVertical.ActiveBasedOnPageNumber(false, false, false, true);
             }
         }
         void CloseButtonOnClick()
@@ -131,7 +131,7 @@ namespace Game5
             ActiveBasedOnPageNumber(false, false, true, false);
             if (mAnotherRulePageForVertical != null)
             {
-                mAnotherRulePageForVertical.ActiveBasedOnPageNumber(false, true, false, false);
+                mAnotherRulePageForVertical.ActiveBasedOnPageNumber(false, false, true, false);
             }
         }
 
