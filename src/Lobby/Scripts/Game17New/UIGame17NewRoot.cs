@@ -269,7 +269,7 @@ namespace Game17New
 			_iFreeTimes = scene.TotalFreeTimes - scene.curFreeTimes;
 			_iFreeGameAllowTimes = scene.rmaindSelectDragonTimes;
 			SetSelectWildName (scene.selectDragonName);
-			if (scene.curFreeTimes - scene.TotalFreeTimes <= 0) {
+			if (scene.curFreeTimes - scene.TotalFreeTimes >= 0) {
 				SetGameState(GameState.enGameState_In_CommonGame);
 			}
 		}
@@ -431,7 +431,7 @@ namespace Game17New
 				UnityEngine.Debug.Log ("App error");
 				return;
 			}
-			if ((null == m_FreeLianhuaRoot || m_FreeLianhuaRoot.activeSelf) && (null == m_FreeLianhuaRootV || m_FreeLianhuaRootV.activeSelf)) {
+			if (bShow && (null == m_FreeLianhuaRoot || m_FreeLianhuaRoot.activeSelf) && (null == m_FreeLianhuaRootV || m_FreeLianhuaRootV.activeSelf)) {
 				return;
 			}
 
