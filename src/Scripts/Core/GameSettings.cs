@@ -40,7 +40,7 @@ public static class ConStant2
 public enum EventType
 {
     ON_LOGIN_BACK,
-    ResetUGUILoc = 5,
+    ResetUGUILoc,
     UpdateAccountInfo = 3,
     QueryJackpotWinListResp,
     OPEN_QUICK,
