@@ -11,10 +11,10 @@ namespace Game5
             return card / 10 % 10 + ":" + card % 10;
         }
 
-        /// <summary>The flash image of a result row, by its first domino.</summary>
-        public static Sprite GetFlashSpriteByIdx(int card)
+        /// <summary>The flash image of a result row, by its index (the row's win type).</summary>
+        public static Sprite GetFlashSpriteByIdx(int idx)
         {
-            return Resources.Load<Sprite>("Game5/Flash/" + card);
+            return Resources.Load<Sprite>("Game5/Flash/" + idx);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Game5
 
             if (mFlushImage != null)
             {
-                mFlushImage.sprite = Game5Helper.GetFlashSpriteByIdx(intArray[0]);
+                mFlushImage.sprite = Game5Helper.GetFlashSpriteByIdx(flashImageName);
             }
             gameObject.SetActive(true);
         }
