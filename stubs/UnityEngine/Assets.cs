@@ -77,6 +77,7 @@ namespace UnityEngine
             Object asset;
             if (type == typeof(GameObject)) asset = Prefab(name);
             else if (typeof(Component).IsAssignableFrom(type)) asset = Engine.NewPlaceholder(name, null).GetComponent(type);
+            else if (type == typeof(TextAsset)) asset = Text(path, name);
             else asset = Blank(type, name);
             return cache[(path, type)] = asset;
         }
@@ -92,6 +93,13 @@ namespace UnityEngine
                 found = game.GetTypes().Where(script).FirstOrDefault(t => t.Name == name) ?? game.GetTypes().Where(script).FirstOrDefault(t => t.Name == "UI" + name);
             if (script(found)) go.AddComponent(found);
             return go;
+        }
+
+        /// <summary>A text asset is the file Resources/PATH.txt beside the game, as Unity reads it from the Resources folder; none if it is missing.</summary>
+        static TextAsset Text(string path, string name)
+        {
+            var file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            return System.IO.File.Exists(file) ? new TextAsset { name = name, text = System.IO.File.ReadAllText(file) } : null;
         }
 
         /// <summary>Blank assets named in the folder's list file (Resources/PATH/list.txt beside the game, a name a line).</summary>

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
 /// The game's texts by key in the language the player chose (EN, TH or IN), read from
-/// Resources/loc-texts.txt beside the game (one key a line: the key, then its EN, TH and IN texts, separated
+/// the Resources text asset loc-texts.txt (one key a line: the key, then its EN, TH and IN texts, separated
 /// by tabs; a text left empty falls back to English).
 /// </summary>
 public partial class LocManager : LMMonoSingleton<LocManager>
@@ -22,13 +21,13 @@ public partial class LocManager : LMMonoSingleton<LocManager>
     public void Init()
     {
         mTexts = new Dictionary<string, string[]>();
-        string file = Path.Combine(AppContext.BaseDirectory, "Resources", "loc-texts.txt");
-        if (!File.Exists(file))
+        TextAsset asset = Resources.Load<TextAsset>("loc-texts");
+        if (asset == null)
         {
-            Debug.LogError("LocManager: no text file " + file);
+            Debug.LogError("LocManager: no text file loc-texts");
             return;
         }
-        foreach (string line in File.ReadAllLines(file))
+        foreach (string line in asset.text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None))
         {
             string[] parts = line.Split('\t');
             if (parts.Length > 1 && !line.StartsWith("#"))
