@@ -453,6 +453,7 @@ namespace Game17New
         private void OnSelectDragon(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_SELECT_DRAGON message)
         {
             ClearFrameAni();
+            _iFreeGameAllowTimes = message.rmaindSelectDragonTimes;
             SetGameState(GameState.enGameState_In_Select_Dragons);
             if (m_SelectDragonPage != null)
             {
