@@ -141,6 +141,8 @@ namespace Program.Tests
             string account = SitDown(3);
             UnityPlayer.Click(Table + "mViewButton");
             Assert.Null(UnityPlayer.Find(Table + "mPlayersRoot"));
+            // a stack of exactly 100,000 is one heap of two 50,000 chips
+            StepUntil(() => UnityPlayer.Find(Table3D + "m_PlayerChipsItems/0/0-0")?.GetComponent<MeshFilter>().mesh.name == "m_ChipsMesh[14]");
             StartRound(Twins, Points);
             Assert.True(OnScreen(Table3D + "m_TableChipPoolCountText", "000,002,000"));
             Assert.True(OnScreen(Table3D + "m_PlayerInfoItems/0/m_ChipText", "99,000"));

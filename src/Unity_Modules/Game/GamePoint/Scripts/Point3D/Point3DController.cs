@@ -570,7 +570,7 @@ namespace IxlaRio
         {
             if (!IsValidPoolIndex(poolIndex))
                 return;
-            ClearPlayerChips(poolIndex);
+            _tableChips[poolIndex].StopFly();
             _tableChips[poolIndex].SetChipsHeap(EnChipOpType.NONE, chips);
         }
 
@@ -594,8 +594,7 @@ namespace IxlaRio
                     heaps[i] = rest % _CHIPS_HEAP_CLIP_[i];
                     if (heaps[i] <= 0L)
                         heaps[i] = _CHIPS_HEAP_CLIP_[i];
-                    else
-                        heapCount = i + 1;
+                    heapCount = i + 1;
                 }
                 else
                 {
@@ -624,7 +623,7 @@ namespace IxlaRio
                 heapRest = heaps[heap];
                 for (int v = 0; v < _CHIPS_FIXED_VALUE_.Length; ++v)
                 {
-                    if (_CHIPS_HEAP_CLIP_[heap] > _CHIPS_FIXED_VALUE_[v] && heapRest > _CHIPS_FIXED_VALUE_[v])
+                    if (_CHIPS_HEAP_CLIP_[heap] > _CHIPS_FIXED_VALUE_[v] && heapRest >= _CHIPS_FIXED_VALUE_[v])
                     {
                         valueCount++;
                         continue;
@@ -638,7 +637,7 @@ namespace IxlaRio
                     if (valueCount > 0)
                         --valueCount;
                     meshes.Clear();
-                    for (int v = valueCount - 1; v >= 0;)
+                    for (int v = valueCount; v >= 0;)
                     {
                         if (heapRest >= _CHIPS_FIXED_VALUE_[v])
                         {
