@@ -29,6 +29,14 @@ namespace Program.Tests
             UnityPlayer.Click(Profile + "mRootObject/mHeadItemPrefab(Clone)#4/mHeadItemButton");
             StepUntil(() => UnityPlayer.Find(Bar + "mHeadImage").GetComponent<Image>().sprite.name == "head_4");
 
+            // the page closed by a lost connection, not by its back button: after the next login a new name still shows
+            LogInAgainAfterTheServerRestarts(Account, "UIRoot/UIProfilePage");
+            StepUntil(() => TextAt(Bar + "mNameText") == "Ace");
+            UnityPlayer.Click(Bar + "mHeadButton");
+            UnityPlayer.Click(Profile + "mEditButton");
+            UnityPlayer.Type(Profile + "mNameInputField", "Bea");
+            StepUntil(() => TextAt(Bar + "mNameText") == "Bea");
+
             UnityPlayer.Type(Profile + "mOldPasswordInputField", "wrong");
             UnityPlayer.Type(Profile + "mNewPasswordInputField", "pw2");
             UnityPlayer.Type(Profile + "mConfirmPasswordInputField", "pw3");

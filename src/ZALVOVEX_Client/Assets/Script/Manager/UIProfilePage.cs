@@ -210,6 +210,10 @@ public class UIProfilePage : MonoBehaviour
 
 	private void OnDestroy()
 	{
+		if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
+		{
+			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(EventType.UpdateAccountInfo, OnAccountInfoChanged);
+		}
 		mBackButton = null;
 		mEditButton = null;
 		mSubmitButton = null;
