@@ -117,6 +117,13 @@ public class CardDataManager : MonoBehaviour
     public void SortCard()
     {
         originalCard = SortType(originalCard, Big2CardType.zero);
+        for (int i = 0; i < originalCard.Count; i++)
+        {
+            if (originalCard[i] % 100 > 13)
+            {
+                originalCard[i] -= 13;
+            }
+        }
         adjustmentOfFrame(1);
         adjustmentOfFrame(2);
         initData(originalCard);
@@ -1061,7 +1068,7 @@ public class CardDataManager : MonoBehaviour
             }
         }
 
-        if (twoCard && type == Big2CardType.straight || type == Big2CardType.SFlush)
+        if (twoCard && (type == Big2CardType.straight || type == Big2CardType.SFlush))
         {
             for (int i = 0; i < 5; i++)
             {
