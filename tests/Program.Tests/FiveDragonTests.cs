@@ -108,9 +108,9 @@ namespace Program.Tests
         }
 
         /// <summary>A new player in the slot room, the room list, and the room of the item: the table shows.</summary>
-        static string EnterTable(int item, long coins)
+        static string EnterTable(int item, long coins, bool cashier = false)
         {
-            string account = LogInNewAccount(coins);
+            string account = LogInNewAccount(coins, cashier);
             OpenSlotRoom();
             OpenRoomList();
             // a player of an earlier test may still hold the room until the server sees the connection close: back, and the list again
@@ -153,6 +153,16 @@ namespace Program.Tests
             Assert.Equal("1702", TextAt(Table + "m_GameTextScp/m_RoomText"));
             Assert.Equal(Server.FiveDragonJackpots[0].ToString("#,0"), TextAt(Table + "m_GameTextScp/m_GrandText"));
             Assert.Contains(Server.ReceivedSnapshot(), r => r.Contains("\"cmd\":41") && r.Contains("\"roomid\":\"1702\""));
+            Assert.Null(UnityPlayer.Find(Buttons + "m_BankButtonH")); // no cashier for this account
+        }
+
+        /// <summary>An account shown the cashier has the bank button at the table; it opens the bank.</summary>
+        [Fact]
+        public void TheBankButtonOpensTheBankForAnAccountShownTheCashier()
+        {
+            EnterTable(3, 5000, true);
+            UnityPlayer.Click(Buttons + "m_BankButtonH");
+            StepUntil(() => UnityPlayer.Find("UIRoot/UIBankPageForVertical") != null);
         }
 
         /// <summary>A spin: the reels turn and stop on the server's draw, the line win and the wallet show; the bet goes

@@ -313,9 +313,7 @@ namespace Game17New
         private void RefreshBankButton()
         {
             m_BankButtonH.gameObject.SetActive(global::LMMonoSingleton<global::LoginManager>.GetInstance().getIsShowCashier());
-            m_BankButtonH.gameObject.SetActive(!global::LMMonoSingleton<global::LoginManager>.GetInstance().IsVIPMode());
             m_BankButtonV.gameObject.SetActive(global::LMMonoSingleton<global::LoginManager>.GetInstance().getIsShowCashier());
-            m_BankButtonV.gameObject.SetActive(!global::LMMonoSingleton<global::LoginManager>.GetInstance().IsVIPMode());
         }
 
         private void ToggleBetMenu(bool forceHide = false)
