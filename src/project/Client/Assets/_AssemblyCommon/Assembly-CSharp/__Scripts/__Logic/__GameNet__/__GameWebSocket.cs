@@ -59,6 +59,8 @@ public static class __GameWebSocket
     {
         byte[] buffer = new byte[64 * 1024];
         StringBuilder text = new StringBuilder();
+        Decoder decoder = Encoding.UTF8.GetDecoder();
+        char[] chars = new char[Encoding.UTF8.GetMaxCharCount(buffer.Length)];
         string reason = "closed by server";
         try
         {
@@ -69,7 +71,8 @@ public static class __GameWebSocket
                 {
                     break;
                 }
-                text.Append(Encoding.UTF8.GetString(buffer, 0, result.Count));
+                int charCount = decoder.GetChars(buffer, 0, result.Count, chars, 0, result.EndOfMessage);
+                text.Append(chars, 0, charCount);
                 if (result.EndOfMessage)
                 {
                     string message = text.ToString();
