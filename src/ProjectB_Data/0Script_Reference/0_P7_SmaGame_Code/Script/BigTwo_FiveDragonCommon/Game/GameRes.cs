@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 
-/// <summary>The games' data tables, shipped with the game as tab-separated text (Resources/Tables/NAME.txt beside the
-/// game: a header line of the item's field names, then a row an item). Load reads a table into items of its item type;
+/// <summary>The games' data tables, shipped with the game as tab-separated text (the Resources text asset
+/// Tables/NAME.txt: a header line of the item's field names, then a row an item). Load reads a table into items of its item type;
 /// GetContainers gives the items of a type loaded last.</summary>
 public class GameRes : LMMonoSingleton<GameRes>
 {
@@ -20,17 +19,17 @@ public class GameRes : LMMonoSingleton<GameRes>
             return;
         }
         List<TItem> items = new List<TItem>();
-        string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Tables", name + ".txt");
-        if (!File.Exists(file))
+        TextAsset asset = Resources.Load<TextAsset>("Tables/" + name);
+        if (asset == null)
         {
             if (!quiet)
             {
-                Debug.LogError("GameRes: no table " + file);
+                Debug.LogError("GameRes: no table Tables/" + name);
             }
             mTables[typeof(TItem)] = items;
             return;
         }
-        string[] lines = File.ReadAllLines(file);
+        string[] lines = asset.text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
         string[] header = lines.Length > 0 ? lines[0].Split('\t') : new string[0];
         for (int i = 1; i < lines.Length; i++)
         {
