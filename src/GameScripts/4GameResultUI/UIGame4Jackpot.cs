@@ -38,7 +38,7 @@ namespace Game4
 
         private List<Tweener> mJumpTweenerLst = new List<Tweener>();
 
-        internal void lpb(long value)
+        internal void JumpToValue(long value)
         {
             mToJumpValue = value;
             long num = mToJumpValue - mCurJumpValue;

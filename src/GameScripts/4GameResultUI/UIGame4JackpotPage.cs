@@ -24,7 +24,7 @@ public class UIGame4JackpotPage : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
         UIManager.CloseUI(UIManager.Game4JackpotUI);
     }
-    public void bkaq(ClientProto.FixRoomTexasInfo info)
+    public void ShowTimes(ClientProto.FixRoomTexasInfo info)
     {
         if (info == null)
         {

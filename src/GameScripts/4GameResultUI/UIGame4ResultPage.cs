@@ -13,7 +13,7 @@ public class UIGame4ResultPage : MonoBehaviour
     private void OnDisable()
     {
     }
-    public void bkaw(TexaspokerProto.PotCmpRes potResult, float delay)
+    public void ShowPotResult(TexaspokerProto.PotCmpRes potResult, float delay)
     {
         TexaspokerProto.CmpPlayer[] cmpPlayerList = potResult.CmpPlayerList;
         int[] showKeyCard = potResult.ShowKeyCard;
@@ -44,7 +44,7 @@ public class UIGame4ResultPage : MonoBehaviour
         }
         if (cmpPlayerList[0].cardType > 0 && cmpPlayerList[0].cardType - 1 < mResultItemArray.Length)
         {
-            mResultItemArray[cmpPlayerList[0].cardType - 1].lha(showKeyCard, winNoticeType);
+            mResultItemArray[cmpPlayerList[0].cardType - 1].ShowCards(showKeyCard, winNoticeType);
         }
         else
         {
@@ -96,7 +96,7 @@ public class UIGame4ResultPage : MonoBehaviour
         }
         if (cmpPlayerList[0].cardType > 0 && cmpPlayerList[0].cardType - 1 < mResultItemArray.Length)
         {
-            mResultItemArray[cmpPlayerList[0].cardType - 1].lha(showKeyCard, winNoticeType);
+            mResultItemArray[cmpPlayerList[0].cardType - 1].ShowCards(showKeyCard, winNoticeType);
         }
         else
         {

@@ -25,7 +25,7 @@ public class UIGame4ResultItem : MonoBehaviour
         return LMMonoSingleton<LocManager>.GetInstance().GetText(CardTypeKeys[cardType - 1]);
     }
 
-    public void lha(int[] showKeyCard, int winNoticeType)
+    public void ShowCards(int[] showKeyCard, int winNoticeType)
     {
         gameObject.SetActive(true);
         mTypeText.text = GetCardTypeText(winNoticeType);
