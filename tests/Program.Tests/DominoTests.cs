@@ -225,7 +225,7 @@ namespace Program.Tests
             StepUntil(() => TextAt("UIRoot/UILobby/mPlayerInfo/mChipsText") == "100,100");
         }
 
-        // Game5 pieces (issue 11): the sit-down alert, the action bar's move chosen ahead, the rules, a jackpot win.
+        // Game5 pieces: the sit-down alert, the action bar's move chosen ahead, the rules, a jackpot win.
 
         [Fact]
         public void SittingDownWithLessThanTheMinimumShowsTheAlert()
