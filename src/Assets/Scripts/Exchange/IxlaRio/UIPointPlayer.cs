@@ -84,7 +84,7 @@ namespace IxlaRio
             }
         }
 
-        public int oey()
+        public int GetChairID()
         {
             return mChairID;
         }
@@ -124,18 +124,18 @@ namespace IxlaRio
             }
         }
 
-        public bool bnuo()
+        public bool IsPlaying()
         {
             return mIsPlaying;
         }
 
-        public string ogw()
+        public string GetName()
         {
             return mName;
         }
 
 
-        public bool oev()
+        public bool IsFold()
         {
             return isPlayerFold;
         }
@@ -236,7 +236,7 @@ namespace IxlaRio
             }
         }
 
-        public void oew(bool fold)
+        public void SetFold(bool fold)
         {
             isPlayerFold = fold;
         }
@@ -276,7 +276,7 @@ namespace IxlaRio
             mTurnAllChip = chip;
         }
 
-        public bool bnuw()
+        public bool IsActivePlaying()
         {
             bool result = false;
             if (gameObject.activeSelf && mIsPlaying)
@@ -369,7 +369,7 @@ namespace IxlaRio
             ogs();
         }
 
-        public bool ogy()
+        public bool HasWatchPoker()
         {
             if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame)
             {
@@ -492,7 +492,7 @@ namespace IxlaRio
             {
                 if (mUIGame4PlayerPokerGame.gameObject.activeSelf)
                 {
-                    if (oex())
+                    if (IsSelfPlayer())
                     {
                         mUIGame4PlayerPokerGame.ShowSelfOperate();
                     }
@@ -565,17 +565,17 @@ namespace IxlaRio
             }
         }
 
-        public bool bnto()
+        public bool IsSelfSeat()
         {
             return mMode == EnPlayerMode.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)";
         }
 
-        public bool oex()
+        public bool IsSelfPlayer()
         {
             return mMode == EnPlayerMode.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)";
         }
 
-        public int bntp()
+        public int ChairID()
         {
             return mChairID;
         }
@@ -586,14 +586,14 @@ namespace IxlaRio
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    oew(true);
+                    SetFold(true);
                 }
             }
             else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    oew(true);
+                    SetFold(true);
                 }
             }
         }
@@ -697,14 +697,14 @@ namespace IxlaRio
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    oew(true);
+                    SetFold(true);
                 }
             }
             else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    oew(true);
+                    SetFold(true);
                 }
             }
         }
@@ -759,18 +759,18 @@ namespace IxlaRio
             }
         }
 
-        public string bnvr()
+        public string GetPlayerName()
         {
             return mName;
         }
 
-        public bool bnuy()
+        public bool IsAutoPlay()
         {
             bool result = false;
             return result;
         }
 
-        public string ogv()
+        public string GetID()
         {
             return mID;
         }
@@ -943,7 +943,7 @@ namespace IxlaRio
             }
         }
 
-        public bool oft()
+        public bool GetIsPlaying()
         {
             return mIsPlaying;
         }
@@ -972,17 +972,17 @@ namespace IxlaRio
             return null;
         }
 
-        public bool bntm()
+        public bool IsPlayerFold()
         {
             return isPlayerFold;
         }
 
-        public void bntn(bool fold)
+        public void SetPlayerFold(bool fold)
         {
             isPlayerFold = fold;
         }
 
-        public void bnuk(bool playing)
+        public void SetIsPlaying(bool playing)
         {
             mIsPlaying = playing;
         }
@@ -1148,7 +1148,7 @@ namespace IxlaRio
                     {
                         mUIGame4PlayerPokerGame.gameObject.SetActive(true);
                         mUIGame4PlayerPokerGame.ReInitInfo(member);
-                        oew(false);
+                        SetFold(false);
                     }
                 }
                 else if (mMode == EnPlayerMode.enPlayerMode_Watch)
@@ -1547,7 +1547,7 @@ namespace IxlaRio
                     {
                         mUIGame4PlayerPokerGame.gameObject.SetActive(true);
                         mUIGame4PlayerPokerGame.ReInitInfo(member);
-                        oew(false);
+                        SetFold(false);
                     }
                 }
                 else if (mMode == EnPlayerMode.enPlayerMode_Watch)
@@ -1622,7 +1622,7 @@ namespace IxlaRio
             return null;
         }
 
-        public bool bnvt()
+        public bool HasTwoPokers()
         {
             if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame)
             {
@@ -1637,7 +1637,7 @@ namespace IxlaRio
             {
                 if (mUIGame4PlayerPokerGame.gameObject.activeSelf)
                 {
-                    if (oex())
+                    if (IsSelfPlayer())
                     {
                         mUIGame4PlayerPokerGame.ShowSelfOperate();
                     }
@@ -1650,7 +1650,7 @@ namespace IxlaRio
             mBetState = 0;
         }
 
-        public string bnvq()
+        public string GetPlayerID()
         {
             return mID;
         }
@@ -1686,7 +1686,7 @@ namespace IxlaRio
         }
 
         //返回该玩家是否参与此局游戏
-        public bool ogb()
+        public bool IsInThisRound()
         {
             bool result = false;
             if (gameObject.activeSelf && mIsPlaying)
@@ -1719,7 +1719,7 @@ namespace IxlaRio
             }
         }
 
-        public bool ogd()
+        public bool IsAutoPlaying()
         {
             return false;
         }
@@ -1799,7 +1799,7 @@ namespace IxlaRio
         {
             if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
             {
-                mUIGame4PlayerPokerGame.RefreshWatchCard(oex(), value);
+                mUIGame4PlayerPokerGame.RefreshWatchCard(IsSelfPlayer(), value);
             }
             else if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf)
             {
@@ -1811,7 +1811,7 @@ namespace IxlaRio
         {
             if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
             {
-                mUIGame4PlayerPokerGame.RefreshWatchCard(oex(), value);
+                mUIGame4PlayerPokerGame.RefreshWatchCard(IsSelfPlayer(), value);
             }
             else if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf)
             {
@@ -1852,7 +1852,7 @@ namespace IxlaRio
 
 
 
-        public void ofp(bool playing)
+        public void SetPlaying(bool playing)
         {
             mIsPlaying = playing;
         }
@@ -1888,7 +1888,7 @@ namespace IxlaRio
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.ShowFold(true);
-                    oew(true);
+                    SetFold(true);
                 }
             }
             else if (mMode == EnPlayerMode.enPlayerMode_Watch)
@@ -1896,7 +1896,7 @@ namespace IxlaRio
                 if (mUIGame4PlayerPokerWatch != null)
                 {
                     mUIGame4PlayerPokerWatch.ShowFold(true);
-                    oew(true);
+                    SetFold(true);
                 }
             }
         }
@@ -1908,7 +1908,7 @@ namespace IxlaRio
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.ShowFold(true);
-                    oew(true);
+                    SetFold(true);
                 }
             }
             else if (mMode == EnPlayerMode.enPlayerMode_Watch)
@@ -1916,7 +1916,7 @@ namespace IxlaRio
                 if (mUIGame4PlayerPokerWatch != null)
                 {
                     mUIGame4PlayerPokerWatch.ShowFold(true);
-                    oew(true);
+                    SetFold(true);
                 }
             }
         }

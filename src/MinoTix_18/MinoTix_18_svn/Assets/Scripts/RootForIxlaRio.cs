@@ -66,7 +66,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
                 {
                     player.oga(playerlist[i].totalJetton);
                     //直接显示不等待玩家
-                    m_3DController.SetPlayerChips(player.oey(), playerlist[i].totalJetton);
+                    m_3DController.SetPlayerChips(player.GetChairID(), playerlist[i].totalJetton);
                 }
             }
         }
@@ -117,7 +117,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
         long maxvalue = 0;
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
-            if (mGamePlayerList[i].bnuo() && i != index)
+            if (mGamePlayerList[i].IsPlaying() && i != index)
             {
                 if (mGamePlayerList[i].bnut() > maxvalue)
                     maxvalue = mGamePlayerList[i].bnut();
@@ -445,16 +445,16 @@ public partial class RootForIxlaRio : MonoBehaviour {
         List<int> deskIndex = new List<int>();
         for (int i = this.mZhuangJiaChair + 1; i < this.mGamePlayerList.Count; i++)
         {
-            if (this.mGamePlayerList[i].bnuw() && !this.mGamePlayerList[i].oev())
+            if (this.mGamePlayerList[i].IsActivePlaying() && !this.mGamePlayerList[i].IsFold())
             {
-                deskIndex.Add(this.mGamePlayerList[i].oey());
+                deskIndex.Add(this.mGamePlayerList[i].GetChairID());
             }
         }
         for (int i = 0; i < this.mZhuangJiaChair + 1; i++)
         {
-            if (this.mGamePlayerList[i].bnuw() && !this.mGamePlayerList[i].oev())
+            if (this.mGamePlayerList[i].IsActivePlaying() && !this.mGamePlayerList[i].IsFold())
             {
-                deskIndex.Add(this.mGamePlayerList[i].oey());
+                deskIndex.Add(this.mGamePlayerList[i].GetChairID());
             }
         }
 

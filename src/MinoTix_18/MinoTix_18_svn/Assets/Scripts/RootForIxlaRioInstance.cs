@@ -280,7 +280,7 @@ public partial class RootForIxlaRio : MonoBehaviour
     {
         foreach (UIPointPlayer player in mGamePlayerList)
         {
-            if (player.gameObject.activeSelf && player.ogv() == playerId)
+            if (player.gameObject.activeSelf && player.GetID() == playerId)
             {
                 return player;
             }
@@ -342,7 +342,7 @@ public partial class RootForIxlaRio : MonoBehaviour
                 continue;
             }
             UIPointPlayer player = mGamePlayerList[info.iChairId];
-            string before = player.ogw();
+            string before = player.GetName();
             if (info.bIsSet)
             {
                 mTakenSeats.Add(info.iChairId);
@@ -355,7 +355,7 @@ public partial class RootForIxlaRio : MonoBehaviour
                     mStateText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WAIT_NEXT_ROUND);
                 }
                 ClientProto.RoomMember member = new ClientProto.RoomMember { id = info.playerid, name = info.name, icon = info.icon, jetton = info.totalJetton, chair = info.iChairId };
-                if (player.ogv() != info.playerid)
+                if (player.GetID() != info.playerid)
                 {
                     player.bnug(info.playerid == myId ? EnPlayerMode.enPlayerMode_Game : EnPlayerMode.enPlayerMode_Watch, true);
                     player.bnuj(member, info.iChairId, mRoomID);
@@ -365,7 +365,7 @@ public partial class RootForIxlaRio : MonoBehaviour
             }
             else if (!string.IsNullOrEmpty(before))
             {
-                if (player.ogv() == myId)
+                if (player.GetID() == myId)
                 {
                     mMyChair = -1;
                     SetSitDown(false);
@@ -400,8 +400,8 @@ public partial class RootForIxlaRio : MonoBehaviour
         foreach (hisMemberInfo info in start.members)
         {
             UIPointPlayer player = mGamePlayerList[info.iChairId];
-            player.bnuk(info.isPlaying);
-            player.bntn(false);
+            player.SetIsPlaying(info.isPlaying);
+            player.SetPlayerFold(false);
             player.ofu();
             player.bnuf();
             if (!info.isPlaying)
@@ -479,7 +479,7 @@ public partial class RootForIxlaRio : MonoBehaviour
         mAllGameChip = bet.pot;
         mTableJackPotText.text = NumberFormat.CoinFormat(bet.pot);
         m_3DController.SetPoolCountText(bet.pot);
-        SetHistoryText(player.ogw() + " : " + LMMonoSingleton<LocManager>.GetInstance().GetText(BetStateKey(state)) + (bet.chip > 0 ? " " + NumberFormat.CoinFormat(bet.chip) : string.Empty));
+        SetHistoryText(player.GetName() + " : " + LMMonoSingleton<LocManager>.GetInstance().GetText(BetStateKey(state)) + (bet.chip > 0 ? " " + NumberFormat.CoinFormat(bet.chip) : string.Empty));
     }
 
     private static LocKey BetStateKey(EnBetState state)
@@ -602,7 +602,7 @@ public partial class RootForIxlaRio : MonoBehaviour
     {
         foreach (UIPointPlayer player in mGamePlayerList)
         {
-            if (player.bnuw() && !player.oev())
+            if (player.IsActivePlaying() && !player.IsFold())
             {
                 player.bnvi();
             }
@@ -652,11 +652,11 @@ public partial class RootForIxlaRio : MonoBehaviour
                 if (winner != null)
                 {
                     winner.bnvk(pot);
-                    SetHistoryText(winner.ogw() + " : +" + NumberFormat.CoinFormat(pot.winJetton));
+                    SetHistoryText(winner.GetName() + " : +" + NumberFormat.CoinFormat(pot.winJetton));
                 }
                 long total = winner == null ? 0 : winner.bnvb() + pot.winJetton;
                 m_3DController.PoolToWinner(pot.winChair, pot.winJetton, pot.winJetton, total, shown);
-                mTablePKText.text = winner == null ? string.Empty : winner.ogw() + " +" + NumberFormat.CoinFormat(pot.winJetton);
+                mTablePKText.text = winner == null ? string.Empty : winner.GetName() + " +" + NumberFormat.CoinFormat(pot.winJetton);
             }
         }
         mAllGameChip = 0;
