@@ -38,7 +38,7 @@ namespace IxlaRio
         float PLAYER_MOVE_TIME = 0.5f;
 
 
-        public void bnuh(long chip)
+        public void PlayDestroyObjAnim(long chip)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -107,7 +107,7 @@ namespace IxlaRio
             mTalk.PlayChatMsg(show, text, sprites);
         }
 
-        public void ofx(int state)
+        public void SetBetState(int state)
         {
             mBetState = state;
         }
@@ -205,7 +205,7 @@ namespace IxlaRio
             }
         }
 
-        public void ogq()
+        public void PlayAllInEffect()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -223,7 +223,7 @@ namespace IxlaRio
             }
         }
 
-        public int bnuu()
+        public int GetBetState()
         {
             return mBetState;
         }
@@ -246,7 +246,7 @@ namespace IxlaRio
         }
 
         //得到初始筹码
-        public void oga(long chip, bool refresh = false)
+        public void RefreshCoin(long chip, bool refresh = false)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -264,12 +264,12 @@ namespace IxlaRio
             }
         }
 
-        public long bnut()
+        public long GetTurnChip()
         {
             return mTurnAllChip;
         }
 
-        public void ofw(long chip)
+        public void SetTurnChip(long chip)
         {
 
             Debug.LogError("SetTurnChip：" + chip);
@@ -320,12 +320,12 @@ namespace IxlaRio
             return null;
         }
 
-        public void ofu()
+        public void ResetTurnChip()
         {
             mTurnAllChip = 0;
         }
 
-        public long bnvb()
+        public long GetMyAllCoin()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -378,7 +378,7 @@ namespace IxlaRio
             return false;
         }
 
-        public long ogg()
+        public long GetMyAllJetton()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -442,7 +442,7 @@ namespace IxlaRio
             }
         }
 
-        public void ofv()
+        public void ResetBetState()
         {
             mBetState = 0;
         }
@@ -530,7 +530,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnvd(EnBetState betType, long chip, bool option = false)
+        public void HistoryJetton(EnBetState betType, long chip, bool option = false)
         {
             bool noPokerShown = true;
             if (mUIGame4PlayerPokerGame != null)
@@ -736,12 +736,12 @@ namespace IxlaRio
             }
         }
 
-        public int ofz()
+        public int GetCurBetState()
         {
             return mBetState;
         }
 
-        public void bnuv(long chip, bool refresh = false)
+        public void UpdateCoin(long chip, bool refresh = false)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -775,7 +775,7 @@ namespace IxlaRio
             return mID;
         }
 
-        public void ogi(EnBetState betType, long chip, bool option = false)
+        public void AddTurnChip(EnBetState betType, long chip, bool option = false)
         {
             bool noPokerShown = true;
             if (mUIGame4PlayerPokerGame != null)
@@ -925,7 +925,7 @@ namespace IxlaRio
             Debug.Log("邀请好友");
         }
 
-        public void ofm(long chip)
+        public void DrawGold(long chip)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1362,7 +1362,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnup()
+        public void ClearTurnChip()
         {
             mTurnAllChip = 0;
 
@@ -1436,7 +1436,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnus(int state)
+        public void UpdateBetState(int state)
         {
             mBetState = state;
         }
@@ -1645,7 +1645,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnuq()
+        public void ClearBetState()
         {
             mBetState = 0;
         }
@@ -1696,7 +1696,7 @@ namespace IxlaRio
             return result;
         }
 
-        public long ofy()
+        public long GetTurnAllChip()
         {
             return mTurnAllChip;
         }
@@ -1724,7 +1724,7 @@ namespace IxlaRio
             return false;
         }
 
-        public void bnvl()
+        public void ShowAllInEffect()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1789,7 +1789,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnur(long chip)
+        public void SetGold(long chip)
         {
             Debug.LogError("SetTurnChip：" + chip);
             mTurnAllChip = chip;

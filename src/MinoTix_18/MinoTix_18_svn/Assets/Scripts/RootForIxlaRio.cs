@@ -64,7 +64,7 @@ public partial class RootForIxlaRio : MonoBehaviour {
                 player = GetGamePlayerInfo(playerlist[i].playerid);
                 if (player != null)
                 {
-                    player.oga(playerlist[i].totalJetton);
+                    player.RefreshCoin(playerlist[i].totalJetton);
                     //直接显示不等待玩家
                     m_3DController.SetPlayerChips(player.GetChairID(), playerlist[i].totalJetton);
                 }
@@ -119,20 +119,20 @@ public partial class RootForIxlaRio : MonoBehaviour {
         {
             if (mGamePlayerList[i].IsPlaying() && i != index)
             {
-                if (mGamePlayerList[i].bnut() > maxvalue)
-                    maxvalue = mGamePlayerList[i].bnut();
+                if (mGamePlayerList[i].GetTurnChip() > maxvalue)
+                    maxvalue = mGamePlayerList[i].GetTurnChip();
             }
         }
-        if (mGamePlayerList[index].bnvb() > 0)
+        if (mGamePlayerList[index].GetMyAllCoin() > 0)
         {
             if (this.mUserBar != null)
             {
                 //require check cards to continue ...
-                if (mGamePlayerList[index].bnvb() + mGamePlayerList[index].bnut() <= maxvalue)
+                if (mGamePlayerList[index].GetMyAllCoin() + mGamePlayerList[index].GetTurnChip() <= maxvalue)
                 {//all-in 跟注
                     mUserBar.OpenOperate(2);
                 }
-                else if (mGamePlayerList[index].bnut() < maxvalue)
+                else if (mGamePlayerList[index].GetTurnChip() < maxvalue)
                 {//跟注
                     mUserBar.OpenOperate(1);
                 }

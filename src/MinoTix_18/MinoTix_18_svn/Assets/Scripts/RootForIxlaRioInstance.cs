@@ -360,7 +360,7 @@ public partial class RootForIxlaRio : MonoBehaviour
                     player.bnug(info.playerid == myId ? EnPlayerMode.enPlayerMode_Game : EnPlayerMode.enPlayerMode_Watch, true);
                     player.bnuj(member, info.iChairId, mRoomID);
                 }
-                player.oga(info.totalJetton);
+                player.RefreshCoin(info.totalJetton);
                 m_3DController.SetRoomMember(member);
             }
             else if (!string.IsNullOrEmpty(before))
@@ -402,18 +402,18 @@ public partial class RootForIxlaRio : MonoBehaviour
             UIPointPlayer player = mGamePlayerList[info.iChairId];
             player.SetIsPlaying(info.isPlaying);
             player.SetPlayerFold(false);
-            player.ofu();
+            player.ResetTurnChip();
             player.bnuf();
             if (!info.isPlaying)
             {
                 continue;
             }
             chairs.Add(info.iChairId);
-            player.oga(info.totalJetton);
+            player.RefreshCoin(info.totalJetton);
             m_3DController.SetPlayerChips(info.iChairId, info.totalJetton);
             if (info.turnJetton > 0)
             {
-                player.bnvd((EnBetState)info.betState, info.turnJetton);
+                player.HistoryJetton((EnBetState)info.betState, info.turnJetton);
                 m_3DController.ShowBetChips((EnBetState)info.betState, info.iChairId, info.turnJetton);
             }
             player.ogk();
@@ -459,7 +459,7 @@ public partial class RootForIxlaRio : MonoBehaviour
             mOperateRoot.SetActive(false);
             mStateText.text = string.Empty;
         }
-        player.ofx(bet.betState);
+        player.SetBetState(bet.betState);
         if (state == EnBetState.enTPBetState_FOLD)
         {
             player.bnul();
@@ -467,9 +467,9 @@ public partial class RootForIxlaRio : MonoBehaviour
         }
         else
         {
-            player.bnvd(state, bet.chip);
+            player.HistoryJetton(state, bet.chip);
         }
-        player.oga(bet.remain);
+        player.RefreshCoin(bet.remain);
         m_3DController.OnPlayerBet(state, bet.chair, bet.remain, bet.chip, m_3DController.gameObject.activeInHierarchy);
         if (bet.chip > 0)
         {
@@ -654,7 +654,7 @@ public partial class RootForIxlaRio : MonoBehaviour
                     winner.bnvk(pot);
                     SetHistoryText(winner.GetName() + " : +" + NumberFormat.CoinFormat(pot.winJetton));
                 }
-                long total = winner == null ? 0 : winner.bnvb() + pot.winJetton;
+                long total = winner == null ? 0 : winner.GetMyAllCoin() + pot.winJetton;
                 m_3DController.PoolToWinner(pot.winChair, pot.winJetton, pot.winJetton, total, shown);
                 mTablePKText.text = winner == null ? string.Empty : winner.GetName() + " +" + NumberFormat.CoinFormat(pot.winJetton);
             }
