@@ -141,7 +141,7 @@ namespace IxlaRio
         }
 
 
-        public void ofh()
+        public void PlaySitdownAnimation()
         {
             if (mSitdownRootObj != null)
             {
@@ -158,7 +158,7 @@ namespace IxlaRio
         }
 
         //玩家离开进游戏
-        public void bnub(long turnChip)
+        public void ReCleanPokerGameToNotPlaying(long turnChip)
         {
             mIsPlaying = false;
             if (mPokerRootObj != null)
@@ -184,7 +184,7 @@ namespace IxlaRio
                 }
                 if (mSitdownRootObj != null)
                 {
-                    ofh();
+                    PlaySitdownAnimation();
                 }
             }
             ogs();
@@ -241,7 +241,7 @@ namespace IxlaRio
             isPlayerFold = fold;
         }
 
-        public void ofi()
+        public void CleanPlayerStartUpChip()
         {
         }
 
@@ -345,9 +345,9 @@ namespace IxlaRio
         }
 
         //更新UI状态
-        public void bnuf()
+        public void ResetUIState()
         {
-            ofi();
+            CleanPlayerStartUpChip();
 
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -409,7 +409,7 @@ namespace IxlaRio
             mPlayerMoveCor = null;
         }
 
-        public void ofn(bool showSitdown)
+        public void ReInitSelfShowInvite(bool showSitdown)
         {
             if (showSitdown)
             {
@@ -420,7 +420,7 @@ namespace IxlaRio
                         mInviteRootObj.gameObject.SetActive(false);
                         if (mSitdownRootObj != null)
                         {
-                            ofh();
+                            PlaySitdownAnimation();
                         }
                     }
                 }
@@ -512,7 +512,7 @@ namespace IxlaRio
         {
         }
 
-        public void ofl(EnPlayerMode mode, bool visible)
+        public void SetPlayerMode(EnPlayerMode mode, bool visible)
         {
             ClearPlayerData();
             mMode = mode;
@@ -824,7 +824,7 @@ namespace IxlaRio
         }
 
 
-        public void ofc(int position = -1, int roomCount = -1)
+        public void InitRoomInfo(int position = -1, int roomCount = -1)
         {
 
             mCurRoomCount = roomCount == -1 ? RootForIxlaRio.GetInstance().GetRoomCount() : roomCount;
@@ -873,7 +873,7 @@ namespace IxlaRio
             }
         }
 
-        public void bntx(int position = -1, int roomCount = -1)
+        public void InitPosition(int position = -1, int roomCount = -1)
         {
             mCurRoomCount = roomCount == -1 ? RootForIxlaRio.GetInstance().GetRoomCount() : roomCount;
             mCurPosition = position;
@@ -987,7 +987,7 @@ namespace IxlaRio
             mIsPlaying = playing;
         }
 
-        public void bnug(EnPlayerMode mode, bool visible)
+        public void SetMode(EnPlayerMode mode, bool visible)
         {
             ClearPlayerData();
             mMode = mode;
@@ -1080,7 +1080,7 @@ namespace IxlaRio
         }
 
         //游戏玩家静态界面 是否显示邀请玩家
-        public void bnui(bool showSitdown)
+        public void ShowSitdownOrInvite(bool showSitdown)
         {
             if (showSitdown)
             {
@@ -1091,7 +1091,7 @@ namespace IxlaRio
                         mInviteRootObj.gameObject.SetActive(false);
                         if (mSitdownRootObj != null)
                         {
-                            ofh();
+                            PlaySitdownAnimation();
                         }
                     }
                 }
@@ -1114,12 +1114,12 @@ namespace IxlaRio
         }
 
         //玩家进入隐藏界面
-        public void bnuj(ClientProto.RoomMember member, int chairID, string roomID)
+        public void ReInitSelfPlayer(ClientProto.RoomMember member, int chairID, string roomID)
         {
             mChairID = chairID;
             mRoomID = roomID;
 
-            ofk();
+            ResetPlayer();
             if (member != null)
             {
                 mID = member.id;
@@ -1197,7 +1197,7 @@ namespace IxlaRio
                     }
                     if (mSitdownRootObj != null)
                     {
-                        ofh();
+                        PlaySitdownAnimation();
                     }
                 }
             }
@@ -1205,7 +1205,7 @@ namespace IxlaRio
 
 
 
-        public void bntu(DominoProto.hisMemberInfo info, bool option, bool refresh = true)
+        public void ReCleanPokerGameToPlaying(DominoProto.hisMemberInfo info, bool option, bool refresh = true)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -1253,7 +1253,7 @@ namespace IxlaRio
         {
         }
 
-        public void ofg(long turnChip)
+        public void ClearSeat(long turnChip)
         {
             mIsPlaying = false;
             if (mPokerRootObj != null)
@@ -1279,7 +1279,7 @@ namespace IxlaRio
                 }
                 if (mSitdownRootObj != null)
                 {
-                    ofh();
+                    PlaySitdownAnimation();
                 }
             }
             ogs();
@@ -1318,7 +1318,7 @@ namespace IxlaRio
             }
         }
 
-        public void oez(DominoProto.hisMemberInfo info, bool option, bool refresh = true)
+        public void ReCleanPokerToPlaying(DominoProto.hisMemberInfo info, bool option, bool refresh = true)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -1475,7 +1475,7 @@ namespace IxlaRio
             return null;
         }
 
-        public void bnuc()
+        public void ShowSitdown()
         {
             if (mSitdownRootObj != null)
             {
@@ -1514,11 +1514,11 @@ namespace IxlaRio
             }
         }
 
-        public void ofo(ClientProto.RoomMember member, int chairID, string roomID)
+        public void ReInitPlayer(ClientProto.RoomMember member, int chairID, string roomID)
         {
             mChairID = chairID;
             mRoomID = roomID;
-            ofk();
+            ResetPlayer();
             if (member != null)
             {
                 mID = member.id;
@@ -1596,7 +1596,7 @@ namespace IxlaRio
                     }
                     if (mSitdownRootObj != null)
                     {
-                        ofh();
+                        PlaySitdownAnimation();
                     }
                 }
             }
@@ -1857,9 +1857,9 @@ namespace IxlaRio
             mIsPlaying = playing;
         }
 
-        public void ofk()
+        public void ResetPlayer()
         {
-            ofi();
+            CleanPlayerStartUpChip();
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.ResetToNotPlaying();

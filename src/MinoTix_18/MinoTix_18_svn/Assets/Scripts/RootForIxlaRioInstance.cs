@@ -213,10 +213,10 @@ public partial class RootForIxlaRio : MonoBehaviour
         mTableImage.sprite = skin[mRoomInfo.maxPlayer == 7 ? (int)Boot.subIndex.table1Img : (int)Boot.subIndex.table0Img];
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
-            mGamePlayerList[i].bnug(EnPlayerMode.enPlayerMode_Watch, i < mRoomInfo.maxPlayer);
+            mGamePlayerList[i].SetMode(EnPlayerMode.enPlayerMode_Watch, i < mRoomInfo.maxPlayer);
             if (i < mRoomInfo.maxPlayer)
             {
-                mGamePlayerList[i].bnuj(null, i, mRoomID);
+                mGamePlayerList[i].ReInitSelfPlayer(null, i, mRoomID);
             }
         }
         mOperateRoot.SetActive(false);
@@ -357,8 +357,8 @@ public partial class RootForIxlaRio : MonoBehaviour
                 ClientProto.RoomMember member = new ClientProto.RoomMember { id = info.playerid, name = info.name, icon = info.icon, jetton = info.totalJetton, chair = info.iChairId };
                 if (player.GetID() != info.playerid)
                 {
-                    player.bnug(info.playerid == myId ? EnPlayerMode.enPlayerMode_Game : EnPlayerMode.enPlayerMode_Watch, true);
-                    player.bnuj(member, info.iChairId, mRoomID);
+                    player.SetMode(info.playerid == myId ? EnPlayerMode.enPlayerMode_Game : EnPlayerMode.enPlayerMode_Watch, true);
+                    player.ReInitSelfPlayer(member, info.iChairId, mRoomID);
                 }
                 player.RefreshCoin(info.totalJetton);
                 m_3DController.SetRoomMember(member);
@@ -372,8 +372,8 @@ public partial class RootForIxlaRio : MonoBehaviour
                     LMMonoSingleton<LobbyManager>.GetInstance().SetMeChr(-1);
                 }
                 ShowMoveHistoryStandUp(before);
-                player.bnug(EnPlayerMode.enPlayerMode_Watch, true);
-                player.bnuj(null, info.iChairId, mRoomID);
+                player.SetMode(EnPlayerMode.enPlayerMode_Watch, true);
+                player.ReInitSelfPlayer(null, info.iChairId, mRoomID);
                 m_3DController.ResetPlayer(info.iChairId);
             }
             m_3DController.SetChairStatus(info.iChairId, new ChairStatus { bIsSet = info.bIsSet, playerNickName = info.name, totalJetton = info.totalJetton, isPlaying = info.isPlaying });
@@ -403,7 +403,7 @@ public partial class RootForIxlaRio : MonoBehaviour
             player.SetIsPlaying(info.isPlaying);
             player.SetPlayerFold(false);
             player.ResetTurnChip();
-            player.bnuf();
+            player.ResetUIState();
             if (!info.isPlaying)
             {
                 continue;
