@@ -55,7 +55,7 @@ namespace IxlaRio
                 }
             }
         }
-        public void bnvs(string text, float duration = -1f)
+        public void ShowTips(string text, float duration = -1f)
         {
             if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
             {
@@ -66,7 +66,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnva(int first, int second)
+        public void ShowCardPoint(int first, int second)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -102,7 +102,7 @@ namespace IxlaRio
             mChairID = -1;
         }
 
-        public void ogu(bool show, string text, Sprite[] sprites)
+        public void PlayChatMsg(bool show, string text, Sprite[] sprites)
         {
             mTalk.PlayChatMsg(show, text, sprites);
         }
@@ -486,7 +486,7 @@ namespace IxlaRio
             }
         }
 
-        public void ogz()
+        public void ShowSelfOperate()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -519,7 +519,7 @@ namespace IxlaRio
             gameObject.SetActive(visible);
         }
 
-        public void ogx(string text, float duration = -1f)
+        public void ShowGameTips(string text, float duration = -1f)
         {
             if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
             {
@@ -580,7 +580,7 @@ namespace IxlaRio
             return mChairID;
         }
 
-        public void bnvc()
+        public void PlayGiveUp()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -618,7 +618,7 @@ namespace IxlaRio
             return null;
         }
 
-        public void ogr(DominoProto.CmpPlayer player, int[] cards)
+        public void CompareAnimaition(DominoProto.CmpPlayer player, int[] cards)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -673,7 +673,7 @@ namespace IxlaRio
             }
         }
 
-        public void ogn()
+        public void ShowCardResults()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -691,7 +691,7 @@ namespace IxlaRio
             }
         }
 
-        public void ogh()
+        public void GiveUp()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -718,7 +718,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnvk(DominoProto.PotCmpRes result)
+        public void ShowPotCompare(DominoProto.PotCmpRes result)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -994,7 +994,7 @@ namespace IxlaRio
             gameObject.SetActive(visible);
         }
 
-        public void bnun(bool show)
+        public void SetOperateActive(bool show)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1038,7 +1038,7 @@ namespace IxlaRio
             Debug.Log("邀请好友");
         }
 
-        public void ogt(long first, long second, long third)
+        public void ShowSettleResult(long first, long second, long third)
         {
         }
 
@@ -1300,7 +1300,7 @@ namespace IxlaRio
             }
         }
 
-        public void ogp(DominoProto.PotCmpRes result)
+        public void ShowPotCompareResult(DominoProto.PotCmpRes result)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1496,7 +1496,7 @@ namespace IxlaRio
             yield return new WaitForSeconds(1.0f);
         }
 
-        public void ofs(bool show)
+        public void ShowOperate(bool show)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1631,7 +1631,7 @@ namespace IxlaRio
             return false;
         }
 
-        public void bnvu()
+        public void ShowMyOperate()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -1667,7 +1667,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnvp(bool show, string text, Sprite[] sprites)
+        public void ShowChatMsg(bool show, string text, Sprite[] sprites)
         {
             mTalk.PlayChatMsg(show, text, sprites);
         }
@@ -1701,7 +1701,7 @@ namespace IxlaRio
             return mTurnAllChip;
         }
 
-        public void ogf(int first, int second)
+        public void RefreshCardPoint(int first, int second)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1742,7 +1742,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnvm(DominoProto.CmpPlayer player, int[] cards)
+        public void CompareCards(DominoProto.CmpPlayer player, int[] cards)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1777,7 +1777,7 @@ namespace IxlaRio
             DOTween.Kill("Move0");
         }
 
-        public void bnvo(long first, long second, long third)
+        public void ShowSettle(long first, long second, long third)
         {
         }
 
@@ -1795,7 +1795,7 @@ namespace IxlaRio
             mTurnAllChip = chip;
         }
 
-        internal void bnvx(int value)
+        internal void RefreshWatchCard(int value)
         {
             if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
             {
@@ -1807,7 +1807,7 @@ namespace IxlaRio
             }
         }
 
-        internal void ohc(int value)
+        internal void ShowWatchCard(int value)
         {
             if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
             {
@@ -1819,7 +1819,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnvi()
+        public void ShowCardResult()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1881,7 +1881,7 @@ namespace IxlaRio
         }
 
         //广播玩家坐下
-        public void bnul()
+        public void PlayFold()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1901,7 +1901,7 @@ namespace IxlaRio
             }
         }
 
-        public void ofq()
+        public void ShowFold()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {

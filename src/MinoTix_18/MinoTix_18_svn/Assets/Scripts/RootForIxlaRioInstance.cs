@@ -420,7 +420,7 @@ public partial class RootForIxlaRio : MonoBehaviour
         }
         if (mMyChair >= 0 && start.myCards != null && start.myCards.Length > 0)
         {
-            mGamePlayerList[mMyChair].ogr(null, start.myCards);
+            mGamePlayerList[mMyChair].CompareAnimaition(null, start.myCards);
         }
         m_3DController.DealCards(chairs.ToArray(), start.myCards, 0, 4, 0, false);
     }
@@ -434,7 +434,7 @@ public partial class RootForIxlaRio : MonoBehaviour
         {
             mOperateRoot.SetActive(false);
             NeetCheckCardMessageBox();
-            mGamePlayerList[notice.chair].bnvs(CalculateOtherMoveBetTips(notice), notice.seconds);
+            mGamePlayerList[notice.chair].ShowTips(CalculateOtherMoveBetTips(notice), notice.seconds);
             return;
         }
         mUserBar.CloseOperate();
@@ -462,7 +462,7 @@ public partial class RootForIxlaRio : MonoBehaviour
         player.SetBetState(bet.betState);
         if (state == EnBetState.enTPBetState_FOLD)
         {
-            player.bnul();
+            player.PlayFold();
             m_3DController.FoldPlayer(bet.chair, true);
         }
         else
@@ -506,7 +506,7 @@ public partial class RootForIxlaRio : MonoBehaviour
     {
         if (chat.chair >= 0 && chat.chair < mGamePlayerList.Count)
         {
-            mGamePlayerList[chat.chair].ogu(!chat.isText, chat.content, mEmojiSprites);
+            mGamePlayerList[chat.chair].PlayChatMsg(!chat.isText, chat.content, mEmojiSprites);
         }
         if (chat.isText)
         {
@@ -517,7 +517,7 @@ public partial class RootForIxlaRio : MonoBehaviour
     private void OnShowLastCard(SC_SUBS_SHOW_LAST_CARD shown)
     {
         m_3DController.SetCard(shown.chair, shown.card, true);
-        mGamePlayerList[shown.chair].bnvx(3);
+        mGamePlayerList[shown.chair].RefreshWatchCard(3);
     }
 
     /// <summary>A line of the move log (the chat page's second tab); the page reads the lines not yet shown.</summary>
@@ -604,7 +604,7 @@ public partial class RootForIxlaRio : MonoBehaviour
         {
             if (player.IsActivePlaying() && !player.IsFold())
             {
-                player.bnvi();
+                player.ShowCardResult();
             }
         }
     }
@@ -626,7 +626,7 @@ public partial class RootForIxlaRio : MonoBehaviour
                 UIPointPlayer player = GetGamePlayerInfo(cmp.playerid);
                 if (player != null && cmp.handCards != null && cmp.handCards.Length > 0)
                 {
-                    player.ogr(cmp, cmp.handCards);
+                    player.CompareAnimaition(cmp, cmp.handCards);
                     m_3DController.OpenCards(cmp.CharId, cmp.handCards);
                 }
                 MoveHistoryPlayerResult(cmp.name, cmp.handCards, cmp.winType);
@@ -651,7 +651,7 @@ public partial class RootForIxlaRio : MonoBehaviour
                 UIPointPlayer winner = GetGamePlayerInfo(pot.playerid);
                 if (winner != null)
                 {
-                    winner.bnvk(pot);
+                    winner.ShowPotCompare(pot);
                     SetHistoryText(winner.GetName() + " : +" + NumberFormat.CoinFormat(pot.winJetton));
                 }
                 long total = winner == null ? 0 : winner.GetMyAllCoin() + pot.winJetton;
