@@ -187,7 +187,7 @@ namespace IxlaRio
                     PlaySitdownAnimation();
                 }
             }
-            ogs();
+            StopDispatchCardAnim();
             ClearPlayerData();
             Debug.LogError("iTurnJetton:" + turnChip);
 
@@ -228,11 +228,11 @@ namespace IxlaRio
             return mBetState;
         }
 
-        public void bnvh(UIPointPlayerChip.Slot chipType)
+        public void FlyChip(UIPointPlayerChip.Slot chipType)
         {
             if (mTurnAllChip != 0)
             {
-                ogj(chipType, true);
+                FlyChip(chipType, true);
             }
         }
 
@@ -287,7 +287,7 @@ namespace IxlaRio
         }
 
 
-        public Tween ogc(bool show, Transform target, bool option = false)
+        public Tween ShowFlyChipTween(bool show, Transform target, bool option = false)
         {
             if (show)
             {
@@ -366,7 +366,7 @@ namespace IxlaRio
                 StopCoroutine(mPlayerMoveCor);
             }
 
-            ogs();
+            StopDispatchCardAnim();
         }
 
         public bool HasWatchPoker()
@@ -447,7 +447,7 @@ namespace IxlaRio
             mBetState = 0;
         }
 
-        public UIPointSendCardAnimation oge()
+        public UIPointSendCardAnimation GetMyUIGame4SendCardAnimation()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -466,7 +466,7 @@ namespace IxlaRio
             return null;
         }
 
-        public void off()
+        public void KillPlayerMove()
         {
             DOTween.Kill("Move1");
             DOTween.Kill("Move2");
@@ -477,9 +477,9 @@ namespace IxlaRio
             DOTween.Kill("Move0");
         }
 
-        public void ogk()
+        public void SendCardAllPlayerCard()
         {
-            UIPointSendCardAnimation sendCard = oge();
+            UIPointSendCardAnimation sendCard = GetMyUIGame4SendCardAnimation();
             if (sendCard != null)
             {
                 sendCard.PlaySendCardAniamtion();
@@ -599,7 +599,7 @@ namespace IxlaRio
         }
 
 
-        public Transform ofr()
+        public Transform GetMyFlyChipTransform()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -640,7 +640,7 @@ namespace IxlaRio
         {
         }
 
-        public void bnvn()
+        public void StopDispatchCardAnimation()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -652,9 +652,9 @@ namespace IxlaRio
             }
         }
 
-        public void ogl()
+        public void StopSendCardAnimation()
         {
-            UIPointSendCardAnimation sendCard = oge();
+            UIPointSendCardAnimation sendCard = GetMyUIGame4SendCardAnimation();
             if (sendCard != null)
             {
                 sendCard.StopSendCardAniamtion();
@@ -709,9 +709,9 @@ namespace IxlaRio
             }
         }
 
-        public void bnvf()
+        public void PlaySendCardAnimation()
         {
-            UIPointSendCardAnimation sendCard = oge();
+            UIPointSendCardAnimation sendCard = GetMyUIGame4SendCardAnimation();
             if (sendCard != null)
             {
                 sendCard.PlaySendCardAniamtion();
@@ -811,7 +811,7 @@ namespace IxlaRio
 
         }
 
-        public void ofj()
+        public void ResetCardPosition()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -953,7 +953,7 @@ namespace IxlaRio
             mChairID = -1;
         }
 
-        public Transform bnum()
+        public Transform GetFlyChipTransform()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1012,11 +1012,11 @@ namespace IxlaRio
             }
         }
 
-        public void ogj(UIPointPlayerChip.Slot chipType, bool option = false)
+        public void FlyChip(UIPointPlayerChip.Slot chipType, bool option = false)
         {
         }
 
-        public void bnve(UIPointPlayerChip.Slot chipType, bool option = false)
+        public void PlayChipMove(UIPointPlayerChip.Slot chipType, bool option = false)
         {
         }
 
@@ -1042,7 +1042,7 @@ namespace IxlaRio
         {
         }
 
-        public void ogs()
+        public void StopDispatchCardAnim()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -1282,7 +1282,7 @@ namespace IxlaRio
                     PlaySitdownAnimation();
                 }
             }
-            ogs();
+            StopDispatchCardAnim();
             ClearPlayerData();
             Debug.LogError("iTurnJetton:" + turnChip);
 
@@ -1442,7 +1442,7 @@ namespace IxlaRio
         }
 
 
-        public Tween bnux(bool show, Transform target, bool option = false)
+        public Tween PlayFlyChipTween(bool show, Transform target, bool option = false)
         {
             if (show)
             {
@@ -1603,7 +1603,7 @@ namespace IxlaRio
 
         }
 
-        public UIPointSendCardAnimation bnuz()
+        public UIPointSendCardAnimation GetSendCardAnimation()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1655,7 +1655,7 @@ namespace IxlaRio
             return mID;
         }
 
-        public void bnue()
+        public void ResetCardPositions()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -1676,9 +1676,9 @@ namespace IxlaRio
         {
         }
 
-        public void bnvg()
+        public void StopSendCardAnim()
         {
-            UIPointSendCardAnimation sendCard = oge();
+            UIPointSendCardAnimation sendCard = GetMyUIGame4SendCardAnimation();
             if (sendCard != null)
             {
                 sendCard.StopSendCardAniamtion();
@@ -1760,7 +1760,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnua()
+        public void KillMoveTweens()
         {
             DOTween.Kill("Move1");
 
@@ -1781,11 +1781,11 @@ namespace IxlaRio
         {
         }
 
-        public void ogm(UIPointPlayerChip.Slot chipType)
+        public void FlyTurnChip(UIPointPlayerChip.Slot chipType)
         {
             if (mTurnAllChip != 0)
             {
-                ogj(chipType, true);
+                FlyChip(chipType, true);
             }
         }
 
@@ -1877,7 +1877,7 @@ namespace IxlaRio
                 StopCoroutine(mPlayerMoveCor);
             }
 
-            ogs();
+            StopDispatchCardAnim();
         }
 
         //广播玩家坐下

@@ -416,7 +416,7 @@ public partial class RootForIxlaRio : MonoBehaviour
                 player.HistoryJetton((EnBetState)info.betState, info.turnJetton);
                 m_3DController.ShowBetChips((EnBetState)info.betState, info.iChairId, info.turnJetton);
             }
-            player.ogk();
+            player.SendCardAllPlayerCard();
         }
         if (mMyChair >= 0 && start.myCards != null && start.myCards.Length > 0)
         {
