@@ -37,7 +37,7 @@ public partial class LobbyManager
         {
             return;
         }
-        if (UIGame13Root.ffy() != null)
+        if (UIGame13Root.GetInstance() != null)
         {
             LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EventType.GameRoomRevert, body);
             return;
@@ -52,7 +52,7 @@ public partial class LobbyManager
         SICBOProto.PBGameRoomBroadCast broadCast = new SICBOProto.PBGameRoomBroadCast { subCmd = subCmd };
         FieldInfo field = typeof(SICBOProto.PBGameRoomBroadCast).GetField(Game13Messages[subCmd]);
         field.SetValue(broadCast, JsonUtility.FromJson(msg.jsonData, field.FieldType));
-        if (UIGame13Root.ffy() == null)
+        if (UIGame13Root.GetInstance() == null)
         {
             return;
         }

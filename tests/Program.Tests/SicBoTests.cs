@@ -179,7 +179,7 @@ namespace Program.Tests
             Assert.Equal("Leave the table?", TextAt(Table + "mBoxInfoScp/mContenText"));
             UnityPlayer.Click(Table + "mBoxInfoScp/mButtonOk");
             StepUntil(() => UnityPlayer.Find("UIRoot/UIGame13Root") == null && UnityPlayer.Find("UIRoot/UILobby") != null);
-            Assert.Null(UIGame13Root.ffy());
+            Assert.Null(UIGame13Root.GetInstance());
             Assert.Equal(5000, Server.CoinOf(account));
             Assert.Contains(Server.ReceivedSnapshot(), r => r.Contains("\"cmd\":32"));
             UnityPlayer.Click(Room + "mHomeBtn");

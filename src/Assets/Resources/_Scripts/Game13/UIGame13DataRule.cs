@@ -11,8 +11,8 @@ namespace Game13
 
         protected override void OnOpen()
         {
-            UIGame13Root root = UIGame13Root.ffy();
-            if (root == null || root.fgu() == null || root.fgs() == null)
+            UIGame13Root root = UIGame13Root.GetInstance();
+            if (root == null || root.GetLocalOddsList() == null || root.GetBlindMinList() == null)
             {
                 return;
             }
@@ -20,9 +20,9 @@ namespace Game13
             {
                 enSicBoOddsType type = (enSicBoOddsType)i;
                 int start = type >= enSicBoOddsType.enOdds_Sum4 ? i - 3 : 0;
-                mRuleTexts[i].text = i < root.fgu().Length
-                    ? Text(LocKey.KEY_GAME13_RULE_LINE, UIGame13Config.SpotName(type, start), root.fgu()[i],
-                        Game7.UIGame7Config.GetKg(root.fgs()[i]), Game7.UIGame7Config.GetKg(root.fgq()[i]))
+                mRuleTexts[i].text = i < root.GetLocalOddsList().Length
+                    ? Text(LocKey.KEY_GAME13_RULE_LINE, UIGame13Config.SpotName(type, start), root.GetLocalOddsList()[i],
+                        Game7.UIGame7Config.GetKg(root.GetBlindMinList()[i]), Game7.UIGame7Config.GetKg(root.GetBlindMaxList()[i]))
                     : string.Empty;
             }
         }

@@ -129,39 +129,39 @@ namespace Game13
         {
             return mWhirlMgScp.GetCurScenceStatus();
         }
-        internal int[] fgs()
+        internal int[] GetBlindMinList()
         {
             return mBlindMinList;
         }
-        internal long fgm()
+        internal long GetMarkValue()
         {
             return mMarkValue;
         }
-        internal float[] fgv()
+        internal float[] GetSingleOdds()
         {
             return _singleODDS;
         }
-        internal int[] fgq()
+        internal int[] GetBlindMaxList()
         {
             return mBlindMaxList;
         }
-        internal long fge()
+        internal long GetOneChipValue()
         {
             return mOneChipValue;
         }
-        internal long fga()
+        internal long GetJetton()
         {
             return mJetton;
         }
-        internal long fgi()
+        internal long GetUnConfirmBet()
         {
             return mUnConfirmBet;
         }
-        internal long fgc()
+        internal long GetCurBet()
         {
             return mCurBet;
         }
-        internal string fhf()
+        internal string GetRoomId()
         {
             return mRoomId;
         }
@@ -279,7 +279,7 @@ namespace Game13
         {
             SICBOProto.SC_SUBS_SEND_BET_CLEAR request = new SICBOProto.SC_SUBS_SEND_BET_CLEAR();
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 4, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 4, data = json }));
         }
         private void AddTotalConfirmBet(SICBOProto.oneBet bet)
         {
@@ -363,7 +363,7 @@ namespace Game13
             {
                 hadeBetMonet += mConfirmBeNumberDic[convert];
             }
-            if (fgs()[(int)bet.betType] <= hadeBetMonet && hadeBetMonet <= fgq()[(int)bet.betType])
+            if (GetBlindMinList()[(int)bet.betType] <= hadeBetMonet && hadeBetMonet <= GetBlindMaxList()[(int)bet.betType])
             {
                 isRed = false;
                 SetErrorBetType(-1);
@@ -392,13 +392,13 @@ namespace Game13
             RefreshInfo(false, 0F);
             SetGameState(message.gameStatus, 0, 0, false);
             SetGameUniqueId(message.gameUniqueId);
-            mTextInfoScp.SetPeriodeText(fhj());
+            mTextInfoScp.SetPeriodeText(GetGameUniqueId());
         }
-        internal int fgx()
+        internal int GetErrorBetType()
         {
             return mErrorBetType;
         }
-        public SICBOProto.historyBallLists fhl()
+        public SICBOProto.historyBallLists GetHistoryBallLists()
         {
             return mHistoryBallLists;
         }
@@ -407,7 +407,7 @@ namespace Game13
         /// </summary>
         internal void fik(int index)
         {
-            if (fga() - fgi() - fge() < 0)
+            if (GetJetton() - GetUnConfirmBet() - GetOneChipValue() < 0)
             {
                 fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0F);
                 return;
@@ -424,8 +424,8 @@ namespace Game13
             {
                 mHadeBetMonet += mConfirmBeNumberDic[index];
             }
-            mHadeBetMonet = fge() + mHadeBetMonet;
-            if (fgs()[(int)mType] > mHadeBetMonet || mHadeBetMonet > fgq()[(int)mType])
+            mHadeBetMonet = GetOneChipValue() + mHadeBetMonet;
+            if (GetBlindMinList()[(int)mType] > mHadeBetMonet || mHadeBetMonet > GetBlindMaxList()[(int)mType])
             {
                 ShowBetLimitPrompt(index);
                 return;
@@ -434,10 +434,10 @@ namespace Game13
             {
                 betType = mType,
                 betStart = mStart,
-                betCount = fge(),
+                betCount = GetOneChipValue(),
             };
             string mSendJson = JsonUtility.ToJson(mSendData);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 1, data = mSendJson }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 1, data = mSendJson }));
         }
         /// <summary>
         /// 显示信息提示框
@@ -446,7 +446,7 @@ namespace Game13
         {
             mTableTipsScp.Show(sprite, duration);
         }
-        internal int fgk()
+        internal int GetBlindMin()
         {
             return mBlindMin;
         }
@@ -467,20 +467,20 @@ namespace Game13
             {
                 SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
                 string json = JsonUtility.ToJson(request);
-                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 16, data = json }));
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 16, data = json }));
             }
             else if (panel == enDataPanel.Record)
             {
                 SICBOProto.SC_SUBS_QUERY_HISTORY newInfo = new SICBOProto.SC_SUBS_QUERY_HISTORY();
                 string sendJson = JsonUtility.ToJson(newInfo);
-                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 13, data = sendJson }));
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 13, data = sendJson }));
             }
             if (panel == enDataPanel.Payment)
             {
                 //查询个人投注的每一把的数据
                 SICBOProto.SC_SUBS_QUERY_ROW_HISTORY rowRequest = new SICBOProto.SC_SUBS_QUERY_ROW_HISTORY();
                 string rowJson = JsonUtility.ToJson(rowRequest);
-                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 14, data = rowJson }));
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 14, data = rowJson }));
             }
         }
         private void SetRoomId(string value)
@@ -500,7 +500,7 @@ namespace Game13
                 Debug.LogError("add underline error." + "\n" + ex.Message);
             }
         }
-        internal int fgz()
+        internal int GetBlindMax()
         {
             return mBlindMax;
         }
@@ -531,12 +531,12 @@ namespace Game13
                 {
                     for (int vi = 0; vi < result.winBet.Length; vi++)
                     {
-                        SetJetton(fga() + result.winBet[vi].winJetton);
+                        SetJetton(GetJetton() + result.winBet[vi].winJetton);
                     }
                 }
-                CurPlayerInfo.jetton = fga();
-                mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, fga(), true, 1F);
-                mTextInfoScp.SetWinLose(fhb());
+                CurPlayerInfo.jetton = GetJetton();
+                mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, GetJetton(), true, 1F);
+                mTextInfoScp.SetWinLose(GetWinLose());
 
                 if (result.winBet != null && result.winBet.Length != 0)
                 {
@@ -558,7 +558,7 @@ namespace Game13
             }
             else /*自己不下注，其他人下注*/
             {
-                mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, fga(), false, 0F);
+                mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, GetJetton(), false, 0F);
             }
 
             if (null != ShanshuoCor)
@@ -666,18 +666,18 @@ namespace Game13
             SetBlindMaxList(mRoominfo.blindMaxLists);
             SetBlindMinList(mRoominfo.blindMinLists);
 
-            if (fgq()[0] == 0)
+            if (GetBlindMaxList()[0] == 0)
             {
-                for (int vi = 0; vi < fgq().Length; vi++)
+                for (int vi = 0; vi < GetBlindMaxList().Length; vi++)
                 {
-                    fgq()[vi] = fgz();
-                    fgs()[vi] = fgk();
+                    GetBlindMaxList()[vi] = GetBlindMax();
+                    GetBlindMinList()[vi] = GetBlindMin();
                 }
             }
-            m_DataHishtoryScp.SetLimits(fgk(), fgz(), fgk(), fgz());
+            m_DataHishtoryScp.SetLimits(GetBlindMin(), GetBlindMax(), GetBlindMin(), GetBlindMax());
             foreach (SICBOProto.oneBet ob in CurPlayerInfo.confirmBetLists)
             {
-                SetConfirmBet(fgg() + ob.betCount);
+                SetConfirmBet(GetConfirmBet() + ob.betCount);
                 AddBet(false, ob);
             }
             mTotalCofmNumberDIc.Clear();
@@ -690,12 +690,12 @@ namespace Game13
 
                 foreach (SICBOProto.oneBet ob in CurPlayerInfo.notSureBetList)
                 {
-                    SetUnConfirmBet(fgi() + ob.betCount);
+                    SetUnConfirmBet(GetUnConfirmBet() + ob.betCount);
                     AddBet(true, ob);
                 }
             }
-            SetCurBet(fgi());
-            SetJetton(fga() - fgi());
+            SetCurBet(GetUnConfirmBet());
+            SetJetton(GetJetton() - GetUnConfirmBet());
             RefreshInfo(false, 0F);
             enGameState mGamestate = mRoominfo.gameStatus.gameStatus;
             bool mResultShown = false;
@@ -732,7 +732,7 @@ namespace Game13
                 m_LiveStreamScp.PlayLive(mRoominfo.gameStatus.vedioAddress, true);
             }
         }
-        public static UIGame13Root ffy()
+        public static UIGame13Root GetInstance()
         {
             return _instances;
         }
@@ -743,10 +743,10 @@ namespace Game13
         {
             print("<color=#FF0D0DFF>开始动画</color>");
             mTextInfoScp.StopTween();
-            mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, fga(), animate, delay);
-            mTextInfoScp.SetConfirmBetText(fgg(), animate, delay);
-            mTextInfoScp.SetLimitText(fgk(), fgz());
-            mTextInfoScp.SetWinLose(fhb());
+            mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, GetJetton(), animate, delay);
+            mTextInfoScp.SetConfirmBetText(GetConfirmBet(), animate, delay);
+            mTextInfoScp.SetLimitText(GetBlindMin(), GetBlindMax());
+            mTextInfoScp.SetWinLose(GetWinLose());
         }
         private void SetBlindMaxList(int[] value)
         {
@@ -774,11 +774,11 @@ namespace Game13
             EnterRoom();
             SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 16, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 16, data = json }));
             LMMonoSingleton<LobbyManager>.GetInstance().GetCachedGameMessages().Clear();
             m_DataRecordScp.Init();
         }
-        internal long fhb()
+        internal long GetWinLose()
         {
             return mWinLose;
         }
@@ -792,23 +792,23 @@ namespace Game13
             {
                 SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
                 string json = JsonUtility.ToJson(request);
-                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 16, data = json }));
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 16, data = json }));
             }
             else if (panel == enDataPanel.Record)
             {
                 SICBOProto.SC_SUBS_QUERY_HISTORY newInfo = new SICBOProto.SC_SUBS_QUERY_HISTORY();
                 string sendJson = JsonUtility.ToJson(newInfo);
-                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 13, data = sendJson }));
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 13, data = sendJson }));
             }
             if (panel == enDataPanel.Payment)
             {
                 //查询个人投注的每一把的数据
                 SICBOProto.SC_SUBS_QUERY_ROW_HISTORY rowRequest = new SICBOProto.SC_SUBS_QUERY_ROW_HISTORY();
                 string rowJson = JsonUtility.ToJson(rowRequest);
-                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 14, data = rowJson }));
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 14, data = rowJson }));
             }
         }
-        internal string fhd()
+        internal string GetGameId()
         {
             return mGameId;
         }
@@ -832,7 +832,7 @@ namespace Game13
                 return -1;
             }
         }
-        internal long fgg()
+        internal long GetConfirmBet()
         {
             return mConfirmBet;
         }
@@ -843,7 +843,7 @@ namespace Game13
         {
             SICBOProto.SC_SUBS_SEND_SAME_GAME request = new SICBOProto.SC_SUBS_SEND_SAME_GAME();
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 5, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 5, data = json }));
         }
         private int ConvertToTableIndex(enSicBoOddsType type, int start)
         {
@@ -1029,7 +1029,7 @@ namespace Game13
         }
         private void OnQueryHistory(SICBOProto.SC_SUBS_QUERY_HISTORY message)
         {
-            if (fhf() != fhf())
+            if (GetRoomId() != GetRoomId())
             {
                 return;
             }
@@ -1062,8 +1062,8 @@ namespace Game13
                 }
             }
 
-            SetCurBet(fgc() - fgi());
-            SetCurBet(fgc() < 0 ? 0 : fgc());
+            SetCurBet(GetCurBet() - GetUnConfirmBet());
+            SetCurBet(GetCurBet() < 0 ? 0 : GetCurBet());
             mUnConfirmNumberDic.Clear();
             SetUnConfirmBet(0);
             SetJetton(CurPlayerInfo.jetton);
@@ -1086,7 +1086,7 @@ namespace Game13
             }
             return false;
         }
-        internal enSceneStatus fig()
+        internal enSceneStatus GetCurScenceStatus()
         {
             return mWhirlMgScp.GetCurScenceStatus();
         }
@@ -1217,16 +1217,16 @@ namespace Game13
             }
             AddBet(true, message.bet);
             CurPlayerInfo.jetton = message.totalJetton;
-            SetCurBet(fgc() + message.bet.betCount);
-            SetUnConfirmBet(fgi() + message.bet.betCount);
+            SetCurBet(GetCurBet() + message.bet.betCount);
+            SetUnConfirmBet(GetUnConfirmBet() + message.bet.betCount);
             SetJetton(message.totalJetton);
-            mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, fga(), true, 0F);
+            mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, GetJetton(), true, 0F);
             mTableButtonsScp.SetMidBetButtonShow();
             LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SicBoSound.SICBO_CHIPS_ADD);
-            if (fgx() != -1)
+            if (GetErrorBetType() != -1)
             {
                 string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
-                mTipString = string.Format(mTipString, UIGame7Config.GetKg(fgs()[fgx()]), UIGame7Config.GetKg(fgq()[fgx()]));
+                mTipString = string.Format(mTipString, UIGame7Config.GetKg(GetBlindMinList()[GetErrorBetType()]), UIGame7Config.GetKg(GetBlindMaxList()[GetErrorBetType()]));
                 fjo(mTipString, 2.0F);
             }
         }
@@ -1237,7 +1237,7 @@ namespace Game13
             RefreshInfo(false, 0F);
             mResultScp.Hide();
             SetGameUniqueId(message.gameUniqueId);
-            mTextInfoScp.SetPeriodeText(fhj());
+            mTextInfoScp.SetPeriodeText(GetGameUniqueId());
             print("cur waite time is " + message.waitTime);
             SetGameState(enGameState.enGameState_bet, message.waitTime, message.waitTime, true);
             fjp(mArtFontPlaceBetsSpt, 2.0F);
@@ -1257,7 +1257,7 @@ namespace Game13
                 historyUniqueId = historyId
             };
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 15, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 15, data = json }));
         }
 
         internal long baww()
@@ -1280,7 +1280,7 @@ namespace Game13
             {
                 ClientProto.FixRoomInfo mFixroom = enterBdbody.roomInfo;
                 SICBOProto.PveRoomSICBOInfo mRoominfo = JsonUtility.FromJson<SICBOProto.PveRoomSICBOInfo>(mFixroom.fixRoomPrivate);
-                if (mRoominfo.gameStatus.logicSeq != 0 && mRoominfo.gameStatus.logicSeq == fhh())
+                if (mRoominfo.gameStatus.logicSeq != 0 && mRoominfo.gameStatus.logicSeq == GetLogicSeq())
                 {
                     return;
                 }
@@ -1322,15 +1322,15 @@ namespace Game13
             RefreshInfo(false, 0);
             SetGameState(message.gameStatus);
             SetGameUniqueId(message.gameUniqueId);
-            mTextInfoScp.SetPeriodeText(fhj());
+            mTextInfoScp.SetPeriodeText(GetGameUniqueId());
         }
         private bool CheckLogicSeq(int logicSeq)
         {
-            Debug.LogError("ISEQ:" + logicSeq + ":" + fhh());
-            if (fhh() != logicSeq && (fhh() != (logicSeq - 1)) && (fhh() != (logicSeq - 2)))
+            Debug.LogError("ISEQ:" + logicSeq + ":" + GetLogicSeq());
+            if (GetLogicSeq() != logicSeq && (GetLogicSeq() != (logicSeq - 1)) && (GetLogicSeq() != (logicSeq - 2)))
             {
                 //发送重新进入
-                Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + fhh());
+                Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + GetLogicSeq());
                 SetLogicSeq(-1);
                 __GameNetManager.SetGetHeartTime(Time.realtimeSinceStartup + 2.0F);
                 __GameNetManager.SendReconnectConfirm();
@@ -1342,7 +1342,7 @@ namespace Game13
             }
             return false;
         }
-        internal int fhh()
+        internal int GetLogicSeq()
         {
             return mLogicSeq;
         }
@@ -1578,7 +1578,7 @@ namespace Game13
             enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
             int mStart = ConvertToBetType(out mType, index);
             string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
-            mTipString = string.Format(mTipString, UIGame7Config.GetKg(fgs()[(int)mType]), UIGame7Config.GetKg(fgq()[(int)mType]));
+            mTipString = string.Format(mTipString, UIGame7Config.GetKg(GetBlindMinList()[(int)mType]), UIGame7Config.GetKg(GetBlindMaxList()[(int)mType]));
             fjo(mTipString, 2.0F);
         }
         internal void bbaq(Text text)
@@ -1633,10 +1633,10 @@ namespace Game13
         }
         private bool CheckPlayerLogicSeq(int logicSeq, string playerId)
         {
-            Debug.LogError("ISEQ:" + logicSeq + ":" + fhh());
-            if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id.CompareTo(playerId) == 0 && (fhh() != logicSeq && (fhh() != (logicSeq - 1)) && (fhh() != (logicSeq - 2))))
+            Debug.LogError("ISEQ:" + logicSeq + ":" + GetLogicSeq());
+            if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id.CompareTo(playerId) == 0 && (GetLogicSeq() != logicSeq && (GetLogicSeq() != (logicSeq - 1)) && (GetLogicSeq() != (logicSeq - 2))))
             {
-                Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + fhh());
+                Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + GetLogicSeq());
                 SetLogicSeq(-1);
                 __GameNetManager.SetGetHeartTime(Time.realtimeSinceStartup + 2.0F);
                 __GameNetManager.SendReconnectConfirm();
@@ -1665,8 +1665,8 @@ namespace Game13
             ClearUnConfirmBets();
             foreach (SICBOProto.oneBet ob in message.newBetLists)
             {
-                SetCurBet(fgc() + ob.betCount);
-                SetUnConfirmBet(fgi() + ob.betCount);
+                SetCurBet(GetCurBet() + ob.betCount);
+                SetUnConfirmBet(GetUnConfirmBet() + ob.betCount);
                 AddBet(true, ob);
             }
             LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SicBoSound.SICBO_CHIPS_ADD);
@@ -1682,7 +1682,7 @@ namespace Game13
             {
                 enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
                 int mStart = ConvertToBetType(out mType, ob.Key);
-                if (fgs()[(int)mType] > ob.Value || ob.Value > fgq()[(int)mType])
+                if (GetBlindMinList()[(int)mType] > ob.Value || ob.Value > GetBlindMaxList()[(int)mType])
                 {
                     ShowBetLimitPrompt(ob.Key);
                     return;
@@ -1693,11 +1693,11 @@ namespace Game13
         {
             if (enable)
             {
-                if (fgi() != 0)
+                if (GetUnConfirmBet() != 0)
                 {
                     mTableButtonsScp.SetMidBetButtonShow();
                 }
-                else if (fgg() != 0)
+                else if (GetConfirmBet() != 0)
                 {
                     mTableButtonsScp.SetEndBetButtonShow();
                 }
@@ -1730,31 +1730,31 @@ namespace Game13
         }
         internal void bazj()
         {
-            if (fgx() == -1)
+            if (GetErrorBetType() == -1)
             {
                 SICBOProto.SC_SUBS_SEND_BET_CONFIRM request = new SICBOProto.SC_SUBS_SEND_BET_CONFIRM();
                 string json = JsonUtility.ToJson(request);
-                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 2, data = json }));
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 2, data = json }));
             }
             else
             {
                 string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
-                mTipString = string.Format(mTipString, UIGame7Config.GetKg(fgs()[fgx()]), UIGame7Config.GetKg(fgq()[fgx()]));
+                mTipString = string.Format(mTipString, UIGame7Config.GetKg(GetBlindMinList()[GetErrorBetType()]), UIGame7Config.GetKg(GetBlindMaxList()[GetErrorBetType()]));
                 fjo(mTipString, 2.0F);
             }
         }
         internal void fil()
         {
-            if (fgx() == -1)
+            if (GetErrorBetType() == -1)
             {
                 SICBOProto.SC_SUBS_SEND_BET_CONFIRM request = new SICBOProto.SC_SUBS_SEND_BET_CONFIRM();
                 string json = JsonUtility.ToJson(request);
-                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 2, data = json }));
+                __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 2, data = json }));
             }
             else
             {
                 string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
-                mTipString = string.Format(mTipString, UIGame7Config.GetKg(fgs()[fgx()]), UIGame7Config.GetKg(fgq()[fgx()]));
+                mTipString = string.Format(mTipString, UIGame7Config.GetKg(GetBlindMinList()[GetErrorBetType()]), UIGame7Config.GetKg(GetBlindMaxList()[GetErrorBetType()]));
                 fjo(mTipString, 2.0F);
             }
         }
@@ -1764,7 +1764,7 @@ namespace Game13
             {
                 enSicBoOddsType mType;
                 ConvertToBetType(out mType, ob.Key);
-                if (fgs()[(int)mType] > ob.Value * 2 || ob.Value * 2 > fgq()[(int)mType])
+                if (GetBlindMinList()[(int)mType] > ob.Value * 2 || ob.Value * 2 > GetBlindMaxList()[(int)mType])
                 {
                     ShowBetLimitPrompt(ob.Key);
                     return;
@@ -1772,7 +1772,7 @@ namespace Game13
             }
             SICBOProto.SC_SUBS_SEND_BET_2X request = new SICBOProto.SC_SUBS_SEND_BET_2X();
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 6, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 6, data = json }));
         }
         internal void bazn()
         {
@@ -1780,7 +1780,7 @@ namespace Game13
             {
                 enSicBoOddsType mType;
                 ConvertToBetType(out mType, ob.Key);
-                if (fgs()[(int)mType] > ob.Value * 2 || ob.Value * 2 > fgq()[(int)mType])
+                if (GetBlindMinList()[(int)mType] > ob.Value * 2 || ob.Value * 2 > GetBlindMaxList()[(int)mType])
                 {
                     ShowBetLimitPrompt(ob.Key);
                     return;
@@ -1788,7 +1788,7 @@ namespace Game13
             }
             SICBOProto.SC_SUBS_SEND_BET_2X request = new SICBOProto.SC_SUBS_SEND_BET_2X();
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 6, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 6, data = json }));
         }
         internal bool bayq(enLeopardType type)
         {
@@ -1829,7 +1829,7 @@ namespace Game13
             EnterRoom();
             SICBOProto.SC_SUBS_QUERY_BALL_HISTORY request = new SICBOProto.SC_SUBS_QUERY_BALL_HISTORY();
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 16, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 16, data = json }));
             LMMonoSingleton<LobbyManager>.GetInstance().GetCachedGameMessages().Clear();
             m_DataRecordScp.Init();
         }
@@ -1837,7 +1837,7 @@ namespace Game13
         {
             SICBOProto.SC_SUBS_SEND_BET_CLEAR request = new SICBOProto.SC_SUBS_SEND_BET_CLEAR();
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 4, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 4, data = json }));
         }
         internal void bazp()
         {
@@ -1862,8 +1862,8 @@ namespace Game13
                 ClearUnConfirmBets();
                 for (int vi = 0; vi < message.newBetLists.Length; vi++)
                 {
-                    SetCurBet(fgc() + message.newBetLists[vi].betCount);
-                    SetUnConfirmBet(fgi() + message.newBetLists[vi].betCount);
+                    SetCurBet(GetCurBet() + message.newBetLists[vi].betCount);
+                    SetUnConfirmBet(GetUnConfirmBet() + message.newBetLists[vi].betCount);
                     AddBet(true, message.newBetLists[vi]);
                 }
                 LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SicBoSound.SICBO_CHIPS_ADD);
@@ -1878,7 +1878,7 @@ namespace Game13
         {
             SICBOProto.SC_SUBS_SEND_BET_UNDO request = new SICBOProto.SC_SUBS_SEND_BET_UNDO();
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 3, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 3, data = json }));
         }
 
         /// <summary>
@@ -1972,9 +1972,9 @@ namespace Game13
         {
             SICBOProto.SC_SUBS_SEND_BET_UNDO request = new SICBOProto.SC_SUBS_SEND_BET_UNDO();
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 3, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 3, data = json }));
         }
-        internal int[] fgu()
+        internal int[] GetLocalOddsList()
         {
             return mLocalOddsList;
         }
@@ -1982,7 +1982,7 @@ namespace Game13
         {
             return _singleODDS;
         }
-        internal string fhj()
+        internal string GetGameUniqueId()
         {
             return mGameUniqueId;
         }
@@ -1992,7 +1992,7 @@ namespace Game13
                 return;
             mHistoryDetail.ShowDetail(detail.betLists, detail.ball, detail.gameId);
         }
-        internal int[] fgo()
+        internal int[] GetBlindShow()
         {
             return mBlindShow;
         }
@@ -2006,7 +2006,7 @@ namespace Game13
         }
         internal void bazi(int index)
         {
-            if (fga() - fgi() - fge() < 0)
+            if (GetJetton() - GetUnConfirmBet() - GetOneChipValue() < 0)
             {
                 fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0F);
                 return;
@@ -2023,8 +2023,8 @@ namespace Game13
             {
                 mHadeBetMonet += mConfirmBeNumberDic[index];
             }
-            mHadeBetMonet = fge() + mHadeBetMonet;
-            if (fgs()[(int)mType] > mHadeBetMonet || mHadeBetMonet > fgq()[(int)mType])
+            mHadeBetMonet = GetOneChipValue() + mHadeBetMonet;
+            if (GetBlindMinList()[(int)mType] > mHadeBetMonet || mHadeBetMonet > GetBlindMaxList()[(int)mType])
             {
                 ShowBetLimitPrompt(index);
                 return;
@@ -2033,16 +2033,16 @@ namespace Game13
             {
                 betType = mType,
                 betStart = mStart,
-                betCount = fge(),
+                betCount = GetOneChipValue(),
             };
             string mSendJson = JsonUtility.ToJson(mSendData);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 1, data = mSendJson }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 1, data = mSendJson }));
         }
         internal void bazm()
         {
             SICBOProto.SC_SUBS_SEND_SAME_GAME request = new SICBOProto.SC_SUBS_SEND_SAME_GAME();
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 5, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 5, data = json }));
         }
         private void Update()
         {
@@ -2108,7 +2108,7 @@ namespace Game13
                 historyUniqueId = historyId
             };
             string json = JsonUtility.ToJson(request);
-            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = fhd(), subcmd = 15, data = json }));
+            __GameNetManager.SendMsg(JsonUtility.ToJson(new ClientProto.CS_CMD_GAME_MESSAGE { cmd = (int)CmdType.CMD_GAME_MESSAGE, gameid = GetGameId(), subcmd = 15, data = json }));
         }
         internal int[] baxk()
         {
@@ -2117,7 +2117,7 @@ namespace Game13
         private void BackToLobby()
         {
             LMMonoSingleton<GameManager>.GetInstance().SetNextFunc(enFunc.enFunc_NumbergamePage);
-            LMMonoSingleton<LobbyManager>.GetInstance().setCurrentGame(fhd());
+            LMMonoSingleton<LobbyManager>.GetInstance().setCurrentGame(GetGameId());
             UIManager.OpenUI(UIManager.WaitingUI, false);
             ClientProto.CS_CMD_ROOM_BACKLOBBY request = new ClientProto.CS_CMD_ROOM_BACKLOBBY();
             request.cmd = 32;
@@ -2225,13 +2225,13 @@ namespace Game13
                 ClearUnConfirmBets();
                 foreach (SICBOProto.oneBet ob in message.betConfirm)
                 {
-                    SetConfirmBet(fgg() + ob.betCount);
-                    SetJetton(fga() - ob.betCount);
+                    SetConfirmBet(GetConfirmBet() + ob.betCount);
+                    SetJetton(GetJetton() - ob.betCount);
                     AddBet(false, ob);
                 }
                 mTableButtonsScp.SetEndBetButtonShow();
                 SetCurBet(0);
-                CurPlayerInfo.jetton = fga();
+                CurPlayerInfo.jetton = GetJetton();
                 RefreshInfo(true, 0F);
                 LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_BETCONFIRM);
             }
@@ -2257,8 +2257,8 @@ namespace Game13
                 foreach (SICBOProto.oneBet ob in message.newBetLists)
                 {
                     AddBet(true, ob);
-                    SetCurBet(fgc() + ob.betCount);
-                    SetUnConfirmBet(fgi() + ob.betCount);
+                    SetCurBet(GetCurBet() + ob.betCount);
+                    SetUnConfirmBet(GetUnConfirmBet() + ob.betCount);
                 }
             }
             LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(SicBoSound.SICBO_CHIPS_ADD);
@@ -2319,11 +2319,11 @@ namespace Game13
                 float left = -1;
                 enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
                 int mStart = ConvertToBetType(out mType, index);
-                minBet = fgs()[(int)mType];
-                maxBet = fgq()[(int)mType];
-                if (fgu() != null)
+                minBet = GetBlindMinList()[(int)mType];
+                maxBet = GetBlindMaxList()[(int)mType];
+                if (GetLocalOddsList() != null)
                 {
-                    left = fgu()[(int)mType];
+                    left = GetLocalOddsList()[(int)mType];
                 }
                 m_FloatingBox.Show(position, minBet, maxBet, left, option);
             }
@@ -2337,11 +2337,11 @@ namespace Game13
                 float left = -1;
                 enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
                 int mStart = ConvertToBetType(out mType, index);
-                minBet = fgs()[(int)mType];
-                maxBet = fgq()[(int)mType];
-                if (fgu() != null)
+                minBet = GetBlindMinList()[(int)mType];
+                maxBet = GetBlindMaxList()[(int)mType];
+                if (GetLocalOddsList() != null)
                 {
-                    left = fgu()[(int)mType];
+                    left = GetLocalOddsList()[(int)mType];
                 }
                 m_FloatingBox.Show(position, minBet, maxBet, left, option);
             }

@@ -37,16 +37,16 @@ namespace Game13
 
         public void MyStart()
         {
-            Listen(mUndoButton, () => UIGame13Root.ffy().fin());
-            Listen(mClearButton, () => UIGame13Root.ffy().fim());
-            Listen(mSameButton, () => UIGame13Root.ffy().fio());
-            Listen(mBet2xButton, () => UIGame13Root.ffy().fip());
-            Listen(mConfirmButton, () => UIGame13Root.ffy().fil());
-            Listen(mHistoryButton, () => UIGame13Root.ffy().fiq(enDataPanel.History));
-            Listen(mRecordButton, () => UIGame13Root.ffy().fiq(enDataPanel.Record));
-            Listen(mPaymentButton, () => UIGame13Root.ffy().fiq(enDataPanel.Payment));
-            Listen(mRuleButton, () => UIGame13Root.ffy().fiq(enDataPanel.Rule));
-            Listen(mLeaveButton, () => UIGame13Root.ffy().fir());
+            Listen(mUndoButton, () => UIGame13Root.GetInstance().fin());
+            Listen(mClearButton, () => UIGame13Root.GetInstance().fim());
+            Listen(mSameButton, () => UIGame13Root.GetInstance().fio());
+            Listen(mBet2xButton, () => UIGame13Root.GetInstance().fip());
+            Listen(mConfirmButton, () => UIGame13Root.GetInstance().fil());
+            Listen(mHistoryButton, () => UIGame13Root.GetInstance().fiq(enDataPanel.History));
+            Listen(mRecordButton, () => UIGame13Root.GetInstance().fiq(enDataPanel.Record));
+            Listen(mPaymentButton, () => UIGame13Root.GetInstance().fiq(enDataPanel.Payment));
+            Listen(mRuleButton, () => UIGame13Root.GetInstance().fiq(enDataPanel.Rule));
+            Listen(mLeaveButton, () => UIGame13Root.GetInstance().fir());
         }
 
         static void Listen(Button button, UnityEngine.Events.UnityAction action)
@@ -55,7 +55,7 @@ namespace Game13
             button.onClick.AddListener(() =>
             {
                 LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
-                if (UIGame13Root.ffy() != null)
+                if (UIGame13Root.GetInstance() != null)
                 {
                     action();
                 }
@@ -91,9 +91,9 @@ namespace Game13
             {
                 mBetChipsButtons[i].transform.Find("Selected").gameObject.SetActive(i == index);
             }
-            if (UIGame13Root.ffy() != null)
+            if (UIGame13Root.GetInstance() != null)
             {
-                UIGame13Root.ffy().fih(mChips[index]);
+                UIGame13Root.GetInstance().fih(mChips[index]);
             }
         }
 

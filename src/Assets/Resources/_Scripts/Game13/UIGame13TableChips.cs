@@ -34,12 +34,12 @@ namespace Game13
 
         void OnSpotClick(int index)
         {
-            if (!mCanBet || UIGame13Root.ffy() == null)
+            if (!mCanBet || UIGame13Root.GetInstance() == null)
             {
                 return;
             }
             LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
-            UIGame13Root.ffy().fik(index);
+            UIGame13Root.GetInstance().fik(index);
         }
 
         /// <summary>Sets a spot's amounts; -1 leaves that amount as it is.</summary>

@@ -114,9 +114,9 @@ namespace Game13
             mNextTick += 1;
             mSecondsLeft--;
             mDaojishiNumText.text = Mathf.Max(0, mSecondsLeft).ToString();
-            if (mSecondsLeft == 0 && UIGame13Root.ffy() != null)
+            if (mSecondsLeft == 0 && UIGame13Root.GetInstance() != null)
             {
-                UIGame13Root.ffy().fjq();
+                UIGame13Root.GetInstance().fjq();
             }
         }
     }

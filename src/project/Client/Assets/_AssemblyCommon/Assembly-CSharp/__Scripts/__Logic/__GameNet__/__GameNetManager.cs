@@ -285,9 +285,9 @@ public static partial class __GameNetManager
             {
                 seq = Game12.UIGame12Root.Instance.LogicSeq;
             }
-            else if (Game13.UIGame13Root.ffy() != null)
+            else if (Game13.UIGame13Root.GetInstance() != null)
             {
-                seq = Game13.UIGame13Root.ffy().fhh();
+                seq = Game13.UIGame13Root.GetInstance().GetLogicSeq();
             }
             else if (UIGame14Root.GetInstance() != null)
             {
