@@ -33,7 +33,7 @@ namespace Game13
                 mRows[i].onClick.AddListener(() =>
                 {
                     LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
-                    UIGame13Root.GetInstance().fit(index, periode, h.historyUniqueId);
+                    UIGame13Root.GetInstance().SendHistoryDetail(index, periode, h.historyUniqueId);
                 });
             }
         }

@@ -186,7 +186,7 @@ namespace Game13
             return mErrorBetType;
         }
         #endregion
-        internal void fir()
+        internal void SendLeaveRequest()
         {
             mBoxInfoScp.OpenBox(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_CONTENT_LEAVE), BackToLobby);
         }
@@ -275,7 +275,7 @@ namespace Game13
                 mTableButtonsScp.SetEndBetButtonShow();
             }
         }
-        internal void fim()
+        internal void SendClearBet()
         {
             SICBOProto.SC_SUBS_SEND_BET_CLEAR request = new SICBOProto.SC_SUBS_SEND_BET_CLEAR();
             string json = JsonUtility.ToJson(request);
@@ -405,7 +405,7 @@ namespace Game13
         /// <summary>
         /// 添加筹码.
         /// </summary>
-        internal void fik(int index)
+        internal void SendExternClickBet(int index)
         {
             if (GetJetton() - GetUnConfirmBet() - GetOneChipValue() < 0)
             {
@@ -459,7 +459,7 @@ namespace Game13
         /// </summary>
         internal void bazo(enDataPanel panel, bool toggle = true)
         {
-            if (toggle && !fie(panel))
+            if (toggle && !HandleDataPageShow(panel))
             {
                 return;
             }
@@ -567,8 +567,8 @@ namespace Game13
                 ShanshuoCor = null;
             }
             ShanshuoCor = StartCoroutine(PlayWinEffect(result.ball));
-            fiq(enDataPanel.History, false);
-            fiq(enDataPanel.Payment, false);
+            SendDataRequest(enDataPanel.History, false);
+            SendDataRequest(enDataPanel.Payment, false);
         }
         #region 清理操作
         void OnDestroy()
@@ -715,8 +715,8 @@ namespace Game13
             {
                 SetGameState(mGamestate, mRoominfo.gameStatus.curOpAllSce, mRoominfo.gameStatus.curOpRemainSec, false);
             }
-            fiq(enDataPanel.History, false);
-            fiq(enDataPanel.Payment, false);
+            SendDataRequest(enDataPanel.History, false);
+            SendDataRequest(enDataPanel.Payment, false);
             #region 富贵赌博代码
             SetLocalOddsList(_localOdds);
             #endregion
@@ -782,9 +782,9 @@ namespace Game13
         {
             return mWinLose;
         }
-        internal void fiq(enDataPanel panel, bool toggle = true)
+        internal void SendDataRequest(enDataPanel panel, bool toggle = true)
         {
-            if (toggle && !fie(panel))
+            if (toggle && !HandleDataPageShow(panel))
             {
                 return;
             }
@@ -839,7 +839,7 @@ namespace Game13
         /// <summary>
         /// 下注相同.
         /// </summary>
-        internal void fio()
+        internal void SendSameBet()
         {
             SICBOProto.SC_SUBS_SEND_SAME_GAME request = new SICBOProto.SC_SUBS_SEND_SAME_GAME();
             string json = JsonUtility.ToJson(request);
@@ -1090,7 +1090,7 @@ namespace Game13
         {
             return mWhirlMgScp.GetCurScenceStatus();
         }
-        internal void fih(long value)
+        internal void SetOneChips(long value)
         {
             if (value > 0)
             {
@@ -1247,7 +1247,7 @@ namespace Game13
                 m_LiveStreamScp.PlayLive(message.vedioAddress, true);
             }
         }
-        internal void fit(int index, string text, int historyId)
+        internal void SendHistoryDetail(int index, string text, int historyId)
         {
             mHistoryDetail.OpenDetail(index, text);
             //查询个人投注的每一把的数据
@@ -1400,7 +1400,7 @@ namespace Game13
         /// <summary>
         /// 切换UI.
         /// </summary>
-        internal bool fie(enDataPanel panel)
+        internal bool HandleDataPageShow(enDataPanel panel)
         {
             bool resutl = false;
             bool mVertical = mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen;
@@ -1743,7 +1743,7 @@ namespace Game13
                 fjo(mTipString, 2.0F);
             }
         }
-        internal void fil()
+        internal void SendConfirmBet()
         {
             if (GetErrorBetType() == -1)
             {
@@ -1758,7 +1758,7 @@ namespace Game13
                 fjo(mTipString, 2.0F);
             }
         }
-        internal void fip()
+        internal void Send2XBet()
         {
             foreach (KeyValuePair<int, long> ob in mUnConfirmNumberDic)
             {
@@ -1874,7 +1874,7 @@ namespace Game13
         {
             return _instances;
         }
-        internal void fin()
+        internal void SendUndoBet()
         {
             SICBOProto.SC_SUBS_SEND_BET_UNDO request = new SICBOProto.SC_SUBS_SEND_BET_UNDO();
             string json = JsonUtility.ToJson(request);
@@ -2221,7 +2221,7 @@ namespace Game13
             }
             else
             {
-                fiq(enDataPanel.Payment, false);
+                SendDataRequest(enDataPanel.Payment, false);
                 ClearUnConfirmBets();
                 foreach (SICBOProto.oneBet ob in message.betConfirm)
                 {

@@ -37,16 +37,16 @@ namespace Game13
 
         public void MyStart()
         {
-            Listen(mUndoButton, () => UIGame13Root.GetInstance().fin());
-            Listen(mClearButton, () => UIGame13Root.GetInstance().fim());
-            Listen(mSameButton, () => UIGame13Root.GetInstance().fio());
-            Listen(mBet2xButton, () => UIGame13Root.GetInstance().fip());
-            Listen(mConfirmButton, () => UIGame13Root.GetInstance().fil());
-            Listen(mHistoryButton, () => UIGame13Root.GetInstance().fiq(enDataPanel.History));
-            Listen(mRecordButton, () => UIGame13Root.GetInstance().fiq(enDataPanel.Record));
-            Listen(mPaymentButton, () => UIGame13Root.GetInstance().fiq(enDataPanel.Payment));
-            Listen(mRuleButton, () => UIGame13Root.GetInstance().fiq(enDataPanel.Rule));
-            Listen(mLeaveButton, () => UIGame13Root.GetInstance().fir());
+            Listen(mUndoButton, () => UIGame13Root.GetInstance().SendUndoBet());
+            Listen(mClearButton, () => UIGame13Root.GetInstance().SendClearBet());
+            Listen(mSameButton, () => UIGame13Root.GetInstance().SendSameBet());
+            Listen(mBet2xButton, () => UIGame13Root.GetInstance().Send2XBet());
+            Listen(mConfirmButton, () => UIGame13Root.GetInstance().SendConfirmBet());
+            Listen(mHistoryButton, () => UIGame13Root.GetInstance().SendDataRequest(enDataPanel.History));
+            Listen(mRecordButton, () => UIGame13Root.GetInstance().SendDataRequest(enDataPanel.Record));
+            Listen(mPaymentButton, () => UIGame13Root.GetInstance().SendDataRequest(enDataPanel.Payment));
+            Listen(mRuleButton, () => UIGame13Root.GetInstance().SendDataRequest(enDataPanel.Rule));
+            Listen(mLeaveButton, () => UIGame13Root.GetInstance().SendLeaveRequest());
         }
 
         static void Listen(Button button, UnityEngine.Events.UnityAction action)
@@ -93,7 +93,7 @@ namespace Game13
             }
             if (UIGame13Root.GetInstance() != null)
             {
-                UIGame13Root.GetInstance().fih(mChips[index]);
+                UIGame13Root.GetInstance().SetOneChips(mChips[index]);
             }
         }
 

@@ -39,7 +39,7 @@ namespace Game13
                 return;
             }
             LMMonoSingleton<SoundManager>.GetInstance().PlayButton(ACTION_TYPE.ACTION_ClickButton);
-            UIGame13Root.GetInstance().fik(index);
+            UIGame13Root.GetInstance().SendExternClickBet(index);
         }
 
         /// <summary>Sets a spot's amounts; -1 leaves that amount as it is.</summary>
