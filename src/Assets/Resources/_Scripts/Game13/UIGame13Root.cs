@@ -235,7 +235,7 @@ namespace Game13
             }
             else
             {
-                fjo(message.reason, 2.0F);
+                ShowTips(message.reason, 2.0F);
             }
         }
         private void SetConfirmBet(long value)
@@ -261,7 +261,7 @@ namespace Game13
             }
             if (mUnConfirmNumberDic.Count == 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_CLEAR), 2.0F);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_CLEAR), 2.0F);
                 return;
             }
             ClearUnConfirmBets();
@@ -409,7 +409,7 @@ namespace Game13
         {
             if (GetJetton() - GetUnConfirmBet() - GetOneChipValue() < 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0F);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0F);
                 return;
             }
             enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
@@ -487,7 +487,7 @@ namespace Game13
         {
             mRoomId = value;
         }
-        internal void fjs(Text text)
+        internal void AddXiahuaxian(Text text)
         {
             try
             {
@@ -512,7 +512,7 @@ namespace Game13
             }
             if (result.ball[0] == 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_RESULT_LATER), 2.0F);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_RESULT_LATER), 2.0F);
                 return;
             }
             CurPlayerInfo.playerNickName = result.nowPlayer.nickName;
@@ -1000,7 +1000,7 @@ namespace Game13
                         SetBetButtonsEnabled(false);
                         mResultScp.Hide();
 
-                        fjp(mArtFontStartdealingSpt, 2.0F);
+                        ShowTips(mArtFontStartdealingSpt, 2.0F);
                         LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_STARTDEALING);
                     }
                     break;
@@ -1017,7 +1017,7 @@ namespace Game13
                     break;
             }
         }
-        internal void fjq()
+        internal void ShowTipsWithTime0()
         {
             mTableTipsScp.Show(mArtFontChipsBugouSpt, 2.0F);
             LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_NOMOREBET);
@@ -1227,7 +1227,7 @@ namespace Game13
             {
                 string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
                 mTipString = string.Format(mTipString, UIGame7Config.GetKg(GetBlindMinList()[GetErrorBetType()]), UIGame7Config.GetKg(GetBlindMaxList()[GetErrorBetType()]));
-                fjo(mTipString, 2.0F);
+                ShowTips(mTipString, 2.0F);
             }
         }
         private void OnGameStart(SICBOProto.SC_SUBS_GAME_START message)
@@ -1240,7 +1240,7 @@ namespace Game13
             mTextInfoScp.SetPeriodeText(GetGameUniqueId());
             print("cur waite time is " + message.waitTime);
             SetGameState(enGameState.enGameState_bet, message.waitTime, message.waitTime, true);
-            fjp(mArtFontPlaceBetsSpt, 2.0F);
+            ShowTips(mArtFontPlaceBetsSpt, 2.0F);
             LMMonoSingleton<SoundManager>.GetInstance().SetSEValue(RouletteSound.ROULETTE_PLACEYOURBETS);
             if (!string.IsNullOrEmpty(message.vedioAddress))
             {
@@ -1312,7 +1312,7 @@ namespace Game13
             }
             return false;
         }
-        internal void fjp(Sprite sprite, float duration = 2.0f)
+        internal void ShowTips(Sprite sprite, float duration = 2.0f)
         {
             mTableTipsScp.Show(sprite, duration);
         }
@@ -1579,7 +1579,7 @@ namespace Game13
             int mStart = ConvertToBetType(out mType, index);
             string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
             mTipString = string.Format(mTipString, UIGame7Config.GetKg(GetBlindMinList()[(int)mType]), UIGame7Config.GetKg(GetBlindMaxList()[(int)mType]));
-            fjo(mTipString, 2.0F);
+            ShowTips(mTipString, 2.0F);
         }
         internal void bbaq(Text text)
         {
@@ -1659,7 +1659,7 @@ namespace Game13
             }
             if (mUnConfirmNumberDic.Count == 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_UNDO), 2.0F);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_UNDO), 2.0F);
                 return;
             }
             ClearUnConfirmBets();
@@ -1740,7 +1740,7 @@ namespace Game13
             {
                 string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
                 mTipString = string.Format(mTipString, UIGame7Config.GetKg(GetBlindMinList()[GetErrorBetType()]), UIGame7Config.GetKg(GetBlindMaxList()[GetErrorBetType()]));
-                fjo(mTipString, 2.0F);
+                ShowTips(mTipString, 2.0F);
             }
         }
         internal void SendConfirmBet()
@@ -1755,7 +1755,7 @@ namespace Game13
             {
                 string mTipString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
                 mTipString = string.Format(mTipString, UIGame7Config.GetKg(GetBlindMinList()[GetErrorBetType()]), UIGame7Config.GetKg(GetBlindMaxList()[GetErrorBetType()]));
-                fjo(mTipString, 2.0F);
+                ShowTips(mTipString, 2.0F);
             }
         }
         internal void Send2XBet()
@@ -1855,7 +1855,7 @@ namespace Game13
             }
             else if (message.newBetLists == null || message.newBetLists.Length == 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_SAME), 2.0F);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_SAME), 2.0F);
             }
             else
             {
@@ -2008,7 +2008,7 @@ namespace Game13
         {
             if (GetJetton() - GetUnConfirmBet() - GetOneChipValue() < 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0F);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0F);
                 return;
             }
             enSicBoOddsType mType = enSicBoOddsType.enOdds_1In6;
@@ -2090,7 +2090,7 @@ namespace Game13
         /// <summary>
         /// 显示log提示框
         /// </summary>
-        internal void fjo(string text, float duration = 2.0F)
+        internal void ShowTips(string text, float duration = 2.0F)
         {
             mTableTipsScp.Show(text, duration);
         }
@@ -2245,11 +2245,11 @@ namespace Game13
             }
             if (!string.IsNullOrEmpty(message.errorMsg))
             {
-                fjo(message.errorMsg, 2.0F);
+                ShowTips(message.errorMsg, 2.0F);
             }
             else if (message.newBetLists == null || message.newBetLists.Length == 0)
             {
-                fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_2XBET), 2.0F);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_2XBET), 2.0F);
             }
             else
             {
@@ -2301,16 +2301,16 @@ namespace Game13
             if (string.IsNullOrEmpty(message.errorMsg))
                 return;
 
-            fjo(message.errorMsg, 2.0F);
+            ShowTips(message.errorMsg, 2.0F);
         }
-        internal void fij()
+        internal void CloseFLoatBoxWillChipsPressUp()
         {
             if (m_FloatingBox)
             {
                 m_FloatingBox.Close();
             }
         }
-        internal void fii(int index, bool flag, bool option, Vector3 position)
+        internal void OpenFLoatBoxWillChipsPressDown(int index, bool flag, bool option, Vector3 position)
         {
             if (m_FloatingBox)
             {

@@ -116,7 +116,7 @@ namespace Game13
             mDaojishiNumText.text = Mathf.Max(0, mSecondsLeft).ToString();
             if (mSecondsLeft == 0 && UIGame13Root.GetInstance() != null)
             {
-                UIGame13Root.GetInstance().fjq();
+                UIGame13Root.GetInstance().ShowTipsWithTime0();
             }
         }
     }
