@@ -1264,7 +1264,7 @@ namespace Game13
         {
             return mCurBet;
         }
-        internal Sprite fjt(int index)
+        internal Sprite GetCardTypeSprite(int index)
         {
             --index;
             return m_CardTypeSpt[index];
@@ -1300,7 +1300,7 @@ namespace Game13
         {
             mGameUniqueId = value;
         }
-        public bool fhr(int[] dice)
+        public bool IsLeopard(int[] dice)
         {
             if (dice == null || dice.Length != 3)
             {
@@ -1799,7 +1799,7 @@ namespace Game13
             }
             return result;
         }
-        internal bool fhs(enLeopardType type)
+        internal bool IsLeopardEatAll(enLeopardType type)
         {
             bool result = false;
             if (leoprardType != enLeopardType.EAT_EXCEPT_DICE && leoprardType != enLeopardType.EAT_EXCEPT_NUMBER_DICE)
@@ -1909,14 +1909,14 @@ namespace Game13
                 }
                 bool mIsOdd = true;
                 bool mIsEvent = true;
-                if (fhr(dice))
+                if (IsLeopard(dice))
                 {
                     mIsOdd = false;
                     mIsEvent = false;
                 }
 
                 bool mIsBundleNumber = true;
-                if (leoprardType != enLeopardType.EAT_EXCEPT_NUMBER_DICE && fhr(dice))
+                if (leoprardType != enLeopardType.EAT_EXCEPT_NUMBER_DICE && IsLeopard(dice))
                 {
                     mIsBundleNumber = false;
                 }
@@ -2124,7 +2124,7 @@ namespace Game13
             string json = JsonUtility.ToJson(request);
             __GameNetManager.SendMsg(json, false);
         }
-        internal int[] fht(int[] dice)
+        internal int[] GetWinIndexes(int[] dice)
         {
             List<int> results = new List<int>();
             int mSum = 0;
@@ -2149,14 +2149,14 @@ namespace Game13
                 }
                 bool mIsOdd = true;
                 bool mIsEvent = true;
-                if (fhr(dice))
+                if (IsLeopard(dice))
                 {
                     mIsOdd = false;
                     mIsEvent = false;
                 }
 
                 bool mIsBundleNumber = true;
-                if (leoprardType != enLeopardType.EAT_EXCEPT_NUMBER_DICE && fhr(dice))
+                if (leoprardType != enLeopardType.EAT_EXCEPT_NUMBER_DICE && IsLeopard(dice))
                 {
                     mIsBundleNumber = false;
                 }
@@ -2348,7 +2348,7 @@ namespace Game13
         }
         private IEnumerator PlayWinEffect(int[] dice)
         {
-            int[] winIndexs = fht(dice);
+            int[] winIndexs = GetWinIndexes(dice);
             if (winIndexs == null)
             {
                 yield return null;
