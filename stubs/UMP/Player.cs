@@ -1,5 +1,5 @@
 // Plain stand-in for Universal Media Player (UMP); no video is decoded, nothing is shown.
-// The player interfaces and the small types that pu.cs (src/API/.../Ump.v5.8.Native/pu.cs) implements and
+// The player interfaces and the small types that pu.cs (src/UMP/pu.cs) implements and
 // calls, under the names pu.cs uses for them (global namespace, as pu.cs has no using for them).
 #pragma warning disable CS8981 // the obfuscated lower-case type names are the ones pu.cs uses
 using System;
