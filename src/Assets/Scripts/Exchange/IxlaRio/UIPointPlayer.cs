@@ -38,7 +38,7 @@ namespace IxlaRio
         float PLAYER_MOVE_TIME = 0.5f;
 
 
-        public void bnuh(long chip)
+        public void PlayDestroyObjAnim(long chip)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -55,7 +55,7 @@ namespace IxlaRio
                 }
             }
         }
-        public void bnvs(string text, float duration = -1f)
+        public void ShowTips(string text, float duration = -1f)
         {
             if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
             {
@@ -66,7 +66,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnva(int first, int second)
+        public void ShowCardPoint(int first, int second)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -84,7 +84,7 @@ namespace IxlaRio
             }
         }
 
-        public int oey()
+        public int GetChairID()
         {
             return mChairID;
         }
@@ -102,12 +102,12 @@ namespace IxlaRio
             mChairID = -1;
         }
 
-        public void ogu(bool show, string text, Sprite[] sprites)
+        public void PlayChatMsg(bool show, string text, Sprite[] sprites)
         {
             mTalk.PlayChatMsg(show, text, sprites);
         }
 
-        public void ofx(int state)
+        public void SetBetState(int state)
         {
             mBetState = state;
         }
@@ -124,24 +124,24 @@ namespace IxlaRio
             }
         }
 
-        public bool bnuo()
+        public bool IsPlaying()
         {
             return mIsPlaying;
         }
 
-        public string ogw()
+        public string GetName()
         {
             return mName;
         }
 
 
-        public bool oev()
+        public bool IsFold()
         {
             return isPlayerFold;
         }
 
 
-        public void ofh()
+        public void PlaySitdownAnimation()
         {
             if (mSitdownRootObj != null)
             {
@@ -158,7 +158,7 @@ namespace IxlaRio
         }
 
         //玩家离开进游戏
-        public void bnub(long turnChip)
+        public void ReCleanPokerGameToNotPlaying(long turnChip)
         {
             mIsPlaying = false;
             if (mPokerRootObj != null)
@@ -184,10 +184,10 @@ namespace IxlaRio
                 }
                 if (mSitdownRootObj != null)
                 {
-                    ofh();
+                    PlaySitdownAnimation();
                 }
             }
-            ogs();
+            StopDispatchCardAnim();
             ClearPlayerData();
             Debug.LogError("iTurnJetton:" + turnChip);
 
@@ -205,7 +205,7 @@ namespace IxlaRio
             }
         }
 
-        public void ogq()
+        public void PlayAllInEffect()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -223,30 +223,30 @@ namespace IxlaRio
             }
         }
 
-        public int bnuu()
+        public int GetBetState()
         {
             return mBetState;
         }
 
-        public void bnvh(UIPointPlayerChip.Slot chipType)
+        public void FlyChip(UIPointPlayerChip.Slot chipType)
         {
             if (mTurnAllChip != 0)
             {
-                ogj(chipType, true);
+                FlyChip(chipType, true);
             }
         }
 
-        public void oew(bool fold)
+        public void SetFold(bool fold)
         {
             isPlayerFold = fold;
         }
 
-        public void ofi()
+        public void CleanPlayerStartUpChip()
         {
         }
 
         //得到初始筹码
-        public void oga(long chip, bool refresh = false)
+        public void RefreshCoin(long chip, bool refresh = false)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -264,19 +264,19 @@ namespace IxlaRio
             }
         }
 
-        public long bnut()
+        public long GetTurnChip()
         {
             return mTurnAllChip;
         }
 
-        public void ofw(long chip)
+        public void SetTurnChip(long chip)
         {
 
             Debug.LogError("SetTurnChip：" + chip);
             mTurnAllChip = chip;
         }
 
-        public bool bnuw()
+        public bool IsActivePlaying()
         {
             bool result = false;
             if (gameObject.activeSelf && mIsPlaying)
@@ -287,7 +287,7 @@ namespace IxlaRio
         }
 
 
-        public Tween ogc(bool show, Transform target, bool option = false)
+        public Tween ShowFlyChipTween(bool show, Transform target, bool option = false)
         {
             if (show)
             {
@@ -320,12 +320,12 @@ namespace IxlaRio
             return null;
         }
 
-        public void ofu()
+        public void ResetTurnChip()
         {
             mTurnAllChip = 0;
         }
 
-        public long bnvb()
+        public long GetMyAllCoin()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -345,9 +345,9 @@ namespace IxlaRio
         }
 
         //更新UI状态
-        public void bnuf()
+        public void ResetUIState()
         {
-            ofi();
+            CleanPlayerStartUpChip();
 
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -366,10 +366,10 @@ namespace IxlaRio
                 StopCoroutine(mPlayerMoveCor);
             }
 
-            ogs();
+            StopDispatchCardAnim();
         }
 
-        public bool ogy()
+        public bool HasWatchPoker()
         {
             if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame)
             {
@@ -378,7 +378,7 @@ namespace IxlaRio
             return false;
         }
 
-        public long ogg()
+        public long GetMyAllJetton()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -409,7 +409,7 @@ namespace IxlaRio
             mPlayerMoveCor = null;
         }
 
-        public void ofn(bool showSitdown)
+        public void ReInitSelfShowInvite(bool showSitdown)
         {
             if (showSitdown)
             {
@@ -420,7 +420,7 @@ namespace IxlaRio
                         mInviteRootObj.gameObject.SetActive(false);
                         if (mSitdownRootObj != null)
                         {
-                            ofh();
+                            PlaySitdownAnimation();
                         }
                     }
                 }
@@ -442,12 +442,12 @@ namespace IxlaRio
             }
         }
 
-        public void ofv()
+        public void ResetBetState()
         {
             mBetState = 0;
         }
 
-        public UIPointSendCardAnimation oge()
+        public UIPointSendCardAnimation GetMyUIGame4SendCardAnimation()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -466,7 +466,7 @@ namespace IxlaRio
             return null;
         }
 
-        public void off()
+        public void KillPlayerMove()
         {
             DOTween.Kill("Move1");
             DOTween.Kill("Move2");
@@ -477,22 +477,22 @@ namespace IxlaRio
             DOTween.Kill("Move0");
         }
 
-        public void ogk()
+        public void SendCardAllPlayerCard()
         {
-            UIPointSendCardAnimation sendCard = oge();
+            UIPointSendCardAnimation sendCard = GetMyUIGame4SendCardAnimation();
             if (sendCard != null)
             {
                 sendCard.PlaySendCardAniamtion();
             }
         }
 
-        public void ogz()
+        public void ShowSelfOperate()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 if (mUIGame4PlayerPokerGame.gameObject.activeSelf)
                 {
-                    if (oex())
+                    if (IsSelfPlayer())
                     {
                         mUIGame4PlayerPokerGame.ShowSelfOperate();
                     }
@@ -512,14 +512,14 @@ namespace IxlaRio
         {
         }
 
-        public void ofl(EnPlayerMode mode, bool visible)
+        public void SetPlayerMode(EnPlayerMode mode, bool visible)
         {
             ClearPlayerData();
             mMode = mode;
             gameObject.SetActive(visible);
         }
 
-        public void ogx(string text, float duration = -1f)
+        public void ShowGameTips(string text, float duration = -1f)
         {
             if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
             {
@@ -530,7 +530,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnvd(EnBetState betType, long chip, bool option = false)
+        public void HistoryJetton(EnBetState betType, long chip, bool option = false)
         {
             bool noPokerShown = true;
             if (mUIGame4PlayerPokerGame != null)
@@ -565,41 +565,41 @@ namespace IxlaRio
             }
         }
 
-        public bool bnto()
+        public bool IsSelfSeat()
         {
             return mMode == EnPlayerMode.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)";
         }
 
-        public bool oex()
+        public bool IsSelfPlayer()
         {
             return mMode == EnPlayerMode.enPlayerMode_Game && gameObject.name == "PlayerInfo_0 (0)";
         }
 
-        public int bntp()
+        public int ChairID()
         {
             return mChairID;
         }
 
-        public void bnvc()
+        public void PlayGiveUp()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    oew(true);
+                    SetFold(true);
                 }
             }
             else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    oew(true);
+                    SetFold(true);
                 }
             }
         }
 
 
-        public Transform ofr()
+        public Transform GetMyFlyChipTransform()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -618,7 +618,7 @@ namespace IxlaRio
             return null;
         }
 
-        public void ogr(DominoProto.CmpPlayer player, int[] cards)
+        public void CompareAnimaition(DominoProto.CmpPlayer player, int[] cards)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -640,7 +640,7 @@ namespace IxlaRio
         {
         }
 
-        public void bnvn()
+        public void StopDispatchCardAnimation()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -652,9 +652,9 @@ namespace IxlaRio
             }
         }
 
-        public void ogl()
+        public void StopSendCardAnimation()
         {
-            UIPointSendCardAnimation sendCard = oge();
+            UIPointSendCardAnimation sendCard = GetMyUIGame4SendCardAnimation();
             if (sendCard != null)
             {
                 sendCard.StopSendCardAniamtion();
@@ -673,7 +673,7 @@ namespace IxlaRio
             }
         }
 
-        public void ogn()
+        public void ShowCardResults()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -691,34 +691,34 @@ namespace IxlaRio
             }
         }
 
-        public void ogh()
+        public void GiveUp()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    oew(true);
+                    SetFold(true);
                 }
             }
             else if (mMode == EnPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    oew(true);
+                    SetFold(true);
                 }
             }
         }
 
-        public void bnvf()
+        public void PlaySendCardAnimation()
         {
-            UIPointSendCardAnimation sendCard = oge();
+            UIPointSendCardAnimation sendCard = GetMyUIGame4SendCardAnimation();
             if (sendCard != null)
             {
                 sendCard.PlaySendCardAniamtion();
             }
         }
 
-        public void bnvk(DominoProto.PotCmpRes result)
+        public void ShowPotCompare(DominoProto.PotCmpRes result)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -736,12 +736,12 @@ namespace IxlaRio
             }
         }
 
-        public int ofz()
+        public int GetCurBetState()
         {
             return mBetState;
         }
 
-        public void bnuv(long chip, bool refresh = false)
+        public void UpdateCoin(long chip, bool refresh = false)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -759,23 +759,23 @@ namespace IxlaRio
             }
         }
 
-        public string bnvr()
+        public string GetPlayerName()
         {
             return mName;
         }
 
-        public bool bnuy()
+        public bool IsAutoPlay()
         {
             bool result = false;
             return result;
         }
 
-        public string ogv()
+        public string GetID()
         {
             return mID;
         }
 
-        public void ogi(EnBetState betType, long chip, bool option = false)
+        public void AddTurnChip(EnBetState betType, long chip, bool option = false)
         {
             bool noPokerShown = true;
             if (mUIGame4PlayerPokerGame != null)
@@ -811,7 +811,7 @@ namespace IxlaRio
 
         }
 
-        public void ofj()
+        public void ResetCardPosition()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -824,7 +824,7 @@ namespace IxlaRio
         }
 
 
-        public void ofc(int position = -1, int roomCount = -1)
+        public void InitRoomInfo(int position = -1, int roomCount = -1)
         {
 
             mCurRoomCount = roomCount == -1 ? RootForIxlaRio.GetInstance().GetRoomCount() : roomCount;
@@ -873,7 +873,7 @@ namespace IxlaRio
             }
         }
 
-        public void bntx(int position = -1, int roomCount = -1)
+        public void InitPosition(int position = -1, int roomCount = -1)
         {
             mCurRoomCount = roomCount == -1 ? RootForIxlaRio.GetInstance().GetRoomCount() : roomCount;
             mCurPosition = position;
@@ -925,7 +925,7 @@ namespace IxlaRio
             Debug.Log("邀请好友");
         }
 
-        public void ofm(long chip)
+        public void DrawGold(long chip)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -943,7 +943,7 @@ namespace IxlaRio
             }
         }
 
-        public bool oft()
+        public bool GetIsPlaying()
         {
             return mIsPlaying;
         }
@@ -953,7 +953,7 @@ namespace IxlaRio
             mChairID = -1;
         }
 
-        public Transform bnum()
+        public Transform GetFlyChipTransform()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -972,29 +972,29 @@ namespace IxlaRio
             return null;
         }
 
-        public bool bntm()
+        public bool IsPlayerFold()
         {
             return isPlayerFold;
         }
 
-        public void bntn(bool fold)
+        public void SetPlayerFold(bool fold)
         {
             isPlayerFold = fold;
         }
 
-        public void bnuk(bool playing)
+        public void SetIsPlaying(bool playing)
         {
             mIsPlaying = playing;
         }
 
-        public void bnug(EnPlayerMode mode, bool visible)
+        public void SetMode(EnPlayerMode mode, bool visible)
         {
             ClearPlayerData();
             mMode = mode;
             gameObject.SetActive(visible);
         }
 
-        public void bnun(bool show)
+        public void SetOperateActive(bool show)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1012,11 +1012,11 @@ namespace IxlaRio
             }
         }
 
-        public void ogj(UIPointPlayerChip.Slot chipType, bool option = false)
+        public void FlyChip(UIPointPlayerChip.Slot chipType, bool option = false)
         {
         }
 
-        public void bnve(UIPointPlayerChip.Slot chipType, bool option = false)
+        public void PlayChipMove(UIPointPlayerChip.Slot chipType, bool option = false)
         {
         }
 
@@ -1038,11 +1038,11 @@ namespace IxlaRio
             Debug.Log("邀请好友");
         }
 
-        public void ogt(long first, long second, long third)
+        public void ShowSettleResult(long first, long second, long third)
         {
         }
 
-        public void ogs()
+        public void StopDispatchCardAnim()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -1080,7 +1080,7 @@ namespace IxlaRio
         }
 
         //游戏玩家静态界面 是否显示邀请玩家
-        public void bnui(bool showSitdown)
+        public void ShowSitdownOrInvite(bool showSitdown)
         {
             if (showSitdown)
             {
@@ -1091,7 +1091,7 @@ namespace IxlaRio
                         mInviteRootObj.gameObject.SetActive(false);
                         if (mSitdownRootObj != null)
                         {
-                            ofh();
+                            PlaySitdownAnimation();
                         }
                     }
                 }
@@ -1114,12 +1114,12 @@ namespace IxlaRio
         }
 
         //玩家进入隐藏界面
-        public void bnuj(ClientProto.RoomMember member, int chairID, string roomID)
+        public void ReInitSelfPlayer(ClientProto.RoomMember member, int chairID, string roomID)
         {
             mChairID = chairID;
             mRoomID = roomID;
 
-            ofk();
+            ResetPlayer();
             if (member != null)
             {
                 mID = member.id;
@@ -1148,7 +1148,7 @@ namespace IxlaRio
                     {
                         mUIGame4PlayerPokerGame.gameObject.SetActive(true);
                         mUIGame4PlayerPokerGame.ReInitInfo(member);
-                        oew(false);
+                        SetFold(false);
                     }
                 }
                 else if (mMode == EnPlayerMode.enPlayerMode_Watch)
@@ -1197,7 +1197,7 @@ namespace IxlaRio
                     }
                     if (mSitdownRootObj != null)
                     {
-                        ofh();
+                        PlaySitdownAnimation();
                     }
                 }
             }
@@ -1205,7 +1205,7 @@ namespace IxlaRio
 
 
 
-        public void bntu(DominoProto.hisMemberInfo info, bool option, bool refresh = true)
+        public void ReCleanPokerGameToPlaying(DominoProto.hisMemberInfo info, bool option, bool refresh = true)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -1253,7 +1253,7 @@ namespace IxlaRio
         {
         }
 
-        public void ofg(long turnChip)
+        public void ClearSeat(long turnChip)
         {
             mIsPlaying = false;
             if (mPokerRootObj != null)
@@ -1279,10 +1279,10 @@ namespace IxlaRio
                 }
                 if (mSitdownRootObj != null)
                 {
-                    ofh();
+                    PlaySitdownAnimation();
                 }
             }
-            ogs();
+            StopDispatchCardAnim();
             ClearPlayerData();
             Debug.LogError("iTurnJetton:" + turnChip);
 
@@ -1300,7 +1300,7 @@ namespace IxlaRio
             }
         }
 
-        public void ogp(DominoProto.PotCmpRes result)
+        public void ShowPotCompareResult(DominoProto.PotCmpRes result)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1318,7 +1318,7 @@ namespace IxlaRio
             }
         }
 
-        public void oez(DominoProto.hisMemberInfo info, bool option, bool refresh = true)
+        public void ReCleanPokerToPlaying(DominoProto.hisMemberInfo info, bool option, bool refresh = true)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -1362,7 +1362,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnup()
+        public void ClearTurnChip()
         {
             mTurnAllChip = 0;
 
@@ -1436,13 +1436,13 @@ namespace IxlaRio
             }
         }
 
-        public void bnus(int state)
+        public void UpdateBetState(int state)
         {
             mBetState = state;
         }
 
 
-        public Tween bnux(bool show, Transform target, bool option = false)
+        public Tween PlayFlyChipTween(bool show, Transform target, bool option = false)
         {
             if (show)
             {
@@ -1475,7 +1475,7 @@ namespace IxlaRio
             return null;
         }
 
-        public void bnuc()
+        public void ShowSitdown()
         {
             if (mSitdownRootObj != null)
             {
@@ -1496,7 +1496,7 @@ namespace IxlaRio
             yield return new WaitForSeconds(1.0f);
         }
 
-        public void ofs(bool show)
+        public void ShowOperate(bool show)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1514,11 +1514,11 @@ namespace IxlaRio
             }
         }
 
-        public void ofo(ClientProto.RoomMember member, int chairID, string roomID)
+        public void ReInitPlayer(ClientProto.RoomMember member, int chairID, string roomID)
         {
             mChairID = chairID;
             mRoomID = roomID;
-            ofk();
+            ResetPlayer();
             if (member != null)
             {
                 mID = member.id;
@@ -1547,7 +1547,7 @@ namespace IxlaRio
                     {
                         mUIGame4PlayerPokerGame.gameObject.SetActive(true);
                         mUIGame4PlayerPokerGame.ReInitInfo(member);
-                        oew(false);
+                        SetFold(false);
                     }
                 }
                 else if (mMode == EnPlayerMode.enPlayerMode_Watch)
@@ -1596,14 +1596,14 @@ namespace IxlaRio
                     }
                     if (mSitdownRootObj != null)
                     {
-                        ofh();
+                        PlaySitdownAnimation();
                     }
                 }
             }
 
         }
 
-        public UIPointSendCardAnimation bnuz()
+        public UIPointSendCardAnimation GetSendCardAnimation()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1622,7 +1622,7 @@ namespace IxlaRio
             return null;
         }
 
-        public bool bnvt()
+        public bool HasTwoPokers()
         {
             if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame)
             {
@@ -1631,13 +1631,13 @@ namespace IxlaRio
             return false;
         }
 
-        public void bnvu()
+        public void ShowMyOperate()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 if (mUIGame4PlayerPokerGame.gameObject.activeSelf)
                 {
-                    if (oex())
+                    if (IsSelfPlayer())
                     {
                         mUIGame4PlayerPokerGame.ShowSelfOperate();
                     }
@@ -1645,17 +1645,17 @@ namespace IxlaRio
             }
         }
 
-        public void bnuq()
+        public void ClearBetState()
         {
             mBetState = 0;
         }
 
-        public string bnvq()
+        public string GetPlayerID()
         {
             return mID;
         }
 
-        public void bnue()
+        public void ResetCardPositions()
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -1667,7 +1667,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnvp(bool show, string text, Sprite[] sprites)
+        public void ShowChatMsg(bool show, string text, Sprite[] sprites)
         {
             mTalk.PlayChatMsg(show, text, sprites);
         }
@@ -1676,9 +1676,9 @@ namespace IxlaRio
         {
         }
 
-        public void bnvg()
+        public void StopSendCardAnim()
         {
-            UIPointSendCardAnimation sendCard = oge();
+            UIPointSendCardAnimation sendCard = GetMyUIGame4SendCardAnimation();
             if (sendCard != null)
             {
                 sendCard.StopSendCardAniamtion();
@@ -1686,7 +1686,7 @@ namespace IxlaRio
         }
 
         //返回该玩家是否参与此局游戏
-        public bool ogb()
+        public bool IsInThisRound()
         {
             bool result = false;
             if (gameObject.activeSelf && mIsPlaying)
@@ -1696,12 +1696,12 @@ namespace IxlaRio
             return result;
         }
 
-        public long ofy()
+        public long GetTurnAllChip()
         {
             return mTurnAllChip;
         }
 
-        public void ogf(int first, int second)
+        public void RefreshCardPoint(int first, int second)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1719,12 +1719,12 @@ namespace IxlaRio
             }
         }
 
-        public bool ogd()
+        public bool IsAutoPlaying()
         {
             return false;
         }
 
-        public void bnvl()
+        public void ShowAllInEffect()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1742,7 +1742,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnvm(DominoProto.CmpPlayer player, int[] cards)
+        public void CompareCards(DominoProto.CmpPlayer player, int[] cards)
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1760,7 +1760,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnua()
+        public void KillMoveTweens()
         {
             DOTween.Kill("Move1");
 
@@ -1777,29 +1777,29 @@ namespace IxlaRio
             DOTween.Kill("Move0");
         }
 
-        public void bnvo(long first, long second, long third)
+        public void ShowSettle(long first, long second, long third)
         {
         }
 
-        public void ogm(UIPointPlayerChip.Slot chipType)
+        public void FlyTurnChip(UIPointPlayerChip.Slot chipType)
         {
             if (mTurnAllChip != 0)
             {
-                ogj(chipType, true);
+                FlyChip(chipType, true);
             }
         }
 
-        public void bnur(long chip)
+        public void SetGold(long chip)
         {
             Debug.LogError("SetTurnChip：" + chip);
             mTurnAllChip = chip;
         }
 
-        internal void bnvx(int value)
+        internal void RefreshWatchCard(int value)
         {
             if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
             {
-                mUIGame4PlayerPokerGame.RefreshWatchCard(oex(), value);
+                mUIGame4PlayerPokerGame.RefreshWatchCard(IsSelfPlayer(), value);
             }
             else if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf)
             {
@@ -1807,11 +1807,11 @@ namespace IxlaRio
             }
         }
 
-        internal void ohc(int value)
+        internal void ShowWatchCard(int value)
         {
             if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
             {
-                mUIGame4PlayerPokerGame.RefreshWatchCard(oex(), value);
+                mUIGame4PlayerPokerGame.RefreshWatchCard(IsSelfPlayer(), value);
             }
             else if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf)
             {
@@ -1819,7 +1819,7 @@ namespace IxlaRio
             }
         }
 
-        public void bnvi()
+        public void ShowCardResult()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
@@ -1852,14 +1852,14 @@ namespace IxlaRio
 
 
 
-        public void ofp(bool playing)
+        public void SetPlaying(bool playing)
         {
             mIsPlaying = playing;
         }
 
-        public void ofk()
+        public void ResetPlayer()
         {
-            ofi();
+            CleanPlayerStartUpChip();
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.ResetToNotPlaying();
@@ -1877,18 +1877,18 @@ namespace IxlaRio
                 StopCoroutine(mPlayerMoveCor);
             }
 
-            ogs();
+            StopDispatchCardAnim();
         }
 
         //广播玩家坐下
-        public void bnul()
+        public void PlayFold()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.ShowFold(true);
-                    oew(true);
+                    SetFold(true);
                 }
             }
             else if (mMode == EnPlayerMode.enPlayerMode_Watch)
@@ -1896,19 +1896,19 @@ namespace IxlaRio
                 if (mUIGame4PlayerPokerWatch != null)
                 {
                     mUIGame4PlayerPokerWatch.ShowFold(true);
-                    oew(true);
+                    SetFold(true);
                 }
             }
         }
 
-        public void ofq()
+        public void ShowFold()
         {
             if (mMode == EnPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.ShowFold(true);
-                    oew(true);
+                    SetFold(true);
                 }
             }
             else if (mMode == EnPlayerMode.enPlayerMode_Watch)
@@ -1916,7 +1916,7 @@ namespace IxlaRio
                 if (mUIGame4PlayerPokerWatch != null)
                 {
                     mUIGame4PlayerPokerWatch.ShowFold(true);
-                    oew(true);
+                    SetFold(true);
                 }
             }
         }
