@@ -178,26 +178,15 @@ namespace Evrolia
         //飞字符动画
         private void UpdateTextJumpAndFlyEffect(UIGame17ImageNumberText targetText, long willJumpToValue,Tweener tweenerAction)
         {
-            bool isTop = targetText == m_TopImgText;
-            tweenerAction = isTop ? _topTextTweener : _botTextTweener;
-            if (tweenerAction != null)
-            {
-                tweenerAction.Kill(false);
-            }
+            targetText.DOKill();
             long curValue = 0;
             long.TryParse(targetText.text, out curValue);
 
             tweenerAction = DOTween.To(() => curValue, (long value) =>
             {
                 //计算目前Tween所在进度，并取出持续飞字符的即时值
-                long jumpValue = value;
-                targetText.text = jumpValue.ToString();
-            }, willJumpToValue, MathExtension.BIGNUMBER_ANIMATION_TIME).OnComplete(() =>
-            {
-                if (isTop && _topTextTweener == tweenerAction) _topTextTweener = null;
-                else if (!isTop && _botTextTweener == tweenerAction) _botTextTweener = null;
-            });
-            if (isTop) _topTextTweener = tweenerAction; else _botTextTweener = tweenerAction;
+                targetText.text = value.ToString();
+            }, willJumpToValue, MathExtension.BIGNUMBER_ANIMATION_TIME).SetTarget(targetText).OnComplete(() => tweenerAction = null);
         }
 #endregion
 
