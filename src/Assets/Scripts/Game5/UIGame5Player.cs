@@ -1039,30 +1039,27 @@ namespace Game5
                     float num3 = this.PLAYER_MOVE_TIME / list.Count;
                     Sequence s = DOTween.Sequence();
                     s.SetId<Sequence>("Move" + this.mCurPosition);
-                    if (list.Count > 1)
+                    for (int k = 1; k < list.Count; k++)
                     {
-                        for (int k = 1; k < list.Count; k++)
-                        {
-                            int index = k;
-                            bool isLast = index == (list.Count - 1);
-                            s.Append(base.transform.DOMove(list[index].position, num3, false).SetEase<Tweener>(Ease.Linear)).OnComplete(delegate {
-                                if (isLast)
+                        int index = k;
+                        bool isLast = index == (list.Count - 1);
+                        s.Append(base.transform.DOMove(list[index].position, num3, false).SetEase<Tweener>(Ease.Linear)).OnComplete(delegate {
+                            if (isLast)
+                            {
+                                if (this.mPlayerStartUpChip != null)
                                 {
-                                    if (this.mPlayerStartUpChip != null)
-                                    {
-                                        this.mPlayerStartUpChip.RefreshHigh(this.mCurRoomCount);
-                                    }
-                                    if (this.mUIGame4PlayerPokerGame != null)
-                                    {
-                                        this.mUIGame4PlayerPokerGame.RefreshWithRoomCount(this.mCurRoomCount, false);
-                                    }
-                                    if (this.mUIGame4PlayerPokerWatch != null)
-                                    {
-                                        this.mUIGame4PlayerPokerWatch.RefreshWithRoomCount(this.mCurRoomCount, false);
-                                    }
+                                    this.mPlayerStartUpChip.RefreshHigh(this.mCurRoomCount);
                                 }
-                            });
-                        }
+                                if (this.mUIGame4PlayerPokerGame != null)
+                                {
+                                    this.mUIGame4PlayerPokerGame.RefreshWithRoomCount(this.mCurRoomCount, false);
+                                }
+                                if (this.mUIGame4PlayerPokerWatch != null)
+                                {
+                                    this.mUIGame4PlayerPokerWatch.RefreshWithRoomCount(this.mCurRoomCount, false);
+                                }
+                            }
+                        });
                     }
                 }
                 list.Clear();
