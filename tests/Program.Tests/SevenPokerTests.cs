@@ -38,11 +38,17 @@ namespace Program.Tests
 
         /// <summary>Buys chips in with the chips page: that many steps of +1 (one blind of credits each); the credits
         /// after it.</summary>
-        static void CallIn(int steps, string creditsAfter)
+        /// <summary>The bar's chips button (buy in or cash out) and its page, ready for taps.</summary>
+        static void OpenChipsPage(string button)
         {
-            UnityPlayer.Click(Bar + "mConvertButton");
+            UnityPlayer.Click(Bar + button);
             StepUntil(() => UnityPlayer.Find(Chips + "mAddOneButton") != null);
             UnityPlayer.Step(0.1f);
+        }
+
+        static void CallIn(int steps, string creditsAfter)
+        {
+            OpenChipsPage("mConvertButton");
             for (int i = 0; i < steps; i++)
             {
                 UnityPlayer.Click(Chips + "mAddOneButton");
@@ -110,9 +116,7 @@ namespace Program.Tests
 
             // out: one step of -10 is too many (back to nothing), then one step of +1
             StepUntil(() => UnityPlayer.Find(Bar + "mCoinOutButton") != null);
-            UnityPlayer.Click(Bar + "mCoinOutButton");
-            StepUntil(() => UnityPlayer.Find(Chips + "mAddOneButton") != null);
-            UnityPlayer.Step(0.1f);
+            OpenChipsPage("mCoinOutButton");
             Assert.Equal("COIN OUT", TextAt(Chips + "mTitleText"));
             UnityPlayer.Click(Chips + "mReduceTenButton");
             Assert.Equal("0", TextAt(Chips + "mBuyCountText"));
@@ -176,9 +180,7 @@ namespace Program.Tests
             /// <summary>Cashes every credit out (one step of +1 asks for more than there is: the server gives what there is).</summary>
         static void CallOutAll()
         {
-            UnityPlayer.Click(Bar + "mCoinOutButton");
-            StepUntil(() => UnityPlayer.Find(Chips + "mAddOneButton") != null);
-            UnityPlayer.Step(0.1f);
+            OpenChipsPage("mCoinOutButton");
             UnityPlayer.Click(Chips + "mAddOneButton");
             UnityPlayer.Click(Chips + "mConfirmButton");
             StepUntil(() => TextAt(Credits) == "0");
@@ -301,9 +303,7 @@ namespace Program.Tests
             Assert.Equal(50, Server.CoinOf(account));
 
             // another step would cost 100 cash: the page adds nothing and nothing moves
-            UnityPlayer.Click(Bar + "mConvertButton");
-            StepUntil(() => UnityPlayer.Find(Chips + "mAddOneButton") != null);
-            UnityPlayer.Step(0.1f);
+            OpenChipsPage("mConvertButton");
             UnityPlayer.Click(Chips + "mAddOneButton");
             Assert.Equal("0", TextAt(Chips + "mBuyCountText"));
             Assert.Equal("CASH: 50", TextAt(Chips + "mCashText"));
