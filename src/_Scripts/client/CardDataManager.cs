@@ -117,12 +117,9 @@ public class CardDataManager : MonoBehaviour
     public void SortCard()
     {
         originalCard = SortType(originalCard, Big2CardType.zero);
-        for (int i = 0; i < originalCard.Count; i++)
+        if (originalCard.Count == 5)
         {
-            if (originalCard[i] % 100 > 13)
-            {
-                originalCard[i] -= 13;
-            }
+            fiveChange(originalCard);
         }
         adjustmentOfFrame(1);
         adjustmentOfFrame(2);
