@@ -268,6 +268,7 @@ namespace IxlaRio
             for (int i = 0; i < mCardImages.Length; i++)
             {
                 mCardImages[i].gameObject.SetActive(i < cards.Length);
+                mCardImages[i].sprite = Resources.Load<Sprite>("Domino/back");
             }
         }
 
